@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ClubManagementButton : MonoBehaviour {
+
+    void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    /// <summary>
+    /// NGUI sends OnClick here; the handler takes no action.
+    /// </summary>
+    void OnClick()
+    {
+
+    }
+
+}

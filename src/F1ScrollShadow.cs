@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class F1ScrollShadow : UIScrollBar {
+	
+	public override float scrollValue {
+		get { return mScroll; }
+		set {
+			float num = Mathf.Clamp01(value);
+			// Input is clamped to 0..1, and onChange fires only on a real change: setting 1.5
+			// twice notifies once.
+			if (mScroll != num)
+			{
+				mScroll = num;
+				mIsDirty = true;
+				if (onChange != null)
+				{
+					onChange(this);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace Facebook
+{
+	using FB;
+
+	public class IOSFacebookLoader : CompiledFacebookLoader
+	{
+		/// <summary>
+		/// Supplies the iOS implementation through the component factory.
+		/// </summary>
+		protected override IFacebook fb
+		{
+			get { return FBComponentFactory.GetComponent<IOSFacebook>(); }
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace FiniteStateMachine
+{
+
+	/** Delegate type as a function pointer. */
+	public delegate void Action();
+}

@@ -1,0 +1,54 @@
+using System.Collections;
+using UnityEngine;
+
+public class MoPlayerCardGradeEffect : MonoBehaviour
+{
+	[SerializeField] private UISprite spriteBg;
+
+	[SerializeField] private UISprite spriteText;
+
+	[SerializeField] private UITexture textureWhite;
+
+	[SerializeField] private Texture[] textureList;
+
+	/// <summary>
+	/// Plays the sound when the effect first appears, waits two seconds, then fades out over 0.3s
+	/// and is destroyed once the fade ends.
+	/// </summary>
+	private IEnumerator Start()
+	{
+		MonoSingleton<SoundManager>.UniqueInstance.PlayEffect(Sound.E_AUDIOCLIP_TYPE.SFX_Player_Card02, false);
+		yield return new WaitForSeconds(2f);
+		TweenAlpha.Begin(((Component)this).gameObject, 0.3f, 0f);
+		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject, 0.3f);
+	}
+
+	public void SetData(TFPlayer _player)
+	{
+		TFPlayer.E_PLAYERPACK_GRADE playerPackGrade = _player.GetPlayerPackGrade();
+		// Grade values index all three arrays; textureList must have an entry for every grade
+		// below NUM.
+		if (playerPackGrade < TFPlayer.E_PLAYERPACK_GRADE.NUM)
+		{
+			string[] array = new string[4]
+			{
+				"text_bg_fantastic",
+				"text_bg_best",
+				"text_bg_verygood",
+				"text_bg"
+			};
+			spriteBg.spriteName = array[(int)playerPackGrade];
+			string[] array2 = new string[4]
+			{
+				"text_fantastic",
+				"text_best",
+				"text_verygood",
+				"text_good"
+			};
+			spriteText.spriteName = array2[(int)playerPackGrade];
+			spriteText.MakePixelPerfect();
+			textureWhite.mainTexture = textureList[(int)playerPackGrade];
+			textureWhite.MakePixelPerfect();
+		}
+	}
+}

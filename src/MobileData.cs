@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds the mobile sub-menu selection.
+/// </summary>
+public class MobileData
+{
+	public MobileSubMenu SubMenu;
+}
