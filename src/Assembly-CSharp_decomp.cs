@@ -207,7 +207,7 @@ public class PVPInfo {
             return;
         }
         OutPacket outPacket = new OutPacket(Protocol.ECLIENTINTER.CI_RequestFriendlyMatchConfirm);
-        outPacket.Encode4((long)this.m_AddingFriendlyMatchID);
+        outPacket.Encode4(this.m_AddingFriendlyMatchID);
         outPacket.Encode1(1);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(outPacket, Protocol.EINTERCLIENT.NUM_IC);
         if (Application.loadedLevelName == "FriendlyMatch")
@@ -243,7 +243,7 @@ public class PVPInfo {
     private void OnFriendlyMatchCancel()
     {
         OutPacket outPacket = new OutPacket(Protocol.ECLIENTINTER.CI_RequestFriendlyMatchConfirm);
-        outPacket.Encode4((long)this.m_AddingFriendlyMatchID);
+        outPacket.Encode4(this.m_AddingFriendlyMatchID);
         outPacket.Encode1(0);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(outPacket, Protocol.EINTERCLIENT.NUM_IC);
         // Resetting the id makes a late OK on the same request send nothing.
@@ -693,7 +693,7 @@ public class PVPInfo {
         {
             SingleLeague singleLeague = this.m_lFriendlyMatch[i];
             // Only matches this user hosts on today's day of month count toward the daily limit.
-            if (singleLeague.stMatchTime.Day == ServerTimer.Now.Day && singleLeague.homeUser.nCSN == (ulong)Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
+            if (singleLeague.stMatchTime.Day == ServerTimer.Now.Day && singleLeague.homeUser.nCSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
             {
                 num++;
             }

@@ -23,7 +23,7 @@ public class AttributeScoreSetter {
 
 	public class AttributeScoreTotal : ProgressEffector {
 		readonly Constant.ESCORE_CATEGORY eCategory;
-		readonly UILabel labelScore;
+		UILabel labelScore;
 		readonly UISprite spriteScoreGauge;
 		float fMoSingleGaugeSize;
 

@@ -1,11 +1,8 @@
 using UnityEngine;
-using F1RestRequest;
 using System.Collections;
 using System;
 using System.Collections.Generic;
 using F1Logger;
-using ProtoBuf;
-using com.SELNELIX;
 using Constant;
 
 /// <summary>

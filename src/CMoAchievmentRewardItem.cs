@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using P31RestKit;
 
 /// <summary>
 /// Serializable so these fields can be set in the Inspector.

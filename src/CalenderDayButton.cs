@@ -257,7 +257,7 @@ public class CalenderDayButton : MonoBehaviour
 		{
 			spriteNone.spriteName = "calendar_bg_empry";
 
-			if(nDayType == Constant.CALENDER_DAY_TYPE.CALENDER_NORMAL)
+			if(nDayType == Constant.CALENDER_DAY_TYPE.CALENDER_WEEKDAY)
 			{
 				labelDay.color = new Color( 0.36078432f, 0.43137255f, 0.5176471f, 1.0f );
 			}

@@ -187,7 +187,7 @@ public class ChangePlayerInfo : MonoBehaviour
     /// <param name="_nSkillID"></param>
     private void CheckSkill(int _nSkillID)
     {
-        TFSkillLevel skillLevelInfo = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo(_nSkillID);
+        F1SimulationEngine.TFSkillLevel skillLevelInfo = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo(_nSkillID);
 
         if (skillLevelInfo != null)
         {

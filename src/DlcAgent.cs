@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
 using UnityEngine;
-using DlcLib;
-using FacebookClient;
 
 /// <summary>
 /// Creates the DLC provider, optionally after fetching a regional location, and runs at most

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using DlcLib;
-using FacebookClient;
 using MiniJSON;
 
 /// <summary>

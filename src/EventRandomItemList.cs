@@ -35,7 +35,7 @@ public class EventRandomItemList : MonoBehaviour
       EventRewardItemData rewardItem = eventData.randomReward[i];
 
       // A NONE entry marks an empty prize slot, so it is hidden rather than drawn.
-      if (rewardItem.eType == Constant.GIFT_TYPE.E_GIFT_TYPE_NONE)
+      if (rewardItem.eType == Constant.GIFT_TYPE.E_GIST_TYPE_NONE)
       {
         items[i].gameObject.SetActive(false);
         continue;

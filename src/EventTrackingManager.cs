@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using M2DE.Net;
 
 
 /// <summary>

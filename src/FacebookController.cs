@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
 using Facebook;
-using F1Net;
-using F1Util;
 using UnityEngine;
 
 /// <summary>

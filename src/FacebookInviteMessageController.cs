@@ -1,8 +1,6 @@
 using Facebook;
 using MiniJSON;
 using UnityEngine;
-using F1Net;
-using F1Util;
 
 public class FacebookInviteMessageController : MonoBehaviour {
 	/// <summary>

@@ -38,7 +38,7 @@ public class Facility_Modify : MonoBehaviour
 		UserInfo userInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
 		if (userInfo.Cash < 50)
 		{
-			Util.AddMessageBox (P31RestKit.ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_CASH);
+			Util.AddMessageBox (ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_CASH);
 			return;
 		}
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 
 /// <summary>
 /// Shows the stadium and six side buildings at their current level, each with a tooltip, a click
@@ -276,7 +275,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		}
 
 		// SubFacility.
-		for (int l = 1; l < (int)Constant.FACILITY_TYPE.NUM_FACILITY; ++l)
+		for (int l = 1; l < (int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_MAX; ++l)
 		{
 			SortedDictionary<int, CFacility> sortCFacility = pTeamInfo.m_mFacilitySubList[l];
 			if (sortCFacility.Count > 0)
@@ -342,7 +341,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 
 		strValue = "Business Center Level : ";
 		// Business Center.
-		businessInfo = subFacility[(int)Constant.FACILITY_TYPE.BUSINESS_CENTER];
+		businessInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_BUSINESS_CENTER];
 		if (businessInfo == null)
 		{
 			strSpriteName = strZeroBusiness;
@@ -377,7 +376,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		SetCollider (strSpriteName, "business");
 
 		strValue = "Training Camp Level : ";
-		trainingInfo = subFacility[(int)Constant.FACILITY_TYPE.TRAINING_CENTER];
+		trainingInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_TRAINING_CAMP];
 		if (trainingInfo == null)
 		{
 			strSpriteName = strZeroTraining;
@@ -412,7 +411,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		SetCollider (strSpriteName, "training");
 
 		strValue = "Media Center Level : ";
-		mediaInfo = subFacility[(int)Constant.FACILITY_TYPE.MEDIA_CENTER];
+		mediaInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_MEDIA_CENTER];
 		if (mediaInfo == null)
 		{
 			strSpriteName = strZeroMedia;
@@ -447,7 +446,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		SetCollider (strSpriteName, "media");
 
 		strValue = "Fitness Center Level : ";
-		fitnessInfo = subFacility[(int)Constant.FACILITY_TYPE.FITNESS_CENTER];
+		fitnessInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_FITNESS_CENTER];
 		if (fitnessInfo == null)
 		{
 			strSpriteName = strZeroFitness;
@@ -482,7 +481,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		SetCollider (strSpriteName, "fitness");
 
 		strValue = "Car Park Level : ";
-		carInfo = subFacility[(int)Constant.FACILITY_TYPE.CAR_PARK];
+		carInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_CAR_PARK];
 		if (carInfo == null)
 		{
 			strSpriteName = strZeroCar;
@@ -517,7 +516,7 @@ public class Facility_ViewStructContoller : MonoBehaviour
 		SetCollider (strSpriteName, "car");
 
 		strValue = "Youth Academy Level : ";
-		youthInfo = subFacility[(int)Constant.FACILITY_TYPE.YOUTH_DEVELOPMENT_CENTER];
+		youthInfo = subFacility[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_YOUTH_ACADEMY];
 		if (youthInfo == null)
 		{
 			strSpriteName = strZeroYouth;

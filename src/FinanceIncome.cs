@@ -1,7 +1,4 @@
-using M2DNet;
-using M2DNetEnum;
 using NetworkModule;
-using NetAction = NetworkModule.NetAction;
 
 //기존의 Finance 시스템 사용을 금지한다.
 //새로이 업데이트되어 적용된 임시 예산 시스템은 FinancialSystemManager에서 관리한다.

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 
 using Facebook;
 
-using F1Glossary;
-using F1Define;
-using F1Message;
 
 
 /// <summary>
@@ -182,7 +179,7 @@ public class FriendStarItem : TextureDownloadListItem
         Label_PhyNMenLv.text    = Util.GetCombineString(pPhysicalNMenLv, " ", strColorPM, info.m_starPlayer.m_nPMSum.ToString()); 
 
         // 스킬 정보 .
-        TFSkillLevel SkillLevelInfo = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo((int)info.m_starPlayer.m_nSkillID);
+        F1SimulationEngine.TFSkillLevel SkillLevelInfo = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo((int)info.m_starPlayer.m_nSkillID);
 
         if (SkillLevelInfo != null)
         {

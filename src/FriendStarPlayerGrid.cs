@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using F1Define;
-using F1Glossary;
-using F1Message;
 
 /// <summary>
 /// Fills the friend star list: friends who are free first, then those on cooldown.

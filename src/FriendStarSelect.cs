@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using F1Glossary;
-using F1Define;
-using F1Message;
 
 /// <summary>
 /// Keeps the selected friend row and handles the close, lend and done buttons.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using evrenix;
 
 /// <summary>
 /// Popup for drinking health packs on one player; each pack restores 35 stamina, capped at 100.

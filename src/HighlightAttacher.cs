@@ -1,6 +1,4 @@
-using S2Proto;
 using UnityEngine;
-using SimulationUnitData;
 
 /// <summary>
 /// Adds highlight cards to the grid under mom, with the newest listed first.

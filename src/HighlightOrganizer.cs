@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimulationUnitData;
 
 /// <summary>
 /// Fills one highlight card with an icon, background, label, minute and the player's surname.

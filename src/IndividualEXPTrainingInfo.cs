@@ -2,7 +2,6 @@ using UnityEngine;
 using NetworkModule;
 using System;
 using Constant;
-using ProtoData;
 
 /// <summary>
 /// Data for one experience training room, which the server and client exchange.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using NetworkModule;
 using Constant;
-using ProtoData;
 using Protocol;
 
 /// <summary>
@@ -10,6 +9,14 @@ using Protocol;
 /// </summary>
 public class IndividualEXPTrainingLogic : MonoBehaviour
 {
+	// TFIndividualEXPTraining.nKind: 1-based, one per ESCORE_CATEGORY.
+	public enum KIND
+	{
+		KIND_ATTACK = 1,
+		KIND_DEFENCE = 2,
+		KIND_PM = 3,
+	}
+
 	int nRoomID;
 	int nTrainingID;
 	long nPlayerSrl;

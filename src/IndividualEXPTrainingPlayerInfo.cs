@@ -111,7 +111,7 @@ public class IndividualEXPTrainingPlayerInfo : MonoBehaviour
 
 		// An expired contract, an injury or any player lock disables selection and shows the lock
 		// and reason tooltip.
-		if (pInfo.GetRemainContractDay() <= 0 || pInfo.InjuryDays > 0 || pInfo.ePlayerLock != PlayerInfo.E_PLAYER_LOCK.NONE)
+		if (pInfo.GetRemainContractDay() <= 0 || pInfo.InjuryDays > 0 || pInfo.ePlayerLock != PlayerInfo.E_LOCK_TYPE.NONE)
 		{
 			imgBtnSelect.isEnabled = false;
 			imgBtnSelect.UpdateImage();

@@ -405,7 +405,7 @@ public class ItemInfo : IComparable<ItemInfo>
             // setting shows baht.
             int nCountryType = Singleton<UserManager>.UniqueInstance.optionManager.GetOption( option.E_TYPE.LANGUAGE );
             
-            if(nCountryType == (int)Constant.COUNTRY_TYPE.TAILAND)
+            if(nCountryType == (int)StringTable.eLanguage.THA)
             {
                 return "i_thb";           
             }
@@ -458,7 +458,7 @@ public class ItemInfo : IComparable<ItemInfo>
         }
 
         // 현재 탭과 카테고리가 안맞으면.. 패스~
-        if (_type != ShopUIController.E_TAB_TYPE_DETAIL.ALL && eCategoryType != ItemInfo.E_CATEGORY_TYPE.ALL && eCategoryType != (ItemInfo.E_CATEGORY_TYPE)_type)
+        if (_type != ShopUIController.E_TAB_TYPE_DETAIL.HOME && eCategoryType != ItemInfo.E_CATEGORY_TYPE.ALL && eCategoryType != (ItemInfo.E_CATEGORY_TYPE)_type)
         {
             return false;
         }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using evrenix;
 
 /// <summary>
 /// Popup for choosing a two-digit jersey number with one rolling reel for tens and one for ones.

@@ -125,8 +125,8 @@ public class LeagueChampsKnockoutData : MonoBehaviour
 		spriteEmblemAway.gameObject.SetActive(true);
 		spriteEmblemHome.gameObject.SetActive(true);
 
-		spriteEmblemAway.spriteName = string.Format( "emblem{0}_ss", Singleton<ShopManager>.UniqueInstance.GetJerseyIconName( ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, result1.awayUser.nTeamEmblem ) );
-		spriteEmblemHome.spriteName = string.Format( "emblem{0}_ss", Singleton<ShopManager>.UniqueInstance.GetJerseyIconName( ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, result1.homeUser.nTeamEmblem ) );
+		spriteEmblemAway.spriteName = string.Format( "emblem{0}_ss", Singleton<ShopManager>.UniqueInstance.GetJerseyIconName( ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, (int)result1.awayUser.nTeamEmblem ) );
+		spriteEmblemHome.spriteName = string.Format( "emblem{0}_ss", Singleton<ShopManager>.UniqueInstance.GetJerseyIconName( ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, (int)result1.homeUser.nTeamEmblem ) );
 
 		int nAwayGoal2 = 0;
 

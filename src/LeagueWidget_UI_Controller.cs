@@ -12,7 +12,7 @@ public class LeagueWidget_UI_Controller : MonoBehaviour {
 	private UILabel		labelTitle;
 	[SerializeField]
 	private UISprite	spriteLeagueType;
-	private LeagueWidget_UI_ItemController.E_TYPE curType = LeagueWidget_UI_ItemController.E_TYPE.NORMAL;
+	private LeagueWidget_UI_ItemController.E_TYPE curType = LeagueWidget_UI_ItemController.E_TYPE.LEAGUE;
 
 	private bool fMouseOver = false;
 	private float remainRollingTIme = rollingTime;
@@ -70,7 +70,7 @@ public class LeagueWidget_UI_Controller : MonoBehaviour {
 	
 	void TextLocalize()
 	{
-		if(curType == LeagueWidget_UI_ItemController.E_TYPE.NORMAL)
+		if(curType == LeagueWidget_UI_ItemController.E_TYPE.LEAGUE)
 		{
 			int lastRound = UserManager.UniqueInstance.LeagueInfo.GetLastRound(Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
 			string showLeague = StringTable.UniqueInstance.GetString(40010);

@@ -163,7 +163,7 @@ public class LeagueWidget_UI_ItemController : MonoBehaviour
 			eSubType = E_SUBTYPE.NORMAL;
 			// Once the current round reaches the round of 16 the card switches from the standings
 			// panel to the knockout panel.
-			if(eRoundType >= Constant.CHAMPS_MATCH_TYPE.CHAMPS_ROUND_OF_16)
+			if(eRoundType >= Constant.CHAMPS_MATCH_TYPE.CHAMPS_MATCH_TYPE_TOP16)
 				eSubType = E_SUBTYPE.TOURNAMENT;
 		}
 
@@ -235,11 +235,11 @@ public class LeagueWidget_UI_ItemController : MonoBehaviour
 					// A swipe longer than a quarter of the carousel width moves to the next card;
 					// e.g. width 400 needs over 100 px.
 					if (Mathf.Abs (interval) > ui.rollingController.Width * 0.25f) {
-						ui.OnClickMoveItem ( interval < 0 ? RollingObject_UI_Controller.E_DIRECTION.LEFT : RollingObject_UI_Controller.E_DIRECTION.RIGHT );
+						ui.OnClickMoveItem ( interval < 0 ? RollingObject_UI_Controller.E_DIRECTION.LEFT_DOWN : RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP );
 					} else {
 						// A short swipe moves back the opposite way with the extra flag, returning
 						// the carousel to the current card.
-						ui.OnClickMoveItem ( interval < 0 ? RollingObject_UI_Controller.E_DIRECTION.RIGHT : RollingObject_UI_Controller.E_DIRECTION.LEFT, true );
+						ui.OnClickMoveItem ( interval < 0 ? RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP : RollingObject_UI_Controller.E_DIRECTION.LEFT_DOWN, true );
 					}
 
 					ui.rollingController.Pause = false;

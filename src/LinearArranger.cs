@@ -134,7 +134,7 @@ public class LinearArranger
 		AlignMin(_indexX, _to);
 	}
 
-	public void AlignCenterX(float _to)
+	public void AlignCenterX(float _to = 0f)
 	{
 		AlignMid(_indexX, _to);
 	}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using ZsUtil;
 
 /// <summary>
 /// Login flow: membership (Facebook or none), then content download at 20–100%, then game server

@@ -1,5 +1,4 @@
 using UnityEngine;
-using evrenix;
 
 /// <summary>
 /// Shows rewards for reaching a manager level and posts a Facebook Open Graph level-up action.

@@ -142,7 +142,7 @@ public class MarketBid : MonoBehaviour
     {
         // A listing that can no longer be bought clears the bid panel each frame; the row itself
         // stays selected.
-        if ( selMarketBidPlayer != null && selMarketBidPlayer.marketPlayer.GetBuyState() != MarketManager.BUY_STATE.OK )
+        if ( selMarketBidPlayer != null && selMarketBidPlayer.marketPlayer.GetBuyState() != MarketPlayer.E_STATE.NOT_EXPIRE )
         {
             bidInfo.OnPlayerSelected( emptyMarketPlayer );
         }

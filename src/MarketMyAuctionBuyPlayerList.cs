@@ -55,14 +55,14 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
     }
 
     /// <summary>
-    /// Places the please-bid marker beside the first row whose buy state is FORBIDDEN, only on the
-    /// BUY market; with no such row it stays stopped.
+    /// Places the please-bid marker beside the first row still open for bids, only on the
+    /// auction market; with no such row it stays stopped.
     /// </summary>
     private void StartPleaseBidEffect()
     {
         StopPleaseBidEffect();
 
-        if (marketType == market.E_TYPE.BUY && pleaseBid != null)
+        if (marketType == market.E_TYPE.AUCTION && pleaseBid != null)
         {
             // Walks this object's own children, not _Grid's, and assumes each has a
             // MarketMyAuctionBuyPlayer; a child without one throws here.
@@ -70,7 +70,7 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
             {
                 Transform child = transform.GetChild(i);
                 var auction = child.GetComponent<MarketMyAuctionBuyPlayer>();
-                if (auction.marketPlayer.GetBuyState() == MyBidMarketPlayer.E_BUY_STATE.FORBIDDEN)
+                if (auction.marketPlayer.GetBuyState() == MarketPlayer.E_STATE.NOT_EXPIRE)
                 {
                     // Bid버튼의 localPosition에 +30을 하고 World Postion으로 바꾼다.
                     Vector3 bidBtnPos = auction.auctionPart.inputBid.transform.localPosition;
@@ -298,7 +298,7 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
             playerList.Add(comp.myBidMarketPlayer);
         }
 
-        if (lastSortOrder == MarketCommonList.SortOrder.UP)
+        if (lastSortOrder == MarketCommonList.SortOrder.Up)
         {
             playerList.Sort(SortUpByMyPrice);
         }

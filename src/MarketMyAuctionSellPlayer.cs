@@ -36,7 +36,7 @@ public class MarketMyAuctionSellPlayer : MarketMyAuctionPlayer
     public void SetMySellMarketPlayer(market.E_TYPE eType, MarketPlayer player)
     {
         // 판매등록
-        if (eType == market.E_TYPE.BUY)
+        if (eType == market.E_TYPE.AUCTION)
         {
             auctionPart.Set(player);
         }

@@ -83,7 +83,7 @@ public class MarketSearchPlayer : MonoBehaviour
 		weight.text = player.caConstAttr.nWeight.ToString();
 		weight.SendMessage("SetTooltipData", weight.text, SendMessageOptions.DontRequireReceiver);
 
-		if (marketType == market.E_TYPE.TRANSFER)
+		if (marketType == market.E_TYPE.AUCTION)
 		{
 			bidLabel.stringId = 114000100;
 		}

@@ -30,7 +30,7 @@ public class MarketSellPlayerList : MarketCommonList
 
         // Preselect a player only when the scene was opened on the list sub-tab of the same market
         // type as this panel.
-        bool isSelectCurPlayer = (Singleton<MarketManager>.UniqueInstance.m_eTradeSceneSecondTab == TradeUIController.E_SUBTYPE.LIST
+        bool isSelectCurPlayer = (Singleton<MarketManager>.UniqueInstance.m_eTradeSceneSecondTab == TradeUIController.E_SUBTYPE.SELL
 			&& ((Singleton<MarketManager>.UniqueInstance.m_eTradeSceneFirstTab == TradeUIController.E_TYPE.AUCTION && marketType == market.E_TYPE.AUCTION)
 			|| (Singleton<MarketManager>.UniqueInstance.m_eTradeSceneFirstTab == TradeUIController.E_TYPE.TRADE && marketType == market.E_TYPE.TRADE)));
 
@@ -41,10 +41,9 @@ public class MarketSellPlayerList : MarketCommonList
 			bool	isSellAble	= false;
 			PlayerInfo	info	= playerList[i];
 			
-			// Only unlocked players whose position lies in the NONE..IN_MF range of the Position
-			// enum are listed; the range depends on the enum's declared order.
-			if (info.ePlayerLock == Lock.UNLOCK &&
-				(info.Position >= Position.NONE && info.Position <= Position.IN_MF))
+			// Only unlocked reserves are listed; players in the formation cannot be sold.
+			if (info.ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE &&
+				(info.Position == Position.RES))
 			{
 				isSellAble	= true;
 			}
@@ -189,9 +188,9 @@ public class MarketSellPlayerList : MarketCommonList
 	
 	void SetSortDelegate(SortType eType, System.Comparison<PlayerInfo> _up, System.Comparison<PlayerInfo> _down)
 	{
-		// Indexed by SortOrder, so UP and Down must be valid indices 0 and 1.
+		// Indexed by SortOrder, so Up and Down must be valid indices 0 and 1.
 		_mSortDelegate[eType]	= new System.Comparison<PlayerInfo>[2];
-		_mSortDelegate[eType][(int)SortOrder.UP]		= _up;
+		_mSortDelegate[eType][(int)SortOrder.Up]		= _up;
 		_mSortDelegate[eType][(int)SortOrder.Down]		= _down;
 	}
 	

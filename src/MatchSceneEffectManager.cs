@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using SimulationUnitData;
 using F1SimulationEngine;
 
 /// <summary>

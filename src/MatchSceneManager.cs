@@ -215,7 +215,7 @@ public class MatchSceneManager : MonoBehaviour {
 
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(outPacket, Protocol.EINTERCLIENT.NUM_IC);
         // The sent packet is saved as temp data so other code can read it back later.
-        UtilObject.UniqueInstance.SetTempData<NetworkModule.OutPacket>(Constant.TempData.TempEnterRoomPacket, outPacket);
+        UtilObject.UniqueInstance.SetTempData(Constant.TempData.TempEnterRoomPacket, outPacket);
 
         MonoSingleton<SoundManager>.UniqueInstance.StopBgm();
         MonoSingleton<SoundManager>.UniqueInstance.PlayEffect(Sound.E_AUDIOCLIP_TYPE.SFX_Match_Ambience, true);

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Sound;
+using static Sound;
 using Constant;
 using F1SimulationEngine;
 

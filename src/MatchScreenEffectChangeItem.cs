@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Sound;
+using static Sound;
 using Constant;
 using F1SimulationEngine;
 

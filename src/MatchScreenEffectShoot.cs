@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Shot highlight overlay. It plays a sound, opens a background bar, shows the player info, then

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Kickoff banner showing both teams' emblems, names, scores and manager info. Arrays are indexed

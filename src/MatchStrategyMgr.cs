@@ -127,7 +127,7 @@ public class MatchStrategyMgr : MonoBehaviour
 				pPlayerInfo.nStamina = (byte)(sCurStamina / 100.0f);
 			}
 
-			Injury pPlayerInjury = null;
+			Injury pPlayerInjury = default(Injury);
 			if (cxt.mInjuryMap.TryGetValue(pair.Key, out pPlayerInjury))
 			{
 				pPlayerInfo.AddInjuryDays(pPlayerInjury);

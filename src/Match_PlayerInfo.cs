@@ -263,7 +263,7 @@ public class Match_PlayerInfo : MonoBehaviour
 	
 		// The card sprite is hidden first so a reused card does not keep an old card; a player in
 		// the running-out state is shown with a red card.
-		if( matchPlayer.m_state == (byte)EPLAYERSTATE.NUM_PS_RUNNING_OUT )
+		if( matchPlayer.m_state == (byte)CMatchPlayer.State.Prev_RedCard )
 		{
 			UpdateCard( Card.RED );
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using evrenix;
 
 /// <summary>
 /// Offers to buy one more player slot with shop item 100001.

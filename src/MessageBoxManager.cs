@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using evrenix;
 
 /// <summary>
 /// Creates message boxes from one prefab; each call makes a new instance, so several boxes can be
@@ -50,7 +49,7 @@ public class MessageBoxManager : Singleton<MessageBoxManager>
 		}
 
 		// The instance is returned without a parent; positioning relies on the prefab itself.
-		GameObject messageBox = Instantiate(messageBoxPrefab) as GameObject;
+		GameObject messageBox = UnityEngine.Object.Instantiate(messageBoxPrefab) as GameObject;
 		return messageBox;
 	}
 	#endregion

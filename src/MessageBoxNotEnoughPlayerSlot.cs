@@ -13,7 +13,7 @@ public class MessageBoxNotEnoughPlayerSlot : MonoBehaviour
 
 	private void		OnClickExtend()
 	{
-		MoInstancingPopup<MoExtendPlayerSlotPopup> popup = MoInstancingPopup<MoExtendPlayerSlotPopup>.Create();
+		MoExtendPlayerSlotPopup popup = MoInstancingPopup<MoExtendPlayerSlotPopup>.Create();
 		popup.Activate(null);
 
 		Destroy(gameObject);

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MoAchievementItemList : MonoBehaviour
 {
-    public Constant.E_ACHIEVEMENT_CATEGORY tabType = Constant.E_ACHIEVEMENT_CATEGORY.E_ACHIEVEMENT_CATEGORY_PLAYER;                  // badge,league 같은 타입
+    public Constant.E_ACHIEVEMENT_CATEGORY tabType = Constant.E_ACHIEVEMENT_CATEGORY.E_ACHIEVEMENT_CATEGORY_SEASON;                  // badge,league 같은 타입
 	public UIGrid pGrid = null;
 	public MoAchievementController pController = null;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol.Helper;
 using System.Collections.Generic;
 
 public class MoChangeNationalityPopup : MonoBehaviour {

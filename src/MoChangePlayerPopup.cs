@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 
-using NkUserInfo = F1SimulationEngine.UserInfo;
 
 public class MoChangePlayerPopup : MonoBehaviour {
 

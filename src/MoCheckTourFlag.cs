@@ -51,7 +51,7 @@ public class MoCheckTourFlag : MonoBehaviour
     void OnDrag(Vector2 vTemp)
     {
         // Keeps the button in its enabled colour while dragging.
-        button.UpdateColor(shouldBeEnabled: true, immediate: true);
+        button.UpdateColor(true, true);
     }
     #endregion
 

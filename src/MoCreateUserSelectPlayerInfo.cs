@@ -1,5 +1,4 @@
 using UnityEngine;
-using Soccer.BaseDefinition;
 
 /// <summary>
 /// Player card with photo, role, nation, build, preferred foot and age.

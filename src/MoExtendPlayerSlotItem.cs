@@ -1,4 +1,3 @@
-using NrTSSystemUnlock;
 using UnityEngine;
 
 public class MoExtendPlayerSlotItem : MonoBehaviour

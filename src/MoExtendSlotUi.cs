@@ -1,6 +1,4 @@
-using NkUserInfo = F1SimulationEngine.UserInfo;
 using System;
-using NrTSSystemUnlock;
 using UnityEngine;
 
 [System.Serializable]

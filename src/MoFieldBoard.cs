@@ -62,8 +62,8 @@ public class MoFieldBoard : MonoBehaviour
 
     public GameObject PlacePlayer(Position _pos)
     {
-        // Positions outside GK up to MAX give null and create nothing.
-        if (_pos < Position.GK || _pos >= Position.MAX)
+        // Positions outside the starting slots give null and create nothing.
+        if (_pos < Position.GK || _pos >= Position.STARTING_END)
         {
             return null;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NkUserInfo = F1SimulationEngine.UserInfo;
 using System.Collections.Generic;
 using System;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using NkPosition = F1SimulationEngine.Position;
-using NtFormation = F1SimulationEngine.Formation;
 
 public class MoFormationDefaultPlayerInfo : UnityEngine.MonoBehaviour
 {
@@ -136,7 +134,7 @@ public class MoFormationDefaultPlayerInfo : UnityEngine.MonoBehaviour
 
         var level = permanent.GetRolePenaltyLevel(presentPosition, currentPosition);
 
-        if( level == TFRolePenaltyLevel.TFRPL_NONE ){
+        if( level == TFRolePenaltyLevel._0 ){
             rolePenaltyRoot.SetActive(false);
             return;
         }

@@ -230,7 +230,7 @@ public class MoFormationDefaultView : MonoBehaviour, MoFormationPlayerPiece.Even
         }
         else
         {
-            piece.ShowStatusForNextMatch( info );
+            piece.ShowStatusForNextMatch( info, true );
         }
     }
 
@@ -540,7 +540,7 @@ public class MoFormationDefaultView : MonoBehaviour, MoFormationPlayerPiece.Even
 
         TFRolePenaltyLevel _penalty
             = Singleton<TFPermanentData>.UniqueInstance.GetRolePenaltyLevel( _piece.PreferPosition, _piece.Position );
-        if( _penalty == TFRolePenaltyLevel.NORMAL )
+        if( _penalty == TFRolePenaltyLevel._0 )
         {
             return;
         }

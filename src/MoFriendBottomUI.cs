@@ -1,6 +1,5 @@
 using UnityEngine;
 using Protocol;
-using ValbeNix;
 
 public class MoFriendBottomUI : MonoBehaviour {
 

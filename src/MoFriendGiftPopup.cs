@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetworkCommonDefine;
 
 using Facebook;
 

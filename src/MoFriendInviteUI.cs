@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetworkCommonDefine;
 
 public class MoFriendInviteUI : MoFriendContentUI
 {

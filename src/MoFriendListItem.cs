@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NetworkCommonDefine;
 using System.Collections.Generic;
 
 using Facebook;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 using Protocol;
 using NetworkModule;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Protocol;
-using ProtoBuf;
 using NetworkModule;
 using System.Collections.Generic;
 using System;

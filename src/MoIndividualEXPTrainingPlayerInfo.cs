@@ -89,7 +89,7 @@ public class MoIndividualEXPTrainingPlayerInfo : MonoBehaviour {
 		// re-enabled here, so each row should be bound only once.
 		if (pInfo.GetRemainContractDay() <= 0 ||
 		    pInfo.InjuryDays > 0 ||
-		    pInfo.ePlayerLock != PlayerInfo.PLAYER_LOCK.None)
+		    pInfo.ePlayerLock != PlayerInfo.E_LOCK_TYPE.NONE)
 		{
 			selectButton.isEnabled = false;
 			selectButton.UpdateImage();

@@ -28,11 +28,10 @@ public class MoMarketSellPlayerList : MarketCommonList
 
 			PlayerInfo _info = playerInfo[i];
 
-			// Only unlocked players whose Position lies between LEFTBACK and DEFENDER in enum
-			// order are listed. Reordering the Position enum changes who can be sold.
-			if (_info.ePlayerLock == PlayerLock.NONE)
+			// Only unlocked reserves are listed; players in the formation cannot be sold.
+			if (_info.ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE)
 			{
-				if ((_info.Position >= Position.LEFTBACK) && (_info.Position <= Position.DEFENDER))
+				if (_info.Position == Position.RES)
 				{
 					bMarketAble = true;
 				}

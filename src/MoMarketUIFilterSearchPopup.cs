@@ -216,9 +216,9 @@ public class MoMarketUIFilterSearchPopup : MonoBehaviour
 			createDropList(_index);
 
 			// right, left, either add
-			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.Left, "Left"));
-			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.Right, "Right"));
-			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.Any, "Either"));
+			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.LEFT, "Left"));
+			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.RIGHT, "Right"));
+			dropdownItemList[_index].Add(new MoDropDownItem((int)Foot.EITHER, "Either"));
 		}
 
 

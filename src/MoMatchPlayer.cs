@@ -17,7 +17,7 @@ public class MoMatchPlayer : MonoBehaviour {
 	public UILabel goal;
 	
 	public void SetMatchPlayerInfo(F1SimulationEngine.CMatchPlayer player, bool _isPve, bool _isEnd) {
-		SetPlayerPosition((F1SimulationEngine.Position)player.m_nPosition);
+		SetPlayerPosition((Position)player.m_nPosition);
 		playerName.ShortenText (player.m_pConstAttr.sLastName, "...");
 		SetPs(player.m_caVarAttrDisplay.GetStatSum());
 		
@@ -43,8 +43,8 @@ public class MoMatchPlayer : MonoBehaviour {
 		}
 	}
 
-	public void SetEndMatchPlayerInfo(F1SimulationEngine.MatchRecordPlayer _player, TFPlayer _playerInfo) {
-		SetPlayerPosition((F1SimulationEngine.Position)_player.nPosition);
+	public void SetEndMatchPlayerInfo(MatchRecordPlayer _player, TFPlayer _playerInfo) {
+		SetPlayerPosition((Position)_player.nPosition);
 		playerName.ShortenText (_playerInfo.caConstAttr.sLastName, "...");
 		SetPs(_player.nStats);
 		
@@ -68,13 +68,13 @@ public class MoMatchPlayer : MonoBehaviour {
 		switch(info.Type) {
 		case HIGHLIGHT.INJURY_LIGHT: { UpdateInjury("injury_green"); } break;
 		case HIGHLIGHT.INJURY_SERIOUS: { UpdateInjury("injury_red"); } break;
-		case HIGHLIGHT.YELLOW_CARD: { UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_YELLOW); } break;
-		case HIGHLIGHT.RED_CARD: { UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_RED); } break;
+		case HIGHLIGHT.YELLOW_CARD: { UpdatePenalty(Constant.CARD_TYPE.CARD_TYPE_YELLOW); } break;
+		case HIGHLIGHT.RED_CARD: { UpdatePenalty(Constant.CARD_TYPE.CARD_TYPE_RED); } break;
 		case HIGHLIGHT.GOAL: { UpdateGoal(_player); } break;
 		}
 	}
 	
-	private void SetPlayerPosition(F1SimulationEngine.Position _pos) {
+	private void SetPlayerPosition(Position _pos) {
 		role.SetPosition (_pos);
 	}
 	
@@ -116,11 +116,11 @@ public class MoMatchPlayer : MonoBehaviour {
 		condition.MakePixelPerfect();
 	}
 	
-	private void UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE bRYCard) {
-		if (bRYCard == F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_RED || bRYCard == F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_YELLOW2) {
+	private void UpdatePenalty(Constant.CARD_TYPE bRYCard) {
+		if (bRYCard == Constant.CARD_TYPE.CARD_TYPE_RED || bRYCard == Constant.CARD_TYPE.CARD_TYPE_YELLOW2) {
 			penaltyCard.spriteName = "card_red";
 			penaltyCard.gameObject.SetActive(true);
-		} else if (bRYCard == F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_YELLOW) {
+		} else if (bRYCard == Constant.CARD_TYPE.CARD_TYPE_YELLOW) {
 			penaltyCard.spriteName = "card_yellow";
 			penaltyCard.gameObject.SetActive(true);
 		} else {
@@ -129,9 +129,9 @@ public class MoMatchPlayer : MonoBehaviour {
 	}
 	
 	private void UpdatePenalty(bool _redCard, bool _yellowCard) {
-		if (_redCard) UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_RED);
-		else if (_yellowCard) UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_YELLOW);
-		else UpdatePenalty(F1SimulationEngine.Constant.CARD_TYPE.CARD_TYPE_NONE);
+		if (_redCard) UpdatePenalty(Constant.CARD_TYPE.CARD_TYPE_RED);
+		else if (_yellowCard) UpdatePenalty(Constant.CARD_TYPE.CARD_TYPE_YELLOW);
+		else UpdatePenalty(Constant.CARD_TYPE.CARD_TYPE_NONE);
 	}
 	
 	private void UpdateInjury(string spriteName) {

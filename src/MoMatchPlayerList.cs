@@ -22,7 +22,7 @@ public class MoMatchPlayerList : MonoBehaviour {
 		private Dictionary<int, MoMatchPlayer> matchPlayerList = new Dictionary<int, MoMatchPlayer>();
 		private Dictionary<long, MoMatchPlayer> playerSrlList = new Dictionary<long, MoMatchPlayer>( );
 		
-		public void SetPlayerList(Dictionary<long, F1SimulationEngine.CMatchPlayer>.ValueCollection playerCollection, bool _isPve, bool _isEnd) {
+		public void SetPlayerList(Dictionary<long, F1SimulationEngine.CMatchPlayer>.ValueCollection playerCollection, bool _isPve, bool _isEnd = false) {
 			List<CMatchPlayer> playerList = new List<CMatchPlayer>(playerCollection);
 			playerList.Sort ();
 			ClearPlayerList ();

@@ -172,7 +172,7 @@ public class MoMatchResultBrief : LocalStringTableAdapter
 
 	public string PvpString(Lt type, int round, string separator = " - ")
 	{
-		if (type == Lt.LEAGUE_TYPE_NORMAL)
+		if (type == Lt.LEAGUETYPE_NORMAL)
 		{
 			return NormalString(round, separator);
 		}

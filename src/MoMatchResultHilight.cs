@@ -153,7 +153,7 @@ public class MoMatchResultHilight : MonoBehaviour
         awayTeamInfo.Apply(matchRecordd.sAwayTeamRecord);
 
 		//	하이라이트 내용을 지우고
-        highlight.ClearHighlight();
+        this.highlight.ClearHighlight();
 		List<MatchHighlight> highlight = matchRecordd.highlight;
 		if (highlight != null)
 			for (int i = 0; i < highlight.Count; i++)

@@ -168,7 +168,7 @@ public class MoMatchResultReward : MonoBehaviour
             parent.SetActive(true);
 
             TFPermanentData permanentData = Singleton<TFPermanentData>.UniqueInstance;
-            continent.text = permanentData.GetContinent((Constant.CONTIENT_TYPE)_info.SelectedContientId).sContinentName;
+            continent.text = permanentData.GetContinent(_info.SelectedContientId).sContinentName;
 
             {
                 string countryName = permanentData.GetTourCountry(_info.SelectedCountryId).sCountryName;

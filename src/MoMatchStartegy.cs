@@ -303,9 +303,9 @@ public class MoMatchStartegy : MonoBehaviour {
 
                 // Indexes the match squad by serial, so every listed player must exist in that
                 // squad.
-                if(playInfo.Position < PlayerInfo.E_POSITION.SUBSTITUTION && toLineUpMatchTeam.squad[playInfo.nPlayerSrl].m_nPosition >= (byte) PlayerInfo.E_POSITION.SUBSTITUTION) {
+                if(playInfo.Position < Position.SUB_BEGIN && toLineUpMatchTeam.squad[playInfo.nPlayerSrl].m_nPosition >= (byte) Position.SUB_BEGIN) {
                     acceptSwapPlayerCsn.Add(playInfo.nPlayerSrl);
-                }else if(playInfo.Position >= PlayerInfo.E_POSITION.SUBSTITUTION && toLineUpMatchTeam.squad[playInfo.nPlayerSrl].m_nPosition < (byte) PlayerInfo.E_POSITION.SUBSTITUTION) {
+                }else if(playInfo.Position >= Position.SUB_BEGIN && toLineUpMatchTeam.squad[playInfo.nPlayerSrl].m_nPosition < (byte) Position.SUB_BEGIN) {
                     acceptSwapSubCsn.Add(playInfo.nPlayerSrl);
                 }
             }

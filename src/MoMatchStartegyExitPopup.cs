@@ -62,10 +62,10 @@ public class MoMatchStartegyExitPopup : MonoBehaviour {
 
     void _AddInValidStrategyPopup() {
         Util.AddMessageBox(
-            m_nStringIndex: 250104, 
-            m_kTypeFlag:    MessageBox.TYPE.OK, 
-            OkFunc:         null, 
-            CancelFunc:     null, 
-            func:           null);
+            _nStringId:     250104, 
+            _type:          MessageBox.TYPE.OK, 
+            _OkCallBack:    null, 
+            _CancelCallBack: null, 
+            _ActiveCallBack: null);
     }
 }

@@ -22,11 +22,11 @@ public class MoMatchTeamInfoSaveBar : MoTeamInfoSaveBarBase
     void _OnPreCheckAndOk() {
         if(MoMatchStartegy.TeamInfoChanger.IsStratgyAppliable() == false) {
             Util.AddMessageBox(
-                m_nStringIndex: 250104, 
-                m_kTypeFlag:    MessageBox.TYPE.OK, 
-                OkFunc:         null, 
-                CancelFunc:     null, 
-                func:           null);
+                _nStringId:     250104, 
+                _type:          MessageBox.TYPE.OK, 
+                _OkCallBack:    null, 
+                _CancelCallBack: null, 
+                _ActiveCallBack: null);
             return;
         }
 

@@ -93,7 +93,7 @@ public class MoMatchTeamSetter : MonoBehaviour
 		int nPower = 0;
 		foreach (F1SimulationEngine.CMatchPlayer player in team.squad.Values)
 		{
-			if (player.m_nPosition < (byte) PlayerInfo.E_POSITION.SUBSTITUTION)
+			if (player.m_nPosition < (byte) Position.SUB_BEGIN)
 			{
 				nPower += player.m_caVarAttrDisplay.GetStatSum();
 			}

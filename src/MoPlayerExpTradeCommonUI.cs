@@ -80,8 +80,8 @@ public class MoPlayerExpTradeCommonUI : MonoBehaviour
             stepIcons[i].labelNum.color = (isEnable)? Color.white : new Color(90/255f, 110/255f, 150/255f);
         }
 
-        // The Sell step hides the whole button row.
-        if (eStep == PlayerExpTradePopup.PlayerExpTradeStep.Sell) {
+        // The Confirm step hides the whole button row.
+        if (eStep == PlayerExpTradePopup.PlayerExpTradeStep.Confirm) {
             buttonLayout.gameObject.SetActive(false);
         }
         else {

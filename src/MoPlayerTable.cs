@@ -464,7 +464,7 @@ public class MoPlayerTable : LocalStringTableAdapter
             return;
 
         TFRolePenaltyLevel level = Singleton<TFPermanentData>.UniqueInstance.GetRolePenaltyLevel(pi.GetPreferPosition(), pi.Position);
-        if (level == TFRolePenaltyLevel.NONE)
+        if (level == TFRolePenaltyLevel._0)
             return;
 
         Transform t = _squadPlayer.transform;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using F1NetworkData;
 
 public class MoPlayerWidgetRole : MoPlayerWidgetBase
 {

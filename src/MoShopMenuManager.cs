@@ -51,7 +51,7 @@ public class MoShopMenuManager : FiniteStateScene<MoShopMenuManager.State, MoSho
 	{
 		// Masking is hidden before the main screen comes back.
 		_Masking.SetActive(false);
-		MoMainbarSetter.GoMain();
+		MoMainbarSetter.GoMain(null);
 	}
 
 	private void _ConfigureMorePayment()
@@ -127,7 +127,7 @@ public class MoShopMenuManager : FiniteStateScene<MoShopMenuManager.State, MoSho
 			Singleton<UserManager>.UniqueInstance.UserInfo.CSN
 			,MonoSingleton<FacebookController>.UniqueInstance.profile["id"]
 			,MonoSingleton<FFMobileInterface>.UniqueInstance.sUUID);
-        MoWebPopup.Create(Singleton<StringTable>.UniqueInstance.GetString("STR_POPUP_SUBMENU_PAYMENT"), OnPaymentResult, Config.mobileLocalPaymentUrl, str);
+        MoWebPopup.Create(Singleton<StringTable>.UniqueInstance.GetString(StringTable.eSTRID.STR_POPUP_SUBMENU_PAYMENT), OnPaymentResult, Config.mobileLocalPaymentUrl, str);
 	}
 
 	/// <summary>
@@ -182,7 +182,7 @@ public class MoShopMenuManager : FiniteStateScene<MoShopMenuManager.State, MoSho
 			Singleton<UserManager>.UniqueInstance.UserInfo.CSN
 			,MonoSingleton<FacebookController>.UniqueInstance.profile["id"]
 			,MonoSingleton<FFMobileInterface>.UniqueInstance.sUUID);
-       MoWebPopup.Create(Singleton<StringTable>.UniqueInstance.GetString("STR_POPUP_SUBMENU_MOBILECHARGING"), OnPaymentResult, Config.mobileChargingUrl, str);
+       MoWebPopup.Create(Singleton<StringTable>.UniqueInstance.GetString(StringTable.eSTRID.STR_POPUP_SUBMENU_MOBILECHARGING), OnPaymentResult, Config.mobileChargingUrl, str);
 	}
 
 	private void OffMobileChargingEnter()

@@ -709,7 +709,7 @@ public class MoSquadPlayer : MonoBehaviour
 				// level's base. At the top level (no next entry) the bar is full.
 				float amount = 0f;
 				int idx = (int) _category;
-				ushort currentLevel = _info.Level[idx];
+				ushort currentLevel = (ushort)_info.Level[idx];
 				
 				TFPermanentData permanentData = Singleton<TFPermanentData>.UniqueInstance;
 				TFPlayerLevel currentLevelInfo = permanentData.GetPlayerLevelInfo(currentLevel);

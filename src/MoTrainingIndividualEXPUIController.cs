@@ -99,10 +99,10 @@ public class MoTrainingIndividualEXPUIController : MonoBehaviour
 				OnEnterEXPRoomSelect();
 			break;
 
-			// Inside training selection, back leaves to player select only from the Count status.
+			// Inside training selection, back leaves to player select only from the None status.
 			// From SelectTraining it rebuilds the training list, which stays on this screen.
 			case IndividualEXPTrainingState.SelectTraining:
-				if(EXPSelectTrainingMgr.expTrainingStatus == MoIndividualEXPTrainingSelectMgr.EXPTrainingStatus.Count)
+				if(EXPSelectTrainingMgr.expTrainingStatus == MoIndividualEXPTrainingSelectMgr.EXPTrainingStatus.None)
 					OnEnterEXPPlayerSelect();
 				else if(EXPSelectTrainingMgr.expTrainingStatus == MoIndividualEXPTrainingSelectMgr.EXPTrainingStatus.SelectTraining)
 					EXPSelectTrainingMgr.InitEXPTrainingList();

@@ -38,7 +38,7 @@ public class MoTrainingIndividualMainType : MoTrainingMainType
             CFacility myFacility = null;
             // Only ownership of the required sub-facility is checked, not its level, even though
             // the level is what gets displayed.
-            if(Singleton<UserManager>.UniqueInstance.TeamInfo.m_mFacilitySubList[(int)Facility.E_KIND.TRAIN].TryGetValue((int)pair.Value.nLimitStruction, out myFacility) == false) {
+            if(Singleton<UserManager>.UniqueInstance.TeamInfo.m_mFacilitySubList[(int)Constant.FACILITY_SUB_TYPE.FACILITY_SUB_TYPE_TRAINING_CAMP].TryGetValue((int)pair.Value.nLimitStruction, out myFacility) == false) {
               lockState = true;
             }
           }

@@ -151,17 +151,17 @@ public class MoTrainingResultPopup_Result : MonoBehaviour
             int nTargetExp = 0;
 			// nKind is 1-based while ESCORE_CATEGORY is 0-based; an unmatched kind leaves
 			// nTargetExp 0 and the title unchanged.
-			if ( expInfo.nKind-1 == (int)Constant.ESCORE_CATEGORY.ESC_ATTACK )
+			if ( expInfo.nKind-1 == (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK )
             {
 				nTargetExp = expInfo.nAttack;
                 labelIndividualTitle.stringId = 210049;
             }
-			else if (expInfo.nKind - 1 == (int)Constant.ESCORE_CATEGORY.ESC_DEFENSE)
+			else if (expInfo.nKind - 1 == (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_DEFENSE)
 			{
 				nTargetExp = expInfo.nDefense;
                 labelIndividualTitle.stringId = 210050;
             }
-			else if (expInfo.nKind - 1 == (int)Constant.ESCORE_CATEGORY.ESC_PM)
+			else if (expInfo.nKind - 1 == (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_PM)
 			{
 				nTargetExp = expInfo.nPM;
                 labelIndividualTitle.stringId = 210051;

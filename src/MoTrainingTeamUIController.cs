@@ -444,7 +444,7 @@ public class MoTrainingTeamUIController : MonoBehaviour
 
 		/// <summary>
 		/// Rebuilds the report: one team header row, then one row per player with a position below
-		/// POSITION_NONE. Row names are zero-padded indexes such as "000" and "001".
+		/// Position.END. Row names are zero-padded indexes such as "000" and "001".
 		/// </summary>
 		public void Init()
 		{
@@ -472,7 +472,7 @@ public class MoTrainingTeamUIController : MonoBehaviour
 			{
 				PlayerInfo playerInfo = playerList[i];
 
-				if (playerInfo.Position >= Constant.E_POSITION.POSITION_NONE)
+				if (playerInfo.Position >= Position.END)
 				{
 					continue;
 				}

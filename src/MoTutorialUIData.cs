@@ -47,7 +47,7 @@ public class MoTutorialUIData : MonoBehaviour {
         SetDataIcon(tInfo);
         SetDataName(tInfo);
 
-        if (tInfo.eAlign == TutorialData.eALIGN.LEFT)
+        if (tInfo.eAlign == TutorialData.E_ALIGN.LEFT)
         {
             TweenPosition.Begin(objBody, 0.3f, new Vector3(-255f, 0f, -30f));
         }

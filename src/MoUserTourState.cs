@@ -156,6 +156,6 @@ public class MoUserTourState
 		const int allcleared = 4;
 		int diff = uiStageKey - currentStageKeyOfNation;
 		// Below the current key is cleared, equal is the city to play, above is not yet reached.
-		return diff < 0 ? (TOURSTATE)allcleared : diff == 0 ? TOURSTATE.STATE_ACTIVE : TOURSTATE.STATE_UNKOWN;
+		return diff < 0 ? (TOURSTATE)allcleared : diff == 0 ? TOURSTATE.STATE_ACTIVE : TOURSTATE.STATE_LOCK;
 	}
 }

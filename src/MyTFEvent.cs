@@ -62,7 +62,7 @@ public class TFEvent
 
 public class EventRewardItemData
 {
-    public Constant.GIFT_TYPE eType = Constant.GIFT_TYPE.GIFT_TYPE_NONE;
+    public Constant.GIFT_TYPE eType = Constant.GIFT_TYPE.E_GIST_TYPE_NONE;
     public int nItemId = 0;
     public int nCnt = 0;
 }

@@ -29,7 +29,7 @@ public class TFPlayer
 		NUM=5
 	}
 	
-	public F1SimulationEngine.TFPlayerConstAttr caConstAttr = null;
+	public F1SimulationEngine.TFPlayerConstAttr caConstAttr = default(F1SimulationEngine.TFPlayerConstAttr);
 	public F1SimulationEngine.TFPlayerVarAttr caVarAttr = new F1SimulationEngine.TFPlayerVarAttr();
 
 	public TFPlayerRoasterInfo rosterInfo = new TFPlayerRoasterInfo();
@@ -40,7 +40,6 @@ public class TFPlayer
 	/// </summary>
 	public E_PLAYERPACK_GRADE GetPlayerPackGrade()
 	{
-		// Throws if caConstAttr has not been assigned, because it starts out null.
 		if(caConstAttr.nGrade < 1000)
 		{
 			return E_PLAYERPACK_GRADE.FANTASTIC;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Constant;
-using FootballManagerServer;
 
 public class NewsGridManager : MonoBehaviour {
 

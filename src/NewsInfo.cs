@@ -128,9 +128,9 @@ public class NewsInfo
 
     public void DivineNewsData()
     {
-        // Clears tabs 1 through TAB_5; a category value outside that range would index past or
+        // Clears tabs 1 through NEWS_SYMBOL_MANAGEMENT (5); a category value outside that range would index past or
         // into a list that is never cleared.
-        for ( int tabIndex = 1; tabIndex <= (int)NewsScene.TABINDEX.TAB_5; tabIndex++ )
+        for ( int tabIndex = 1; tabIndex <= (int)Constant.NEWS_SYMBOL.NEWS_SYMBOL_MANAGEMENT; tabIndex++ )
         {
             lNewsArray[ tabIndex ].Clear();
         }

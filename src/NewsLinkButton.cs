@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using FootballManagerServer;
 using Constant;
 
 public class NewsLinkButton : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using FootballManagerServer;
 using Constant;
 
 public class NewsSort : MonoBehaviour {

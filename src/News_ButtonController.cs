@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using FootballManagerServer;
 using Constant;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Constant;
-using FootballManagerServer;
 
 public class News_DataSetter : MonoBehaviour {
 

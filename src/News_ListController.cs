@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Constant;
-using FootballManagerServer;
 
 public class News_ListController : MonoBehaviour {
 	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using FootballManagerServer;
 
 public class News_MainPrefab : MonoBehaviour {
 	

@@ -50,4 +50,12 @@ public static class ObjectExtension
             layout.Reposition();
         }
     }
+
+    /// <summary>
+    /// The nearest T on this object or one of its parents, as NGUITools.FindInParents.
+    /// </summary>
+    public static T FindInParents<T>(this GameObject _thisObj) where T : Component
+    {
+        return NGUITools.FindInParents<T>(_thisObj);
+    }
 }

@@ -84,8 +84,8 @@ public class OptionManager
         // Volumes default to 50; language defaults to English and screen to full screen.
         case    option.E_TYPE.BGM:                    return     50;    
         case    option.E_TYPE.EFFECT_SOUND:            return     50;
-        case    option.E_TYPE.SCREEN:                return    (int)ScreenMode.FullScreen;
-        case    option.E_TYPE.LANGUAGE:                return    (int)LANGUAGE_TYPE.ENGLISH;
+        case    option.E_TYPE.SCREEN:                return    (int)option.E_SCREEN_TYPE.FULL;
+        case    option.E_TYPE.LANGUAGE:                return    (int)StringTable.eLanguage.ENG;
         case    option.E_TYPE.NOTIFICATIONS:        return     0;
 
         default:

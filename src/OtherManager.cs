@@ -59,19 +59,12 @@ public class OtherManager : Singleton<OtherManager>
 
 	public void OpenMgrInfoPopup()
 	{
-		GameObject ui = MonoSingleton<UISystem>.UniqueInstance.ShowUIPopup( EUIPopup.PopupOtherManagerInfo );
-		// The popup component sits on the first child of the shown UI object.
-		GameObject up = ui.GetComponent<UITransformParent>().transform.GetChild( 0 ).gameObject;
-		up.GetComponent<LargeHeightPopup>().OpenHeightPopup(1);
-		up.GetComponent<UIPopupOtherManagerInfo>().SetMgrInfo( Singleton<OtherManager>.UniqueInstance.nCSN );
+		MoManagerInfoPopup.instance.Show( Singleton<OtherManager>.UniqueInstance.nCSN );
 	}
 
     public void OpenBotInfoPopup()
     {
-		GameObject ui = MonoSingleton<UISystem>.UniqueInstance.ShowUIPopup( EUIPopup.PopupOtherManagerInfo );
-		Transform up = ui.GetComponent<UITransformParent>().transform.GetChild( 0 );
-		up.GetComponent<LargeHeightPopup>().OpenHeightPopup( 1 );
-		up.GetComponent<UIPopupOtherManagerInfo>().SetBotInfo( Singleton<OtherManager>.UniqueInstance.nCSN );
+		MoBotManagerInfoPopup.instance.Show( Singleton<OtherManager>.UniqueInstance.nCSN );
     }
     
     public void SendOtherInfo(int nCSN)

@@ -6,7 +6,6 @@ using UnityEngine;
 using NetworkModule;
 
 using ArabicSupport;
-using P31RestKit;
 
 /// <summary>
 /// Holds the world-tour selection and progress for one player: selected ids, cleared-stage records,
@@ -489,13 +488,13 @@ public class PVEInfo
     }
 
     /// <summary>
-    /// Relies on the numeric order of StateStageSelect. Stepping onto or past STATE_INIT lands on
+    /// Relies on the numeric order of StateStageSelect. Stepping onto or past STATE_END lands on
     /// STATE_PVE_RETRY instead.
     /// </summary>
     public void TransitionNextState()
     {
         State = State + 1;
-        if (State >= StateStageSelect.STATE_INIT)
+        if (State >= StateStageSelect.STATE_END)
         {
             State = StateStageSelect.STATE_PVE_RETRY;
         }

@@ -118,11 +118,11 @@ public class PVE_Player_UI_Controller : F1GridHelper
 
 		for (byte i = 0; i < PlayerInfoArr.Count; ++i)
 		{
-			// Players at NONE_POS or above are skipped. Any past MAX_TEAM_GAME_PLAYER are logged
+			// Players at STARTING_END or above are skipped. Any past FORMATION_POSITION_CNT are logged
 			// but never shown.
-			if (PlayerInfoArr[i].m_nPosition < (int) Position.NONE_POS)
+			if (PlayerInfoArr[i].m_nPosition < (int) Position.STARTING_END)
 			{
-				if (index < (int) Formation.MAX_TEAM_GAME_PLAYER)
+				if (index < (int) Constant.DEFAULTVALUE.FORMATION_POSITION_CNT)
 				{
 					AddPlayer (index, PlayerInfoArr[i]);
 					index++;
@@ -147,9 +147,9 @@ public class PVE_Player_UI_Controller : F1GridHelper
 	/// </summary>
 	void SetFormationName ()
 	{
-		for (int i = 0; i < (int) Formation.MAX_TEAM_GAME_PLAYER; i++)
+		for (int i = 0; i < (int) Constant.DEFAULTVALUE.FORMATION_POSITION_CNT; i++)
 		{
-			if ((int) PlayerInfoArr[i].m_nPosition < (int) Position.NONE_POS)
+			if ((int) PlayerInfoArr[i].m_nPosition < (int) Position.STARTING_END)
 			{
 				TFPlayer tfPlayer = Singleton<TFPermanentData>.UniqueInstance.GetPlayerInfo (PlayerInfoArr[i].m_nPlayerID);
 				if (tfPlayer == null)
@@ -163,7 +163,7 @@ public class PVE_Player_UI_Controller : F1GridHelper
 				string FName = tfPlayer.caConstAttr.sFirstName;
 				string LName = tfPlayer.caConstAttr.sLastName;				
 				
-				if ((int) PlayerInfoArr[i].m_nPosition == (int) Position.GK_POS)
+				if ((int) PlayerInfoArr[i].m_nPosition == (int) Position.GK)
 				{
 					UILabel uiName = FormationObject[i].transform.FindChild ("Label_Name").gameObject.GetComponent<UILabel> ();
 					uiName.text = LName;
@@ -195,9 +195,9 @@ public class PVE_Player_UI_Controller : F1GridHelper
 					}				
 				}
 				
-				else if ((int) PlayerInfoArr[i].m_nPosition % 5 == 0 || (int) PlayerInfoArr[i].m_nPosition == (int) Position.FWR_POS)
+				else if ((int) PlayerInfoArr[i].m_nPosition % 5 == 0 || (int) PlayerInfoArr[i].m_nPosition == (int) Position.RS)
 				{					
-					// Position % 5 == 0 or FWR_POS marks the right end of a row, so only the left
+					// Position % 5 == 0 or RS marks the right end of a row, so only the left
 					// neighbour (i - 1) is checked.
 					if ((int) PlayerInfoArr[i].m_nPosition == (int) PlayerInfoArr[i - 1].m_nPosition + 1)
 					{
@@ -261,8 +261,8 @@ public class PVE_Player_UI_Controller : F1GridHelper
 		if (mp.nStamina < 0 || mp.nStamina > 100)
 		{
 			// Clamps stamina to 0..100 before it is shown. For example, 130 becomes 100.
-			mp.nStamina = (byte) System.Math.Max (mp.nStamina, 0);
-			mp.nStamina = (byte) System.Math.Min (mp.nStamina, 100);
+			mp.nStamina = (byte) System.Math.Max ((int)mp.nStamina, 0);
+			mp.nStamina = (byte) System.Math.Min ((int)mp.nStamina, 100);
 		}
 
 		GameObject objectItem = (GameObject) GameObject.Instantiate (Resources.Load ("Prefabs/PVE_Player_Prefab"));
@@ -289,7 +289,7 @@ public class PVE_Player_UI_Controller : F1GridHelper
 			if ( mPlayer.m_nPlayerSrl == subs.InPlayerSrl)
 			{
 				mPlayer.m_nPosition = subs.InPostion;
-				mPlayer.m_state = (byte)CMatchPlayer.State.ST_NORMAL;
+				mPlayer.m_state = (byte)CMatchPlayer.State.Normal;
 			}
 
 			if ( mPlayer.m_nPlayerSrl == subs.OutPlayerSrl)
@@ -297,7 +297,7 @@ public class PVE_Player_UI_Controller : F1GridHelper
 				// 31 is above the position limit used in Reposition, so the player who comes off
 				// drops out of the grid.
 				mPlayer.m_nPosition = 31;
-				mPlayer.m_state = (byte)CMatchPlayer.State.ST_NORMAL;
+				mPlayer.m_state = (byte)CMatchPlayer.State.Normal;
 			}
 		}
 		

@@ -243,7 +243,7 @@ public class PacketHandler : Singleton<PacketHandler>
         var eReturn = (VersionDefine.E_VERSION_RESULT)iPacket.Decode1();
         // These three results all lead to the forced update prompt. Both buttons go to the store,
         // so the client never calls OnConnected from here.
-        if(eReturn == VersionDefine.E_VERSION_RESULT.E_INALID_PLATFORM || eReturn == VersionDefine.E_VERSION_RESULT.EC_OK || eReturn == VersionDefine.E_VERSION_RESULT.E_MAJOR_CHANGED)
+        if(eReturn == VersionDefine.E_VERSION_RESULT.E_INALID_PLATFORM || eReturn == VersionDefine.E_VERSION_RESULT.E_INVALID_VERSION || eReturn == VersionDefine.E_VERSION_RESULT.E_MAJOR_CHANGED)
         {
             F1Logger.Logger.Log("Need to update");
             Util.AddMessageBox("Can’t connect to server due to old version of client.\nPlease update your client.", MessageBox.TYPE.OK, OnGoToWeb, OnGoToWeb);
@@ -332,7 +332,7 @@ public class PacketHandler : Singleton<PacketHandler>
             guestUserInfo.DecodeFrom(iPacket);
             F1Logger.Logger.Log(string.Format("[PacketHandler::OnLogin] bRet[{0}] guestUserInfo.nCSN[{1}]", bRet, guestUserInfo.nCSN));   
             MonoSingleton<NetworkManager>.UniqueInstance.CSN = (uint)guestUserInfo.nCSN;
-            GameObject tempObj = Instantiate(Resources.Load("Prefabs/Popup/M_AccountLinkPopup")) as GameObject;
+            GameObject tempObj = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Popup/M_AccountLinkPopup")) as GameObject;
             tempObj.GetComponent<MoAccountLinkPopup>().SetData(guestUserInfo);
         }
         
@@ -486,7 +486,7 @@ public class PacketHandler : Singleton<PacketHandler>
             
             // On failure the create button is turned on again so the user can retry. The scene may
             // have no CreateManager, and then nothing is re-enabled.
-            CreateManager createManager = FindObjectOfType(typeof(CreateManager)) as CreateManager; 
+            CreateManager createManager = UnityEngine.Object.FindObjectOfType(typeof(CreateManager)) as CreateManager; 
             if (createManager != null)
             {
                 createManager.gameObject.SendMessage("CreateButtonActive", true, SendMessageOptions.DontRequireReceiver);
@@ -509,7 +509,7 @@ public class PacketHandler : Singleton<PacketHandler>
 	public void OnDBUser(InPacket iPacket)
 	{
 		F1Logger.Logger.Log("OnDB User Called !!!!!");
-		Login loginManager = FindObjectOfType(typeof(Login)) as Login;
+		Login loginManager = UnityEngine.Object.FindObjectOfType(typeof(Login)) as Login;
 		if( loginManager != null )
 		{
 			loginManager.SetProgress(95);
@@ -586,7 +586,7 @@ public class PacketHandler : Singleton<PacketHandler>
 	/// </summary>
 	private void OnEnterLobby(InPacket iPacket)
 	{
-		Login loginManager = FindObjectOfType(typeof(Login)) as Login;
+		Login loginManager = UnityEngine.Object.FindObjectOfType(typeof(Login)) as Login;
 		if( loginManager != null )
 		{
 			loginManager.SetProgress(100);
@@ -652,7 +652,7 @@ public class PacketHandler : Singleton<PacketHandler>
     {
         F1Logger.Logger.Log("CheckShow - OnExitRoom");
         
-        MatchSceneManager matchManager = FindObjectOfType(typeof(MatchSceneManager)) as MatchSceneManager;
+        MatchSceneManager matchManager = UnityEngine.Object.FindObjectOfType(typeof(MatchSceneManager)) as MatchSceneManager;
 		if( matchManager != null )
 		{
 			matchManager.OnExitMatch();
@@ -676,7 +676,7 @@ public class PacketHandler : Singleton<PacketHandler>
 	
 	public void OnSimulate(InPacket iPacket)
 	{
-		MoMatchScreenManager screenManager = FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
+		MoMatchScreenManager screenManager = UnityEngine.Object.FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
 		if( screenManager != null )
 		{
 			screenManager.DoSimulate(iPacket);
@@ -691,7 +691,7 @@ public class PacketHandler : Singleton<PacketHandler>
 	{
         byte eResult = iPacket.Decode1();
 
-		MoMatchScreenManager screenManager = FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
+		MoMatchScreenManager screenManager = UnityEngine.Object.FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
 		if (screenManager == null)
 		{
 			return;
@@ -710,7 +710,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 	public void OnFailureStrategy(InPacket iPacket)
 	{
-		MoMatchScreenManager screenManager = FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
+		MoMatchScreenManager screenManager = UnityEngine.Object.FindObjectOfType(typeof(MoMatchScreenManager)) as MoMatchScreenManager;
 		if (screenManager == null)
 		{
 			return;
@@ -732,7 +732,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
         userInfo.EnergyRemainDateTime = ServerTimer.GetCooldownDateTime((long)energyRemainSeconds);
 
-        EnergySetter ui = FindObjectOfType(typeof(EnergySetter)) as EnergySetter;
+        EnergySetter ui = UnityEngine.Object.FindObjectOfType(typeof(EnergySetter)) as EnergySetter;
         if (ui)
         {
             ui.Set(true);
@@ -778,7 +778,7 @@ public class PacketHandler : Singleton<PacketHandler>
             {
                 if (Application.loadedLevelName == "TeamManage")
 			    {
-				    SquadPlayerController[] squadControllers = FindObjectsOfType(typeof(SquadPlayerController)) as SquadPlayerController[];
+				    SquadPlayerController[] squadControllers = UnityEngine.Object.FindObjectsOfType(typeof(SquadPlayerController)) as SquadPlayerController[];
 				    for(int i = 0; i < squadControllers.Length; ++i)
 				    {
 					    squadControllers[i].BroadcastMessage("RefreshUI" , SendMessageOptions.DontRequireReceiver );
@@ -790,19 +790,19 @@ public class PacketHandler : Singleton<PacketHandler>
 					if(tempobj != null)
 						tempobj.SendMessage("OnCompletedPlayerUpdate", nPlayerSrl, SendMessageOptions.DontRequireReceiver);
 
-				    IndividualEXPTrainingPlayerMgr expPlayerMgr = FindObjectOfType(typeof(IndividualEXPTrainingPlayerMgr)) as IndividualEXPTrainingPlayerMgr;
+				    IndividualEXPTrainingPlayerMgr expPlayerMgr = UnityEngine.Object.FindObjectOfType(typeof(IndividualEXPTrainingPlayerMgr)) as IndividualEXPTrainingPlayerMgr;
 				    if( expPlayerMgr != null )
 				    {
 					    expPlayerMgr.InitEXPPlayerList();
 				    }
 
-					MoTrainingManager trainingMgr = FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
+					MoTrainingManager trainingMgr = UnityEngine.Object.FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
 					if( trainingMgr != null )
 					{
 						trainingMgr.UpdatePlayerInfo(nPlayerSrl);
 					}
 
-					MoIndividualEXPTrainingPlayerMgr otherPlayerMgr = FindObjectOfType(typeof(MoIndividualEXPTrainingPlayerMgr)) as MoIndividualEXPTrainingPlayerMgr;
+					MoIndividualEXPTrainingPlayerMgr otherPlayerMgr = UnityEngine.Object.FindObjectOfType(typeof(MoIndividualEXPTrainingPlayerMgr)) as MoIndividualEXPTrainingPlayerMgr;
 					if( otherPlayerMgr != null )
 					{
 						otherPlayerMgr.InitEXPPlayerList();
@@ -840,7 +840,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Training")
 		{
-			MoTrainingManager trainMgr = FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
+			MoTrainingManager trainMgr = UnityEngine.Object.FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
 			if(trainMgr != null)
 			{
 				trainMgr.UpdateTeam();
@@ -906,7 +906,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		
 		if(Application.loadedLevelName == "Training")
 		{
-            MoTrainingManager manage = FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
+            MoTrainingManager manage = UnityEngine.Object.FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
             if (manage != null)
             {
                 manage.CreateTrainingResultPopup( TrainingResultPopup.E_TYPE.TEAM, nTrainingId, result, nBonusPercent);
@@ -968,7 +968,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		
 		if(Application.loadedLevelName == "Training")
 		{
-            MoTrainingManager manage = FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
+            MoTrainingManager manage = UnityEngine.Object.FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
             if (manage != null)
             {
                 manage.CreateTrainingResultPopup( TrainingResultPopup.E_TYPE.INDIVIDUAL, nTrainingId, result, nBonusPercent);
@@ -988,7 +988,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		
 		userInfo.Decodefrom(iPacket);
 		
-		UserInfoSetter userInfoSetter = FindObjectOfType(typeof(UserInfoSetter)) as UserInfoSetter; 
+		UserInfoSetter userInfoSetter = UnityEngine.Object.FindObjectOfType(typeof(UserInfoSetter)) as UserInfoSetter; 
 		if(userInfoSetter != null)
         {
             userInfoSetter.UpdateUI();
@@ -1087,7 +1087,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if (Application.loadedLevelName == "Friend")
 		{
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.UpdateRequestUI();
 		}
 	}
@@ -1112,7 +1112,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if (Application.loadedLevelName == "Friend")
 		{	
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.UpdateFriendListInfo(info);
 		}
 
@@ -1184,7 +1184,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		MonoSingleton<BottomNoticeManager>.UniqueInstance.AddRequestItem(outData);
 		if (Application.loadedLevelName == "Friend")
 		{
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.AddRequest(outData);
 		}
 	}
@@ -1205,7 +1205,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if (Application.loadedLevelName == "Friend")
 		{
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.RemoveRequest(nCSN);
 		}
 	}
@@ -1244,7 +1244,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if (Application.loadedLevelName == "Friend")
 		{
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.RemoveStandby(friendInfo.m_nCSN);
 
 			// A positive result means the invite was accepted. The friend is added only while the
@@ -1267,7 +1267,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
         if (Application.loadedLevelName == "Friend")
         {
-            MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+            MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
             ui.AddStandby(inviteInfo);
         }
 
@@ -1283,7 +1283,7 @@ public class PacketHandler : Singleton<PacketHandler>
         Singleton<UserManager>.UniqueInstance.ReceiveInviteFriends.Add(inviteInfo);
 		if (Application.loadedLevelName == "Friend")
         {
-            MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+            MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
             ui.AddStandby(inviteInfo);
         }
     }
@@ -1313,7 +1313,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Friend")
         {
-            MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+            MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.RemoveFriendList((int)nCSN);
 		}
 	}
@@ -1335,7 +1335,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if (Application.loadedLevelName == "Friend")
 		{
-			MoFriendUIController ui = FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
+			MoFriendUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController)) as MoFriendUIController;
 			ui.RemoveFriendList((int)nCSN);
 		}
     }
@@ -1646,7 +1646,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Trade")
 		{
-			MoTradeUIController moTradeController = FindObjectOfType(typeof(MoTradeUIController)) as MoTradeUIController;
+			MoTradeUIController moTradeController = UnityEngine.Object.FindObjectOfType(typeof(MoTradeUIController)) as MoTradeUIController;
 			moTradeController.UpdateScout(true);
 		}
 	}
@@ -1676,7 +1676,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Trade")
 		{
-			ScoutAgent_Setter[] agents = FindObjectsOfType(typeof(ScoutAgent_Setter)) as ScoutAgent_Setter[];
+			ScoutAgent_Setter[] agents = UnityEngine.Object.FindObjectsOfType(typeof(ScoutAgent_Setter)) as ScoutAgent_Setter[];
 			for (int i = 0; i < agents.Length; ++i)
 			{
 				if (agents[i].agentData.nID == nAgentId)
@@ -1699,7 +1699,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		{
 			Util.DeleteLoadingEffect();
 
-            MoTradeUIController moTradeController = FindObjectOfType(typeof(MoTradeUIController)) as MoTradeUIController;
+            MoTradeUIController moTradeController = UnityEngine.Object.FindObjectOfType(typeof(MoTradeUIController)) as MoTradeUIController;
             moTradeController.UpdateScout(false);
 		}
 		else
@@ -1717,7 +1717,7 @@ public class PacketHandler : Singleton<PacketHandler>
 			TeamInfo teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 			teamInfo.m_lAgentPlayerList.Clear();
 
-            MoScoutPlayerUIController moScoutControler = FindObjectOfType(typeof(MoScoutPlayerUIController)) as MoScoutPlayerUIController;
+            MoScoutPlayerUIController moScoutControler = UnityEngine.Object.FindObjectOfType(typeof(MoScoutPlayerUIController)) as MoScoutPlayerUIController;
             if (moScoutControler != null)
             {
                 moScoutControler.SendMessage("UpdateUI", false);
@@ -1751,19 +1751,19 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Facility")
 		{
-			Facility_MainController facility = FindObjectOfType(typeof(Facility_MainController)) as Facility_MainController;
+			Facility_MainController facility = UnityEngine.Object.FindObjectOfType(typeof(Facility_MainController)) as Facility_MainController;
 			if(facility != null)
 			{
 				facility.UpdateUI();
 			}
 			
-			Facility_CenterSetter fc = FindObjectOfType(typeof(Facility_CenterSetter)) as Facility_CenterSetter;
+			Facility_CenterSetter fc = UnityEngine.Object.FindObjectOfType(typeof(Facility_CenterSetter)) as Facility_CenterSetter;
 			if(fc != null)
 			{
 				fc.UpdateUI();
 			}
 
-			Facility_ViewStructContoller fvsc = FindObjectOfType(typeof(Facility_ViewStructContoller)) as Facility_ViewStructContoller;
+			Facility_ViewStructContoller fvsc = UnityEngine.Object.FindObjectOfType(typeof(Facility_ViewStructContoller)) as Facility_ViewStructContoller;
 			if(fvsc != null)
 			{
 				fvsc.UpdateUI();
@@ -1784,13 +1784,13 @@ public class PacketHandler : Singleton<PacketHandler>
 		
 		if(Application.loadedLevelName == "Facility")
 		{
-			Facility_MainController facility = FindObjectOfType(typeof(Facility_MainController)) as Facility_MainController;
+			Facility_MainController facility = UnityEngine.Object.FindObjectOfType(typeof(Facility_MainController)) as Facility_MainController;
 			if(facility != null)
 			{
 				facility.UpdateUI();
 			}
 
-			Facility_CenterSetter fc = FindObjectOfType(typeof(Facility_CenterSetter)) as Facility_CenterSetter;
+			Facility_CenterSetter fc = UnityEngine.Object.FindObjectOfType(typeof(Facility_CenterSetter)) as Facility_CenterSetter;
 			if(fc != null)
 			{
 				fc.UpdateUI();
@@ -1864,7 +1864,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(Application.loadedLevelName == "Main")
 		{
-			News_UI_Controller news = FindObjectOfType(typeof(News_UI_Controller)) as News_UI_Controller;
+			News_UI_Controller news = UnityEngine.Object.FindObjectOfType(typeof(News_UI_Controller)) as News_UI_Controller;
 			if(news != null)
 			{
 				news.InitNewsData();
@@ -2021,7 +2021,7 @@ public class PacketHandler : Singleton<PacketHandler>
     {
         Singleton<UserManager>.UniqueInstance.financeInfo.DecodeFromIncome(iPacket);
 
-        FinanceUIController controller = FindObjectOfType(typeof(FinanceUIController)) as FinanceUIController;
+        FinanceUIController controller = UnityEngine.Object.FindObjectOfType(typeof(FinanceUIController)) as FinanceUIController;
         if (controller != null)
         {
             controller.BroadcastMessage("UpdateUI", SendMessageOptions.DontRequireReceiver);
@@ -2050,7 +2050,7 @@ public class PacketHandler : Singleton<PacketHandler>
             Util.AddMessageBox(Singleton<StringTable>.UniqueInstance.GetString(200063), MessageBox.TYPE.OK_CANCEL, OpenGiftBox);
         }
 
-        MoGiftUIController giftUI = FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
+        MoGiftUIController giftUI = UnityEngine.Object.FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
         if (giftUI != null)
         {
             giftUI.Refresh();
@@ -2059,7 +2059,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
     private void OpenGiftBox()
     {
-        MoGiftUIController giftUI = FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
+        MoGiftUIController giftUI = UnityEngine.Object.FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
         if (giftUI != null)
         {
             giftUI.Refresh();
@@ -2114,12 +2114,12 @@ public class PacketHandler : Singleton<PacketHandler>
             // gift item
             Singleton<UserManager>.UniqueInstance.GiftBoxManager.DeleteGiftItem(giftSrl);
 
-            MoGiftUIController giftUI = FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
+            MoGiftUIController giftUI = UnityEngine.Object.FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
             giftUI.DeleteGiftItem(giftSrl);
         }
         else
         {
-            GiftReceivePopup receivePopup = FindObjectOfType(typeof(GiftReceivePopup)) as GiftReceivePopup;
+            GiftReceivePopup receivePopup = UnityEngine.Object.FindObjectOfType(typeof(GiftReceivePopup)) as GiftReceivePopup;
             if (receivePopup != null)
             {
                 receivePopup.gameObject.SetActive(false);
@@ -2173,14 +2173,14 @@ public class PacketHandler : Singleton<PacketHandler>
             MonoSingleton<BottomNoticeManager>.UniqueInstance.AddGift(giftData);
         }
 
-        GiftPopup_UI_Controller ui = FindObjectOfType(typeof(GiftPopup_UI_Controller)) as GiftPopup_UI_Controller;
+        GiftPopup_UI_Controller ui = UnityEngine.Object.FindObjectOfType(typeof(GiftPopup_UI_Controller)) as GiftPopup_UI_Controller;
         if (ui != null)
         {
             ui.InitGiftPopup();
         }
         Util.UpdateGiftCount();
 
-        MoGiftUIController giftUI = FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
+        MoGiftUIController giftUI = UnityEngine.Object.FindObjectOfType(typeof(MoGiftUIController)) as MoGiftUIController;
         if (giftUI != null)
         {
             giftUI.AddGiftItem(giftData);
@@ -2360,7 +2360,7 @@ public class PacketHandler : Singleton<PacketHandler>
             GameObject go = GameObject.Find("BiddingBtn");
             if(go != null)
             {
-				TradeUIController tradeUI = FindObjectOfType(typeof(TradeUIController)) as TradeUIController;
+				TradeUIController tradeUI = UnityEngine.Object.FindObjectOfType(typeof(TradeUIController)) as TradeUIController;
                 tradeUI.ShowBiddingNotice(go, string.Format("bidding success\n{0:N0}", marketPlayer.m_nCurPrice));
             }
         }
@@ -2563,7 +2563,7 @@ public class PacketHandler : Singleton<PacketHandler>
             list.Add(history);
         }
 
-        MoClubManager moClubManager = FindObjectOfType(typeof(MoClubManager)) as MoClubManager;
+        MoClubManager moClubManager = UnityEngine.Object.FindObjectOfType(typeof(MoClubManager)) as MoClubManager;
         if (moClubManager != null)
         {
             moClubManager.SetClubHistory(list);
@@ -2587,14 +2587,14 @@ public class PacketHandler : Singleton<PacketHandler>
         Singleton<UserManager>.UniqueInstance.UserInfo.nAwayJersey = (int)iPacket.Decode4();
 
         // update jersey popup
-        ClubUIJerseyMyInventory popup = FindObjectOfType(typeof(ClubUIJerseyMyInventory)) as ClubUIJerseyMyInventory;
+        ClubUIJerseyMyInventory popup = UnityEngine.Object.FindObjectOfType(typeof(ClubUIJerseyMyInventory)) as ClubUIJerseyMyInventory;
         if (popup != null)
         {
             popup.BroadcastMessage("UpdateJerseyUI", SendMessageOptions.DontRequireReceiver);
         }
 
         // update jersey slot
-        ClubInventory clubInven = FindObjectOfType(typeof(ClubInventory)) as ClubInventory;
+        ClubInventory clubInven = UnityEngine.Object.FindObjectOfType(typeof(ClubInventory)) as ClubInventory;
         if (clubInven != null)
         {
             clubInven.InitClubInventory();
@@ -2606,13 +2606,13 @@ public class PacketHandler : Singleton<PacketHandler>
             go.GetComponent<UserInfoSetter>().UpdateEmblem();
         }
 
-        MoMainScheduleController scheduleUI = FindObjectOfType(typeof(MoMainScheduleController)) as MoMainScheduleController;
+        MoMainScheduleController scheduleUI = UnityEngine.Object.FindObjectOfType(typeof(MoMainScheduleController)) as MoMainScheduleController;
         if (scheduleUI != null)
         {
             scheduleUI.UpdateScheduleUIMyEmblem();
         }
 
-        MoClubManager moClubManager = FindObjectOfType(typeof(MoClubManager)) as MoClubManager;
+        MoClubManager moClubManager = UnityEngine.Object.FindObjectOfType(typeof(MoClubManager)) as MoClubManager;
         if (moClubManager != null)
         {
             moClubManager.UpdateClubItem();
@@ -2625,7 +2625,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
         if (Application.loadedLevelName == "Main")
         {
-            MoSeasonResultPopupMgr mngr = FindObjectOfType(typeof(MoSeasonResultPopupMgr)) as MoSeasonResultPopupMgr;
+            MoSeasonResultPopupMgr mngr = UnityEngine.Object.FindObjectOfType(typeof(MoSeasonResultPopupMgr)) as MoSeasonResultPopupMgr;
             if (mngr)
                 mngr.DecodeSeasonReward(iPacket);
         }
@@ -2664,13 +2664,13 @@ public class PacketHandler : Singleton<PacketHandler>
 		//건물 활성화 변경된것이 있으면 갱신
 		if(isNeedOnOpenClient_Finance)
 		{
-			FinanceUIController financeUIController = FindObjectOfType(typeof(FinanceUIController)) as FinanceUIController;
+			FinanceUIController financeUIController = UnityEngine.Object.FindObjectOfType(typeof(FinanceUIController)) as FinanceUIController;
 			if (financeUIController != null)
 			{
 				financeUIController.RefreshUI();
 			}
 
-            MoFinanceUIController moFinanceUIController = FindObjectOfType(typeof(MoFinanceUIController)) as MoFinanceUIController;
+            MoFinanceUIController moFinanceUIController = UnityEngine.Object.FindObjectOfType(typeof(MoFinanceUIController)) as MoFinanceUIController;
             if (moFinanceUIController != null)
             {
                 moFinanceUIController.RefreshUI();
@@ -2680,13 +2680,13 @@ public class PacketHandler : Singleton<PacketHandler>
 		//건물 활성화 변경된것이 있으면 갱신
 		if(isNeedOnOpenClient_Shop)
 		{
-			ShopUIController shopUIController = FindObjectOfType(typeof(ShopUIController)) as ShopUIController;
+			ShopUIController shopUIController = UnityEngine.Object.FindObjectOfType(typeof(ShopUIController)) as ShopUIController;
 			if (shopUIController != null)
 			{
 				shopUIController.RefreshUI();
 			}
 
-			MoShopUIController moShopUIController = FindObjectOfType(typeof(MoShopUIController)) as MoShopUIController;
+			MoShopUIController moShopUIController = UnityEngine.Object.FindObjectOfType(typeof(MoShopUIController)) as MoShopUIController;
 			
             if (moShopUIController != null)
             {
@@ -2768,9 +2768,9 @@ public class PacketHandler : Singleton<PacketHandler>
         if (newFreeData.m_eFreeDataId == FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY 
             || newFreeData.m_eFreeDataId == FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY)
         {
-            MoFriendGiftPopup popup = FindObjectOfType<MoFriendGiftPopup>();
+            MoFriendGiftPopup popup = UnityEngine.Object.FindObjectOfType<MoFriendGiftPopup>();
             if (popup != null)
-                DestroyObject(popup.gameObject);
+                UnityEngine.Object.DestroyObject(popup.gameObject);
             Util.EnableInputForNGUI(true);
         }
     }
@@ -2828,7 +2828,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		if(eResultCode == 1 && Application.loadedLevelName == "FriendlyMatch")
 		{
-			MoFriendlyMatchUIController ui = FindObjectOfType(typeof(MoFriendlyMatchUIController)) as MoFriendlyMatchUIController;
+			MoFriendlyMatchUIController ui = UnityEngine.Object.FindObjectOfType(typeof(MoFriendlyMatchUIController)) as MoFriendlyMatchUIController;
 			if(ui != null)
 			{
 				ui.Reset();
@@ -2880,7 +2880,7 @@ public class PacketHandler : Singleton<PacketHandler>
 										
 					if( Application.loadedLevelName == "Training" )
 					{
-						MoTrainingManager moTrainingManager = FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
+						MoTrainingManager moTrainingManager = UnityEngine.Object.FindObjectOfType(typeof(MoTrainingManager)) as MoTrainingManager;
 
                         if (moTrainingManager != null)
                         {
@@ -2941,7 +2941,7 @@ public class PacketHandler : Singleton<PacketHandler>
                     TeamInfo teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
                     teamInfo.DecodeFromUpdateIndividualEXPTraining(iPacket);
 
-                    MoIndividualEXPTrainingRoomMgr mgr = FindObjectOfType(typeof(MoIndividualEXPTrainingRoomMgr)) as MoIndividualEXPTrainingRoomMgr;
+                    MoIndividualEXPTrainingRoomMgr mgr = UnityEngine.Object.FindObjectOfType(typeof(MoIndividualEXPTrainingRoomMgr)) as MoIndividualEXPTrainingRoomMgr;
                     if (mgr != null)
                     {
                         mgr.CreateRoom();
@@ -2988,7 +2988,7 @@ public class PacketHandler : Singleton<PacketHandler>
 		{
 			case ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_SUCCESS:
 				{
-					MoIndividualEXPTrainingRoomMgr mgr = FindObjectOfType(typeof(MoIndividualEXPTrainingRoomMgr)) as MoIndividualEXPTrainingRoomMgr;
+					MoIndividualEXPTrainingRoomMgr mgr = UnityEngine.Object.FindObjectOfType(typeof(MoIndividualEXPTrainingRoomMgr)) as MoIndividualEXPTrainingRoomMgr;
 					if (mgr != null)
 					{
 						mgr.CreateRoom();
@@ -3046,13 +3046,13 @@ public class PacketHandler : Singleton<PacketHandler>
 		Singleton<ShopManager>.UniqueInstance.DecodeFrom(iPacket);
     
         // Refresh UI shop package
-        ShopUIController controller = FindObjectOfType(typeof(ShopUIController)) as ShopUIController;
+        ShopUIController controller = UnityEngine.Object.FindObjectOfType(typeof(ShopUIController)) as ShopUIController;
 		if (controller != null)
 		{
 		    controller.RefreshUI();
 		}
 
-        MoShopUIController moController = FindObjectOfType(typeof(MoShopUIController)) as MoShopUIController;
+        MoShopUIController moController = UnityEngine.Object.FindObjectOfType(typeof(MoShopUIController)) as MoShopUIController;
         if (moController != null)
         {
             moController.RefreshUI();
@@ -3071,10 +3071,10 @@ public class PacketHandler : Singleton<PacketHandler>
 			// name is copied into every league entry where the user is home or away.
 			case ErrorCode.E_TYPE.RECYCLE_WRONG_PLAYERS:
 				{
-					ChangeClubName s = FindObjectOfType(typeof(ChangeClubName)) as ChangeClubName;
+					ChangeClubName s = UnityEngine.Object.FindObjectOfType(typeof(ChangeClubName)) as ChangeClubName;
 					if (s != null)
 					{
-						DestroyObject(s.gameObject);
+						UnityEngine.Object.DestroyObject(s.gameObject);
 					}
 					
                     //update for league schedule
@@ -3093,19 +3093,19 @@ public class PacketHandler : Singleton<PacketHandler>
                         }
                     }
 
-                    MoMainMenuTopUI manageInfo = FindObjectOfType(typeof(MoMainMenuTopUI)) as MoMainMenuTopUI;
+                    MoMainMenuTopUI manageInfo = UnityEngine.Object.FindObjectOfType(typeof(MoMainMenuTopUI)) as MoMainMenuTopUI;
                     if (manageInfo != null)
                     {
                         manageInfo.SendMessage("UpdateClubName", SendMessageOptions.DontRequireReceiver);
                     }
 
-                    MoClubInformation moInfo = FindObjectOfType(typeof(MoClubInformation)) as MoClubInformation;
+                    MoClubInformation moInfo = UnityEngine.Object.FindObjectOfType(typeof(MoClubInformation)) as MoClubInformation;
                     if (moInfo != null)
                     {
                         moInfo.SendMessage("UpdateClubName", SendMessageOptions.DontRequireReceiver);
                     }
 
-                    MoMainScheduleController moScheduleCtrl = FindObjectOfType(typeof(MoMainScheduleController)) as MoMainScheduleController;
+                    MoMainScheduleController moScheduleCtrl = UnityEngine.Object.FindObjectOfType(typeof(MoMainScheduleController)) as MoMainScheduleController;
                     if (moScheduleCtrl != null)
                     {
                         moScheduleCtrl.InitScheduleUI();
@@ -3174,25 +3174,25 @@ public class PacketHandler : Singleton<PacketHandler>
 						}
 					}
 
-                    MoChangeNationalityPopup popup = FindObjectOfType(typeof(MoChangeNationalityPopup)) as MoChangeNationalityPopup;
+                    MoChangeNationalityPopup popup = UnityEngine.Object.FindObjectOfType(typeof(MoChangeNationalityPopup)) as MoChangeNationalityPopup;
                     if (popup != null)
                     {
-                        DestroyObject(popup.gameObject);
+                        UnityEngine.Object.DestroyObject(popup.gameObject);
                     }
 
-					MoMainMenuTopUI manageInfo = FindObjectOfType(typeof(MoMainMenuTopUI)) as MoMainMenuTopUI;
+					MoMainMenuTopUI manageInfo = UnityEngine.Object.FindObjectOfType(typeof(MoMainMenuTopUI)) as MoMainMenuTopUI;
 					if (manageInfo != null)
 					{
                         manageInfo.SendMessage("UpdateNational", SendMessageOptions.DontRequireReceiver);
 					}
 
-					MoClubInformation moInfo = FindObjectOfType(typeof(MoClubInformation)) as MoClubInformation;
+					MoClubInformation moInfo = UnityEngine.Object.FindObjectOfType(typeof(MoClubInformation)) as MoClubInformation;
 					if (moInfo != null)
 					{
                         moInfo.SendMessage("UpdateNational", SendMessageOptions.DontRequireReceiver);
 					}
 
-					MoPvPCreateSchedule createSchedulePopup = FindObjectOfType(typeof(MoPvPCreateSchedule)) as MoPvPCreateSchedule;
+					MoPvPCreateSchedule createSchedulePopup = UnityEngine.Object.FindObjectOfType(typeof(MoPvPCreateSchedule)) as MoPvPCreateSchedule;
 					if (createSchedulePopup != null && createSchedulePopup.nowPvPType == MoPvPScheduleManager.PvPType.MySchedule)
 					{
 						createSchedulePopup.AddSchedule(MoPvPScheduleManager.PvPType.MySchedule);
@@ -3302,7 +3302,7 @@ public class PacketHandler : Singleton<PacketHandler>
                 
                 Singleton<ShopManager>.UniqueInstance.m_mPackageInfo.Add(nPackageItemID, resultList);
 
-                MoShopUIBuyPopupPackage moController = FindObjectOfType(typeof(MoShopUIBuyPopupPackage)) as MoShopUIBuyPopupPackage;
+                MoShopUIBuyPopupPackage moController = UnityEngine.Object.FindObjectOfType(typeof(MoShopUIBuyPopupPackage)) as MoShopUIBuyPopupPackage;
                 if (moController != null)
                 {
                     moController.OnItemListComplete();

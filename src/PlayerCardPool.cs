@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 using F1Logger;
-using com.SELNELIX;
 using Constant;
 using UnityEngine;
 
@@ -235,13 +233,13 @@ public class PlayerCardManager : Singleton<PlayerCardManager> {
         if (ePos == Position.GK)
             return (int)PlayerCardPosition.GK;
 
-        if (ePos >= Position.CB && ePos <= Position.SUBST5)
+        if (ePos >= Position.DEFENDER_BEGIN && ePos < Position.DEFENDER_END)
             return (int)PlayerCardPosition.DF;
 
-        if (ePos >= Position.CM && ePos <= Position.SUBST20)
+        if (ePos >= Position.MIDFIEDLER_BEGIN && ePos < Position.MIDFIEDER_END)
             return (int)PlayerCardPosition.MF;
 
-        if (ePos >= Position.LF && ePos <= Position.FW3)
+        if (ePos >= Position.FORWARD_BEGIN && ePos < Position.FORWARD_END)
             return (int)PlayerCardPosition.ST;
 
         return (int)PlayerCardPosition.NONE;

@@ -22,7 +22,7 @@ public class PlayerFootUI : MonoBehaviour
 	/// Sprite names come from whichever atlas naming is present. Array index order is right, left,
 	/// both, cast from Foot.
 	/// </summary>
-	public void Set(Foot _foot, bool _big)
+	public void Set(Foot _foot, bool _big = false)
 	{
 		string[] spriteArr = new string[3];
 		// An atlas with "foot_left" supports the "_big" variants; the "icon_" set has no size

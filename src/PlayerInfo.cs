@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using P31UI;
 using F1SimulationEngine;
-using FootballOnlineGlobal;
 
 public class PlayerInfo : IComparable<PlayerInfo>
 {
@@ -395,17 +393,17 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		if (height < caConstAttr.nWeight - 10)
 		{
 			int stringid = 200044;
-			return Singleton<P31UI.StringTable>.UniqueInstance.GetString(stringid);
+			return Singleton<StringTable>.UniqueInstance.GetString(stringid);
 		}
 		else if (height > caConstAttr.nWeight + 10)
 		{
 			int stringid = 200045;
-			return Singleton<P31UI.StringTable>.UniqueInstance.GetString(stringid);
+			return Singleton<StringTable>.UniqueInstance.GetString(stringid);
 		}
 		else
 		{
 			int stringid = 200046;
-			return Singleton<P31UI.StringTable>.UniqueInstance.GetString(stringid);
+			return Singleton<StringTable>.UniqueInstance.GetString(stringid);
 		}
 	}
 	
@@ -642,7 +640,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 				packet.Encode1((byte)nUpStatus[i]);
 			}
 		}
-		MonoSingleton<P31UI.NetworkManager>.UniqueInstance.SendPacket(packet , Protocol.EINTERCLIENT.NUM_IC);
+		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(packet , Protocol.EINTERCLIENT.NUM_IC);
 
 	}
 
@@ -658,7 +656,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 
 	public bool IsBestTeam()
 	{
-		return Position < Position.SAVE_3;
+		return Position < Position.STARTING_END;
 	}
 
 	public int GetStatSum()
@@ -838,7 +836,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 	{
 		byte card = GetCardState(eType);
 		
-		return (card == (byte)Constant.ECARD_STATE.RED_CARD_ONE_MATCH || card == (byte)Constant.ECARD_STATE.RED_CARD_ALL_MATCH);
+		return (card == (byte)Constant.CARD_TYPE.CARD_TYPE_YELLOW2 || card == (byte)Constant.CARD_TYPE.CARD_TYPE_RED);
 	}
 
 	private Constant.ESCORE_CATEGORY GetLevelTypeByScoreType(Constant.PVAIDX _idx)
@@ -965,7 +963,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		get
 		{
 			Position currentPosition = this.Position;
-			return (currentPosition < Position.SAVE_3) && (Singleton<TFPermanentData>.UniqueInstance.GetRolePenaltyLevel(GetPreferPosition(), this.Position) != TFRolePenaltyLevel._0);
+			return (currentPosition < Position.STARTING_END) && (Singleton<TFPermanentData>.UniqueInstance.GetRolePenaltyLevel(GetPreferPosition(), this.Position) != TFRolePenaltyLevel._0);
 		}
 	}
 

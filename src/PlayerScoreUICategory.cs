@@ -41,7 +41,7 @@ public class PlayerScoreUICategory : MonoBehaviour
             scoreDetailObj.transform.localScale = Vector3.one;
 
             // Category k covers the indices k*6 through k*6+5 when there are 6 per category.
-            scoreDetailObj.GetComponent<PlayerScoreUIDetail>().SetData((Constant.PVAIDX)(index + (int)(Constant.PVAIDX.PLAYER_SCORE_NUM / (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_NUM) * (int)_eType), _player);
+            scoreDetailObj.GetComponent<PlayerScoreUIDetail>().SetData((Constant.PVAIDX)(index + ((int)Constant.PVAIDX.PLAYER_SCORE_NUM / (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_NUM) * (int)_eType), _player);
         }
 
         grid.Reposition();

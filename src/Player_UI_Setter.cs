@@ -102,7 +102,7 @@ public class Player_UI_Setter : MonoBehaviour {
 		Util.CreatePlayerInfoPopup();
 		var pip = (PlayerInformationController)(FindObjectOfType(typeof(PlayerInformationController)));
 		if (pip != null) {
-			pip.UpdateUI(pInfo);
+			pip.UpdateUI(pInfo, true, true, true, false);
 			pip.objectFrom = this.gameObject;
 		}
 	}

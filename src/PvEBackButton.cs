@@ -23,7 +23,7 @@ public class PvEBackButton : MonoBehaviour
 		// Leaving is ignored while the mode is idle. An all-star visit re-enters the tour and
 		// clears its id; otherwise the state steps back to the tour. Either way the Tour scene is
 		// then loaded.
-		if( PveInfo.State != TFPVE.TFPVESTATE.IDLE)
+		if( PveInfo.State != StateStageSelect.STATE_NONE)
 		{
 			if( PveInfo.nAllStarStageID != 0 )
 			{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using F1Net;
 
 public class PvEDifficultBar : MonoBehaviour
 {

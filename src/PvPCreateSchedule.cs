@@ -54,7 +54,7 @@ public class PvPCreateSchedule : MonoBehaviour {
                           , friendLeagueInfo.m_lLeagueCup
                           , friendLeagueInfo.m_lFriendlyMatch);
         }
-        else if (nType == (int)Constant.PVP_RECEIVE_TYPE.RECEIVE_TYPE_OTHER_TEAM)
+        else if (nType == (int)Constant.PVP_RECEIVE_TYPE.RECEIVE_TYPE_OTHER)
         {
             FriendLeagueInfo friendLeagueInfo = Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo;
             SetTypeSchedule(friendLeagueInfo.m_lLeagueNormal

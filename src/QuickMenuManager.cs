@@ -2,6 +2,14 @@ using UnityEngine;
 
 
 public class QuickMenuManager : MonoSingleton<QuickMenuManager> {
+
+	// nQuickTradeScene values, set by MoPlayerInfoSellPlayer.
+	public enum QuickMenu
+	{
+		NONE = 0,
+		AUCTION = 1,
+		TRADE = 2,
+	}
 	
 	public int nQuickTradeScene;
 	public PlayerInfo pQuickPlayerInfo;

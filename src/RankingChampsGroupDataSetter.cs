@@ -71,7 +71,7 @@ public class RankingChampsGroupDataSetter : UnityEngine.MonoBehaviour
         this.CountrySprite.SendMessage("SetTooltipData", (int) UserInfo.nCountry, UnityEngine.SendMessageOptions.DontRequireReceiver);
         this.EmblemSprite.spriteName = string.Format("emblem{0}_ss",
             Singleton<ShopManager>.UniqueInstance
-                .GetJerseyIconName(ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, UserInfo.nTeamEmblem));
+                .GetJerseyIconName(ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM, (int)UserInfo.nTeamEmblem));
         this.nCSN = UserInfo.nCSN;
         // Only the player's own team is tinted yellow, and nothing here sets the colour back, so a
         // reused row keeps the yellow once set.

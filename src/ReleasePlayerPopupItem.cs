@@ -47,7 +47,7 @@ public class ReleasePlayerPopupItem : MonoBehaviour
 	
 		status.SetData( _playerInfo );
 		
-		if( _playerInfo.ePlayerLock == ePlayerLock.None )
+		if( _playerInfo.ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE )
 		{
 			buttonRelease.isEnabled = true;
 			objectBlack.SetActive( false );

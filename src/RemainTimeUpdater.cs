@@ -28,7 +28,7 @@ public class RemainTimeUpdater : MonoBehaviour
 		expireTime = new System.DateTime();
 	}
 	
-	public void SetExpireTime(System.DateTime _time, OnTimeExpired _onExpired)
+	public void SetExpireTime(System.DateTime _time, OnTimeExpired _onExpired = null)
 	{
 		StopCoroutine("UpdateRemainTime");
 		expireTime		= _time;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Utility;
 
 /// <summary>
 /// Shows one side of a league match: team and user names, emblem, flag and the opponent's

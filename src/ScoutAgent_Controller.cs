@@ -40,7 +40,7 @@ public class ScoutAgent_Controller : MonoBehaviour
         {
             // Event-type agents are listed only while their event is active. The active-event list
             // fetched above is not used in this check.
-            if (pair.Value.bEnable == (int)Constant.ActiveType.eCurrentEvent && pair.Value.IsEvent() == false)
+            if (pair.Value.bEnable == (int)TFAgent.E_ENABLE.FREE_ONLY && pair.Value.IsEvent() == false)
                 continue;
 
             AddAgent(pair.Value);
@@ -53,7 +53,7 @@ public class ScoutAgent_Controller : MonoBehaviour
     public void AddAgent(TFAgent pInfo)
     {
         // 비활성화
-        if(pInfo.bEnable == (int)Constant.ActiveType.eNoneUse)
+        if(pInfo.bEnable == (int)TFAgent.E_ENABLE.NONE)
             return;
         
         // -- make & alloc

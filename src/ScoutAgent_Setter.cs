@@ -178,7 +178,7 @@ public class ScoutAgent_Setter : MonoBehaviour {
     /// </summary>
     void OnSendAgentStart()
     {
-        NetworkModule.OutPacket pkt = new NetworkModule.OutPacket((ushort)Protocol.ECLIENTINTER.CI_AgentStart);
+        NetworkModule.OutPacket pkt = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_AgentStart);
 
         pkt.Encode4(agentData.nID);
 
@@ -205,7 +205,7 @@ public class ScoutAgent_Setter : MonoBehaviour {
 
     void OnSendAgentResetCool()
     {
-        NetworkModule.OutPacket pkt = new NetworkModule.OutPacket((ushort)Protocol.ECLIENTINTER.CI_AgentCooldownReset);
+        NetworkModule.OutPacket pkt = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_AgentCooldownReset);
 
         pkt.Encode4(agentData.nID);
 

@@ -4,6 +4,15 @@ using System.Collections.Generic;
 
 public class ShopManager : Singleton<ShopManager>
 {
+    // Item ids shown for currency rewards, the same ids MoGiftReceivePopup uses.
+    public enum eCash
+    {
+        eCash_Ruby = 80004,
+        eCash_Coin = 90003,
+        eCash_FP = -3000,
+        eCash_Energy = 70006,
+    }
+
     public ShopUIController.E_TAB_TYPE_DETAIL eSelectTab;
     public FirstTimeTopUpState eFirstTimeTopUp;
 

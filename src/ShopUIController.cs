@@ -120,11 +120,11 @@ public class ShopUIController : MonoBehaviour
 	/// </summary>
 	private void OnRefreshCountLimitedItemResult(NetworkModule.InPacket iPacket)
 	{
-		int nItemCount = iPacket.Decode4();
+		int nItemCount = (int)iPacket.Decode4();
 		for (int i=0; i<nItemCount; i++)
 		{
-			int nItemId = iPacket.Decode4();
-			int nLimitedRemainCount = iPacket.Decode4();
+			int nItemId = (int)iPacket.Decode4();
+			int nLimitedRemainCount = (int)iPacket.Decode4();
 			
 			ItemInfo itemInfo = ShopManager.UniqueInstance.GetItemInfo(nItemId);
 			if (itemInfo != null)

@@ -670,7 +670,7 @@ public class SquadFormationInfo : MonoBehaviour {
 				Position ePosition = tInfo.GetPositionByPlayerSrl(tInfo.m_lPlayerList[(int)i].nPlayerSrl);
 				// Goalkeepers have no tendency; a click on one changes nothing and also skips
 				// TurnOffAllObject.
-				if(ePosition == Position.POSITION_INDEX_GOALKEEPER)
+				if(ePosition == Position.GK)
 				{
 					return;	
 				}
@@ -790,7 +790,7 @@ public class SquadFormationInfo : MonoBehaviour {
 		}
 		else {
 			// Moving the goalkeeper into an empty slot is refused.
-			if (fromPlayerInfo.Position == Position.POSITION_INDEX_GOALKEEPER && toPlayerInfo == null)
+			if (fromPlayerInfo.Position == Position.GK && toPlayerInfo == null)
 			{
 				Util.AddMessageBox("can't Move Goalkeeper", MessageBox.TYPE.OK);
 				return;

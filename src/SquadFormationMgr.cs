@@ -303,7 +303,7 @@ public class SquadFormationMgr : MonoBehaviour
 		}
 
 		TFRolePenaltyLevel penaltyLevel = Singleton<TFPermanentData>.UniqueInstance.GetRolePenaltyLevel(formationInfo.playerInfo.GetPreferPosition(), formationInfo.playerInfo.Position);
-		if (penaltyLevel == TFRolePenaltyLevel.None) {
+		if (penaltyLevel == TFRolePenaltyLevel._0) {
 			return;
 		}
 

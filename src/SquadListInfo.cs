@@ -204,7 +204,7 @@ public class SquadListInfo : MonoBehaviour
     {
         // Only positions outside the autosub range notify the list parent. Substitutes leave the
         // auto-sub locks as they are.
-        if ( (int)playerInfo.Position < (int)Position.AUTOSUB_IN_1 || (int)playerInfo.Position > (int)Position.AUTOSUB_MAX )
+        if ( (int)playerInfo.Position < (int)Position.AUTOSUB_IN_1 || (int)playerInfo.Position > (int)Position.SUB7 )
             this.transform.parent.parent.parent.SendMessage("CheckAutosubCantMove", bIsOn);
     }
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Shows the focus-passing order, which is order slot 2, with five levels on a five-step slider,

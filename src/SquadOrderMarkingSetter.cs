@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Marking is order slot 6, with two levels: 0 is level 1 and 1 is level 2.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Passing is order slot 5, with three levels at 0, 0.5 and 1.

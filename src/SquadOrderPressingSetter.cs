@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Shows the pressing order, order slot 3, with four levels, along with the formation markers and a

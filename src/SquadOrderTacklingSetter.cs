@@ -1,5 +1,5 @@
 using UnityEngine;
-using Sound;
+using static Sound;
 
 /// <summary>
 /// Tackling is order slot 4, with four levels on a four-step slider, using the same mapping as

@@ -345,14 +345,14 @@ public class SquadPlayer_UI_Controller : MonoBehaviour {
 		}
 		
 		// 리스트 첫 세팅시에만 구분선 입력해준다.
-		if( pi.IsFriendStar == false && (int)pi.Position < (int)Define.POSITION.FIRE_WING && bFirstDelimeter == false)
+		if( pi.IsFriendStar == false && (int)pi.Position < (int)Position.RES && bFirstDelimeter == false)
 		{
 			InsertDelimeter(Singleton<StringTable>.UniqueInstance.GetString(30048), 0);
 			bFirstDelimeter = true;
 		}		
-		else if( pi.IsFriendStar == false && (int)pi.Position >= (int)Define.POSITION.FIRE_WING && bResDelimeter == false)
+		else if( pi.IsFriendStar == false && (int)pi.Position >= (int)Position.RES && bResDelimeter == false)
 		{
-			InsertDelimeter(Singleton<StringTable>.UniqueInstance.GetString(30049), (int)Define.POSITION.FIRE_WING);
+			InsertDelimeter(Singleton<StringTable>.UniqueInstance.GetString(30049), (int)Position.RES);
 			bResDelimeter = true;
 		}
 

@@ -28,6 +28,48 @@ public class StringTable : Singleton<StringTable>
 		END = 17,
 	}
 
+	// Month names for PvPStringYearMonth, which keeps the id in a ushort: January 60101 to December 60112.
+	public enum eStrCommon
+	{
+		Common_Text_January = 60101,
+		Common_Text_February,
+		Common_Text_March,
+		Common_Text_April,
+		Common_Text_May,
+		Common_Text_June,
+		Common_Text_July,
+		Common_Text_August,
+		Common_Text_September,
+		Common_Text_October,
+		Common_Text_November,
+		Common_Text_December,
+	}
+
+	// Individual EXP training result messages. The callers negate the value and read that string,
+	// the key Util.AddMessageBox(ErrorCode.E_TYPE) reads for the same code.
+	public static class eSTRID
+	{
+		public const int ERRORCODE_12400_1400 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NO_PLAYER;
+		public const int ERRORCODE_12400_1401 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_INCORRECT_TRAININGID;
+		public const int ERRORCODE_12400_1402 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_INCORRECT_PLAYER_STATUS;
+		public const int ERRORCODE_12400_1403 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_COOLTIME_LIMIT;
+		public const int ERRORCODE_12400_1404 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NO_TRAINING_ROOM;
+		public const int ERRORCODE_12400_1405 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_POINT;
+		public const int ERRORCODE_12400_1406 = (int)ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH;
+		public const int ERRORCODE_12400_1500 = (int)ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_NO_COOLTIME;
+		public const int ERRORCODE_12400_1501 = (int)ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_INCORRECT_ROOMID;
+		public const int ERRORCODE_12400_1502 = (int)ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_INCORRECT_TRAINING_ID;
+		public const int ERRORCODE_12400_1503 = (int)ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_DB_UPDATE_FAIL;
+		public const int ERRORCODE_12400_1504 = (int)ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH;
+		public const int ERRORCODE_12400_1600 = (int)ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_DUPLICATE;
+		public const int ERRORCODE_12400_1601 = (int)ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_INCORRECT_ROOMID;
+		public const int ERRORCODE_12400_1602 = (int)ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_DB_INSERT_FAIL;
+		public const int ERRORCODE_12400_1603 = (int)ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH;
+		// Titles of the shop's web payment popups.
+		public const int STR_POPUP_SUBMENU_PAYMENT = 60201;
+		public const int STR_POPUP_SUBMENU_MOBILECHARGING = 60202;
+	}
+
 	public eLanguage curLanguage = eLanguage.ENG_TDP;
     public eLanguage downloadingLanguage = eLanguage.END;
 	private Dictionary<eLanguage, Dictionary<int, string>> m_mTranslationTable = new Dictionary<eLanguage, Dictionary<int, string>>();

@@ -1,5 +1,12 @@
 public class TFAgent
 {
+	// bEnable values: 0 hides the agent, FREE_ONLY lists it only while its event runs.
+	public enum E_ENABLE : byte
+	{
+		NONE = 0,
+		FREE_ONLY = 2,
+	}
+
 	public int nID;
 	public byte bEnable;
 	public int nNameStringID;

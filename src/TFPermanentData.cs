@@ -841,7 +841,7 @@ public class TFPermanentData : Singleton<TFPermanentData> {
                 // An empty base id column falls back to the player's own id.
                 temp.rosterInfo.playerBaseID = GetInt32FromString(columns[nColumIndex++], temp.caConstAttr.nPlayerID);
                 temp.rosterInfo.rosterType = (TFPlayerRoasterInfo.E_ROSTER_TYPE)GetInt16FromString(columns[nColumIndex++], 0);
-                temp.rosterInfo.rosterValid = (TFPlayerRoasterInfo.E_ROSTER_VALID)GetInt16FromString(columns[nColumIndex++], (short)TFPlayerRoasterInfo.E_ROSTER_VALID.ON);
+                temp.rosterInfo.rosterValid = (TFPlayerRoasterInfo.E_ROSTER_VALID)GetInt16FromString(columns[nColumIndex++], (short)TFPlayerRoasterInfo.E_ROSTER_VALID.E_ROSTER_USE);
 
                 try {
                     // A duplicate id throws here, before the card manager hears about the player,
@@ -2988,7 +2988,13 @@ public class TFPermanentData : Singleton<TFPermanentData> {
         Score,
         PreferredPos,
         PreferredFoot,
-        End
+        End,
+
+        Country = Nation,
+        Position = PreferredPos,
+        Leg = PreferredFoot,
+        Foot = PreferredFoot,
+        Max = End - 1,                  // the last filter
     }
 
     public enum PlayerSearchConst

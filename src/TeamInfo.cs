@@ -1262,7 +1262,7 @@ public class TeamInfo
 		int nPreviewLevel = 0; //현재 시설 레벨
 		// A null dictionary with a level-1 target passes this block. The foreach below then
 		// throws, so a full update is needed first.
-		var kStadiumDic = m_mFacilityStadiumList[pData.nStadiumType]; // 종류에 맞는 시설
+		var kStadiumDic = m_mFacilityStadiumList[(int)pData.nStadiumType]; // 종류에 맞는 시설
 		if(kStadiumDic == null || kStadiumDic.Count == 0)
 		{
 			if(pData.bFacilityLevel != 1)
@@ -1299,7 +1299,7 @@ public class TeamInfo
 			{
 				return false;
 			}
-			var kLimitDic = m_mFacilityStadiumList[pLimitData.nStadiumType];
+			var kLimitDic = m_mFacilityStadiumList[(int)pLimitData.nStadiumType];
 			//필요건이 없다면
 			if(kLimitDic == null || !kLimitDic.ContainsKey(pData.nLimitFacilityID))
 			{
@@ -1329,7 +1329,7 @@ public class TeamInfo
 		}
 
 		int nPreviewLevel = 0; //현재 시설 레벨
-		var kSubDic = m_mFacilitySubList[pData.nSubType]; // 종류에 맞는 시설
+		var kSubDic = m_mFacilitySubList[(int)pData.nSubType]; // 종류에 맞는 시설
 		if(kSubDic == null || kSubDic.Count == 0)
 		{
 			if(pData.bFacilityLevel != 1)
@@ -1413,7 +1413,7 @@ public class TeamInfo
 		}
 
 		int nPreviewLevel = 0; //현재 시설 레벨
-		var kSubDic = m_mFacilitySubList[pData.nSubType]; // 종류에 맞는 시설
+		var kSubDic = m_mFacilitySubList[(int)pData.nSubType]; // 종류에 맞는 시설
 		if(kSubDic == null || kSubDic.Count == 0)
 		{
 			if(pData.bFacilityLevel != 1)
@@ -2266,7 +2266,7 @@ public class TeamInfo
 				continue;
 			}
 
-			if(tfAgent.bEnable == (byte)Agent.CHALLENGEABLE.EVENT_OPEN)
+			if(tfAgent.bEnable == (byte)TFAgent.E_ENABLE.FREE_ONLY)
 			{
 				if(Singleton<TFEventManager>.UniqueInstance.IsActiveEventOpenClientSceneID(Constant.EventOpenClientScene.Agent, tfAgent.nID))
 				{

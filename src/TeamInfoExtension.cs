@@ -19,7 +19,7 @@ public static class TeamInfoExtension
 
 		List<PlayerInfo> playerList = teamInfo.m_lPlayerList;
 		// Capacity is eleven; the loop below fills it up to that count and no further.
-		List<PlayerInfo> sortedBest11 = new List<PlayerInfo>((int)DEFAULTVALUE.BEST_ELEVEN_COUNT);
+		List<PlayerInfo> sortedBest11 = new List<PlayerInfo>((int)Constant.DEFAULTVALUE.BEST_ELEVEN_COUNT);
 
 		// Sorts the team's own list in place, so the order of m_lPlayerList changes for every
 		// later reader.
@@ -42,14 +42,14 @@ public static class TeamInfoExtension
 			else
 			{
 				sortedBest11.Add(playerInfo);
-				if (sortedBest11.Count >= (int)DEFAULTVALUE.BEST_ELEVEN_COUNT)
+				if (sortedBest11.Count >= (int)Constant.DEFAULTVALUE.BEST_ELEVEN_COUNT)
 					break;
 			}
 		}
 
 		// With fewer than eleven valid players nothing is assigned and the formation stays
 		// unchanged.
-		if (sortedBest11.Count != (int)DEFAULTVALUE.BEST_ELEVEN_COUNT)
+		if (sortedBest11.Count != (int)Constant.DEFAULTVALUE.BEST_ELEVEN_COUNT)
 		{
 			F1Logger.Logger.LogError("sortedBest11.Count != (int)DEFAULTVALUE.BEST_ELEVEN_COUNT");
 			return;

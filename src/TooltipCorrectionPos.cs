@@ -92,7 +92,7 @@ public class TooltipCorrectionPos : MonoBehaviour
 	/// Each side is moved by whole fMargin steps until it is back inside its limit; the shifts from
 	/// opposite sides add up. nRectType is not read.
 	/// </summary>
-	public void CheckIntersectRect(int nRectType, float fCorrectX = 0f, float fCorrectY = 0f)
+	public void CheckIntersectRect(int nRectType = 0, float fCorrectX = 0f, float fCorrectY = 0f)
 	{
 		float num = this.CheckValue(this.fLimitLeftValue, this.fnowLeftValue, true);
 		float num2 = this.CheckValue(this.fLimitTopValue, this.fnowTopValue, false);

@@ -107,8 +107,8 @@ public class TooltipLeagueInfo : MonoBehaviour
 			minute.ToString("D2")
 		});
 		// homeUser and awayUser are read without a null check and must be set.
-		byte nTeamEmblem = league.homeUser.nTeamEmblem;
-		byte nTeamEmblem2 = league.awayUser.nTeamEmblem;
+		uint nTeamEmblem = league.homeUser.nTeamEmblem;
+		uint nTeamEmblem2 = league.awayUser.nTeamEmblem;
 		SmallEmblemUi.Build(this.HomeEmblem, (int)nTeamEmblem, null);
 		SmallEmblemUi.Build(this.AwayEmblem, (int)nTeamEmblem2, null);
 		if (this.correctionPos)

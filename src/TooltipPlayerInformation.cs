@@ -68,7 +68,7 @@ public class TooltipPlayerInformation : TooltipStatus
         {
             labelCondition.stringId = nStringID;
         }
-        spriteCondition.SetSpriteImg((int)pInfo.bCondition);
+        spriteCondition.SetSpriteImg(pInfo.bCondition);
         // Status rows are filled last and they position the tooltip themselves.
         SetTooltipStatus(pInfo);
     }

@@ -113,7 +113,7 @@ public class TooltipStatusSetter : MonoBehaviour
         TFPermanentData tfpd = Singleton<TFPermanentData>.UniqueInstance;
         int penalty = tfpd.GetRolePenalty(preferPos, position);
         TFRolePenaltyLevel penaltyType = tfpd.GetRolePenaltyLevel(preferPos, position);
-        if (penaltyType != TFRolePenaltyLevel.Null) {
+        if (penaltyType != TFRolePenaltyLevel._0) {
             // Indexed by the penalty level cast to int, so the level values must run 1 to 3; index
             // 0 has no sprite.
             string[] markSprites = 

@@ -194,7 +194,7 @@ public class TradeScout_BuyPopupSetter : MonoBehaviour
 
         if (bIsScout == true)
         {
-            NetworkModule.OutPacket pkt = new NetworkModule.OutPacket((ushort)Protocol.ECLIENTINTER.CI_AgentGetPlayer);
+            NetworkModule.OutPacket pkt = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_AgentGetPlayer);
 
             // Scouting sends the player serial as 8 bytes; youth purchase sends the player ID
             // instead.
@@ -204,7 +204,7 @@ public class TradeScout_BuyPopupSetter : MonoBehaviour
         }
         else
         {
-            NetworkModule.OutPacket pkt = new NetworkModule.OutPacket((ushort)Protocol.ECLIENTINTER.CI_BuyYouthPlayer);
+            NetworkModule.OutPacket pkt = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_BuyYouthPlayer);
 
             pkt.Encode8(pInfo.nPlayerID);
 

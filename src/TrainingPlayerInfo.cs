@@ -516,7 +516,7 @@ public class TrainingPlayerInfo : MonoBehaviour {
 				}
 				else 
 				{
-					bool isSwitchAnimation =  MonoSingleton<Squad_SwitchAnimation>.UniqueInstance.SetData(this.gameObject, objectFromGo, OnSwitchProcessStart, null);
+					bool isSwitchAnimation =  MonoSingleton<Squad_SwitchAnimation>.UniqueInstance.SetData(this.gameObject, objectFromGo, OnSwitchProcessStart, null, playerInfo.nPlayerSrl, lTargetSrl);
 					// When the animation cannot start, the list is restored straight away.
 					// Otherwise OnSwitchProcessStart restores it when the animation calls back.
 					if (!isSwitchAnimation) {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using F1NetworkExtension;
 
 /// <summary>
 /// Builds the squad list for training. It adds a header row before the first player and before the

@@ -1,7 +1,5 @@
 using System.Text;
 using UnityEngine;
-using P31RestKit;
-using F1NetworkExtension;
 using Protocol;
 
 using F1SimulationEngine;

@@ -84,7 +84,7 @@ public class TrainingResultPopup : MonoBehaviour
 			MonoSingleton<SoundManager>.UniqueInstance.PlayEffect(Sound.E_AUDIOCLIP_TYPE.UI_GoodJob_Popup);
 		}
 		// Separate if rather than else-if; with distinct levels at most one sound still plays.
-		if (eLevel == TrainingResult.E_LEVEL.SUCCESS) {
+		if (eLevel == TrainingResult.E_LEVEL.NORMAL) {
 			MonoSingleton<SoundManager>.UniqueInstance.PlayEffect(Sound.E_AUDIOCLIP_TYPE.UI_Success_Popup); 
 		}
 	}

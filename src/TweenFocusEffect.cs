@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameDataEnum;
 
 public class TweenFocusEffect : MonoBehaviour {
 	Vector3 originalPos;

@@ -459,7 +459,7 @@ public class UserInfo : BaseManagerInfo
 			return 1f;
 		}
 
-		float fNeedExp = (_nExp - fInfo_Before.nAccExp);
+		float fNeedExp = (_nExp - (long)fInfo_Before.nAccExp);
 
 		// Progress within the level, e.g. with 1200 accumulated exp at level start, 1500 current
 		// and 600 needed, (1500-1200)/600 = 0.5.

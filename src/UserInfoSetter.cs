@@ -1,6 +1,4 @@
 using UnityEngine;
-using Utility;
-using Welmeza;
 using F1Logger;
 using NetworkModule;
 

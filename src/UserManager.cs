@@ -216,7 +216,7 @@ public class UserManager : Singleton<UserManager>
 	// 해당 Object를 가지고 있는지에 대한 여부
 	public bool HasJersey(int nJerseyId)
 	{
-		List<int> MyJerseyList = freeDataManager.GetMyJerseyList();
+		List<int> MyJerseyList = freeDataManager.GetMyJerseyList(true);
 		return MyJerseyList.Contains(nJerseyId);
 	}
 	public bool HasEmblem(int nEmblemId)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using F1SDK.F1Data;
 
 /// <summary>
 /// Static helpers shared across scenes; every member is static and most look up scene objects by
@@ -494,7 +493,7 @@ public class Util
         _child.localRotation = localRotation;
     }
 
-    public static void ShortenLabelText(UILabel _label, string _text, string _replacingPostfix)
+    public static void ShortenLabelText(UILabel _label, string _text, string _replacingPostfix = "...")
     {
         if (string.IsNullOrEmpty(_text)) { _label.text = string.Empty; return; }
 
@@ -739,6 +738,18 @@ public class Util
                 spriteList[i].color = _color;
             }
         }
+    }
+
+    // _type values for SetScoreLabelColor: 2 for one category's sum, 3 for the sum of all attributes.
+    public static class ScoreGrade
+    {
+        public const int SubStatScore = 2;
+        public const int PpScore = 3;
+    }
+
+    public static class ScoreType
+    {
+        public const int FACILITY = 3;
     }
 
     public static void SetScoreLabelColor(int _type, ref UILabel _label, int _nData)

@@ -3,7 +3,6 @@ using System;
 using NetworkModule;
 using Protocol;
 using System.Collections.Generic;
-using F1Structure;
 using System.Security.Cryptography;
 
 /// <summary>

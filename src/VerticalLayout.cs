@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TableInfo;
 
 [ExecuteInEditMode]
 public class VerticalLayout : LayoutBase

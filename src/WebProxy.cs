@@ -1,6 +1,4 @@
 using UnityEngine;
-using F1Network;
-using Json;
 using System.Diagnostics;
 
 /// <summary>

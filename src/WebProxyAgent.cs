@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Json;
 using F1Logger;
 
 /// <summary>

@@ -74,6 +74,12 @@ public partial class GiftData : IComparable<GiftData>
         DecodeFromTime(iPacket, ref date);
     }
 
+    // Times come in InPacket.DecodeDateTime's layout, changed to local time.
+    static void DecodeFromTime(NetworkModule.InPacket iPacket, ref DateTime time)
+    {
+        time = iPacket.DecodeDateTime(true);
+    }
+
     public int CompareTo(GiftData other)
     {
         // Negated, so Sort puts the highest serial first.

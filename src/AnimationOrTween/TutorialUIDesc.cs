@@ -131,7 +131,8 @@ public enum HIGHLIGHT {
 	INJURY_LIGHT,
 	ASSIST,
     SHOOTOUT_GOAL,
-    SHOOTOUT_NO_GOAL
+    SHOOTOUT_NO_GOAL,
+	LINE,	// a separator row in the highlight list
 };
 
 public interface IDispatcher
@@ -294,6 +295,22 @@ public enum Position
 	RES_BEGIN			= RES,
     STARTING_BEGIN      = BEGIN,
     STARTING_END        = SUB1,
+
+    // Names the formation code uses for the same slots.
+    GOALKEEPER          = GK,
+    POS_START           = GK,
+    CB1                 = LCB,
+    CB2                 = RCB,
+    DM                  = CDM,
+    AM                  = CAM,
+    LW                  = LAM,
+    ST1                 = ST,
+    RW                  = RAM,
+    MAX_FORMATION_POS   = STARTING_END,
+    EMPTY_SUB           = SUB_BEGIN,
+    AUTOSUB_IN_1        = SUB1,
+    EMPTY_RESERVE       = SUB_OUT,   // first slot past the bench
+    POS_COUNT           = SUB_OUT,   // formation entries hold GK..SUB7
 };
 
 public enum PositionCategory
@@ -367,7 +384,11 @@ public enum TOURSTATE
 	STATE_LOCK,
 	STATE_NEXTPOSSIBLE,
 	STATE_ALLMATCH_POSSIBLE,
-	STATE_CLEAR
+	STATE_CLEAR,
+	STATE_NONE,
+
+	STATE_ACTIVE = STATE_NOW,	// the stage to play now
+	STATE_NEXT = STATE_NOW,
 };
 
 /// <summary>
@@ -484,6 +505,7 @@ namespace Constant
 
 	public enum CARD_TYPE
 	{
+		CARD_TYPE_NONE					= 0,
 		CARD_TYPE_YELLOW				= 1,
 		CARD_TYPE_YELLOW2 				= 2,
 		CARD_TYPE_RED					= 3,
@@ -693,6 +715,10 @@ namespace Constant
 		/// ESCORE_CATEGORY_MAX = 3 is the number of categories.
 		/// </summary>
 		ESCORE_CATEGORY_MAX				= 3,
+		ESCORE_CATEGORY_NUM				= ESCORE_CATEGORY_MAX,
+		ESCORE_COUNT					= ESCORE_CATEGORY_MAX,
+		ECATEGORY_END					= ESCORE_CATEGORY_MAX,
+		MAX								= ESCORE_CATEGORY_MAX,
 	}
 	
 	public enum E_ACCOUNT_TYPE

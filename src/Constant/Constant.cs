@@ -75,6 +75,14 @@ namespace Constant
         //사실 위에 0~2부분은 아래 있는 티켓 부분이므로 위에 LEAGUETYPE_CNT 총합은, 실상 뜻하지 않는 값이 들어간다.
         //바꾸면 게임 에러가 나서 일단 놔둠.
         LEAGUETYPE_TICKET_CNT = 4,                              //티켓 갯수.
+
+        LEAGUETYPE_LEAGUE = LEAGUETYPE_NORMAL,
+        LEAGUETYPE_WEEK = LEAGUETYPE_NORMAL,                    // the weekly league
+        NULL = -1,
+        // Friend schedule packets (FriendLeagueInfo) send 100 + the type for a type with no schedule.
+        LEAGUETYPE_NO_LEAGUE = 100,
+        LEAGUETYPE_NO_CUP = 101,
+        LEAGUETYPE_NO_CHAMPS = 102,
     };
 
     public enum PVE_GAUGECOLOR
@@ -153,6 +161,7 @@ namespace Constant
         INDIVIDUAL_TRAINING_KIND_COACH = 1,                                                //코치형.
         INDIVIDUAL_TRAINING_KIND_TECHNICAL = 2,                                                //테크니컬.
         INDIVIDUAL_TRAINING_KIND_LABORATORY = 3,                                               //연구소.
+        EXP = INDIVIDUAL_TRAINING_KIND_COACH,                                                  // the kind the menu opens; the others show as coming soon
 
         END = 4
     };
@@ -266,7 +275,16 @@ namespace Constant
         PVA_OFFTHEBALL = 16,					                                    //원래 PVA_OFFTHEBALL = 16
         PVA_DECISION = 17,                                                          //판단력
 
-        NUM_PVA
+        NUM_PVA,
+
+        // Last attribute of each category (offense 0-5, defense 6-11, PM 12-17), the bounds the
+        // category loops run to; PVA_MARK and PVA_POSITIOING are not PVA_MARKING and PVA_POSITIONING.
+        PVA_POWER = PVA_TECHNIQUE,
+        PVA_MARK = PVA_HANDLING,
+        PVA_POSITIOING = PVA_DECISION,
+        PVA_END = NUM_PVA,
+        PVAIDX_END = NUM_PVA,
+        PLAYER_SCORE_NUM = NUM_PVA,
     };
 
     public enum FATIGUE

@@ -1,5 +1,4 @@
 using NetworkModule;
-using P31RestKit;
 using System;
 using UnityEngine;
 

@@ -492,6 +492,7 @@ namespace F1SimulationEngine
 			Pending_In,
 			Pending_Out,
 			Prev_RedCard,
+			Injury,
 		}
 
 		public int					m_nCSN;

@@ -191,7 +191,7 @@ namespace F1SimulationEngine
         {
             switch( _eType )
             {
-                case Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_OFFENSE:
+                case Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK:
                     {
                         return GetOffenseStatSum();
                     }

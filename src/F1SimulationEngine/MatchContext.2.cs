@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace F1SimulationEngine {
     [Serializable]
-    public class MatchContext {
+    public partial class MatchContext {
         public Dictionary<long, Card> mYellowCardMap;
         public Dictionary<long, Card> mRedCardMap;
         public Dictionary<long, Injury> mInjuryMap;
@@ -107,10 +107,10 @@ namespace F1SimulationEngine {
         /// injury days.
         /// </summary>
         public bool IsReasonableSubPlayer(CMatchPlayer pPlayer) {
-            if (pPlayer.m_state == (byte)playerState.injury)
+            if (pPlayer.m_state == (byte)CMatchPlayer.State.Injury)
                 return false;
             // Positions below SUB are starting slots, so such players cannot come on.
-            if (pPlayer.m_nPosition < (byte)Constant.Position.SUB)
+            if (pPlayer.m_nPosition < (byte)Position.SUB_BEGIN)
                 return false;
             if (pPlayer.InjuryDays > 0)
                 return false;
@@ -123,9 +123,9 @@ namespace F1SimulationEngine {
         /// no injury record.
         /// </summary>
         public bool IsReasonablePlayer(CMatchPlayer pPlayer) {
-            if (pPlayer.m_state == (byte)playerState.injury)
+            if (pPlayer.m_state == (byte)CMatchPlayer.State.Injury)
                 return false;
-            if (pPlayer.m_nPosition >= (byte)Constant.Position.SUB)
+            if (pPlayer.m_nPosition >= (byte)Position.SUB_BEGIN)
                 return false;
             if (HasRedCard(pPlayer))
                 return false;

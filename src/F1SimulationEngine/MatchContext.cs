@@ -7,20 +7,17 @@ namespace F1SimulationEngine
     /// and playerB (fills {1}); a null player or a player ID of 0 leaves that placeholder in the
     /// text.
     /// </summary>
-    [Serializable]
-    public class MatchContext
+    public partial class MatchContext
     {
         public float FirstHalfTime;
         public uint FirstHalfTimeAdd;
         public uint match_id_for_log;
-        public CMatchPlayer playerA;
         public CMatchPlayer playerAAssist;
         public CMatchPlayer playerAF1;
         public CMatchPlayer playerAF2;
         public CMatchPlayer playerAFoul;
         public CMatchPlayer playerAGoalKeeper;
         public CMatchPlayer playerAInjured;
-        public CMatchPlayer playerB;
         public CMatchPlayer playerBAssist;
         public CMatchPlayer playerBF1;
         public CMatchPlayer playerBF2;

@@ -1,8 +1,6 @@
 namespace Facebook
 {
-	using FB;
-
-	public class IOSFacebookLoader : CompiledFacebookLoader
+	public class IOSFacebookLoader : FB.CompiledFacebookLoader
 	{
 		/// <summary>
 		/// Supplies the iOS implementation through the component factory.

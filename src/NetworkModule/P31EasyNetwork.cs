@@ -1,4 +1,3 @@
-using ServerProtocol;
 namespace NetworkModule
 {
 	/// <summary>

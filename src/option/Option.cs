@@ -12,6 +12,7 @@ namespace option
 		LANGUAGE,
 		NOTIFICATIONS,			/// 어떤 메세지 타입들을 보낼 것인지
 		NUM,
+		MAX = NUM,
 	}
 
 	// 화면 타입 - FullScreen and Window

@@ -1,0 +1,103 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Friend action buttons at the bottom of the manager-info popup, for the manager being viewed
+/// (OtherManager.nCSN). A friend gets gift, ask-item and friendly-match; anyone else gets
+/// add-friend until an invite has been sent; the player's own profile gets none. The packet
+/// handlers refresh the shown buttons through the static UpdateUI calls.
+/// </summary>
+public class MoManagerInfoBottomButtons : MonoBehaviour
+{
+	public GameObject goAddFriend;
+	public GameObject goGift;
+	public GameObject goAskFriend;
+	public GameObject goFriendlyMatch;
+
+	static MoManagerInfoBottomButtons current = null;
+
+	bool bInActive = false;
+
+	void Awake()
+	{
+		current = this;
+	}
+
+	void OnDestroy()
+	{
+		if (current == this)
+			current = null;
+	}
+
+	/// <summary>
+	/// Called after a friend's info (cooldowns) changed.
+	/// </summary>
+	public static void UpdateUI()
+	{
+		Refresh();
+	}
+
+	/// <summary>
+	/// Called after an invite was sent, so add-friend disappears for that manager.
+	/// </summary>
+	public static void UpdateUI_InviteResult()
+	{
+		Refresh();
+	}
+
+	static void Refresh()
+	{
+		if (current == null || !current.gameObject.activeInHierarchy || current.bInActive)
+			return;
+
+		int nCSN = Singleton<OtherManager>.UniqueInstance.nCSN;
+		current.SetManagerInfoButtons(Singleton<UserManager>.UniqueInstance.FindMyFriendList(nCSN));
+	}
+
+	public void SetManagerInfoButtons(bool isFriend)
+	{
+		bInActive = false;
+		int nCSN = Singleton<OtherManager>.UniqueInstance.nCSN;
+		UserManager userMgr = Singleton<UserManager>.UniqueInstance;
+
+		if (isFriend && userMgr.FindMyFriendList(nCSN))
+		{
+			DateTime now = ServerTimer.Now;
+			FriendInfo friendInfo = userMgr.FindFriend(nCSN);
+
+			goAddFriend.SetActive(false);
+			goGift.SetActive(true);
+			goAskFriend.SetActive(true);
+			// Visible during the cooldowns but not pressable.
+			goGift.GetComponent<UIImageButton>().isEnabled = !(friendInfo.m_sendGiftCoolDateTime > now);
+			goAskFriend.GetComponent<UIImageButton>().isEnabled = !(friendInfo.m_requestItemCoolDateTime > now || friendInfo.m_friendSendGiftCoolDateTime > now);
+			goFriendlyMatch.SetActive(Util.IsEnableFriendlyMatchInTeammanaged());
+		}
+		else
+		{
+			bool bAlreadyInvited = false;
+			for (int i = 0; i < userMgr.SendInviteFriends.Count; i++)
+			{
+				if (userMgr.SendInviteFriends[i].m_nCSN == nCSN)
+					bAlreadyInvited = true;
+			}
+
+			goAddFriend.SetActive(!bAlreadyInvited);
+			goGift.SetActive(false);
+			goAskFriend.SetActive(false);
+			goFriendlyMatch.SetActive(false);
+		}
+	}
+
+	/// <summary>
+	/// The player's own profile: no friend actions.
+	/// </summary>
+	public void SetInActiveButtons()
+	{
+		bInActive = true;
+		goAddFriend.SetActive(false);
+		goGift.SetActive(false);
+		goAskFriend.SetActive(false);
+		goFriendlyMatch.SetActive(false);
+	}
+}

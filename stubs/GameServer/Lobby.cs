@@ -1,0 +1,176 @@
+// Stand-in of the game server: the replies to what the client asks on entering the lobby and on
+// its timers (news, friends, gifts, trophies, market lists, season reward, league info, day change,
+// stamina, keep-alive, options, end of tutorial), computed from the account state.
+using System;
+using NetworkModule;
+using Protocol;
+
+namespace GameServer
+{
+    static class Lobby
+    {
+        /// <summary>CI_RequestNewsList(u64 lastSerial, u8 type) → IC_NewsList(type, u32 n=0): no news.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_RequestNewsList)]
+        static void OnRequestNewsList(Session s, InPacket p)
+        {
+            p.Decode8();
+            byte type = p.Decode1();
+            s.Send(EINTERCLIENT.IC_NewsList, o => { o.Encode1(type); o.Encode4(0); });
+        }
+
+        /// <summary>CI_FriendInfoRequest → IC_FriendInfoResult(u32 n=0): no friends.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_FriendInfoRequest)]
+        static void OnFriendInfoRequest(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_FriendInfoResult, o => o.Encode4(0));
+        }
+
+        /// <summary>CI_RequestItemToFriendList → IC_RequestItemToFriendListResult(u32 n=0).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_RequestItemToFriendList)]
+        static void OnRequestItemToFriendList(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_RequestItemToFriendListResult, o => o.Encode4(0));
+        }
+
+        /// <summary>CI_InviteFriendListRequest → IC_InviteFriendListResult(sent n=0, received n=0).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_InviteFriendListRequest)]
+        static void OnInviteFriendListRequest(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_InviteFriendListResult, o => { o.Encode4(0); o.Encode4(0); });
+        }
+
+        /// <summary>
+        /// CI_InviteFacebookFriendRequest(u32 n, n×str fbId): the friends who play; none of them
+        /// is a club here, so nothing changes and nothing is answered.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_InviteFacebookFriendRequest)]
+        static void OnInviteFacebookFriendRequest(Session s, InPacket p)
+        {
+            uint n = p.Decode4();
+            for (uint i = 0; i < n; i++) p.DecodeStr();
+        }
+
+        /// <summary>
+        /// CI_UpdateGift(u8 checkBuyCash, u8 checkRedeem) → IC_NewUpdateGift(bought, redeemed,
+        /// u32 total, u16 n). Nothing is ever paid or redeemed here, so both flags are 0 and the
+        /// gift box is empty.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_UpdateGift)]
+        static void OnUpdateGift(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_NewUpdateGift, o =>
+            {
+                o.EncodeBoolean(false);
+                o.EncodeBoolean(false);
+                o.Encode4(0);
+                o.Encode2((ushort)0);
+            });
+        }
+
+        /// <summary>CI_TrophyList → IC_NewTrophyListResult(league n=0, cup n=0, super n=0).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_TrophyList)]
+        static void OnTrophyList(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_NewTrophyListResult, o => { o.Encode4(0); o.Encode4(0); o.Encode4(0); });
+        }
+
+        /// <summary>
+        /// CI_MarketWeeklyPrice(u32 marketType, u32 n, n×u32 playerId) → IC_MarketWeeklyPrice(type,
+        /// u32 n=0): no sales this week, so no weekly price for any of them.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_MarketWeeklyPrice)]
+        static void OnMarketWeeklyPrice(Session s, InPacket p)
+        {
+            uint type = p.Decode4();
+            s.Send(EINTERCLIENT.IC_MarketWeeklyPrice, o => { o.Encode4(type); o.Encode4(0); });
+        }
+
+        /// <summary>CI_MarketMySellList(u32 type) → IC_MarketMySellList(success, type, n=0).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_MarketMySellList)]
+        static void OnMarketMySellList(Session s, InPacket p)
+        {
+            uint type = p.Decode4();
+            s.Send(EINTERCLIENT.IC_MarketMySellList, o => { o.Encode4((uint)ErrorCode.E_TYPE.MARKET_ERROR_CODE_BEGIN); o.Encode4(type); o.Encode4(0); });
+        }
+
+        /// <summary>CI_MarketMyBidList(u32 type) → IC_MarketMyBidList(success, type, n=0).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_MarketMyBidList)]
+        static void OnMarketMyBidList(Session s, InPacket p)
+        {
+            uint type = p.Decode4();
+            s.Send(EINTERCLIENT.IC_MarketMyBidList, o => { o.Encode4((uint)ErrorCode.E_TYPE.MARKET_ERROR_CODE_BEGIN); o.Encode4(type); o.Encode4(0); });
+        }
+
+        /// <summary>CI_SeasonRewardPopupRequest(u32 csn) → IC_SeasonReward(u32 n=0): no season has ended.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_SeasonRewardPopupRequest)]
+        static void OnSeasonRewardPopupRequest(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_SeasonReward, o => o.Encode4(0));
+        }
+
+        /// <summary>CI_LeagueInfo → IC_LeagueInfo(u32 leagueId, u8 type, u8 0): the club plays in no league.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_LeagueInfo)]
+        static void OnLeagueInfo(Session s, InPacket p)
+        {
+            uint league = s.Account != null ? s.Account.LeagueId : 0;
+            s.Send(EINTERCLIENT.IC_LeagueInfo, o => { o.Encode4(league); o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL); o.Encode1(0); });
+        }
+
+        /// <summary>CI_CheckChangedDate → IC_CheckChangedDate(1): the new day is taken.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_CheckChangedDate)]
+        static void OnCheckChangedDate(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_CheckChangedDate, o => o.Encode1(1));
+        }
+
+        /// <summary>
+        /// CI_UpdateStamina → the stamina time moves to now: IC_Update_Manager (the user info with
+        /// it), then IC_UpdateStamina(1), after which the client waits three hours from that time.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_UpdateStamina)]
+        static void OnUpdateStamina(Session s, InPacket p)
+        {
+            var a = s.Account;
+            if (a == null) { s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(0)); return; }
+            a.StaminaUpdated = DateTime.UtcNow;
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+            s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(1));
+        }
+
+        /// <summary>CI_AliveAck(u32 code): the answer to IC_AliveReq.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_AliveAck)]
+        [Handles(Side.Login, ECLIENTINTER.CI_AliveAck)]
+        static void OnAliveAck(Session s, InPacket p)
+        {
+            uint code = p.Decode4();
+            if (code != s.LastAliveCode)
+                s.Server.Log(string.Format("[{0}] alive ack {1}, expected {2}", s.Side, code, s.LastAliveCode));
+        }
+
+        /// <summary>CI_UpdateOption(u32 n, n×(u32 type, u32 value)): kept with the account and sent back in IC_DBUser.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_UpdateOption)]
+        static void OnUpdateOption(Session s, InPacket p)
+        {
+            uint n = p.Decode4();
+            for (uint i = 0; i < n; i++)
+            {
+                int type = (int)p.Decode4();
+                int value = (int)p.Decode4();
+                if (s.Account != null) s.Account.Options[type] = value;
+            }
+            s.Server.Accounts.Save();
+        }
+
+        /// <summary>CI_EndTutorial(u32 skipped) → the club has finished the tutorial: IC_UpdateFreeData(TUTORIAL_MOBILE, 1).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_EndTutorial)]
+        static void OnEndTutorial(Session s, InPacket p)
+        {
+            p.Decode4();
+            if (s.Account == null) return;
+            s.Account.TutorialDone = true;
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => LoginFlow.FreeDataEntry(o, FreeData.E_ID.TUTORIAL_MOBILE, 1));
+        }
+    }
+}
