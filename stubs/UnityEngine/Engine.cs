@@ -11,7 +11,7 @@ namespace UnityEngine
     internal static class Engine
     {
         const BindingFlags InstanceAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        internal const int MaxBlankDepth = 3;
+        internal const int MaxBlankDepth = 5;
         internal const int BlankArrayLength = 5;
 
         static readonly List<GameObject> s_Scene = new List<GameObject>();
@@ -577,9 +577,11 @@ namespace UnityEngine
                 else if (ft.IsArray && ft.GetArrayRank() == 1 && IsWireable(ft.GetElementType()))
                 {
                     Type et = ft.GetElementType();
-                    if (f.GetValue(c) is Array old && old.Length > 0 || Array.IndexOf(chain, et) >= 0) continue;
-                    Array a = Array.CreateInstance(et, BlankArrayLength);
-                    for (int i = 0; i < a.Length; i++) a.SetValue(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain), i);
+                    if (Array.IndexOf(chain, et) >= 0) continue;
+                    Array a = f.GetValue(c) as Array;
+                    if (a == null || a.Length == 0) a = Array.CreateInstance(et, BlankArrayLength);
+                    for (int i = 0; i < a.Length; i++)
+                        if (IsNullValue(a.GetValue(i))) a.SetValue(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain), i);
                     f.SetValue(c, a);
                 }
             }
@@ -984,6 +986,43 @@ namespace UnityEngine
                 roots.Add(go);
                 AddComponent(go, t, true);
             }
+            foreach (GameObject go in roots) go.m_Hold = false;
+            foreach (GameObject go in roots) Refresh(go);
+        }
+
+        /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
+        /// with its components; objects named on the way are made, or reused when an earlier path made them.
+        internal static void BuildObjects(string[] paths, Type[][] types)
+        {
+            Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+            List<GameObject> roots = new List<GameObject>();
+            List<KeyValuePair<GameObject, Type[]>> pending = new List<KeyValuePair<GameObject, Type[]>>();
+            for (int i = 0; i < paths.Length; i++)
+            {
+                string[] parts = paths[i].Split('/');
+                GameObject parent = null;
+                for (int j = 0; j < parts.Length; j++)
+                {
+                    string key = string.Join("/", parts, 0, j + 1);
+                    if (!made.TryGetValue(key, out GameObject go))
+                    {
+                        go = new GameObject(parts[j]);
+                        go.m_Blank = true;
+                        if (parent == null)
+                        {
+                            go.m_Hold = true;
+                            go.m_Live = false;
+                            roots.Add(go);
+                        }
+                        else go.m_Transform.parent = parent.m_Transform;
+                        made[key] = go;
+                    }
+                    parent = go;
+                }
+                pending.Add(new KeyValuePair<GameObject, Type[]>(parent, types[i]));
+            }
+            foreach (var p in pending)
+                foreach (Type t in p.Value) AddComponent(p.Key, t, true);
             foreach (GameObject go in roots) go.m_Hold = false;
             foreach (GameObject go in roots) Refresh(go);
         }

@@ -40,6 +40,15 @@ namespace UnityEngine
         /// Scene table: loading sceneName runs build, which makes the scene's objects by code.
         public static void RegisterScene(string sceneName, Action build) => Engine.RegisterScene(sceneName, build);
 
+        /// Scene table: loading sceneName makes a blank object at each path ("A/B/C", parents made on the way)
+        /// holding the components of the same index.
+        public static void RegisterScene(string sceneName, string[] objectPaths, Type[][] components)
+        {
+            string[] paths = (string[])objectPaths.Clone();
+            Type[][] types = (Type[][])components.Clone();
+            Engine.RegisterScene(sceneName, () => Engine.BuildObjects(paths, types));
+        }
+
         /// Same as Application.LoadLevel (at once between frames, at the end of the frame inside one).
         public static void LoadScene(string name) => Application.LoadLevel(name);
 
