@@ -8,6 +8,7 @@ using UnityEngine;
 /// The start: registers the scene table, loads the first scene and runs frames, reading typed
 /// lines on stdin as the player's touches:
 ///   send OBJECT METHOD [ARG]   sends a message to a named GameObject, as an NGUI button would
+///                              (\n in ARG is a new line: an input's submit)
 ///   screen                     prints the text and sprite of each active widget
 ///   quit
 /// </summary>
@@ -70,7 +71,7 @@ public static class Program
                     return true;
                 }
                 if (words.Length > 3)
-                    target.SendMessage(words[2], words[3], SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage(words[2], words[3].Replace("\\n", "\n"), SendMessageOptions.DontRequireReceiver);
                 else
                     target.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
                 return true;

@@ -20,8 +20,8 @@ public static class Scenes
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
         new[] { "Login", Anchor + "Login=Login" },
-        new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController" },
-        new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin" },
+        new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController", Anchor + "Intro/labelClubName=UILabel,UIInput" },
+        new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "Intro/labelClubName=UILabel,UIInput", Anchor + "Intro/labelManagerName=UILabel,UIInput" },
         new[] { "Main", Anchor + "Main=MoMainMenu,MoMainMenuTopUI,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller" },
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
         new[] { "TeamManage", Anchor + "TeamManage=MoTeamManager" },

@@ -589,6 +589,14 @@ namespace UnityEngine
 
         static object MakeBlank(GameObject parent, string name, Type type, int depth, Type[] chain)
         {
+            // A child the scene table already made under that name is the one the scene wired.
+            Transform made = FindChildRaw(parent.m_Transform, name);
+            if (made != null && made.m_GameObject.m_Blank && !made.m_GameObject.m_Destroyed)
+            {
+                if (type == typeof(GameObject)) return made.m_GameObject;
+                if (type == typeof(Transform)) return made;
+                return GetComponent(made.m_GameObject, type, true);
+            }
             GameObject child = NewBlankChild(parent, name, depth, chain);
             if (type == typeof(GameObject)) return child;
             if (type == typeof(Transform)) return child.m_Transform;
@@ -1022,7 +1030,8 @@ namespace UnityEngine
                 pending.Add(new KeyValuePair<GameObject, Type[]>(parent, types[i]));
             }
             foreach (var p in pending)
-                foreach (Type t in p.Value) AddComponent(p.Key, t, true);
+                foreach (Type t in p.Value)
+                    if (GetComponentRaw(p.Key, t) == null) AddComponent(p.Key, t, true);
             foreach (GameObject go in roots) go.m_Hold = false;
             foreach (GameObject go in roots) Refresh(go);
         }
