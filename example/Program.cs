@@ -8,7 +8,8 @@ using UnityEngine;
 /// The start: registers the scene table, loads the first scene and runs frames, reading typed
 /// lines on stdin as the player's touches:
 ///   send OBJECT METHOD [ARG]   sends a message to a named GameObject, as an NGUI button would
-///                              (\n in ARG is a new line: an input's submit)
+///                              (\n in ARG is a new line: an input's submit; #N sends the int N,
+///                              as a button whose message carries its int field)
 ///   screen                     prints the text and sprite of each active widget
 ///   quit
 /// </summary>
@@ -70,7 +71,10 @@ public static class Program
                     Console.WriteLine("no active object named " + words[1]);
                     return true;
                 }
-                if (words.Length > 3)
+                int number;
+                if (words.Length > 3 && words[3].StartsWith("#") && int.TryParse(words[3].Substring(1), out number))
+                    target.SendMessage(words[2], number, SendMessageOptions.DontRequireReceiver);
+                else if (words.Length > 3)
                     target.SendMessage(words[2], words[3].Replace("\\n", "\n"), SendMessageOptions.DontRequireReceiver);
                 else
                     target.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);

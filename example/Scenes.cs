@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -16,37 +17,172 @@ public static class Scenes
     const string Anchor = "UI Root (2D)/Camera/Anchor/";
     static readonly string[] uiRoot = { "UI Root (2D)=UIRoot,GameUiRoot", "UI Root (2D)/Camera=Camera,UICamera", "UI Root (2D)/Camera/Anchor=UIAnchor,UIPanel" };
 
+    // The creation steps' panels beside "Intro", which its items find by name; the controller's fields hold them.
+    // The squad panel holds a card for each player the wizard makes (3 stars, 3 strikers, up to 9 midfielders,
+    // 2 full backs, 3 centre backs, 2 keepers).
+    static readonly string[] createUserPanels = new[]
+    {
+        Anchor + "2_Panel_SelectPlayer|selectPlayerMgr=MoCreateUserSelectPlayerManager",
+        Anchor + "3_Panel_SelectEmblem|emblemManager=MoCreateUserEmblemManager",
+        Anchor + "4_Panel_SelectJersey|jerseyManager=MoCreateUserJerseyManager",
+    }.Concat(Enumerable.Range(0, 22).Select(i => Anchor + "2_Panel_SelectPlayer/objectMakedPlayerList_" + i + "=MoCreateuserMarkedPlayerItem")).ToArray();
+
+    // The team screen (its save bar, which every view's field holds, comes before the manager): the player list's
+    // swap popup (shown on demand) and its six column pages with their tab bar, the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable panel; the pitch
+    // holds the first player piece, which the view copies for each place, and the drag cursor its piece;
+    // the orders page its six selectors (the last, marking, two boxes), before the page that holds them;
+    // the autosub page grows its pieces on its pitch from a piece prefab.
+    const string Team = Anchor + "TeamManage/";
+    static readonly string[] teamManage =
+    {
+        Team + "_PlayManageView/!_ChangePlayerPopup=MoChangePlayerPopup",
+        Team + "_PlayManageView/Pages=UIPanel,UIDraggablePanel",
+        Team + "_PlayManageView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Team + "_PlayManageView/Tabs/List0|List0.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List0|_PlayManageView._TabContentS_0=MoTabContent",
+        Team + "_PlayManageView/Tabs/List1|List1.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List1|_PlayManageView._TabContentS_1=MoTabContent",
+        Team + "_PlayManageView/Tabs/List2|List2.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List2|_PlayManageView._TabContentS_2=MoTabContent",
+        Team + "_PlayManageView/Tabs/List3|List3.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List3|_PlayManageView._TabContentS_3=MoTabContent",
+        Team + "_PlayManageView/Tabs/List4|List4.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List4|_PlayManageView._TabContentS_4=MoTabContent",
+        Team + "_PlayManageView/Tabs/List5|List5.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_PlayManageView/Pages/Grid/List5|_PlayManageView._TabContentS_5=MoTabContent",
+        Team + "_TeamFormationView/Tabs/Default|Default.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_TeamFormationView/Tabs/Formation|Formation.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_TeamFormationView/Tabs/Order|Order.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_TeamFormationView/Tabs/Autosub|Autosub.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_TeamFormationView/Tabs/Role|Role.tabCtrl=MoTabCtrl,UIImageButton",
+        Team + "_TeamFormationView/Pages=UIPanel,UIDraggablePanel",
+        Team + "_TeamFormationView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Team + "_TeamFormationView/Pages/Grid/Default|_TeamFormationView._TabContentS_0=MoTabContent,MoFormationDefaultView",
+        Team + "_TeamFormationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
+        Team + "_TeamFormationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+        Team + "_TeamFormationView/Pages/Grid/Formation|_TeamFormationView._TabContentS_1=MoTabContent,MoFormationFormationView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_0=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_1=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5=MoMarkingSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order|_TeamFormationView._TabContentS_2=MoTabContent,MoFormationOrderView",
+        Team + "_TeamFormationView/Pages/Grid/Autosub/_FieldBoard/PlayerParent_|_PieceLayout._Transform=Transform",
+        Team + "_TeamFormationView/Pages/Grid/Autosub/_PieceLayout/_Prefab=MoAutosubPlayerPiece",
+        Team + "_TeamFormationView/Pages/Grid/Autosub|_TeamFormationView._TabContentS_3=MoTabContent,MoFormationAutosubView",
+        Team + "_TeamFormationView/Pages/Grid/Role|_TeamFormationView._TabContentS_4=MoTabContent,MoFormationRoleView",
+    };
+
+    // The finance screen: the tab bar (overview, income, then one tab per sponsor type) and the sponsor pages in
+    // their draggable panel, each page held by its tab.
+    const string Finance = Anchor + "Finance/";
+    static readonly string[] finance =
+    {
+        Finance + "goTabs/0=MoTabCtrl", Finance + "goTabs/1=MoTabCtrl",
+        Finance + "goTabs/2|TvRights.tabCtrl=MoTabCtrl",
+        Finance + "Pages=UIPanel,UIDraggablePanel",
+        Finance + "Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Finance + "Pages/Grid/TvRights|sponsorControllers_0=MoTabContent,MoFinanceUISponsorController",
+    };
+
     static readonly string[][] table =
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
         new[] { "Login", Anchor + "Login=Login" },
-        new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController", Anchor + "Intro/labelClubName=UILabel,UIInput" },
-        new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "Intro/labelClubName=UILabel,UIInput", Anchor + "Intro/labelManagerName=UILabel,UIInput" },
-        new[] { "Main", Anchor + "Main=MoMainMenu,MoMainMenuTopUI,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller" },
+        new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController", Anchor + "Intro/labelClubName=UILabel,UIInput" }.Concat(createUserPanels).ToArray(),
+        new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "Intro/labelClubName=UILabel,UIInput", Anchor + "Intro/labelManagerName=UILabel,UIInput" }.Concat(createUserPanels).ToArray(),
+        new[] { "Main", Anchor + "Main=MoMainMenu,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller",
+            Anchor + "Main/goMain=MoMainMenuTopUI", Anchor + "Main/btnMenu=UIImageButton,MoMainBarMenuBtn", Anchor + "EventUI=EventUIController" },
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
-        new[] { "TeamManage", Anchor + "TeamManage=MoTeamManager" },
+        new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },
-        new[] { "Training", Anchor + "Training=MoTrainingManager" },
+        // The training panels (rows before the manager's, whose fields they fill), each kind button's
+        // trainingUIController the panel it sits under.
+        new[] { "Training", Anchor + "Training|trainingManager/teamUIController|trainingUIController=MoTrainingTeamUIController",
+                Anchor + "Training/individualUIController|trainingUIController=MoTrainingIndividualUIController",
+                Anchor + "Training/individualEXPUIController=MoTrainingIndividualEXPUIController,IndividualEXPTrainingLogic", Anchor + "Training=MoTrainingManager" },
         new[] { "Tour", Anchor + "Tour=MoTourManager" },
-        new[] { "Trade", Anchor + "Trade=MoTradeUIController" },
-        new[] { "Shop", Anchor + "Shop=MoShopMenuManager,MoShopUIController" },
-        new[] { "Finance", Anchor + "Finance=MoFinanceUIController" },
-        new[] { "Facility", Anchor + "Facility=Facility_MainController" },
-        new[] { "Club", Anchor + "Club=MoClubManager" },
-        new[] { "Friend", Anchor + "Friend=MoFriendUIController" },
+        new[] { "Trade", Anchor + "Trade=MoTradeUIController", Anchor + "Mainbar=MoMainbarSetter" }.Concat(TradePages()).ToArray(),
+        // The home page's list starts before its page (it hooks the page's check), so it comes first.
+        new[] { "Shop", Anchor + "Shop/Pages/Grid/Home|goContents_0=MoShopItemList,MoTabContent", Anchor + "Shop=MoShopMenuManager,MoShopUIController",
+                Anchor + "Shop/goTabs/0|Home.tabCtrl=MoTabCtrl", Anchor + "Shop/Pages=UIPanel,UIDraggablePanel", Anchor + "Shop/Pages/Grid=UIGrid,MoTabGridCenterOnChild" },
+        new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(finance).ToArray(),
+        new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
+            Anchor + "Facility/3_Panel_FacilityInfo/Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup=TradeScout_BuyPopupSetter" },
+        new[] { "Club", Anchor + "Club=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",
+                "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup" },
+        new[] { "Friend", Anchor + "Friend=MoFriendUIController", Anchor + "Friend/badgeStandby/labelStandby|labelStandby=UILabel",
+            Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper" },
         new[] { "FriendlyMatch", Anchor + "FriendlyMatch=MoFriendlyMatchUIController" },
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" },
-        new[] { "News", Anchor + "News=MoNewsManager" },
-        new[] { "Achievement", Anchor + "Achievement=MoAchievementManager" },
-        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager" },
+        new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",
+            Anchor + "News/contentTab|contentPage.tabCtrl=MoTabCtrl,UIImageButton", Anchor + "News/panel=UIDraggablePanel",
+            Anchor + "News/panel/listPage=MoTabContent,MoNewsList", Anchor + "News/panel/contentPage=MoTabContent,MoNewsContent" },
+        new[] { "Achievement", Anchor + "Achievement=MoAchievementManager", Anchor + "Achievement/!AchievementUI|trophyController|pController=MoAchievementController",
+            Anchor + "Achievement/!AchievementUI/goContents_5=MoAchievementItemList", Anchor + "Achievement/!TrophyUI|achievementController=MoTrophyController" },
+        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager", Anchor + "Prize/goSubMenuList_0/standings=MoLeagueStandings" },
         new[] { "PvP", Anchor + "PvP=MoPvPManager" },
     };
 
+    // The trade screen's pages (MoTradeUIController.goMenuList, hidden until picked): the auction and trade
+    // markets, each with its search, offers, own bids and sales, and squad-to-sell tabs; then the scouting
+    // agents and scouted players.
+    static IEnumerable<string> TradePages()
+    {
+        // The lists' row prefab and "more" row live outside the grids the lists clear.
+        yield return Anchor + "Trade/rowPrefab|prefab=Transform";
+        yield return Anchor + "Trade/rowMore|goMore=Transform";
+        for (int i = 0; i < 2; i++)
+        {
+            string p = Anchor + "Trade/!goMenuList_" + i;
+            yield return p + "=MoMarketUIController";
+            yield return p + "/search=MoMarketUIBidSearch";
+            yield return p + "/search/searchPlayerList" + (i == 0 ? "|searchPlayerList" : "") + "=MarketSearchPlayerList,UIGrid";
+            if (i == 0) yield return p + "/search/filterPopupObject=MoMarketUIFilterSearchPopup";
+            if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_5=UILabel";
+            if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_6=UILabel";
+            yield return p + "/buy=MoMarketBuy";
+            yield return p + "/buy/marketBid=MoMarketBid";
+            yield return p + "/buy/marketBid/bidPlayerList=MoMarketBidPlayerList,UIGrid";
+            yield return p + "/myBuyList=MoMarketMyAuctionBuyPlayerList,UIGrid";
+            yield return p + "/mySellList=MoMarketMyAuctionSellPlayerList,UIGrid";
+            yield return p + "/sell=MoMarketSell";
+            yield return p + "/sell/sellPlayerList=MoMarketSellPlayerList,UIGrid";
+        }
+        yield return Anchor + "Trade/!goMenuList_2/agents=MoScoutAgentUIController";
+        // The cost popup shows each price on a row of its own (the label's parent), hidden at 0.
+        foreach (string cost in new[] { "Cash", "Point", "FP" })
+            yield return Anchor + "Trade/!goMenuList_2/agents/costUsePopup/row" + cost + "/label" + cost + "|label" + cost + "=UILabel";
+        yield return Anchor + "Trade/!goMenuList_2/scoutPlayers=MoScoutPlayerUIController";
+        // The trade-in page: its controller, the squad list it reports to (rows made from playerPrefab),
+        // three input slots, the output slot and the hidden confirm popup.
+        string r = Anchor + "Trade/!goMenuList_3|controller";
+        yield return r + "/reciever=TradeRecycle_PlayerList";
+        yield return r + "/reciever/playerPrefab=MoRecyclePlayer";
+        for (int i = 0; i < 3; i++) yield return r + "/inputSlotS_" + i + "=MoRecycleInputSlot";
+        yield return r + "/outputSlot=MoRecycleOutputSlot";
+        yield return r + "/!recyclePopup=MoRecycleConfirmPopup";
+        yield return r + "=TradeRecycle_Controller";
+    }
+
     /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
+    /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it): path, component.</summary>
+    static readonly string[][] prefabs = new[]
+    {
+        new[] { "Prefabs/MoDailyLoginPopup", "DailyLoginPopup" },
+        new[] { "Prefabs/Item/M_ExpBottlePopup", "PlayerExpBottlePopup" },
+        new[] { "Prefabs/Item/M_PlayerExpTradePopup", "PlayerExpTradePopup" },
+        new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
+        new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
+    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
+
     public static void Register()
     {
         var game = typeof(UILabel).Assembly;
         var engine = typeof(GameObject).Assembly;
+        foreach (string[] row in prefabs)
+            EngineHost.RegisterPrefab(row[0], row[1] == "" ? new Type[0] : new[] { game.GetType(row[1]) });
         foreach (string[] row in table)
         {
             var paths = new List<string>();

@@ -90,6 +90,23 @@ public class MoManagerInfoBottomButtons : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The add-friend button: an in-game invite to the manager being viewed, unless that is the
+	/// player, a friend, or someone with an invite pending either way (as MgrInfoPopup sends it).
+	/// </summary>
+	void OnClickAddFriend()
+	{
+		int nCSN = Singleton<OtherManager>.UniqueInstance.nCSN;
+		UserManager userMgr = Singleton<UserManager>.UniqueInstance;
+		if (nCSN == userMgr.UserInfo.CSN || userMgr.FindMyFriendList(nCSN))
+			return;
+		if (userMgr.SendInviteFriends.Exists(x => x.m_nCSN == nCSN) || userMgr.ReceiveInviteFriends.Exists(x => x.m_nCSN == nCSN))
+			return;
+		NetworkModule.OutPacket outPacket = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_InviteInGameFriendRequest);
+		outPacket.Encode4(nCSN);
+		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(outPacket, Protocol.EINTERCLIENT.NUM_IC);
+	}
+
+	/// <summary>
 	/// The player's own profile: no friend actions.
 	/// </summary>
 	public void SetInActiveButtons()

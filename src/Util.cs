@@ -467,6 +467,17 @@ public class Util
 
     public static void AddCheatBox()
     {
+        // One console at a time, under the anchor in front of the screen like the message box;
+        // its input takes the typed command at once.
+        if (UnityEngine.Object.FindObjectOfType(typeof(CheatMessage)) != null)
+        {
+            return;
+        }
+        GameObject objCheat = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/M_CheatMessage"));
+        objCheat.transform.parent = GetAnchor().transform;
+        objCheat.transform.localScale = Vector3.one;
+        objCheat.transform.localPosition = new Vector3(0f, 0f, -700f);
+        objCheat.GetComponent<CheatMessage>().message.selected = true;
     }
 
     public static Vector3 GetNGUIWidgetSize(GameObject obj)

@@ -17,6 +17,7 @@ namespace GameServer
             public string LastName, FirstName;
             public int Nationality;
             public int Prefer1, Prefer2;
+            public int BirthYear;
             public short[] Score = new short[18];
             public int ScoreSum => Score.Sum(x => (int)x);
         }
@@ -36,8 +37,12 @@ namespace GameServer
         // Column order of the position flags in tfdata/formation (TFPermanentData.LoadFormation).
         static readonly int[] FormationFlagOrder = { 21, 22, 23, 16, 17, 18, 19, 20, 11, 12, 13, 14, 15, 6, 7, 8, 9, 10, 1, 2, 3, 4, 5, 0 };
 
+        /// <summary>The resources folder the tables were read from.</summary>
+        public readonly string ResourcesDir;
+
         public GameData(string resourcesDir, Action<string> log)
         {
+            ResourcesDir = resourcesDir;
             string dir = Path.Combine(resourcesDir, "tfdata");
             foreach (var c in Rows(Path.Combine(dir, "player.txt"), log))
             {
@@ -49,6 +54,7 @@ namespace GameServer
                 r.Nationality = Int(c, 3);
                 r.Prefer1 = Int(c, 7);
                 r.Prefer2 = Int(c, 8);
+                r.BirthYear = c.Length > 4 ? Int(c[4].Split('/'), 2) : 0;
                 for (int j = 0; j < 18; j++) r.Score[j] = (short)Int(c, 12 + j);
                 if (!Players.ContainsKey(r.Id)) Players.Add(r.Id, r);
             }
@@ -126,6 +132,14 @@ namespace GameServer
         public uint Lock, Untradeable;
     }
 
+    /// <summary>An EXP training room in use: the training, its player, and when the room is free again.</summary>
+    public sealed class ExpRoomUse
+    {
+        public int TrainingId;
+        public ulong PlayerSrl;
+        public DateTime Until;
+    }
+
     public sealed class Account
     {
         public string Id;
@@ -141,8 +155,12 @@ namespace GameServer
         public DateTime Registered, StaminaUpdated;
         public bool TutorialDone;
         public int FormationId;
-        /// <summary>Orders 1..6 as kind*10+level.</summary>
-        public uint[] Orders = { 11, 11, 11, 11, 11, 11 };
+        /// <summary>Orders 1..6 as kind*10+level (kind is the slot: mentality, focus passing, pressing, tackling, passing, marking).</summary>
+        public uint[] Orders = { 13, 23, 32, 42, 52, 62 };
+        /// <summary>Autosub of the formation: 11 × (player serial, position), and the 10 serials of the autosub order list.</summary>
+        public ulong[] AutosubSrl = new ulong[11];
+        public uint[] AutosubPos = new uint[11];
+        public ulong[] AutosubOrder = new ulong[10];
         public List<Player> Players = new List<Player>();
         /// <summary>Inventory: item code → count.</summary>
         public Dictionary<int, int> Items = new Dictionary<int, int>();
@@ -151,6 +169,26 @@ namespace GameServer
         public ulong NextSrl = 1;
         /// <summary>The key of the last IC_MigrateOut; CI_MigrateIn must bring it back.</summary>
         public uint SessionKey;
+        /// <summary>Friends, gifts, requests, news (Social.cs).</summary>
+        public SocialState Social = new SocialState();
+        /// <summary>Market/scouting (Market.cs): when each agent is ready again, the scouted players on offer, the youth academy's players.</summary>
+        public Dictionary<int, DateTime> AgentCooldowns = new Dictionary<int, DateTime>();
+        public List<Player> ScoutPlayers = new List<Player>();
+        public DateTime ScoutListEnd;
+        public List<Player> YouthPlayers = new List<Player>();
+        /// <summary>The league the club plays in (League.cs), made on first ask.</summary>
+        public LeagueState League;
+        /// <summary>Finance, club items and energy (Club.cs).</summary>
+        public ClubState Club = new ClubState();
+        // Training (Training.cs): when each team/individual training id can run again, and the
+        // team-training cooldown resets used on ResetDay, by kind (1..4).
+        public Dictionary<int, DateTime> TeamTrainingCool = new Dictionary<int, DateTime>();
+        public Dictionary<int, DateTime> IndividualTrainingCool = new Dictionary<int, DateTime>();
+        public DateTime ResetDay;
+        public int[] ResetsUsed = new int[4];
+        /// <summary>EXP training rooms bought (rooms free in tfdata/trainingroom are owned anyway), and what each room holds.</summary>
+        public List<int> ExpRooms = new List<int>();
+        public Dictionary<int, ExpRoomUse> ExpRoomUses = new Dictionary<int, ExpRoomUse>();
 
         public Player AddPlayer(int playerId)
         {
@@ -214,6 +252,8 @@ namespace GameServer
                 best.Slot = pos;
                 free.Remove(best);
             }
+            // The autosub list starts on the 11 places, with nobody to come on (CheckFormationAndFix's layout).
+            for (int i = 0; i < AutosubPos.Length && i < places.Count; i++) AutosubPos[i] = (uint)places[i];
             int sub = (int)global::Position.SUB1;
             foreach (var p in free.OrderByDescending(p => data.Players[p.PlayerId].ScoreSum).ToList())
             {

@@ -186,6 +186,15 @@ namespace GameServer
         }
         public uint LastAliveCode => aliveCode;
 
+        /// <summary>Drops the connection at once: the client sees it reset, as a lost connection looks.</summary>
+        public void Abort()
+        {
+            if (closed) return;
+            closed = true;
+            alive?.Dispose();
+            try { client.Client.Close(0); } catch (Exception) { }
+        }
+
         public void Close()
         {
             if (closed) return;

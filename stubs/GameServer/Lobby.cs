@@ -1,5 +1,5 @@
 // Stand-in of the game server: the replies to what the client asks on entering the lobby and on
-// its timers (news, friends, gifts, trophies, market lists, season reward, league info, day change,
+// its timers (news, friends, gifts, trophies, season reward, league info, day change,
 // stamina, keep-alive, options, end of tutorial), computed from the account state.
 using System;
 using NetworkModule;
@@ -9,34 +9,34 @@ namespace GameServer
 {
     static class Lobby
     {
-        /// <summary>CI_RequestNewsList(u64 lastSerial, u8 type) → IC_NewsList(type, u32 n=0): no news.</summary>
+        /// <summary>CI_RequestNewsList(u64 lastSerial, u8 type) → IC_NewsList(type, u32 n, news) (News.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RequestNewsList)]
         static void OnRequestNewsList(Session s, InPacket p)
         {
-            p.Decode8();
+            ulong last = p.Decode8();
             byte type = p.Decode1();
-            s.Send(EINTERCLIENT.IC_NewsList, o => { o.Encode1(type); o.Encode4(0); });
+            Social.SendNews(s, last, type);
         }
 
-        /// <summary>CI_FriendInfoRequest → IC_FriendInfoResult(u32 n=0): no friends.</summary>
+        /// <summary>CI_FriendInfoRequest → IC_FriendInfoResult(u32 n, n × FriendInfo) (Social.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_FriendInfoRequest)]
         static void OnFriendInfoRequest(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_FriendInfoResult, o => o.Encode4(0));
+            Social.SendFriends(s);
         }
 
-        /// <summary>CI_RequestItemToFriendList → IC_RequestItemToFriendListResult(u32 n=0).</summary>
+        /// <summary>CI_RequestItemToFriendList → IC_RequestItemToFriendListResult(u32 n, n × (csn, item)) (Social.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RequestItemToFriendList)]
         static void OnRequestItemToFriendList(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_RequestItemToFriendListResult, o => o.Encode4(0));
+            Social.SendRequests(s);
         }
 
-        /// <summary>CI_InviteFriendListRequest → IC_InviteFriendListResult(sent n=0, received n=0).</summary>
+        /// <summary>CI_InviteFriendListRequest → IC_InviteFriendListResult(sent, received) (Social.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_InviteFriendListRequest)]
         static void OnInviteFriendListRequest(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_InviteFriendListResult, o => { o.Encode4(0); o.Encode4(0); });
+            Social.SendInvites(s);
         }
 
         /// <summary>
@@ -52,19 +52,13 @@ namespace GameServer
 
         /// <summary>
         /// CI_UpdateGift(u8 checkBuyCash, u8 checkRedeem) → IC_NewUpdateGift(bought, redeemed,
-        /// u32 total, u16 n). Nothing is ever paid or redeemed here, so both flags are 0 and the
-        /// gift box is empty.
+        /// u32 total, u16 n, gifts). Nothing is ever paid or redeemed here, so both flags are 0;
+        /// the gift box comes from Social.cs.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_UpdateGift)]
         static void OnUpdateGift(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_NewUpdateGift, o =>
-            {
-                o.EncodeBoolean(false);
-                o.EncodeBoolean(false);
-                o.Encode4(0);
-                o.Encode2((ushort)0);
-            });
+            Social.SendGiftBox(s, false, false);
         }
 
         /// <summary>CI_TrophyList → IC_NewTrophyListResult(league n=0, cup n=0, super n=0).</summary>
@@ -74,46 +68,19 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_NewTrophyListResult, o => { o.Encode4(0); o.Encode4(0); o.Encode4(0); });
         }
 
-        /// <summary>
-        /// CI_MarketWeeklyPrice(u32 marketType, u32 n, n×u32 playerId) → IC_MarketWeeklyPrice(type,
-        /// u32 n=0): no sales this week, so no weekly price for any of them.
-        /// </summary>
-        [Handles(Side.Game, ECLIENTINTER.CI_MarketWeeklyPrice)]
-        static void OnMarketWeeklyPrice(Session s, InPacket p)
-        {
-            uint type = p.Decode4();
-            s.Send(EINTERCLIENT.IC_MarketWeeklyPrice, o => { o.Encode4(type); o.Encode4(0); });
-        }
-
-        /// <summary>CI_MarketMySellList(u32 type) → IC_MarketMySellList(success, type, n=0).</summary>
-        [Handles(Side.Game, ECLIENTINTER.CI_MarketMySellList)]
-        static void OnMarketMySellList(Session s, InPacket p)
-        {
-            uint type = p.Decode4();
-            s.Send(EINTERCLIENT.IC_MarketMySellList, o => { o.Encode4((uint)ErrorCode.E_TYPE.MARKET_ERROR_CODE_BEGIN); o.Encode4(type); o.Encode4(0); });
-        }
-
-        /// <summary>CI_MarketMyBidList(u32 type) → IC_MarketMyBidList(success, type, n=0).</summary>
-        [Handles(Side.Game, ECLIENTINTER.CI_MarketMyBidList)]
-        static void OnMarketMyBidList(Session s, InPacket p)
-        {
-            uint type = p.Decode4();
-            s.Send(EINTERCLIENT.IC_MarketMyBidList, o => { o.Encode4((uint)ErrorCode.E_TYPE.MARKET_ERROR_CODE_BEGIN); o.Encode4(type); o.Encode4(0); });
-        }
-
-        /// <summary>CI_SeasonRewardPopupRequest(u32 csn) → IC_SeasonReward(u32 n=0): no season has ended.</summary>
+        /// <summary>CI_SeasonRewardPopupRequest(u32 csn) → IC_SeasonReward: the seasons ended since last asked (League.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_SeasonRewardPopupRequest)]
         static void OnSeasonRewardPopupRequest(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_SeasonReward, o => o.Encode4(0));
+            League.SendSeasonReward(s);
         }
 
-        /// <summary>CI_LeagueInfo → IC_LeagueInfo(u32 leagueId, u8 type, u8 0): the club plays in no league.</summary>
+        /// <summary>CI_LeagueInfo (the client's PvP-schedule timer) → IC_LeagueInfo, then the club's schedule (League.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_LeagueInfo)]
         static void OnLeagueInfo(Session s, InPacket p)
         {
-            uint league = s.Account != null ? s.Account.LeagueId : 0;
-            s.Send(EINTERCLIENT.IC_LeagueInfo, o => { o.Encode4(league); o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL); o.Encode1(0); });
+            League.SendLeagueInfo(s);
+            League.SendSchedule(s);
         }
 
         /// <summary>CI_CheckChangedDate → IC_CheckChangedDate(1): the new day is taken.</summary>
@@ -132,7 +99,7 @@ namespace GameServer
         {
             var a = s.Account;
             if (a == null) { s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(0)); return; }
-            a.StaminaUpdated = DateTime.UtcNow;
+            a.StaminaUpdated = s.Server.Now;
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(1));

@@ -125,10 +125,11 @@ namespace GameServer
             account.AwayJersey = away;
             account.Country = country;
             account.Money = set.StartMoney;
+            account.Cash = set.StartCash;
             account.Energy = set.StartEnergy;
             account.Level = 1;
             account.Registered = DateTime.UtcNow;
-            account.StaminaUpdated = DateTime.UtcNow;
+            account.StaminaUpdated = s.Server.Now;
             account.TutorialDone = set.TutorialDone;
             account.BuildSquad(s.Server.Data, picked, set.SquadSize);
             account.GiveStartItems(s.Server.Data);
@@ -179,11 +180,16 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_CharacterLogin, o =>
             {
                 o.Encode1((byte)ERRORCODE.RC_Success);
-                o.EncodeUtc(DateTime.UtcNow);
+                o.EncodeUtc(s.Server.Now);
                 o.Encode4(0);
             });
             s.Send(EINTERCLIENT.IC_DBUser, o => DbUser(o, account, s.Server.Data));
+            s.Send(EINTERCLIENT.IC_TFSetting, Training.EncodeSettings);
+            s.Send(EINTERCLIENT.IC_FeatureList, Training.EncodeFeatures);
+            Training.SendRooms(s);
+            Club.SendLanguages(s);
             s.Send(EINTERCLIENT.IC_EnterLobby);
+            Social.EnterLobby(s);
             s.StartKeepAlive(s.Server.Settings.AliveSeconds);
 
             if (p.BytesAvalable >= 2)
@@ -197,16 +203,9 @@ namespace GameServer
         {
             EncodeUserInfo(o, a, data);
             EncodeTeamInfo(o, a, data);
-            EncodeFreeData(o, a);
-            // FinanceInfo: 7 days × (cash today, cash season, point today, point season),
-            // no sponsors, 4 × (ticket price, spectators, income), day quest sponsor, popup state, date.
-            for (int i = 0; i < 7 * 4; i++) o.Encode4(0);
-            o.Encode4(0);
-            for (int i = 0; i < 4 * 3; i++) o.Encode4(0);
-            o.Encode4(0);
-            o.Encode4(0);
-            o.EncodeUtc(DateTime.MinValue);
-            Shop.Encode(o, data);
+            EncodeFreeData(o, a, data);
+            Club.EncodeFinance(o, a);
+            Shop.Encode(o, data, a);
             // Gift box (read and dropped here): total, u16 count.
             o.Encode4(0);
             o.Encode2((ushort)0);
@@ -238,7 +237,7 @@ namespace GameServer
             o.Encode4(a.Money);
             o.Encode4(a.Exp);
             o.Encode4(a.Cash);
-            o.Encode8((ulong)0);                // energy cooldown seconds
+            o.Encode8((ulong)Club.EnergyCooldown(data, a));   // energy cooldown seconds
             o.EncodeUtc(a.StaminaUpdated);
             for (int i = 0; i < 6; i++) o.Encode2((ushort)0);
             o.Encode4(a.LeagueId);              // league ids: normal, then four others
@@ -258,35 +257,34 @@ namespace GameServer
             o.Encode4(0);
             o.Encode8((ulong)0);                // youth refresh seconds
             o.EncodeUtc(a.Registered);
-            o.EncodeStr("");                    // facility name
+            o.EncodeStr(a.Club.FacilityName);
             o.EncodeStr("");                    // latest time
         }
 
         /// <summary>TeamInfo.Decodefrom.</summary>
-        static void EncodeTeamInfo(OutPacket o, Account a, GameData data)
+        public static void EncodeTeamInfo(OutPacket o, Account a, GameData data)
         {
             o.Encode1(1);                       // one formation
             o.Encode1(0);
             o.Encode4(a.FormationId);
-            var inFormation = a.Players.Where(x => x.Slot >= 0).Take(18).ToList();
+            var inFormation = a.Players.Where(x => x.Slot >= 0).OrderBy(x => x.Slot).Take(18).ToList();   // in place order
             o.Encode4((uint)inFormation.Count);
             foreach (var x in inFormation) { o.Encode8(x.Srl); o.Encode4(x.Slot); }
-            for (int i = 0; i < 11; i++) { o.Encode8((ulong)0); o.Encode4(0); }     // autosub
-            for (int i = 0; i < 10; i++) o.Encode8((ulong)0);                      // autosub order
+            for (int i = 0; i < 11; i++) { o.Encode8(a.AutosubSrl[i]); o.Encode4(a.AutosubPos[i]); }     // autosub
+            for (int i = 0; i < 10; i++) o.Encode8(a.AutosubOrder[i]);                                   // autosub order
             foreach (var order in a.Orders) o.Encode4(order);
             o.Encode1((byte)a.Players.Count);
             foreach (var x in a.Players) EncodePlayer(o, a, x);
-            o.Encode1(0);                       // team trainings
-            o.Encode1(0);                       // individual trainings
+            Training.EncodeCooldowns(o, a.TeamTrainingCool);
+            Training.EncodeCooldowns(o, a.IndividualTrainingCool);
             for (int i = 0; i < 5 * 3 * 5; i++) // best players: none
             {
                 o.Encode4(0); o.Encode8((ulong)0); o.Encode4(0); o.Encode4(0); o.Encode4(0); o.Encode4(0); o.EncodeStr("");
             }
-            o.Encode1(0);                       // agents
-            o.Encode1(0);                       // agent players
-            for (int k = 0; k < 2; k++)         // stadium, then sub facilities: 6 types, none built
-                for (byte i = 1; i < 7; i++) { o.Encode1(i); o.Encode1(0); }
-            o.Encode1(0);                       // youth players
+            Scouting.EncodeAgents(o, a);        // agents, scouted players
+            Club.EncodeFacilities(o, data, a, true);
+            Club.EncodeFacilities(o, data, a, false);
+            Scouting.EncodeYouth(o, a, data);   // youth players
             for (int i = 0; i < 62; i++) { o.Encode1(0); o.Encode4(0); }   // achievements
             o.Encode4(0);                       // achievement rewards
         }
@@ -329,12 +327,15 @@ namespace GameServer
         }
 
         /// <summary>FreeDataManager: u32 n × (u32 id, u32 a1, u32 a2, u32 a3, str a4, u64 a5).</summary>
-        static void EncodeFreeData(OutPacket o, Account a)
+        static void EncodeFreeData(OutPacket o, Account a, GameData data)
         {
             var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Level) };
             if (a.TutorialDone) list.Add((FreeData.E_ID.TUTORIAL_MOBILE, 1));
-            o.Encode4((uint)list.Count);
+            var club = Club.FreeDataEntries(a, data);
+            o.Encode4((uint)(list.Count + club.Count + 1));
             foreach (var (id, a1) in list) FreeDataEntry(o, id, a1);
+            foreach (var (id, a4) in club) Club.FreeDataEntry(o, id, 0, a4);
+            Training.EncodeResetFreeData(o, a);
         }
 
         public static void FreeDataEntry(OutPacket o, FreeData.E_ID id, uint a1)
@@ -356,7 +357,7 @@ namespace GameServer
     /// </summary>
     static class Shop
     {
-        public static void Encode(OutPacket o, GameData data)
+        public static void Encode(OutPacket o, GameData data, Account account = null)
         {
             var items = new List<(int id, ItemCode.E_CODE code, ItemInfo.E_CATEGORY_TYPE cat)>();
             foreach (var (id, count) in data.StartItems)
@@ -366,7 +367,7 @@ namespace GameServer
                 if (code == ItemCode.E_CODE.JERSEY) items.Add((id, code, ItemInfo.E_CATEGORY_TYPE.JERSEY));
                 else if (code == ItemCode.E_CODE.EMBLEM) items.Add((id, code, ItemInfo.E_CATEGORY_TYPE.EMBLEM));
             }
-            o.Encode4((uint)items.Count);
+            o.Encode4((uint)(items.Count + ShopCatalogue.Items.Count));
             int priority = 0;
             foreach (var it in items)
             {
@@ -399,6 +400,7 @@ namespace GameServer
                 o.EncodeBoolean(false);                             // limited
                 o.EncodeBoolean(false);                             // package
             }
+            ShopCatalogue.EncodeItems(o, account);
         }
     }
 }

@@ -27,11 +27,16 @@ namespace GameServer
         public byte VersionResult = 1;              // IC_VersionCheck: 1 no change, 2 "please update", 3/4 forced update
         public string Maintenance = "";             // IC_Notification: maintenance period, "" = open
         public int AliveSeconds = 30;               // IC_AliveReq period
+        public double ClockOffset = 0;              // seconds the clock sent at login (and the stamina times) run ahead of UTC now
         public bool TutorialDone = false;           // new clubs start with the tutorial finished
         public uint StartMoney = 10000;
+        public uint StartCash = 0;
+        public int ScoutListSeconds = 86400;        // how long a scouted list is on offer
         public uint StartEnergy = 10;
         public int SquadSize = 18;
         public string Notice = "There is no notice.";
+        public int MatchSeconds = 240;              // a match from kick-off to full time (Match.cs)
+        public int LeagueStartSeconds = 0;          // a new league's first round kicks off this long after it is made (League.cs; < 0: before)
 
         public static Settings Parse(string[] args)
         {
@@ -65,11 +70,16 @@ namespace GameServer
             if ((x = get("version-result")) != null) s.VersionResult = byte.Parse(x);
             if ((x = get("maintenance")) != null) s.Maintenance = x;
             if ((x = get("alive-seconds")) != null) s.AliveSeconds = int.Parse(x);
+            if ((x = get("clock-offset")) != null) s.ClockOffset = double.Parse(x, System.Globalization.CultureInfo.InvariantCulture);
             if ((x = get("tutorial-done")) != null) s.TutorialDone = bool.Parse(x);
             if ((x = get("start-money")) != null) s.StartMoney = uint.Parse(x);
+            if ((x = get("start-cash")) != null) s.StartCash = uint.Parse(x);
+            if ((x = get("scout-list-seconds")) != null) s.ScoutListSeconds = int.Parse(x);
             if ((x = get("start-energy")) != null) s.StartEnergy = uint.Parse(x);
             if ((x = get("squad-size")) != null) s.SquadSize = int.Parse(x);
             if ((x = get("notice")) != null) s.Notice = x;
+            if ((x = get("match-seconds")) != null) s.MatchSeconds = int.Parse(x);
+            if ((x = get("league-start-seconds")) != null) s.LeagueStartSeconds = int.Parse(x);
             return s;
         }
     }
@@ -85,6 +95,8 @@ namespace GameServer
         /// <summary>Handlers run one at a time under this lock, so the state needs no other locking.</summary>
         public readonly object Sync = new object();
         public Action<string> Log = Console.WriteLine;
+        /// <summary>The server's clock (UTC), Settings.ClockOffset ahead of the machine's.</summary>
+        public DateTime Now => DateTime.UtcNow.AddSeconds(Settings.ClockOffset);
 
         readonly List<TcpListener> listeners = new List<TcpListener>();
         readonly List<Session> sessions = new List<Session>();
@@ -145,7 +157,7 @@ namespace GameServer
         {
             stop.Cancel();
             foreach (var l in listeners) l.Stop();
-            lock (sessions) foreach (var s in sessions.ToArray()) s.Close();
+            lock (sessions) foreach (var s in sessions.ToArray()) s.Abort();
             http?.Stop();
         }
 

@@ -13,6 +13,8 @@ namespace UnityEngine
         const BindingFlags InstanceAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         internal const int MaxBlankDepth = 5;
         internal const int BlankArrayLength = 5;
+        // Serialized value arrays and lists (prefab data: labels' string ids, offsets, colours) are indexed further.
+        internal const int BlankValueLength = 16;
 
         static readonly List<GameObject> s_Scene = new List<GameObject>();
         static readonly HashSet<GameObject> s_Registered = new HashSet<GameObject>();
@@ -189,6 +191,12 @@ namespace UnityEngine
             }
         }
 
+        static bool TryConvert(string word, Type type, out object value)
+        {
+            try { value = Convert.ChangeType(word, type, System.Globalization.CultureInfo.InvariantCulture); return true; }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException) { value = null; return false; }
+        }
+
         /// Calls a method by name with no argument or one, as SendMessage/Invoke/StartCoroutine(string) do.
         /// Returns false when the target has no method of that name.
         internal static bool TryCallByName(object target, string name, object value, bool hasValue, out object result)
@@ -205,6 +213,14 @@ namespace UnityEngine
                     if (p.Length == 1 && (value == null ? !p[0].ParameterType.IsValueType || Nullable.GetUnderlyingType(p[0].ParameterType) != null
                                                         : p[0].ParameterType.IsInstanceOfType(value)))
                     { pick = m; break; }
+                    // An int sent to an enum parameter (a button's int field naming its kind) arrives as that enum.
+                    if (p.Length == 1 && value != null && p[0].ParameterType.IsEnum && value.GetType() == Enum.GetUnderlyingType(p[0].ParameterType))
+                    { pick = m; value = Enum.ToObject(p[0].ParameterType, value); break; }
+                    // A typed word (the example's "send OBJECT METHOD WORD") sent to an enum, bool or number parameter arrives as that.
+                    if (p.Length == 1 && value is string text && p[0].ParameterType.IsEnum && Enum.IsDefined(p[0].ParameterType, text))
+                    { pick = m; value = Enum.Parse(p[0].ParameterType, text); break; }
+                    if (p.Length == 1 && value is string word && p[0].ParameterType.IsPrimitive && TryConvert(word, p[0].ParameterType, out object converted))
+                    { pick = m; value = converted; break; }
                 }
                 if (pick == null)
                     foreach (MethodInfo m in ms)
@@ -552,7 +568,8 @@ namespace UnityEngine
             return s_Serialized[type] = list.ToArray();
         }
 
-        static bool IsWireable(Type t) => t == typeof(GameObject) || t == typeof(Transform) || CanSupply(t);
+        // A field of type Collider holds the BoxCollider an NGUI widget's object carries.
+        static bool IsWireable(Type t) => t == typeof(GameObject) || t == typeof(Transform) || t == typeof(Collider) || CanSupply(t);
 
         static bool IsNullValue(object v) => v == null || (v is Object o && o.m_Destroyed);
 
@@ -565,13 +582,56 @@ namespace UnityEngine
             Type[] chain = new Type[go.m_BlankChain.Length + 1];
             go.m_BlankChain.CopyTo(chain, 0);
             chain[chain.Length - 1] = ct;
-            foreach (FieldInfo f in SerializedFields(ct))
+            WireFields(c, go, depth, chain);
+        }
+
+        /// A serialized field of a [Serializable] class (or an array of them) is never null in Unity: its
+        /// instance is made and wired too, its objects under a blank child named after the field.
+        static bool IsSerializableClass(Type t) =>
+            t.IsClass && !t.IsArray && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+            && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false);
+
+        static void WireFields(object c, GameObject go, int depth, Type[] chain)
+        {
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
-                if (c.m_Destroyed) return;
+                if (c is Component cc && cc.m_Destroyed) return;
                 Type ft = f.FieldType;
-                if (IsWireable(ft))
+                if (depth + 1 < MaxBlankDepth && (IsSerializableClass(ft) || ft.IsArray && ft.GetArrayRank() == 1 && IsSerializableClass(ft.GetElementType())))
                 {
-                    if (!IsNullValue(f.GetValue(c)) || Array.IndexOf(chain, ft) >= 0) continue;
+                    object v = f.GetValue(c);
+                    Type et = ft.IsArray ? ft.GetElementType() : ft;
+                    if (v == null || v is Array e && e.Length == 0)
+                        v = ft.IsArray ? Array.CreateInstance(et, BlankArrayLength) : Activator.CreateInstance(ft, true);
+                    f.SetValue(c, v);
+                    Array items = ft.IsArray ? (Array)v : new[] { v };
+                    for (int i = 0; i < items.Length; i++)
+                    {
+                        if (items.GetValue(i) == null) items.SetValue(Activator.CreateInstance(et, true), i);
+                        string name = ft.IsArray ? f.Name + "_" + i : f.Name;
+                        Transform group = FindChildRaw(go.m_Transform, name);
+                        WireFields(items.GetValue(i), group != null ? group.m_GameObject : NewBlankChild(go, name, depth + 1, chain), depth + 1, chain);
+                    }
+                    continue;
+                }
+                // A serialized string is never null in Unity: "" until the scene data sets it.
+                if (ft == typeof(string))
+                {
+                    if (f.GetValue(c) == null) f.SetValue(c, "");
+                    continue;
+                }
+                // A field of an abstract type holds the scene table's object for it, whose component derives from it.
+                if (IsWireable(ft) || ft.IsAbstract && typeof(Component).IsAssignableFrom(ft) && TableMade(go, f.Name) is Transform held
+                    && GetComponentRaw(held.m_GameObject, ft) != null)
+                {
+                    if (!IsNullValue(f.GetValue(c))) continue;
+                    if (Array.IndexOf(chain, ft) >= 0)
+                    {
+                        // A link back to a component that wires this object (a popup's screen manager) is that component, above it.
+                        for (Transform t = go.m_Transform.m_Parent; t != null; t = t.m_Parent)
+                            if (GetComponentRaw(t.m_GameObject, ft) is Component up) { f.SetValue(c, up); break; }
+                        continue;
+                    }
                     f.SetValue(c, MakeBlank(go, f.Name, ft, depth + 1, chain));
                 }
                 else if (ft.IsArray && ft.GetArrayRank() == 1 && IsWireable(ft.GetElementType()))
@@ -579,28 +639,99 @@ namespace UnityEngine
                     Type et = ft.GetElementType();
                     if (Array.IndexOf(chain, et) >= 0) continue;
                     Array a = f.GetValue(c) as Array;
-                    if (a == null || a.Length == 0) a = Array.CreateInstance(et, BlankArrayLength);
+                    // The scene's array is as long as the elements the table made for it ("field_0".."field_N").
+                    int n = 0;
+                    while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
+                    if (n == 0)
+                        for (n = BlankArrayLength; FindChildRaw(go.m_Transform, f.Name + "_" + n) != null; ) n++;
+                    if (a == null || a.Length == 0) a = Array.CreateInstance(et, n);
                     for (int i = 0; i < a.Length; i++)
                         if (IsNullValue(a.GetValue(i))) a.SetValue(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain), i);
                     f.SetValue(c, a);
                 }
+                else if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Component).IsAssignableFrom(ft.GetElementType())
+                         && !(f.GetValue(c) is Array given && given.Length > 0) && TableMade(go, f.Name + "_0") != null)
+                {
+                    // An array of an abstract component type holds the components of the elements the table made.
+                    Type et = ft.GetElementType();
+                    List<Component> elements = new List<Component>();
+                    for (Transform t; (t = TableMade(go, f.Name + "_" + elements.Count)) != null;)
+                        elements.Add(GetComponentRaw(t.m_GameObject, et));
+                    Array a = Array.CreateInstance(et, elements.Count);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(elements[i], i);
+                    f.SetValue(c, a);
+                }
+                else if (ft.IsArray && ft.GetArrayRank() == 1 && f.GetValue(c) == null
+                         && (IsPlainValue(ft.GetElementType()) || typeof(Object).IsAssignableFrom(ft.GetElementType()) && !IsWireable(ft.GetElementType())))
+                {
+                    // A serialized array of plain values (float[], Color[], string[]) or art (Texture[]) holds the prefab's: blank ones here.
+                    Type et = ft.GetElementType();
+                    Array a = Array.CreateInstance(et, BlankValueLength);
+                    for (int i = 0; i < a.Length; i++)
+                        if (et == typeof(string)) a.SetValue("", i);
+                        else if (typeof(Object).IsAssignableFrom(et)) a.SetValue(Resources.Load(f.Name + "_" + i, et), i);
+                    f.SetValue(c, a);
+                }
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null && depth + 1 < MaxBlankDepth
+                    && (IsPlainValue(ft.GetGenericArguments()[0]) || IsSerializableClass(ft.GetGenericArguments()[0])))
+                {
+                    // A serialized list likewise: blank items (a [Serializable] class item made and wired under "field_i").
+                    Type et = ft.GetGenericArguments()[0];
+                    var list = (System.Collections.IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < BlankValueLength; i++)
+                    {
+                        object item = et == typeof(string) ? "" : et.IsValueType || !IsSerializableClass(et) ? (et.IsValueType ? Activator.CreateInstance(et) : null) : Activator.CreateInstance(et, true);
+                        if (IsSerializableClass(et)) WireFields(item, NewBlankChild(go, f.Name + "_" + i, depth + 1, chain), depth + 1, chain);
+                        list.Add(item);
+                    }
+                    f.SetValue(c, list);
+                }
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0])
+                    && !(f.GetValue(c) is System.Collections.IList given2 && given2.Count > 0) && Array.IndexOf(chain, ft.GetGenericArguments()[0]) < 0)
+                {
+                    // A serialized list of objects or components, like an array of them ("field_0".."field_N").
+                    Type et = ft.GetGenericArguments()[0];
+                    var list = (System.Collections.IList)Activator.CreateInstance(ft);
+                    int n = BlankArrayLength;
+                    while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
+                    for (int i = 0; i < n; i++) list.Add(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain));
+                    f.SetValue(c, list);
+                }
             }
         }
 
+        static bool IsPlainValue(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Assembly == typeof(Engine).Assembly && t.IsValueType;
+
         static object MakeBlank(GameObject parent, string name, Type type, int depth, Type[] chain)
         {
-            // A child the scene table already made under that name is the one the scene wired.
-            Transform made = FindChildRaw(parent.m_Transform, name);
+            Transform made = TableMade(parent, name);
             if (made != null && made.m_GameObject.m_Blank && !made.m_GameObject.m_Destroyed)
             {
                 if (type == typeof(GameObject)) return made.m_GameObject;
                 if (type == typeof(Transform)) return made;
+                if (type == typeof(Collider)) return GetComponentRaw(made.m_GameObject, type) ?? AddComponent(made.m_GameObject, typeof(BoxCollider), true);
                 return GetComponent(made.m_GameObject, type, true);
             }
             GameObject child = NewBlankChild(parent, name, depth, chain);
             if (type == typeof(GameObject)) return child;
             if (type == typeof(Transform)) return child.m_Transform;
-            return AddComponent(child, type, true);
+            return AddComponent(child, type == typeof(Collider) ? typeof(BoxCollider) : type, true);
+        }
+
+        /// The object the scene table made for the field "name" of an object, or null.
+        static Transform TableMade(GameObject parent, string name)
+        {
+            // A child the scene table already made under that name is the one the scene wired.
+            Transform made = FindChildRaw(parent.m_Transform, name);
+            // "|Holder.field" is the field of that one holder (pages whose tabs sit in a tab bar).
+            if (made == null)
+                foreach (GameObject w in s_Wired)
+                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, parent.name + "." + name) >= 0) made = w.m_Transform;
+            if (made == null)
+                foreach (GameObject w in s_Wired)
+                    // Of several objects wired under that name, the one the field's object sits under is the one.
+                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, name) >= 0 && (made == null || parent.m_Transform.IsChildOf(w.m_Transform))) made = w.m_Transform;
+            return made;
         }
 
         // ================= Instantiate =================
@@ -622,6 +753,9 @@ namespace UnityEngine
             map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneStructure(src, null, map, pairs);
+            // An instance is wired as its own prefab data: blank depth counts again from its root.
+            foreach (Object o in map.Values)
+                if (o is GameObject cg) cg.m_BlankDepth = Math.Max(0, cg.m_BlankDepth - src.m_BlankDepth);
             root.name = src.name + "(Clone)";
             root.m_Transform.localPosition = position ?? src.m_Transform.position;
             root.m_Transform.localRotation = rotation ?? src.m_Transform.rotation;
@@ -998,10 +1132,15 @@ namespace UnityEngine
             foreach (GameObject go in roots) Refresh(go);
         }
 
+        // Scene objects that serialized fields elsewhere in the scene hold ("A/Name|field|field").
+        static readonly List<GameObject> s_Wired = new List<GameObject>();
+
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
+        /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
         internal static void BuildObjects(string[] paths, Type[][] types)
         {
+            s_Wired.RemoveAll(w => w.m_Destroyed);
             Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
             List<GameObject> roots = new List<GameObject>();
             List<KeyValuePair<GameObject, Type[]>> pending = new List<KeyValuePair<GameObject, Type[]>>();
@@ -1011,18 +1150,27 @@ namespace UnityEngine
                 GameObject parent = null;
                 for (int j = 0; j < parts.Length; j++)
                 {
-                    string key = string.Join("/", parts, 0, j + 1);
+                    string key = string.Join("/", Array.ConvertAll(parts[..(j + 1)], x => x.Split('|')[0].TrimStart('!', '^')));
                     if (!made.TryGetValue(key, out GameObject go))
                     {
-                        go = new GameObject(parts[j]);
+                        string[] names = parts[j].Split('|');
+                        // "^Name" (a root): a prefab asset that a field of the scene holds, copied by Instantiate.
+                        go = names[0].StartsWith("^") ? new GameObject(names[0].TrimStart('^'), true) : new GameObject(names[0].TrimStart('!'));
                         go.m_Blank = true;
-                        if (parent == null)
+                        // "!Name": the scene holds the object inactive (a popup until it is shown).
+                        if (names[0].StartsWith("!")) go.m_ActiveSelf = false;
+                        if (names.Length > 1)
+                        {
+                            go.m_WiredAs = names[1..];
+                            s_Wired.Add(go);
+                        }
+                        if (parent == null && !go.m_IsAsset)
                         {
                             go.m_Hold = true;
                             go.m_Live = false;
                             roots.Add(go);
                         }
-                        else go.m_Transform.parent = parent.m_Transform;
+                        else if (parent != null) go.m_Transform.parent = parent.m_Transform;
                         made[key] = go;
                     }
                     parent = go;
@@ -1205,6 +1353,7 @@ namespace UnityEngine
             s_DestroyQueue.Clear();
             s_PendingLoads.Clear();
             s_Scenes.Clear();
+            s_Wired.Clear();
             s_SceneOrder.Clear();
             s_FrameCount = 0;
             s_Time = s_RealTime = s_LevelLoadTime = s_FixedTime = 0;

@@ -41,13 +41,17 @@ namespace UnityEngine
         public static void RegisterScene(string sceneName, Action build) => Engine.RegisterScene(sceneName, build);
 
         /// Scene table: loading sceneName makes a blank object at each path ("A/B/C", parents made on the way)
-        /// holding the components of the same index.
+        /// holding the components of the same index. A name may carry "|field" parts ("A/Panel|manager"): the
+        /// serialized fields of that name in the scene are wired to that object.
         public static void RegisterScene(string sceneName, string[] objectPaths, Type[][] components)
         {
             string[] paths = (string[])objectPaths.Clone();
             Type[][] types = (Type[][])components.Clone();
             Engine.RegisterScene(sceneName, () => Engine.BuildObjects(paths, types));
         }
+
+        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components.
+        public static void RegisterPrefab(string path, params Type[] components) => Resources.s_Prefabs[path] = (Type[])components.Clone();
 
         /// Same as Application.LoadLevel (at once between frames, at the end of the frame inside one).
         public static void LoadScene(string name) => Application.LoadLevel(name);

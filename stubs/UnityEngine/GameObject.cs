@@ -15,6 +15,7 @@ namespace UnityEngine
         internal bool m_Blank;         // made by the stand-in in place of scene/prefab data
         internal int m_BlankDepth;
         internal Type[] m_BlankChain = Type.EmptyTypes;
+        internal string[] m_WiredAs;   // scene table: the serialized fields (by name) of the scene that hold this object
         string m_Tag = "Untagged";
 
         public int layer { get; set; }

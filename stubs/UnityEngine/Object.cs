@@ -73,7 +73,14 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
-        public static Object[] FindObjectsOfType(Type type) => new List<Object>(Engine.FindObjects(type)).ToArray();
+        /// The array is of the type asked (as Unity makes it), so callers may cast it to that type's array.
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>(Engine.FindObjects(type));
+            Object[] a = typeof(Object).IsAssignableFrom(type) ? (Object[])Array.CreateInstance(type, found.Count) : new Object[found.Count];
+            found.CopyTo(a);
+            return a;
+        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

@@ -10,7 +10,14 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
-        internal static void Reset() => s_Cache.Clear();
+        // Prefab table: the components a prefab's root holds (its data is not written, like the scenes').
+        internal static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>();
+
+        internal static void Reset()
+        {
+            s_Cache.Clear();
+            s_Prefabs.Clear();
+        }
 
         public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -81,6 +88,21 @@ namespace UnityEngine
             GameObject go = new GameObject(LastSegment(path), true) { };
             go.m_Blank = true;
             s_Cache[key] = go;
+            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
+            foreach (var kv in s_Prefabs)
+            {
+                if (!kv.Key.StartsWith(path + "/")) continue;
+                Transform t = go.m_Transform;
+                foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
+                {
+                    Transform child = null;
+                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
+                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
+                }
+                foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
+            }
+            if (s_Prefabs.TryGetValue(path, out Type[] types))
+                foreach (Type t in types) go.GetComponent(t);
             return go;
         }
 

@@ -109,13 +109,15 @@ namespace UnityEngine
             }
             if (uri.IsFile)
             {
+                // "file:///" + an absolute path ("file:////tmp/a") names that path, as the engine reads it, not a share.
+                string local = uri.IsUnc && Path.DirectorySeparatorChar == '/' ? "/" + uri.LocalPath.Replace('\\', '/').TrimStart('/') : uri.LocalPath;
                 try
                 {
-                    Finish(File.ReadAllBytes(uri.LocalPath), null);
+                    Finish(File.ReadAllBytes(local), null);
                 }
                 catch (Exception e)
                 {
-                    Finish(null, "Couldn't open file " + uri.LocalPath + ": " + e.Message);
+                    Finish(null, "Couldn't open file " + local + ": " + e.Message);
                 }
                 return;
             }

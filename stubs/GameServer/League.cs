@@ -1,0 +1,424 @@
+// Stand-in of the game server: the league a club plays in (its clubs, the 30 round dates, the
+// fixtures and their results) and the schedule and standings replies: CI_MyLeagueInfo,
+// CI_LeagueInfo (the client's 60 s PvP-schedule timer), CI_FriendlyMatchSchedule,
+// CI_NowPlayingLeagueInfo. The other clubs of a league are the preset teams of tfdata/presetteam.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using NetworkModule;
+using Protocol;
+
+namespace GameServer
+{
+    /// <summary>One club of a league: the account's club, or a preset team (bUser 0) run by the server.</summary>
+    public sealed class LeagueClub
+    {
+        public uint Csn;
+        public bool User;
+        public int PresetTeam;
+        public string Team = "", Manager = "";
+        public uint Emblem = 1, Country;
+    }
+
+    /// <summary>One match of a league: round, slot (kick-off = round date + slot × SlotMinutes), the clubs by index, the result.</summary>
+    public sealed class Fixture
+    {
+        public byte Round, Slot, Home, Away;
+        public byte HomeGoal, AwayGoal;
+        public bool Finished;
+        /// <summary>The user's reward for this match has been given.</summary>
+        public bool Rewarded;
+        /// <summary>Nodes skipped ahead by CI_MatchSkip, and the seed of the last strategy change (0 = none).</summary>
+        public int SkipOffset;
+        public int StrategySeed;
+    }
+
+    /// <summary>The club's line of an ended season (ClubHistoryData).</summary>
+    public sealed class SeasonResult
+    {
+        public ushort Year, Month, Win, Draw, Lose, For, Against, Rank;
+        public int Reward;
+    }
+
+    public sealed class LeagueState
+    {
+        public const int Rounds = 30;
+        public uint Id;
+        /// <summary>The date of round 0 (UTC); round r is r days later.</summary>
+        public DateTime Start;
+        public int SlotMinutes = 10;
+        public List<LeagueClub> Clubs = new List<LeagueClub>();
+        public List<Fixture> Fixtures = new List<Fixture>();
+        /// <summary>Seasons played before this one; ended seasons whose result the club has not been shown yet.</summary>
+        public int Season;
+        public List<SeasonResult> Unshown = new List<SeasonResult>();
+
+        public DateTime RoundTime(int round) => Start.AddDays(round);
+        public DateTime KickOff(Fixture f) => RoundTime(f.Round).AddMinutes(f.Slot * SlotMinutes);
+        public int UserIndex => Clubs.FindIndex(c => c.User);
+    }
+
+    public static class League
+    {
+        /// <summary>The preset teams (tfdata/presetteam: id|name|...|country|...) and their players (presetteamplayerlink: team|player|jersey|position|-).</summary>
+        public sealed class Preset
+        {
+            public int Id;
+            public string Name;
+            public uint Country;
+            public List<(int PlayerId, byte Jersey, int Position)> Players = new List<(int, byte, int)>();
+        }
+
+        static Dictionary<string, List<Preset>> presets = new Dictionary<string, List<Preset>>();
+
+        public static List<Preset> Presets(Server server)
+        {
+            List<Preset> list;
+            string dir = Path.Combine(server.Settings.ResourcesDir, "tfdata");
+            if (presets.TryGetValue(dir, out list)) return list;
+            list = new List<Preset>();
+            foreach (var c in Rows(Path.Combine(dir, "presetteam.txt")))
+            {
+                uint country;
+                uint.TryParse(c.Length > 5 ? c[5] : "", out country);
+                list.Add(new Preset { Id = int.Parse(c[0]), Name = c[1], Country = country });
+            }
+            foreach (var c in Rows(Path.Combine(dir, "presetteamplayerlink.txt")))
+            {
+                var t = list.FirstOrDefault(x => x.Id == int.Parse(c[0]));
+                if (t != null) t.Players.Add((int.Parse(c[1]), byte.Parse(c[2]), int.Parse(c[3])));
+            }
+            list.RemoveAll(t => t.Players.Count(p => p.Position < (int)Position.SUB1) != 11);
+            presets[dir] = list;
+            return list;
+        }
+
+        static IEnumerable<string[]> Rows(string path)
+        {
+            if (!File.Exists(path)) yield break;
+            var rows = File.ReadAllText(path).Split('~');
+            for (int i = 0; i < rows.Length - 1; i++)
+            {
+                var row = rows[i].Trim('\r', '\n', ' ', '\t', '\uFEFF');
+                if (row.Length > 0) yield return row.Split('|');
+            }
+        }
+
+        /// <summary>
+        /// The league of a created club, made on first ask: the club and up to 9 preset teams (an
+        /// even number of clubs), a double round robin (each pair meets home and away), the club's
+        /// own match first (slot 0) in each round, round 0 kicking off now (or as set).
+        /// </summary>
+        public static LeagueState Of(Session s)
+        {
+            var a = s.Account;
+            if (a == null || !a.Created) return null;
+            if (a.League != null) return a.League;
+            var now = DateTime.UtcNow;
+            var l = new LeagueState { Id = a.Csn, Start = now.AddMilliseconds(-now.Millisecond).AddSeconds(s.Server.Settings.LeagueStartSeconds) };
+            l.Clubs.Add(new LeagueClub { Csn = a.Csn, User = true, Team = a.ClubName, Manager = a.ManagerName, Emblem = a.Emblem, Country = a.Country });
+            foreach (var t in Presets(s.Server).Take(9))
+                l.Clubs.Add(new LeagueClub { Csn = (uint)t.Id, PresetTeam = t.Id, Team = t.Name, Manager = t.Name, Country = t.Country, Emblem = (uint)(l.Clubs.Count) });
+            if (l.Clubs.Count % 2 == 1) l.Clubs.RemoveAt(l.Clubs.Count - 1);
+            l.Fixtures = RoundRobin(l.Clubs.Count, l.UserIndex);
+            a.League = l;
+            a.LeagueId = l.Id;
+            s.Server.Accounts.Save();
+            return l;
+        }
+
+        /// <summary>
+        /// Double round robin of n clubs (n even) by the circle method: n-1 rounds, then the same
+        /// rounds with home and away swapped. In each round the match of club `first` takes slot 0,
+        /// the others follow in order.
+        /// </summary>
+        public static List<Fixture> RoundRobin(int n, int first)
+        {
+            var list = new List<Fixture>();
+            if (n < 2) return list;
+            var ring = Enumerable.Range(0, n).ToList();
+            for (int r = 0; r < n - 1; r++)
+            {
+                var round = new List<Fixture>();
+                for (int i = 0; i < n / 2; i++)
+                {
+                    int h = ring[i], w = ring[n - 1 - i];
+                    if ((r + i) % 2 == 1) { int t = h; h = w; w = t; }
+                    round.Add(new Fixture { Round = (byte)r, Home = (byte)h, Away = (byte)w });
+                }
+                int mine = round.FindIndex(f => f.Home == first || f.Away == first);
+                if (mine > 0) { var f = round[mine]; round.RemoveAt(mine); round.Insert(0, f); }
+                for (int i = 0; i < round.Count; i++) round[i].Slot = (byte)i;
+                list.AddRange(round);
+                // Keep ring[0], turn the others one place.
+                int last = ring[n - 1];
+                ring.RemoveAt(n - 1);
+                ring.Insert(1, last);
+            }
+            int firstLeg = list.Count;
+            for (int i = 0; i < firstLeg; i++)
+            {
+                var f = list[i];
+                list.Add(new Fixture { Round = (byte)(f.Round + n - 1), Slot = f.Slot, Home = f.Away, Away = f.Home });
+            }
+            return list;
+        }
+
+        /// <summary>Match state on the client's scale: waiting before kick-off, simulating until the match ends, then finished.</summary>
+        public static MATCHSTATE StateOf(LeagueState l, Fixture f, DateTime now)
+        {
+            if (f.Finished) return MATCHSTATE.MATCH_FINISHED;
+            return now < l.KickOff(f) ? MATCHSTATE.MATCH_WAITING : MATCHSTATE.MATCH_SIMULATING;
+        }
+
+        /// <summary>
+        /// Plays out every match whose time is over (kick-off + the match length, less what was
+        /// skipped): the result of its node stream, and the user's reward once.
+        /// </summary>
+        public static void Settle(Session s, LeagueState l, DateTime now)
+        {
+            foreach (var f in l.Fixtures)
+            {
+                if (f.Finished) continue;
+                if (now < l.KickOff(f).AddSeconds(s.Server.Settings.MatchSeconds) && !MatchRoom.SkippedToEnd(s.Server, l, f)) continue;
+                var plan = MatchRoom.PlanOf(s.Server, s.Account, l, f);
+                f.HomeGoal = plan.HomeGoal;
+                f.AwayGoal = plan.AwayGoal;
+                f.Finished = true;
+                if (l.Clubs[f.Home].User || l.Clubs[f.Away].User) MatchRoom.Reward(s, l, f, plan);
+            }
+            if (l.Fixtures.Count > 0 && l.Fixtures.All(f => f.Finished)) EndSeason(s, l);
+            s.Server.Accounts.Save();
+        }
+
+        /// <summary>
+        /// The season is over once every match is played: the club's line (results, goals, place
+        /// in the table) and its prize money by place (tfdata/matchprize, normal league row: the
+        /// prizes of places 1 to 8), kept to be shown; the next season's rounds start 30 days after
+        /// this season's.
+        /// </summary>
+        static void EndSeason(Session s, LeagueState l)
+        {
+            int me = l.UserIndex;
+            var r = new SeasonResult { Year = (ushort)l.Start.Year, Month = (ushort)l.Start.Month };
+            foreach (var f in l.Fixtures.Where(f => f.Home == me || f.Away == me))
+            {
+                int mine = f.Home == me ? f.HomeGoal : f.AwayGoal, theirs = f.Home == me ? f.AwayGoal : f.HomeGoal;
+                r.For += (ushort)mine;
+                r.Against += (ushort)theirs;
+                if (mine > theirs) r.Win++; else if (mine < theirs) r.Lose++; else r.Draw++;
+            }
+            r.Rank = (ushort)(Standings(l, int.MaxValue).IndexOf(me) + 1);
+            var prizes = Rows(Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "matchprize.txt")).FirstOrDefault(c => c[0] == ((int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL).ToString());
+            int prize;
+            if (prizes != null && r.Rank >= 1 && r.Rank <= 8 && int.TryParse(prizes[r.Rank], out prize)) r.Reward = prize;
+            s.Account.Money += (uint)r.Reward;
+            l.Unshown.Add(r);
+            l.Season++;
+            l.Start = l.Start.AddDays(LeagueState.Rounds);
+            l.Fixtures = RoundRobin(l.Clubs.Count, me);
+        }
+
+        /// <summary>IC_SeasonReward(u32 n, n×ClubHistoryData) of the seasons ended since the club last looked; then they are shown.</summary>
+        public static void SendSeasonReward(Session s)
+        {
+            var l = Of(s);
+            if (l != null) Settle(s, l, DateTime.UtcNow);
+            var list = l != null ? l.Unshown.ToList() : new List<SeasonResult>();
+            s.Send(EINTERCLIENT.IC_SeasonReward, o =>
+            {
+                o.Encode4((uint)list.Count);
+                foreach (var r in list)
+                {
+                    o.Encode4(s.Account.Csn);
+                    o.Encode2(r.Year);
+                    o.Encode2(r.Month);
+                    o.Encode2((ushort)s.Account.LeagueLevel);
+                    o.Encode2((ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+                    o.Encode2(r.Win); o.Encode2(r.Draw); o.Encode2(r.Lose);
+                    o.Encode2(r.For); o.Encode2(r.Against); o.Encode2(r.Rank);
+                    o.Encode1(0); o.Encode1(0); o.Encode1(0);   // the club's top scorer, assists, rating: not kept
+                    o.Encode4(r.Reward);
+                    o.Encode2((ushort)0);
+                    o.Encode4(0);
+                }
+            });
+            if (l != null && list.Count > 0)
+            {
+                l.Unshown.Clear();
+                s.Server.Accounts.Save();
+                s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, s.Account, s.Server.Data));
+            }
+        }
+
+        /// <summary>The table: index of each club by points, goal difference, goals scored (finished matches up to round `upTo`).</summary>
+        public static List<int> Standings(LeagueState l, int upTo)
+        {
+            int n = l.Clubs.Count;
+            var pts = new int[n]; var gd = new int[n]; var gf = new int[n];
+            foreach (var f in l.Fixtures)
+            {
+                if (!f.Finished || f.Round > upTo) continue;
+                gf[f.Home] += f.HomeGoal; gf[f.Away] += f.AwayGoal;
+                gd[f.Home] += f.HomeGoal - f.AwayGoal; gd[f.Away] += f.AwayGoal - f.HomeGoal;
+                if (f.HomeGoal > f.AwayGoal) pts[f.Home] += 3;
+                else if (f.HomeGoal < f.AwayGoal) pts[f.Away] += 3;
+                else { pts[f.Home]++; pts[f.Away]++; }
+            }
+            return Enumerable.Range(0, n).OrderByDescending(i => pts[i]).ThenByDescending(i => gd[i]).ThenByDescending(i => gf[i]).ThenBy(i => i).ToList();
+        }
+
+        /// <summary>SimpleUserInfo.DecodeFromUser.</summary>
+        public static void EncodeClub(OutPacket o, LeagueClub c)
+        {
+            o.Encode4(c.Csn);
+            o.Encode4(c.Emblem);
+            o.Encode1(c.User ? (byte)1 : (byte)0);
+            o.EncodeStr(c.Team);
+            o.EncodeStr(c.Manager);
+            o.Encode4(c.Country);
+            o.EncodeStr("0");
+        }
+
+        /// <summary>SingleLeague.DecodeFrom: round, slot, home and away club index, state, goals and shoot-out goals.</summary>
+        static void EncodeFixture(OutPacket o, LeagueState l, Fixture f, DateTime now)
+        {
+            o.Encode1(f.Round);
+            o.Encode1(f.Slot);
+            o.Encode1(f.Home);
+            o.Encode1(f.Away);
+            o.Encode1((byte)StateOf(l, f, now));
+            o.Encode1(f.Finished ? f.HomeGoal : (byte)0);
+            o.Encode1(0);
+            o.Encode1(f.Finished ? f.AwayGoal : (byte)0);
+            o.Encode1(0);
+        }
+
+        /// <summary>The clubs, the 30 round dates and the two slot lengths (normal, cup) that both schedule bodies start with.</summary>
+        static void EncodeClubsAndDates(OutPacket o, LeagueState l)
+        {
+            o.Encode1((byte)l.Clubs.Count);
+            foreach (var c in l.Clubs) EncodeClub(o, c);
+            for (int r = 0; r < LeagueState.Rounds; r++) o.EncodeUtc(l.RoundTime(r));
+            o.Encode4(l.SlotMinutes);
+            o.Encode4(l.SlotMinutes);
+        }
+
+        /// <summary>
+        /// IC_MyLeagueInfo(u32 league, u8 type, u8 has): for the normal league the club's own
+        /// matches (PVPInfo.DecodeFrom: u32 csn, u16 type, u32 league, u16 -, clubs, dates, slot
+        /// lengths, u32 n, n×match); the club plays in no cup or champions league, so those are empty.
+        /// </summary>
+        public static void SendMyLeague(Session s, Constant.LEAGUE_TYPE type)
+        {
+            var l = Of(s);
+            if (l == null || type != Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
+            {
+                s.Send(EINTERCLIENT.IC_MyLeagueInfo, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });
+                return;
+            }
+            var now = DateTime.UtcNow;
+            Settle(s, l, now);
+            int me = l.UserIndex;
+            var mine = l.Fixtures.Where(f => f.Home == me || f.Away == me).ToList();
+            s.Send(EINTERCLIENT.IC_MyLeagueInfo, o =>
+            {
+                o.Encode4(l.Id);
+                o.Encode1((byte)type);
+                o.Encode1(1);
+                o.Encode4(s.Account.Csn);
+                o.Encode2((ushort)type);
+                o.Encode4(l.Id);
+                o.Encode2((ushort)0);
+                EncodeClubsAndDates(o, l);
+                o.Encode4((uint)mine.Count);
+                foreach (var f in mine) EncodeFixture(o, l, f, now);
+            });
+        }
+
+        /// <summary>
+        /// IC_LeagueInfo(u32 league, u8 type, u8 has, LeagueInfo.DecodeFrom: u16 type, u32 league,
+        /// u16 minutes per slot, clubs, dates, slot lengths, u32 n, n×match, u8 n + club indexes
+        /// in table order now, u8 n + the same before the last played round).
+        /// </summary>
+        public static void SendLeagueInfo(Session s)
+        {
+            var l = Of(s);
+            if (l == null)
+            {
+                s.Send(EINTERCLIENT.IC_LeagueInfo, o => { o.Encode4(0); o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL); o.Encode1(0); });
+                return;
+            }
+            var now = DateTime.UtcNow;
+            Settle(s, l, now);
+            int lastRound = l.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max();
+            var table = Standings(l, lastRound);
+            var before = Standings(l, lastRound - 1);
+            s.Send(EINTERCLIENT.IC_LeagueInfo, o =>
+            {
+                o.Encode4(l.Id);
+                o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+                o.Encode1(1);
+                o.Encode2((ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+                o.Encode4(l.Id);
+                o.Encode2((ushort)l.SlotMinutes);
+                EncodeClubsAndDates(o, l);
+                o.Encode4((uint)l.Fixtures.Count);
+                foreach (var f in l.Fixtures) EncodeFixture(o, l, f, now);
+                o.Encode1((byte)table.Count);
+                foreach (var i in table) o.Encode1((byte)i);
+                o.Encode1((byte)before.Count);
+                foreach (var i in before) o.Encode1((byte)i);
+            });
+        }
+
+        /// <summary>The whole PvP schedule: the three league types, then the friendly matches (PVPInfo publishes once all four are in).</summary>
+        public static void SendSchedule(Session s)
+        {
+            SendMyLeague(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CUP);
+            SendMyLeague(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS);
+            Friendly.SendSchedule(s, s.Account, 1);
+            SendMyLeague(s, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+        }
+
+        /// <summary>CI_MyLeagueInfo(u32 csn, u32 league, u8 type) → IC_MyLeagueInfo of that type.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_MyLeagueInfo)]
+        static void OnMyLeagueInfo(Session s, InPacket p)
+        {
+            p.Decode4();
+            p.Decode4();
+            SendMyLeague(s, (Constant.LEAGUE_TYPE)p.Decode1());
+        }
+
+        /// <summary>CI_NowPlayingLeagueInfo → IC_NowPlayingLeagueInfo (the client reads no body).</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_NowPlayingLeagueInfo)]
+        static void OnNowPlaying(Session s, InPacket p)
+        {
+            s.Send(EINTERCLIENT.IC_NowPlayingLeagueInfo, o => o.Encode4(0));
+        }
+    }
+
+    /// <summary>Friendly matches between friends (CI_FriendlyMatchSchedule and the requests).</summary>
+    static class Friendly
+    {
+        /// <summary>
+        /// IC_FriendlyMatchRefresh(u32 mode, u32 n, n×(u32 id, date, u8 state, home club, away
+        /// club, u32, u32, u32 home goals, u32 away goals, u32, u32, u32)) of the account's
+        /// friendly matches; mode 1 is the club's own schedule, 2 a friend's, 3 another manager's.
+        /// </summary>
+        public static void SendSchedule(Session s, Account of, uint mode)
+        {
+            s.Send(EINTERCLIENT.IC_FriendlyMatchRefresh, o => { o.Encode4(mode); o.Encode4(0); });
+        }
+
+        /// <summary>CI_FriendlyMatchSchedule(u32 csn, u32 mode) → IC_FriendlyMatchRefresh.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_FriendlyMatchSchedule)]
+        static void OnSchedule(Session s, InPacket p)
+        {
+            uint csn = p.Decode4();
+            uint mode = p.Decode4();
+            SendSchedule(s, s.Server.Accounts.ByCsn(csn), mode);
+        }
+    }
+}

@@ -1,0 +1,993 @@
+// Stand-in of the game server: the match. The server simulates it: it builds the two squads
+// (CMatchData), plays the match into a stream of event nodes with their contexts (kick-off to full
+// time: passes, tackles, fouls and cards, shots, saves, goals, a substitution each side at half
+// time), and sends the stream in IC_Simulate in the layout SimulationManager.DecodeInterim reads,
+// then the replay position (IC_DisplayIndex) as the match clock runs, IC_GameEnd, the record and
+// the reward. The client replays the nodes itself and works out the commentary, ratings,
+// statistics and highlights; the record the server sends after the match is worked out the same
+// way, by the game's own SimulationManager.Analyze over the same stream.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using F1SimulationEngine;
+using NetworkModule;
+using Protocol;
+
+namespace GameServer
+{
+    /// <summary>One simulated match: the squads as they kick off, the node stream, the result.</summary>
+    public sealed class MatchPlan
+    {
+        public CMatchData Data = new CMatchData();
+        public CMatchSetting Setting = new CMatchSetting();
+        public List<EventNode> Nodes = new List<EventNode>();
+        public List<MatchContext> Contexts = new List<MatchContext>();
+        public byte HomeGoal, AwayGoal;
+        /// <summary>Index of the half-time node.</summary>
+        public int HalfTime;
+        public int Last => Nodes.Count - 1;
+    }
+
+    /// <summary>Builds squads and plays matches into node streams.</summary>
+    public static class MatchEngine
+    {
+        /// <summary>Nodes in each half.</summary>
+        public const int HalfLength = 90;
+        /// <summary>Substitutions a side may make.</summary>
+        public const byte SubstitutionCards = 3;
+        /// <summary>A strategy change must leave at least this many nodes after the shown one (SimulationManager.nStrategyChangeMargin).</summary>
+        public const int StrategyMargin = 5;
+
+        // ---- squads ----
+
+        sealed class Body { public short Height, Weight, Foot, Grade; }
+        static readonly Dictionary<string, Dictionary<int, Body>> bodies = new Dictionary<string, Dictionary<int, Body>>();
+
+        /// <summary>Height, weight, foot and grade of the tfdata/player rows (id|last|first|nat|birth|height|weight|p1|p2|foot|grade|...).</summary>
+        static Body BodyOf(Server server, int playerId)
+        {
+            Dictionary<int, Body> map;
+            string path = Path.Combine(server.Settings.ResourcesDir, "tfdata", "player.txt");
+            lock (bodies)
+            {
+                if (!bodies.TryGetValue(path, out map))
+                {
+                    map = new Dictionary<int, Body>();
+                    if (File.Exists(path))
+                    {
+                        var rows = File.ReadAllText(path).Split('~');
+                        for (int i = 0; i < rows.Length - 1; i++)
+                        {
+                            var c = rows[i].Trim('\r', '\n', ' ', '\t', '\uFEFF').Split('|');
+                            int id;
+                            if (c.Length < 11 || !int.TryParse(c[0], out id)) continue;
+                            short h, w, f, g;
+                            short.TryParse(c[5], out h); short.TryParse(c[6], out w); short.TryParse(c[9], out f); short.TryParse(c[10], out g);
+                            map[id] = new Body { Height = h, Weight = w, Foot = f, Grade = g };
+                        }
+                    }
+                    bodies[path] = map;
+                }
+            }
+            Body b;
+            return map.TryGetValue(playerId, out b) ? b : new Body();
+        }
+
+        static CMatchPlayer MakePlayer(Server server, int csn, long srl, int playerId, byte jersey, int position, Player state)
+        {
+            var row = server.Data.Players[playerId];
+            var body = BodyOf(server, playerId);
+            var m = new CMatchPlayer();
+            m.m_nCSN = csn;
+            m.m_nPlayerID = playerId;
+            m.m_nPlayerSrl = srl;
+            m.m_nJerseyNumber = jersey;
+            m.m_nPosition = (short)position;
+            for (int i = 0; i < 3; i++)
+            {
+                m.m_nLevel[i] = state != null ? state.Level[i] : (ushort)1;
+                m.m_nExp[i] = state != null ? state.Exp[i] : 0;
+            }
+            m.bCondition = state != null ? state.Condition : (byte)80;
+            m.nFatigue = state != null ? state.Fatigue : (ushort)0;
+            m.nStamina = state != null ? state.Stamina : (byte)100;
+            m.nMorale = state != null ? state.Morale : (ushort)70;
+            m.nTendency = state != null ? state.Tendency : (byte)0;
+            for (int i = 0; i < 18; i++)
+            {
+                short v = (short)(row.Score[i] + (state != null ? state.Attr[i] : 0));
+                m.m_caVarAttrOrigin.aScore[i] = v;
+                m.m_caVarAttr.aScore[i] = v;
+                m.m_caVarAttrDisplay.aScore[i] = v;
+                m.m_caVarAttrAppliedTactics.aScore[i] = v;
+            }
+            m.m_pConstAttr.nPlayerID = playerId;
+            m.m_pConstAttr.nHeight = body.Height;
+            m.m_pConstAttr.nWeight = body.Weight;
+            m.m_pConstAttr.nPreferPosition1 = (short)row.Prefer1;
+            m.m_pConstAttr.nPreferPosition2 = (short)row.Prefer2;
+            m.m_pConstAttr.nPreferredFoot = (Foot)body.Foot;
+            m.m_pConstAttr.nGrade = body.Grade;
+            return m;
+        }
+
+        /// <summary>The club's side: its 18 formation players (11 on the pitch, 7 on the bench), orders, kits.</summary>
+        public static CMatchDataTeam TeamOf(Server server, Account a)
+        {
+            var t = new CMatchDataTeam();
+            t.nManagerCSN = (int)a.Csn;
+            t.StrManagerName = a.ManagerName;
+            t.strManagerPicture = "";
+            t.Nationality = (int)a.Country;
+            t.nManagerLevel = (int)a.Level;
+            t.nLeagueLevel = (int)a.LeagueLevel;
+            t.StrTeamName = a.ClubName;
+            t.TeamEmblem = (int)a.Emblem;
+            t.nHomeJersey = (int)a.HomeJersey;
+            t.nAwayJersey = (int)a.AwayJersey;
+            t.TeamStatForDisplay = a.TeamStat(server.Data);
+            t.nformation = a.FormationId;
+            foreach (var x in a.Players.Where(x => x.Slot >= 0 && x.Slot <= (int)Position.SUB7 && server.Data.Players.ContainsKey(x.PlayerId)))
+                t.squad[(long)x.Srl] = MakePlayer(server, (int)a.Csn, (long)x.Srl, x.PlayerId, x.Jersey, x.Slot, x);
+            for (int i = 0; i < 6; i++) t.TeamOrder[i + 1] = (byte)(a.Orders[i] % 10);
+            t.nSubstitutionCard = SubstitutionCards;
+            return t;
+        }
+
+        /// <summary>A preset team's side (tfdata/presetteam and presetteamplayerlink), under the given CSN.</summary>
+        public static CMatchDataTeam TeamOf(Server server, League.Preset p, uint csn, int formation)
+        {
+            var t = new CMatchDataTeam();
+            t.nManagerCSN = (int)csn;
+            t.StrManagerName = p.Name;
+            t.strManagerPicture = "";
+            t.Nationality = (int)p.Country;
+            t.nManagerLevel = 1;
+            t.StrTeamName = p.Name;
+            t.TeamEmblem = 1;
+            t.nHomeJersey = 1;
+            t.nAwayJersey = 1;
+            t.nformation = formation;
+            int n = 0;
+            foreach (var x in p.Players.Where(x => server.Data.Players.ContainsKey(x.PlayerId)))
+            {
+                long srl = ((long)csn << 24) + (++n);
+                t.squad[srl] = MakePlayer(server, (int)csn, srl, x.PlayerId, x.Jersey, x.Position, null);
+            }
+            uint stat = 0;
+            foreach (var m in t.squad.Values) stat += (uint)(m.m_caVarAttrOrigin.GetStatSum() / 18);
+            t.TeamStatForDisplay = stat;
+            return t;
+        }
+
+        // ---- the match ----
+
+        /// <summary>
+        /// Plays a match between two sides from a seed: the same sides and seed give the same
+        /// stream. `keep` nodes of `from` are taken as played (a strategy change replays the rest).
+        /// </summary>
+        public static MatchPlan Play(Server server, CMatchDataTeam home, CMatchDataTeam away, Constant.LEAGUE_TYPE type, int seed, MatchPlan from = null, int keep = 0, List<Substitute> subs = null)
+        {
+            var plan = new MatchPlan();
+            plan.Data.SetTeamInfo(home, away);
+            plan.Setting.eLeagueType = type;
+            new Sim(plan, Times(server), seed, from, keep, subs).Run();
+            return plan;
+        }
+
+        static readonly Dictionary<string, Dictionary<EventNodeID, short>> times = new Dictionary<string, Dictionary<EventNodeID, short>>();
+
+        /// <summary>
+        /// The real-game seconds of each event (tfdata/simultext: event|stringId|seconds|effect),
+        /// as the client times its replay; the server times the highlights of its record with them.
+        /// </summary>
+        static Dictionary<EventNodeID, short> Times(Server server)
+        {
+            string path = Path.Combine(server.Settings.ResourcesDir, "tfdata", "simultext.txt");
+            lock (times)
+            {
+                Dictionary<EventNodeID, short> map;
+                if (times.TryGetValue(path, out map)) return map;
+                map = new Dictionary<EventNodeID, short>();
+                if (File.Exists(path))
+                {
+                    var rows = File.ReadAllText(path).Split('~');
+                    for (int i = 0; i < rows.Length - 1; i++)
+                    {
+                        var c = rows[i].Trim('\r', '\n', ' ', '\t', '\uFEFF').Split('|');
+                        EventNodeID id;
+                        short t;
+                        if (c.Length > 2 && Enum.TryParse(c[0], out id) && short.TryParse(c[2], out t)) map[id] = t;
+                    }
+                }
+                return times[path] = map;
+            }
+        }
+
+        /// <summary>
+        /// The record of a played match as the client's own SimulationManager.Analyze works it out
+        /// (statistics, highlights, ratings), over a copy of the squads, with the players' match
+        /// figures and the best rated player as man of the match.
+        /// </summary>
+        public static MatchRecord Record(MatchPlan plan, int leagueId, byte round, byte slot)
+        {
+            var sm = new SimulationManager();
+            sm.Init();
+            sm.MatchData = new CMatchData(plan.Data);
+            sm.MatchSetting = plan.Setting;
+            sm.resultNode.AddRange(plan.Nodes);
+            sm.resultContext.AddRange(plan.Contexts);
+            var record = new MatchRecord(sm.MatchData);
+            int time = 0;
+            for (int i = 0; i < plan.Nodes.Count; i++)
+            {
+                time += plan.Nodes[i].nTimeforRealGame;
+                sm.Analyze(i, plan.Nodes[i], plan.Contexts[i], record, time);
+                var sub = plan.Nodes[i] as EventNodeSubstitution;
+                if (sub != null)
+                {
+                    var squad = sm.MatchData.GetSquad(sub.subs.ManagerCSN);
+                    CMatchPlayer pin, pout;
+                    if (squad.TryGetValue(sub.subs.InPlayerSrl, out pin)) pin.m_nPosition = sub.subs.InPostion;
+                    if (squad.TryGetValue(sub.subs.OutPlayerSrl, out pout)) pout.m_nPosition = (short)Position.SUB_OUT;
+                }
+            }
+            record.nLeagueID = leagueId;
+            record.nRound = round;
+            record.nMatchSlot = slot;
+            record.highlight.Sort();
+            var all = sm.MatchData.HomeInfo.squad.Values.Concat(sm.MatchData.AwayInfo.squad.Values).ToList();
+            // Everyone who played: the eleven, and the bench players who came on.
+            var mom = all.Where(m => m.m_nPosition < (short)Position.SUB1 || m.m_nPosition == (short)Position.SUB_OUT).OrderByDescending(m => m.Evaluation).FirstOrDefault();
+            foreach (var (team, rec) in new[] { (sm.MatchData.HomeInfo, record.sHomeTeamRecord), (sm.MatchData.AwayInfo, record.sAwayTeamRecord) })
+            {
+                rec.nManagerCSN = team.nManagerCSN;
+                rec.managerInfo = new BaseManagerInfo(team);
+                foreach (var m in team.squad.Values)
+                {
+                    if (m == mom) m.bMoM = 1;
+                    rec.mRecordPlayer[m.m_nPlayerSrl] = new MatchRecordPlayer
+                    {
+                        nManagerCSN = m.m_nCSN,
+                        nPlayerSrl = m.m_nPlayerSrl,
+                        nPlayerID = m.m_nPlayerID,
+                        nPosition = m.m_nPosition,
+                        nJerseyNumber = m.m_nJerseyNumber,
+                        nLevel = m.m_nLevel[0],
+                        nStats = m.m_caVarAttrOrigin.GetStatSum() / 18,
+                        nGoal = m.statistics.nGoal,
+                        nAssist = m.statistics.nAssist,
+                        fEvaluation = m.Evaluation,
+                        bMoM = m.bMoM,
+                        nTendency = m.nTendency,
+                    };
+                }
+            }
+            return record;
+        }
+
+        /// <summary>
+        /// The simulation. Possession passes between the sides in phases: a few passes up the
+        /// pitch, then the phase ends in an interception, a tackle, a foul (maybe a card and a
+        /// free kick), the ball out of play, or a shot (saved, wide, parried for a corner, or a
+        /// goal). The stronger side keeps the ball and scores more often. Each half runs
+        /// HalfLength nodes; at half time each side brings on its first bench player. A match
+        /// always has a goal and a card: if none has come by late in the match, the next shot
+        /// scores, the next foul is booked.
+        /// </summary>
+        sealed class Sim
+        {
+            readonly MatchPlan plan;
+            readonly Dictionary<EventNodeID, short> times;
+            readonly Random rng;
+            readonly MatchPlan from;
+            readonly int keep;
+            readonly List<Substitute> pendingSubs;
+            readonly int homeCsn, awayCsn;
+            readonly double homeStrength, awayStrength;
+            byte hg, ag;
+            readonly Dictionary<long, Card> yellow = new Dictionary<long, Card>();
+            readonly Dictionary<long, Card> red = new Dictionary<long, Card>();
+            // Players on the pitch and on the bench, by side; positions follow the substitutions.
+            readonly Dictionary<int, Dictionary<long, short>> pos = new Dictionary<int, Dictionary<long, short>>();
+            int kickoffCsn;
+            bool cardGiven;
+            int half;
+
+            public Sim(MatchPlan plan, Dictionary<EventNodeID, short> times, int seed, MatchPlan from, int keep, List<Substitute> subs)
+            {
+                this.plan = plan;
+                this.times = times;
+                rng = new Random(seed);
+                this.from = from;
+                this.keep = from != null ? Math.Min(keep, from.Nodes.Count) : 0;
+                pendingSubs = subs ?? new List<Substitute>();
+                homeCsn = plan.Data.HomeInfo.nManagerCSN;
+                awayCsn = plan.Data.AwayInfo.nManagerCSN;
+                foreach (var t in new[] { plan.Data.HomeInfo, plan.Data.AwayInfo })
+                    pos[t.nManagerCSN] = t.squad.ToDictionary(kv => kv.Key, kv => kv.Value.m_nPosition);
+                homeStrength = Strength(plan.Data.HomeInfo);
+                awayStrength = Strength(plan.Data.AwayInfo);
+            }
+
+            static double Strength(CMatchDataTeam t)
+            {
+                var xi = t.squad.Values.Where(m => m.m_nPosition < (short)Position.SUB1).ToList();
+                return xi.Count == 0 ? 1 : xi.Average(m => (double)m.m_caVarAttrOrigin.GetStatSum()) + 1;
+            }
+
+            CMatchPlayer P(int csn, long srl) => plan.Data.GetPlayer(csn, srl);
+            int Other(int csn) => csn == homeCsn ? awayCsn : homeCsn;
+
+            bool SentOff(long srl)
+            {
+                Card c;
+                return red.ContainsKey(srl) || (yellow.TryGetValue(srl, out c) && c == Card.YELLOW2);
+            }
+
+            List<CMatchPlayer> OnPitch(int csn) =>
+                pos[csn].Where(kv => kv.Value < (short)Position.SUB1 && !SentOff(kv.Key)).OrderBy(kv => kv.Value).Select(kv => P(csn, kv.Key)).ToList();
+
+            /// <summary>A player of the side in a band of positions (GK 0, defence 1-10, midfield 11-20, attack 21-23), or any outfield player.</summary>
+            CMatchPlayer Pick(int csn, int lo, int hi, CMatchPlayer not = null)
+            {
+                var xi = OnPitch(csn);
+                var band = xi.Where(m => pos[csn][m.m_nPlayerSrl] >= lo && pos[csn][m.m_nPlayerSrl] <= hi && m != not).ToList();
+                if (band.Count == 0) band = xi.Where(m => pos[csn][m.m_nPlayerSrl] != 0 && m != not).ToList();
+                if (band.Count == 0) band = xi;
+                return band[rng.Next(band.Count)];
+            }
+
+            CMatchPlayer Keeper(int csn)
+            {
+                var xi = OnPitch(csn);
+                return xi.FirstOrDefault(m => pos[csn][m.m_nPlayerSrl] == 0) ?? xi.First();
+            }
+
+            void Add(EventNodeID id, CMatchPlayer a, CMatchPlayer b, float y, byte ry = 0, Substitute sub = null)
+            {
+                EventNode node;
+                if (sub != null)
+                {
+                    var s = new EventNodeSubstitution(id);
+                    s.subs = sub;
+                    node = s;
+                }
+                else node = new EventNode(id);
+                node.nTimeforRealGame = TimeOf(id);
+                var c = new MatchContext();
+                c.nKickoffCSN = kickoffCsn;
+                c.playerA = a;
+                c.playerB = b;
+                // Length of the pitch is 0..120 from the home goal; the width 0..90.
+                c.Pos = new F1SimulationEngine.Vector2 { X = 20 + rng.Next(50), Y = Math.Max(0, Math.Min(120, y)) };
+                c.RYCard = ry;
+                foreach (var kv in yellow) c.mYellowCardMap[kv.Key] = kv.Value;
+                foreach (var kv in red) c.mRedCardMap[kv.Key] = kv.Value;
+                c.HomeGoal = hg;
+                c.AwayGoal = ag;
+                plan.Nodes.Add(node);
+                plan.Contexts.Add(c);
+            }
+
+            short TimeOf(EventNodeID id)
+            {
+                short t;
+                return times != null && times.TryGetValue(id, out t) ? t : (short)0;
+            }
+
+            /// <summary>Distance toward the opponent's goal for the side (home attacks toward 120).</summary>
+            float Toward(int csn, float d) => csn == homeCsn ? d : 120 - d;
+
+            public void Run()
+            {
+                int total = 2 * HalfLength;
+                if (keep > 0) Resume();
+                else
+                {
+                    half = 1;
+                    kickoffCsn = homeCsn;
+                    Add(EventNodeID.eEventKickoff1stHalf, Pick(homeCsn, 21, 23), null, 60);
+                }
+                int side = plan.Nodes.Count > 0 ? plan.Contexts[plan.Nodes.Count - 1].playerA.m_nCSN : homeCsn;
+                ApplySubs(pendingSubs);
+                while (true)
+                {
+                    if (half == 1 && plan.Nodes.Count >= HalfLength)
+                    {
+                        plan.HalfTime = plan.Nodes.Count;
+                        Add(EventNodeID.eEvent1stHalfTime, Keeper(homeCsn), null, 60);
+                        HalfTimeSubs();
+                        half = 2;
+                        kickoffCsn = awayCsn;
+                        Add(EventNodeID.eEventKickoff2ndHalf, Pick(awayCsn, 21, 23), null, 60);
+                        side = awayCsn;
+                        continue;
+                    }
+                    if (half == 2 && plan.Nodes.Count >= total) break;
+                    side = Phase(side, half == 2 && plan.Nodes.Count >= total * 4 / 5);
+                }
+                Add(EventNodeID.eEvent2ndHalfTime, Keeper(homeCsn), null, 60);
+                Add(EventNodeID.eEventGameOver, Keeper(homeCsn), null, 60);
+                plan.HomeGoal = hg;
+                plan.AwayGoal = ag;
+            }
+
+            /// <summary>Takes the first `keep` nodes of the earlier stream as played and picks up its state.</summary>
+            void Resume()
+            {
+                for (int i = 0; i < keep; i++)
+                {
+                    var n = from.Nodes[i];
+                    var c = from.Contexts[i];
+                    plan.Nodes.Add(n);
+                    plan.Contexts.Add(c);
+                    if (n.Id == EventNodeID.eEvent1stHalfTime) plan.HalfTime = i;
+                    var s = n as EventNodeSubstitution;
+                    if (s != null) Substitute(s.subs, false);
+                }
+                var last = from.Contexts[keep - 1];
+                hg = last.HomeGoal;
+                ag = last.AwayGoal;
+                foreach (var kv in last.mYellowCardMap) yellow[kv.Key] = kv.Value;
+                foreach (var kv in last.mRedCardMap) red[kv.Key] = kv.Value;
+                cardGiven = yellow.Count + red.Count > 0;
+                kickoffCsn = last.nKickoffCSN;
+                half = from.Nodes.Take(keep).Any(n => n.Id == EventNodeID.eEvent1stHalfTime) ? 2 : 1;
+            }
+
+            void Substitute(Substitute s, bool addNode)
+            {
+                var side = pos[s.ManagerCSN];
+                short outPos;
+                if (!side.TryGetValue(s.OutPlayerSrl, out outPos) || !side.ContainsKey(s.InPlayerSrl)) return;
+                side[s.InPlayerSrl] = s.InPostion;
+                side[s.OutPlayerSrl] = (short)Position.SUB_OUT;
+                if (addNode) Add(EventNodeID.eEventSubstitution, P(s.ManagerCSN, s.OutPlayerSrl), P(s.ManagerCSN, s.InPlayerSrl), 60, 0, s);     // off (A), on (B)
+            }
+
+            void ApplySubs(List<Substitute> subs)
+            {
+                foreach (var s in subs) Substitute(s, true);
+            }
+
+            /// <summary>At half time each side brings on its first bench player for an outfield player in the same band of the pitch.</summary>
+            void HalfTimeSubs()
+            {
+                foreach (int csn in new[] { homeCsn, awayCsn })
+                {
+                    var bench = pos[csn].Where(kv => kv.Value >= (short)Position.SUB1 && kv.Value <= (short)Position.SUB7).OrderBy(kv => kv.Value).ToList();
+                    if (bench.Count == 0) continue;
+                    var inSrl = bench[0].Key;
+                    var outP = Pick(csn, 1, 23);
+                    Substitute(new Substitute { ManagerCSN = csn, InPlayerSrl = inSrl, InPostion = pos[csn][outP.m_nPlayerSrl], OutPlayerSrl = outP.m_nPlayerSrl }, true);
+                }
+            }
+
+            /// <summary>One phase of play by `side`; returns the side that has the ball after it.</summary>
+            int Phase(int side, bool late)
+            {
+                int opp = Other(side);
+                double mine = side == homeCsn ? homeStrength : awayStrength;
+                double theirs = side == homeCsn ? awayStrength : homeStrength;
+                double edge = mine / (mine + theirs);       // 0.5 for equal sides
+
+                // Passes: the passer (A) to the receiver (B), then the receiver (A) controls the passer's (B) ball.
+                var carrier = Pick(side, 1, 20);
+                float y = 30;
+                int passes = 1 + rng.Next(4);
+                for (int i = 0; i < passes; i++)
+                {
+                    var to = i == passes - 1 ? Pick(side, 16, 23, carrier) : Pick(side, 6, 20, carrier);
+                    Add(EventNodeID.eEventPass, carrier, to, Toward(side, y));
+                    y += 12 + rng.Next(10);
+                    Add(EventNodeID.eEventPassCatch, to, carrier, Toward(side, y));
+                    carrier = to;
+                }
+
+                double r = rng.NextDouble();
+                bool mustBook = late && !cardGiven;
+                if (mustBook || r < 0.12)
+                {
+                    var fouler = Pick(opp, 1, 20);
+                    Add(EventNodeID.eEventFoul, carrier, fouler, Toward(side, y));      // the fouled player (A), the fouler (B)
+                    if (mustBook || rng.NextDouble() < 0.3)
+                    {
+                        bool second = yellow.ContainsKey(fouler.m_nPlayerSrl);
+                        if (second)
+                        {
+                            yellow[fouler.m_nPlayerSrl] = Card.YELLOW2;
+                            Add(EventNodeID.eEventYellowCard2nd, fouler, carrier, Toward(side, y), 2);
+                        }
+                        else
+                        {
+                            yellow[fouler.m_nPlayerSrl] = Card.YELLOW;
+                            Add(EventNodeID.eEventYellowCard, fouler, carrier, Toward(side, y), 1);
+                        }
+                        cardGiven = true;
+                    }
+                    Add(EventNodeID.eEventDirectFreeKick, carrier, null, Toward(side, y));
+                    return side;
+                }
+                if (r < 0.12 + 0.25 * (1 - edge))
+                {
+                    var taker = Pick(opp, 1, 20);
+                    Add(EventNodeID.eEventPassIntercept, taker, carrier, Toward(side, y));
+                    return opp;
+                }
+                if (r < 0.12 + 0.45 * (1 - edge))
+                {
+                    var taker = Pick(opp, 1, 20);
+                    Add(EventNodeID.eEventSteal, taker, carrier, Toward(side, y));
+                    return opp;
+                }
+                if (r < 0.62)
+                {
+                    Add(EventNodeID.eEventLineout, carrier, null, 88);
+                    Add(EventNodeID.eEventThrowIn, Pick(opp, 1, 10), null, 88);
+                    return opp;
+                }
+                return Shot(side, carrier, edge, late && hg + ag == 0);
+            }
+
+            int Shot(int side, CMatchPlayer shooter, double edge, bool mustScore)
+            {
+                int opp = Other(side);
+                var keeper = Keeper(opp);
+                Add(EventNodeID.eEventShoot, shooter, null, Toward(side, 100));
+                double r = rng.NextDouble();
+                double goal = 0.12 + 0.3 * edge;
+                if (mustScore || r < goal)
+                {
+                    if (side == homeCsn) hg++; else ag++;
+                    Add(EventNodeID.eEventGoal, shooter, keeper, Toward(side, 120));
+                    kickoffCsn = opp;
+                    Add(EventNodeID.eEventKickoff, Pick(opp, 21, 23), null, 60);
+                    return opp;
+                }
+                if (r < goal + 0.3)
+                {
+                    Add(EventNodeID.eEventBallCatchGK, keeper, shooter, Toward(side, 115));
+                    return opp;
+                }
+                if (r < goal + 0.45)
+                {
+                    Add(EventNodeID.eEventPunchingGK, keeper, shooter, Toward(side, 115));
+                    Add(EventNodeID.eEventCornerKick, Pick(side, 11, 23), null, Toward(side, 120));
+                    return side;
+                }
+                Add(EventNodeID.eEventShootLineout, shooter, null, Toward(side, 120));
+                Add(EventNodeID.eEventGoalKick, keeper, null, Toward(side, 114));
+                return opp;
+            }
+        }
+
+        // ---- wire ----
+
+        /// <summary>IC_Simulate: the node stream from index 0 (SimulationManager.EncodeInterim), the squads, the setting, the index shown now.</summary>
+        public static void EncodeSimulate(OutPacket o, MatchPlan plan, int shown)
+        {
+            EncodeNodes(o, plan, 0);
+            plan.Data.EncodeInto(o);
+            plan.Setting.EncodeInto(o);
+            o.Encode2((short)shown);
+        }
+
+        /// <summary>SimulationManager.EncodeInterim's layout: begin, count, then each node id, its Substitute if a substitution, its context.</summary>
+        public static void EncodeNodes(OutPacket o, MatchPlan plan, int begin)
+        {
+            var sm = new SimulationManager();
+            sm.resultNode.AddRange(plan.Nodes);
+            sm.resultContext.AddRange(plan.Contexts);
+            sm.EncodeInterim(ref o, (short)begin);
+        }
+    }
+
+    /// <summary>
+    /// A club watching a match: CI_EnterRoom gives it the stream, then the server runs the
+    /// match clock (kick-off to full time in Settings.MatchSeconds) and tells the replay position;
+    /// at full time the result, record and reward. Also the requests made while watching: change
+    /// of strategy, skip, leave, and the record of a played match.
+    /// </summary>
+    public sealed class MatchRoom
+    {
+        public LeagueState League;
+        public Fixture Fixture;
+        public MatchPlan Plan;
+        public DateTime KickOff;
+        public int Shown = -1;
+        public bool Ended;
+        Timer timer;
+
+        const string Key = "match-room";
+        // The plans of each server's matches, by league, round and slot.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Server, Dictionary<(uint, int, byte, byte), MatchPlan>> plans =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<Server, Dictionary<(uint, int, byte, byte), MatchPlan>>();
+
+        /// <summary>Per-match reward (invented; no table holds it): manager exp and points for a win, a draw, a loss.</summary>
+        public static readonly (int Exp, int Point)[] Rewards = { (30, 300), (15, 150), (10, 100) };
+
+        /// <summary>The stream of a league match, simulated once (and again after a strategy change) and kept.</summary>
+        public static MatchPlan PlanOf(Server server, Account a, LeagueState l, Fixture f)
+        {
+            MatchPlan plan;
+            var mine = plans.GetOrCreateValue(server);
+            lock (mine)
+                if (mine.TryGetValue((l.Id, l.Season, f.Round, f.Slot), out plan)) return plan;
+            plan = MatchEngine.Play(server, SideOf(server, a, l, f.Home), SideOf(server, a, l, f.Away), Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Seed(l, f));
+            lock (mine) mine[(l.Id, l.Season, f.Round, f.Slot)] = plan;
+            return plan;
+        }
+
+        static void Replace(Server server, LeagueState l, Fixture f, MatchPlan plan)
+        {
+            var mine = plans.GetOrCreateValue(server);
+            lock (mine) mine[(l.Id, l.Season, f.Round, f.Slot)] = plan;
+        }
+
+        static int Seed(LeagueState l, Fixture f) => (int)(l.Id * 7919 + l.Season * 1009 + f.Round * 31 + f.Slot) ^ f.StrategySeed;
+
+        static CMatchDataTeam SideOf(Server server, Account a, LeagueState l, int club)
+        {
+            var c = l.Clubs[club];
+            if (c.User) return MatchEngine.TeamOf(server, a);
+            var preset = global::GameServer.League.Presets(server).First(p => p.Id == c.PresetTeam);
+            return MatchEngine.TeamOf(server, preset, c.Csn, a.FormationId);
+        }
+
+        public static bool SkippedToEnd(Server server, LeagueState l, Fixture f) => f.SkipOffset == int.MaxValue;
+
+        /// <summary>The replay position by the clock: kick-off to full time in MatchSeconds, or further where skipped.</summary>
+        public int IndexAt(Server server, DateTime now)
+        {
+            double part = (now - KickOff).TotalSeconds / Math.Max(1, server.Settings.MatchSeconds);
+            int i = (int)Math.Floor(Math.Max(0, Math.Min(1, part)) * Plan.Last);
+            if (Fixture != null && Fixture.SkipOffset > i) i = Math.Min(Plan.Last, Fixture.SkipOffset);
+            return i;
+        }
+
+        /// <summary>
+        /// The outcome for the club and its reward (given to the account once): manager exp and
+        /// points by Rewards.
+        /// </summary>
+        public static (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) Reward(Session s, LeagueState l, Fixture f, MatchPlan plan)
+        {
+            var a = s.Account;
+            bool home = l.Clubs[f.Home].User;
+            int mine = home ? plan.HomeGoal - plan.AwayGoal : plan.AwayGoal - plan.HomeGoal;
+            var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
+            var r = Rewards[mine > 0 ? 0 : mine == 0 ? 1 : 2];
+            uint prevLevel = a.Level, prevExp = a.Exp;
+            if (!f.Rewarded)
+            {
+                f.Rewarded = true;
+                a.Exp += (uint)r.Exp;
+                a.Money += (uint)r.Point;
+                s.Server.Accounts.Save();
+            }
+            else { prevExp = (uint)Math.Max(0, (int)a.Exp - r.Exp); }
+            return (outcome, r.Exp, r.Point, prevLevel, prevExp);
+        }
+
+        /// <summary>RewardInfo.DecodeFrom.</summary>
+        static void EncodeReward(OutPacket o, Account a, bool home, Constant.LEAGUE_TYPE type, int stage, (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) r, uint otherStat)
+        {
+            o.Encode1(home ? (byte)1 : (byte)0);
+            o.Encode1((byte)type);
+            o.Encode4(stage);
+            o.Encode4((int)r.Mine);
+            o.Encode4(a.Level);
+            o.Encode4(a.Exp);
+            o.Encode4(r.Exp);               // manager exp
+            o.Encode4(0);                   // of it from events
+            o.Encode4(0);                   // exp for all players
+            o.Encode4(0);
+            o.Encode4(r.Point);             // points
+            o.Encode4(0);
+            o.Encode4(0);                   // fan base
+            o.Encode4(0);                   // fans
+            o.Encode4(0);                   // spectator income
+            o.Encode4(0);
+            o.Encode1(0);                   // pvp exp bonus %
+            o.Encode1(0);                   // pvp income bonus %
+            o.Encode4(0);                   // cash
+            o.Encode4(0);
+            o.Encode4(0);                   // friend points
+            o.Encode4(0);
+            o.Encode4(0);                   // players' exp: none
+            new FinanceTicketPrice().EncodeInto(o);
+            o.Encode4(0);                   // events
+            o.Encode4(0);                   // reward item
+            o.Encode4(0);
+            o.Encode4(r.PrevLevel);
+            o.Encode8((ulong)r.PrevExp);
+            o.Encode4(otherStat);
+        }
+
+        static MatchRoom Of(Session s)
+        {
+            object r;
+            return s.Items.TryGetValue(Key, out r) ? (MatchRoom)r : null;
+        }
+
+        /// <summary>
+        /// CI_EnterRoom(u32 league, u8 type, u8 round, u8 slot, u32 stage). A league match that
+        /// has kicked off → IC_Simulate (stream, squads, setting, position now), then the clock
+        /// runs; a finished one is shown at full time. No such match, or one not yet started →
+        /// IC_ExitRoom (the client leaves the match screen).
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_EnterRoom)]
+        static void OnEnterRoom(Session s, InPacket p)
+        {
+            uint leagueId = p.Decode4();
+            byte type = p.Decode1();
+            byte round = p.Decode1();
+            byte slot = p.Decode1();
+            uint stage = p.Decode4();
+            Stop(s);
+            var now = DateTime.UtcNow;
+            var l = s.Account != null ? s.Account.League : null;
+            var f = l == null || l.Id != leagueId || type != (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? null
+                : l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot && (l.Clubs[x.Home].User || l.Clubs[x.Away].User));
+            if (stage != 0 || f == null || now < l.KickOff(f))
+            {
+                s.Send(EINTERCLIENT.IC_ExitRoom);
+                return;
+            }
+            var room = new MatchRoom { League = l, Fixture = f, Plan = PlanOf(s.Server, s.Account, l, f), KickOff = l.KickOff(f) };
+            s.Items[Key] = room;
+            room.Shown = f.Finished ? room.Plan.Last : room.IndexAt(s.Server, now);
+            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, room.Plan, room.Shown));
+            room.Start(s);
+        }
+
+        void Start(Session s)
+        {
+            int period = Math.Max(20, s.Server.Settings.MatchSeconds * 1000 / Math.Max(1, Plan.Last) / 2);
+            timer = new Timer(_ =>
+            {
+                lock (s.Server.Sync)
+                {
+                    if (Of(s) != this) return;
+                    Tick(s, DateTime.UtcNow);
+                }
+            }, null, period, period);
+            Tick(s, DateTime.UtcNow);
+        }
+
+        /// <summary>Sends the new replay position; at full time the end of the match.</summary>
+        void Tick(Session s, DateTime now)
+        {
+            if (Ended) return;
+            int i = Fixture.Finished ? Plan.Last : IndexAt(s.Server, now);
+            if (i > Shown)
+            {
+                Shown = i;
+                s.Send(EINTERCLIENT.IC_DisplayIndex, o => o.Encode2((short)i));
+            }
+            if (Shown >= Plan.Last) End(s);
+        }
+
+        /// <summary>Full time: the result is kept, then IC_GameEnd, IC_ResultMatchRecord, IC_MatchReward and the manager's new figures.</summary>
+        void End(Session s)
+        {
+            Ended = true;
+            timer?.Dispose();
+            var l = League;
+            var f = Fixture;
+            f.HomeGoal = Plan.HomeGoal;
+            f.AwayGoal = Plan.AwayGoal;
+            f.Finished = true;
+            var reward = Reward(s, l, f, Plan);
+            var record = MatchEngine.Record(Plan, (int)l.Id, f.Round, f.Slot);
+            bool home = l.Clubs[f.Home].User;
+            uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
+            var a = s.Account;
+            s.Send(EINTERCLIENT.IC_GameEnd);
+            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, 0, reward, other));
+            s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+        }
+
+        static void Stop(Session s)
+        {
+            var room = Of(s);
+            if (room == null) return;
+            room.timer?.Dispose();
+            s.Items.Remove(Key);
+        }
+
+        /// <summary>CI_ExitRoom → IC_ExitRoom. The match goes on without the watcher and is settled at its time.</summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_ExitRoom)]
+        static void OnExitRoom(Session s, InPacket p)
+        {
+            Stop(s);
+            s.Send(EINTERCLIENT.IC_ExitRoom);
+        }
+
+        /// <summary>
+        /// CI_MatchSkip(u32 csn, u8 type): a half skip (5 friend points) jumps to half time, a full
+        /// skip (1 cash) to full time; the client checks the balance first, the server again.
+        /// Then the new position (and at full time the end) and the manager's new figures.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_MatchSkip)]
+        static void OnMatchSkip(Session s, InPacket p)
+        {
+            p.Decode4();
+            var type = (Constant.MATCH_SKIP_TYPE)p.Decode1();
+            var room = Of(s);
+            var a = s.Account;
+            if (room == null || room.Ended || a == null) return;
+            if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_HALF)
+            {
+                if (a.FriendPoint < 5 || room.Shown >= room.Plan.HalfTime) return;
+                a.FriendPoint -= 5;
+                room.Fixture.SkipOffset = room.Plan.HalfTime;
+            }
+            else if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_FULL)
+            {
+                if (a.Cash < 1) return;
+                a.Cash -= 1;
+                room.Fixture.SkipOffset = int.MaxValue;
+            }
+            else return;
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+            room.Tick(s, DateTime.UtcNow);
+        }
+
+        /// <summary>
+        /// CI_SimulateStrategy(u32 shown index, CMatchDataTeam): the club's new formation,
+        /// positions, tendencies and orders. A bench player put on the pitch for one taken off is a
+        /// substitution. Refused (IC_SimulateStrategy2 with the error) when too close to full time
+        /// (NEED_MORE_TIME), with more substitutions than cards left (SUBSTITUTION_COUNT), or with
+        /// players on and off that do not pair up (SUBSTITUTION_MISS). Otherwise the match is played
+        /// again from just after the shown node, the substitutions first, and
+        /// IC_SimulateStrategy2(NONE, nodes from there, both squads) replaces the rest.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_SimulateStrategy)]
+        static void OnSimulateStrategy(Session s, InPacket p)
+        {
+            int shown = (int)p.Decode4();
+            var change = StrategyTeam.Decode(p);
+            var room = Of(s);
+            if (room == null || room.Ended) { s.Send(EINTERCLIENT.IC_FailureStrategy); return; }
+            var plan = room.Plan;
+            var mine = plan.Data.GetTeamInfo((int)s.Account.Csn);
+            var error = Check(room, mine, change, Math.Max(shown, room.Shown), out var subs);
+            if (error != SIMULATION_ERROR.NONE)
+            {
+                s.Send(EINTERCLIENT.IC_SimulateStrategy2, o => o.Encode1((byte)error));
+                return;
+            }
+            int begin = Math.Max(shown, room.Shown) + 1;
+            // The new side: the positions of the players staying where they are or moving on the
+            // pitch change now; the players coming on and going off change with their substitution node.
+            var home = new CMatchDataTeam(plan.Data.HomeInfo);
+            var away = new CMatchDataTeam(plan.Data.AwayInfo);
+            var side = home.nManagerCSN == mine.nManagerCSN ? home : away;
+            var onOff = new HashSet<long>(subs.SelectMany(x => new[] { x.InPlayerSrl, x.OutPlayerSrl }));
+            foreach (var kv in change.Players)
+            {
+                CMatchPlayer m;
+                if (!side.squad.TryGetValue(kv.Key, out m)) continue;
+                m.nTendency = kv.Value.Tendency;
+                if (!onOff.Contains(kv.Key) && m.m_nPosition < (short)Position.SUB1 && kv.Value.Position < (short)Position.SUB1) m.m_nPosition = kv.Value.Position;
+            }
+            side.nformation = change.Formation;
+            for (int i = 1; i < 7; i++) side.TeamOrder[i] = change.Orders[i];
+            side.nSubstitutionCard = (byte)(side.nSubstitutionCard - subs.Count);
+            var fixture = room.Fixture;
+            fixture.StrategySeed = fixture.StrategySeed * 31 + begin + 1;
+            var replay = MatchEngine.Play(s.Server, home, away, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Seed(room.League, fixture), plan, begin, subs);
+            room.Plan = replay;
+            Replace(s.Server, room.League, fixture, replay);
+            s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
+            {
+                o.Encode1((byte)SIMULATION_ERROR.NONE);
+                MatchEngine.EncodeNodes(o, replay, begin);
+                replay.Data.EncodeInto(o);
+            });
+        }
+
+        /// <summary>The substitutions a strategy change makes, or why it is refused.</summary>
+        public static SIMULATION_ERROR Check(MatchRoom room, CMatchDataTeam mine, StrategyTeam change, int shown, out List<Substitute> subs)
+        {
+            subs = new List<Substitute>();
+            if (shown + MatchEngine.StrategyMargin >= room.Plan.Last) return SIMULATION_ERROR.NEED_MORE_TIME;
+            var on = new List<(long Srl, short Pos)>();
+            var off = new List<long>();
+            foreach (var m in mine.squad.Values)
+            {
+                StrategyTeam.Entry e;
+                if (!change.Players.TryGetValue(m.m_nPlayerSrl, out e)) continue;
+                bool wasOn = m.m_nPosition < (short)Position.SUB1;
+                bool isOn = e.Position < (short)Position.SUB1;
+                if (!wasOn && isOn)
+                {
+                    if (m.m_nPosition == (short)Position.SUB_OUT) return SIMULATION_ERROR.SUBSTITUTION_MISS;
+                    on.Add((m.m_nPlayerSrl, e.Position));
+                }
+                else if (wasOn && !isOn) off.Add(m.m_nPlayerSrl);
+            }
+            if (on.Count != off.Count) return SIMULATION_ERROR.SUBSTITUTION_MISS;
+            if (on.Count > mine.nSubstitutionCard) return SIMULATION_ERROR.SUBSTITUTION_COUNT;
+            for (int i = 0; i < on.Count; i++)
+                subs.Add(new Substitute { ManagerCSN = mine.nManagerCSN, InPlayerSrl = on[i].Srl, InPostion = on[i].Pos, OutPlayerSrl = off[i] });
+            return SIMULATION_ERROR.NONE;
+        }
+
+        /// <summary>
+        /// CI_RequestMatchRecord(u32 league, u8 round, u8 slot) → IC_ResultMatchRecord(1, record)
+        /// of a finished match of the club's league, or (0) when there is none.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_RequestMatchRecord)]
+        static void OnRequestMatchRecord(Session s, InPacket p)
+        {
+            uint leagueId = p.Decode4();
+            byte round = p.Decode1();
+            byte slot = p.Decode1();
+            var l = s.Account != null ? s.Account.League : null;
+            var f = l != null && l.Id == leagueId ? l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot) : null;
+            if (f != null && !f.Finished) global::GameServer.League.Settle(s, l, DateTime.UtcNow);
+            if (f == null || !f.Finished)
+            {
+                s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => o.Encode1(0));
+                return;
+            }
+            var record = MatchEngine.Record(PlanOf(s.Server, s.Account, l, f), (int)l.Id, f.Round, f.Slot);
+            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
+        }
+    }
+
+    /// <summary>
+    /// The side a strategy change sends (CMatchDataTeam.EncodeInto's layout), read without the
+    /// game's tables: per player its position and tendency, the formation and the orders.
+    /// </summary>
+    public sealed class StrategyTeam
+    {
+        public struct Entry { public short Position; public byte Tendency; }
+        public int Formation;
+        public Dictionary<long, Entry> Players = new Dictionary<long, Entry>();
+        public byte[] Orders = new byte[7];
+
+        public static StrategyTeam Decode(InPacket p)
+        {
+            var t = new StrategyTeam();
+            p.Decode4(); p.DecodeStr(); p.DecodeStr();
+            p.Decode4(); p.Decode4(); p.Decode4();
+            p.DecodeStr();
+            p.Decode4(); p.Decode4(); p.Decode4(); p.Decode4();
+            t.Formation = (int)p.Decode4();
+            int n = p.Decode1();
+            for (int i = 0; i < n; i++)
+            {
+                if (p.Decode4() == 0) continue;             // player id
+                p.Decode4();                                // csn
+                long srl = (long)p.Decode8();
+                p.Decode1(); p.Decode1();                   // borrowed, jersey
+                short position = (short)p.Decode2();
+                for (int k = 0; k < 3; k++) p.Decode2();
+                for (int k = 0; k < 3; k++) p.Decode4();
+                p.Decode1(); p.Decode2(); p.Decode1(); p.Decode2(); p.Decode2();   // condition, fatigue, stamina, injury days, morale
+                byte tendency = p.Decode1();
+                p.Decode1(); p.Decode1();                   // evaluation, man of the match
+                p.Decode2(); for (int k = 0; k < 8; k++) p.Decode1();               // statistics
+                if (p.Decode4() != 0) { new TFSkillLevel().DecodeFrom(p); p.Decode4(); }
+                for (int k = 0; k < 36; k++) p.Decode2();   // attributes as given and as shown
+                for (int k = 0; k < 4; k++) p.Decode2();    // height, weight, two positions
+                p.Decode1();                                // foot
+                for (int k = 0; k < 6; k++) p.Decode2();    // grade and ranges
+                p.Decode2();                                // state
+                t.Players[srl] = new Entry { Position = position, Tendency = tendency };
+            }
+            int subs = p.Decode1();
+            for (int i = 0; i < subs; i++) { p.Decode1(); p.Decode8(); }
+            for (int i = 0; i < 10; i++) p.Decode8();
+            for (int i = 0; i < 7; i++) t.Orders[i] = p.Decode1();
+            return t;
+        }
+    }
+}

@@ -1,0 +1,232 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The team screen on the server stand-in, from Main: formation, autosub and orders, tendencies,
+    /// jersey numbers; and the rules of the formation the screen keeps (TeamInfo).
+    /// </summary>
+    public class SquadTests
+    {
+        static UserInfo User => UserManager.UniqueInstance.UserInfo;
+        static TeamInfo Team => UserManager.UniqueInstance.TeamInfo;
+        static TeamInfo.CFormation Formation => Team.m_aFormation[0];
+
+        static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
+
+        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
+
+        /// <summary>Main's team button, then the sub menu's formation entry and a tab of it (the pitch first).</summary>
+        static void OpenPitch(GameSession s, string tab = "Default")
+        {
+            UtilObject.UniqueInstance.CheckChangeInformation("TeamManage");
+            s.RunUntil(() => s.Scene == "TeamManage", 10, "TeamManage");
+            s.RunFrames(5);
+            Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingIndividual);
+            s.RunFrames(3);
+            s.Send("Tabs/" + tab, "OnClick");
+            s.RunFrames(5);
+        }
+
+        /// <summary>Moves an order's slider to a level (1-based), as the player's drag does.</summary>
+        static void Slide(GameSession s, int kind, int level)
+        {
+            var select = GameObject.Find("_OderSlectComponentS_" + (kind - 1)).GetComponent<MoOrderSelectView>();
+            GameObject.Find("_OderSlectComponentS_" + (kind - 1) + "/_Slider").GetComponent<UISlider>().sliderValue = (level - 1) / (float)(select._OrderCount - 1);
+            s.RunFrames(2);
+        }
+
+        /// <summary>The piece at a place of the pitch (the view keeps one per place).</summary>
+        static GameObject Piece(Position pos) =>
+            GameObject.Find("PlayerParent_").GetComponentsInChildren<MoFormationPlayerPiece>().First(p => p.Position == pos).gameObject;
+
+        /// <summary>Presses a piece, drags it and lets it go over another, as NGUI sends it.</summary>
+        static void Drag(GameSession s, Position from, Position to)
+        {
+            GameObject a = Piece(from), b = Piece(to);
+            a.SendMessage("OnPress", true);
+            a.SendMessage("OnDrag", Vector2.zero);
+            b.SendMessage("OnDrop", a);
+            a.SendMessage("OnPress", false);
+            s.RunFrames(10);
+        }
+
+        [Fact]
+        public void PitchMoveAndSwapAreSavedAndTheServerKeepsThem()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenPitch(s);
+                long keeper = Piece(Position.GK).GetComponent<MoFormationPlayerPiece>().Player.PlayerSerial;
+                var starters = Team.m_lPlayerList.Where(p => p.Position > Position.GK && p.Position < Position.SUB1).ToList();
+                var data = Singleton<TFPermanentData>.UniqueInstance;
+                Position free = Enumerable.Range(1, 23).Select(i => (Position)i).First(p => starters.All(x => x.Position != p));
+                var mover = starters.OrderByDescending(p => data.GetRolePenaltyLevel(p.GetPreferPosition(), free)).First();
+                var left = starters.First(p => p != mover);
+                var right = starters.Last(p => p != mover);
+                Position leftPos = left.Position, rightPos = right.Position;
+
+                Drag(s, mover.Position, free);
+                Drag(s, leftPos, rightPos);
+                Assert.Equal(free, mover.Position);
+                // Out of his place, the moved player wears the mark of his role penalty there.
+                var level = data.GetRolePenaltyLevel(mover.GetPreferPosition(), free);
+                Assert.NotEqual(TFRolePenaltyLevel._0, level);
+                var mark = Piece(free).transform.Find("_PlayerMarker/_Mismatch/sprite").GetComponent<UISprite>();
+                Assert.True(mark.gameObject.activeSelf);
+                Assert.Equal(level == TFRolePenaltyLevel._1 ? "i_formation_mark" : level == TFRolePenaltyLevel._2 ? "i_formation_mark_orange" : "i_formation_mark_red_red", mark.spriteName);
+                Assert.Equal(rightPos, left.Position);
+                Assert.Equal(leftPos, right.Position);
+                Assert.False(Team.IsEqualFormationPosition());
+
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => Team.IsEqualFormationPosition(), 5, "formation saved");
+                var club = Club(s);
+                Assert.Equal((int)free, club.Players.Single(p => (long)p.Srl == mover.nPlayerSrl).Slot);
+                Assert.Equal((int)rightPos, club.Players.Single(p => (long)p.Srl == left.nPlayerSrl).Slot);
+                Assert.Equal(keeper, Piece(Position.GK).GetComponent<MoFormationPlayerPiece>().Player.PlayerSerial);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AutosubAndOrdersAreSavedAsKindTimesTenPlusLevel()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenPitch(s, "Order");
+                Slide(s, 1, 5);                                     // very attacking: 15
+                Slide(s, 5, 4);                                     // passing has 3 levels: 54 is no order
+                s.Send("_OderSlectComponentS_5", "_OnCheckZonal");  // marking: 61
+                Assert.Equal(5, Team.m_aTempOrder[1].m_nLevel);
+
+                s.Send("Tabs/Autosub", "OnClick");
+                long sub = Team.m_lPlayerList.First(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).nPlayerSrl;
+                s.Send("Autosub/_FieldBoard/PlayerParent_/" + Position.RS, "OnClick");
+                Find<MoDiyPlayerTable>().RowParent.GetChild(0).SendMessage("OnClick");
+                s.RunFrames(2);
+
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => Team.IsEqualTotalData() && s.Requests("CI_SaveFormationOrder") == 1, 5, "saved");
+                var club = Club(s);
+                Assert.Equal(new uint[] { 15, 23, 32, 42, 52, 61 }, club.Orders);
+                Assert.Equal(2, Team.m_aOrder[5].m_nLevel);
+                Assert.Equal(5, Team.m_aOrder[5].m_nKind);
+                int slot = System.Array.IndexOf(club.AutosubPos, (uint)Position.RS);
+                Assert.Equal((ulong)sub, club.AutosubSrl[slot]);
+                Assert.Equal(sub, Formation.m_anAutosubPlayerSrl[slot]);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void SwapRulesRefuseASecondCardAndAMarketPlayerAndANonElevenIsForcedToTheDefaultLayout()
+        {
+            using (var s = GameSession.InMain(serverArgs: "--squad-size=20"))
+            {
+                var starters = Team.m_lPlayerList.Where(p => p.Position < Position.SUB1).ToList();
+                var bench = Team.m_lPlayerList.First(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7);
+                var reserve = Team.m_lPlayerList.First(p => p.Position == Position.RES);
+                var starter = starters.First(p => p.Position != Position.GK);
+
+                // A second card of a player already in the 18 can only come in for that player.
+                reserve.nPlayerID = bench.nPlayerID;
+                Assert.False(Formation.SwapPlayerCheck(reserve.nPlayerSrl, starter.nPlayerSrl));
+                Assert.Contains("That player is already in the squad.", s.Screen());
+                Assert.True(Formation.SwapPlayerCheck(reserve.nPlayerSrl, bench.nPlayerSrl));
+                s.MessageBox.SendMessage("OnOkClicked");
+                // A player on the market can't change places with one of the 11.
+                reserve.ePlayerLock = PlayerInfo.E_LOCK_TYPE.MARKET;
+                Assert.False(Formation.SwapPlayerCheck(starter.nPlayerSrl, reserve.nPlayerSrl));
+                // Only a player of the 18 moves to a free place.
+                Assert.False(Formation.MovePlayer(reserve.nPlayerSrl, (uint)Position.ST));
+
+                // A bench place emptied leaves an entry that counts as a twelfth starter: the save puts the 18
+                // entries back in the default layout and says so; the server keeps that layout.
+                Formation.SetPlayerPosBySrl(bench.nPlayerSrl, Position.RES);
+                Team.CommitFormation();
+                uint[] layout = { 0, 5, 2, 4, 1, 8, 13, 18, 16, 22, 20, 24, 25, 26, 27, 28, 29, 30 };
+                Assert.Equal(layout, Formation.m_anFormationPlayerPos);
+                var sent = Enumerable.Range(0, 18).Where(i => Formation.m_anFormationPlayerSrl[i] != 0)
+                    .ToDictionary(i => Formation.m_anFormationPlayerSrl[i], i => (int)layout[i]);
+                s.RunUntil(() => Team.IsEqualFormationPosition(), 5, "forced formation saved");
+                Assert.Contains("the default positions were set", s.Screen());
+                var club = Club(s);
+                foreach (var kv in sent)
+                {
+                    Assert.Equal(kv.Value, club.Players.Single(p => (long)p.Srl == kv.Key).Slot);
+                    Assert.Equal(kv.Value, Formation.GetPlayerPosBySrl(kv.Key));
+                }
+                Assert.Equal(-1, club.Players.Single(p => (long)p.Srl == bench.nPlayerSrl).Slot);
+            }
+        }
+
+        /// <summary>A touch on a piece: pressed and let go without a drag.</summary>
+        static void Tap(GameSession s, Position pos)
+        {
+            GameObject piece = Piece(pos);
+            piece.SendMessage("OnPress", true);
+            piece.SendMessage("OnPress", false);
+            s.RunFrames(2);
+        }
+
+        /// <summary>The first row the player list shows (its clipper keeps the rows in view active).</summary>
+        static MoSquadPlayer FirstRow() => (MoSquadPlayer)Object.FindObjectOfType(typeof(MoSquadPlayer));
+
+        [Fact]
+        public void TendencyAndJerseyNumberAreSavedAndATakenNumberCantBeChosen()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenPitch(s);
+                var player = Team.m_lPlayerList.First(p => p.Position > Position.GK && p.Position < Position.SUB1);
+                Tap(s, player.Position);                        // selects him
+                Tap(s, player.Position);                        // a second touch turns his tendency
+                Assert.Equal(1, player.nTendency);
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => Team.IsEqualTendency() && s.Requests("CI_SavePlayerTendency") == 1, 5, "tendency saved");
+                var club = Club(s);
+                Assert.Equal(1, club.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Tendency);
+
+                // Back to the team menu, then the player list: his shirt number reels.
+                s.Send("backButtonListener", "OnClick");
+                Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingTeam);
+                s.RunFrames(3);
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                var row = FirstRow();
+                player = row.PlayerInfo;
+                row.SendMessage("_OnJerseyNumberClick");
+                s.RunFrames(2);
+                var popup = Find<JerseyNumberPopup>();
+                int taken = Team.m_lPlayerList.First(p => p != player).nJerseyNumber;
+                Roll(s, popup, player.nJerseyNumber, taken);
+                Assert.Contains("This number is taken.", s.Screen());
+                popup.SendMessage("OnClickChange");
+                s.RunFrames(2);
+                Assert.Null(s.MessageBox);
+
+                Roll(s, popup, taken, 77);
+                Assert.Contains("This number is free.", s.Screen());
+                popup.SendMessage("OnClickChange");
+                s.RunFrames(2);
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => Find<JerseyNumberPopup>() == null, 5, "number changed");
+                Assert.Equal(77, player.nJerseyNumber);
+                Assert.Equal(9000u, User.Point);
+                Assert.Equal(77, club.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Jersey);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        /// <summary>Turns the popup's two reels up from one number to another.</summary>
+        static void Roll(GameSession s, JerseyNumberPopup popup, int from, int to)
+        {
+            for (int i = 0; i < (to / 10 - from / 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem10", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
+            for (int i = 0; i < (to % 10 - from % 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem1", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
+            s.RunFrames(2);
+        }
+    }
+}
