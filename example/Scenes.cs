@@ -27,7 +27,8 @@ public static class Scenes
         Anchor + "4_Panel_SelectJersey|jerseyManager=MoCreateUserJerseyManager",
     }.Concat(Enumerable.Range(0, 22).Select(i => Anchor + "2_Panel_SelectPlayer/objectMakedPlayerList_" + i + "=MoCreateuserMarkedPlayerItem")).ToArray();
 
-    // The team screen (its save bar, which every view's field holds, comes before the manager): the player list's
+    // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup's window
+    // (shown on demand), the player list's
     // swap popup (shown on demand) and its six column pages with their tab bar, the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable panel; the pitch
     // holds the first player piece, which the view copies for each place, and the drag cursor its piece;
     // the orders page its six selectors (the last, marking, two boxes), before the page that holds them;
@@ -35,6 +36,7 @@ public static class Scenes
     const string Team = Anchor + "TeamManage/";
     static readonly string[] teamManage =
     {
+        Team + "_ExitPopup/!_PopupWindow=MoOverlayedWindow",
         Team + "_PlayManageView/!_ChangePlayerPopup=MoChangePlayerPopup",
         Team + "_PlayManageView/Pages=UIPanel,UIDraggablePanel",
         Team + "_PlayManageView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
@@ -175,6 +177,7 @@ public static class Scenes
         new[] { "Prefabs/Item/M_PlayerExpTradePopup", "PlayerExpTradePopup" },
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
+        new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
     }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
 
     public static void Register()

@@ -107,6 +107,43 @@ public class MoManagerInfoBottomButtons : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The gift and ask buttons open the friend gift popup for the friend being viewed, unless 30
+	/// gifts (or requests) have gone out today, as the friend list's buttons check.
+	/// </summary>
+	void OnClickGift()
+	{
+		if (IsDayLimitReached(FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY, 160011))
+			return;
+		OpenGiftPopup(MoFriendGiftPopup.GiftPopupType.Gift);
+	}
+
+	void OnClickAskFriend()
+	{
+		if (IsDayLimitReached(FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY, 170042))
+			return;
+		OpenGiftPopup(MoFriendGiftPopup.GiftPopupType.Request);
+	}
+
+	static bool IsDayLimitReached(FreeData.E_ID eId, int nStringId)
+	{
+		FreeData freeData = Singleton<UserManager>.UniqueInstance.freeDataManager.GetFreeData(eId);
+		if (freeData != null && freeData.m_nArg2 == ServerTimer.Now.Day && freeData.m_nArg1 >= 30)
+		{
+			Util.AddMessageBox(nStringId, MessageBox.TYPE.OK);
+			return true;
+		}
+		return false;
+	}
+
+	void OpenGiftPopup(MoFriendGiftPopup.GiftPopupType type)
+	{
+		FriendInfo friendInfo = Singleton<UserManager>.UniqueInstance.FindFriend(Singleton<OtherManager>.UniqueInstance.nCSN);
+		if (friendInfo == null)
+			return;
+		MoFriendGiftPopup.Create(transform).Show(type, friendInfo.m_strFacebookID, friendInfo.m_nCSN, friendInfo.StrManagerName);
+	}
+
+	/// <summary>
 	/// The player's own profile: no friend actions.
 	/// </summary>
 	public void SetInActiveButtons()

@@ -178,6 +178,10 @@ namespace GameServer
         public List<Player> YouthPlayers = new List<Player>();
         /// <summary>The league the club plays in (League.cs), made on first ask.</summary>
         public LeagueState League;
+        /// <summary>World tour: the last stage cleared in each continent (Match.cs).</summary>
+        public Dictionary<int, int> TourClears = new Dictionary<int, int>();
+        /// <summary>World tour treasures by id: 0 won (a stage holding it cleared), 1 opened.</summary>
+        public Dictionary<int, byte> Treasures = new Dictionary<int, byte>();
         /// <summary>Finance, club items and energy (Club.cs).</summary>
         public ClubState Club = new ClubState();
         // Training (Training.cs): when each team/individual training id can run again, and the

@@ -1,6 +1,8 @@
-// Stand-in of the game server: finance (sponsors, ticket prices, income), the club (emblem and
-// kits, name, nationality, history) and the manager's energy and level, answered from the account
-// state and the tfdata tables the server reads (finance, managerexp, banlist, facebookcountrymatch).
+// Stand-in of the game server: finance (sponsors, ticket prices, income), facilities (upgrades,
+// speed-up, rename, the fitness center's item), the club (emblem and kits, name, nationality,
+// history), the language list, coupons, the GM console, and the manager's energy and level,
+// answered from the account state and the tfdata tables the server reads (finance, managerexp,
+// facility_stadium, facility_sub, banlist, facebookcountrymatch).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -605,7 +607,9 @@ namespace GameServer
             var t = ClubTables.Of(server);
             int max = t.MaxEnergy(a.Level);
             var now = DateTime.UtcNow;
-            if (a.Energy >= max || a.Club.EnergyUpdated == DateTime.MinValue) { a.Club.EnergyUpdated = now; return 0; }
+            // A full bar starts counting when it is next spent.
+            if (a.Energy >= max) { a.Club.EnergyUpdated = now; return 0; }
+            if (a.Club.EnergyUpdated == DateTime.MinValue) a.Club.EnergyUpdated = now;
             ClubTables.LevelRow row;
             int step = t.Levels.TryGetValue((int)a.Level, out row) ? Math.Max(1, row.Recharge) : 1;
             long steps = (long)((now - a.Club.EnergyUpdated).TotalSeconds / EnergyRechargeSeconds);
@@ -665,10 +669,8 @@ namespace GameServer
             int remain = Recharge(s.Server, a);
             if (a.Energy > 0)
             {
-                if (remain == 0) a.Club.EnergyUpdated = DateTime.UtcNow;
                 a.Energy--;
                 remain = Recharge(s.Server, a);
-                if (remain == 0 && a.Energy < ClubTables.Of(s.Server).MaxEnergy(a.Level)) remain = EnergyRechargeSeconds;
                 GainExp(s.Server, a, ExpPerEnergy);
             }
             s.Server.Accounts.Save();

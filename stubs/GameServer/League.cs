@@ -1,7 +1,10 @@
 // Stand-in of the game server: the league a club plays in (its clubs, the 30 round dates, the
-// fixtures and their results) and the schedule and standings replies: CI_MyLeagueInfo,
-// CI_LeagueInfo (the client's 60 s PvP-schedule timer), CI_FriendlyMatchSchedule,
-// CI_NowPlayingLeagueInfo. The other clubs of a league are the preset teams of tfdata/presetteam.
+// fixtures and their results, the end of a season and its prize) and the schedule and standings
+// replies: CI_MyLeagueInfo, CI_LeagueInfo (the client's 60 s PvP-schedule timer),
+// CI_NowPlayingLeagueInfo, CI_SeasonRewardPopupRequest; and friendly matches between clubs
+// (CI_RequestFriendlyMatch, CI_RequestFriendlyMatchConfirm, CI_FriendlyMatchSchedule). The other
+// clubs of a league are the preset teams of tfdata/presetteam. The club plays in no cup or
+// champions league.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +56,8 @@ namespace GameServer
         /// <summary>Seasons played before this one; ended seasons whose result the club has not been shown yet.</summary>
         public int Season;
         public List<SeasonResult> Unshown = new List<SeasonResult>();
+        /// <summary>The friendly matches this club asked for (Friendly).</summary>
+        public List<FriendlyMatch> Friendlies = new List<FriendlyMatch>();
 
         public DateTime RoundTime(int round) => Start.AddDays(round);
         public DateTime KickOff(Fixture f) => RoundTime(f.Round).AddMinutes(f.Slot * SlotMinutes);
@@ -399,26 +404,178 @@ namespace GameServer
         }
     }
 
-    /// <summary>Friendly matches between friends (CI_FriendlyMatchSchedule and the requests).</summary>
-    static class Friendly
+    /// <summary>A friendly match one club asked of another, once the asker confirmed its time.</summary>
+    public sealed class FriendlyMatch
     {
+        public uint Id, Home, Away;
+        public DateTime Time;
+        public bool Confirmed, Finished;
+        public byte HomeGoal, AwayGoal;
+    }
+
+    /// <summary>
+    /// Friendly matches between clubs: a club asks another for a match in so many minutes
+    /// (CI_RequestFriendlyMatch), confirms or drops the time offered (CI_RequestFriendlyMatchConfirm),
+    /// and finds it in the schedule (CI_FriendlyMatchSchedule / the PvP-schedule push); at its time
+    /// the server plays it out between the two squads. A club hosts at most PerDay confirmed matches
+    /// a day (TFSetting FRIENDLY_MATCH_PER_DAY; FreeData FRIENDLY_MATCH_IN_A_DAY counts them), more
+    /// with a friendly-match ticket each.
+    /// </summary>
+    public static class Friendly
+    {
+        public const int PerDay = 5;
+
+        /// <summary>The TFSetting entry of the daily count (IC_TFSetting: u32 type, u32 value, str value).</summary>
+        public static void EncodeSetting(OutPacket o)
+        {
+            o.Encode4((uint)TFSettingType.E_TYPE.FRIENDLY_MATCH_PER_DAY); o.Encode4(PerDay); o.EncodeStr(PerDay.ToString());
+        }
+
+        /// <summary>FreeData FRIENDLY_MATCH_IN_A_DAY: arg2 the matches hosted today.</summary>
+        public static void EncodeFreeData(OutPacket o, Account a)
+        {
+            o.Encode4((uint)FreeData.E_ID.FRIENDLY_MATCH_IN_A_DAY);
+            o.Encode4(0);
+            o.Encode4((uint)HostedToday(a));
+            o.Encode4(0);
+            o.EncodeStr("");
+            o.Encode8((ulong)0);
+        }
+
+        static List<FriendlyMatch> Own(Account a) => a.League != null ? a.League.Friendlies : new List<FriendlyMatch>();
+
+        public static int HostedToday(Account a) => Own(a).Count(m => m.Confirmed && m.Home == a.Csn && m.Time.Date == DateTime.UtcNow.Date);
+
+        /// <summary>The club's friendly matches, asked or asked of it.</summary>
+        static List<FriendlyMatch> Of(Server server, Account a) =>
+            server.Accounts.All.Where(x => x.League != null).SelectMany(x => x.League.Friendlies).Where(m => m.Confirmed && (m.Home == a.Csn || m.Away == a.Csn)).OrderBy(m => m.Time).ToList();
+
+        static LeagueClub Club(Account a) => new LeagueClub { Csn = a.Csn, User = true, Team = a.ClubName, Manager = a.ManagerName, Emblem = a.Emblem, Country = a.Country };
+
+        /// <summary>The stream of a friendly match: the two clubs' squads, the match id as seed.</summary>
+        public static MatchPlan PlanOf(Server server, FriendlyMatch m) =>
+            MatchEngine.Play(server, MatchEngine.TeamOf(server, server.Accounts.ByCsn(m.Home)), MatchEngine.TeamOf(server, server.Accounts.ByCsn(m.Away)), Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, (int)m.Id);
+
+        /// <summary>Plays out the matches whose time is over, between the two clubs' squads.</summary>
+        static void Settle(Server server, List<FriendlyMatch> list)
+        {
+            var now = DateTime.UtcNow;
+            foreach (var m in list.Where(m => !m.Finished && now >= m.Time.AddSeconds(server.Settings.MatchSeconds)))
+            {
+                var plan = PlanOf(server, m);
+                m.HomeGoal = plan.HomeGoal;
+                m.AwayGoal = plan.AwayGoal;
+                m.Finished = true;
+            }
+        }
+
         /// <summary>
         /// IC_FriendlyMatchRefresh(u32 mode, u32 n, n×(u32 id, date, u8 state, home club, away
         /// club, u32, u32, u32 home goals, u32 away goals, u32, u32, u32)) of the account's
         /// friendly matches; mode 1 is the club's own schedule, 2 a friend's, 3 another manager's.
+        /// Then, for its own, the record against each friend played (IC_FriendlyMatchResultUpdate:
+        /// u32 friend, u32 wins, u32 draws, str facebook id).
         /// </summary>
         public static void SendSchedule(Session s, Account of, uint mode)
         {
-            s.Send(EINTERCLIENT.IC_FriendlyMatchRefresh, o => { o.Encode4(mode); o.Encode4(0); });
+            var list = of != null ? Of(s.Server, of) : new List<FriendlyMatch>();
+            Settle(s.Server, list);
+            var now = DateTime.UtcNow;
+            s.Send(EINTERCLIENT.IC_FriendlyMatchRefresh, o =>
+            {
+                o.Encode4(mode);
+                o.Encode4((uint)list.Count);
+                foreach (var m in list)
+                {
+                    o.Encode4(m.Id);
+                    o.EncodeUtc(m.Time);
+                    o.Encode1((byte)(m.Finished ? MATCHSTATE.MATCH_FINISHED : now < m.Time ? MATCHSTATE.MATCH_WAITING : MATCHSTATE.MATCH_SIMULATING));
+                    global::GameServer.League.EncodeClub(o, Club(s.Server.Accounts.ByCsn(m.Home)));
+                    global::GameServer.League.EncodeClub(o, Club(s.Server.Accounts.ByCsn(m.Away)));
+                    o.Encode4(0);
+                    o.Encode4(0);
+                    o.Encode4(m.HomeGoal);
+                    o.Encode4(m.AwayGoal);
+                    o.Encode4(0);
+                    o.Encode4(0);
+                    o.Encode4(0);
+                }
+            });
+            if (of == null || of != s.Account) return;
+            foreach (var g in list.Where(m => m.Finished).GroupBy(m => m.Home == of.Csn ? m.Away : m.Home))
+            {
+                int wins = g.Count(m => (m.Home == of.Csn ? m.HomeGoal - m.AwayGoal : m.AwayGoal - m.HomeGoal) > 0);
+                int draws = g.Count(m => m.HomeGoal == m.AwayGoal);
+                s.Send(EINTERCLIENT.IC_FriendlyMatchResultUpdate, o => { o.Encode4(g.Key); o.Encode4(wins); o.Encode4(draws); o.EncodeStr("0"); });
+            }
         }
 
-        /// <summary>CI_FriendlyMatchSchedule(u32 csn, u32 mode) → IC_FriendlyMatchRefresh.</summary>
+        /// <summary>CI_FriendlyMatchSchedule(u32 csn, u32 mode) → IC_FriendlyMatchRefresh of that club.</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_FriendlyMatchSchedule)]
         static void OnSchedule(Session s, InPacket p)
         {
             uint csn = p.Decode4();
             uint mode = p.Decode4();
             SendSchedule(s, s.Server.Accounts.ByCsn(csn), mode);
+        }
+
+        /// <summary>
+        /// CI_RequestFriendlyMatch(u32 friend, u32 minutes from now) → IC_AddFriendlyMatch(1, u32
+        /// id, the time) for the club to confirm, or (0, u32 error): no such club
+        /// (FRIENDLY_MATCH_NOT_FRIEND), the day's matches used and no ticket (FRIENDLY_MATCH_OVER_5TIMES).
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_RequestFriendlyMatch)]
+        static void OnRequest(Session s, InPacket p)
+        {
+            uint friend = p.Decode4();
+            int minutes = (int)p.Decode4();
+            var a = s.Account;
+            var other = s.Server.Accounts.ByCsn(friend);
+            var l = global::GameServer.League.Of(s);
+            ErrorCode.E_TYPE error = 0;
+            if (l == null || other == null || !other.Created || other == a) error = ErrorCode.E_TYPE.FRIENDLY_MATCH_NOT_FRIEND;
+            else if (HostedToday(a) >= PerDay && Tickets(a) == 0) error = ErrorCode.E_TYPE.FRIENDLY_MATCH_OVER_5TIMES;
+            if (error != 0)
+            {
+                s.Send(EINTERCLIENT.IC_AddFriendlyMatch, o => { o.Encode1(0); o.Encode4((uint)error); });
+                return;
+            }
+            var now = DateTime.UtcNow;
+            var m = new FriendlyMatch { Id = a.Csn * 1000 + (uint)l.Friendlies.Count + 1, Home = a.Csn, Away = friend, Time = now.AddMilliseconds(-now.Millisecond).AddMinutes(Math.Max(0, minutes)) };
+            l.Friendlies.Add(m);
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_AddFriendlyMatch, o => { o.Encode1(1); o.Encode4(m.Id); o.EncodeUtc(m.Time); });
+        }
+
+        static int Tickets(Account a)
+        {
+            int n;
+            return a.Items.TryGetValue((int)ItemCode.E_CODE.FRIENDLY_MATCH_TICKET, out n) ? n : 0;
+        }
+
+        /// <summary>
+        /// CI_RequestFriendlyMatchConfirm(u32 id, u8 1 = take, 0 = drop) → IC_FriendlyMatchConfirm(id,
+        /// the same, u8 1 done / 0 no such request). A match taken past the day's count uses a ticket;
+        /// the day's count follows (IC_UpdateFreeData).
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_RequestFriendlyMatchConfirm)]
+        static void OnConfirm(Session s, InPacket p)
+        {
+            uint id = p.Decode4();
+            byte take = p.Decode1();
+            var a = s.Account;
+            var m = Own(a).FirstOrDefault(x => x.Id == id && !x.Confirmed);
+            byte done = 1;
+            if (m == null || take == 1 && HostedToday(a) >= PerDay && Tickets(a) == 0) done = 0;
+            else if (take == 1)
+            {
+                if (HostedToday(a) >= PerDay) a.Items[(int)ItemCode.E_CODE.FRIENDLY_MATCH_TICKET] = Tickets(a) - 1;
+                m.Confirmed = true;
+            }
+            else a.League.Friendlies.Remove(m);
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_FriendlyMatchConfirm, o => { o.Encode4(id); o.Encode1(take); o.Encode1(done); });
+            if (done == 1 && take == 1) s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFreeData(o, a));
         }
     }
 }

@@ -243,8 +243,10 @@ namespace GameServer
             o.Encode4(a.LeagueId);              // league ids: normal, then four others
             for (int i = 1; i < 5; i++) o.Encode4(0);
             o.Encode4(a.LeagueLevel);
-            o.Encode4(0);                       // tour clears
-            o.Encode4(0);                       // treasures opened
+            o.Encode4((uint)a.TourClears.Count);  // tour clears: continent, last stage cleared
+            foreach (var kv in a.TourClears) { o.Encode4(kv.Key); o.Encode4(kv.Value); }
+            o.Encode4((uint)a.Treasures.Count);   // treasures: id, opened
+            foreach (var kv in a.Treasures) { o.Encode4(kv.Key); o.Encode1(kv.Value); }
             o.Encode2((ushort)0);               // tour country
             o.Encode8((ulong)0);                // last news serial
             o.Encode4(0);                       // fan base
@@ -332,10 +334,11 @@ namespace GameServer
             var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Level) };
             if (a.TutorialDone) list.Add((FreeData.E_ID.TUTORIAL_MOBILE, 1));
             var club = Club.FreeDataEntries(a, data);
-            o.Encode4((uint)(list.Count + club.Count + 1));
+            o.Encode4((uint)(list.Count + club.Count + 2));
             foreach (var (id, a1) in list) FreeDataEntry(o, id, a1);
             foreach (var (id, a4) in club) Club.FreeDataEntry(o, id, 0, a4);
             Training.EncodeResetFreeData(o, a);
+            Friendly.EncodeFreeData(o, a);
         }
 
         public static void FreeDataEntry(OutPacket o, FreeData.E_ID id, uint a1)

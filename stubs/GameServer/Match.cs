@@ -595,6 +595,10 @@ namespace GameServer
     {
         public LeagueState League;
         public Fixture Fixture;
+        /// <summary>The world-tour stage played (no league then; the fixture only carries the skip).</summary>
+        public TourStage Stage;
+        /// <summary>The friendly match played (likewise).</summary>
+        public FriendlyMatch Friendly;
         public MatchPlan Plan;
         public DateTime KickOff;
         public int Shown = -1;
@@ -731,7 +735,17 @@ namespace GameServer
             var l = s.Account != null ? s.Account.League : null;
             var f = l == null || l.Id != leagueId || type != (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? null
                 : l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot && (l.Clubs[x.Home].User || l.Clubs[x.Away].User));
-            if (stage != 0 || f == null || now < l.KickOff(f))
+            if (stage != 0)
+            {
+                EnterStage(s, (int)stage);
+                return;
+            }
+            if (type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND)
+            {
+                EnterFriendly(s, leagueId);
+                return;
+            }
+            if (f == null || now < l.KickOff(f))
             {
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
@@ -751,7 +765,8 @@ namespace GameServer
                 lock (s.Server.Sync)
                 {
                     if (Of(s) != this) return;
-                    Tick(s, DateTime.UtcNow);
+                    try { Tick(s, DateTime.UtcNow); }
+                    catch (Exception e) { s.Server.Log("[Game] match clock failed: " + e); timer?.Dispose(); }
                 }
             }, null, period, period);
             Tick(s, DateTime.UtcNow);
@@ -775,6 +790,16 @@ namespace GameServer
         {
             Ended = true;
             timer?.Dispose();
+            if (Stage != null)
+            {
+                EndStage(s);
+                return;
+            }
+            if (Friendly != null)
+            {
+                EndFriendly(s);
+                return;
+            }
             var l = League;
             var f = Fixture;
             f.HomeGoal = Plan.HomeGoal;
@@ -881,9 +906,10 @@ namespace GameServer
             side.nSubstitutionCard = (byte)(side.nSubstitutionCard - subs.Count);
             var fixture = room.Fixture;
             fixture.StrategySeed = fixture.StrategySeed * 31 + begin + 1;
-            var replay = MatchEngine.Play(s.Server, home, away, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Seed(room.League, fixture), plan, begin, subs);
+            var replay = MatchEngine.Play(s.Server, home, away, plan.Setting.eLeagueType, room.League != null ? Seed(room.League, fixture) : fixture.StrategySeed, plan, begin, subs);
+            replay.Setting = plan.Setting;
             room.Plan = replay;
-            Replace(s.Server, room.League, fixture, replay);
+            if (room.League != null) Replace(s.Server, room.League, fixture, replay);
             s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
             {
                 o.Encode1((byte)SIMULATION_ERROR.NONE);
@@ -917,6 +943,192 @@ namespace GameServer
             for (int i = 0; i < on.Count; i++)
                 subs.Add(new Substitute { ManagerCSN = mine.nManagerCSN, InPlayerSrl = on[i].Srl, InPostion = on[i].Pos, OutPlayerSrl = off[i] });
             return SIMULATION_ERROR.NONE;
+        }
+
+        /// <summary>A row of tfdata/tourstage (TFPermanentData.LoadTourStageTable's columns; the id is the row's stage + country × 100).</summary>
+        public sealed class TourStage
+        {
+            public int Id, Continent, Country, City, Opponent, Energy, Treasure, Coefficient, Difficulty;
+            public int ExpFirst, PointFirst, CashFirst, ExpRepeat, PointRepeat;
+        }
+
+        public static List<TourStage> Stages(Server server)
+        {
+            var list = new List<TourStage>();
+            string path = Path.Combine(server.Settings.ResourcesDir, "tfdata", "tourstage.txt");
+            if (!File.Exists(path)) return list;
+            var rows = File.ReadAllText(path).Split('~');
+            for (int i = 0; i < rows.Length - 1; i++)
+            {
+                var c = rows[i].Trim('\r', '\n', ' ', '\t', '\uFEFF').Split('|');
+                if (c.Length < 20) continue;
+                Func<int, int> n = k => { int v; int.TryParse(c[k], out v); return v; };
+                list.Add(new TourStage
+                {
+                    Id = n(0) + n(2) * 100, Continent = n(1), Country = n(2), City = n(3), Opponent = n(4), Energy = n(5), Treasure = n(6),
+                    Coefficient = n(7), Difficulty = n(8), ExpFirst = n(11), PointFirst = n(13), CashFirst = n(14), ExpRepeat = n(17), PointRepeat = n(19),
+                });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// A world-tour stage: the stage's team (a preset team) at home, the club away, the
+        /// stage's difficulty and coefficient in the setting; it costs the stage's energy and
+        /// kicks off at once. No such stage, or not enough energy → IC_ExitRoom.
+        /// </summary>
+        static void EnterStage(Session s, int stageId)
+        {
+            var a = s.Account;
+            var st = Stages(s.Server).FirstOrDefault(x => x.Id == stageId);
+            var preset = st != null ? global::GameServer.League.Presets(s.Server).FirstOrDefault(p => p.Id == st.Opponent) : null;
+            if (a == null || preset == null || a.Energy < st.Energy)
+            {
+                s.Send(EINTERCLIENT.IC_ExitRoom);
+                return;
+            }
+            a.Energy -= (uint)st.Energy;
+            s.Server.Accounts.Save();
+            int seed = (int)a.Csn * 31 + stageId * 7 + Environment.TickCount;
+            var plan = MatchEngine.Play(s.Server, MatchEngine.TeamOf(s.Server, preset, (uint)preset.Id, a.FormationId), MatchEngine.TeamOf(s.Server, a), Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, seed);
+            plan.Setting.DifficultyForPVE = (byte)st.Difficulty;
+            plan.Setting.CoefficientForPVE = st.Coefficient;
+            var room = new MatchRoom { Stage = st, Fixture = new Fixture { StrategySeed = seed }, Plan = plan, KickOff = DateTime.UtcNow };
+            s.Items[Key] = room;
+            room.Shown = 0;
+            s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, plan, 0));
+            room.Start(s);
+        }
+
+        /// <summary>
+        /// End of a stage: a win clears it (the continent's last cleared stage moves on) and pays
+        /// the stage's first-clear reward the first time, its repeat reward after; a draw or loss
+        /// pays nothing. Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
+        /// </summary>
+        void EndStage(Session s)
+        {
+            var a = s.Account;
+            var st = Stage;
+            bool won = Plan.AwayGoal > Plan.HomeGoal;
+            var outcome = won ? MatchReward.Outcome.MYOUTCOME_WIN : Plan.AwayGoal < Plan.HomeGoal ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
+            int cleared;
+            bool first = !(a.TourClears.TryGetValue(st.Continent, out cleared) && cleared >= st.Id);
+            int exp = won ? (first ? st.ExpFirst : st.ExpRepeat) : 0;
+            int point = won ? (first ? st.PointFirst : st.PointRepeat) : 0;
+            int cash = won && first ? st.CashFirst : 0;
+            uint prevLevel = a.Level, prevExp = a.Exp;
+            a.Exp += (uint)exp;
+            a.Money += (uint)point;
+            a.Cash += (uint)cash;
+            if (won && first)
+            {
+                a.TourClears[st.Continent] = st.Id;
+                if (st.Treasure != 0 && !a.Treasures.ContainsKey(st.Treasure)) a.Treasures[st.Treasure] = 0;
+            }
+            s.Server.Accounts.Save();
+            var record = MatchEngine.Record(Plan, 0, 0, 0);
+            s.Send(EINTERCLIENT.IC_GameEnd);
+            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, false, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, st.Id, (outcome, exp, point, prevLevel, prevExp), Plan.Data.HomeInfo.TeamStatForDisplay));
+            s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+        }
+
+        /// <summary>
+        /// A friendly match of the club (the id in the league field) that has kicked off: the
+        /// same stream the server settles it with (the two squads, the match id as seed), on the
+        /// match clock. Otherwise IC_ExitRoom.
+        /// </summary>
+        static void EnterFriendly(Session s, uint id)
+        {
+            var a = s.Account;
+            var m = s.Server.Accounts.All.Where(x => x.League != null).SelectMany(x => x.League.Friendlies)
+                .FirstOrDefault(x => x.Id == id && x.Confirmed && a != null && (x.Home == a.Csn || x.Away == a.Csn));
+            if (m == null || DateTime.UtcNow < m.Time)
+            {
+                s.Send(EINTERCLIENT.IC_ExitRoom);
+                return;
+            }
+            var plan = global::GameServer.Friendly.PlanOf(s.Server, m);
+            var room = new MatchRoom { Friendly = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = (int)m.Id }, Plan = plan, KickOff = m.Time };
+            s.Items[Key] = room;
+            room.Shown = m.Finished ? plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
+            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, plan, room.Shown));
+            room.Start(s);
+        }
+
+        /// <summary>Full time of a friendly: the result is kept (no reward), then IC_GameEnd, the record, IC_MatchReward and the record against that friend.</summary>
+        void EndFriendly(Session s)
+        {
+            var a = s.Account;
+            var m = Friendly;
+            m.HomeGoal = Plan.HomeGoal;
+            m.AwayGoal = Plan.AwayGoal;
+            m.Finished = true;
+            s.Server.Accounts.Save();
+            bool home = m.Home == a.Csn;
+            int mine = home ? m.HomeGoal - m.AwayGoal : m.AwayGoal - m.HomeGoal;
+            var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
+            var record = MatchEngine.Record(Plan, (int)m.Id, byte.MaxValue, byte.MaxValue);
+            uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
+            s.Send(EINTERCLIENT.IC_GameEnd);
+            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, 0, (outcome, 0, 0, a.Level, a.Exp), other));
+            global::GameServer.Friendly.SendSchedule(s, a, 1);
+        }
+
+        /// <summary>
+        /// CI_TreasureOpen(u32 stage): the treasure of a cleared stage, not yet opened, gives its
+        /// points and item (tfdata/treasure: id|points|item|count) → IC_PVETreasureInfo (every
+        /// treasure: id, opened) and the manager's new figures; otherwise only the treasure list.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_TreasureOpen)]
+        static void OnTreasureOpen(Session s, InPacket p)
+        {
+            int stageId = (int)p.Decode4();
+            var a = s.Account;
+            var st = Stages(s.Server).FirstOrDefault(x => x.Id == stageId);
+            byte state;
+            if (a != null && st != null && a.Treasures.TryGetValue(st.Treasure, out state) && state == 0)
+            {
+                string path = Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "treasure.txt");
+                var row = File.Exists(path) ? File.ReadAllText(path).Split('~').Select(r => r.Trim('\r', '\n', ' ').Split('|')).FirstOrDefault(c => c[0] == st.Treasure.ToString() && c.Length > 3) : null;
+                if (row != null)
+                {
+                    a.Money += uint.Parse(row[1]);
+                    var code = (int)GameData.CodeOf(int.Parse(row[2]));
+                    int have;
+                    a.Items.TryGetValue(code, out have);
+                    a.Items[code] = have + int.Parse(row[3]);
+                }
+                a.Treasures[st.Treasure] = 1;
+                s.Server.Accounts.Save();
+                s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+            }
+            s.Send(EINTERCLIENT.IC_PVETreasureInfo, o =>
+            {
+                o.Encode4(a != null ? (uint)a.Treasures.Count : 0);
+                if (a != null) foreach (var kv in a.Treasures) { o.Encode4(kv.Key); o.Encode1(kv.Value); }
+            });
+        }
+
+        /// <summary>
+        /// CI_StarPlayerInfoRequest(u64 player, u16 place, u32 friend): a friend lends a player for
+        /// a stage → IC_StarPlayerInfoResult (the friend's player) and IC_PVEFriendPlayerCooltime(friend,
+        /// when that friend lends again, Unix seconds: in an hour).
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_StarPlayerInfoRequest)]
+        static void OnStarPlayerInfoRequest(Session s, InPacket p)
+        {
+            ulong srl = p.Decode8();
+            p.Decode2();
+            uint friend = p.Decode4();
+            var f = s.Server.Accounts.ByCsn(friend);
+            var player = f != null ? f.Players.FirstOrDefault(x => x.Srl == srl) ?? f.Players.FirstOrDefault(x => x.Srl == f.StarPlayerSrl) : null;
+            if (player == null) return;
+            s.Send(EINTERCLIENT.IC_StarPlayerInfoResult, o => LoginFlow.EncodePlayer(o, f, player));
+            ulong until = (ulong)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalSeconds;
+            s.Send(EINTERCLIENT.IC_PVEFriendPlayerCooltime, o => { o.Encode4(friend); o.Encode8(until); });
         }
 
         /// <summary>

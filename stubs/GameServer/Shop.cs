@@ -50,6 +50,8 @@ namespace GameServer
             new Item { Id = 190003, Category = ItemInfo.E_CATEGORY_TYPE.PLAYER_PACK, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 3000, Count = 1 },
             // EXP bottle and EXP trade (Training.OnBuyExpItem).
             new Item { Id = 150001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 500, Count = 1 },
+            // A player's stat reset (ResetPlayerStatPopup): the points he spent come back.
+            new Item { Id = 160001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 3000, Count = 1 },
             new Item { Id = 140001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 5, Count = 1 },
         };
 
@@ -180,6 +182,7 @@ namespace GameServer
                 return;
             }
             if (it.Code == ItemCode.E_CODE.PLAYER_EXP_BOTTLE || it.Code == ItemCode.E_CODE.PLAYER_EXP_TRADE) { Training.OnBuyExpItem(s, p, id, it.PriceType, it.Price); return; }
+            if (it.Code == ItemCode.E_CODE.RESET_PLAYER_STAT) { Squad.OnBuyStatReset(s, p, id, it.PriceType, it.Price); return; }
             int cardPlayer = 0;
             if (it.Category == ItemInfo.E_CATEGORY_TYPE.PLAYER_PACK)
             {

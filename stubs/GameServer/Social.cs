@@ -1,6 +1,8 @@
 // Stand-in of the game server: friends, gifts and item requests, other managers' profiles and
-// bots, and news. The other managers are a few clubs the stand-in keeps itself (not played by
-// anyone); they answer invites, send a gift and ask for an item as a friend would.
+// bots, another club's player, achievements; the social state of an account and the events,
+// notices and roster update the stand-in runs. The other managers are a few clubs the stand-in
+// keeps itself (not played by anyone); they invite a new club, accept invites, and send a gift
+// and ask for an item as a friend would.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -581,7 +583,7 @@ namespace GameServer
         /// CI_ProvideGift(u64 giftSrl, ...) → IC_ProvideGift(u32 itemId, u32 type, u32 result,
         /// u64 srl[, item: cash, point, then the item's own total]): takes a gift out of the box.
         /// Point, cash, FP and energy gifts (their amount in the item id) go to the club, an item
-        /// into the inventory.
+        /// (as many as the catalogue's item holds) into the inventory.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_ProvideGift)]
         static void OnProvideGift(Session s, InPacket p)
@@ -598,7 +600,7 @@ namespace GameServer
             uint total = 0;
             switch (g.Type)
             {
-                case Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM: total = (uint)AddItem(s, me, g.ItemId, 1); break;
+                case Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM: total = (uint)AddItem(s, me, g.ItemId, ShopCatalogue.Find(g.ItemId)?.Count ?? 1); break;
                 case Constant.GIFT_TYPE.E_GIFT_TYPE_POINT: me.Money += (uint)g.ItemId; break;
                 case Constant.GIFT_TYPE.E_GIFT_TYPE_CASH: me.Cash += (uint)g.ItemId; break;
                 case Constant.GIFT_TYPE.E_GIFT_TYPE_FP: me.FriendPoint += (uint)g.ItemId; break;

@@ -282,6 +282,39 @@ namespace GameServer
         }
 
         /// <summary>
+        /// CI_BuyItem of the stat reset (after the shop's checks of the item): u64 srl → IC_UpdatePlayer,
+        /// then IC_BuyItemResult(id, rc, cash, point). Every +1 bought with stat points goes, and
+        /// its StatPointCost comes back to its category; a player on the market, or one with none
+        /// spent, can't be reset.
+        /// </summary>
+        public static void OnBuyStatReset(Session s, InPacket p, int id, ItemInfo.E_PRICE_TYPE priceType, int price)
+        {
+            var a = s.Account;
+            var x = Find(a, p.BytesAvalable >= 8 ? p.Decode8() : 0);
+            GameData.PlayerRow row = null;
+            var rc = ErrorCode.E_TYPE.ITEM_SUCCESS;
+            if (x == null || !s.Server.Data.Players.TryGetValue(x.PlayerId, out row)) rc = ErrorCode.E_TYPE.ITEM_INVALID_USER_PLAYER;
+            else if (x.Lock != 0) rc = ErrorCode.E_TYPE.ITEM_CANNOT_SELECT_MARKET_PLAYER;
+            else if (x.Attr.All(v => v <= 0)) rc = ErrorCode.E_TYPE.ITEM_NO_USING_STATPOINT;
+            else if (priceType == ItemInfo.E_PRICE_TYPE.CASH ? a.Cash < price : a.Money < price)
+                rc = priceType == ItemInfo.E_PRICE_TYPE.CASH ? ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_CASH : ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_POINT;
+            if (rc != ErrorCode.E_TYPE.ITEM_SUCCESS)
+            {
+                s.Send(EINTERCLIENT.IC_BuyItemResult, o => { o.Encode4(id); o.Encode4((uint)rc); });
+                return;
+            }
+            if (priceType == ItemInfo.E_PRICE_TYPE.CASH) a.Cash -= (uint)price; else a.Money -= (uint)price;
+            for (int i = 0; i < 18; i++)
+            {
+                for (int k = 0; k < x.Attr[i]; k++) x.UpPoint[i / 6] += (ushort)StatPointCost(row.Score[i], row.Score[i] + k);
+                if (x.Attr[i] > 0) x.Attr[i] = 0;
+            }
+            Save(s);
+            SendPlayer(s, x);
+            s.Send(EINTERCLIENT.IC_BuyItemResult, o => { o.Encode4(id); o.Encode4((uint)ErrorCode.E_TYPE.ITEM_SUCCESS); o.Encode4(a.Cash); o.Encode4(a.Money); });
+        }
+
+        /// <summary>
         /// CI_BuySkill: u64 srl, u32 skillId → IC_UpdatePlayer and IC_UpdateMoney. The skill must be
         /// one sold (tfdata/skilllevel id ending in 01); its cash and point costs are paid.
         /// </summary>

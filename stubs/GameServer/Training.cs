@@ -213,9 +213,10 @@ namespace GameServer
         /// <summary>IC_TFSetting: u32 n × (u32 type, u32 value, str value).</summary>
         public static void EncodeSettings(OutPacket o)
         {
-            o.Encode4(2);
+            o.Encode4(3);
             o.Encode4((uint)TFSettingType.E_TYPE.TEAMTRAINING_RESET_MAXCOUNT); o.Encode4(0); o.EncodeStr(ResetMaxCount);
             o.Encode4((uint)TFSettingType.E_TYPE.TEAMTRAINING_RESET_CASHVALUE); o.Encode4(0); o.EncodeStr(ResetCash);
+            Friendly.EncodeSetting(o);
         }
 
         /// <summary>Whether an event drill's open-client event (TFEventManager.IsActiveEventOpenClientSceneID) runs now.</summary>

@@ -624,14 +624,7 @@ namespace UnityEngine
                 if (IsWireable(ft) || ft.IsAbstract && typeof(Component).IsAssignableFrom(ft) && TableMade(go, f.Name) is Transform held
                     && GetComponentRaw(held.m_GameObject, ft) != null)
                 {
-                    if (!IsNullValue(f.GetValue(c))) continue;
-                    if (Array.IndexOf(chain, ft) >= 0)
-                    {
-                        // A link back to a component that wires this object (a popup's screen manager) is that component, above it.
-                        for (Transform t = go.m_Transform.m_Parent; t != null; t = t.m_Parent)
-                            if (GetComponentRaw(t.m_GameObject, ft) is Component up) { f.SetValue(c, up); break; }
-                        continue;
-                    }
+                    if (!IsNullValue(f.GetValue(c)) || Array.IndexOf(chain, ft) >= 0) continue;
                     f.SetValue(c, MakeBlank(go, f.Name, ft, depth + 1, chain));
                 }
                 else if (ft.IsArray && ft.GetArrayRank() == 1 && IsWireable(ft.GetElementType()))

@@ -31,6 +31,7 @@ namespace Game.Tests
             {
                 Go(s, "Finance");
                 uint cash = User.Cash;
+                // The TV rights tab, a sponsor of its list, accept: the sign reward of tfdata/finance (10 cash) is paid as its income.
                 var finance = Find<MoFinanceUIController>();
                 finance.goTabs.transform.GetChild(2).SendMessage("OnClick");
                 s.RunFrames(60);
@@ -45,10 +46,9 @@ namespace Game.Tests
                 // The league's ticket: the price list runs 1..GetMaxTicketPrice(league level 0) = 3; pick 3.
                 var ticket = finance.ticketUIs[0];
                 ticket.SendMessage("OnPriceBtnClicked");
-                ticket.dropdownList.transform.Find("listGroup/grid/2").SendMessage("OnClick");
-                // The list springs to the picked row at the prefab's focus strength (a blank one has none).
-                ticket.dropdownList.transform.Find("listGroup").GetComponent<SpringPanel>().strength = 20f;
-                s.RunUntil(() => ticket.labelCurPrice.text == "3", 5, "price 3 picked");
+                Assert.Equal(3, ticket.dropdownList.transform.Find("listGroup/grid").childCount);
+                Pick(s, ticket.dropdownList, 2);
+                Assert.Equal("3", ticket.labelCurPrice.text);
                 Assert.True(ticket.btnOK.gameObject.activeSelf);
 
                 // Leaving with the unsaved price asks first; yes saves it (the server echoes the next scene) and goes on.
@@ -59,6 +59,14 @@ namespace Game.Tests
                 s.RunUntil(() => s.Scene == "Main", 10, "Main");
                 Assert.Equal(3, UserManager.UniqueInstance.financeInfo.GetTicketPrice(Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL));
                 Assert.Equal(3, Account(s).Club.TicketPrices[0]);
+
+                // The contract runs out: the next visit's check ends it on the server and the sponsor's place is free.
+                lock (s.Server.Sync) Account(s).Club.Sponsors[0].End = System.DateTime.UtcNow.AddMinutes(-1);
+                s.StartClient();
+                s.LogIn();
+                Go(s, "Finance");
+                s.RunUntil(() => s.Requests("CI_CheckFinanceSponsorEnd") == 1 && UserManager.UniqueInstance.financeInfo.GetSponsor(FinanceSponsorInfo.E_TYPE.TV_RIGHT) == null, 5, "contract ended");
+                Assert.Empty(Account(s).Club.Sponsors);
                 Assert.Empty(s.Errors);
             }
         }
@@ -70,6 +78,10 @@ namespace Game.Tests
             {
                 Go(s, "Facility");
                 var team = UserManager.UniqueInstance.TeamInfo;
+                int needed = 0;
+                // Level 2 needs level 1 of its kind first (TeamInfo.CheckUpgradeableStadium).
+                Assert.False(team.CheckUpgradeableStadium(1012, ref needed));
+                Assert.True(team.CheckUpgradeableStadium(1011, ref needed));
                 s.Send("Facility", "OnStadiumClick");
                 var stadium = Object.FindObjectsOfType<Facility_StructureSetter>().First(x => x.pInfo.m_nID == 1011);
                 stadium.SendMessage("OnSendUpgrade");
@@ -89,6 +101,7 @@ namespace Game.Tests
                 Find<MoMessageBox>().SendMessage("OnOkClicked");
                 s.RunUntil(() => User.Cash == 97 && team.m_mFacilityStadiumList[1][1011].m_nUpgradRemainTime <= 0, 5, "built at once");
                 Assert.Equal(505, team.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_ADD_SPECTATOR_LIMIT));
+                Assert.True(team.CheckUpgradeableStadium(1012, ref needed));
 
                 // The seats cost 20000 points and 10000 are left: the game's message offers the shop, nothing is sent.
                 s.Send("Facility", "OnSeatClick");
@@ -137,6 +150,10 @@ namespace Game.Tests
                 s.LogIn();
                 Go(s, "Facility");
                 s.Send("Facility", "OnFitnessCenterClick");
+                // Level 3 needs every support facility at level 2 (TeamInfo.CheckUpgradeableSub).
+                int level = 0, needed = 0;
+                Assert.False(UserManager.UniqueInstance.TeamInfo.CheckUpgradeableSub(2023, ref level, ref needed));
+                Assert.Equal(3, level);
                 var special = Find<Facility_MainController>().CenterSetter.SpecialEffectSetter;
                 Assert.Equal("1", special.labelItemCount.text);
                 Assert.True(special.buttonActive.isEnabled);

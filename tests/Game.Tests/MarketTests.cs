@@ -25,6 +25,18 @@ namespace Game.Tests
             s.RunFrames(10);
         }
 
+        /// <summary>
+        /// The Trade screen, with the trade page's views set to the trade market as its scene holds
+        /// them (the scene table carries no field values; the page wakes when picked).
+        /// </summary>
+        static void GoTrade(GameSession s)
+        {
+            Go(s, "Trade");
+            var trade = Find<MoTradeUIController>().goMenuList[1];
+            foreach (var view in trade.GetComponentsInChildren<MoMarketBid>(true)) view.marketType = market.E_TYPE.TRADE;
+            foreach (var list in trade.GetComponentsInChildren<MarketCommonList>(true)) list.marketType = market.E_TYPE.TRADE;
+        }
+
         /// <summary>Trade's page of the picker's entry (1 auction, 2 trade, 3 scouting), as its item's click does.</summary>
         static GameObject Page(GameSession s, int entry)
         {
@@ -92,12 +104,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=100"))
             {
-                Go(s, "Trade");
-                // The trade page's lists are of the trade market (their scene's market type).
-                var trade = Find<MoTradeUIController>().goMenuList[1];
-                foreach (var bidView in trade.GetComponentsInChildren<MoMarketBid>(true)) bidView.marketType = market.E_TYPE.TRADE;
-                foreach (var list in trade.GetComponentsInChildren<MarketCommonList>(true)) list.marketType = market.E_TYPE.TRADE;
-
+                GoTrade(s);
                 var page = Page(s, 1);
                 var offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 1, 5, "auction offers");
@@ -126,10 +133,7 @@ namespace Game.Tests
 
                 // The trade market: buy at the price, then take the player into the squad.
                 Go(s, "Main");
-                Go(s, "Trade");
-                trade = Find<MoTradeUIController>().goMenuList[1];
-                foreach (var bidView in trade.GetComponentsInChildren<MoMarketBid>(true)) bidView.marketType = market.E_TYPE.TRADE;
-                foreach (var list in trade.GetComponentsInChildren<MarketCommonList>(true)) list.marketType = market.E_TYPE.TRADE;
+                GoTrade(s);
                 page = Page(s, 2);
                 offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 0, 5, "trade offers");
@@ -146,9 +150,7 @@ namespace Game.Tests
 
                 // My bids list it with the take button (the list is built on entering the page).
                 Go(s, "Main");
-                Go(s, "Trade");
-                trade = Find<MoTradeUIController>().goMenuList[1];
-                foreach (var list in trade.GetComponentsInChildren<MarketCommonList>(true)) list.marketType = market.E_TYPE.TRADE;
+                GoTrade(s);
                 page = Page(s, 2);
                 var mine = Rows<MoMarketMyAuctionBuyPlayer>(page.GetComponentInChildren<MoMarketMyAuctionBuyPlayerList>());
                 Assert.Single(mine);

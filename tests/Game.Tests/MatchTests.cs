@@ -11,8 +11,9 @@ namespace Game.Tests
     /// <summary>
     /// The league schedule and matches on the server stand-in, from Main: the schedule the PvP
     /// timer brings, watching the club's live match (the server's node stream replayed by the
-    /// client), skipping and leaving it, and the record of a played match; and the server's rules
-    /// for a change of strategy during a match.
+    /// client), a change of strategy, skipping and leaving it, the record of a played match, the
+    /// season's prize, a world-tour stage, friendly matches; and the server's rules for a change
+    /// of strategy during a match.
     /// </summary>
     public class MatchTests
     {
@@ -135,6 +136,8 @@ namespace Game.Tests
                 Assert.Equal((off, (short)place), (change.subs.OutPlayerSrl, change.subs.InPostion));
                 Assert.True(sim.resultNode.IndexOf(change) > screen.displayIterator);
 
+                // The scene links the skip popup to the screen (the blank wiring leaves a link back to its wirer empty).
+                screen.skipPopup.matchManager = screen;
                 s.Send("Match", "OnSkipClicked");
                 s.Send("fullSkip", "OnClick");
                 s.Send("skipPopup", "OnOKBtnClicked");
@@ -194,6 +197,92 @@ namespace Game.Tests
                 Assert.True(Club(s).Money >= 10000 + prize);
                 // Shown once.
                 Assert.Empty(Club(s).League.Unshown);
+            }
+        }
+
+        [Fact]
+        public void AFriendlyMatchAskedAndTakenJoinsTheScheduleUpToTheDailyCount()
+        {
+            // The league's first round is long over, so the next match is the friendly asked for now.
+            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-600", "--match-seconds=3"))
+            {
+                // Alder's invite, taken on the friend screen, makes them friends.
+                int alder = (int)s.Server.Accounts.All.First(a => a.ManagerName == "Alder").Csn;
+                UtilObject.UniqueInstance.CheckChangeInformation("Friend");
+                s.RunUntil(() => s.Scene == "Friend", 10, "Friend");
+                s.RunFrames(20);
+                var friends = (MoFriendUIController)UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController));
+                friends.standbyUI.GetComponentsInChildren<MoFriendListItem>(true).First(x => x.gameObject.activeInHierarchy && x.FriendCSN == alder).SendMessage("OnYesClicked");
+                s.RunUntil(() => Users.FindMyFriendList(alder), 5, "Alder a friend");
+
+                UtilObject.UniqueInstance.CheckChangeInformation("FriendlyMatch");
+                s.RunUntil(() => s.Scene == "FriendlyMatch", 10, "FriendlyMatch");
+                s.RunFrames(20);
+                var ui = (MoFriendlyMatchUIController)UnityEngine.Object.FindObjectOfType(typeof(MoFriendlyMatchUIController));
+                var friend = Users.Friends.Single(f => f.m_nCSN == alder);
+                for (int i = 1; i <= GameServer.Friendly.PerDay; i++)
+                {
+                    Assert.True(Users.PvpInfo.CanRequestFriendlyMatch());
+                    // Alder picked in the list, OK; then the time offered is taken in the message box.
+                    foreach (var old in UnityEngine.Object.FindObjectsOfType(typeof(MoMessageBox))) UnityEngine.Object.Destroy(((MoMessageBox)old).gameObject);
+                    s.RunFrames(2);
+                    ui.OnFriendClicked(friend);
+                    s.Send("FriendlyMatch", "OnOkClicked");
+                    s.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(MoMessageBox)) != null, 5, "time offered");
+                    ((MoMessageBox)UnityEngine.Object.FindObjectOfType(typeof(MoMessageBox))).OnOkClicked();
+                    s.RunUntil(() => Users.PvpInfo.m_lFriendlyMatch.Count == i, 5, "friendly " + i + " in the schedule");
+                }
+                var match = Users.PvpInfo.m_lFriendlyMatch.Last();
+                Assert.Equal((Users.UserInfo.CSN, alder, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND), (match.homeUser.nCSN, match.awayUser.nCSN, match.nLeagueType));
+                Assert.Equal(0, Users.GetRemainingFriendlyMatchCount());
+                // The day's count is used: the client no longer offers a request, and the server refuses one.
+                Assert.False(Users.PvpInfo.CanRequestFriendlyMatch());
+                ui.OnFriendClicked(friend);
+                int asked = s.Requests("CI_RequestFriendlyMatch");
+                s.Send("FriendlyMatch", "OnOkClicked");
+                Assert.Equal(asked, s.Requests("CI_RequestFriendlyMatch"));
+
+                // The first one is on: watched as a schedule row opens a live match, it is played out between the two squads.
+                var first = Users.PvpInfo.GetNextMatch();
+                Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, first.nLeagueType);
+                Users.PveInfo.State = StateStageSelect.STATE_NONE;
+                Util.LoadLevel("Match");
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.recordInfo.nLeagueID == (int)first.nLeagueID, 15, "friendly played");
+                var played = Club(s).League.Friendlies.Single(m => m.Id == first.nLeagueID);
+                Assert.True(played.Finished);
+                Assert.Equal((played.HomeGoal, played.AwayGoal), (MoMatchScreenManager.instance.m_SimulationManager.resultContext.Last().HomeGoal, MoMatchScreenManager.instance.m_SimulationManager.resultContext.Last().AwayGoal));
+            }
+        }
+
+        [Fact]
+        public void AWorldTourStageIsPlayedAgainstItsTeamAndAWinClearsIt()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=3"))
+            {
+                uint energy = Users.UserInfo.Energy;
+                UtilObject.UniqueInstance.CheckChangeInformation("Tour");
+                s.RunUntil(() => s.Scene == "Tour", 10, "Tour");
+                s.RunFrames(10);
+                // Continent 1, its country 1, city 101 (stage 101: preset team 501, 5 energy); with no
+                // friends to lend a star the match starts at once.
+                s.Send("Tour", "OnSelectContinent", 1);
+                s.Send("Tour", "OnSelectCountry", 1);
+                s.Send("Tour", "OnSelectCity", 101);
+                s.RunUntil(() => s.Scene == "Match", 10, "Match");
+                var screen = MoMatchScreenManager.instance;
+                Assert.True(screen.IsPvE);
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVE && Users.recordInfo.sAwayTeamRecord.nManagerCSN == Users.UserInfo.CSN, 15, "stage played");
+                s.RunFrames(20);
+
+                var sim = screen.m_SimulationManager;
+                Assert.Equal((byte)1, sim.MatchSetting.DifficultyForPVE);
+                Assert.Equal(501, sim.MatchData.HomeInfo.nManagerCSN);
+                Assert.Equal(energy - 5, Users.UserInfo.Energy);
+                var ball = sim.resultContext.Last();
+                bool won = ball.AwayGoal > ball.HomeGoal;
+                // A win clears the stage in its continent (first-clear reward: 100 exp, 300 points); otherwise nothing is cleared.
+                Assert.Equal(won, Users.PveInfo.dictClearTourMap.TryGetValue(1, out int cleared) && cleared == 101);
+                Assert.Equal(won ? 100u : 0u, Users.UserInfo.Exp);
             }
         }
 

@@ -48,6 +48,9 @@ namespace Game.Tests
                 var ui = Find<MoFriendUIController>();
                 int alder = Csn(s, "Alder"), birch = Csn(s, "Birch");
 
+                // A guest has no Facebook friends to invite: the invite tab is empty.
+                Assert.True(ui.inviteUI.goEmpty.activeSelf);
+
                 // Alder's invite waits in the standby tab; yes makes them friends.
                 Assert.Equal(new[] { alder }, Users.ReceiveInviteFriends.Select(x => x.m_nCSN));
                 Row(ui.standbyUI, alder).SendMessage("OnYesClicked");
@@ -94,13 +97,30 @@ namespace Game.Tests
                 Assert.False(Row(ui.listUI, alder)._list.btnGift.isEnabled);
                 Assert.Single(s.Server.Accounts.All.First(a => a.ManagerName == "Alder").Social.Gifts);
 
-                // Alder's own gift waits in the gift box; taking it adds its FP.
+                // Ask Alder, from his profile, for a treatment pack (the popup's items are the prefab's):
+                // the stand-in's manager sends it at once.
+                Row(ui.listUI, alder).SendMessage("OnClickFriendMgrInfoPopup");
+                s.RunUntil(() => MoManagerInfoPopup.hasInstance && MoManagerInfoPopup.instance.gameObject.activeInHierarchy, 5, "Alder's profile");
+                Find<MoManagerInfoBottomButtons>().SendMessage("OnClickAskFriend");
+                var popup = Find<MoFriendGiftPopup>();
+                foreach (var item in popup.friendGifts) item.itemId = 40002;
+                s.RunFrames(2);
+                popup.SendMessage("OnGiftClicked", popup.friendGifts[0].gameObject);
+                popup.SendMessage("OnOkClicked", popup.gameObject);
+                s.RunUntil(() => Users.GiftBoxManager.lGiftList.Count == 2 && Find<MoFriendGiftPopup>() == null, 5, "asked item given");
+                Assert.Equal(1, Users.freeDataManager.GetFreeData(FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY).m_nArg1);
+
+                // The gift box: the pack (newest first), then Alder's own FP gift; taking both.
                 Go(s, "Gift");
                 var box = Find<MoGiftUIController>();
-                Assert.Equal("1", box.labelGiftCount.text);
+                Assert.Equal("2", box.labelGiftCount.text);
+                int packs = Users.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK);
                 box.layout.transform.GetChild(0).SendMessage("OnReceiveBtnClicked");
                 box.receivePopup.SendMessage("OnReceiveBtnClicked");
-                s.RunUntil(() => box.labelGiftCount.text == "0" && Users.UserInfo.FriendPoint == 20, 5, "gift taken");
+                s.RunUntil(() => box.labelGiftCount.text == "1" && Users.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK) == packs + 5, 5, "pack taken");
+                box.layout.transform.GetChild(0).SendMessage("OnReceiveBtnClicked");
+                box.receivePopup.SendMessage("OnReceiveBtnClicked");
+                s.RunUntil(() => box.labelGiftCount.text == "0" && Users.UserInfo.FriendPoint == 20, 5, "FP gift taken");
                 Assert.Empty(Users.GiftBoxManager.lGiftList);
                 Assert.Empty(s.Errors);
             }

@@ -137,6 +137,12 @@ namespace Game.Tests
                 Assert.Contains("That player is already in the squad.", s.Screen());
                 Assert.True(Formation.SwapPlayerCheck(reserve.nPlayerSrl, bench.nPlayerSrl));
                 s.MessageBox.SendMessage("OnOkClicked");
+                // The team score is the 11's stat sums: a bench player coming on changes it by the difference.
+                var sub = Team.m_lPlayerList.Last(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7);
+                int score = Team.GetTeamScore();
+                Assert.True(Formation.SwapPlayer(sub.nPlayerSrl, starter.nPlayerSrl));
+                Assert.Equal(score + sub.GetStatSum() - starter.GetStatSum(), Team.GetTeamScore());
+                Assert.True(Formation.SwapPlayer(sub.nPlayerSrl, starter.nPlayerSrl));
                 // A player on the market can't change places with one of the 11.
                 reserve.ePlayerLock = PlayerInfo.E_LOCK_TYPE.MARKET;
                 Assert.False(Formation.SwapPlayerCheck(starter.nPlayerSrl, reserve.nPlayerSrl));
@@ -227,6 +233,178 @@ namespace Game.Tests
             for (int i = 0; i < (to / 10 - from / 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem10", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
             for (int i = 0; i < (to % 10 - from % 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem1", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
             s.RunFrames(2);
+        }
+
+        /// <summary>Gives the club's players stat points on the server, then starts the app again and logs in.</summary>
+        static void GivePoints(GameSession s, ushort points)
+        {
+            foreach (var p in Club(s).Players) p.UpPoint = new[] { points, points, points };
+            s.Server.Accounts.Save();
+            s.StartClient();
+            s.LogIn();
+        }
+
+        /// <summary>Main's team button, the sub menu's player list and its first column page.</summary>
+        static void OpenList(GameSession s)
+        {
+            UtilObject.UniqueInstance.CheckChangeInformation("TeamManage");
+            s.RunUntil(() => s.Scene == "TeamManage", 10, "TeamManage");
+            s.RunFrames(5);
+            Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingTeam);
+            s.RunFrames(3);
+            s.Send("Tabs/List0", "OnClick");
+            s.RunFrames(5);
+        }
+
+        [Fact]
+        public void StatPointsAddedByHandAndSpreadByTheAutoButtonCostWhatTheClientChargesAndAResetGivesThemBack()
+        {
+            using (var s = GameSession.InMain())
+            {
+                GivePoints(s, 12);
+                OpenList(s);
+                var row = FirstRow();
+                var player = row.PlayerInfo;
+                row.SendMessage("OnClick");                         // his name: the profile
+                s.RunFrames(3);
+                Assert.True(Find<MoPlayerInfoPopup>().IsUserPlayer());
+                Assert.Contains(player.caConstAttr.sLastName, s.Screen());
+
+                // Two points on finishing by hand; leaving the profile (a menu button checks it first) asks to save them.
+                var finishing = (Constant.PVAIDX)0;
+                Assert.True(player.ScorePlus(Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK, finishing));
+                Assert.True(player.ScorePlus(Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK, finishing));
+                int left = player.UpPoint[0];
+                short score = player.caVarAttr.GetScore(finishing);
+                Assert.False(Find<MoPlayerInfoPopup>().CanBeClosed());
+                Assert.Contains("Save the stat points you added?", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => s.Requests("CI_AddStatPoint") == 1 && player.OriginUpPoint[0] == left, 5, "points saved");
+                Assert.Equal(score, Team.GetPlayerBySrl(player.nPlayerSrl).caOriginVarAttr.GetScore(finishing));
+                var saved = Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl);
+                Assert.Equal(left, saved.UpPoint[0]);
+
+                // The reset button's popup (its prefab, as the button holds it) buys the reset: the points come back.
+                var reset = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Popup/ResetPlayerStatPopup"))).GetComponent<ResetPlayerStatPopup>();
+                reset.SetPlayerInfo(Team.GetPlayerBySrl(player.nPlayerSrl));
+                reset.SendMessage("OnOKClicked");
+                s.RunUntil(() => Team.GetPlayerBySrl(player.nPlayerSrl).OriginUpPoint[0] == 12 && User.Point == 10000u - 3000u, 5, "stats reset");
+                Assert.Equal(0, Team.GetPlayerBySrl(player.nPlayerSrl).GetUsedAttributePoint());
+
+                // The auto button spends every category's points as evenly as the tiers allow; the server charges the same.
+                var other = Team.m_lPlayerList.First(p => p.nPlayerSrl != player.nPlayerSrl);
+                other.AveragePointUp();
+                var expected = Enumerable.Range(0, 18).Select(i => other.caVarAttr.GetScore((Constant.PVAIDX)i)).ToArray();
+                int[] expectedLeft = other.UpPoint.ToArray();
+                s.RunUntil(() => s.Requests("CI_AddStatPoint") == 2 && Team.GetPlayerBySrl(other.nPlayerSrl).OriginUpPoint.SequenceEqual(expectedLeft), 5, "auto points saved");
+                var updated = Team.GetPlayerBySrl(other.nPlayerSrl);
+                Assert.Equal(expected, Enumerable.Range(0, 18).Select(i => updated.caOriginVarAttr.GetScore((Constant.PVAIDX)i)).ToArray());
+                Assert.True(expectedLeft.All(x => x < 3));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void HealthPackRaisesStaminaUntilThePacksRunOutAndASkillIsBoughtWhileTheCashLasts()
+        {
+            using (var s = GameSession.InMain())
+            {
+                var club = Club(s);
+                foreach (var p in club.Players) p.Stamina = 40;
+                club.Items[(int)ItemCode.E_CODE.HEALTH_PACK] = 1;
+                club.Cash = 10;                                     // one skill's cash
+                s.Server.Accounts.Save();
+                s.StartClient();
+                s.LogIn();
+                OpenList(s);
+                var row = FirstRow();
+                var player = row.PlayerInfo;
+
+                row.SendMessage("_OnStaminaClick");                // one pack: 40 + 35
+                s.RunFrames(2);
+                Find<HealthDrinkUsePopup>().SendMessage("OnClickUse");
+                s.RunUntil(() => Find<HealthDrinkUsePopup>() == null, 5, "pack used");
+                Assert.Equal(75, Team.GetPlayerBySrl(player.nPlayerSrl).nStamina);
+                Assert.Equal(0, UserManager.UniqueInstance.inventoryManager.GetItemCount(ItemCode.E_CODE.HEALTH_PACK));
+                Assert.Equal(75, Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl).Stamina);
+                row.SendMessage("_OnStaminaClick");                // none left: the shop is offered
+                s.RunFrames(2);
+                Assert.Contains("You do not have enough health packs.", s.Screen());
+                s.MessageBox.SendMessage("OnCancelClicked");
+                s.RunFrames(2);
+
+                // The skill list of the player: a skill costs 10 cash and 1000 points; the second finds no cash.
+                var skill = OpenSkills(s, player);
+                int skillId = skill.nSkillID;
+                skill.OnInsertSkill();
+                s.RunFrames(2);
+                Assert.Contains("Teach this skill to the player?", s.Screen());
+                // The OK sends the row's message four parents up, to the list's controller in the prefab; the blank
+                // prefab holds the row closer to it, so the message goes to the controller here.
+                Find<PlayerInformation_InsertSkillPopupController>().SendMessage("OnInsertSkill", skillId);
+                s.RunUntil(() => Team.GetPlayerBySrl(player.nPlayerSrl).nSkillID == skillId, 5, "skill bought");
+                Assert.Equal(0u, User.Cash);
+                Assert.Equal(9000u, User.Point);
+                OpenSkills(s, player).OnInsertSkill();
+                s.RunFrames(2);
+                Assert.Contains("Item: Not enough cash.", s.Screen());
+                Assert.Equal(1, s.Requests("CI_BuySkill"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        /// <summary>The skill popup of a player (the skill tab's add button) and a skill of its list.</summary>
+        static PlayerInformation_InsertSkillPopupDataSetter OpenSkills(GameSession s, PlayerInfo player)
+        {
+            MoInstancingPopup<MoSkillInsertPopup>.Create().Request(Team.GetPlayerBySrl(player.nPlayerSrl), null);
+            s.RunFrames(2);
+            return (PlayerInformation_InsertSkillPopupDataSetter)Object.FindObjectOfType(typeof(PlayerInformation_InsertSkillPopupDataSetter));
+        }
+
+        [Fact]
+        public void ContractRenewsUpToNinetyDaysForItsPriceAndAReservePlayerIsReleased()
+        {
+            using (var s = GameSession.InMain(serverArgs: new[] { "--squad-size=20", "--start-money=100000" }))
+            {
+                var player = Team.m_lPlayerList.First(p => p.Position < Position.SUB1);
+                long srl = player.nPlayerSrl;
+                for (int days = 60; days <= 90; days += 30)
+                {
+                    int o1, o2, o3;
+                    int price = Team.GetPlayerBySrl(srl).GetContractPrice(Constant.CONTRACT_TYPE.CONTRACT_TYPE_30, out o1, out o2, out o3);
+                    uint points = User.Point;
+                    long renewed = 0;
+                    var popup = MoInstancingPopup<MoContractPopup>.Create().OnCallback(x => renewed = x);  // the expiry mark's click
+                    popup.Request(srl);
+                    s.RunFrames(2);
+                    popup.SendMessage("On30Day");
+                    s.RunUntil(() => renewed == srl, 5, "contract renewed");
+                    Assert.Equal(days, Team.GetPlayerBySrl(srl).GetRemainContractDay());
+                    Assert.Equal(points - (uint)price, User.Point);
+                }
+                // Past 90 days the popup doesn't open.
+                var third = MoInstancingPopup<MoContractPopup>.Create();
+                third.Request(srl);
+                s.RunFrames(2);
+                Assert.True(third == null);
+
+                // Releasing: the popup lists the reserve; only he can go.
+                Assert.Equal(20, Team.GetPlayerCount());
+                Assert.Equal(29, Team.GetCurPlayerSlotCount());     // 28 and the start pack's slot
+                Assert.True(Team.HasEnoughPlayerSlot());
+                Assert.Equal(16, Team.GetNextReserveSlotCount());   // 10 + 1, and 5 more to buy
+                Assert.True(Team.CanExtendPlayerSlot());
+                Object.Instantiate(Resources.Load("Prefabs/ReleasePopup/MoReleasePlayerPopup"));
+                s.RunFrames(2);
+                var items = Object.FindObjectsOfType(typeof(ReleasePlayerPopupItem)).Cast<ReleasePlayerPopupItem>().ToList();
+                Assert.Equal(2, items.Count);
+                items.First().SendMessage("OnClickRelease");
+                s.RunFrames(2);
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => Team.GetPlayerCount() == 19, 5, "released");
+                Assert.Equal(19, Club(s).Players.Count);
+                Assert.Empty(s.Errors);
+            }
         }
     }
 }

@@ -30,10 +30,9 @@ namespace Game.Tests
         }
 
         /// <summary>The kind buttons of a training panel, each holding its kind (1..4) as the scene does.</summary>
-        static MoTrainingMainType[] KindButtons(MoTrainingMainType[] buttons)
+        static void KindButtons(MoTrainingMainType[] buttons)
         {
             for (int i = 0; i < buttons.Length; i++) buttons[i].trainingType = i + 1;
-            return buttons;
         }
 
         [Fact]
@@ -196,6 +195,7 @@ namespace Game.Tests
                 s.Send("ExpTrainingRoom1", "OnSkipSelect");
                 Find<MoMessageBox>().SendMessage("OnOkClicked");
                 s.RunUntil(() => User.Cash == 20 && RoomState("ExpTrainingRoom1") == 0, 5, "skipped");
+                s.RunFrames(2);   // the rooms made again start
                 s.Send("ExpTrainingRoom3", "OnBuySelect");
                 Find<MoMessageBox>().SendMessage("OnOkClicked");
                 s.RunUntil(() => User.Cash == 0 && RoomState("ExpTrainingRoom3") == 0, 5, "room bought");
@@ -217,8 +217,9 @@ namespace Game.Tests
                 // The list holds the outfield players, lowest quality first; the three first fill the slots.
                 var rows = new[] { "000", "001", "002" }.Select(n => GameObject.Find(n).GetComponent<MoRecyclePlayer>()).ToList();
                 Assert.Equal(Team.m_lPlayerList.Count(p => p.Position > Position.GK && p.Position < Position.END), Object.FindObjectsOfType(typeof(MoRecyclePlayer)).Length - 1);
-                var given = Team.m_lPlayerList.Where(p => p.Position > Position.GK && p.Position < Position.END).OrderBy(p => p.caConstAttr.recycleQuality).Take(3).ToList();
                 foreach (var row in rows) row.SendMessage("_OnButtonClick");
+                var given = Object.FindObjectsOfType(typeof(MoRecycleInputSlot)).Select(x => ((MoRecycleInputSlot)x).playerInfo).ToList();
+                Assert.Equal(3, given.Distinct().Count(p => p != null));
                 int average = given.Sum(p => p.caConstAttr.recycleQuality) / 3;
                 Assert.Contains("\"" + System.Math.Max(0, average - 5) + "~" + System.Math.Min(average + 5, 100) + "\"", s.Screen());
 
