@@ -95,7 +95,10 @@ public static class Scenes
         new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController", Anchor + "Intro/labelClubName=UILabel,UIInput" }.Concat(createUserPanels).ToArray(),
         new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "Intro/labelClubName=UILabel,UIInput", Anchor + "Intro/labelManagerName=UILabel,UIInput" }.Concat(createUserPanels).ToArray(),
         new[] { "Main", Anchor + "Main=MoMainMenu,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller",
-            Anchor + "Main/goMain=MoMainMenuTopUI", Anchor + "Main/btnMenu=UIImageButton,MoMainBarMenuBtn", Anchor + "EventUI=EventUIController" },
+            Anchor + "Main/goMain=MoMainMenuTopUI", Anchor + "Main/btnMenu=UIImageButton,MoMainBarMenuBtn", Anchor + "EventUI=EventUIController" }
+            // The top banner's eight banners (BannerNoticeManager.E_TYPE order; the league-made one counts down), before their controller.
+            .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : "Transform")))
+            .Concat(new[] { Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },

@@ -178,6 +178,8 @@ namespace GameServer
         public List<Player> YouthPlayers = new List<Player>();
         /// <summary>The league the club plays in (League.cs), made on first ask.</summary>
         public LeagueState League;
+        /// <summary>The club's ended seasons, for its trophies and history (Seasons.cs).</summary>
+        public List<SeasonRecord> SeasonRecords = new List<SeasonRecord>();
         /// <summary>World tour: the last stage cleared in each continent (Match.cs).</summary>
         public Dictionary<int, int> TourClears = new Dictionary<int, int>();
         /// <summary>World tour treasures by id: 0 won (a stage holding it cleared), 1 opened.</summary>

@@ -537,12 +537,11 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_ChangeNationalityResult, o => o.Encode4((uint)code));
         }
 
-        /// <summary>CI_RequestClubHistory(u32 csn) → IC_ClubHistoryList(u32 n=0): no season of this club has ended yet.</summary>
+        /// <summary>CI_RequestClubHistory(u32 csn) → IC_ClubHistoryList: that club's ended seasons (Seasons.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RequestClubHistory)]
         static void OnRequestClubHistory(Session s, InPacket p)
         {
-            p.Decode4();
-            s.Send(EINTERCLIENT.IC_ClubHistoryList, o => o.Encode4(0));
+            Seasons.SendClubHistory(s, p.Decode4());
         }
 
         // ---- options, coupons, GM console ----

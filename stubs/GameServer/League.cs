@@ -3,8 +3,8 @@
 // replies: CI_MyLeagueInfo, CI_LeagueInfo (the client's 60 s PvP-schedule timer),
 // CI_NowPlayingLeagueInfo, CI_SeasonRewardPopupRequest; and friendly matches between clubs
 // (CI_RequestFriendlyMatch, CI_RequestFriendlyMatchConfirm, CI_FriendlyMatchSchedule). The other
-// clubs of a league are the preset teams of tfdata/presetteam. The club plays in no cup or
-// champions league.
+// clubs of a league are the preset teams of tfdata/presetteam. The cup and champions league are in
+// Cup.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,6 +58,8 @@ namespace GameServer
         public List<SeasonResult> Unshown = new List<SeasonResult>();
         /// <summary>The friendly matches this club asked for (Friendly).</summary>
         public List<FriendlyMatch> Friendlies = new List<FriendlyMatch>();
+        /// <summary>This season's cup and champions league (Cup.cs).</summary>
+        public CupState Cup, Champions;
 
         public DateTime RoundTime(int round) => Start.AddDays(round);
         public DateTime KickOff(Fixture f) => RoundTime(f.Round).AddMinutes(f.Slot * SlotMinutes);
@@ -223,6 +225,7 @@ namespace GameServer
             l.Season++;
             l.Start = l.Start.AddDays(LeagueState.Rounds);
             l.Fixtures = RoundRobin(l.Clubs.Count, me);
+            Seasons.Ended(s, l, r);
         }
 
         /// <summary>IC_SeasonReward(u32 n, n×ClubHistoryData) of the seasons ended since the club last looked; then they are shown.</summary>
@@ -313,10 +316,15 @@ namespace GameServer
         /// <summary>
         /// IC_MyLeagueInfo(u32 league, u8 type, u8 has): for the normal league the club's own
         /// matches (PVPInfo.DecodeFrom: u32 csn, u16 type, u32 league, u16 -, clubs, dates, slot
-        /// lengths, u32 n, n×match); the club plays in no cup or champions league, so those are empty.
+        /// lengths, u32 n, n×match); the cup and champions league likewise (Cup.cs).
         /// </summary>
         public static void SendMyLeague(Session s, Constant.LEAGUE_TYPE type)
         {
+            if (type == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP || type == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
+            {
+                GameServer.Cup.SendMyLeague(s, type);
+                return;
+            }
             var l = Of(s);
             if (l == null || type != Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
             {
@@ -376,6 +384,8 @@ namespace GameServer
                 o.Encode1((byte)before.Count);
                 foreach (var i in before) o.Encode1((byte)i);
             });
+            GameServer.Cup.SendLeagueInfo(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CUP);
+            GameServer.Cup.SendLeagueInfo(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS);
         }
 
         /// <summary>The whole PvP schedule: the three league types, then the friendly matches (PVPInfo publishes once all four are in).</summary>

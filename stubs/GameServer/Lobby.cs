@@ -61,11 +61,11 @@ namespace GameServer
             Social.SendGiftBox(s, false, false);
         }
 
-        /// <summary>CI_TrophyList → IC_NewTrophyListResult(league n=0, cup n=0, super n=0).</summary>
+        /// <summary>CI_TrophyList → IC_NewTrophyListResult: the trophies of the club's ended seasons (Seasons.cs).</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_TrophyList)]
         static void OnTrophyList(Session s, InPacket p)
         {
-            s.Send(EINTERCLIENT.IC_NewTrophyListResult, o => { o.Encode4(0); o.Encode4(0); o.Encode4(0); });
+            Seasons.SendTrophies(s);
         }
 
         /// <summary>CI_SeasonRewardPopupRequest(u32 csn) → IC_SeasonReward: the seasons ended since last asked (League.cs).</summary>

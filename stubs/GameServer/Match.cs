@@ -136,6 +136,21 @@ namespace GameServer
             return t;
         }
 
+        /// <summary>
+        /// A friend's player lent for a match: on the pitch in the place of the side's player there
+        /// (who sits out), marked borrowed; under a serial of its own (the friend's CSN above the
+        /// friend's serial), as each club numbers its players from 1.
+        /// </summary>
+        public static void Lend(Server server, CMatchDataTeam t, Account friend, Player p, int position)
+        {
+            if (!server.Data.Players.ContainsKey(p.PlayerId)) return;
+            foreach (var k in t.squad.Where(x => x.Value.m_nPosition == position).Select(x => x.Key).ToList()) t.squad.Remove(k);
+            long srl = (long)friend.Csn << 32 | (long)p.Srl;
+            var m = MakePlayer(server, t.nManagerCSN, srl, p.PlayerId, p.Jersey, position, p);
+            m.m_bBorrow = 1;
+            t.squad[srl] = m;
+        }
+
         /// <summary>A preset team's side (tfdata/presetteam and presetteamplayerlink), under the given CSN.</summary>
         public static CMatchDataTeam TeamOf(Server server, League.Preset p, uint csn, int formation)
         {
@@ -606,6 +621,8 @@ namespace GameServer
         Timer timer;
 
         const string Key = "match-room";
+        // The friend's player lent for the next stage (CI_StarPlayerInfoRequest).
+        const string LentKey = "lent-star";
         // The plans of each server's matches, by league, round and slot.
         static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Server, Dictionary<(uint, int, byte, byte), MatchPlan>> plans =
             new System.Runtime.CompilerServices.ConditionalWeakTable<Server, Dictionary<(uint, int, byte, byte), MatchPlan>>();
@@ -990,7 +1007,15 @@ namespace GameServer
             a.Energy -= (uint)st.Energy;
             s.Server.Accounts.Save();
             int seed = (int)a.Csn * 31 + stageId * 7 + Environment.TickCount;
-            var plan = MatchEngine.Play(s.Server, MatchEngine.TeamOf(s.Server, preset, (uint)preset.Id, a.FormationId), MatchEngine.TeamOf(s.Server, a), Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, seed);
+            var mine = MatchEngine.TeamOf(s.Server, a);
+            object lent;
+            if (s.Items.TryGetValue(LentKey, out lent))
+            {
+                s.Items.Remove(LentKey);
+                var (friend, player, place) = ((Account, Player, int))lent;
+                MatchEngine.Lend(s.Server, mine, friend, player, place);
+            }
+            var plan = MatchEngine.Play(s.Server, MatchEngine.TeamOf(s.Server, preset, (uint)preset.Id, a.FormationId), mine, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, seed);
             plan.Setting.DifficultyForPVE = (byte)st.Difficulty;
             plan.Setting.CoefficientForPVE = st.Coefficient;
             var room = new MatchRoom { Stage = st, Fixture = new Fixture { StrategySeed = seed }, Plan = plan, KickOff = DateTime.UtcNow };
@@ -1115,17 +1140,19 @@ namespace GameServer
         /// <summary>
         /// CI_StarPlayerInfoRequest(u64 player, u16 place, u32 friend): a friend lends a player for
         /// a stage → IC_StarPlayerInfoResult (the friend's player) and IC_PVEFriendPlayerCooltime(friend,
-        /// when that friend lends again, Unix seconds: in an hour).
+        /// when that friend lends again, Unix seconds: in an hour). The player plays the club's next
+        /// stage in that place (the place of the club's player the manager picked to make way).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_StarPlayerInfoRequest)]
         static void OnStarPlayerInfoRequest(Session s, InPacket p)
         {
             ulong srl = p.Decode8();
-            p.Decode2();
+            int place = p.Decode2();
             uint friend = p.Decode4();
             var f = s.Server.Accounts.ByCsn(friend);
             var player = f != null ? f.Players.FirstOrDefault(x => x.Srl == srl) ?? f.Players.FirstOrDefault(x => x.Srl == f.StarPlayerSrl) : null;
             if (player == null) return;
+            if (place < (int)Position.SUB1) s.Items[LentKey] = (f, player, place);
             s.Send(EINTERCLIENT.IC_StarPlayerInfoResult, o => LoginFlow.EncodePlayer(o, f, player));
             ulong until = (ulong)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalSeconds;
             s.Send(EINTERCLIENT.IC_PVEFriendPlayerCooltime, o => { o.Encode4(friend); o.Encode8(until); });
@@ -1141,6 +1168,7 @@ namespace GameServer
             uint leagueId = p.Decode4();
             byte round = p.Decode1();
             byte slot = p.Decode1();
+            if (Cup.SendRecord(s, leagueId, round, slot)) return;
             var l = s.Account != null ? s.Account.League : null;
             var f = l != null && l.Id == leagueId ? l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot) : null;
             if (f != null && !f.Finished) global::GameServer.League.Settle(s, l, DateTime.UtcNow);

@@ -12,7 +12,7 @@ namespace Game.Tests
     /// The league schedule and matches on the server stand-in, from Main: the schedule the PvP
     /// timer brings, watching the club's live match (the server's node stream replayed by the
     /// client), a change of strategy, skipping and leaving it, the record of a played match, the
-    /// season's prize, a world-tour stage, friendly matches; and the server's rules for a change
+    /// season's prize, a world-tour stage, a tour treasure and a friend's lent star, friendly matches; and the server's rules for a change
     /// of strategy during a match.
     /// </summary>
     public class MatchTests
@@ -42,7 +42,7 @@ namespace Game.Tests
                 RefreshSchedule(s);
                 var pvp = Users.PvpInfo;
                 var league = Users.LeagueInfo;
-                var mine = pvp.m_lAllLeague;
+                var mine = pvp.m_lLeagueNormal;
                 int csn = Users.UserInfo.CSN;
 
                 // The clubs play each other home and away: 2(n-1) rounds, the club in every one.
@@ -60,11 +60,14 @@ namespace Game.Tests
                 var next = pvp.GetNextMatch();
                 Assert.Equal(0, next.nRound);
                 Assert.True(next.IsPlaying());
-                Assert.Contains("title : \"Upcoming matches: 1\"", s.Screen());
+                // Main lists today's matches: this one, and the champions league's first round if it falls today (Cup.cs).
+                int today = pvp.m_lAllLeague.Count(m => m.stMatchTime.Day == ServerTimer.Now.Day);
+                Assert.True(today >= 1);
+                Assert.Contains("title : \"Upcoming matches: " + today + "\"", s.Screen());
 
                 // A second refresh merges into the same schedule rather than adding to it.
                 RefreshSchedule(s);
-                Assert.Equal(2 * (n - 1), pvp.m_lAllLeague.Count);
+                Assert.Equal(2 * (n - 1), pvp.m_lLeagueNormal.Count);
                 Assert.Equal(n * (n - 1), league.m_lLeagueNormal.Count);
             }
         }
@@ -166,7 +169,9 @@ namespace Game.Tests
                 Assert.True(fixture.Finished && fixture.Rewarded);
                 Assert.Equal(MATCHSTATE.MATCH_FINISHED, played.eMatchState);
                 Assert.Equal((fixture.HomeGoal, fixture.AwayGoal), (played.nHomeGoal, played.nAwayGoal));
-                Assert.Equal(1, Users.PvpInfo.GetNextMatch().nRound);
+                // Next is the champions league's first round, 12 hours after the league's (Cup.cs).
+                var next = Users.PvpInfo.GetNextMatch();
+                Assert.Equal((Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS, (byte)0), (next.nLeagueType, next.nRound));
 
                 // Touching the played match opens its result, which asks for the record.
                 TouchFirstMatch(s);
@@ -283,6 +288,62 @@ namespace Game.Tests
                 // A win clears the stage in its continent (first-clear reward: 100 exp, 300 points); otherwise nothing is cleared.
                 Assert.Equal(won, Users.PveInfo.dictClearTourMap.TryGetValue(1, out int cleared) && cleared == 101);
                 Assert.Equal(won ? 100u : 0u, Users.UserInfo.Exp);
+            }
+        }
+
+        [Fact]
+        public void ATreasureOpensOnceAndAFriendsStarPlaysTheStageInThePlacePicked()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=3"))
+            {
+                // Alder is a friend; country 1's two stages are cleared, and stage 101's treasure
+                // (treasure 1: 1,000 points and one item 40001) not yet opened. The app starts again.
+                var me = Club(s);
+                var alder = s.Server.Accounts.All.First(a => a.ManagerName == "Alder");
+                me.Social.Friends.Add(alder.Csn);
+                alder.Social.Friends.Add(me.Csn);
+                me.TourClears[1] = 102;
+                me.Treasures[1] = 0;
+                s.StartClient();
+                s.LogIn();
+                uint points = Users.UserInfo.Point;
+                int code = (int)GameData.CodeOf(40001);
+                me.Items.TryGetValue(code, out int items);
+
+                UtilObject.UniqueInstance.CheckChangeInformation("Tour");
+                s.RunUntil(() => s.Scene == "Tour", 10, "Tour");
+                s.RunFrames(10);
+                s.Send("Tour", "OnSelectContinent", 1);
+                s.Send("Tour", "OnSelectCountry", 1);
+                // The country's city list offers the treasure; closing its popup opens it.
+                s.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(MoTourTreasureOpenPopup)) != null, 5, "treasure popup");
+                var popup = (MoTourTreasureOpenPopup)UnityEngine.Object.FindObjectOfType(typeof(MoTourTreasureOpenPopup));
+                Assert.Equal((101, 1), (popup.StageId, popup.TreasureId));
+                popup.OnCloseClick();
+                s.RunUntil(() => Users.PveInfo.dictTreasureOpen.TryGetValue(1, out byte open) && open == 1 && Users.UserInfo.Point == points + 1000, 5, "treasure opened");
+                Assert.Equal(items + 1, me.Items[code]);
+                // Asked again, an opened treasure gives nothing.
+                popup.OnCloseClick();
+                s.RunUntil(() => s.Requests("CI_TreasureOpen") == 2, 5, "second ask");
+                s.RunFrames(20);
+                Assert.Equal((points + 1000, items + 1), (Users.UserInfo.Point, me.Items[code]));
+
+                // City 101 again (as its button picks it); the manager picks a starter to make way
+                // (the change-player board) and Alder's star (the friend list's callback).
+                Users.PveInfo.SelectedCityId = 101;
+                var tour = (MoTourManager)UnityEngine.Object.FindObjectOfType(typeof(MoTourManager));
+                var board = (MoTourChangePlayer)typeof(MoTourManager).GetField("changePlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tour);
+                var makeWay = Users.TeamInfo.m_lPlayerList.Where(x => x.Position > Position.GK && x.Position < Position.SUB1).OrderBy(x => x.Position).Last();
+                board.nMyPlayerPos = (int)makeWay.Position;
+                long star = Users.Friends.Single(f => f.m_nCSN == alder.Csn).m_starPlayer.m_nPlayerSrl;
+                typeof(MoTourManager).GetMethod("OnSelectFriend", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tour, new object[] { (int)alder.Csn, star });
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.m_SimulationManager.MatchData != null
+                    && MoMatchScreenManager.instance.m_SimulationManager.MatchData.AwayInfo.nManagerCSN == Users.UserInfo.CSN, 10, "stage with the star");
+                var squad = MoMatchScreenManager.instance.m_SimulationManager.MatchData.AwayInfo.squad.Values;
+                var lent = squad.Single(p => p.m_bBorrow == 1);
+                Assert.Equal((alder.Players.Single(p => p.Srl == (ulong)star).PlayerId, (short)makeWay.Position), (lent.m_nPlayerID, lent.m_nPosition));
+                Assert.DoesNotContain(squad, p => p.m_nPlayerSrl == makeWay.nPlayerSrl);
+                Assert.Equal(18, squad.Count);
             }
         }
 

@@ -6,7 +6,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The team screen on the server stand-in, from Main: formation, autosub and orders, tendencies,
-    /// jersey numbers; and the rules of the formation the screen keeps (TeamInfo).
+    /// jersey numbers, and the rules of the formation the screen keeps (TeamInfo); player care: stat
+    /// points and their reset, health packs, skills, contracts, release and player slots.
     /// </summary>
     public class SquadTests
     {

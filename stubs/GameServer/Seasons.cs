@@ -1,0 +1,104 @@
+// Stand-in of the game server: the club's ended seasons, kept with the account once a season is
+// over (League.cs), and what is built from them: the trophies (CI_TrophyList →
+// IC_NewTrophyListResult), the club history (CI_RequestClubHistory → IC_ClubHistoryList), and
+// the notices that the club's league is being made and is made for the next season
+// (IC_LeagueMakingNotice, IC_LeagueMadeNotice).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NetworkModule;
+using Protocol;
+
+namespace GameServer
+{
+    /// <summary>The club's line of one ended season of one league type.</summary>
+    public sealed class SeasonRecord
+    {
+        public Constant.LEAGUE_TYPE Type;
+        public ushort Year, Month, Level, Win, Draw, Lose, For, Against, Rank;
+        public int Reward;
+        public int Points => Win * 3 + Draw;
+    }
+
+    public static class Seasons
+    {
+        /// <summary>Places 1 to 3 win a trophy (the trophy art has those three).</summary>
+        public const int TrophyPlaces = 3;
+
+        /// <summary>The place's word is string -(RankStringBase + place) of the string table (1st to 10th), which the history shows.</summary>
+        public const uint RankStringBase = 130100;
+
+        /// <summary>
+        /// A season of the normal league is over (League.EndSeason): its line is kept with the
+        /// account; the club is told its league is being made and is made, with the seconds until
+        /// the new season's first round; its trophies follow.
+        /// </summary>
+        public static void Ended(Session s, LeagueState l, SeasonResult r)
+        {
+            var a = s.Account;
+            a.SeasonRecords.Add(new SeasonRecord
+            {
+                Type = Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Year = r.Year, Month = r.Month, Level = (ushort)a.LeagueLevel,
+                Win = r.Win, Draw = r.Draw, Lose = r.Lose, For = r.For, Against = r.Against, Rank = r.Rank, Reward = r.Reward,
+            });
+            s.Send(EINTERCLIENT.IC_LeagueMakingNotice, o => { });
+            int remain = Math.Max(0, (int)(l.Start - DateTime.UtcNow).TotalSeconds);
+            s.Send(EINTERCLIENT.IC_LeagueMadeNotice, o => o.Encode4((uint)remain));
+            SendTrophies(s);
+        }
+
+        /// <summary>
+        /// IC_NewTrophyListResult: for the league, the cup and the champions league in turn, u32 n,
+        /// n×CTrophy (i16 year, i16 season month, i16 goals for, i16 against, i16 points, u8 place,
+        /// u8 top scorer, u8 top assists, u8 top rating, i16 league level) of the seasons placed 1 to 3.
+        /// </summary>
+        public static void SendTrophies(Session s)
+        {
+            var records = s.Account != null ? s.Account.SeasonRecords : new List<SeasonRecord>();
+            s.Send(EINTERCLIENT.IC_NewTrophyListResult, o =>
+            {
+                foreach (var type in new[] { Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS })
+                {
+                    var won = records.Where(r => r.Type == type && r.Rank >= 1 && r.Rank <= TrophyPlaces).ToList();
+                    o.Encode4((uint)won.Count);
+                    foreach (var r in won)
+                    {
+                        o.Encode2(r.Year);
+                        o.Encode2(r.Month);
+                        o.Encode2(r.For);
+                        o.Encode2(r.Against);
+                        o.Encode2((ushort)r.Points);
+                        o.Encode1((byte)r.Rank);
+                        o.Encode1(0); o.Encode1(0); o.Encode1(0);   // the club's top scorer, assists, rating: not kept
+                        o.Encode2(r.Level);
+                    }
+                }
+            });
+        }
+
+        /// <summary>IC_ClubHistoryList(u32 n, n×ClubHistoryData) of every ended season of that club.</summary>
+        public static void SendClubHistory(Session s, uint csn)
+        {
+            var a = s.Server.Accounts.ByCsn(csn);
+            var records = a != null ? a.SeasonRecords : new List<SeasonRecord>();
+            s.Send(EINTERCLIENT.IC_ClubHistoryList, o =>
+            {
+                o.Encode4((uint)records.Count);
+                foreach (var r in records)
+                {
+                    o.Encode4(csn);
+                    o.Encode2(r.Year);
+                    o.Encode2(r.Month);
+                    o.Encode2(r.Level);
+                    o.Encode2((ushort)r.Type);
+                    o.Encode2(r.Win); o.Encode2(r.Draw); o.Encode2(r.Lose);
+                    o.Encode2(r.For); o.Encode2(r.Against); o.Encode2(r.Rank);
+                    o.Encode1(0); o.Encode1(0); o.Encode1(0);   // the club's top scorer, assists, rating: not kept
+                    o.Encode4(r.Reward);
+                    o.Encode2((ushort)0);
+                    o.Encode4(r.Rank >= 1 && r.Rank <= 10 ? RankStringBase + r.Rank : 0u);
+                }
+            });
+        }
+    }
+}
