@@ -107,7 +107,11 @@ public static class Scenes
         new[] { "Training", Anchor + "Training|trainingManager/teamUIController|trainingUIController=MoTrainingTeamUIController",
                 Anchor + "Training/individualUIController|trainingUIController=MoTrainingIndividualUIController",
                 Anchor + "Training/individualEXPUIController=MoTrainingIndividualEXPUIController,IndividualEXPTrainingLogic", Anchor + "Training=MoTrainingManager" },
-        new[] { "Tour", Anchor + "Tour=MoTourManager" },
+        // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
+        // button and the rows it adds from the row prefab.
+        new[] { "Tour", Anchor + "Tour/!changePlayer|_changePlayerUi=MoTourChangePlayer", Anchor + "Tour/!friendUi/scrollFriend|scrollFriend=UIScrollBar",
+                Anchor + "Tour/!friendUi/~_list|_grid/_Skip|_skipButton=MoTourFriendSkip", "^FriendRow|_friendPrefab=MoTourFriend",
+                Anchor + "Tour/!friendUi/~_list|_grid=MoTourFriendStarPlayerGrid,F1CustomSortGrid", Anchor + "Tour=MoTourManager" },
         new[] { "Trade", Anchor + "Trade=MoTradeUIController", Anchor + "Mainbar=MoMainbarSetter" }.Concat(TradePages()).ToArray(),
         // The home page's list starts before its page (it hooks the page's check), so it comes first.
         new[] { "Shop", Anchor + "Shop/Pages/Grid/Home|goContents_0=MoShopItemList,MoTabContent", Anchor + "Shop=MoShopMenuManager,MoShopUIController",

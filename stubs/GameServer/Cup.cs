@@ -173,7 +173,7 @@ namespace GameServer
             return MatchEngine.TeamOf(s.Server, preset, k.Csn, s.Account.FormationId);
         }
 
-        static int Seed(CupState c, CupMatch m) => (int)(c.Id * 7919 + c.Season * 1009 + m.Round * 31 + m.Slot);
+        public static int Seed(CupState c, CupMatch m) => (int)(c.Id * 7919 + c.Season * 1009 + m.Round * 31 + m.Slot);
 
         /// <summary>The stream of a match between the two clubs' squads, the same every time it is asked for.</summary>
         public static MatchPlan PlanOf(Session s, CupState c, CupMatch m) =>
@@ -188,21 +188,33 @@ namespace GameServer
                 changed = false;
                 foreach (var m in c.Matches.Where(m => !m.Finished && now >= c.KickOff(m).AddSeconds(s.Server.Settings.MatchSeconds)).ToList())
                 {
-                    var plan = PlanOf(s, c, m);
-                    m.HomeGoal = plan.HomeGoal;
-                    m.AwayGoal = plan.AwayGoal;
-                    if (m.Round == 12 && m.HomeGoal == m.AwayGoal)
-                    {
-                        var r = new Random(Seed(c, m));
-                        m.HomePK = (byte)r.Next(3, 6);
-                        do m.AwayPK = (byte)r.Next(3, 6); while (m.AwayPK == m.HomePK);
-                    }
-                    m.Finished = true;
+                    Finish(c, m, PlanOf(s, c, m));
                     changed = true;
                 }
                 changed |= Advance(c);
             }
             s.Server.Accounts.Save();
+        }
+
+        /// <summary>A match played out: its score, and a level final's penalty shoot-out.</summary>
+        public static void Finish(CupState c, CupMatch m, MatchPlan plan)
+        {
+            m.HomeGoal = plan.HomeGoal;
+            m.AwayGoal = plan.AwayGoal;
+            if (m.Round == 12 && m.HomeGoal == m.AwayGoal)
+            {
+                var r = new Random(Seed(c, m));
+                m.HomePK = (byte)r.Next(3, 6);
+                do m.AwayPK = (byte)r.Next(3, 6); while (m.AwayPK == m.HomePK);
+            }
+            m.Finished = true;
+        }
+
+        /// <summary>The club's cup or champions league of that id, or null.</summary>
+        public static CupState ById(Session s, uint id)
+        {
+            var l = s.Account != null ? s.Account.League : null;
+            return l == null ? null : l.Cup != null && l.Cup.Id == id ? l.Cup : l.Champions != null && l.Champions.Id == id ? l.Champions : null;
         }
 
         static void EncodeMatch(OutPacket o, CupState c, CupMatch m, DateTime now)
@@ -312,8 +324,7 @@ namespace GameServer
         /// <summary>CI_RequestMatchRecord of a cup or champions match: IC_ResultMatchRecord(1, record) once played, (0) otherwise. False when the id is no competition of the club.</summary>
         public static bool SendRecord(Session s, uint leagueId, byte round, byte slot)
         {
-            var l = s.Account != null ? s.Account.League : null;
-            var c = l == null ? null : l.Cup != null && l.Cup.Id == leagueId ? l.Cup : l.Champions != null && l.Champions.Id == leagueId ? l.Champions : null;
+            var c = ById(s, leagueId);
             if (c == null) return false;
             Settle(s, c, DateTime.UtcNow);
             var m = c.Matches.FirstOrDefault(x => x.Round == round && x.Slot == slot && x.Finished);

@@ -614,6 +614,9 @@ namespace GameServer
         public TourStage Stage;
         /// <summary>The friendly match played (likewise).</summary>
         public FriendlyMatch Friendly;
+        /// <summary>The cup or champions match played (likewise).</summary>
+        public CupState Competition;
+        public CupMatch CupMatch;
         public MatchPlan Plan;
         public DateTime KickOff;
         public int Shown = -1;
@@ -762,6 +765,11 @@ namespace GameServer
                 EnterFriendly(s, leagueId);
                 return;
             }
+            if (type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP || type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
+            {
+                EnterCup(s, leagueId, round, slot);
+                return;
+            }
             if (f == null || now < l.KickOff(f))
             {
                 s.Send(EINTERCLIENT.IC_ExitRoom);
@@ -815,6 +823,11 @@ namespace GameServer
             if (Friendly != null)
             {
                 EndFriendly(s);
+                return;
+            }
+            if (CupMatch != null)
+            {
+                EndCup(s);
                 return;
             }
             var l = League;
@@ -1100,6 +1113,44 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
             s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, 0, (outcome, 0, 0, a.Level, a.Exp), other));
             global::GameServer.Friendly.SendSchedule(s, a, 1);
+        }
+
+        /// <summary>
+        /// A cup or champions match of the club that has kicked off: the same stream the server
+        /// settles it with, on the match clock. Otherwise IC_ExitRoom.
+        /// </summary>
+        static void EnterCup(Session s, uint id, byte round, byte slot)
+        {
+            var c = Cup.ById(s, id);
+            var m = c == null ? null : c.Matches.FirstOrDefault(x => x.Round == round && x.Slot == slot && (x.Home == c.UserIndex || x.Away == c.UserIndex));
+            if (m == null || DateTime.UtcNow < c.KickOff(m))
+            {
+                s.Send(EINTERCLIENT.IC_ExitRoom);
+                return;
+            }
+            var plan = Cup.PlanOf(s, c, m);
+            var room = new MatchRoom { Competition = c, CupMatch = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = Cup.Seed(c, m) }, Plan = plan, KickOff = c.KickOff(m) };
+            s.Items[Key] = room;
+            room.Shown = m.Finished ? plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
+            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, plan, room.Shown));
+            room.Start(s);
+        }
+
+        /// <summary>Full time of a cup or champions match: the result is kept (no reward, as for the matches the server settles), then IC_GameEnd, the record and IC_MatchReward.</summary>
+        void EndCup(Session s)
+        {
+            var a = s.Account;
+            var m = CupMatch;
+            if (!m.Finished) Cup.Finish(Competition, m, Plan);
+            s.Server.Accounts.Save();
+            bool home = Competition.Clubs[m.Home].User;
+            int mine = home ? m.HomeGoal - m.AwayGoal : m.AwayGoal - m.HomeGoal;
+            var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
+            var record = MatchEngine.Record(Plan, (int)Competition.Id, m.Round, m.Slot);
+            uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
+            s.Send(EINTERCLIENT.IC_GameEnd);
+            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Competition.LeagueType, 0, (outcome, 0, 0, a.Level, a.Exp), other));
         }
 
         /// <summary>

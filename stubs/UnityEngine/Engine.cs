@@ -531,7 +531,7 @@ namespace UnityEngine
                 if (next == null)
                 {
                     GameObject g = cur.m_GameObject;
-                    if (!g.m_Blank || g.m_Destroyed) return null;
+                    if (!g.m_Blank || g.m_Destroyed || g.m_Rows) return null;
                     next = NewBlankChild(g, part, g.m_BlankDepth + 1, g.m_BlankChain).m_Transform;
                 }
                 cur = next;
@@ -679,10 +679,11 @@ namespace UnityEngine
                     }
                     f.SetValue(c, list);
                 }
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0])
+                else if (c is Component && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0])
                     && !(f.GetValue(c) is System.Collections.IList given2 && given2.Count > 0) && Array.IndexOf(chain, ft.GetGenericArguments()[0]) < 0)
                 {
-                    // A serialized list of objects or components, like an array of them ("field_0".."field_N").
+                    // A component's serialized list of objects or components, like an array of them ("field_0".."field_N");
+                    // one inside a [Serializable] class (a popup stack) holds what the code puts in it.
                     Type et = ft.GetGenericArguments()[0];
                     var list = (System.Collections.IList)Activator.CreateInstance(ft);
                     int n = BlankArrayLength;
@@ -1143,7 +1144,7 @@ namespace UnityEngine
                 GameObject parent = null;
                 for (int j = 0; j < parts.Length; j++)
                 {
-                    string key = string.Join("/", Array.ConvertAll(parts[..(j + 1)], x => x.Split('|')[0].TrimStart('!', '^')));
+                    string key = string.Join("/", Array.ConvertAll(parts[..(j + 1)], x => x.Split('|')[0].TrimStart('!', '^', '~')));
                     if (!made.TryGetValue(key, out GameObject go))
                     {
                         string[] names = parts[j].Split('|');
@@ -1152,6 +1153,8 @@ namespace UnityEngine
                         go.m_Blank = true;
                         // "!Name": the scene holds the object inactive (a popup until it is shown).
                         if (names[0].StartsWith("!")) go.m_ActiveSelf = false;
+                        // "~Name": the scene held none of its children; the code adds them (a list's rows).
+                        if (names[0].StartsWith("~")) { go.m_Rows = true; go.name = names[0].TrimStart('~'); }
                         if (names.Length > 1)
                         {
                             go.m_WiredAs = names[1..];

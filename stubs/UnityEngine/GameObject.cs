@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool m_IsAsset;       // prefab asset, kept out of the scene
         internal bool m_Blank;         // made by the stand-in in place of scene/prefab data
         internal int m_BlankDepth;
+        internal bool m_Rows;          // scene table: finding a child it lacks finds none (its children come from code)
         internal Type[] m_BlankChain = Type.EmptyTypes;
         internal string[] m_WiredAs;   // scene table: the serialized fields (by name) of the scene that hold this object
         string m_Tag = "Untagged";

@@ -272,6 +272,20 @@ namespace Game.Tests
                 // friends to lend a star the match starts at once.
                 s.Send("Tour", "OnSelectContinent", 1);
                 s.Send("Tour", "OnSelectCountry", 1);
+                // A player of the match squad on the market, or too little energy, keeps the club out with the game's message.
+                var keeper = Users.TeamInfo.m_lPlayerList.Single(p => p.Position == Position.GK);
+                keeper.ePlayerLock = PlayerInfo.E_LOCK_TYPE.MARKET;
+                s.Send("Tour", "OnSelectCity", 101);
+                Assert.Contains(keeper.caConstAttr.sLastName + " is on the transfer market", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                keeper.ePlayerLock = PlayerInfo.E_LOCK_TYPE.NONE;
+                Users.UserInfo.Energy = 4;
+                s.Send("Tour", "OnSelectCity", 101);
+                Assert.Contains("Not enough energy for this stage", s.Screen());
+                s.MessageBox.SendMessage("OnCancelClicked");
+                Users.UserInfo.Energy = energy;
+                s.RunFrames(5);
+                Assert.Equal(("Tour", 0), (s.Scene, s.Requests("CI_EnterRoom")));
                 s.Send("Tour", "OnSelectCity", 101);
                 s.RunUntil(() => s.Scene == "Match", 10, "Match");
                 var screen = MoMatchScreenManager.instance;
@@ -296,10 +310,11 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=3"))
             {
-                // Alder is a friend; country 1's two stages are cleared, and stage 101's treasure
-                // (treasure 1: 1,000 points and one item 40001) not yet opened. The app starts again.
+                // Alder is a friend, his star one the club lacks; country 1's two stages are cleared, and stage
+                // 101's treasure (treasure 1: 1,000 points and one item 40001) not yet opened. The app starts again.
                 var me = Club(s);
                 var alder = s.Server.Accounts.All.First(a => a.ManagerName == "Alder");
+                alder.StarPlayerSrl = alder.Players.First(p => !me.Players.Any(m => m.PlayerId == p.PlayerId)).Srl;
                 me.Social.Friends.Add(alder.Csn);
                 alder.Social.Friends.Add(me.Csn);
                 me.TourClears[1] = 102;
@@ -328,20 +343,18 @@ namespace Game.Tests
                 s.RunFrames(20);
                 Assert.Equal((points + 1000, items + 1), (Users.UserInfo.Point, me.Items[code]));
 
-                // City 101 again (as its button picks it); the manager picks a starter to make way
-                // (the change-player board) and Alder's star (the friend list's callback).
-                Users.PveInfo.SelectedCityId = 101;
-                var tour = (MoTourManager)UnityEngine.Object.FindObjectOfType(typeof(MoTourManager));
-                var board = (MoTourChangePlayer)typeof(MoTourManager).GetField("changePlayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tour);
+                // City 101 again: with a friend, the friend list opens; Alder's row opens the change-player
+                // board, where the manager checks a starter to make way, and its OK plays the stage with the star.
+                s.Send("Tour", "OnSelectCity", 101);
+                s.Send("0000", "OnClick");
                 var makeWay = Users.TeamInfo.m_lPlayerList.Where(x => x.Position > Position.GK && x.Position < Position.SUB1).OrderBy(x => x.Position).Last();
-                board.nMyPlayerPos = (int)makeWay.Position;
-                long star = Users.Friends.Single(f => f.m_nCSN == alder.Csn).m_starPlayer.m_nPlayerSrl;
-                typeof(MoTourManager).GetMethod("OnSelectFriend", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tour, new object[] { (int)alder.Csn, star });
+                GameObject.Find("changePlayer").GetComponentsInChildren<UICheckbox>().Single(c => c.name == makeWay.Position.ToString()).isChecked = true;
+                s.Send("changePlayer", "OnOkClick");
                 s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.m_SimulationManager.MatchData != null
                     && MoMatchScreenManager.instance.m_SimulationManager.MatchData.AwayInfo.nManagerCSN == Users.UserInfo.CSN, 10, "stage with the star");
                 var squad = MoMatchScreenManager.instance.m_SimulationManager.MatchData.AwayInfo.squad.Values;
                 var lent = squad.Single(p => p.m_bBorrow == 1);
-                Assert.Equal((alder.Players.Single(p => p.Srl == (ulong)star).PlayerId, (short)makeWay.Position), (lent.m_nPlayerID, lent.m_nPosition));
+                Assert.Equal((alder.Players.Single(p => p.Srl == alder.StarPlayerSrl).PlayerId, (short)makeWay.Position), (lent.m_nPlayerID, lent.m_nPosition));
                 Assert.DoesNotContain(squad, p => p.m_nPlayerSrl == makeWay.nPlayerSrl);
                 Assert.Equal(18, squad.Count);
             }

@@ -271,13 +271,14 @@ namespace Game.Tests
                 Assert.True(Find<MoPlayerInfoPopup>().IsUserPlayer());
                 Assert.Contains(player.caConstAttr.sLastName, s.Screen());
 
-                // Two points on finishing by hand; leaving the profile (a menu button checks it first) asks to save them.
+                // Two points on finishing by hand; leaving the profile (the device's back key) asks to save them.
                 var finishing = (Constant.PVAIDX)0;
                 Assert.True(player.ScorePlus(Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK, finishing));
                 Assert.True(player.ScorePlus(Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK, finishing));
                 int left = player.UpPoint[0];
                 short score = player.caVarAttr.GetScore(finishing);
-                Assert.False(Find<MoPlayerInfoPopup>().CanBeClosed());
+                EngineHost.PressKey(KeyCode.Escape);
+                s.RunFrames(3);
                 Assert.Contains("Save the stat points you added?", s.Screen());
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => s.Requests("CI_AddStatPoint") == 1 && player.OriginUpPoint[0] == left, 5, "points saved");
