@@ -107,10 +107,8 @@ public class LeagueInfo
                 lChampsUserInfoGroup.Add(m_lChampsUserInfo[i + ((int)eGroup * 4)]);
             }
 
+            // Sorted by group rank, best first, so rank = index + 1.
             lChampsUserInfoGroup.Sort(SimpleUserInfo.SortByPtsByChamps);
-            // The group is reversed after sorting, so the highest points come first and rank =
-            // index + 1.
-            lChampsUserInfoGroup.Reverse();
 
             for (int i = 0; i < lChampsUserInfoGroup.Count; i++)
             {

@@ -58,6 +58,9 @@ namespace Game.Tests
                 var b = Cup.Table(league.Champions, Enumerable.Range(4, 4));
                 Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(i < 4 ? a.IndexOf(i) : b.IndexOf(i),
                     info.m_lChampsUserInfo[i].GetData(Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS, SimpleUserInfo.E_DATA_TYPE.GROUP_RANK)));
+                // The club's place in its group, as Main's league widget shows it.
+                int mine = league.Champions.UserIndex;
+                Assert.Equal((mine < 4 ? a : b).IndexOf(mine) + 1, info.GetRank(Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS));
                 var semis = info.m_lLeagueChamps.Where(m => m.nRound == 10).Select(m => new[] { m.homeUser.nCSN, m.awayUser.nCSN }.OrderBy(x => x)).ToList();
                 int Csn(int i) => (int)league.Champions.Clubs[i].Csn;
                 Assert.Contains(semis, p => p.SequenceEqual(new[] { Csn(a[0]), Csn(b[1]) }.OrderBy(x => x)));
