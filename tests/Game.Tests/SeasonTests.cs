@@ -32,7 +32,7 @@ namespace Game.Tests
                 var club = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
                 lock (s.Server.Sync)
                 {
-                    foreach (var p in club.Players) for (int i = 0; i < p.Attr.Length; i++) p.Attr[i] = 60;
+                    foreach (var p in club.Players) for (int i = 0; i < p.Attr.Length; i++) p.Attr[i] = 150;
                     club.League.Start = club.League.Start.AddDays(-20);
                 }
                 s.StartClient();
