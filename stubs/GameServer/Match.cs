@@ -775,9 +775,14 @@ namespace GameServer
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
             }
-            var room = new MatchRoom { League = l, Fixture = f, Plan = PlanOf(s.Server, s.Account, l, f), KickOff = l.KickOff(f) };
+            Watch(s, new MatchRoom { League = l, Fixture = f, Plan = PlanOf(s.Server, s.Account, l, f), KickOff = l.KickOff(f) });
+        }
+
+        /// <summary>The club watches the room's match: the stream from the position now (full time once played), then the clock runs.</summary>
+        static void Watch(Session s, MatchRoom room)
+        {
             s.Items[Key] = room;
-            room.Shown = f.Finished ? room.Plan.Last : room.IndexAt(s.Server, now);
+            room.Shown = room.Fixture.Finished ? room.Plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
             s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, room.Plan, room.Shown));
             room.Start(s);
         }
@@ -1087,12 +1092,7 @@ namespace GameServer
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
             }
-            var plan = global::GameServer.Friendly.PlanOf(s.Server, m);
-            var room = new MatchRoom { Friendly = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = (int)m.Id }, Plan = plan, KickOff = m.Time };
-            s.Items[Key] = room;
-            room.Shown = m.Finished ? plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
-            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, plan, room.Shown));
-            room.Start(s);
+            Watch(s, new MatchRoom { Friendly = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = (int)m.Id }, Plan = global::GameServer.Friendly.PlanOf(s.Server, m), KickOff = m.Time });
         }
 
         /// <summary>Full time of a friendly: the result is kept (no reward), then IC_GameEnd, the record, IC_MatchReward and the record against that friend.</summary>
@@ -1104,15 +1104,21 @@ namespace GameServer
             m.AwayGoal = Plan.AwayGoal;
             m.Finished = true;
             s.Server.Accounts.Save();
-            bool home = m.Home == a.Csn;
-            int mine = home ? m.HomeGoal - m.AwayGoal : m.AwayGoal - m.HomeGoal;
+            SendEnd(s, m.Home == a.Csn, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, (int)m.Id, byte.MaxValue, byte.MaxValue);
+            global::GameServer.Friendly.SendSchedule(s, a, 1);
+        }
+
+        /// <summary>Full time of a match that pays nothing: IC_GameEnd, the record and IC_MatchReward with the club's outcome.</summary>
+        void SendEnd(Session s, bool home, Constant.LEAGUE_TYPE type, int id, byte round, byte slot)
+        {
+            var a = s.Account;
+            int mine = home ? Plan.HomeGoal - Plan.AwayGoal : Plan.AwayGoal - Plan.HomeGoal;
             var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
-            var record = MatchEngine.Record(Plan, (int)m.Id, byte.MaxValue, byte.MaxValue);
+            var record = MatchEngine.Record(Plan, id, round, slot);
             uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
             s.Send(EINTERCLIENT.IC_GameEnd);
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
-            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, 0, (outcome, 0, 0, a.Level, a.Exp), other));
-            global::GameServer.Friendly.SendSchedule(s, a, 1);
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, type, 0, (outcome, 0, 0, a.Level, a.Exp), other));
         }
 
         /// <summary>
@@ -1128,29 +1134,15 @@ namespace GameServer
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
             }
-            var plan = Cup.PlanOf(s, c, m);
-            var room = new MatchRoom { Competition = c, CupMatch = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = Cup.Seed(c, m) }, Plan = plan, KickOff = c.KickOff(m) };
-            s.Items[Key] = room;
-            room.Shown = m.Finished ? plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
-            s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, plan, room.Shown));
-            room.Start(s);
+            Watch(s, new MatchRoom { Competition = c, CupMatch = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = Cup.Seed(c, m) }, Plan = Cup.PlanOf(s, c, m), KickOff = c.KickOff(m) });
         }
 
         /// <summary>Full time of a cup or champions match: the result is kept (no reward, as for the matches the server settles), then IC_GameEnd, the record and IC_MatchReward.</summary>
         void EndCup(Session s)
         {
-            var a = s.Account;
-            var m = CupMatch;
-            if (!m.Finished) Cup.Finish(Competition, m, Plan);
+            if (!CupMatch.Finished) Cup.Finish(Competition, CupMatch, Plan);
             s.Server.Accounts.Save();
-            bool home = Competition.Clubs[m.Home].User;
-            int mine = home ? m.HomeGoal - m.AwayGoal : m.AwayGoal - m.HomeGoal;
-            var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
-            var record = MatchEngine.Record(Plan, (int)Competition.Id, m.Round, m.Slot);
-            uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
-            s.Send(EINTERCLIENT.IC_GameEnd);
-            s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
-            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Competition.LeagueType, 0, (outcome, 0, 0, a.Level, a.Exp), other));
+            SendEnd(s, Competition.Clubs[CupMatch.Home].User, Competition.LeagueType, (int)Competition.Id, CupMatch.Round, CupMatch.Slot);
         }
 
         /// <summary>
