@@ -242,7 +242,11 @@ namespace GameServer
             o.Encode2((ushort)(row != null ? row.Prefer1 : 0));
             o.Encode4(p != null ? p.SkillId : 0);
             o.Encode4(p != null ? p.SkillExp : 0);
-            for (int i = 0; i < 3; i++) o.Encode2((ushort)0);       // attack, defence, playmaking sums
+            var attr = new F1SimulationEngine.TFPlayerVarAttr();
+            for (int i = 0; p != null && row != null && i < 18; i++) attr.aScore[i] = (short)(row.Score[i] + p.Attr[i]);
+            o.Encode2((ushort)attr.GetOffenseStatSum());
+            o.Encode2((ushort)attr.GetDefenseStatSum());
+            o.Encode2((ushort)attr.GetPMStatSum());
         }
 
         /// <summary>CFriendInviteInfo.DecodeFrom.</summary>
