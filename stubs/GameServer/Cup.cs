@@ -245,7 +245,7 @@ namespace GameServer
             var c = Of(s, type);
             if (c == null || c.Clubs.Count < 8)
             {
-                s.Send(EINTERCLIENT.IC_MyLeagueInfo, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });
+                League.SendNone(s, EINTERCLIENT.IC_MyLeagueInfo, type);
                 return;
             }
             var now = DateTime.UtcNow;
@@ -254,13 +254,7 @@ namespace GameServer
             var mine = c.Matches.Where(m => m.Home == me || m.Away == me).ToList();
             s.Send(EINTERCLIENT.IC_MyLeagueInfo, o =>
             {
-                o.Encode4(c.Id);
-                o.Encode1((byte)type);
-                o.Encode1(1);
-                o.Encode4(s.Account.Csn);
-                o.Encode2((ushort)type);
-                o.Encode4(c.Id);
-                o.Encode2((ushort)0);
+                League.EncodeMyHead(o, c.Id, type, s.Account.Csn);
                 EncodeClubsAndDates(o, c);
                 o.Encode4((uint)mine.Count);
                 foreach (var m in mine) EncodeMatch(o, c, m, now);
@@ -277,7 +271,7 @@ namespace GameServer
             var c = Of(s, type);
             if (c == null || c.Clubs.Count < 8)
             {
-                s.Send(EINTERCLIENT.IC_LeagueInfo, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });
+                League.SendNone(s, EINTERCLIENT.IC_LeagueInfo, type);
                 return;
             }
             var now = DateTime.UtcNow;
@@ -287,12 +281,7 @@ namespace GameServer
             var before = Order(c, lastRound - 1);
             s.Send(EINTERCLIENT.IC_LeagueInfo, o =>
             {
-                o.Encode4(c.Id);
-                o.Encode1((byte)type);
-                o.Encode1(1);
-                o.Encode2((ushort)type);
-                o.Encode4(c.Id);
-                o.Encode2((ushort)KnockoutSlotMinutes);
+                League.EncodeInfoHead(o, c.Id, type, KnockoutSlotMinutes);
                 EncodeClubsAndDates(o, c);
                 o.Encode4((uint)c.Matches.Count);
                 foreach (var m in c.Matches) EncodeMatch(o, c, m, now);

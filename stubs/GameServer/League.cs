@@ -328,7 +328,7 @@ namespace GameServer
             var l = Of(s);
             if (l == null || type != Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
             {
-                s.Send(EINTERCLIENT.IC_MyLeagueInfo, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });
+                SendNone(s, EINTERCLIENT.IC_MyLeagueInfo, type);
                 return;
             }
             var now = DateTime.UtcNow;
@@ -337,13 +337,7 @@ namespace GameServer
             var mine = l.Fixtures.Where(f => f.Home == me || f.Away == me).ToList();
             s.Send(EINTERCLIENT.IC_MyLeagueInfo, o =>
             {
-                o.Encode4(l.Id);
-                o.Encode1((byte)type);
-                o.Encode1(1);
-                o.Encode4(s.Account.Csn);
-                o.Encode2((ushort)type);
-                o.Encode4(l.Id);
-                o.Encode2((ushort)0);
+                EncodeMyHead(o, l.Id, type, s.Account.Csn);
                 EncodeClubsAndDates(o, l);
                 o.Encode4((uint)mine.Count);
                 foreach (var f in mine) EncodeFixture(o, l, f, now);
@@ -360,7 +354,7 @@ namespace GameServer
             var l = Of(s);
             if (l == null)
             {
-                s.Send(EINTERCLIENT.IC_LeagueInfo, o => { o.Encode4(0); o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL); o.Encode1(0); });
+                SendNone(s, EINTERCLIENT.IC_LeagueInfo, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
                 return;
             }
             var now = DateTime.UtcNow;
@@ -370,12 +364,7 @@ namespace GameServer
             var before = Standings(l, lastRound - 1);
             s.Send(EINTERCLIENT.IC_LeagueInfo, o =>
             {
-                o.Encode4(l.Id);
-                o.Encode1((byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
-                o.Encode1(1);
-                o.Encode2((ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
-                o.Encode4(l.Id);
-                o.Encode2((ushort)l.SlotMinutes);
+                EncodeInfoHead(o, l.Id, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, l.SlotMinutes);
                 EncodeClubsAndDates(o, l);
                 o.Encode4((uint)l.Fixtures.Count);
                 foreach (var f in l.Fixtures) EncodeFixture(o, l, f, now);
@@ -386,6 +375,33 @@ namespace GameServer
             });
             GameServer.Cup.SendLeagueInfo(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CUP);
             GameServer.Cup.SendLeagueInfo(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS);
+        }
+
+        /// <summary>IC_MyLeagueInfo or IC_LeagueInfo of a league type the club plays none of.</summary>
+        public static void SendNone(Session s, EINTERCLIENT reply, Constant.LEAGUE_TYPE type) =>
+            s.Send(reply, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });
+
+        /// <summary>The head of IC_MyLeagueInfo: league, type, one follows, the club; PVPInfo.DecodeFrom's type, league and a u16 it skips.</summary>
+        public static void EncodeMyHead(OutPacket o, uint id, Constant.LEAGUE_TYPE type, uint csn)
+        {
+            o.Encode4(id);
+            o.Encode1((byte)type);
+            o.Encode1(1);
+            o.Encode4(csn);
+            o.Encode2((ushort)type);
+            o.Encode4(id);
+            o.Encode2((ushort)0);
+        }
+
+        /// <summary>The head of IC_LeagueInfo: league, type, one follows; LeagueInfo.DecodeFrom's type, league and minutes per slot.</summary>
+        public static void EncodeInfoHead(OutPacket o, uint id, Constant.LEAGUE_TYPE type, int slotMinutes)
+        {
+            o.Encode4(id);
+            o.Encode1((byte)type);
+            o.Encode1(1);
+            o.Encode2((ushort)type);
+            o.Encode4(id);
+            o.Encode2((ushort)slotMinutes);
         }
 
         /// <summary>The whole PvP schedule: the three league types, then the friendly matches (PVPInfo publishes once all four are in).</summary>

@@ -475,6 +475,19 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A gift or request to a friend may go: a friend, an item, within the day's count and off
+        /// that friend's cooldown. Otherwise the day's count is sent again (it frees the client's input).
+        /// </summary>
+        static bool MayAsk(Session s, Account me, Account friend, int itemId, FreeData.E_ID counter, int perDay, Dictionary<uint, DateTime> cooldowns, DateTime now)
+        {
+            DateTime cool;
+            if (friend != null && me.Social.Friends.Contains(friend.Csn) && itemId != 0 && Today(me, counter) < perDay
+                && !(cooldowns.TryGetValue(friend.Csn, out cool) && cool > now)) return true;
+            SendCount(s, me, counter);
+            return false;
+        }
+
+        /// <summary>
         /// CI_SendGiftToFriend(u32 csn, u32 itemId, u8, u32, str). A friend off cooldown, within
         /// today's 30 gifts: the gift goes to the friend's box, the cooldown starts, the first 10
         /// gifts of a day earn FP, and an item the friend asked for is no longer asked. Answers
@@ -490,13 +503,7 @@ namespace GameServer
             if (me == null) return;
             var friend = Club(s.Server, csn);
             var now = DateTime.UtcNow;
-            DateTime cool;
-            if (friend == null || !me.Social.Friends.Contains(csn) || itemId == 0 || Today(me, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY) >= GiftsPerDay
-                || (me.Social.GiftCool.TryGetValue(csn, out cool) && cool > now))
-            {
-                SendCount(s, me, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY);
-                return;
-            }
+            if (!MayAsk(s, me, friend, itemId, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY, GiftsPerDay, me.Social.GiftCool, now)) return;
             AddGift(s.Server, friend, me, itemId);
             me.Social.GiftCool[csn] = now + GiftCooldown;
             if (friend.Social.Requests.Remove(me.Csn))
@@ -531,13 +538,7 @@ namespace GameServer
             if (me == null) return;
             var friend = Club(s.Server, csn);
             var now = DateTime.UtcNow;
-            DateTime cool;
-            if (friend == null || !me.Social.Friends.Contains(csn) || itemId == 0 || Today(me, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY) >= RequestsPerDay
-                || (me.Social.RequestCool.TryGetValue(csn, out cool) && cool > now))
-            {
-                SendCount(s, me, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY);
-                return;
-            }
+            if (!MayAsk(s, me, friend, itemId, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY, RequestsPerDay, me.Social.RequestCool, now)) return;
             me.Social.RequestCool[csn] = now + RequestCooldown;
             Count(s, me, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY);
             me.Social.RequestsSent++;

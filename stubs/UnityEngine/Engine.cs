@@ -503,24 +503,14 @@ namespace UnityEngine
             return null;
         }
 
-        static Transform FindChildRaw(Transform from, string path)
-        {
-            Transform cur = from;
-            foreach (string part in path.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                Transform next = null;
-                foreach (Transform c in cur.m_Children)
-                    if (c.m_GameObject.name == part) { next = c; break; }
-                if (next == null) return null;
-                cur = next;
-            }
-            return cur;
-        }
+        static Transform FindChildRaw(Transform from, string path) => FindChild(from, path, false);
 
-        internal static Transform FindChild(Transform from, string path)
+        internal static Transform FindChild(Transform from, string path) =>
+            FindChild(from, path ?? throw new ArgumentNullException("name"), true);
+
+        /// The child at path; with grow, a blank object missing a named child gets a blank one (the scene would have held it).
+        static Transform FindChild(Transform from, string path, bool grow)
         {
-            if (path == null) throw new ArgumentNullException("name");
             Transform cur = from;
             foreach (string part in path.Split('/'))
             {
@@ -531,7 +521,7 @@ namespace UnityEngine
                 if (next == null)
                 {
                     GameObject g = cur.m_GameObject;
-                    if (!g.m_Blank || g.m_Destroyed || g.m_Rows) return null;
+                    if (!grow || !g.m_Blank || g.m_Destroyed || g.m_Rows) return null;
                     next = NewBlankChild(g, part, g.m_BlankDepth + 1, g.m_BlankChain).m_Transform;
                 }
                 cur = next;

@@ -88,27 +88,18 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>What the client's 60 s PvP-schedule timer does, then the four schedule types are in.</summary>
-        static void RefreshSchedule(GameSession s)
-        {
-            int before = s.Requests("CI_LeagueInfo");
-            Users.PvpInfo.UpdatePvPSchedule(0);
-            s.RunUntil(() => s.Requests("CI_LeagueInfo") > before && Users.PvpInfo.m_lAllLeague.Count > 0 && Users.PvpInfo.aRecvSchedule.All(x => x == -1), 5, "schedule");
-            s.RunFrames(10);
-        }
-
         [Fact]
         public void ACupMatchKickingOffIsWatchedLiveToTheResultTheServerKeeps()
         {
             // Day 8 of the season: the cup quarter-final's first leg kicks off now.
             using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=6", "--league-start-seconds=-712800"))
             {
-                RefreshSchedule(s);
+                MatchTests.RefreshSchedule(s);
                 var cup = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League.Cup;
                 cup.Dates[8] = DateTime.UtcNow.AddSeconds(-1);
-                RefreshSchedule(s);
+                MatchTests.RefreshSchedule(s);
                 Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Users.PvpInfo.GetNextMatch().nLeagueType);
-                s.Send("1_MoMainScheduleItem/centerInfo/eventListener", "OnClick");
+                MatchTests.TouchFirstMatch(s);
                 s.RunUntil(() => s.Scene == "Match", 10, "Match");
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.recordInfo.nLeagueID == (int)cup.Id, 20, "full time and its record");
                 var leg = cup.Matches.Single(m => m.Round == 8 && m.Slot == 0);

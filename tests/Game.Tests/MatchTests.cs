@@ -20,7 +20,7 @@ namespace Game.Tests
         static UserManager Users => UserManager.UniqueInstance;
 
         /// <summary>What the client's 60 s PvP-schedule timer does (PVPInfo.UpdatePvPSchedule), then the four schedule types are in.</summary>
-        static void RefreshSchedule(GameSession s)
+        internal static void RefreshSchedule(GameSession s)
         {
             int before = s.Requests("CI_LeagueInfo");
             Users.PvpInfo.UpdatePvPSchedule(0);
@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         /// <summary>Touches the centre of the first match on Main's schedule (the live match opens the Match scene, a played one its result).</summary>
-        static void TouchFirstMatch(GameSession s) => s.Send("1_MoMainScheduleItem/centerInfo/eventListener", "OnClick");
+        internal static void TouchFirstMatch(GameSession s) => s.Send("1_MoMainScheduleItem/centerInfo/eventListener", "OnClick");
 
         static Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
 
