@@ -198,7 +198,7 @@ namespace GameServer
 
         public Player AddPlayer(int playerId)
         {
-            var p = new Player { Srl = ((ulong)Csn << 24) + NextSrl++, PlayerId = playerId, ContractEnd = DateTime.UtcNow.AddDays(30) };
+            var p = new Player { Srl = ((ulong)Csn << 24) + NextSrl++, PlayerId = playerId, ContractEnd = Clock.Now.AddDays(30) };
             Players.Add(p);
             return p;
         }

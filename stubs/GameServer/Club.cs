@@ -174,7 +174,7 @@ namespace GameServer
             ClubTables.SponsorRow row;
             ErrorCode.E_TYPE code = ErrorCode.E_TYPE.FINANCE_SUCCESS;
             if (a == null || !ClubTables.Of(s.Server).Sponsors.TryGetValue(id, out row)) { code = ErrorCode.E_TYPE.FINANCE_NO_INFO; row = null; }
-            else if (a.Club.Sponsors.Any(x => x.Type == row.Type && x.End > DateTime.UtcNow)) code = ErrorCode.E_TYPE.FINANCE_ALREADY_ACCEPT_SPONSOR;
+            else if (a.Club.Sponsors.Any(x => x.Type == row.Type && x.End > Clock.Now)) code = ErrorCode.E_TYPE.FINANCE_ALREADY_ACCEPT_SPONSOR;
             else if (a.Level < row.ManagerLevel) code = ErrorCode.E_TYPE.FINANCE_UNLOCK_LEVEL;
             else if (a.LeagueLevel < row.LeagueLevel) code = ErrorCode.E_TYPE.FINANCE_UNLOCK_LEAGUE_LEVEL;
             if (code != ErrorCode.E_TYPE.FINANCE_SUCCESS)
@@ -183,7 +183,7 @@ namespace GameServer
                 return;
             }
             a.Club.Sponsors.RemoveAll(x => x.Type == row.Type);
-            var sp = new ClubState.Sponsor { Id = id, Type = row.Type, Start = DateTime.UtcNow, End = DateTime.UtcNow.AddDays(row.Days) };
+            var sp = new ClubState.Sponsor { Id = id, Type = row.Type, Start = Clock.Now, End = Clock.Now.AddDays(row.Days) };
             a.Club.Sponsors.Add(sp);
             int slot = (row.Type - 1) * 4;
             if (row.RewardCash > 0) { a.Cash += (uint)row.RewardCash; a.Club.Income[slot] += row.RewardCash; a.Club.Income[slot + 1] += row.RewardCash; }
@@ -204,7 +204,7 @@ namespace GameServer
             int id = (int)p.Decode4();
             var a = s.Account;
             if (a == null) return;
-            a.Club.Sponsors.RemoveAll(x => x.Id == id && x.End <= DateTime.UtcNow);
+            a.Club.Sponsors.RemoveAll(x => x.Id == id && x.End <= Clock.Now);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_CheckFinanceSponsorEndResult, o => EncodeFinance(o, a));
         }
@@ -279,7 +279,7 @@ namespace GameServer
             }
         }
 
-        static long SecondsLeft(DateTime end) => Math.Max(0, (long)Math.Ceiling((end - DateTime.UtcNow).TotalSeconds));
+        static long SecondsLeft(DateTime end) => Math.Max(0, (long)Math.Ceiling((end - Clock.Now).TotalSeconds));
 
         /// <summary>The highest level of a facility type built or building (0 = none).</summary>
         static int LevelOf(ClubTables t, Account a, bool stadium, int type, bool finishedOnly)
@@ -324,7 +324,7 @@ namespace GameServer
             {
                 a.Money -= (uint)r.Point;
                 a.Cash -= (uint)r.Cash;
-                a.Club.Facilities[id] = DateTime.UtcNow.AddDays(r.Days);
+                a.Club.Facilities[id] = Clock.Now.AddDays(r.Days);
                 s.Server.Accounts.Save();
                 SendMoney(s, a);
             }
@@ -363,7 +363,7 @@ namespace GameServer
             if (price > 0 && a.Cash >= price)
             {
                 a.Cash -= price;
-                a.Club.Facilities[id] = DateTime.UtcNow;
+                a.Club.Facilities[id] = Clock.Now;
                 s.Server.Accounts.Save();
                 SendMoney(s, a);
             }
@@ -393,7 +393,7 @@ namespace GameServer
                 int code = (int)ItemCode.E_CODE.TREATMENT_PACK, have;
                 a.Items.TryGetValue(code, out have);
                 a.Items[code] = have + fitness.SpecialValue;
-                a.Club.FacilityItemReady = DateTime.UtcNow.AddDays(FacilityItemDays);
+                a.Club.FacilityItemReady = Clock.Now.AddDays(FacilityItemDays);
                 s.Server.Accounts.Save();
             }
             SendFacilities(s, a, false);
@@ -605,7 +605,7 @@ namespace GameServer
         {
             var t = ClubTables.Of(server);
             int max = t.MaxEnergy(a.Level);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             // A full bar starts counting when it is next spent.
             if (a.Energy >= max) { a.Club.EnergyUpdated = now; return 0; }
             if (a.Club.EnergyUpdated == DateTime.MinValue) a.Club.EnergyUpdated = now;
@@ -622,7 +622,7 @@ namespace GameServer
         public static long EnergyCooldown(GameData data, Account a)
         {
             if (a.Energy >= ClubTables.Of(data).MaxEnergy(a.Level) || a.Club.EnergyUpdated == DateTime.MinValue) return 0;
-            double since = (DateTime.UtcNow - a.Club.EnergyUpdated).TotalSeconds % EnergyRechargeSeconds;
+            double since = (Clock.Now - a.Club.EnergyUpdated).TotalSeconds % EnergyRechargeSeconds;
             return Math.Max(1, (long)Math.Ceiling(EnergyRechargeSeconds - since));
         }
 

@@ -248,7 +248,7 @@ namespace GameServer
                 League.SendNone(s, EINTERCLIENT.IC_MyLeagueInfo, type);
                 return;
             }
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             Settle(s, c, now);
             int me = c.UserIndex;
             var mine = c.Matches.Where(m => m.Home == me || m.Away == me).ToList();
@@ -274,7 +274,7 @@ namespace GameServer
                 League.SendNone(s, EINTERCLIENT.IC_LeagueInfo, type);
                 return;
             }
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             Settle(s, c, now);
             int lastRound = c.Matches.Where(m => m.Finished).Select(m => (int)m.Round).DefaultIfEmpty(-1).Max();
             var table = Order(c, lastRound);
@@ -315,7 +315,7 @@ namespace GameServer
         {
             var c = ById(s, leagueId);
             if (c == null) return false;
-            Settle(s, c, DateTime.UtcNow);
+            Settle(s, c, Clock.Now);
             var m = c.Matches.FirstOrDefault(x => x.Round == round && x.Slot == slot && x.Finished);
             if (m == null)
             {

@@ -122,7 +122,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null || !a.Created) return null;
             if (a.League != null) return a.League;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var l = new LeagueState { Id = a.Csn, Start = now.AddMilliseconds(-now.Millisecond).AddSeconds(s.Server.Settings.LeagueStartSeconds) };
             l.Clubs.Add(new LeagueClub { Csn = a.Csn, User = true, Team = a.ClubName, Manager = a.ManagerName, Emblem = a.Emblem, Country = a.Country });
             foreach (var t in Presets(s.Server).Take(9))
@@ -232,7 +232,7 @@ namespace GameServer
         public static void SendSeasonReward(Session s)
         {
             var l = Of(s);
-            if (l != null) Settle(s, l, DateTime.UtcNow);
+            if (l != null) Settle(s, l, Clock.Now);
             var list = l != null ? l.Unshown.ToList() : new List<SeasonResult>();
             s.Send(EINTERCLIENT.IC_SeasonReward, o =>
             {
@@ -331,7 +331,7 @@ namespace GameServer
                 SendNone(s, EINTERCLIENT.IC_MyLeagueInfo, type);
                 return;
             }
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             Settle(s, l, now);
             int me = l.UserIndex;
             var mine = l.Fixtures.Where(f => f.Home == me || f.Away == me).ToList();
@@ -357,7 +357,7 @@ namespace GameServer
                 SendNone(s, EINTERCLIENT.IC_LeagueInfo, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
                 return;
             }
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             Settle(s, l, now);
             int lastRound = l.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max();
             var table = Standings(l, lastRound);
@@ -470,7 +470,7 @@ namespace GameServer
 
         static List<FriendlyMatch> Own(Account a) => a.League != null ? a.League.Friendlies : new List<FriendlyMatch>();
 
-        public static int HostedToday(Account a) => Own(a).Count(m => m.Confirmed && m.Home == a.Csn && m.Time.Date == DateTime.UtcNow.Date);
+        public static int HostedToday(Account a) => Own(a).Count(m => m.Confirmed && m.Home == a.Csn && m.Time.Date == Clock.Now.Date);
 
         /// <summary>The club's friendly matches, asked or asked of it.</summary>
         static List<FriendlyMatch> Of(Server server, Account a) =>
@@ -485,7 +485,7 @@ namespace GameServer
         /// <summary>Plays out the matches whose time is over, between the two clubs' squads.</summary>
         static void Settle(Server server, List<FriendlyMatch> list)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             foreach (var m in list.Where(m => !m.Finished && now >= m.Time.AddSeconds(server.Settings.MatchSeconds)))
             {
                 var plan = PlanOf(server, m);
@@ -506,7 +506,7 @@ namespace GameServer
         {
             var list = of != null ? Of(s.Server, of) : new List<FriendlyMatch>();
             Settle(s.Server, list);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             s.Send(EINTERCLIENT.IC_FriendlyMatchRefresh, o =>
             {
                 o.Encode4(mode);
@@ -566,7 +566,7 @@ namespace GameServer
                 s.Send(EINTERCLIENT.IC_AddFriendlyMatch, o => { o.Encode1(0); o.Encode4((uint)error); });
                 return;
             }
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var m = new FriendlyMatch { Id = a.Csn * 1000 + (uint)l.Friendlies.Count + 1, Home = a.Csn, Away = friend, Time = now.AddMilliseconds(-now.Millisecond).AddMinutes(Math.Max(0, minutes)) };
             l.Friendlies.Add(m);
             s.Server.Accounts.Save();

@@ -128,7 +128,7 @@ namespace GameServer
             account.Cash = set.StartCash;
             account.Energy = set.StartEnergy;
             account.Level = 1;
-            account.Registered = DateTime.UtcNow;
+            account.Registered = Clock.Now;
             account.StaminaUpdated = s.Server.Now;
             account.TutorialDone = set.TutorialDone;
             account.BuildSquad(s.Server.Data, picked, set.SquadSize);
@@ -320,7 +320,7 @@ namespace GameServer
                 for (int i = 0; i < 4; i++) o.Encode4(0);
             }
             o.Encode1(0);                       // friend star
-            long left = (long)(x.ContractEnd - DateTime.UtcNow).TotalSeconds;
+            long left = (long)(x.ContractEnd - Clock.Now).TotalSeconds;
             o.Encode8(left > 0 ? left : 0);
             o.Encode4(x.Lock);
             o.Encode4(x.Untradeable);

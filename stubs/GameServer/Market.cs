@@ -273,7 +273,7 @@ namespace GameServer
             int page = (int)p.Decode4();
             var m = s.Server.Market;
             var data = s.Server.Data;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             if (m.FillHouse(data, now)) m.Save();
             var list = m.Listings.Where(l => l.Type == type && MarketState.Open(l, now) && (playerId == 0 || l.PlayerId == playerId))
                 .OrderBy(l => l.Expire).ThenBy(l => l.Srl).Skip(Math.Max(0, page - 1) * MarketState.PageSize).Take(MarketState.PageSize).ToList();
@@ -301,7 +301,7 @@ namespace GameServer
             var ids = new List<int>();
             for (uint i = 0; i < n; i++) ids.Add((int)p.Decode4());
             var m = s.Server.Market;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             m.CloseAuctions(now);
             s.Send(EINTERCLIENT.IC_MarketWeeklyPrice, o =>
             {
@@ -388,7 +388,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null) return;
             var l = s.Server.Market.Find(type, srl);
-            var rc = s.Server.Market.Bid(a, l, price, DateTime.UtcNow);
+            var rc = s.Server.Market.Bid(a, l, price, Clock.Now);
             if (rc == E_TYPE.MARKET_SUCCESS) Save(s);
             s.Send(EINTERCLIENT.IC_MarketBid, o =>
             {
@@ -415,7 +415,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null) return;
             var l = s.Server.Market.Find(type, srl);
-            var rc = s.Server.Market.CanGetPlayer(a, l, DateTime.UtcNow);
+            var rc = s.Server.Market.CanGetPlayer(a, l, Clock.Now);
             if (rc != E_TYPE.MARKET_SUCCESS)
             {
                 s.Send(EINTERCLIENT.IC_MarketGetPlayer, o => o.Encode4((uint)rc));
@@ -434,7 +434,7 @@ namespace GameServer
             }
             else x = a.AddPlayer(l.PlayerId);
             x.ContractDays = (ushort)(days > 0 ? days : 30);
-            x.ContractEnd = DateTime.UtcNow.AddDays(x.ContractDays);
+            x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
             l.BuyerDone = true;
             l.Bids.Remove(a.Csn);
             Save(s);
@@ -480,7 +480,7 @@ namespace GameServer
             if (type == 0) a.Money -= MarketState.AuctionRegisterFee;
             else a.Cash -= MarketState.TradeRegisterFee;
             x.Lock = 1;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var m = s.Server.Market;
             var l = new Listing
             {
@@ -512,7 +512,7 @@ namespace GameServer
             if (a == null) return;
             var l = s.Server.Market.Find(type, srl);
             int total, commission;
-            var rc = s.Server.Market.GetMoney(a, l, DateTime.UtcNow, out total, out commission);
+            var rc = s.Server.Market.GetMoney(a, l, Clock.Now, out total, out commission);
             if (rc != E_TYPE.MARKET_SUCCESS)
             {
                 s.Send(EINTERCLIENT.IC_MarketGetMoney, o => o.Encode4((uint)rc));
@@ -546,7 +546,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null) return;
             var l = s.Server.Market.Find(type, srl);
-            var rc = s.Server.Market.RedeemPlayer(a, l, DateTime.UtcNow);
+            var rc = s.Server.Market.RedeemPlayer(a, l, Clock.Now);
             if (rc != E_TYPE.MARKET_SUCCESS)
             {
                 s.Send(EINTERCLIENT.IC_MarketRedeemPlayer, o => o.Encode4((uint)rc));
@@ -671,7 +671,7 @@ namespace GameServer
             data.Players.TryGetValue(x.PlayerId, out row);
             int statSum = 0;
             for (int i = 0; i < 18; i++) statSum += (row != null ? row.Score[i] : 0) + x.Attr[i];
-            int age = row != null ? DateTime.UtcNow.Year - row.BirthYear : 0;
+            int age = row != null ? Clock.Now.Year - row.BirthYear : 0;
             return Squad.ContractPrice(x.ContractDays, statSum, age, 30, data.ContractReduce());
         }
 
@@ -683,7 +683,7 @@ namespace GameServer
             if (free.Count == 0) return null;
             GameData.PlayerRow row;
             lock (random) row = free[random.Next(free.Count)];
-            return new Player { Srl = ((ulong)a.Csn << 24) + a.NextSrl++, PlayerId = row.Id, ContractEnd = DateTime.UtcNow.AddDays(30) };
+            return new Player { Srl = ((ulong)a.Csn << 24) + a.NextSrl++, PlayerId = row.Id, ContractEnd = Clock.Now.AddDays(30) };
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace GameServer
         /// <summary>TeamInfo agents: u8 n×(u32 id, u64 cooldown seconds left), u8 n×PlayerInfo (the scouted players).</summary>
         public static void EncodeAgents(OutPacket o, Account a)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             o.Encode1((byte)a.AgentCooldowns.Count);
             foreach (var kv in a.AgentCooldowns)
             {
@@ -768,7 +768,7 @@ namespace GameServer
             if (a == null) return;
             AgentRow agent;
             DateTime cool;
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             if (!Agents(s.Server.Data).TryGetValue(id, out agent) || agent.Enable == 0) { SendError(s, E_TYPE.ITEM_NO_INFO); return; }
             if (a.AgentCooldowns.TryGetValue(id, out cool) && cool > now) { SendError(s, E_TYPE.ITEM_NO_INFO); return; }
             if (a.Money < agent.PricePoint) { SendError(s, E_TYPE.ITEM_NOT_ENOUGH_POINT); return; }
@@ -801,12 +801,12 @@ namespace GameServer
             AgentRow agent;
             DateTime cool;
             if (!Agents(s.Server.Data).TryGetValue(id, out agent) || !agent.Resettable
-                || !a.AgentCooldowns.TryGetValue(id, out cool) || cool <= DateTime.UtcNow) { SendError(s, E_TYPE.ITEM_NO_INFO); return; }
+                || !a.AgentCooldowns.TryGetValue(id, out cool) || cool <= Clock.Now) { SendError(s, E_TYPE.ITEM_NO_INFO); return; }
             if (a.Money < agent.ResetPoint) { SendError(s, E_TYPE.ITEM_NOT_ENOUGH_POINT); return; }
             if (a.Cash < agent.ResetCash) { SendError(s, E_TYPE.ITEM_NOT_ENOUGH_CASH); return; }
             a.Money -= (uint)agent.ResetPoint;
             a.Cash -= (uint)agent.ResetCash;
-            a.AgentCooldowns[id] = DateTime.UtcNow;
+            a.AgentCooldowns[id] = Clock.Now;
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_AgentCoolTimeReset, o => { o.Encode4(id); o.Encode4(id); o.Encode8((ulong)0); });
             SendMoney(s);
@@ -832,7 +832,7 @@ namespace GameServer
             a.Money -= (uint)points;
             a.Cash -= (uint)cash;
             a.ScoutPlayers.Remove(x);
-            x.ContractEnd = DateTime.UtcNow.AddDays(x.ContractDays);
+            x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
             a.Players.Add(x);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_ScoutPlayerResult, o => { o.Encode8(srl); LoginFlow.EncodePlayer(o, a, x); });
@@ -869,7 +869,7 @@ namespace GameServer
             if (a.Money < points) { SendError(s, E_TYPE.ITEM_NOT_ENOUGH_POINT); return; }
             a.Money -= (uint)points;
             a.YouthPlayers.Remove(x);
-            x.ContractEnd = DateTime.UtcNow.AddDays(x.ContractDays);
+            x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
             a.Players.Add(x);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_YouthPlayerResult, o => { o.Encode4(playerId); LoginFlow.EncodePlayer(o, a, x); });

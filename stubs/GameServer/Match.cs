@@ -751,7 +751,7 @@ namespace GameServer
             byte slot = p.Decode1();
             uint stage = p.Decode4();
             Stop(s);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var l = s.Account != null ? s.Account.League : null;
             var f = l == null || l.Id != leagueId || type != (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? null
                 : l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot && (l.Clubs[x.Home].User || l.Clubs[x.Away].User));
@@ -782,7 +782,7 @@ namespace GameServer
         static void Watch(Session s, MatchRoom room)
         {
             s.Items[Key] = room;
-            room.Shown = room.Fixture.Finished ? room.Plan.Last : room.IndexAt(s.Server, DateTime.UtcNow);
+            room.Shown = room.Fixture.Finished ? room.Plan.Last : room.IndexAt(s.Server, Clock.Now);
             s.Send(EINTERCLIENT.IC_Simulate, o => MatchEngine.EncodeSimulate(o, room.Plan, room.Shown));
             room.Start(s);
         }
@@ -795,11 +795,11 @@ namespace GameServer
                 lock (s.Server.Sync)
                 {
                     if (Of(s) != this) return;
-                    try { Tick(s, DateTime.UtcNow); }
+                    try { Tick(s, Clock.Now); }
                     catch (Exception e) { s.Server.Log("[Game] match clock failed: " + e); timer?.Dispose(); }
                 }
             }, null, period, period);
-            Tick(s, DateTime.UtcNow);
+            Tick(s, Clock.Now);
         }
 
         /// <summary>Sends the new replay position; at full time the end of the match.</summary>
@@ -895,7 +895,7 @@ namespace GameServer
             else return;
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
-            room.Tick(s, DateTime.UtcNow);
+            room.Tick(s, Clock.Now);
         }
 
         /// <summary>
@@ -1036,7 +1036,7 @@ namespace GameServer
             var plan = MatchEngine.Play(s.Server, MatchEngine.TeamOf(s.Server, preset, (uint)preset.Id, a.FormationId), mine, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, seed);
             plan.Setting.DifficultyForPVE = (byte)st.Difficulty;
             plan.Setting.CoefficientForPVE = st.Coefficient;
-            var room = new MatchRoom { Stage = st, Fixture = new Fixture { StrategySeed = seed }, Plan = plan, KickOff = DateTime.UtcNow };
+            var room = new MatchRoom { Stage = st, Fixture = new Fixture { StrategySeed = seed }, Plan = plan, KickOff = Clock.Now };
             s.Items[Key] = room;
             room.Shown = 0;
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
@@ -1087,7 +1087,7 @@ namespace GameServer
             var a = s.Account;
             var m = s.Server.Accounts.All.Where(x => x.League != null).SelectMany(x => x.League.Friendlies)
                 .FirstOrDefault(x => x.Id == id && x.Confirmed && a != null && (x.Home == a.Csn || x.Away == a.Csn));
-            if (m == null || DateTime.UtcNow < m.Time)
+            if (m == null || Clock.Now < m.Time)
             {
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
@@ -1129,7 +1129,7 @@ namespace GameServer
         {
             var c = Cup.ById(s, id);
             var m = c == null ? null : c.Matches.FirstOrDefault(x => x.Round == round && x.Slot == slot && (x.Home == c.UserIndex || x.Away == c.UserIndex));
-            if (m == null || DateTime.UtcNow < c.KickOff(m))
+            if (m == null || Clock.Now < c.KickOff(m))
             {
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
@@ -1197,7 +1197,7 @@ namespace GameServer
             if (player == null) return;
             if (place < (int)Position.SUB1) s.Items[LentKey] = (f, player, place);
             s.Send(EINTERCLIENT.IC_StarPlayerInfoResult, o => LoginFlow.EncodePlayer(o, f, player));
-            ulong until = (ulong)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalSeconds;
+            ulong until = (ulong)(Clock.Now.AddHours(1) - new DateTime(1970, 1, 1)).TotalSeconds;
             s.Send(EINTERCLIENT.IC_PVEFriendPlayerCooltime, o => { o.Encode4(friend); o.Encode8(until); });
         }
 
@@ -1214,7 +1214,7 @@ namespace GameServer
             if (Cup.SendRecord(s, leagueId, round, slot)) return;
             var l = s.Account != null ? s.Account.League : null;
             var f = l != null && l.Id == leagueId ? l.Fixtures.FirstOrDefault(x => x.Round == round && x.Slot == slot) : null;
-            if (f != null && !f.Finished) global::GameServer.League.Settle(s, l, DateTime.UtcNow);
+            if (f != null && !f.Finished) global::GameServer.League.Settle(s, l, Clock.Now);
             if (f == null || !f.Finished)
             {
                 s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => o.Encode1(0));

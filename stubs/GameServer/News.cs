@@ -19,7 +19,7 @@ namespace GameServer
         /// </summary>
         public static void AddNews(Server server, Account a, Constant.NEWS_TYPE type, params string[] args)
         {
-            a.Social.News.Add(new News { Srl = a.Social.NextSrl++, Type = (byte)type, Date = DateTime.UtcNow, Params = args.ToList() });
+            a.Social.News.Add(new News { Srl = a.Social.NextSrl++, Type = (byte)type, Date = Clock.Now, Params = args.ToList() });
             server.Online(a.Csn)?.Send(EINTERCLIENT.IC_NoticeAddNews);
         }
 
@@ -145,8 +145,8 @@ namespace GameServer
                     Type = (Constant.GIFT_TYPE)r.Type,
                     ItemId = r.Type == (int)Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM ? r.Item : r.Count,
                     SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_REWARD,
-                    Received = DateTime.UtcNow,
-                    Expire = DateTime.UtcNow + GiftLife,
+                    Received = Clock.Now,
+                    Expire = Clock.Now + GiftLife,
                 };
                 a.Social.Gifts.Add(g);
                 s.Send(EINTERCLIENT.IC_NewUpdateGiftReceived, o => EncodeGift(o, a.Csn, g));
@@ -164,7 +164,7 @@ namespace GameServer
         /// </summary>
         public static void SendEvents(Session s)
         {
-            var events = s.Server.Events.Where(e => e.End > DateTime.UtcNow).ToList();
+            var events = s.Server.Events.Where(e => e.End > Clock.Now).ToList();
             s.Send(EINTERCLIENT.IC_EventList, o =>
             {
                 o.Encode4((uint)events.Count);
@@ -208,13 +208,13 @@ namespace GameServer
         /// </summary>
         static void LoginEventRewards(Session s, Account a)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             foreach (var e in s.Server.Events.Where(e => e.Type == TFEvent.TFEventType.TFEvent_Login && e.Start <= now && now < e.End
                 && a.Level >= e.LevelMin && a.Level <= e.LevelMax))
             {
                 int[] got;
                 if (!a.Social.EventRewards.TryGetValue(e.Srl, out got)) got = new int[3];
-                if (got[2] != DateTime.Now.Day) { got[1] = 0; got[2] = DateTime.Now.Day; }
+                if (got[2] != Clock.Now.Day) { got[1] = 0; got[2] = Clock.Now.Day; }
                 if (got[0] >= e.CountInPeriod || got[1] >= e.CountPerDay) continue;
                 got[0]++;
                 got[1]++;
@@ -237,7 +237,7 @@ namespace GameServer
         /// <summary>IC_NoticeList: u32 n × TFNotice (srl, title, u8 type, message, start, end, u32 minutes a slot).</summary>
         public static void SendNotices(Session s)
         {
-            var notices = s.Server.Notices.Where(n => n.End > DateTime.UtcNow).ToList();
+            var notices = s.Server.Notices.Where(n => n.End > Clock.Now).ToList();
             s.Send(EINTERCLIENT.IC_NoticeList, o =>
             {
                 o.Encode4((uint)notices.Count);
@@ -267,7 +267,7 @@ namespace GameServer
             if (a == null) return;
             foreach (var id in new[] { FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY, FreeData.E_ID.GET_FP_COUNT_BY_SENDING_GIFT_PER_DAY, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY })
                 if (Today(a, id) > 0) SendCount(s, a, id);
-            bool newDay = CountLogin(a, DateTime.Now);
+            bool newDay = CountLogin(a, Clock.Now);
             SendAchievements(s);
             SendEvents(s);
             SendNotices(s);
@@ -286,7 +286,7 @@ namespace GameServer
             s.Server.Accounts.Save();
             if (a.Social.LoginDays == 0) return;
             var rewards = DailyRewards(s.Server);
-            var now = DateTime.Now;
+            var now = Clock.Now;
             s.Send(EINTERCLIENT.IC_DailyLoginRewardList, o =>
             {
                 o.Encode4((uint)rewards.Count);

@@ -27,7 +27,7 @@ namespace GameServer
         public byte VersionResult = 1;              // IC_VersionCheck: 1 no change, 2 "please update", 3/4 forced update
         public string Maintenance = "";             // IC_Notification: maintenance period, "" = open
         public int AliveSeconds = 30;               // IC_AliveReq period
-        public double ClockOffset = 0;              // seconds the clock sent at login (and the stamina times) run ahead of UTC now
+        public double ClockOffset = 0;              // seconds the server's clock (Clock) runs ahead of the machine's UTC now
         public bool TutorialDone = false;           // new clubs start with the tutorial finished
         public uint StartMoney = 10000;
         public uint StartCash = 0;
@@ -84,6 +84,13 @@ namespace GameServer
         }
     }
 
+    /// <summary>The server's one clock (UTC) for all its dates and timers: the machine's, Settings.ClockOffset seconds ahead.</summary>
+    public static class Clock
+    {
+        public static double Offset;
+        public static DateTime Now => DateTime.UtcNow.AddSeconds(Offset);
+    }
+
     /// <summary>Which listener a connection came in on; each has its own handler table.</summary>
     public enum Side { Maintenance, Login, Game }
 
@@ -96,7 +103,7 @@ namespace GameServer
         public readonly object Sync = new object();
         public Action<string> Log = Console.WriteLine;
         /// <summary>The server's clock (UTC), Settings.ClockOffset ahead of the machine's.</summary>
-        public DateTime Now => DateTime.UtcNow.AddSeconds(Settings.ClockOffset);
+        public DateTime Now => Clock.Now;
 
         readonly List<TcpListener> listeners = new List<TcpListener>();
         readonly List<Session> sessions = new List<Session>();
@@ -112,6 +119,7 @@ namespace GameServer
         public Server(Settings settings)
         {
             Settings = settings;
+            Clock.Offset = settings.ClockOffset;
             Data = new GameData(settings.ResourcesDir, s => Log(s));
             Accounts = new AccountStore(settings.DataDir);
         }

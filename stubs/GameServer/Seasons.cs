@@ -42,7 +42,7 @@ namespace GameServer
                 Win = r.Win, Draw = r.Draw, Lose = r.Lose, For = r.For, Against = r.Against, Rank = r.Rank, Reward = r.Reward,
             });
             s.Send(EINTERCLIENT.IC_LeagueMakingNotice, o => { });
-            int remain = Math.Max(0, (int)(l.Start - DateTime.UtcNow).TotalSeconds);
+            int remain = Math.Max(0, (int)(l.Start - Clock.Now).TotalSeconds);
             s.Send(EINTERCLIENT.IC_LeagueMadeNotice, o => o.Encode4((uint)remain));
             SendTrophies(s);
         }

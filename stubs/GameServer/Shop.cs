@@ -55,7 +55,7 @@ namespace GameServer
             new Item { Id = 140001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 5, Count = 1 },
         };
 
-        static readonly DateTime SaleStart = DateTime.UtcNow.Date.AddDays(-1);
+        static DateTime SaleStart => Clock.Now.Date.AddDays(-1);
 
         public static Item Find(int id) => Items.FirstOrDefault(x => x.Id == id);
 

@@ -138,8 +138,8 @@ namespace GameServer
                     a.ManagerName = otherNames[i];
                     a.Level = (uint)(3 + i * 2);
                     a.Emblem = a.HomeJersey = a.AwayJersey = 1;
-                    a.Registered = DateTime.UtcNow;
-                    a.StaminaUpdated = DateTime.UtcNow;
+                    a.Registered = Clock.Now;
+                    a.StaminaUpdated = Clock.Now;
                     a.BuildSquad(server.Data, new int[0], server.Settings.SquadSize);
                     server.Accounts.Save();
                 }
@@ -156,7 +156,7 @@ namespace GameServer
         /// </summary>
         public static Account Bot(Server server, int csn)
         {
-            var a = new Account { Id = "bot" + (-csn), Csn = (uint)csn, Created = true, ClubName = "Bot " + (-csn), ManagerName = "Bot " + (-csn), Level = 1, Registered = DateTime.UtcNow, StaminaUpdated = DateTime.UtcNow };
+            var a = new Account { Id = "bot" + (-csn), Csn = (uint)csn, Created = true, ClubName = "Bot " + (-csn), ManagerName = "Bot " + (-csn), Level = 1, Registered = Clock.Now, StaminaUpdated = Clock.Now };
             a.BuildSquad(server.Data, new int[0], server.Settings.SquadSize);
             return a;
         }
@@ -192,7 +192,7 @@ namespace GameServer
         /// <summary>FriendInfo.DecodeFrom, as `me` sees `f`.</summary>
         static void EncodeFriend(OutPacket o, Server server, Account me, Account f)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             o.Encode4(f.Csn);
             o.EncodeStr(f.ManagerName);
             o.EncodeStr("0");                                       // Facebook id: none
@@ -290,20 +290,20 @@ namespace GameServer
         public static int Today(Account a, FreeData.E_ID id)
         {
             int[] v;
-            return a.Social.Daily.TryGetValue((int)id, out v) && v[1] == DateTime.Now.Day ? v[0] : 0;
+            return a.Social.Daily.TryGetValue((int)id, out v) && v[1] == Clock.Now.Day ? v[0] : 0;
         }
 
         static void Count(Session s, Account a, FreeData.E_ID id)
         {
             int n = Today(a, id) + 1;
-            a.Social.Daily[(int)id] = new[] { n, DateTime.Now.Day };
-            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFree(o, id, n, DateTime.Now.Day));
+            a.Social.Daily[(int)id] = new[] { n, Clock.Now.Day };
+            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFree(o, id, n, Clock.Now.Day));
         }
 
         /// <summary>Resends a daily count unchanged (closes the gift popup and frees the input after a refusal).</summary>
         static void SendCount(Session s, Account a, FreeData.E_ID id)
         {
-            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFree(o, id, Today(a, id), DateTime.Now.Day));
+            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFree(o, id, Today(a, id), Clock.Now.Day));
         }
 
         static Account Club(Server server, uint csn)
@@ -466,8 +466,8 @@ namespace GameServer
                 ItemId = itemId == FpGiftItem ? (int)FpPerGift : itemId,
                 SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_FRIENDS,
                 SenderName = from.ManagerName,
-                Received = DateTime.UtcNow,
-                Expire = DateTime.UtcNow + GiftLife,
+                Received = Clock.Now,
+                Expire = Clock.Now + GiftLife,
             };
             to.Social.Gifts.Add(g);
             var s = server.Online(to.Csn);
@@ -502,7 +502,7 @@ namespace GameServer
             int itemId = (int)p.Decode4();
             if (me == null) return;
             var friend = Club(s.Server, csn);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             if (!MayAsk(s, me, friend, itemId, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY, GiftsPerDay, me.Social.GiftCool, now)) return;
             AddGift(s.Server, friend, me, itemId);
             me.Social.GiftCool[csn] = now + GiftCooldown;
@@ -537,7 +537,7 @@ namespace GameServer
             int itemId = (int)p.Decode4();
             if (me == null) return;
             var friend = Club(s.Server, csn);
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             if (!MayAsk(s, me, friend, itemId, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY, RequestsPerDay, me.Social.RequestCool, now)) return;
             me.Social.RequestCool[csn] = now + RequestCooldown;
             Count(s, me, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY);
@@ -571,7 +571,7 @@ namespace GameServer
             var gifts = new List<Gift>();
             if (me != null)
             {
-                me.Social.Gifts.RemoveAll(g => g.Expire <= DateTime.UtcNow);
+                me.Social.Gifts.RemoveAll(g => g.Expire <= Clock.Now);
                 gifts = me.Social.Gifts.ToList();
             }
             s.Send(EINTERCLIENT.IC_NewUpdateGift, o =>
@@ -595,7 +595,7 @@ namespace GameServer
         {
             var me = s.Account;
             ulong srl = p.Decode8();
-            var g = me?.Social.Gifts.FirstOrDefault(x => x.Srl == srl && x.Expire > DateTime.UtcNow);
+            var g = me?.Social.Gifts.FirstOrDefault(x => x.Srl == srl && x.Expire > Clock.Now);
             if (g == null)
             {
                 s.Send(EINTERCLIENT.IC_ProvideGift, o => { o.Encode4(0); o.Encode4((uint)Constant.GIFT_TYPE.E_GIFT_TYPE_FP); o.Encode4((uint)ErrorCode.E_TYPE.ITEM_NO_INFO); o.Encode8(srl); });

@@ -386,9 +386,9 @@ namespace GameServer
 
         static void Heal(Player x, int days)
         {
-            if (x.Recovery <= DateTime.UtcNow) return;
+            if (x.Recovery <= Clock.Now) return;
             x.Recovery = x.Recovery.AddDays(-days);
-            if (x.Recovery <= DateTime.UtcNow) x.Recovery = DateTime.MinValue;
+            if (x.Recovery <= Clock.Now) x.Recovery = DateTime.MinValue;
         }
 
         /// <summary>
@@ -465,10 +465,10 @@ namespace GameServer
             data.Players.TryGetValue(x.PlayerId, out row);
             int statSum = 0;
             for (int i = 0; i < 18; i++) statSum += (row != null ? row.Score[i] : 0) + x.Attr[i];
-            int age = row != null ? DateTime.UtcNow.Year - row.BirthYear : 0;
+            int age = row != null ? Clock.Now.Year - row.BirthYear : 0;
             int price = ContractPrice(x.ContractDays, statSum, age, days, data.ContractReduce());
-            var end = x.ContractEnd > DateTime.UtcNow ? x.ContractEnd : DateTime.UtcNow;
-            int remain = (int)Math.Ceiling((end - DateTime.UtcNow).TotalDays);
+            var end = x.ContractEnd > Clock.Now ? x.ContractEnd : Clock.Now;
+            int remain = (int)Math.Ceiling((end - Clock.Now).TotalDays);
             if (days % 30 == 0 && days > 0 && x.Lock == 0 && remain + days <= MaxContractDays && a.Money >= price)
             {
                 a.Money -= (uint)price;

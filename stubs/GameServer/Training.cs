@@ -178,7 +178,7 @@ namespace GameServer
         /// <summary>u8 n × (u32 id, u64 seconds left) of the trainings still cooling down.</summary>
         public static void EncodeCooldowns(OutPacket o, Dictionary<int, DateTime> cool)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             var left = cool.Where(kv => kv.Value > now).ToList();
             o.Encode1((byte)left.Count);
             foreach (var kv in left)
@@ -191,9 +191,9 @@ namespace GameServer
         /// <summary>The resets used today by kind; a new day starts from zero.</summary>
         static int[] ResetsToday(Account a)
         {
-            if (a.ResetDay != DateTime.UtcNow.Date)
+            if (a.ResetDay != Clock.Now.Date)
             {
-                a.ResetDay = DateTime.UtcNow.Date;
+                a.ResetDay = Clock.Now.Date;
                 a.ResetsUsed = new int[4];
             }
             return a.ResetsUsed;
@@ -222,7 +222,7 @@ namespace GameServer
         /// <summary>Whether an event drill's open-client event (TFEventManager.IsActiveEventOpenClientSceneID) runs now.</summary>
         static bool EventOpen(Server server, Constant.EventOpenClientScene scene, int id)
         {
-            var now = DateTime.UtcNow;
+            var now = Clock.Now;
             return server.Events.Any(e => e.Type == TFEvent.TFEventType.TFEvent_OpenClient && e.Args[0] == (int)scene && e.Args[1] == id && e.Start <= now && now < e.End);
         }
 
@@ -255,7 +255,7 @@ namespace GameServer
             DateTime until;
             if (!data.Team.TryGetValue(id, out d) || d.LimitManagerLevel > a.Level
                 || d.Event && !EventOpen(s.Server, Constant.EventOpenClientScene.TeamTraining, id)) { Error(s, ErrorCode.E_TYPE.ITEM_NO_INFO); return; }
-            if (a.TeamTrainingCool.TryGetValue(id, out until) && until > DateTime.UtcNow) { Error(s, ErrorCode.E_TYPE.ITEM_TIME_LIMITED_ITEM_ERROR); return; }
+            if (a.TeamTrainingCool.TryGetValue(id, out until) && until > Clock.Now) { Error(s, ErrorCode.E_TYPE.ITEM_TIME_LIMITED_ITEM_ERROR); return; }
             if (a.Energy < d.Stamina) { Error(s, ErrorCode.E_TYPE.FRIENDLY_MATCH_NO_ENERGY); return; }
 
             var grade = Grade(a);
@@ -264,7 +264,7 @@ namespace GameServer
             foreach (var x in a.Players.Where(x => x.Slot >= 0))
                 for (int c = 0; c < 3; c++)
                     data.AddExp(x, c, d.Exp[c] + d.Exp[c] * (uint)bonus / 100);
-            a.TeamTrainingCool[id] = DateTime.UtcNow.AddMinutes(d.RetryMinutes);
+            a.TeamTrainingCool[id] = Clock.Now.AddMinutes(d.RetryMinutes);
             s.Server.Accounts.Save();
 
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
@@ -286,7 +286,7 @@ namespace GameServer
             TrainingTables.Drill d;
             DateTime until;
             if (!TrainingTables.For(s.Server).Team.TryGetValue(id, out d) || d.Kind < 1 || d.Kind > 4
-                || !a.TeamTrainingCool.TryGetValue(id, out until) || until <= DateTime.UtcNow) { Error(s, ErrorCode.E_TYPE.ITEM_NO_INFO); return; }
+                || !a.TeamTrainingCool.TryGetValue(id, out until) || until <= Clock.Now) { Error(s, ErrorCode.E_TYPE.ITEM_NO_INFO); return; }
             uint cost = 0;
             foreach (var pair in ResetCash.Split('~'))
             {
@@ -328,7 +328,7 @@ namespace GameServer
             if (!TrainingTables.For(s.Server).Individual.TryGetValue(id, out d) || d.LimitManagerLevel > a.Level
                 || d.Event && !EventOpen(s.Server, Constant.EventOpenClientScene.IndividualTraining, id) || players.Count == 0 || players.Contains(null)) { Error(s, ErrorCode.E_TYPE.ITEM_INVALID_USER_PLAYER); return; }
             if (players.Count > 3) { Error(s, ErrorCode.E_TYPE.TRAINING_MAX_INDIVIDUAL_TRAINING_COUNT); return; }
-            if (a.IndividualTrainingCool.TryGetValue(id, out until) && until > DateTime.UtcNow) { Error(s, ErrorCode.E_TYPE.ITEM_TIME_LIMITED_ITEM_ERROR); return; }
+            if (a.IndividualTrainingCool.TryGetValue(id, out until) && until > Clock.Now) { Error(s, ErrorCode.E_TYPE.ITEM_TIME_LIMITED_ITEM_ERROR); return; }
             uint price = IndividualPrice(d.LP, players.Count);
             if (a.Money < price) { Error(s, ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_POINT); return; }
 
@@ -336,7 +336,7 @@ namespace GameServer
             int bonus = BonusPercent(grade);
             a.Money -= price;
             foreach (var x in players) x.SkillExp += d.SkillExp + d.SkillExp * (uint)bonus / 100;
-            a.IndividualTrainingCool[id] = DateTime.UtcNow.AddMinutes(d.RetryMinutes);
+            a.IndividualTrainingCool[id] = Clock.Now.AddMinutes(d.RetryMinutes);
             s.Server.Accounts.Save();
 
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
@@ -413,8 +413,8 @@ namespace GameServer
             if (!OwnedRooms(a, t).Contains(room)) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NO_TRAINING_ROOM); return; }
             if (!t.Exp.TryGetValue(id, out d)) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_INCORRECT_TRAININGID); return; }
             if (x == null) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NO_PLAYER); return; }
-            if (a.ExpRoomUses.TryGetValue(room, out use) && use.Until > DateTime.UtcNow) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_COOLTIME_LIMIT); return; }
-            if (a.ExpRoomUses.Any(kv => kv.Value.PlayerSrl == srl && kv.Value.Until > DateTime.UtcNow)) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_INCORRECT_PLAYER_STATUS); return; }
+            if (a.ExpRoomUses.TryGetValue(room, out use) && use.Until > Clock.Now) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_COOLTIME_LIMIT); return; }
+            if (a.ExpRoomUses.Any(kv => kv.Value.PlayerSrl == srl && kv.Value.Until > Clock.Now)) { fail(ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_INCORRECT_PLAYER_STATUS); return; }
             if (d.Cash != 0 ? a.Cash < d.Cash : a.Money < d.LP)
             {
                 fail(d.Cash != 0 ? ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH : ErrorCode.E_TYPE.INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_POINT);
@@ -426,7 +426,7 @@ namespace GameServer
             if (d.Cash != 0) a.Cash -= d.Cash; else a.Money -= d.LP;
             int c = d.Kind - 1;
             if (c >= 0 && c < 3) t.AddExp(x, c, d.Exp[c] + d.Exp[c] * (uint)bonus / 100);
-            a.ExpRoomUses[room] = new ExpRoomUse { TrainingId = id, PlayerSrl = srl, Until = DateTime.UtcNow.AddMinutes(d.RetryMinutes) };
+            a.ExpRoomUses[room] = new ExpRoomUse { TrainingId = id, PlayerSrl = srl, Until = Clock.Now.AddMinutes(d.RetryMinutes) };
             s.Server.Accounts.Save();
 
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
@@ -456,12 +456,12 @@ namespace GameServer
             TrainingTables.Drill d;
             ExpRoomUse use;
             if (!t.Rooms.ContainsKey(room)) { fail(ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_INCORRECT_ROOMID); return; }
-            if (!a.ExpRoomUses.TryGetValue(room, out use) || use.Until <= DateTime.UtcNow) { fail(ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_NO_COOLTIME); return; }
+            if (!a.ExpRoomUses.TryGetValue(room, out use) || use.Until <= Clock.Now) { fail(ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_NO_COOLTIME); return; }
             if (use.TrainingId != id || !t.Exp.TryGetValue(id, out d)) { fail(ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_INCORRECT_TRAINING_ID); return; }
             if (a.Cash < d.ResetPrice) { fail(ErrorCode.E_TYPE.SKIP_INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH); return; }
 
             a.Cash -= d.ResetPrice;
-            use.Until = DateTime.UtcNow;
+            use.Until = Clock.Now;
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             s.Send(EINTERCLIENT.IC_ResultSkipIndividualEXPTraining, o =>

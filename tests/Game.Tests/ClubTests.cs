@@ -61,7 +61,7 @@ namespace Game.Tests
                 Assert.Equal(3, Account(s).Club.TicketPrices[0]);
 
                 // The contract runs out: the next visit's check ends it on the server and the sponsor's place is free.
-                lock (s.Server.Sync) Account(s).Club.Sponsors[0].End = System.DateTime.UtcNow.AddMinutes(-1);
+                lock (s.Server.Sync) Account(s).Club.Sponsors[0].End = GameServer.Clock.Now.AddMinutes(-1);
                 s.StartClient();
                 s.LogIn();
                 Go(s, "Finance");
@@ -145,7 +145,7 @@ namespace Game.Tests
                 // The club has every support facility at level 1 and the fitness center at 2 (its level 1 gives none).
                 lock (s.Server.Sync)
                     foreach (int id in new[] { 2011, 2021, 2022, 2031, 2041, 2051, 2061 })
-                        Account(s).Club.Facilities[id] = System.DateTime.UtcNow.AddDays(-1);
+                        Account(s).Club.Facilities[id] = GameServer.Clock.Now.AddDays(-1);
                 s.StartClient();
                 s.LogIn();
                 Go(s, "Facility");

@@ -21,7 +21,7 @@ namespace Game.Tests
         {
             // The season began 10 days and 2.4 hours ago: the cup quarter-finals (days 8-9) and the
             // champions groups (days 0-5) are played, league round 10 too; the semi-finals are drawn.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-872640"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-872640"))
             {
                 int before = s.Requests("CI_LeagueInfo");
                 Users.PvpInfo.UpdatePvPSchedule(0);
@@ -67,8 +67,7 @@ namespace Game.Tests
                 Assert.Contains(semis, p => p.SequenceEqual(new[] { Csn(b[0]), Csn(a[1]) }.OrderBy(x => x)));
 
                 // The next match is the club's earliest not yet over, whatever its competition.
-                var now = DateTime.UtcNow;
-                var times = new List<(DateTime, Constant.LEAGUE_TYPE)>();
+                                var times = new List<(DateTime, Constant.LEAGUE_TYPE)>();
                 int me = league.UserIndex;
                 times.AddRange(league.Fixtures.Where(f => !f.Finished && (f.Home == me || f.Away == me)).Select(f => (league.KickOff(f), Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)));
                 foreach (var c in new[] { league.Cup, league.Champions })
@@ -91,12 +90,12 @@ namespace Game.Tests
         [Fact]
         public void ACupMatchKickingOffIsWatchedLiveToTheResultTheServerKeeps()
         {
-            // Day 8 of the season: the cup quarter-final's first leg kicks off now.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=6", "--league-start-seconds=-712800"))
+            // Day 8 of the season at 03:00: the cup quarter-final's first leg kicks off now, the league's round 8 was yesterday evening.
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(3), "--match-seconds=6", "--league-start-seconds=-712800"))
             {
                 MatchTests.RefreshSchedule(s);
                 var cup = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League.Cup;
-                cup.Dates[8] = DateTime.UtcNow.AddSeconds(-1);
+                cup.Dates[8] = Clock.Now.AddSeconds(-1);
                 MatchTests.RefreshSchedule(s);
                 Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Users.PvpInfo.GetNextMatch().nLeagueType);
                 MatchTests.TouchFirstMatch(s);

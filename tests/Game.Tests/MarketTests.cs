@@ -198,8 +198,8 @@ namespace Game.Tests
                     listings[0].Bids[9999] = 6000;
                     listings[0].TopBidderCsn = 9999;
                     listings[0].CurPrice = 6000;
-                    listings[0].Expire = DateTime.UtcNow.AddDays(-24);
-                    listings[1].Expire = DateTime.UtcNow.AddMinutes(-1);
+                    listings[0].Expire = GameServer.Clock.Now.AddDays(-24);
+                    listings[1].Expire = GameServer.Clock.Now.AddMinutes(-1);
                 }
                 s.StartClient();
                 s.LogIn();

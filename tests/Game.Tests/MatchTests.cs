@@ -37,7 +37,7 @@ namespace Game.Tests
         [Fact]
         public void TheScheduleListsTheClubsRoundsWithTodaysLiveMatchFirst()
         {
-            using (var s = GameSession.InMain("Harbour", "Ann"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12)))
             {
                 RefreshSchedule(s);
                 var pvp = Users.PvpInfo;
@@ -75,7 +75,7 @@ namespace Game.Tests
         [Fact]
         public void WatchingTheLiveMatchReplaysTheServersStreamToTheResultAndReward()
         {
-            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=4"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=4"))
             {
                 RefreshSchedule(s);
                 uint exp = Users.UserInfo.Exp;
@@ -112,7 +112,7 @@ namespace Game.Tests
         [Fact]
         public void AFullSkipJumpsToFullTimeAndLeavingGoesBackToMain()
         {
-            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=600"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
             {
                 RefreshSchedule(s);
                 // The club has the one cash a full skip costs.
@@ -160,7 +160,7 @@ namespace Game.Tests
         public void APlayedMatchsRecordOpensFromTheSchedule()
         {
             // The league's first round kicked off ten minutes before the club joined.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-600"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600"))
             {
                 RefreshSchedule(s);
                 var played = Users.PvpInfo.m_lAllLeague[0];
@@ -186,7 +186,7 @@ namespace Game.Tests
         public void ASeasonPlayedOutShowsTheClubsPrizeOnMain()
         {
             // The league's season began 20 days before the club joined: its 2(n-1) rounds are all played.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-1728000"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-1728000"))
             {
                 var main = (MoSeasonResultPopupMgr)UnityEngine.Object.FindObjectOfType(typeof(MoSeasonResultPopupMgr));
                 s.RunUntil(() => main.GetComponentsInChildren<MoSeasonResultPopup>().Length > 0, 5, "season result popup");
@@ -209,7 +209,7 @@ namespace Game.Tests
         public void AFriendlyMatchAskedAndTakenJoinsTheScheduleUpToTheDailyCount()
         {
             // The league's first round is long over, so the next match is the friendly asked for now.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-600", "--match-seconds=3"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600", "--match-seconds=3"))
             {
                 // Alder's invite, taken on the friend screen, makes them friends.
                 int alder = (int)s.Server.Accounts.All.First(a => a.ManagerName == "Alder").Csn;

@@ -26,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void AnEndedSeasonGivesTheLeagueNoticesItsTrophyAndItsHistoryLine()
         {
-            using (var s = GameSession.InMain("Harbour", "Ann"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12)))
             {
                 // The club's squad made far stronger, the season moved 20 days back: on the next login all its rounds are played.
                 var club = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
@@ -42,7 +42,7 @@ namespace Game.Tests
                 s.RunUntil(() => Users.PvpInfo.IsLeagueMaking(), 5, "league making");
                 var record = club.SeasonRecords.Single();
                 var left = BannerNoticeManager.UniqueInstance.GetCloseConnectTime() - ServerTimer.Now;
-                Assert.InRange((club.League.Start - DateTime.UtcNow - left).TotalSeconds, -5, 5);
+                Assert.InRange((club.League.Start - GameServer.Clock.Now - left).TotalSeconds, -5, 5);
                 var banner = Find<Schedule_UI_Controller>().transform.Find("bannerList_6");
                 s.RunUntil(() => banner.gameObject.activeInHierarchy, 5, "league made banner");
                 s.RunFrames(2);

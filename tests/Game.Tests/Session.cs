@@ -48,6 +48,13 @@ namespace Game.Tests
             return s;
         }
 
+        /// <summary>
+        /// The server's clock setting that puts it at this time of today (UTC): a test that plays a schedule
+        /// sets it, so that what it touches is the same at any hour it runs.
+        /// </summary>
+        public static string ClockAt(int hour, int minute = 0) =>
+            "--clock-offset=" + (DateTime.UtcNow.Date.AddHours(hour).AddMinutes(minute) - DateTime.UtcNow).TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+
         /// <summary>A fresh engine on the same PlayerPrefs and server (the next start of the app), at Login.</summary>
         public void StartClient()
         {

@@ -137,7 +137,7 @@ namespace Game.Tests
 
                 // The server has counted 30 gifts today: it refuses and sends the count back.
                 var me = s.Server.Accounts.All.First(a => a.ManagerName == "Boss");
-                lock (s.Server.Sync) me.Social.Daily[(int)FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY] = new[] { 30, System.DateTime.Now.Day };
+                lock (s.Server.Sync) me.Social.Daily[(int)FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY] = new[] { 30, GameServer.Clock.Now.Day };
                 Row(ui.requestUI, alder).SendMessage("OnYesClicked");
                 s.RunUntil(() => Users.freeDataManager.GetFreeData(FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY)?.m_nArg1 == 30, 5, "count");
                 s.RunFrames(5);
@@ -153,7 +153,7 @@ namespace Game.Tests
                 Assert.Equal(sent, s.Requests("CI_SendGiftToFriend"));
 
                 // A count from another day does not limit today.
-                Assert.Equal(0, GameServer.Social.Today(new GameServer.Account { Social = { Daily = { [(int)FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY] = new[] { 30, System.DateTime.Now.AddDays(-1).Day } } } }, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY));
+                Assert.Equal(0, GameServer.Social.Today(new GameServer.Account { Social = { Daily = { [(int)FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY] = new[] { 30, GameServer.Clock.Now.AddDays(-1).Day } } } }, FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY));
                 Assert.Empty(s.Errors);
             }
         }
@@ -292,7 +292,7 @@ namespace Game.Tests
             {
                 // The stand-in's operator starts a login event (500 points once), opens an event
                 // team training, posts a notice and a roster update; the next login brings them.
-                var now = System.DateTime.UtcNow;
+                var now = GameServer.Clock.Now;
                 int training = 2;
                 s.Server.Events.Add(new GameServer.GameEvent { Srl = 7, Type = TFEvent.TFEventType.TFEvent_Login, Title = "Welcome", Start = now.AddHours(-1), End = now.AddDays(1), Point = 500 });
                 s.Server.Events.Add(new GameServer.GameEvent { Srl = 8, Type = TFEvent.TFEventType.TFEvent_OpenClient, Start = now.AddHours(-1), End = now.AddDays(1),

@@ -305,7 +305,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain())
             {
                 // The operator opens event drill 5 (attack); the next login brings the event.
-                var now = System.DateTime.UtcNow;
+                var now = GameServer.Clock.Now;
                 var open = new GameServer.GameEvent { Srl = 9, Type = TFEvent.TFEventType.TFEvent_OpenClient, Start = now.AddHours(-1), End = now.AddDays(1),
                     Args = new[] { (int)Constant.EventOpenClientScene.TeamTraining, 5, 0, 0, 0, 0 } };
                 s.Server.Events.Add(open);
@@ -319,7 +319,7 @@ namespace Game.Tests
                 Assert.True(GameObject.Find("TeamTraining5").GetComponent<MoTrainingTeamDataSetter>().goEvent.activeSelf);
 
                 // The event ends before the click: the server refuses the drill.
-                open.End = System.DateTime.UtcNow;
+                open.End = GameServer.Clock.Now;
                 uint energy = User.Energy;
                 s.Send("TeamTraining5/trainingBtn", "OnClick");
                 s.RunUntil(() => Find<MoMessageBox>() != null, 5, "refusal");
