@@ -202,7 +202,8 @@ public static class Scenes
                 objects.Add(row[i]);
             foreach (string entry in objects)
             {
-                string[] pathAndTypes = entry.Split('=');
+                int eq = entry.LastIndexOf('=');
+                string[] pathAndTypes = { entry.Substring(0, eq), entry.Substring(eq + 1) };
                 var types = new List<Type>();
                 foreach (string name in pathAndTypes[1].Split(','))
                 {

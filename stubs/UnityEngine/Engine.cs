@@ -1128,9 +1128,12 @@ namespace UnityEngine
             Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
             List<GameObject> roots = new List<GameObject>();
             List<KeyValuePair<GameObject, Type[]>> pending = new List<KeyValuePair<GameObject, Type[]>>();
+            List<KeyValuePair<GameObject, string>> values = new List<KeyValuePair<GameObject, string>>();
             for (int i = 0; i < paths.Length; i++)
             {
-                string[] parts = paths[i].Split('/');
+                // "path{field=value,...}": the serialized values of the object's components.
+                int brace = paths[i].IndexOf('{');
+                string[] parts = (brace < 0 ? paths[i] : paths[i].Substring(0, brace)).Split('/');
                 GameObject parent = null;
                 for (int j = 0; j < parts.Length; j++)
                 {
@@ -1162,12 +1165,53 @@ namespace UnityEngine
                     parent = go;
                 }
                 pending.Add(new KeyValuePair<GameObject, Type[]>(parent, types[i]));
+                if (brace >= 0) values.Add(new KeyValuePair<GameObject, string>(parent, paths[i].Substring(brace + 1).TrimEnd('}')));
             }
             foreach (var p in pending)
                 foreach (Type t in p.Value)
                     if (GetComponentRaw(p.Key, t) == null) AddComponent(p.Key, t, true);
+            foreach (var v in values) SetValues(v.Key, v.Value);
             foreach (GameObject go in roots) go.m_Hold = false;
             foreach (GameObject go in roots) Refresh(go);
+        }
+
+        /// "field=value,...": each value goes to the first component of the object with that serialized field
+        /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2), before the scene wakes.
+        internal static void SetValues(GameObject go, string values)
+        {
+            foreach (string pair in values.Split(','))
+            {
+                int eq = pair.IndexOf('=');
+                string[] names = pair.Substring(0, eq).Trim().Split('.');
+                bool set = false;
+                foreach (Component c in go.m_Components)
+                    if (set = SetValue(c, names, 0, pair.Substring(eq + 1).Trim())) break;
+                if (!set) Debug.LogError("Scene value " + pair + ": no component of " + go.name + " holds it");
+            }
+        }
+
+        static bool SetValue(object target, string[] names, int i, string word)
+        {
+            FieldInfo f = Array.Find(SerializedFields(target.GetType()), x => x.Name == names[i]);
+            if (f == null) return false;
+            object inner = f.GetValue(target);
+            if (i + 1 < names.Length && int.TryParse(names[i + 1], out int k) && inner is System.Collections.IList items)
+            {
+                Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                if (i + 2 == names.Length) { items[k] = ParseValue(word, et); return true; }
+                return SetValue(items[k], names, i + 2, word);
+            }
+            if (i + 1 < names.Length) return inner != null && SetValue(inner, names, i + 1, word);
+            f.SetValue(target, ParseValue(word, f.FieldType));
+            return true;
+        }
+
+        static object ParseValue(string word, Type type)
+        {
+            if (type == typeof(string)) return word;
+            if (type.IsEnum) return Enum.Parse(type, word);
+            if (TryConvert(word, type, out object value)) return value;
+            throw new FormatException("Scene value " + word + " is no " + type.Name);
         }
 
         internal static bool HasScene(string name) => name != null && s_Scenes.ContainsKey(name);

@@ -43,7 +43,8 @@ namespace UnityEngine
         /// Scene table: loading sceneName makes a blank object at each path ("A/B/C", parents made on the way)
         /// holding the components of the same index. A name may carry "|field" parts ("A/Panel|manager"): the
         /// serialized fields of that name in the scene are wired to that object; "!Name" is inactive, "^Name" a
-        /// prefab asset, "~Name" holds only the children the code adds.
+        /// prefab asset, "~Name" holds only the children the code adds. A path may end in "{field=value,...}":
+        /// the serialized values of its components (see Engine.SetValues).
         public static void RegisterScene(string sceneName, string[] objectPaths, Type[][] components)
         {
             string[] paths = (string[])objectPaths.Clone();
