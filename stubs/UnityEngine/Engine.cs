@@ -1240,6 +1240,8 @@ namespace UnityEngine
             s_Loading = true;
             try
             {
+                // What Destroy marked goes before the level loads, as the engine destroys at the end of the frame.
+                ProcessDestroys();
                 Build(name, additive);
             }
             finally

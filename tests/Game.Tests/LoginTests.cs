@@ -159,16 +159,24 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void ALostConnectionShowsItsBoxAndGoesBackToLogin()
+        public void ALostConnectionShowsItsBoxAndLoginLogsInAgain()
         {
             using var s = GameSession.InMain();
             s.Server.Stop();
             s.RunUntil(() => s.MessageBox != null, 10, "connection box");
             Assert.Contains("network connection failure", s.MessageBox.msgLabel.text);
 
-            s.Send("M_MessageBox(Clone)", "OnOkClicked");
-            s.RunUntil(() => s.Scene == "Login", 10, "Login");
-            Assert.Empty(s.Errors);
+            // The server is back: Login logs in again by itself (the device keeps its auto-login) and reaches Main.
+            var again = new GameServer.Server(s.Server.Settings) { Log = s.Server.Log };
+            again.Start();
+            try
+            {
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.RunUntil(() => s.Scene == "Login", 10, "Login");
+                s.WaitForMain();
+                Assert.Empty(s.Errors);
+            }
+            finally { again.Stop(); }
         }
     }
 
