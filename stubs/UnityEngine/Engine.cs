@@ -408,7 +408,7 @@ namespace UnityEngine
             return null;
         }
 
-        internal static Component GetComponentInParent(GameObject go, Type type)
+        internal static Component GetComponentInParent(GameObject go, Type type, bool supply = true)
         {
             if (go == null || go.m_Destroyed) return null;
             for (Transform t = go.m_Transform; t != null; t = t.m_Parent)
@@ -416,7 +416,7 @@ namespace UnityEngine
                 Component c = GetComponentRaw(t.m_GameObject, type);
                 if (c != null) return c;
             }
-            return go.m_Blank && CanSupply(type) ? AddComponent(go, type, true) : null;
+            return supply && go.m_Blank && CanSupply(type) ? AddComponent(go, type, true) : null;
         }
 
         internal static List<Component> GetComponents(GameObject go, Type type)
@@ -614,7 +614,16 @@ namespace UnityEngine
                 if (IsWireable(ft) || ft.IsAbstract && typeof(Component).IsAssignableFrom(ft) && TableMade(go, f.Name) is Transform held
                     && GetComponentRaw(held.m_GameObject, ft) != null)
                 {
-                    if (!IsNullValue(f.GetValue(c)) || Array.IndexOf(chain, ft) >= 0) continue;
+                    if (!IsNullValue(f.GetValue(c))) continue;
+                    // A field of a type already in the chain links back to its owner up the hierarchy (a popup's
+                    // manager): the nearest parent that holds it, never a new blank one.
+                    if (Array.IndexOf(chain, ft) >= 0)
+                    {
+                        Transform p = go.m_Transform.m_Parent;
+                        Component owner = p == null || !typeof(Component).IsAssignableFrom(ft) ? null : GetComponentInParent(p.m_GameObject, ft, false);
+                        if (owner != null) f.SetValue(c, owner);
+                        continue;
+                    }
                     f.SetValue(c, MakeBlank(go, f.Name, ft, depth + 1, chain));
                 }
                 else if (ft.IsArray && ft.GetArrayRank() == 1 && IsWireable(ft.GetElementType()))

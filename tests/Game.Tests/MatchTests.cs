@@ -139,8 +139,6 @@ namespace Game.Tests
                 Assert.Equal((off, (short)place), (change.subs.OutPlayerSrl, change.subs.InPostion));
                 Assert.True(sim.resultNode.IndexOf(change) > screen.displayIterator);
 
-                // The scene links the skip popup to the screen (the blank wiring leaves a link back to its wirer empty).
-                screen.skipPopup.matchManager = screen;
                 s.Send("Match", "OnSkipClicked");
                 s.Send("fullSkip", "OnClick");
                 s.Send("skipPopup", "OnOKBtnClicked");
