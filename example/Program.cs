@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -9,9 +10,15 @@ using UnityEngine;
 /// lines on stdin as the player's touches:
 ///   send OBJECT METHOD [ARG]   sends a message to a named GameObject, as an NGUI button would
 ///                              (\n in ARG is a new line: an input's submit; #N sends the int N,
-///                              as a button whose message carries its int field)
+///                              as a button whose message carries its int field; to a method that
+///                              takes a GameObject, an ARG naming an active object hands on that
+///                              object, as drag and drop or a list's row does); a name with spaces
+///                              goes in double quotes (send "02~South America" OnClick)
+///   key KEY...                 holds these keys (KeyCode names) down for the next frame, together
+///                              (key LeftControl Slash)
 ///   screen                     prints the text and sprite of each active widget
 ///   quit
+/// No frame runs once the game calls Application.Quit.
 /// </summary>
 public static class Program
 {
@@ -34,7 +41,7 @@ public static class Program
         while (!EngineHost.QuitRequested)
         {
             string line;
-            while (lines.TryTake(out line))
+            while (!EngineHost.QuitRequested && lines.TryTake(out line))
             {
                 if (!Touch(line))
                     return 0;
@@ -49,40 +56,76 @@ public static class Program
     /// <summary>Carries out one typed line; false on quit.</summary>
     public static bool Touch(string line)
     {
-        string[] words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0)
-            return true;
-        switch (words[0])
+        string rest = line.Trim();
+        switch (Word(ref rest))
         {
+            case "":
+                return true;
             case "quit":
                 return false;
             case "screen":
                 Console.WriteLine(ShowScreen());
                 return true;
+            case "key":
+                foreach (string name in rest.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (Enum.TryParse(name, true, out KeyCode key))
+                        EngineHost.PressKey(key);
+                    else
+                        Console.WriteLine("no key named " + name);
+                }
+                return true;
             case "send":
-                if (words.Length < 3)
+                string name1 = Word(ref rest), method = Word(ref rest);
+                if (method.Length == 0)
                 {
                     Console.WriteLine("usage: send OBJECT METHOD [ARG]");
                     return true;
                 }
-                GameObject target = GameObject.Find(words[1]);
+                GameObject target = GameObject.Find(name1);
                 if (target == null)
                 {
-                    Console.WriteLine("no active object named " + words[1]);
+                    Console.WriteLine("no active object named " + name1);
                     return true;
                 }
+                string arg = rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
+                GameObject named = arg.Length > 0 && TakesObject(target, method) ? GameObject.Find(arg) : null;
                 int number;
-                if (words.Length > 3 && words[3].StartsWith("#") && int.TryParse(words[3].Substring(1), out number))
-                    target.SendMessage(words[2], number, SendMessageOptions.DontRequireReceiver);
-                else if (words.Length > 3)
-                    target.SendMessage(words[2], words[3].Replace("\\n", "\n"), SendMessageOptions.DontRequireReceiver);
+                if (named != null)
+                    target.SendMessage(method, named, SendMessageOptions.DontRequireReceiver);
+                else if (arg.StartsWith("#") && int.TryParse(arg.Substring(1), out number))
+                    target.SendMessage(method, number, SendMessageOptions.DontRequireReceiver);
+                else if (arg.Length > 0)
+                    target.SendMessage(method, arg.Replace("\\n", "\n"), SendMessageOptions.DontRequireReceiver);
                 else
-                    target.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
                 return true;
             default:
-                Console.WriteLine("commands: send OBJECT METHOD [ARG] | screen | quit");
+                Console.WriteLine("commands: send OBJECT METHOD [ARG] | key KEY... | screen | quit");
                 return true;
         }
+    }
+
+    /// <summary>Takes the next word off the line; a word in double quotes may hold spaces.</summary>
+    static string Word(ref string rest)
+    {
+        int end = rest.StartsWith("\"") ? rest.IndexOf('"', 1) : rest.IndexOf(' ');
+        if (end < 0)
+            end = rest.Length;
+        string word = rest.StartsWith("\"") ? rest.Substring(1, Math.Max(end - 1, 0)) : rest.Substring(0, end);
+        rest = rest.Substring(Math.Min(end + 1, rest.Length)).TrimStart();
+        return word;
+    }
+
+    /// <summary>True when a component of the object has a method of that name taking a GameObject.</summary>
+    static bool TakesObject(GameObject target, string method)
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (MonoBehaviour c in target.GetComponents<MonoBehaviour>())
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+                if (t.GetMethods(all).Any(m => m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject)))
+                    return true;
+        return false;
     }
 
     /// <summary>The text of each active label and the sprite of each active sprite, by object path.</summary>

@@ -1,4 +1,5 @@
-// Stand-in of NGUI's UISlider: keeps the value (stepped by numberOfSteps), sizes the foreground and reports changes.
+// Stand-in of NGUI's UISlider: keeps the value (stepped by numberOfSteps), sizes the foreground and reports changes;
+// the arrow keys along its direction move it a step (send SLIDER OnKey RightArrow).
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
@@ -175,6 +176,19 @@ public class UISlider : MonoBehaviour
 			if (onValueChange != null) onValueChange(nextStep);
 			current = null;
 		}
+	}
+
+	/// <summary>
+	/// A key sent to the selected slider: the arrows along its direction move it one step (an eighth without steps).
+	/// </summary>
+
+	void OnKey (KeyCode key)
+	{
+		float step = (numberOfSteps > 1) ? 1f / (numberOfSteps - 1) : 0.125f;
+		KeyCode less = (direction == Direction.Horizontal) ? KeyCode.LeftArrow : KeyCode.DownArrow;
+		KeyCode more = (direction == Direction.Horizontal) ? KeyCode.RightArrow : KeyCode.UpArrow;
+		if (key == less) Set(sliderValue - step, false);
+		else if (key == more) Set(sliderValue + step, false);
 	}
 
 	/// <summary>

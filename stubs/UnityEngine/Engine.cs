@@ -1320,6 +1320,8 @@ namespace UnityEngine
         internal static void Step()
         {
             if (s_InFrame) throw new InvalidOperationException("EngineHost.Step called from inside a frame.");
+            // The player has quit: no further frame runs.
+            if (EngineHost.QuitRequested) return;
             s_MainThreadId = Environment.CurrentManagedThreadId;
             if (EngineHost.RealTime)
             {

@@ -58,7 +58,7 @@ namespace UnityEngine
         /// Same as Application.LoadLevel (at once between frames, at the end of the frame inside one).
         public static void LoadScene(string name) => Application.LoadLevel(name);
 
-        /// Runs one frame.
+        /// Runs one frame (none once Application.Quit was called).
         public static void Step() => Engine.Step();
 
         public static void RunFrames(int n)

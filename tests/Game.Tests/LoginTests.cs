@@ -88,6 +88,8 @@ namespace Game.Tests
             s.Send("M_MessageBox(Clone)", "OnOkClicked");
             Assert.True(EngineHost.QuitRequested);
             Assert.Equal(0, s.Requests("CI_AccountLogin"));
+            // No frame runs after the quit (the sound manager let go of its sources on quitting).
+            Assert.Empty(s.Errors);
         }
 
         [Fact]

@@ -31,12 +31,12 @@ namespace Game.Tests
             s.RunFrames(5);
         }
 
-        /// <summary>Moves an order's slider to a level (1-based), as the player's drag does.</summary>
+        /// <summary>Moves an order's slider to a level (1-based) by its arrow keys: all the way left, then right.</summary>
         static void Slide(GameSession s, int kind, int level)
         {
-            var select = GameObject.Find("_OderSlectComponentS_" + (kind - 1)).GetComponent<MoOrderSelectView>();
-            GameObject.Find("_OderSlectComponentS_" + (kind - 1) + "/_Slider").GetComponent<UISlider>().sliderValue = (level - 1) / (float)(select._OrderCount - 1);
-            s.RunFrames(2);
+            string slider = "_OderSlectComponentS_" + (kind - 1) + "/_Slider";
+            for (int i = GameObject.Find(slider).GetComponent<UISlider>().numberOfSteps; i > 0; i--) s.Send(slider, "OnKey", KeyCode.LeftArrow);
+            for (int i = 1; i < level; i++) s.Send(slider, "OnKey", KeyCode.RightArrow);
         }
 
         /// <summary>The piece at a place of the pitch (the view keeps one per place).</summary>
