@@ -55,7 +55,7 @@ namespace UnityEngine
         /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components.
         public static void RegisterPrefab(string path, params Type[] components) => Resources.s_Prefabs[path] = (Type[])components.Clone();
 
-        /// Same as Application.LoadLevel (at once between frames, at the end of the frame inside one).
+        /// Same as Application.LoadLevel (at once between frames, after what Destroy marked; at the end of the frame inside one).
         public static void LoadScene(string name) => Application.LoadLevel(name);
 
         /// Runs one frame (none once Application.Quit was called).
