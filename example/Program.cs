@@ -12,7 +12,8 @@ using UnityEngine;
 ///                              (\n in ARG is a new line: an input's submit; #N sends the int N,
 ///                              as a button whose message carries its int field; to a method that
 ///                              takes a GameObject, an ARG naming an active object hands on that
-///                              object, as drag and drop or a list's row does); a name with spaces
+///                              object, as drag and drop or a list's row does, and no ARG the
+///                              target itself, as its button would); a name with spaces
 ///                              goes in double quotes (send "02~South America" OnClick)
 ///   key KEY...                 holds these keys (KeyCode names) down for the next frame, together
 ///                              (key LeftControl Slash)
@@ -89,9 +90,13 @@ public static class Program
                     return true;
                 }
                 string arg = rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
-                GameObject named = arg.Length > 0 && TakesObject(target, method) ? GameObject.Find(arg) : null;
+                // A method that takes a GameObject gets the one ARG names, or without ARG the target itself (as its button would).
+                bool takesObject = TakesObject(target, method);
+                GameObject named = !takesObject ? null : arg.Length > 0 ? GameObject.Find(arg) : target;
                 int number;
-                if (named != null)
+                if (takesObject && named == null)
+                    Console.WriteLine("no active object named " + arg);
+                else if (named != null)
                     target.SendMessage(method, named, SendMessageOptions.DontRequireReceiver);
                 else if (arg.StartsWith("#") && int.TryParse(arg.Substring(1), out number))
                     target.SendMessage(method, number, SendMessageOptions.DontRequireReceiver);
