@@ -12,11 +12,10 @@ namespace Game.Tests
     {
         static UserInfo User => UserManager.UniqueInstance.UserInfo;
 
-        /// <summary>Leaves Main for a scene as the main menu's buttons do.</summary>
+        /// <summary>The main menu's button for a scene.</summary>
         static void Go(GameSession s, string scene)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation(scene);
-            s.RunUntil(() => s.Scene == scene, 10, scene);
+            s.Go(scene);
             s.RunFrames(20);
         }
 
@@ -51,9 +50,12 @@ namespace Game.Tests
                 Assert.Equal("3", ticket.labelCurPrice.text);
                 Assert.True(ticket.btnOK.gameObject.activeSelf);
 
-                // Leaving with the unsaved price asks first; yes saves it (the server echoes the next scene) and goes on.
-                UtilObject.UniqueInstance.CheckChangeInformation("Main");
-                s.RunFrames(2);
+                // Leaving: the back button closes the day quest popup that Finance showed; then, with the unsaved price,
+                // it asks first; yes saves it (the server echoes the next scene) and goes on.
+                Assert.NotNull(Find<MoFinanceUIDayQuestPopup>());
+                s.Send("btnBack", "OnClick");
+                Assert.Null(Find<MoFinanceUIDayQuestPopup>());
+                s.Send("btnBack", "OnClick");
                 Assert.Equal("Finance", s.Scene);
                 Find<MoMessageBox>().SendMessage("OnOkClicked");
                 s.RunUntil(() => s.Scene == "Main", 10, "Main");
@@ -129,11 +131,10 @@ namespace Game.Tests
             s.RunFrames(2);
         }
 
-        /// <summary>Picks row n of an open drop-down list (the list springs to it at the prefab's strength; a blank one has none).</summary>
+        /// <summary>Picks row n of an open drop-down list (the list springs to it at the scene's strength).</summary>
         static void Pick(GameSession s, MoDropDownList list, int n)
         {
             list.transform.Find("listGroup/grid/" + n).SendMessage("OnClick");
-            list.transform.Find("listGroup").GetComponent<SpringPanel>().strength = 20f;
             s.RunFrames(30);
         }
 
@@ -351,10 +352,10 @@ namespace Game.Tests
             using (var s = GameSession.InMain())
             {
                 var options = UserManager.UniqueInstance.optionManager;
-                // The main menu's option button puts the popup (its prefab's script) under the anchor.
-                var popup = new GameObject("OptionPopup").AddComponent<MoOptionPopup>();
-                popup.transform.parent = GameObject.Find("Anchor").transform;
-                s.RunFrames(2);
+                // The main menu's option button puts the popup under the anchor.
+                s.Send("btnMenu", "OnClick");
+                s.Send("btn_option", "OnClick");
+                var popup = Find<MoOptionPopup>();
 
                 popup.SendMessage("OnSliderChangeBGM", 0.3f);
                 Assert.Equal(30, options.GetOption(option.E_TYPE.BGM));
@@ -378,9 +379,8 @@ namespace Game.Tests
                 Assert.Equal((int)StringTable.eLanguage.Arabic, Account(s).Options[(int)option.E_TYPE.LANGUAGE]);
 
                 // The coupon page closes: the server is asked, and the stand-in's page redeemed nothing.
-                popup = new GameObject("OptionPopup").AddComponent<MoOptionPopup>();
-                popup.transform.parent = GameObject.Find("Anchor").transform;
-                s.RunFrames(2);
+                s.Send("btn_option", "OnClick");
+                popup = Find<MoOptionPopup>();
                 popup.SendMessage("OnCouponResult");
                 s.RunUntil(() => s.Requests("CI_CheckRedeem") == 1, 5, "redeem check");
 

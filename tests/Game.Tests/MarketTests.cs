@@ -17,33 +17,19 @@ namespace Game.Tests
 
         static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 
-        /// <summary>Leaves Main for a scene as the main menu's buttons do.</summary>
+        /// <summary>The main menu's button for a scene.</summary>
         static void Go(GameSession s, string scene)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation(scene);
-            s.RunUntil(() => s.Scene == scene, 10, scene);
+            s.Go(scene);
             s.RunFrames(10);
         }
 
-        /// <summary>
-        /// The Trade screen, with the trade page's views set to the trade market as its scene holds
-        /// them (the scene table carries no field values; the page wakes when picked).
-        /// </summary>
-        static void GoTrade(GameSession s)
-        {
-            Go(s, "Trade");
-            var trade = Find<MoTradeUIController>().goMenuList[1];
-            foreach (var view in trade.GetComponentsInChildren<MoMarketBid>(true)) view.marketType = market.E_TYPE.TRADE;
-            foreach (var list in trade.GetComponentsInChildren<MarketCommonList>(true)) list.marketType = market.E_TYPE.TRADE;
-        }
-
-        /// <summary>Trade's page of the picker's entry (1 auction, 2 trade, 3 scouting), as its item's click does.</summary>
+        /// <summary>Trade's page of the picker's entry (1 auction, 2 trade, 3 scouting), touched.</summary>
         static GameObject Page(GameSession s, int entry)
         {
-            var trade = Find<MoTradeUIController>();
-            trade.selectMenuPopup.OnMenuBgClicked((MobileSubMenu)entry);
-            s.RunFrames(5);
-            return trade.goMenuList[entry - 1];
+            s.Send(new[] { "menuAuction", "menuTrade", "menuScout" }[entry - 1], "OnClick");
+            s.RunFrames(3);
+            return Find<MoTradeUIController>().goMenuList[entry - 1];
         }
 
         /// <summary>The rows of a list (its children named by number), each with its component.</summary>
@@ -76,8 +62,7 @@ namespace Game.Tests
                 foreach (var dropdown in filter.GetComponentsInChildren<MoDropDownList>(true))
                 {
                     dropdown.transform.Find("listGroup/grid").GetChild(1).SendMessage("OnClick");
-                    dropdown.EndSelect();   // where the focus spring settles (the scene's spring strength is not held)
-                    s.RunFrames(2);
+                    s.RunFrames(30);
                 }
                 filter.SendMessage("OnClickApply");
                 s.RunFrames(3);
@@ -104,7 +89,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=100"))
             {
-                GoTrade(s);
+                Go(s, "Trade");
                 var page = Page(s, 1);
                 var offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 1, 5, "auction offers");
@@ -133,7 +118,7 @@ namespace Game.Tests
 
                 // The trade market: buy at the price, then take the player into the squad.
                 Go(s, "Main");
-                GoTrade(s);
+                Go(s, "Trade");
                 page = Page(s, 2);
                 offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 0, 5, "trade offers");
@@ -150,7 +135,7 @@ namespace Game.Tests
 
                 // My bids list it with the take button (the list is built on entering the page).
                 Go(s, "Main");
-                GoTrade(s);
+                Go(s, "Trade");
                 page = Page(s, 2);
                 var mine = Rows<MoMarketMyAuctionBuyPlayer>(page.GetComponentInChildren<MoMarketMyAuctionBuyPlayerList>());
                 Assert.Single(mine);
@@ -259,7 +244,7 @@ namespace Game.Tests
                 // Take one scouted player for his scout cash and contract (back to the picker and
                 // in again: the list shows at once, without the reveal).
                 var scouted = page.GetComponentInChildren<MoScoutPlayerUIController>();
-                Find<MoMainbarSetter>().backButtonListener.onClick(null);
+                s.Send("btnBack", "OnClick");
                 page = Page(s, 3);
                 Assert.Equal(table.bScoutPlayerCount, Rows<MoScoutPlayer>(scouted.gridHelper).Length);
                 var row = Rows<MoScoutPlayer>(scouted.gridHelper)[0];
@@ -294,9 +279,6 @@ namespace Game.Tests
                 // The academy's buy popup (a youth popup in its scene): the price all in points.
                 row.OnOpenBuyPopup();
                 var popup = Find<TradeScout_BuyPopupSetter>();
-                typeof(TradeScout_BuyPopupSetter).GetField("popupType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .SetValue(popup, TradeScout_BuyPopupSetter.BUY_POPUP_TYPE.YOUTH);
-                popup.UpdateUI(candidate, false, false);
                 long price = (long)candidate.GetScoutCash() * 2375 + candidate.GetContractPrice(Constant.CONTRACT_TYPE.CONTRACT_TYPE_30, out _, out _, out _);
                 Assert.Equal(price.ToString("N0"), popup.labelContract30Days.text);
                 uint money = User.Point;

@@ -213,14 +213,17 @@ namespace Game.Tests
             {
                 // Alder's invite, taken on the friend screen, makes them friends.
                 int alder = (int)s.Server.Accounts.All.First(a => a.ManagerName == "Alder").Csn;
-                UtilObject.UniqueInstance.CheckChangeInformation("Friend");
-                s.RunUntil(() => s.Scene == "Friend", 10, "Friend");
+                s.Go("Friend");
                 s.RunFrames(20);
                 var friends = (MoFriendUIController)UnityEngine.Object.FindObjectOfType(typeof(MoFriendUIController));
                 friends.standbyUI.GetComponentsInChildren<MoFriendListItem>(true).First(x => x.gameObject.activeInHierarchy && x.FriendCSN == alder).SendMessage("OnYesClicked");
                 s.RunUntil(() => Users.FindMyFriendList(alder), 5, "Alder a friend");
 
-                UtilObject.UniqueInstance.CheckChangeInformation("FriendlyMatch");
+                // Main's schedule button, the full schedule's friendly match button.
+                s.Go("Main");
+                s.Send("btnSchedule", "OnClick");
+                s.RunUntil(() => s.Scene == "PvP", 10, "PvP");
+                s.Send("buttonFriendlyMatch", "OnClick");
                 s.RunUntil(() => s.Scene == "FriendlyMatch", 10, "FriendlyMatch");
                 s.RunFrames(20);
                 var ui = (MoFriendlyMatchUIController)UnityEngine.Object.FindObjectOfType(typeof(MoFriendlyMatchUIController));
@@ -247,11 +250,12 @@ namespace Game.Tests
                 s.Send("FriendlyMatch", "OnOkClicked");
                 Assert.Equal(asked, s.Requests("CI_RequestFriendlyMatch"));
 
-                // The first one is on: watched as a schedule row opens a live match, it is played out between the two squads.
+                // The first one is on: watched from Main's next-match banner, it is played out between the two squads.
                 var first = Users.PvpInfo.GetNextMatch();
                 Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, first.nLeagueType);
-                Users.PveInfo.State = StateStageSelect.STATE_NONE;
-                Util.LoadLevel("Match");
+                s.Send("btnBack", "OnClick");
+                s.RunUntil(() => s.Scene == "Main" && GameObject.Find("btnWatchMatch") != null, 10, "next-match banner");
+                s.Send("btnWatchMatch", "OnClick");
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.recordInfo.nLeagueID == (int)first.nLeagueID, 15, "friendly played");
                 var played = Club(s).League.Friendlies.Single(m => m.Id == first.nLeagueID);
                 Assert.True(played.Finished);
@@ -265,8 +269,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=3"))
             {
                 uint energy = Users.UserInfo.Energy;
-                UtilObject.UniqueInstance.CheckChangeInformation("Tour");
-                s.RunUntil(() => s.Scene == "Tour", 10, "Tour");
+                s.Go("Tour");
                 s.RunFrames(10);
                 // Continent 1, its country 1, city 101 (stage 101: preset team 501, 5 energy); with no
                 // friends to lend a star the match starts at once.
@@ -325,8 +328,7 @@ namespace Game.Tests
                 int code = (int)GameData.CodeOf(40001);
                 me.Items.TryGetValue(code, out int items);
 
-                UtilObject.UniqueInstance.CheckChangeInformation("Tour");
-                s.RunUntil(() => s.Scene == "Tour", 10, "Tour");
+                s.Go("Tour");
                 s.RunFrames(10);
                 s.Send("Tour", "OnSelectContinent", 1);
                 s.Send("Tour", "OnSelectCountry", 1);

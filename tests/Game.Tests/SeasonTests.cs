@@ -16,8 +16,7 @@ namespace Game.Tests
 
         static void Go(GameSession s, string scene)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation(scene);
-            s.RunUntil(() => s.Scene == scene, 10, scene);
+            s.Go(scene);
             s.RunFrames(20);
         }
 
@@ -59,8 +58,8 @@ namespace Game.Tests
                 Assert.Equal(record.Rank, trophy.bRanking);
                 Assert.Equal(record.Win * 3 + record.Draw, trophy.nPoint);
                 Go(s, "Achievement");
-                MoAchievementManager.instance.SendMessage("_GoSubMenu", MobileSubMenu._TrainingTeam);
-                s.RunFrames(5);
+                s.Send("menuTrophy", "OnClick");
+                s.RunFrames(3);
                 var item = Find<MoTrophyItem>();
                 Assert.Equal(record.Year.ToString(), item.labelYear.text);
                 Assert.Equal("trophy_no." + record.Rank, item.spriteGrade.spriteName);

@@ -108,6 +108,22 @@ namespace Game.Tests
             RunFrames(2);
         }
 
+        // The main menu's button for each screen (named as tfdata/tutorial names them; the tour's, the gift box).
+        static readonly Dictionary<string, string> menuButtons = new Dictionary<string, string>
+        {
+            ["Club"] = "btn_club", ["TeamManage"] = "btn_squad", ["Training"] = "btn_training", ["Tour"] = "btn_tour", ["Trade"] = "btn_trade",
+            ["Shop"] = "btn_shop", ["Finance"] = "btn_finance", ["Facility"] = "btn_facility", ["Friend"] = "btn_friend", ["News"] = "btn_news",
+            ["Achievement"] = "btn_achievement", ["Prize"] = "btn_prize", ["Main"] = "btn_main", ["Gift"] = "btn_gift",
+        };
+
+        /// <summary>From a screen with the main bar, as a player goes: the menu button, the menu's button for the scene, until it is loaded.</summary>
+        public void Go(string scene)
+        {
+            Send("btnMenu", "OnClick");
+            Send(menuButtons[scene], "OnClick");
+            RunUntil(() => Scene == scene, 10, scene);
+        }
+
         /// <summary>Types into the UIInput on the named object and submits it.</summary>
         public void Type(string objectName, string text)
         {

@@ -13,11 +13,10 @@ namespace Game.Tests
     {
         static UserManager Users => UserManager.UniqueInstance;
 
-        /// <summary>Leaves Main for a scene as the main menu's buttons do.</summary>
+        /// <summary>The main menu's button for a scene.</summary>
         static void Go(GameSession s, string scene)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation(scene);
-            s.RunUntil(() => s.Scene == scene, 10, scene);
+            s.Go(scene);
             s.RunFrames(20);
         }
 
@@ -202,8 +201,8 @@ namespace Game.Tests
 
                 // The achievement list, its row's reward button, the popup's take button.
                 Go(s, "Achievement");
-                MoAchievementManager.instance.SendMessage("_GoSubMenu", MobileSubMenu._TrainingIndividual);
-                s.RunFrames(5);
+                s.Send("menuAchievement", "OnClick");
+                s.RunFrames(3);
                 var row = Object.FindObjectsOfType(typeof(MoAchievementItem)).Cast<MoAchievementItem>().First(x => x.pInfo != null && x.pInfo.nID == 3001);
                 uint points = Users.UserInfo.Point;
                 int packs = Users.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK);
@@ -336,8 +335,8 @@ namespace Game.Tests
 
                 // Ranking, league standings: one row a club, ranked from 1.
                 Go(s, "Prize");
-                MoRankingManager.instance.SendMessage("LoadSubMenu", MobileSubMenu._RankingLeague);
-                s.RunFrames(3);
+                s.Send("menuLeague", "OnClick");
+                s.RunFrames(1);
                 var rows = Object.FindObjectsOfType(typeof(MoLeagueStandingsItem)).Cast<MoLeagueStandingsItem>().Where(x => x.name.StartsWith("Item_")).ToList();
                 Assert.Equal(clubs, rows.Count);
                 Assert.Contains(rows, r => r.TeamNameLabel.text == "TestClub");

@@ -19,14 +19,13 @@ namespace Game.Tests
 
         static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
 
-        /// <summary>Main's team button, then the sub menu's formation entry and a tab of it (the pitch first).</summary>
+        /// <summary>The menu's team button, then the sub menu's formation entry and a tab of it (the pitch first).</summary>
         static void OpenPitch(GameSession s, string tab = "Default")
         {
-            UtilObject.UniqueInstance.CheckChangeInformation("TeamManage");
-            s.RunUntil(() => s.Scene == "TeamManage", 10, "TeamManage");
+            s.Go("TeamManage");
             s.RunFrames(5);
-            Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingIndividual);
-            s.RunFrames(3);
+            s.Send("menuFormation", "OnClick");
+            s.RunFrames(1);
             s.Send("Tabs/" + tab, "OnClick");
             s.RunFrames(5);
         }
@@ -198,9 +197,9 @@ namespace Game.Tests
                 Assert.Equal(1, club.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Tendency);
 
                 // Back to the team menu, then the player list: his shirt number reels.
-                s.Send("backButtonListener", "OnClick");
-                Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingTeam);
-                s.RunFrames(3);
+                s.Send("btnBack", "OnClick");
+                s.Send("menuPlayerList", "OnClick");
+                s.RunFrames(1);
                 s.Send("Tabs/List0", "OnClick");
                 s.RunFrames(5);
                 var row = FirstRow();
@@ -245,14 +244,13 @@ namespace Game.Tests
             s.LogIn();
         }
 
-        /// <summary>Main's team button, the sub menu's player list and its first column page.</summary>
+        /// <summary>The menu's team button, the sub menu's player list and its first column page.</summary>
         static void OpenList(GameSession s)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation("TeamManage");
-            s.RunUntil(() => s.Scene == "TeamManage", 10, "TeamManage");
+            s.Go("TeamManage");
             s.RunFrames(5);
-            Find<MoSubMenuPopup>().SendMessage("OnMenuBgClicked", MobileSubMenu._TrainingTeam);
-            s.RunFrames(3);
+            s.Send("menuPlayerList", "OnClick");
+            s.RunFrames(1);
             s.Send("Tabs/List0", "OnClick");
             s.RunFrames(5);
         }

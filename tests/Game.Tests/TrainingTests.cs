@@ -15,17 +15,16 @@ namespace Game.Tests
 
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
 
-        /// <summary>Main's training button, then the sub menu's entry.</summary>
-        static MoTrainingManager Open(GameSession s, MobileSubMenu entry)
+        /// <summary>The menu's training button, then the sub menu's entry (menuTeamTraining, menuIndividualTraining, menuExpTraining).</summary>
+        static MoTrainingManager Open(GameSession s, string entry)
         {
-            UtilObject.UniqueInstance.CheckChangeInformation("Training");
-            s.RunUntil(() => s.Scene == "Training", 10, "Training");
+            s.Go("Training");
             s.RunFrames(5);
             var manager = Find<MoTrainingManager>();
             KindButtons(manager.teamUIController.mainTypeCtrler.mainTypeList);
             KindButtons(manager.individualUIController.mainTypeCtrler.mainTypeList);
-            manager.popup.SendMessage("OnMenuBgClicked", entry);
-            s.RunFrames(5);
+            s.Send(entry, "OnClick");
+            s.RunFrames(3);
             return manager;
         }
 
@@ -40,7 +39,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain())
             {
-                var manager = Open(s, MobileSubMenu._TrainingTeam);
+                var manager = Open(s, "menuTeamTraining");
                 var kinds = manager.teamUIController.mainTypeCtrler.mainTypeList;
                 kinds[0].SendMessage("OnClick");
                 s.RunFrames(3);
@@ -92,7 +91,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=5", "--start-energy=20"))
             {
-                var manager = Open(s, MobileSubMenu._TrainingTeam);
+                var manager = Open(s, "menuTeamTraining");
                 var kind = manager.teamUIController.mainTypeCtrler.mainTypeList[0];
                 Train(s, manager, kind, "TeamTraining1");
                 Assert.True(kind.HasCooltime);
@@ -126,7 +125,7 @@ namespace Game.Tests
                 s.StartClient();
                 s.LogIn();
 
-                var manager = Open(s, MobileSubMenu._TrainingIndividual);
+                var manager = Open(s, "menuIndividualTraining");
                 var ui = manager.individualUIController;
                 var kind = ui.mainTypeCtrler.mainTypeList[0];
                 kind.SendMessage("OnClick");
@@ -169,7 +168,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=22"))
             {
-                var manager = Open(s, MobileSubMenu.TrainingIndividualEXP);
+                var manager = Open(s, "menuExpTraining");
                 Assert.Equal(0, RoomState("ExpTrainingRoom1"));
                 Assert.Equal(2, RoomState("ExpTrainingRoom3"));
 
@@ -208,11 +207,10 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain())
             {
-                UtilObject.UniqueInstance.CheckChangeInformation("Trade");
-                s.RunUntil(() => s.Scene == "Trade", 10, "Trade");
+                s.Go("Trade");
                 s.RunFrames(5);
-                Find<MoTradeUIController>().selectMenuPopup.SendMessage("OnMenuBgClicked", MobileSubMenu._4);
-                s.RunFrames(3);
+                s.Send("menuTradeIn", "OnClick");
+                s.RunFrames(1);
 
                 // The list holds the outfield players, lowest quality first; the three first fill the slots.
                 var rows = new[] { "000", "001", "002" }.Select(n => GameObject.Find(n).GetComponent<MoRecyclePlayer>()).ToList();
@@ -240,8 +238,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain())
             {
-                UtilObject.UniqueInstance.CheckChangeInformation("Shop");
-                s.RunUntil(() => s.Scene == "Shop", 10, "Shop");
+                s.Go("Shop");
                 s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
                 var buy = Find<MoShopUIController>().buyPopup;
                 buy.InitItemInfo(150001);   // the bottle's row in the shop list
@@ -273,8 +270,7 @@ namespace Game.Tests
                 lock (s.Server.Sync) club.Players.Single(p => p.Slot == (int)Position.GK).Exp = new uint[] { 100, 60, 40 };
                 s.StartClient();
                 s.LogIn();
-                UtilObject.UniqueInstance.CheckChangeInformation("Shop");
-                s.RunUntil(() => s.Scene == "Shop", 10, "Shop");
+                s.Go("Shop");
                 s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
                 var buy = Find<MoShopUIController>().buyPopup;
                 buy.InitItemInfo(140001);
@@ -311,7 +307,7 @@ namespace Game.Tests
                 s.Server.Events.Add(open);
                 s.StartClient();
                 s.LogIn();
-                var manager = Open(s, MobileSubMenu._TrainingTeam);
+                var manager = Open(s, "menuTeamTraining");
                 var kind = manager.teamUIController.mainTypeCtrler.mainTypeList[0];
                 Assert.True(kind.goEvent.activeSelf);
                 kind.SendMessage("OnClick");
