@@ -28,6 +28,26 @@ namespace Game.Tests
             Assert.Equal("MyClub", user.StrTeamName);
             Assert.Equal(account.Players.Count, Singleton<UserManager>.UniqueInstance.TeamInfo.GetPlayerCount());
         }
+
+        [Fact]
+        public void ARefusedManagerNameKeepsCreationOnItsFirstStep()
+        {
+            using var s = new GameSession();
+            s.Send("Login", "OnClickGuestLogin");
+            s.RunUntil(() => s.Scene == "CreateUserGuestLogin", 10, "CreateUserGuestLogin");
+            s.RunFrames(3);
+            // Only the names' step shows.
+            Assert.Null(GameObject.Find("2_Panel_SelectPlayer"));
+            s.Type("labelClubName", "MyClub");
+            s.Type("labelManagerName", "Ada Brook");
+            s.Send("Intro", "OnStepSelectAttackerPlayer");
+            Assert.Equal(StringTable.Get(31000), s.MessageBox.msgLabel.text);
+            s.MessageBox.OnOkClicked();
+            s.RunFrames(2);
+            Assert.Null(GameObject.Find("2_Panel_SelectPlayer"));
+            Assert.NotNull(GameObject.Find("labelManagerName"));
+            Assert.Empty(s.Errors);
+        }
     
         [Fact]
         public void ExistingClubLogsInAndTheNextStartLogsInByItself()
