@@ -136,6 +136,7 @@ public static class Scenes
         new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController" }.Concat(createUserPanels).ToArray(),
         new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "1_Panel_InsertTeamName/labelManagerName|labelManagerName=UILabel,UIInput",
             Anchor + "1_Panel_InsertTeamName/nationDropDown|nationDropDown=MoNationDropDownController" }.Concat(createUserPanels).ToArray(),
+        // Main is its own main bar; its schedule's button opens the full schedule.
         new[] { "Main", Anchor + "Main=MoMainMenu,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller",
             Anchor + "EventUI=EventUIController", Anchor + "Main/btnSchedule{sceneName=PvP}=MoGoScene" }.Concat(MainBar(Anchor + "Main"))
             // The league widget's cards (league, cup, champions, tour: the digit in the name), each opening its screen.
