@@ -193,6 +193,15 @@ public static class Scenes
         // The lists' row prefab and "more" row live outside the grids the lists clear.
         yield return Anchor + "Trade/rowPrefab|prefab=Transform";
         yield return Anchor + "Trade/rowMore|goMore=Transform";
+        // The rows of the own bids and own sales lists: each button sends its handler, with itself, to its row.
+        yield return "^MyBuyRow|myBuyList.prefab|getPlayerBtn.target|bidBtn.target|getPointBtn.target=MoMarketMyAuctionBuyPlayer";
+        yield return "^MyBuyRow/getPlayerBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";
+        yield return "^MyBuyRow/auctionPart/bidBtn{functionName=OnBidBtnClicked}=UIImageButton,UIButtonMessage";
+        yield return "^MyBuyRow/auctionPart/getPointBtn{functionName=OnRedeemMoneyBtnClicked}=UIImageButton,UIButtonMessage";
+        yield return "^MySellRow|mySellList.prefab|getPlayerBtn.target|getPointBtn.target|cancelBtn.target=MoMarketMyAuctionSellPlayer";
+        yield return "^MySellRow/getPlayerBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";
+        yield return "^MySellRow/getPointBtn{functionName=OnGetPointBtnClicked}=UIImageButton,UIButtonMessage";
+        yield return "^MySellRow/cancelBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";
         foreach (string row in SubMenu(Anchor + "Trade/selectMenuPopup", "menuAuction=_1", "menuTrade=_2", "menuScout=_3", "menuTradeIn=_4"))
             yield return row;
         for (int i = 0; i < 2; i++)

@@ -13,8 +13,8 @@ public class UIButtonMessage : MonoBehaviour
 		OnDoubleClick,
 	}
 
-	// Not wired by a scene: null means this object.
-	[System.NonSerialized] public GameObject target;
+	// Wired by the scene (a row's button sends to its row); null means this object.
+	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 	public bool includeChildren = false;
