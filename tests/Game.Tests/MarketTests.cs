@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The transfer market, scouting and the youth academy on the server stand-in, from Main through
-    /// the Trade and Facility screens; and the market's rules (the server's and the client's).
+    /// the Trade and Facility screens by the menu and touches; and the market's rules (the server's and the client's).
     /// </summary>
     public class MarketTests
     {
@@ -44,6 +44,15 @@ namespace Game.Tests
         /// <summary>What Util.AddMessageBox(type) shows.</summary>
         static string Message(ErrorCode.E_TYPE type) => StringTable.UniqueInstance.GetString(-(int)type);
 
+        /// <summary>A day later: the server's clock 25 hours on (as --clock-offset on its next start), the app started again.</summary>
+        static void NextDay(GameSession s)
+        {
+            GameServer.Clock.Offset += 25 * 3600;
+            s.StartClient();
+            s.LogIn();
+            Go(s, "Trade");
+        }
+
         [Fact]
         public void SearchFiltersByPositionAndFootThenListsThePlayersOffers()
         {
@@ -54,30 +63,26 @@ namespace Game.Tests
                 var list = page.GetComponentInChildren<MarketSearchPlayerList>();
                 Assert.NotEmpty(Rows<MoMarketSearchPlayer>(list));
 
-                // Position: keepers (item 1), foot: left (item 1); then apply.
-                var filter = page.GetComponentInChildren<MoMarketUIFilterSearchPopup>();
-                filter.SendMessage("OnClickComboBoxPosition");
-                filter.SendMessage("OnClickComboBoxFoot");
-                s.RunFrames(2);
-                foreach (var dropdown in filter.GetComponentsInChildren<MoDropDownList>(true))
+                // Position: centre backs (row 3, away from the centred row), foot: left (row 1); each pick
+                // springs its row to the centre and closes the list; then apply.
+                foreach (var (combo, row) in new[] { ("OnClickComboBoxPosition", 3), ("OnClickComboBoxFoot", 1) })
                 {
-                    dropdown.transform.Find("listGroup/grid").GetChild(1).SendMessage("OnClick");
-                    s.RunFrames(30);
+                    s.Send("filterPopupObject", combo);
+                    s.Send("listGroup/grid/" + row, "OnClick");
+                    s.RunUntil(() => GameObject.Find("listGroup") == null, 5, "row picked");
                 }
-                filter.SendMessage("OnClickApply");
-                s.RunFrames(3);
-                var keepers = Rows<MoMarketSearchPlayer>(list);
-                Assert.NotEmpty(keepers);
-                Assert.All(keepers, r => Assert.Equal("GK", Text(r, "role/_Label")));
-                var leftKeepers = TFPermanentData.UniqueInstance.m_mPlayer.Values.Count(p => p.GetPreferPosition() == Position.GK && p.GetFoot() == Foot.LEFT);
-                Assert.Equal(leftKeepers, keepers.Length);
+                s.Send("filterPopupObject", "OnClickApply");
+                var found = Rows<MoMarketSearchPlayer>(list);
+                Assert.NotEmpty(found);
+                Assert.All(found, r => Assert.Equal("DC", Text(r, "role/_Label")));
+                Assert.Equal(TFPermanentData.UniqueInstance.m_mPlayer.Values.Count(p => p.GetPreferPosition() == Position.CB && p.GetFoot() == Foot.LEFT), found.Length);
 
                 // The search button lists that player's offers, with his weekly price.
-                keepers[0].SendMessage("OnSearchBtnClicked");
+                s.Send("searchPlayerList/0", "OnSearchBtnClicked");
                 var bids = page.GetComponentInChildren<MoMarketBidPlayerList>(true);
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(bids).Length == 1 && Rows<MoMarketBidPlayer>(bids)[0].marketPlayer != null, 5, "offers");
                 var offer = Rows<MoMarketBidPlayer>(bids)[0];
-                Assert.Equal(Text(keepers[0], "labelName"), Text(offer, "labelName"));
+                Assert.Equal(Text(found[0], "labelName"), Text(offer, "labelName"));
                 int id = offer.marketPlayer.m_nPlayerId;
                 Assert.Equal(GameServer.MarketState.BasePrice(s.Server.Data, id), Market.GetWeeklyPrice(market.E_TYPE.AUCTION, id));
                 Assert.Empty(s.Errors);
@@ -85,129 +90,94 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AuctionBidHoldsTheMoneyAndATradeBuyJoinsTheSquad()
+        public void TradeBuyJoinsAtOnceAndAWonAuctionTheDayAfter()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=100"))
             {
+                // The auction market: a bid at the least raise, which the popup proposes; the points are held.
                 Go(s, "Trade");
                 var page = Page(s, 1);
                 var offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
-                s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 1, 5, "auction offers");
-                var offer = Rows<MoMarketBidPlayer>(offers)[0];
-                int price = offer.marketPlayer.m_nCurPrice + Market.GetMinimumAddPrice(offer.marketPlayer.m_nCurPrice);
+                s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 0, 5, "auction offers");
+                var won = Rows<MoMarketBidPlayer>(offers)[0].marketPlayer;
+                int price = won.m_nCurPrice + Market.GetMinimumAddPrice(won.m_nCurPrice);
                 uint money = User.Point;
-
-                // A bid at the least raise: the points are held and the offer is in my bids.
-                offer.SendMessage("OnClickBidding");
-                s.RunFrames(3);
-                Find<MoMarketUIBiddingPopup>().SendMessage("OnClickBidding");
+                s.Send("bidPlayerList/0", "OnClickBidding");
+                s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
                 s.RunUntil(() => User.Point == money - price, 5, "bid paid");
-                Assert.Contains(Market.GetBidList(market.E_TYPE.AUCTION), b => b.m_nMarketSrl == offer.marketPlayer.m_nMarketSrl && b.m_nMyPrice == price);
-                Assert.Single(Rows<MoMarketMyAuctionBuyPlayer>(page.GetComponentInChildren<MoMarketMyAuctionBuyPlayerList>()));
+                Assert.Equal(Club(s).Csn, s.Server.Market.Find(0, (ulong)won.m_nMarketSrl).TopBidderCsn);
 
-                // A bid above the club's points: the game's message, nothing sent.
-                Rows<MoMarketBidPlayer>(offers)[1].SendMessage("OnClickBidding");
-                s.RunFrames(3);
-                var popup = Find<MoMarketUIBiddingPopup>();
-                popup.GetComponentInChildren<MarketPriceMaker>().SetPrice((int)User.Point + 100000);
-                int bids = s.Requests("CI_MarketBid");
-                popup.SendMessage("OnClickBidding");
-                s.RunFrames(5);
-                Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_MONEY), s.Screen());
-                Assert.Equal(bids, s.Requests("CI_MarketBid"));
-
-                // The trade market: buy at the price, then take the player into the squad.
-                Go(s, "Main");
-                Go(s, "Trade");
+                // The trade market: a buy at the price and its fee, taken from my bids at once.
+                s.Send("btnBack", "OnClick");
                 page = Page(s, 2);
                 offers = page.GetComponentInChildren<MoMarketBidPlayerList>();
                 s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 0, 5, "trade offers");
-                offer = Rows<MoMarketBidPlayer>(offers)[0];
-                price = offer.marketPlayer.m_nCurPrice;
+                var bought = Rows<MoMarketBidPlayer>(offers)[0].marketPlayer;
                 money = User.Point;
                 uint cash = User.Cash;
                 int squad = Team.m_lPlayerList.Count;
-                offer.SendMessage("OnClickBidding");
-                s.RunFrames(3);
-                Find<MoMarketUIBiddingPopup>().SendMessage("OnClickBidding");
-                s.RunUntil(() => User.Point == money - price, 5, "trade paid");
-                Assert.Equal(cash - (uint)Market.GetTradeMarketFee(price), User.Cash);
-
-                // My bids list it with the take button (the list is built on entering the page).
-                Go(s, "Main");
-                Go(s, "Trade");
-                page = Page(s, 2);
-                var mine = Rows<MoMarketMyAuctionBuyPlayer>(page.GetComponentInChildren<MoMarketMyAuctionBuyPlayerList>());
-                Assert.Single(mine);
-                mine[0].SendMessage("OnGetPlayerBtnClicked", mine[0].gameObject);
-                s.RunFrames(2);
-                Find<MoMarketUIGetPlayerPopup>().SendMessage("OnOkBtnClicked");
+                s.Send("bidPlayerList/0", "OnClickBidding");
+                s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
+                s.RunUntil(() => User.Point == money - bought.m_nCurPrice, 5, "trade paid");
+                Assert.Equal(cash - (uint)Market.GetTradeMarketFee(bought.m_nCurPrice), User.Cash);
+                s.Send("myBuyList/" + bought.m_nMarketSrl + "/getPlayerBtn", "OnClick");
+                s.Send("M_MarketGetPlayerPopup(Clone)", "OnOkBtnClicked");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1, 5, "player joined");
-                Assert.Equal(offer.marketPlayer.m_nPlayerId, Team.m_lPlayerList.Last().nPlayerID);
-                Assert.Empty(Market.GetBidList(market.E_TYPE.TRADE));
+                Assert.Equal(bought.m_nPlayerId, Team.m_lPlayerList.Last().nPlayerID);
+
+                // The auction has closed by the next day: the winner takes his player.
+                NextDay(s);
+                Page(s, 1);
+                s.Send("myBuyList/" + won.m_nMarketSrl + "/getPlayerBtn", "OnClick");
+                s.Send("M_MarketGetPlayerPopup(Clone)", "OnOkBtnClicked");
+                s.RunUntil(() => Team.m_lPlayerList.Count == squad + 2, 5, "won player joined");
+                Assert.Equal(won.m_nPlayerId, (int)Club(s).Players.Last().PlayerId);
+                Assert.Empty(Market.GetBidList(market.E_TYPE.AUCTION));
                 Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void SoldPlayerPaysTheSellerAndAnUnsoldOneComesBack()
+        public void AuctionedReservesPayTheSellerComeBackUnsoldOrAreTakenBackAtOnce()
         {
-            // Two reserves (a squad of 20) can be sold.
-            using (var s = GameSession.InMain("TestClub", "Boss", "--squad-size=20"))
+            // Three reserves (a squad of 21) can be sold.
+            using (var s = GameSession.InMain("TestClub", "Boss", "--squad-size=21"))
             {
                 Go(s, "Trade");
                 var page = Page(s, 1);
-                var sellable = page.GetComponentInChildren<MoMarketSellPlayerList>();
-                var reserves = Enumerable.Range(0, sellable.transform.childCount).Select(i => sellable.transform.GetChild(i).GetComponent<MoMarketMyPlayer>()).ToArray();
-                Assert.Equal(2, reserves.Length);
+                var sellable = page.GetComponentInChildren<MoMarketSellPlayerList>().transform;
+                var reserves = Enumerable.Range(0, sellable.childCount).Select(i => sellable.GetChild(i).name).ToArray();
+                Assert.Equal(3, reserves.Length);
                 uint money = User.Point;
-                foreach (var (row, price) in reserves.Zip(new[] { 5000, 2000 }))
+                foreach (string srl in reserves)
                 {
-                    row.SendMessage("OnClickSell");
-                    s.RunFrames(3);
-                    var popup = Find<MoMarketUISellPopup>();
-                    Assert.Equal("1,000", popup.GetComponentInChildren<MarketPriceMaker>().priceNum.text);
-                    popup.GetComponentInChildren<MarketPriceMaker>().SetPrice(price);
-                    popup.SendMessage("OnOkBtnClicked");
-                    s.RunUntil(() => Find<MoMarketUISellPopup>() == null && Market.GetSellList(market.E_TYPE.AUCTION).Any(l => l.m_nStartPrice == price), 5, "registered");
+                    s.Send("sellPlayerList/" + srl, "OnClickSell");
+                    Assert.Equal("1,000", GameObject.Find("priceNum").GetComponent<UIInput>().text);
+                    s.Send("M_MarketSellPopup(Clone)", "OnOkBtnClicked");
+                    s.RunUntil(() => Market.GetSellList(market.E_TYPE.AUCTION).Any(l => l.m_nPlayerSrl.ToString() == srl), 5, "registered");
                 }
-                s.RunUntil(() => User.Point == money - 2 * (uint)MarketManager.AUCTION_REGISTER_FEE, 5, "register fees");
-                Assert.Equal(2, Rows<MoMarketMyAuctionSellPlayer>(page.GetComponentInChildren<MoMarketMyAuctionSellPlayerList>()).Length);
-                Assert.All(reserves, r => Assert.Equal(PlayerInfo.E_LOCK_TYPE.MARKET, r.playerInfo.ePlayerLock));
+                Assert.Equal(money - 3 * (uint)MarketManager.AUCTION_REGISTER_FEE, User.Point);
+                var listings = reserves.Select(srl => Market.GetSellList(market.E_TYPE.AUCTION).Single(l => l.m_nPlayerSrl.ToString() == srl).m_nMarketSrl).ToArray();
+                Assert.All(Club(s).Players.Where(p => reserves.Contains(p.Srl.ToString())), p => Assert.Equal(1u, p.Lock));
 
-                // Days pass: another club won the first 24 days ago (past the expiry alert's 23),
-                // nobody bid on the second.
-                var listings = s.Server.Market.Listings.Where(l => l.SellerCsn == (uint)User.CSN).OrderByDescending(l => l.StartPrice).ToArray();
+                // The third is taken back within its first 5 minutes.
+                s.Send("mySellList/" + listings[2] + "/cancelBtn", "OnClick");
+                s.RunUntil(() => Team.GetPlayerBySrl(long.Parse(reserves[2])).ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE, 5, "cancelled");
+
+                // Another club bids 2,000 on the first; by the next day both auctions have closed.
                 lock (s.Server.Sync)
-                {
-                    listings[0].Bids[9999] = 6000;
-                    listings[0].TopBidderCsn = 9999;
-                    listings[0].CurPrice = 6000;
-                    listings[0].Expire = GameServer.Clock.Now.AddDays(-24);
-                    listings[1].Expire = GameServer.Clock.Now.AddMinutes(-1);
-                }
-                s.StartClient();
-                s.LogIn();
-                // The expiry alert names the day the sold player goes: 30 days after the end.
-                var goes = TimeZone.CurrentTimeZone.ToLocalTime(listings[0].Expire).AddDays(30);
-                Assert.Contains(string.Format(StringTable.Get(400001), goes.ToShortDateString()), s.Screen());
-
-                Go(s, "Trade");
-                page = Page(s, 1);
-                var mine = Rows<MoMarketMyAuctionSellPlayer>(page.GetComponentInChildren<MoMarketMyAuctionSellPlayerList>());
-                var sold = mine.Single(r => r.marketPlayer.m_nTopBidderCSN == 9999);
-                var unsold = mine.Single(r => r.marketPlayer.m_nTopBidderCSN == 0);
-                money = User.Point;
-                int commission = Market.GetCommission(6000, market.E_TYPE.AUCTION);
-                sold.SendMessage("OnGetPointBtnClicked", sold.gameObject);
-                s.RunUntil(() => User.Point == money + 6000 - (uint)commission, 5, "money collected");
-                Assert.NotNull(Find<MoMarketUIGetPointPopup>());
-
-                long srl = unsold.marketPlayer.m_nPlayerSrl;
-                unsold.SendMessage("OnGetPlayerBtnClicked", unsold.gameObject);
-                s.RunUntil(() => Team.GetPlayerBySrl(srl).ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE, 5, "player back");
+                    Assert.Equal(ErrorCode.E_TYPE.MARKET_SUCCESS, s.Server.Market.Bid(new GameServer.Account { Csn = 9999, Money = 10000 }, s.Server.Market.Find(0, (ulong)listings[0]), 2000, GameServer.Clock.Now));
+                NextDay(s);
+                Page(s, 1);
+                s.Send("mySellList/" + listings[0] + "/getPointBtn", "OnClick");
+                s.RunUntil(() => Find<MoMarketUIGetPointPopup>() != null, 5, "money collected");
+                Assert.Equal((2000 - Market.GetCommission(2000, market.E_TYPE.AUCTION)).ToString("N0"), Text(Find<MoMarketUIGetPointPopup>(), "totalPrice/priceLabel"));
+                Assert.True(s.Server.Market.Find(0, (ulong)listings[0]).SellerDone);
+                s.Send("mySellList/" + listings[1] + "/getPlayerBtn", "OnClick");
+                s.RunUntil(() => Team.GetPlayerBySrl(long.Parse(reserves[1])).ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE, 5, "player back");
                 Assert.Empty(Market.GetSellList(market.E_TYPE.AUCTION));
-                Assert.DoesNotContain(Club(s).Players, p => p.Srl == (ulong)sold.marketPlayer.m_nPlayerSrl);
+                Assert.DoesNotContain(Club(s).Players, p => p.Srl.ToString() == reserves[0]);
+                Assert.All(Club(s).Players, p => Assert.Equal(0u, p.Lock));
                 Assert.Empty(s.Errors);
             }
         }
@@ -225,38 +195,84 @@ namespace Game.Tests
                 uint money = User.Point;
 
                 // Send agent 1: its price, its players, its rest.
-                card().SendMessage("OnClick");
-                agents.costUsePopup.SendMessage("OnOkClicked");
+                s.Send("0001", "OnClick");
+                s.Send("costUsePopup", "OnOkClicked");
                 s.RunUntil(() => Team.m_lAgentPlayerList.Count == table.bScoutPlayerCount && User.Point == money - table.nPricePoint, 5, "scouted");
                 var agent = Team.m_lAgentList.Single(a => a.m_nAgentID == 1);
-                Assert.InRange(agent.GetRemainCoolTimePercent((int)table.nCooldown), 0f, 0.01f);
                 Assert.True(card().bottomProgressing.go.activeSelf);
-                Assert.Equal(TFPermanentData.UniqueInstance.GetAgent(2).GetScoutCoolTimeString(), Rows<MoScoutAgent>(agents.grid).First(c => c.name == "0002").bottomNormal.labelCoolTime.text);
+                Assert.Equal(table.bScoutPlayerCount, Club(s).ScoutPlayers.Count);
 
                 // Reset its rest for the reset price.
                 money = User.Point;
-                card().SendMessage("OnClick");
-                agents.costUsePopup.SendMessage("OnOkClicked");
+                s.Send("0001", "OnClick");
+                s.Send("costUsePopup", "OnOkClicked");
                 s.RunUntil(() => agent.m_cooldownDateTime <= ServerTimer.Now && User.Point == money - table.nResetPoint, 5, "reset");
                 s.RunFrames(2);
                 Assert.True(card().bottomNormal.go.activeSelf);
 
-                // Take one scouted player for his scout cash and contract (back to the picker and
-                // in again: the list shows at once, without the reveal).
-                var scouted = page.GetComponentInChildren<MoScoutPlayerUIController>();
+                // Sign one scouted player for his scout cash and contract (back to the picker and in
+                // again: the list shows at once, without the reveal).
                 s.Send("btnBack", "OnClick");
-                page = Page(s, 3);
-                Assert.Equal(table.bScoutPlayerCount, Rows<MoScoutPlayer>(scouted.gridHelper).Length);
-                var row = Rows<MoScoutPlayer>(scouted.gridHelper)[0];
+                Page(s, 3);
                 int squad = Team.m_lPlayerList.Count;
-                row.OnBuyBtnClicked();
-                scouted.scoutPlayerBuyPopup.OnBuyBtnClicked();
+                s.Send("gridHelper/000", "OnBuyBtnClicked");
+                s.Send("scoutPlayerBuyPopup", "OnBuyBtnClicked");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1, 5, "scouted player joined");
-                Assert.Equal(table.bScoutPlayerCount - 1, Team.m_lAgentPlayerList.Count);
+                Assert.Equal(table.bScoutPlayerCount - 1, Club(s).ScoutPlayers.Count);
 
                 // The list's time runs out: the client asks to delete it.
                 s.RunUntil(() => Team.m_lAgentPlayerList.Count == 0, 10, "list deleted");
                 Assert.Empty(Club(s).ScoutPlayers);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void BidsBeyondThePointsOrOnOwnOffersSalesWithoutTheFeeAndAgentsBeyondThePointsAreRefused()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=4000"))
+            {
+                // A bid of ten times the least raise (a zero typed after it): the client's message, nothing sent.
+                Go(s, "Trade");
+                Page(s, 1);
+                int requests = s.Requests("CI_MarketBid") + s.Requests("CI_MarketRegister") + s.Requests("CI_AgentStart");
+                s.Send("bidPlayerList/0", "OnClickBidding");
+                s.Send("priceNum", "OnInput", "0");
+                s.Send("priceNum", "OnInput", "\n");
+                s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
+                Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_MONEY), s.Screen());
+
+                // A reserve put on the trade market without the cash for its fee.
+                Go(s, "Main");
+                Go(s, "Trade");
+                var page = Page(s, 2);
+                string reserve = page.GetComponentInChildren<MoMarketSellPlayerList>().transform.GetChild(0).name;
+                s.Send("sellPlayerList/" + reserve, "OnClickSell");
+                s.Send("M_MarketSellPopup(Clone)", "OnOkBtnClicked");
+                Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_REGISTER_FEE), s.Screen());
+
+                // Agent 2 asks 5,000 points.
+                s.Send("btnBack", "OnClick");
+                Page(s, 3);
+                s.Send("0002", "OnClick");
+                Assert.Contains(Message(ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_POINT), s.Screen());
+                Assert.Equal(requests, s.Requests("CI_MarketBid") + s.Requests("CI_MarketRegister") + s.Requests("CI_AgentStart"));
+                Assert.Equal(4000u, Club(s).Money);
+
+                // The reserve on auction, then a bid on that offer (the list's last, once it is loaded again): the server's refusal.
+                Go(s, "Main");
+                Go(s, "Trade");
+                Page(s, 1);
+                s.Send("sellPlayerList/" + reserve, "OnClickSell");
+                s.Send("M_MarketSellPopup(Clone)", "OnOkBtnClicked");
+                s.RunUntil(() => Market.GetSellList(market.E_TYPE.AUCTION).Count() == 1, 5, "registered");
+                Go(s, "Main");
+                Go(s, "Trade");
+                var offers = Rows<MoMarketBidPlayer>(Page(s, 1).GetComponentInChildren<MoMarketBidPlayerList>());
+                s.Send("bidPlayerList/" + offers.Single(r => r.marketPlayer.m_nSellerCSN == (int)User.CSN).name, "OnClickBidding");
+                s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
+                s.RunUntil(() => s.Screen().Contains(Message(ErrorCode.E_TYPE.MARKET_MY_PLAYER)), 5, "refused");
+                Assert.Equal(0u, s.Server.Market.Listings.Single(l => l.SellerCsn == Club(s).Csn).TopBidderCsn);
                 Assert.Empty(s.Errors);
             }
         }
@@ -310,7 +326,7 @@ namespace Game.Tests
         [Fact]
         public void AuctionBidsRaiseByTheStepPayTheDifferenceAndOnlyTheWinnerTakesThePlayer()
         {
-            var now = DateTime.UtcNow;
+            var now = GameServer.Clock.Now;
             var (_, m) = NewMarket(now);
             var l = m.Listings.First(x => x.Type == 0);
             var a = new GameServer.Account { Csn = 1, Money = 20000 };
@@ -341,7 +357,7 @@ namespace Game.Tests
         [Fact]
         public void TradeBuysAtThePriceWithTheFeeAndSellersSettleOnlyWhatIsTheirs()
         {
-            var now = DateTime.UtcNow;
+            var now = GameServer.Clock.Now;
             var (data, m) = NewMarket(now);
             var t = m.Listings.First(x => x.Type == 1);
             var buyer = new GameServer.Account { Csn = 1, Money = 100000, Cash = 5 };
