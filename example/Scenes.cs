@@ -227,6 +227,7 @@ public static class Scenes
         foreach (string cost in new[] { "Cash", "Point", "FP" })
             yield return Anchor + "Trade/!goMenuList_2/agents/costUsePopup/row" + cost + "/label" + cost + "|label" + cost + "=UILabel";
         yield return Anchor + "Trade/!goMenuList_2/scoutPlayers=MoScoutPlayerUIController";
+        yield return Anchor + "Trade/!goMenuList_2/scoutPlayers/!scoutPlayerBuyPopup=MoScoutPlayerBuyPopup";   // hidden until a row's buy button
         // The trade-in page: its controller, the squad list it reports to (rows made from playerPrefab),
         // three input slots, the output slot and the hidden confirm popup.
         string r = Anchor + "Trade/!goMenuList_3|controller";
