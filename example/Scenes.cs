@@ -239,7 +239,13 @@ public static class Scenes
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
-    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
+    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" }))   // the tutorial's 13 menu buttons, one a step
+        // The new player's card: its info (a level below the card) with the reveal, which shows the nine info rows
+        // (role, nation, flag, height, weight, foot sprite and label, age, name) at its end.
+        .Concat(new[] { "UIRole", "UILabel", "UITexture", "UILabel", "UILabel", "UISprite", "UILabel", "UILabel", "UILabel" }
+            .Select((c, i) => new[] { PlayerCard + "/objectInfos_" + i, c }))
+        .Concat(new[] { new[] { PlayerCard + "/rotateEffect", "MoPlayerCardRotateEffect" }, new[] { "Prefabs/M_PlayerCardPopup", "MoPlayerCardPopup" } }).ToArray();
+    const string PlayerCard = "Prefabs/M_PlayerCardPopup/card/playerInfo|M_PlayerCardPopup.playerInfo";
 
     public static void Register()
     {

@@ -26,9 +26,9 @@ public class MoPlayerCardGradeEffect : MonoBehaviour
 	public void SetData(TFPlayer _player)
 	{
 		TFPlayer.E_PLAYERPACK_GRADE playerPackGrade = _player.GetPlayerPackGrade();
-		// Grade values index all three arrays; textureList must have an entry for every grade
-		// below NUM.
-		if (playerPackGrade < TFPlayer.E_PLAYERPACK_GRADE.NUM)
+		// Grade values index all three arrays, which hold the four grades above NORMAL; textureList
+		// must have an entry for each.
+		if (playerPackGrade < TFPlayer.E_PLAYERPACK_GRADE.NORMAL)
 		{
 			string[] array = new string[4]
 			{

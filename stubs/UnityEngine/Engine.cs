@@ -1128,6 +1128,12 @@ namespace UnityEngine
         // Scene objects that serialized fields elsewhere in the scene hold ("A/Name|field|field").
         static readonly List<GameObject> s_Wired = new List<GameObject>();
 
+        internal static void WireAs(GameObject go, string[] fields)
+        {
+            go.m_WiredAs = fields;
+            s_Wired.Add(go);
+        }
+
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
         /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
@@ -1157,11 +1163,7 @@ namespace UnityEngine
                         if (names[0].StartsWith("!")) go.m_ActiveSelf = false;
                         // "~Name": the scene held none of its children; the code adds them (a list's rows).
                         if (names[0].StartsWith("~")) { go.m_Rows = true; go.name = names[0].TrimStart('~'); }
-                        if (names.Length > 1)
-                        {
-                            go.m_WiredAs = names[1..];
-                            s_Wired.Add(go);
-                        }
+                        if (names.Length > 1) WireAs(go, names[1..]);
                         if (parent == null && !go.m_IsAsset)
                         {
                             go.m_Hold = true;

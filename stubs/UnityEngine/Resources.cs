@@ -88,16 +88,19 @@ namespace UnityEngine
             GameObject go = new GameObject(LastSegment(path), true) { };
             go.m_Blank = true;
             s_Cache[key] = go;
-            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
+            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired; a
+            // "child|Holder.field" part is held by that field of the prefab's object Holder, as in a scene row.
             foreach (var kv in s_Prefabs)
             {
                 if (!kv.Key.StartsWith(path + "/")) continue;
                 Transform t = go.m_Transform;
                 foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
                 {
+                    string[] names = part.Split('|');
                     Transform child = null;
-                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
-                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
+                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == names[0]) child = c;
+                    t = child ?? Engine.NewBlankChild(t.m_GameObject, names[0], 1, new Type[0]).m_Transform;
+                    if (child == null && names.Length > 1) Engine.WireAs(t.m_GameObject, names[1..]);
                 }
                 foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
             }
