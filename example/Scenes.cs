@@ -161,9 +161,8 @@ public static class Scenes
                 Anchor + "Tour/!friendUi/~_list|_grid/_Skip|_skipButton=MoTourFriendSkip", "^FriendRow|_friendPrefab=MoTourFriend",
                 Anchor + "Tour/!friendUi/~_list|_grid=MoTourFriendStarPlayerGrid,F1CustomSortGrid", Anchor + "Tour=MoTourManager" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Trade", Anchor + "Trade=MoTradeUIController" }.Concat(TradePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        // The home page's list starts before its page (it hooks the page's check), so it comes first.
-        new[] { "Shop", Anchor + "Shop/Pages/Grid/Home|goContents_0=MoShopItemList,MoTabContent", Anchor + "Shop=MoShopMenuManager,MoShopUIController",
-                Anchor + "Shop/goTabs/0|Home.tabCtrl=MoTabCtrl", Anchor + "Shop/Pages=UIPanel,UIDraggablePanel", Anchor + "Shop/Pages/Grid=UIGrid,MoTabGridCenterOnChild" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        new[] { "Shop" }.Concat(ShopTabs()).Concat(new[] { Anchor + "Shop=MoShopMenuManager,MoShopUIController", Anchor + "Shop/Pages=UIPanel,UIDraggablePanel",
+            Anchor + "Shop/Pages/Grid=UIGrid,MoTabGridCenterOnChild" }).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(finance).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
             Anchor + "Facility/3_Panel_FacilityInfo/Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
@@ -227,6 +226,21 @@ public static class Scenes
         yield return r + "/outputSlot=MoRecycleOutputSlot";
         yield return r + "/!recyclePopup=MoRecycleConfirmPopup";
         yield return r + "=TradeRecycle_Controller";
+    }
+
+    // The shop's tabs (ShopUIController.E_TAB_TYPE_DETAIL order), each in the tab bar (tabHome, tabJersey, ...; the package tab
+    // shown only while a package is on sale) and its page of that kind's items; a page's list starts before its page (it
+    // hooks the page's check), so the pages come before the shop.
+    static IEnumerable<string> ShopTabs()
+    {
+        string[] tabs = { "HOME=Home", "JERSEY=Jersey", "EMBLEM=Emblem", "PLAYER_PACK=PlayerPack", "RECOVERY=Recovery", "MONEY=Money", "FP=FP", "PACKAGE=Package", "CASH=Cash" };
+        yield return Anchor + "Shop/goTabs|tabRoot=Transform";
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            string[] t = tabs[i].Split('=');
+            yield return Anchor + "Shop/Pages/Grid/" + t[1] + "|goContents_" + i + "{tabType=" + t[0] + "}=MoShopItemList,MoTabContent";
+            yield return Anchor + "Shop/goTabs/tab" + t[1] + "|" + t[1] + ".tabCtrl" + (t[0] == "PACKAGE" ? "|objectPackageTab" : "") + "=MoTabCtrl";
+        }
     }
 
     /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>

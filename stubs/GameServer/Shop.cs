@@ -39,6 +39,9 @@ namespace GameServer
         {
             new Item { Id = 10004, Category = ItemInfo.E_CATEGORY_TYPE.JERSEY, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 50, Count = 1, JerseyEmblemId = 4 },
             new Item { Id = 20003, Category = ItemInfo.E_CATEGORY_TYPE.EMBLEM, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 30, Count = 1, JerseyEmblemId = 3 },
+            // Single packs and drinks, not on sale: the daily login rewards and the package hold them.
+            new Item { Id = 40001, Category = ItemInfo.E_CATEGORY_TYPE.RECOVERY, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 200, Count = 1, OnSale = false },
+            new Item { Id = 60001, Category = ItemInfo.E_CATEGORY_TYPE.RECOVERY, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 50, Count = 1, OnSale = false },
             new Item { Id = 40002, Category = ItemInfo.E_CATEGORY_TYPE.RECOVERY, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 1000, Count = 5 },
             new Item { Id = 60002, Category = ItemInfo.E_CATEGORY_TYPE.RECOVERY, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 500, Count = 10, Limited = 3 },
             new Item { Id = 70001, Category = ItemInfo.E_CATEGORY_TYPE.RECOVERY, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 5, Count = 10 },
@@ -73,7 +76,7 @@ namespace GameServer
                 o.Encode4(it.Id);
                 o.Encode4((uint)it.Code);
                 o.Encode4(priority++);
-                o.Encode4(0);                                       // name string id
+                o.Encode4(it.Id);                                   // name string id (the item's, sent negated)
                 o.Encode4((uint)ItemInfo.E_SALE_TYPE.NORMAL);
                 o.Encode4((uint)it.Category);
                 o.Encode4((uint)it.PriceType);

@@ -1,4 +1,5 @@
-// Stand-in of the Unity engine's Camera, Physics (no colliders are hit), LayerMask, GUI, Android interop (a device that does nothing) and exceptions.
+// Stand-in of the Unity engine's Camera, Physics (no colliders are hit), LayerMask, GUI, Android interop (a device that does nothing
+// but for the app activity's methods that plugin stand-ins carry) and exceptions.
 using System;
 using System.Collections.Generic;
 
@@ -171,9 +172,13 @@ namespace UnityEngine
 
     public delegate void AndroidJavaRunnable();
 
-    /// No Java VM: a device that does nothing. A runnable handed to the UI thread is run at once.
+    /// No Java VM: a device that does nothing, but for the app activity's methods (UnityPlayer.currentActivity) that
+    /// plugin stand-ins carry. A runnable handed to the UI thread is run at once.
     public class AndroidJavaObject : IDisposable
     {
+        /// The activity's methods that plugin stand-ins carry (the store's), by name.
+        public static readonly Dictionary<string, Action<object[]>> ActivityMethods = new Dictionary<string, Action<object[]>>();
+
         readonly string m_ClassName;
 
         public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
@@ -183,6 +188,7 @@ namespace UnityEngine
             if (methodName == "runOnUiThread" && args != null)
                 foreach (object a in args)
                     if (a is AndroidJavaRunnable r) r();
+            if (m_ClassName == "currentActivity" && ActivityMethods.TryGetValue(methodName, out Action<object[]> method)) method(args);
         }
 
         public T Call<T>(string methodName, params object[] args) => Default<T>();
@@ -190,7 +196,7 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) => Default<T>();
         public T Get<T>(string fieldName) => Default<T>();
         public void Set<T>(string fieldName, T val) { }
-        public T GetStatic<T>(string fieldName) => Default<T>();
+        public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default;
         public void SetStatic<T>(string fieldName, T val) { }
 
         static T Default<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default;
