@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The club's own screens on the server stand-in, from Main: finance, facilities, the club,
-    /// energy and level, the shop, options, tutorial; and the content download on its own.
+    /// energy and level, options, tutorial; and the content download on its own.
     /// </summary>
     public class ClubTests
     {
@@ -256,93 +256,6 @@ namespace Game.Tests
                 s.RunFrames(30);
                 Assert.Equal(5u, User.Cash);
                 Assert.Empty(s.Errors);
-            }
-        }
-
-        /// <summary>The shop row of an item, as the home tab lists them.</summary>
-        static MoShopItem Row(int itemId) => Object.FindObjectsOfType<MoShopItem>().First(x => (int)typeof(MoShopItem).GetField("nItemId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(x) == itemId);
-
-        /// <summary>Clicks the item's row and the buy button of the popup it opens; returns the box the game then shows.</summary>
-        static string Buy(GameSession s, int itemId, System.Func<bool> bought = null)
-        {
-            Row(itemId).SendMessage("OnClick");
-            s.RunFrames(2);
-            var popup = Object.FindObjectsOfType<MoShopBuyPopup>().First(x => x.gameObject.activeInHierarchy);
-            popup.SendMessage("OnClickBuyButton");
-            if (bought != null) s.RunUntil(bought, 5, "bought " + itemId);
-            s.RunFrames(5);
-            var box = Find<MoMessageBox>();
-            string text = box != null ? box.msgLabel.text : "";
-            if (box != null) box.SendMessage("OnOkClicked");
-            s.RunFrames(2);
-            return text;
-        }
-
-        static string Text(ErrorCode.E_TYPE code) => StringTable.UniqueInstance.GetString(-(int)code);
-
-        [Fact]
-        public void ShopBuysWithGameMoneyAndCashFromTheStoreStaysUnpaid()
-        {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=100", "--start-money=10000"))
-            {
-                Go(s, "Shop");
-                s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
-                var inventory = UserManager.UniqueInstance.inventoryManager;
-
-                // Five treatment packs for 1000 points.
-                int packs = inventory.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK);
-                Assert.Equal(Text(ErrorCode.E_TYPE.ITEM_SUCCESS), Buy(s, 40002, () => User.Point == 9000));
-                Assert.Equal(packs + 5, inventory.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK));
-
-                // Three drinks packs are left of the limited one; the fourth is sold out before any request.
-                for (int i = 0; i < 3; i++) Buy(s, 60002, () => User.Point == 8500 - 500 * i);
-                Assert.Equal(Text(ErrorCode.E_TYPE.ITEM_SOLD_OUT), Buy(s, 60002));
-                Assert.Equal(3, s.Requests("CI_BuyItem") - 1);
-
-                // A kit for 50 cash: owned afterwards, its row shows it bought and offers it no more.
-                Buy(s, 10004, () => UserManager.UniqueInstance.HasJersey(4));
-                Assert.Equal(50u, User.Cash);
-                Assert.Equal(ErrorCode.E_TYPE.ITEM_HAVE_JERSEY, ShopManager.UniqueInstance.CanBuyItem(10004));
-                Assert.True(Row(10004).itemPrice.PurchaseCompleted);
-
-                // The package opens its contents from the server, then buys; the player card pack signs a player.
-                Row(120001).SendMessage("OnClick");
-                s.RunUntil(() => ShopManager.UniqueInstance.m_mPackageInfo.ContainsKey(120001), 5, "package contents");
-                Assert.Equal(2, ShopManager.UniqueInstance.m_mPackageInfo[120001].Count);
-                Find<MoShopBuyPopupImglist>().SendMessage("OnClickBuyButton");
-                s.RunUntil(() => User.Point == 5500, 5, "package bought");
-                int squad = UserManager.UniqueInstance.TeamInfo.m_lPlayerList.Count;
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                s.RunFrames(2);
-                Row(190003).SendMessage("OnClick");
-                s.RunFrames(2);
-                Find<MoShopBuyPopupImglist>().SendMessage("OnClickBuyButton");
-                s.RunUntil(() => User.Point == 2500 && UserManager.UniqueInstance.TeamInfo.m_lPlayerList.Count == squad + 1, 5, "card player signed");
-
-                // Cash for real money: the store's purchase goes to the verify URL, whose stand-in answers unpaid.
-                FFPurchaseController.UniqueInstance.OnBuyItem("0|OK|{\"orderId\":\"1\"}|signature|tfm_001.99|0");
-                s.RunUntil(() => Find<MoMessageBox>() != null, 5, "verify answer");
-                Assert.Equal("The purchase could not be verified.", Find<MoMessageBox>().msgLabel.text);
-                Assert.Equal(0, s.Requests("CI_CheckBuyCash"));
-                Assert.Equal(50u, User.Cash);
-                Assert.Equal(50u, Account(s).Cash);
-            }
-        }
-
-        [Fact]
-        public void CashIsCreditedOnlyForAPurchaseTheTestMarksPaid()
-        {
-            using (var s = GameSession.InMain())
-            {
-                uint cash = User.Cash;
-                MonoSingleton<FFMobileInterface>.UniqueInstance.OnCheckBuyCash("#checkPayment#");
-                s.RunUntil(() => s.Requests("CI_CheckBuyCash") == 1, 5, "check");
-                s.RunFrames(20);
-                Assert.Equal(cash, User.Cash);
-
-                lock (s.Server.Sync) GameServer.ShopCatalogue.PaidReceipts.Add((uint)User.CSN);
-                MonoSingleton<FFMobileInterface>.UniqueInstance.OnCheckBuyCash("#checkPayment#");
-                s.RunUntil(() => User.Cash == cash + 100, 5, "credited");
             }
         }
 

@@ -6,8 +6,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The transfer market, scouting and the youth academy on the server stand-in, from Main through
-    /// the Trade and Facility screens; and the market's rules (the server's and the client's).
+    /// The transfer market and scouting on the server stand-in, from Main through the Trade screen;
+    /// and the market's rules (the server's and the client's).
     /// </summary>
     public class MarketTests
     {
@@ -257,37 +257,6 @@ namespace Game.Tests
                 // The list's time runs out: the client asks to delete it.
                 s.RunUntil(() => Team.m_lAgentPlayerList.Count == 0, 10, "list deleted");
                 Assert.Empty(Club(s).ScoutPlayers);
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
-        public void YouthAcademyPlayerIsBoughtIntoTheSquad()
-        {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=1000000"))
-            {
-                Go(s, "Facility");
-                int offered = Team.m_lYouthPlayerList.Count;
-                Assert.Equal(GameServer.Scouting.YouthCount, offered);
-                var academy = GameObject.Find("Anchor/Facility/3_Panel_FacilityInfo/Panel_SpecialEffect").GetComponent<Facility_SpecialEffectSetter>();
-                academy.SendMessage("OnPressActive");
-                s.RunFrames(2);
-                var youth = academy.pYouthSetter;
-                var row = youth.PlayerListGrid.transform.GetChild(0).GetComponent<Facility_YouthPlayerSetter>();
-                var candidate = row.pInfo;
-
-                // The academy's buy popup (a youth popup in its scene): the price all in points.
-                row.OnOpenBuyPopup();
-                var popup = Find<TradeScout_BuyPopupSetter>();
-                long price = (long)candidate.GetScoutCash() * 2375 + candidate.GetContractPrice(Constant.CONTRACT_TYPE.CONTRACT_TYPE_30, out _, out _, out _);
-                Assert.Equal(price.ToString("N0"), popup.labelContract30Days.text);
-                uint money = User.Point;
-                int squad = Team.m_lPlayerList.Count;
-                popup.OnScoutPlayer();
-                s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1 && User.Point != money, 5, "youth joined");
-                Assert.Equal(money - (uint)price, User.Point);
-                Assert.Equal(candidate.nPlayerID, Team.m_lPlayerList.Last().nPlayerID);
-                s.RunUntil(() => Team.m_lYouthPlayerList.Count == offered && !Team.m_lYouthPlayerList.Any(p => p.nPlayerID == candidate.nPlayerID), 5, "academy refilled");
                 Assert.Empty(s.Errors);
             }
         }

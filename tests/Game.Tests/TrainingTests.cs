@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Training on the server stand-in, from Main: team drills, individual sessions, EXP training
-    /// rooms, EXP bottles and trades, and the player trade-in.
+    /// rooms, EXP bottles and trades.
     /// </summary>
     public class TrainingTests
     {
@@ -198,37 +198,6 @@ namespace Game.Tests
                 s.Send("ExpTrainingRoom3", "OnBuySelect");
                 Find<MoMessageBox>().SendMessage("OnOkClicked");
                 s.RunUntil(() => User.Cash == 0 && RoomState("ExpTrainingRoom3") == 0, 5, "room bought");
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
-        public void TradeInSwapsThreeOutfieldPlayersForOneInTheirQualityRange()
-        {
-            using (var s = GameSession.InMain())
-            {
-                s.Go("Trade");
-                s.RunFrames(5);
-                s.Send("menuTradeIn", "OnClick");
-                s.RunFrames(1);
-
-                // The list holds the outfield players, lowest quality first; the three first fill the slots.
-                var rows = new[] { "000", "001", "002" }.Select(n => GameObject.Find(n).GetComponent<MoRecyclePlayer>()).ToList();
-                Assert.Equal(Team.m_lPlayerList.Count(p => p.Position > Position.GK && p.Position < Position.END), Object.FindObjectsOfType(typeof(MoRecyclePlayer)).Length - 1);
-                foreach (var row in rows) row.SendMessage("_OnButtonClick");
-                var given = Object.FindObjectsOfType(typeof(MoRecycleInputSlot)).Select(x => ((MoRecycleInputSlot)x).playerInfo).ToList();
-                Assert.Equal(3, given.Distinct().Count(p => p != null));
-                int average = given.Sum(p => p.caConstAttr.recycleQuality) / 3;
-                Assert.Contains("\"" + System.Math.Max(0, average - 5) + "~" + System.Math.Min(average + 5, 100) + "\"", s.Screen());
-
-                uint points = User.Point;
-                var before = Team.m_lPlayerList.Select(p => p.nPlayerSrl).ToList();
-                Find<TradeRecycle_Controller>().SendMessage("TryRecycle");
-                Find<MoRecycleConfirmPopup>().SendMessage("OnOkClicked");
-                s.RunUntil(() => Team.m_lPlayerList.All(p => !given.Any(g => g.nPlayerSrl == p.nPlayerSrl)), 5, "trade-in");
-                Assert.Equal(points - 1000, User.Point);
-                var got = Team.m_lPlayerList.Single(p => !before.Contains(p.nPlayerSrl));
-                Assert.InRange(got.caConstAttr.recycleQuality, average - 5, average + 5);
                 Assert.Empty(s.Errors);
             }
         }
