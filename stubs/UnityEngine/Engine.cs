@@ -631,11 +631,12 @@ namespace UnityEngine
                     Type et = ft.GetElementType();
                     if (Array.IndexOf(chain, et) >= 0) continue;
                     Array a = f.GetValue(c) as Array;
-                    // The scene's array is as long as the elements the table made for it ("field_0".."field_N").
+                    // The scene's array is as long as the elements the table made for it ("field_0".."field_N"), at
+                    // least BlankArrayLength when it made none below it (or only ones that sit elsewhere, "|field_N").
                     int n = 0;
                     while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
                     if (n == 0)
-                        for (n = BlankArrayLength; FindChildRaw(go.m_Transform, f.Name + "_" + n) != null; ) n++;
+                        for (n = BlankArrayLength; TableMade(go, f.Name + "_" + n) != null; ) n++;
                     if (a == null || a.Length == 0) a = Array.CreateInstance(et, n);
                     for (int i = 0; i < a.Length; i++)
                         if (IsNullValue(a.GetValue(i))) a.SetValue(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain), i);
@@ -1129,6 +1130,12 @@ namespace UnityEngine
         // Scene objects that serialized fields elsewhere in the scene hold ("A/Name|field|field").
         static readonly List<GameObject> s_Wired = new List<GameObject>();
 
+        internal static void WireAs(GameObject go, string[] fields)
+        {
+            go.m_WiredAs = fields;
+            s_Wired.Add(go);
+        }
+
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
         /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
@@ -1158,11 +1165,7 @@ namespace UnityEngine
                         if (names[0].StartsWith("!")) go.m_ActiveSelf = false;
                         // "~Name": the scene held none of its children; the code adds them (a list's rows).
                         if (names[0].StartsWith("~")) { go.m_Rows = true; go.name = names[0].TrimStart('~'); }
-                        if (names.Length > 1)
-                        {
-                            go.m_WiredAs = names[1..];
-                            s_Wired.Add(go);
-                        }
+                        if (names.Length > 1) WireAs(go, names[1..]);
                         if (parent == null && !go.m_IsAsset)
                         {
                             go.m_Hold = true;
