@@ -156,8 +156,11 @@ public static class Scenes
                 Anchor + "Training/individualEXPUIController=MoTrainingIndividualEXPUIController,IndividualEXPTrainingLogic", Anchor + "Training=MoTrainingManager" }
             .Concat(SubMenu(Anchor + "Training/popup", "menuTeamTraining=_TrainingTeam", "menuIndividualTraining=_TrainingIndividual", "menuExpTraining=TrainingIndividualEXP")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
-        // button and the rows it adds from the row prefab.
-        new[] { "Tour", Anchor + "Tour/!changePlayer|_changePlayerUi=MoTourChangePlayer", Anchor + "Tour/!friendUi/scrollFriend|scrollFriend=UIScrollBar",
+        // button and the rows it adds from the row prefab; the board sets a piece (a check box, none checked) in each
+        // starter's place. The check flag of each continent, country and city (one prefab) blinks on the one played now.
+        new[] { "Tour", "^CheckTourFlagPrefab|CheckTourFlagPrefab|CheckTourFlag|checkTourFlagPrefab/blink=TweenAlpha", "^CheckTourFlagPrefab=MoCheckTourFlag",
+                "^SmallPiece|_FieldBoard.PlayerPrefab{startsChecked=false}=UICheckbox,MoSmallPiece",
+                Anchor + "Tour/!changePlayer|_changePlayerUi=MoTourChangePlayer", Anchor + "Tour/!friendUi/scrollFriend|scrollFriend=UIScrollBar",
                 Anchor + "Tour/!friendUi/~_list|_grid/_Skip|_skipButton=MoTourFriendSkip", "^FriendRow|_friendPrefab=MoTourFriend",
                 Anchor + "Tour/!friendUi/~_list|_grid=MoTourFriendStarPlayerGrid,F1CustomSortGrid", Anchor + "Tour=MoTourManager" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Trade", Anchor + "Trade=MoTradeUIController" }.Concat(TradePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),

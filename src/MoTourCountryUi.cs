@@ -43,9 +43,8 @@ public class MoTourCountryUi : MonoBehaviour {
 		TourList.ClearList();
 
 		yield return new WaitForSeconds(BuildDelayTime);
-		// The last entry of the data list never gets a row, so a list of 5 countries shows 4.
-		CountryList = new MoTourCountry[_dataList.Count-1];
-		for (int i = 0; i < _dataList.Count - 1; ++i) {
+		CountryList = new MoTourCountry[_dataList.Count];
+		for (int i = 0; i < _dataList.Count; ++i) {
 			TFTourCountry data = _dataList[i];
 			GameObject instance = Instantiate(CountryPrefab) as GameObject;
 			MoTourCountry instanceLogic = instance.GetComponent<MoTourCountry>();

@@ -582,7 +582,7 @@ namespace GameServer
         /// <summary>
         /// CI_RequestFriendlyMatchConfirm(u32 id, u8 1 = take, 0 = drop) → IC_FriendlyMatchConfirm(id,
         /// the same, u8 1 done / 0 no such request). A match taken past the day's count uses a ticket;
-        /// the day's count follows (IC_UpdateFreeData).
+        /// the day's count (IC_UpdateFreeData) comes before the answer.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RequestFriendlyMatchConfirm)]
         static void OnConfirm(Session s, InPacket p)
@@ -600,8 +600,9 @@ namespace GameServer
             }
             else a.League.Friendlies.Remove(m);
             s.Server.Accounts.Save();
-            s.Send(EINTERCLIENT.IC_FriendlyMatchConfirm, o => { o.Encode4(id); o.Encode1(take); o.Encode1(done); });
+            // The count first: the client's answer to the confirm redraws the remaining-count label from it.
             if (done == 1 && take == 1) s.Send(EINTERCLIENT.IC_UpdateFreeData, o => EncodeFreeData(o, a));
+            s.Send(EINTERCLIENT.IC_FriendlyMatchConfirm, o => { o.Encode4(id); o.Encode1(take); o.Encode1(done); });
         }
     }
 }

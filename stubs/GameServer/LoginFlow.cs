@@ -133,6 +133,7 @@ namespace GameServer
             account.TutorialDone = set.TutorialDone;
             account.BuildSquad(s.Server.Data, picked, set.SquadSize);
             account.GiveStartItems(s.Server.Data);
+            MatchRoom.StartTour(s.Server, account);
             account.Created = true;
             s.Server.Accounts.Save();
 
@@ -243,7 +244,7 @@ namespace GameServer
             o.Encode4(a.LeagueId);              // league ids: normal, then four others
             for (int i = 1; i < 5; i++) o.Encode4(0);
             o.Encode4(a.LeagueLevel);
-            o.Encode4((uint)a.TourClears.Count);  // tour clears: continent, last stage cleared
+            o.Encode4((uint)a.TourClears.Count);  // tour: continent, the stage it plays now
             foreach (var kv in a.TourClears) { o.Encode4(kv.Key); o.Encode4(kv.Value); }
             o.Encode4((uint)a.Treasures.Count);   // treasures: id, opened
             foreach (var kv in a.Treasures) { o.Encode4(kv.Key); o.Encode1(kv.Value); }

@@ -1008,16 +1008,45 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The stage a continent plays after this one (Account.TourClears, PVEInfo.OfCity): the next
+        /// of its continent in the table; none after its last (then the id past it marks the
+        /// continent cleared, PVEInfo.OfContinent).
+        /// </summary>
+        static TourStage NextStage(List<TourStage> all, TourStage st)
+        {
+            var next = all.SkipWhile(x => x.Id != st.Id).Skip(1).FirstOrDefault();
+            return next != null && next.Continent == st.Continent ? next : null;
+        }
+
+        /// <summary>A stage is open up to the one its continent plays now (none of a continent not yet reached).</summary>
+        static bool Open(List<TourStage> all, Account a, TourStage st)
+        {
+            int now;
+            if (!a.TourClears.TryGetValue(st.Continent, out now)) return false;
+            var mine = all.Where(x => x.Continent == st.Continent).ToList();
+            int at = mine.FindIndex(x => x.Id == now);
+            return at < 0 || mine.IndexOf(st) <= at;
+        }
+
+        /// <summary>A new club's tour: the first stage of the table is the one to play.</summary>
+        public static void StartTour(Server server, Account a)
+        {
+            var first = Stages(server).FirstOrDefault();
+            if (first != null) a.TourClears[first.Continent] = first.Id;
+        }
+
+        /// <summary>
         /// A world-tour stage: the stage's team (a preset team) at home, the club away, the
         /// stage's difficulty and coefficient in the setting; it costs the stage's energy and
-        /// kicks off at once. No such stage, or not enough energy → IC_ExitRoom.
+        /// kicks off at once. No such stage, one not yet open, or not enough energy → IC_ExitRoom.
         /// </summary>
         static void EnterStage(Session s, int stageId)
         {
             var a = s.Account;
-            var st = Stages(s.Server).FirstOrDefault(x => x.Id == stageId);
+            var all = Stages(s.Server);
+            var st = all.FirstOrDefault(x => x.Id == stageId);
             var preset = st != null ? global::GameServer.League.Presets(s.Server).FirstOrDefault(p => p.Id == st.Opponent) : null;
-            if (a == null || preset == null || a.Energy < st.Energy)
+            if (a == null || preset == null || !Open(all, a, st) || a.Energy < st.Energy)
             {
                 s.Send(EINTERCLIENT.IC_ExitRoom);
                 return;
@@ -1045,9 +1074,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// End of a stage: a win clears it (the continent's last cleared stage moves on) and pays
-        /// the stage's first-clear reward the first time, its repeat reward after; a draw or loss
-        /// pays nothing. Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
+        /// End of a stage: a win of the stage its continent plays now clears it (the continent
+        /// moves on to the next stage; past its last, the next continent opens at its first) and
+        /// pays the stage's first-clear reward; a win of a cleared stage its repeat reward; a draw
+        /// or loss pays nothing. Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
         /// </summary>
         void EndStage(Session s)
         {
@@ -1055,8 +1085,8 @@ namespace GameServer
             var st = Stage;
             bool won = Plan.AwayGoal > Plan.HomeGoal;
             var outcome = won ? MatchReward.Outcome.MYOUTCOME_WIN : Plan.AwayGoal < Plan.HomeGoal ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
-            int cleared;
-            bool first = !(a.TourClears.TryGetValue(st.Continent, out cleared) && cleared >= st.Id);
+            int now;
+            bool first = a.TourClears.TryGetValue(st.Continent, out now) && now == st.Id;
             int exp = won ? (first ? st.ExpFirst : st.ExpRepeat) : 0;
             int point = won ? (first ? st.PointFirst : st.PointRepeat) : 0;
             int cash = won && first ? st.CashFirst : 0;
@@ -1066,7 +1096,11 @@ namespace GameServer
             a.Cash += (uint)cash;
             if (won && first)
             {
-                a.TourClears[st.Continent] = st.Id;
+                var all = Stages(s.Server);
+                var next = NextStage(all, st);
+                a.TourClears[st.Continent] = next != null ? next.Id : st.Id + 1;
+                var opened = next == null ? all.FirstOrDefault(x => x.Continent == st.Continent + 1) : null;
+                if (opened != null && !a.TourClears.ContainsKey(opened.Continent)) a.TourClears[opened.Continent] = opened.Id;
                 if (st.Treasure != 0 && !a.Treasures.ContainsKey(st.Treasure)) a.Treasures[st.Treasure] = 0;
             }
             s.Server.Accounts.Save();

@@ -141,6 +141,8 @@ namespace GameServer
                     a.Registered = Clock.Now;
                     a.StaminaUpdated = Clock.Now;
                     a.BuildSquad(server.Data, new int[0], server.Settings.SquadSize);
+                    // Each marks a star of his own to lend (his second best-scored player, the third, ...).
+                    a.StarPlayerSrl = a.Players.OrderByDescending(p => server.Data.Players[p.PlayerId].ScoreSum).Skip(1 + i).First().Srl;
                     server.Accounts.Save();
                 }
                 list.Add(a);
