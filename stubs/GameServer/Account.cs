@@ -180,7 +180,7 @@ namespace GameServer
         public LeagueState League;
         /// <summary>The club's ended seasons, for its trophies and history (Seasons.cs).</summary>
         public List<SeasonRecord> SeasonRecords = new List<SeasonRecord>();
-        /// <summary>World tour: the stage each continent reached plays now (past its last: cleared) (Match.cs).</summary>
+        /// <summary>World tour: for each continent reached, the stage it plays now (the id past its last once cleared) (Match.cs).</summary>
         public Dictionary<int, int> TourClears = new Dictionary<int, int>();
         /// <summary>World tour treasures by id: 0 won (a stage holding it cleared), 1 opened.</summary>
         public Dictionary<int, byte> Treasures = new Dictionary<int, byte>();
