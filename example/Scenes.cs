@@ -73,10 +73,19 @@ public static class Scenes
     // the autosub page grows its pieces on its pitch from a piece prefab.
     // The player list's rows lie in its layout, whose clipper shows those within the list's length (2400: 30 rows).
     const string Team = Anchor + "TeamManage/";
+    // An order selector's value labels (its local strings), one a level: the status strings of its kind's orders in
+    // tfdata/order.txt (order kind*10+level, string -(64000 + order)).
+    static string OrderLevels(int kind, int levels) => "{_LocalStringTable.Count=" + levels
+        + string.Concat(Enumerable.Range(1, levels).Select(l => ",_LocalStringTable." + (l - 1) + ".globalId=-" + (64000 + kind * 10 + l))) + "}";
     static readonly string[] teamManage =
     {
-        Team + "_ExitPopup/!_PopupWindow=MoOverlayedWindow",
+        Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/!_PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_SubSperator|_SubSperator=Transform",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_ReserveSeparator|_ReserveSeparator=Transform",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout=UIGrid",
         Team + "_PlayManageView/!_ChangePlayerPopup=MoChangePlayerPopup",
         Team + "_PlayManageView/Pages=UIPanel,UIDraggablePanel",
         Team + "_PlayManageView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
@@ -102,12 +111,16 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Default|_TeamFormationView._TabContentS_0=MoTabContent,MoFormationDefaultView",
         Team + "_TeamFormationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
         Team + "_TeamFormationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+        Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout/Note=MoFormationNote,UIPanel",
+        Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout=UIGrid",
         Team + "_TeamFormationView/Pages/Grid/Formation|_TeamFormationView._TabContentS_1=MoTabContent,MoFormationFormationView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_0=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_1=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_0" + OrderLevels(1, 5) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_1" + OrderLevels(2, 5) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2" + OrderLevels(3, 4) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3" + OrderLevels(4, 4) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4" + OrderLevels(5, 3) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_0=UICheckbox",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_1=UICheckbox",
         Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5=MoMarkingSelectView",
         Team + "_TeamFormationView/Pages/Grid/Order|_TeamFormationView._TabContentS_2=MoTabContent,MoFormationOrderView",
         Team + "_TeamFormationView/Pages/Grid/Autosub/_FieldBoard/PlayerParent_|_PieceLayout._Transform=Transform",

@@ -21,9 +21,13 @@ public static class TeamInfoExtension
 		// Capacity is eleven; the loop below fills it up to that count and no further.
 		List<PlayerInfo> sortedBest11 = new List<PlayerInfo>((int)Constant.DEFAULTVALUE.BEST_ELEVEN_COUNT);
 
-		// Sorts the team's own list in place, so the order of m_lPlayerList changes for every
-		// later reader.
-		playerList.Sort();
+		// Sorts the team's own list, so the order of m_lPlayerList changes for every later reader.
+		// A copy is sorted and put back: each comparison looks the players up in the team's list,
+		// which must hold all of them while the sort moves them.
+		List<PlayerInfo> sortedList = new List<PlayerInfo>(playerList);
+		sortedList.Sort();
+		playerList.Clear();
+		playerList.AddRange(sortedList);
 
 		for (int i = 0; i < playerList.Count; ++i)
 		{

@@ -1185,7 +1185,8 @@ namespace UnityEngine
         }
 
         /// "field=value,...": each value goes to the first component of the object with that serialized field
-        /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2), before the scene wakes.
+        /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2, "a.Count" the length of
+        /// its list), before the scene wakes.
         internal static void SetValues(GameObject go, string values)
         {
             foreach (string pair in values.Split(','))
@@ -1204,6 +1205,12 @@ namespace UnityEngine
             FieldInfo f = Array.Find(SerializedFields(target.GetType()), x => x.Name == names[i]);
             if (f == null) return false;
             object inner = f.GetValue(target);
+            // "a.Count=N": the scene's list in field a holds N items (of the blank ones, the first N).
+            if (i + 2 == names.Length && names[i + 1] == "Count" && inner is System.Collections.IList list && !list.IsFixedSize)
+            {
+                for (int n = int.Parse(word); list.Count > n; ) list.RemoveAt(list.Count - 1);
+                return true;
+            }
             if (i + 1 < names.Length && int.TryParse(names[i + 1], out int k) && inner is System.Collections.IList items)
             {
                 Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
