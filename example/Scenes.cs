@@ -73,14 +73,24 @@ public static class Scenes
     // the autosub page grows its pieces on its pitch from a piece prefab.
     // The player list's rows lie in its layout, whose clipper shows those within the list's length (2400: 30 rows).
     const string Team = Anchor + "TeamManage/";
-    // An order selector's value labels (its local strings), one a level: the status strings of its kind's orders in
-    // tfdata/order.txt (order kind*10+level, string -(64000 + order)).
-    static string OrderLevels(int kind, int levels) => "{_LocalStringTable.Count=" + levels
-        + string.Concat(Enumerable.Range(1, levels).Select(l => ",_LocalStringTable." + (l - 1) + ".globalId=-" + (64000 + kind * 10 + l))) + "}";
+    // The strings of a LocalStringTableAdapter (its local string table: one global id an item).
+    static string LocalStrings(IEnumerable<int> ids) =>
+        "_LocalStringTable.Count=" + ids.Count() + string.Concat(ids.Select((id, i) => ",_LocalStringTable." + i + ".globalId=" + id));
+    // An order selector's value labels, one a level: the status strings of its kind's orders in tfdata/order.txt
+    // (order kind*10+level, string -(64000 + order)).
+    static string OrderLevels(int kind, int levels) => "{" + LocalStrings(Enumerable.Range(1, levels).Select(l => -(64000 + kind * 10 + l))) + "}";
+    // A player table whose rows show the player's place and name: its row prefab, its header's two columns' titles
+    // and their row.
+    static string[] PlaceAndNameTable(string table) => new[]
+    {
+        table + "/!_RowPrefab/Parent/Role=MoPlayerWidgetRole", table + "/!_RowPrefab/Parent/Name=MoPlayerWidgetName", table + "/!_RowPrefab=MoDiyPlayerRow,UIEventListener",
+        table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
+    };
     static readonly string[] teamManage =
     {
         Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Team + "_PlayManageView/_PlayerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
         Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/!_PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_SubSperator|_SubSperator=Transform",
@@ -129,6 +139,15 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Role|_TeamFormationView._TabContentS_4=MoTabContent,MoFormationRoleView",
     };
 
+    // The roles page: its ten role buttons (captain, free kicks left and right, corners left and right, five penalty
+    // takers), each showing its player's name; the player list it opens, titled by the role, with the autosub page's rows.
+    const string Roles = Team + "_TeamFormationView/Pages/Grid/Role/";
+    static readonly string[] teamRoles = Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "/_Player/Parent/Name=MoPlayerWidgetName")
+        .Concat(Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "=MoFormationRoleItem")).Concat(new[]
+    {
+        Roles + "_SelectPlayerList/_TitleBarStringS{" + LocalStrings(Enumerable.Range(240150, 10)) + "}=LocalStringTableAdapter",
+    }).Concat(PlaceAndNameTable(Roles + "_SelectPlayerList/_PlayerTable")).Concat(PlaceAndNameTable(Team + "_TeamFormationView/Pages/Grid/Autosub/_PlayerTable")).ToArray();
+
     // The finance screen: the tab bar (overview, income, then one tab per sponsor type) and the sponsor pages in
     // their draggable panel, each page held by its tab; the league ticket's price list (its spring strength).
     const string Finance = Anchor + "Finance/";
@@ -159,7 +178,7 @@ public static class Scenes
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
-        new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage)
+        new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).Concat(teamRoles)
             .Concat(SubMenu(Team + "_SubMenuPopup", "menuPlayerList=_TeamManagePlayerList", "menuFormation=_TeamManageTeamFormation")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },
         // The training panels (rows before the manager's, whose fields they fill), each kind button's

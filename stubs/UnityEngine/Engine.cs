@@ -1186,7 +1186,7 @@ namespace UnityEngine
 
         /// "field=value,...": each value goes to the first component of the object with that serialized field
         /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2, "a.Count" the length of
-        /// its list), before the scene wakes.
+        /// its list or array), before the scene wakes.
         internal static void SetValues(GameObject go, string values)
         {
             foreach (string pair in values.Split(','))
@@ -1205,10 +1205,15 @@ namespace UnityEngine
             FieldInfo f = Array.Find(SerializedFields(target.GetType()), x => x.Name == names[i]);
             if (f == null) return false;
             object inner = f.GetValue(target);
-            // "a.Count=N": the scene's list in field a holds N items (of the blank ones, the first N).
-            if (i + 2 == names.Length && names[i + 1] == "Count" && inner is System.Collections.IList list && !list.IsFixedSize)
+            // "a.Count=N": the scene's list or array in field a holds N items (the blank ones, as many as there are).
+            if (i + 2 == names.Length && names[i + 1] == "Count" && inner is System.Collections.IList list)
             {
-                for (int n = int.Parse(word); list.Count > n; ) list.RemoveAt(list.Count - 1);
+                Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                Array resized = Array.CreateInstance(et, int.Parse(word));
+                for (int n = 0; n < resized.Length; n++)
+                    resized.SetValue(n < list.Count ? list[n] : et == typeof(string) ? "" : et.IsValueType || IsSerializableClass(et) ? Activator.CreateInstance(et, true) : null, n);
+                if (f.FieldType.IsArray) f.SetValue(target, resized);
+                else { list.Clear(); foreach (object o in resized) list.Add(o); }
                 return true;
             }
             if (i + 1 < names.Length && int.TryParse(names[i + 1], out int k) && inner is System.Collections.IList items)
