@@ -65,13 +65,15 @@ public static class Scenes
         Anchor + "4_Panel_SelectJersey=MoCreateUserJerseyManager",
     }.Concat(Enumerable.Range(0, 22).Select(i => Anchor + "2_Panel_SelectPlayer/objectMakedPlayerList_" + i + "=MoCreateuserMarkedPlayerItem")).ToArray();
 
-    // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup's window
-    // (shown on demand), the player list's
-    // swap popup (shown on demand) and its six column pages with their tab bar, the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable panel; the pitch
-    // holds the first player piece, which the view copies for each place, and the drag cursor its piece;
-    // the orders page its six selectors (the last, marking, two boxes), before the page that holds them;
-    // the autosub page grows its pieces on its pitch from a piece prefab.
-    // The player list's rows lie in its layout, whose clipper shows those within the list's length (2400: 30 rows).
+    // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup, its own
+    // window (shown on demand); the player list's swap popup (shown on demand: its pitch's and its list's piece
+    // prefabs, unchecked, and the list's layout holding its bench and reserve separators) and its six column pages with
+    // their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
+    // panel. The pitch holds the first player piece, which the view copies for each place, and the drag cursor its piece;
+    // the formations page's list holds the note it copies for each formation; the orders page its six selectors (the
+    // last, marking, two boxes), before the page that holds them; the autosub page grows its pieces on its pitch from a
+    // piece prefab. The player list's rows (a row prefab, seven labels to each ability: six attributes and their mean)
+    // lie in its layout, whose clipper shows those within the list's length (2400: 30 rows); its 45 column titles.
     const string Team = Anchor + "TeamManage/";
     // The strings of a LocalStringTableAdapter (its local string table: one global id an item).
     static string LocalStrings(IEnumerable<int> ids) =>
@@ -86,11 +88,14 @@ public static class Scenes
         table + "/!_RowPrefab/Parent/Role=MoPlayerWidgetRole", table + "/!_RowPrefab/Parent/Name=MoPlayerWidgetName", table + "/!_RowPrefab=MoDiyPlayerRow,UIEventListener",
         table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
     };
-    static readonly string[] teamManage =
+    static readonly string[] teamManage = new[]
     {
         Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
         Team + "_PlayManageView/_PlayerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
+    }.Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i =>
+        Team + "_PlayManageView/_PlayerTable/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel"))).Concat(new[]
+    {
         Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/!_PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_SubSperator|_SubSperator=Transform",
@@ -121,6 +126,7 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Default|_TeamFormationView._TabContentS_0=MoTabContent,MoFormationDefaultView",
         Team + "_TeamFormationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
         Team + "_TeamFormationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+        Team + "_TeamFormationView/Pages/Grid/Default/_PlayerHint/foot{" + LocalStrings(new[] { 240162, 240163, 240164 }) + "}=MoFormationDefaultPlayerFoot",
         Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout/Note=MoFormationNote,UIPanel",
         Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout=UIGrid",
         Team + "_TeamFormationView/Pages/Grid/Formation|_TeamFormationView._TabContentS_1=MoTabContent,MoFormationFormationView",
@@ -137,10 +143,11 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Autosub/_PieceLayout/_Prefab=MoAutosubPlayerPiece",
         Team + "_TeamFormationView/Pages/Grid/Autosub|_TeamFormationView._TabContentS_3=MoTabContent,MoFormationAutosubView",
         Team + "_TeamFormationView/Pages/Grid/Role|_TeamFormationView._TabContentS_4=MoTabContent,MoFormationRoleView",
-    };
+    }).ToArray();
 
     // The roles page: its ten role buttons (captain, free kicks left and right, corners left and right, five penalty
-    // takers), each showing its player's name; the player list it opens, titled by the role, with the autosub page's rows.
+    // takers), each showing its player's name; the player list it opens, titled by the role. Its and the autosub page's
+    // player tables show each player's place and name.
     const string Roles = Team + "_TeamFormationView/Pages/Grid/Role/";
     static readonly string[] teamRoles = Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "/_Player/Parent/Name=MoPlayerWidgetName")
         .Concat(Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "=MoFormationRoleItem")).Concat(new[]

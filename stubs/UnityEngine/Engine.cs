@@ -631,11 +631,12 @@ namespace UnityEngine
                     Type et = ft.GetElementType();
                     if (Array.IndexOf(chain, et) >= 0) continue;
                     Array a = f.GetValue(c) as Array;
-                    // The scene's array is as long as the elements the table made for it ("field_0".."field_N").
+                    // The scene's array is as long as the elements the table made for it ("field_0".."field_N"), or
+                    // past the blank length as those it wired to it elsewhere ("|Holder.field_5").
                     int n = 0;
                     while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
                     if (n == 0)
-                        for (n = BlankArrayLength; FindChildRaw(go.m_Transform, f.Name + "_" + n) != null; ) n++;
+                        for (n = BlankArrayLength; TableMade(go, f.Name + "_" + n) != null; ) n++;
                     if (a == null || a.Length == 0) a = Array.CreateInstance(et, n);
                     for (int i = 0; i < a.Length; i++)
                         if (IsNullValue(a.GetValue(i))) a.SetValue(MakeBlank(go, f.Name + "_" + i, et, depth + 1, chain), i);
