@@ -30,93 +30,108 @@ namespace Game.Tests
             s.RunFrames(5);
         }
 
-        /// <summary>Moves an order's slider to a level (1-based) by its arrow keys: all the way left, then right.</summary>
-        static void Slide(GameSession s, int kind, int level)
+        /// <summary>A pitch piece's name: its place's number and name.</summary>
+        static string Piece(Position pos) => (int)pos + "_" + pos;
+
+        /// <summary>A touch on a pitch piece: pressed and let go without a drag.</summary>
+        static void Tap(GameSession s, Position pos)
         {
-            string slider = "_OderSlectComponentS_" + (kind - 1) + "/_Slider";
-            for (int i = GameObject.Find(slider).GetComponent<UISlider>().numberOfSteps; i > 0; i--) s.Send(slider, "OnKey", KeyCode.LeftArrow);
-            for (int i = 1; i < level; i++) s.Send(slider, "OnKey", KeyCode.RightArrow);
+            s.Send(Piece(pos), "OnPress", true);
+            s.Send(Piece(pos), "OnPress", false);
         }
 
-        /// <summary>The piece at a place of the pitch (the view keeps one per place).</summary>
-        static GameObject Piece(Position pos) =>
-            GameObject.Find("PlayerParent_").GetComponentsInChildren<MoFormationPlayerPiece>().First(p => p.Position == pos).gameObject;
+        /// <summary>The player list's row of a player (rows are named by place and serial).</summary>
+        static string Row(PlayerInfo player) => Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>()
+            .First(r => r.gameObject.activeInHierarchy && r.PlayerInfo != null && r.PlayerInfo.nPlayerSrl == player.nPlayerSrl).name;
 
-        /// <summary>Presses a piece, drags it and lets it go over another, as NGUI sends it.</summary>
-        static void Drag(GameSession s, Position from, Position to)
-        {
-            GameObject a = Piece(from), b = Piece(to);
-            a.SendMessage("OnPress", true);
-            a.SendMessage("OnDrag", Vector2.zero);
-            b.SendMessage("OnDrop", a);
-            a.SendMessage("OnPress", false);
-            s.RunFrames(10);
-        }
+        static string Label(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
+
+        static GameServer.Player Saved(GameSession s, PlayerInfo player) => Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl);
 
         [Fact]
-        public void PitchMoveAndSwapAreSavedAndTheServerKeepsThem()
+        public void ASwapInThePopupAMoveToAFreePlaceAndAFormationAreSaved()
         {
             using (var s = GameSession.InMain())
             {
-                OpenPitch(s);
-                long keeper = Piece(Position.GK).GetComponent<MoFormationPlayerPiece>().Player.PlayerSerial;
-                var starters = Team.m_lPlayerList.Where(p => p.Position > Position.GK && p.Position < Position.SUB1).ToList();
-                var data = Singleton<TFPermanentData>.UniqueInstance;
-                Position free = Enumerable.Range(1, 23).Select(i => (Position)i).First(p => starters.All(x => x.Position != p));
-                var mover = starters.OrderByDescending(p => data.GetRolePenaltyLevel(p.GetPreferPosition(), free)).First();
-                var left = starters.First(p => p != mover);
-                var right = starters.Last(p => p != mover);
-                Position leftPos = left.Position, rightPos = right.Position;
+                OpenList(s);
+                var striker = Team.m_lPlayerList.First(p => p.Position == Position.LS);
+                var sub = Team.m_lPlayerList.First(p => p.Position == Position.SUB1);
+                // His place's button opens the swap popup, again after it was closed; the first substitute comes on.
+                s.Send(Row(striker) + "/_CommonSetter/Position", "OnClick");
+                s.Send("_ChangePlayerPopup", "OnCloseClick");
+                s.Send(Row(striker) + "/_CommonSetter/Position", "OnClick");
+                s.Send("0~24", "OnClick");
+                s.Send("_ChangePlayerPopup", "OnOkClick");
+                Assert.Equal(Position.SUB1, striker.Position);
+                // Back with the swap unsaved: the exit popup saves it.
+                s.Send("btnBack", "OnClick");
+                s.Send("_ExitPopup", "_OnCommitClick");
+                s.RunUntil(() => Team.IsEqualFormationPosition() && s.Requests("CI_SaveFormationPosition") == 1, 5, "swap saved");
+                Assert.Equal((int)Position.SUB1, Saved(s, striker).Slot);
+                Assert.Equal((int)Position.LS, Saved(s, sub).Slot);
 
-                Drag(s, mover.Position, free);
-                Drag(s, leftPos, rightPos);
-                Assert.Equal(free, mover.Position);
-                // Out of his place, the moved player wears the mark of his role penalty there.
-                var level = data.GetRolePenaltyLevel(mover.GetPreferPosition(), free);
-                Assert.NotEqual(TFRolePenaltyLevel._0, level);
-                var mark = Piece(free).transform.Find("_PlayerMarker/_Mismatch/sprite").GetComponent<UISprite>();
-                Assert.True(mark.gameObject.activeSelf);
-                Assert.Equal(level == TFRolePenaltyLevel._1 ? "i_formation_mark" : level == TFRolePenaltyLevel._2 ? "i_formation_mark_orange" : "i_formation_mark_red_red", mark.spriteName);
-                Assert.Equal(rightPos, left.Position);
-                Assert.Equal(leftPos, right.Position);
-                Assert.False(Team.IsEqualFormationPosition());
-
+                // On the pitch he is touched and dropped on the free centre forward's place.
+                s.Send("menuFormation", "OnClick");
+                s.Send("Tabs/Default", "OnClick");
+                s.RunFrames(5);
+                Tap(s, Position.LS);
+                s.Send(Piece(Position.ST), "OnDrop", GameObject.Find(Piece(Position.LS)));
+                Assert.Equal(Position.ST, sub.Position);
                 s.Send("SaveBar/_OkListnener", "OnClick");
-                s.RunUntil(() => Team.IsEqualFormationPosition(), 5, "formation saved");
+                s.RunUntil(() => Team.IsEqualFormationPosition() && s.Requests("CI_SaveFormationPosition") == 2, 5, "move saved");
+                Assert.Equal((int)Position.ST, Saved(s, sub).Slot);
+
+                // The formations page lists the other formations; the first, 4-3-3, takes the eleven to its places.
+                s.Send("Tabs/Formation", "OnClick");
+                s.RunFrames(5);
+                Assert.Equal("4-3-3", Label("_FormationNoteLayout/Note/_FormaitionName"));
+                s.Send("Note", "_OnApplyClick");
+                Assert.Equal("4-3-3", Label("_CurrentFormationNote/_FormaitionName"));
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => Team.IsEqualFormationPosition() && s.Requests("CI_SaveFormationPosition") == 3, 5, "formation saved");
                 var club = Club(s);
-                Assert.Equal((int)free, club.Players.Single(p => (long)p.Srl == mover.nPlayerSrl).Slot);
-                Assert.Equal((int)rightPos, club.Players.Single(p => (long)p.Srl == left.nPlayerSrl).Slot);
-                Assert.Equal(keeper, Piece(Position.GK).GetComponent<MoFormationPlayerPiece>().Player.PlayerSerial);
+                Assert.Equal(2, club.FormationId);
+                byte[] places = Singleton<TFPermanentData>.UniqueInstance.GetFormationInfo(2).baEnablePosition;
+                Assert.Equal(Enumerable.Range(0, 24).Where(i => places[i] != 0), club.Players.Select(p => p.Slot).Where(x => x >= 0 && x < 24).OrderBy(x => x));
                 Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void AutosubAndOrdersAreSavedAsKindTimesTenPlusLevel()
+        public void OrdersAnAutosubAndACaptainAreSaved()
         {
             using (var s = GameSession.InMain())
             {
+                // Each selector steps through its kind's orders: the mentality from balanced to very attacking.
                 OpenPitch(s, "Order");
-                Slide(s, 1, 5);                                     // very attacking: 15
-                Slide(s, 5, 4);                                     // passing has 3 levels: 54 is no order
-                s.Send("_OderSlectComponentS_5", "_OnCheckZonal");  // marking: 61
-                Assert.Equal(5, Team.m_aTempOrder[1].m_nLevel);
+                Assert.Equal("Balanced", Label("_OderSlectComponentS_0/_ValueLabel"));
+                s.Send("_OderSlectComponentS_0/_Slider", "OnKey", KeyCode.RightArrow);
+                s.Send("_OderSlectComponentS_0/_Slider", "OnKey", KeyCode.RightArrow);
+                Assert.Equal("Very Attacking", Label("_OderSlectComponentS_0/_ValueLabel"));
+                s.Send("_OderSlectComponentS_5", "_OnCheckZonal");
 
+                // The right striker's autosub: the first substitute.
                 s.Send("Tabs/Autosub", "OnClick");
-                long sub = Team.m_lPlayerList.First(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).nPlayerSrl;
-                s.Send("Autosub/_FieldBoard/PlayerParent_/" + Position.RS, "OnClick");
-                Find<MoDiyPlayerTable>().RowParent.GetChild(0).SendMessage("OnClick");
-                s.RunFrames(2);
+                s.RunFrames(5);
+                var sub = Team.m_lPlayerList.First(p => p.Position == Position.SUB1);
+                s.Send("Autosub/_FieldBoard/PlayerParent_/RS", "OnClick");
+                s.Send("Autosub/_PlayerTable/_RowLayout/024", "OnClick");
+
+                // The roles page's first button: the captain, the keeper.
+                s.Send("Tabs/Role", "OnClick");
+                s.RunFrames(5);
+                var keeper = Team.m_lPlayerList.First(p => p.Position == Position.GK);
+                s.Send("RoleItemS_0", "OnClick");
+                Assert.Equal("Captain", Label("_SelectPlayerList/_TitleLabel"));
+                s.Send("_SelectPlayerList/_PlayerTable/_RowLayout/000", "OnClick");
+                Assert.Equal(keeper.caConstAttr.sLastName, Label("RoleItemS_0/_Player/Parent/Name/_Name"));
 
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 s.RunUntil(() => Team.IsEqualTotalData() && s.Requests("CI_SaveFormationOrder") == 1, 5, "saved");
                 var club = Club(s);
                 Assert.Equal(new uint[] { 15, 23, 32, 42, 52, 61 }, club.Orders);
-                Assert.Equal(2, Team.m_aOrder[5].m_nLevel);
-                Assert.Equal(5, Team.m_aOrder[5].m_nKind);
-                int slot = System.Array.IndexOf(club.AutosubPos, (uint)Position.RS);
-                Assert.Equal((ulong)sub, club.AutosubSrl[slot]);
-                Assert.Equal(sub, Formation.m_anAutosubPlayerSrl[slot]);
+                Assert.Equal((ulong)sub.nPlayerSrl, club.AutosubSrl[System.Array.IndexOf(club.AutosubPos, (uint)Position.RS)]);
+                Assert.Equal((ulong)keeper.nPlayerSrl, club.AutosubOrder[0]);
                 Assert.Empty(s.Errors);
             }
         }
@@ -169,70 +184,124 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>A touch on a piece: pressed and let go without a drag.</summary>
-        static void Tap(GameSession s, Position pos)
-        {
-            GameObject piece = Piece(pos);
-            piece.SendMessage("OnPress", true);
-            piece.SendMessage("OnPress", false);
-            s.RunFrames(2);
-        }
-
         /// <summary>The first row the player list shows (its clipper keeps the rows in view active).</summary>
         static MoSquadPlayer FirstRow() => (MoSquadPlayer)Object.FindObjectOfType(typeof(MoSquadPlayer));
 
         [Fact]
-        public void TendencyAndJerseyNumberAreSavedAndATakenNumberCantBeChosen()
+        public void ATendencyAndAJerseyNumberAreSaved()
         {
             using (var s = GameSession.InMain())
             {
                 OpenPitch(s);
-                var player = Team.m_lPlayerList.First(p => p.Position > Position.GK && p.Position < Position.SUB1);
-                Tap(s, player.Position);                        // selects him
-                Tap(s, player.Position);                        // a second touch turns his tendency
-                Assert.Equal(1, player.nTendency);
+                var striker = Team.m_lPlayerList.First(p => p.Position == Position.LS);
+                Tap(s, Position.LS);                            // selects him
+                Tap(s, Position.LS);                            // a second touch turns his tendency
+                Assert.Equal(1, striker.nTendency);
+                Assert.Contains(Piece(Position.LS) + "/_PlayerMarker/_Tendency : [playericon_attack]", s.Screen());
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 s.RunUntil(() => Team.IsEqualTendency() && s.Requests("CI_SavePlayerTendency") == 1, 5, "tendency saved");
-                var club = Club(s);
-                Assert.Equal(1, club.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Tendency);
+                Assert.Equal(1, Saved(s, striker).Tendency);
 
-                // Back to the team menu, then the player list: his shirt number reels.
+                // Back to the team menu, then the player list: his shirt number's reels.
                 s.Send("btnBack", "OnClick");
                 s.Send("menuPlayerList", "OnClick");
-                s.RunFrames(1);
                 s.Send("Tabs/List0", "OnClick");
                 s.RunFrames(5);
-                var row = FirstRow();
-                player = row.PlayerInfo;
-                row.SendMessage("_OnJerseyNumberClick");
-                s.RunFrames(2);
-                var popup = Find<JerseyNumberPopup>();
-                int taken = Team.m_lPlayerList.First(p => p != player).nJerseyNumber;
-                Roll(s, popup, player.nJerseyNumber, taken);
-                Assert.Contains("This number is taken.", s.Screen());
-                popup.SendMessage("OnClickChange");
-                s.RunFrames(2);
-                Assert.Null(s.MessageBox);
-
-                Roll(s, popup, taken, 77);
-                Assert.Contains("This number is free.", s.Screen());
-                popup.SendMessage("OnClickChange");
-                s.RunFrames(2);
-                s.MessageBox.SendMessage("OnOkClicked");
-                s.RunUntil(() => Find<JerseyNumberPopup>() == null, 5, "number changed");
-                Assert.Equal(77, player.nJerseyNumber);
+                s.Send(Row(striker), "_OnJerseyNumberClick");
+                Roll(s, striker.nJerseyNumber, 77);
+                Assert.Equal("This number is free.", Label("M_JerseyNumberPopup(Clone)/labelState"));
+                s.Send("M_JerseyNumberPopup(Clone)", "OnClickChange");
+                Assert.Contains("Change the jersey number?", s.Screen());
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.RunUntil(() => GameObject.Find("M_JerseyNumberPopup(Clone)") == null, 5, "number changed");
+                Assert.Equal(77, Team.GetPlayerBySrl(striker.nPlayerSrl).nJerseyNumber);
                 Assert.Equal(9000u, User.Point);
-                Assert.Equal(77, club.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Jersey);
+                Assert.Equal(77, Saved(s, striker).Jersey);
                 Assert.Empty(s.Errors);
             }
         }
 
-        /// <summary>Turns the popup's two reels up from one number to another.</summary>
-        static void Roll(GameSession s, JerseyNumberPopup popup, int from, int to)
+        /// <summary>Turns the open jersey popup's two reels up from one number to another.</summary>
+        static void Roll(GameSession s, int from, int to)
         {
-            for (int i = 0; i < (to / 10 - from / 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem10", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
-            for (int i = 0; i < (to % 10 - from % 10 + 10) % 10; i++) popup.SendMessage("OnClickMoveItem1", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
-            s.RunFrames(2);
+            for (int i = 0; i < (to / 10 - from / 10 + 10) % 10; i++) s.Send("M_JerseyNumberPopup(Clone)", "OnClickMoveItem10", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
+            for (int i = 0; i < (to % 10 - from % 10 + 10) % 10; i++) s.Send("M_JerseyNumberPopup(Clone)", "OnClickMoveItem1", RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP);
+        }
+
+        [Fact]
+        public void TheKeeperKeepsHisGoalAndHasNoTendencyAndTheCaptainStaysInTheSquad()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenPitch(s);
+                var keeper = Team.m_lPlayerList.First(p => p.Position == Position.GK);
+                Tap(s, Position.GK);
+                Tap(s, Position.GK);
+                Assert.Equal(0, keeper.nTendency);
+                s.Send(Piece(Position.ST), "OnDrop", GameObject.Find(Piece(Position.GK)));
+                Assert.Contains("The goalkeeper cannot leave the goal empty.", s.Screen());
+                Assert.Equal(Position.GK, keeper.Position);
+                Assert.True(Team.IsEqualTotalData());
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+
+                // The keeper made captain can't change places with a reserve in the list's swap popup.
+                s.Send("Tabs/Role", "OnClick");
+                s.RunFrames(5);
+                s.Send("RoleItemS_0", "OnClick");
+                s.Send("_SelectPlayerList/_PlayerTable/_RowLayout/000", "OnClick");
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => Team.IsEqualTotalData() && s.Requests("CI_SaveFormationPosition") == 1, 5, "captain saved");
+                s.Send("btnBack", "OnClick");
+                s.Send("menuPlayerList", "OnClick");
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                s.Send(Row(keeper) + "/_CommonSetter/Position", "OnClick");
+                s.Send("1~33", "OnClick");
+                Assert.Contains("The first player of the substitution order must stay in the squad.", s.Screen());
+                Assert.Equal(keeper.nPlayerSrl, Find<MoChangePlayerPopup>().ToPlayerSerial);
+                Assert.Equal(Position.GK, keeper.Position);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void PassingStopsAtItsThirdOrderAndBackAsksBeforeUnsavedOrdersAreLost()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenPitch(s, "Order");
+                for (int i = 0; i < 4; i++) s.Send("_OderSlectComponentS_4/_Slider", "OnKey", KeyCode.RightArrow);
+                Assert.Equal("Long", Label("_OderSlectComponentS_4/_ValueLabel"));
+                Assert.Equal(3, Team.m_aTempOrder[5].m_nLevel);
+                // Back asks first (the exit popup) and stays; its revert drops the change and goes back.
+                s.Send("btnBack", "OnClick");
+                Assert.NotNull(GameObject.Find("_ExitPopup"));
+                Assert.NotNull(GameObject.Find("_OderSlectComponentS_4"));
+                s.Send("_ExitPopup", "_OnRevertClick");
+                Assert.Equal(2, Team.m_aTempOrder[5].m_nLevel);
+                Assert.Null(GameObject.Find("_ExitPopup"));
+                Assert.Null(GameObject.Find("_OderSlectComponentS_4"));
+                Assert.Equal(0, s.Requests("CI_SaveFormationOrder"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ATakenJerseyNumberCantBeChosen()
+        {
+            using (var s = GameSession.InMain())
+            {
+                OpenList(s);
+                var player = FirstRow().PlayerInfo;
+                int taken = Team.m_lPlayerList.First(p => p != player).nJerseyNumber;
+                s.Send(Row(player), "_OnJerseyNumberClick");
+                Roll(s, player.nJerseyNumber, taken);
+                Assert.Equal("This number is taken.", Label("M_JerseyNumberPopup(Clone)/labelState"));
+                s.Send("M_JerseyNumberPopup(Clone)", "OnClickChange");
+                Assert.Null(s.MessageBox);
+                Assert.Equal(0, s.Requests("CI_ChangeJerseyNumber"));
+                Assert.Empty(s.Errors);
+            }
         }
 
         /// <summary>Gives the club's players stat points on the server, then starts the app again and logs in.</summary>
