@@ -65,18 +65,42 @@ public static class Scenes
         Anchor + "4_Panel_SelectJersey=MoCreateUserJerseyManager",
     }.Concat(Enumerable.Range(0, 22).Select(i => Anchor + "2_Panel_SelectPlayer/objectMakedPlayerList_" + i + "=MoCreateuserMarkedPlayerItem")).ToArray();
 
-    // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup's window
-    // (shown on demand), the player list's
-    // swap popup (shown on demand) and its six column pages with their tab bar, the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable panel; the pitch
-    // holds the first player piece, which the view copies for each place, and the drag cursor its piece;
-    // the orders page its six selectors (the last, marking, two boxes), before the page that holds them;
-    // the autosub page grows its pieces on its pitch from a piece prefab.
-    // The player list's rows lie in its layout, whose clipper shows those within the list's length (2400: 30 rows).
+    // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup, its own
+    // window (shown on demand); the player list's swap popup (shown on demand: its pitch's and its list's piece
+    // prefabs, unchecked, and the list's layout holding its bench and reserve separators) and its six column pages with
+    // their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
+    // panel. The pitch holds the first player piece, which the view copies for each place, and the drag cursor its piece;
+    // the formations page's list holds the note it copies for each formation; the orders page its six selectors (the
+    // last, marking, two boxes), before the page that holds them; the autosub page grows its pieces on its pitch from a
+    // piece prefab. The player list's rows (a row prefab, seven labels to each ability: six attributes and their mean)
+    // lie in its layout, whose clipper shows those within the list's length (2400: 30 rows); its 45 column titles.
     const string Team = Anchor + "TeamManage/";
-    static readonly string[] teamManage =
+    // The strings of a LocalStringTableAdapter (its local string table: one global id an item).
+    static string LocalStrings(IEnumerable<int> ids) =>
+        "_LocalStringTable.Count=" + ids.Count() + string.Concat(ids.Select((id, i) => ",_LocalStringTable." + i + ".globalId=" + id));
+    // An order selector's value labels, one a level: the status strings of its kind's orders in tfdata/order.txt
+    // (order kind*10+level, string -(64000 + order)).
+    static string OrderLevels(int kind, int levels) => "{" + LocalStrings(Enumerable.Range(1, levels).Select(l => -(64000 + kind * 10 + l))) + "}";
+    // A player table whose rows show the player's place and name: its row prefab, its header's two columns' titles
+    // and their row.
+    static string[] PlaceAndNameTable(string table) => new[]
     {
-        Team + "_ExitPopup/!_PopupWindow=MoOverlayedWindow",
+        table + "/!_RowPrefab/Parent/Role=MoPlayerWidgetRole", table + "/!_RowPrefab/Parent/Name=MoPlayerWidgetName", table + "/!_RowPrefab=MoDiyPlayerRow,UIEventListener",
+        table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
+    };
+    static readonly string[] teamManage = new[]
+    {
+        Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Team + "_PlayManageView/_PlayerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
+    }.Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i =>
+        Team + "_PlayManageView/_PlayerTable/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel"))).Concat(new[]
+    {
+        Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/!_PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_SubSperator|_SubSperator=Transform",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout/!_ReserveSeparator|_ReserveSeparator=Transform",
+        Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/_Layout=UIGrid",
         Team + "_PlayManageView/!_ChangePlayerPopup=MoChangePlayerPopup",
         Team + "_PlayManageView/Pages=UIPanel,UIDraggablePanel",
         Team + "_PlayManageView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
@@ -102,19 +126,34 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Default|_TeamFormationView._TabContentS_0=MoTabContent,MoFormationDefaultView",
         Team + "_TeamFormationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
         Team + "_TeamFormationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+        Team + "_TeamFormationView/Pages/Grid/Default/_PlayerHint/foot{" + LocalStrings(new[] { 240162, 240163, 240164 }) + "}=MoFormationDefaultPlayerFoot",
+        Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout/Note=MoFormationNote,UIPanel",
+        Team + "_TeamFormationView/Pages/Grid/Formation/_FormationNoteLayout=UIGrid",
         Team + "_TeamFormationView/Pages/Grid/Formation|_TeamFormationView._TabContentS_1=MoTabContent,MoFormationFormationView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_0=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_1=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_0" + OrderLevels(1, 5) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_1" + OrderLevels(2, 5) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2" + OrderLevels(3, 4) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3" + OrderLevels(4, 4) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4" + OrderLevels(5, 3) + "=MoOrderSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_0=UICheckbox",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_1=UICheckbox",
         Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5=MoMarkingSelectView",
         Team + "_TeamFormationView/Pages/Grid/Order|_TeamFormationView._TabContentS_2=MoTabContent,MoFormationOrderView",
         Team + "_TeamFormationView/Pages/Grid/Autosub/_FieldBoard/PlayerParent_|_PieceLayout._Transform=Transform",
         Team + "_TeamFormationView/Pages/Grid/Autosub/_PieceLayout/_Prefab=MoAutosubPlayerPiece",
         Team + "_TeamFormationView/Pages/Grid/Autosub|_TeamFormationView._TabContentS_3=MoTabContent,MoFormationAutosubView",
         Team + "_TeamFormationView/Pages/Grid/Role|_TeamFormationView._TabContentS_4=MoTabContent,MoFormationRoleView",
-    };
+    }).ToArray();
+
+    // The roles page: its ten role buttons (captain, free kicks left and right, corners left and right, five penalty
+    // takers), each showing its player's name; the player list it opens, titled by the role. Its and the autosub page's
+    // player tables show each player's place and name.
+    const string Roles = Team + "_TeamFormationView/Pages/Grid/Role/";
+    static readonly string[] teamRoles = Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "/_Player/Parent/Name=MoPlayerWidgetName")
+        .Concat(Enumerable.Range(0, 10).Select(i => Roles + "_RoleList/RoleItemS_" + i + "=MoFormationRoleItem")).Concat(new[]
+    {
+        Roles + "_SelectPlayerList/_TitleBarStringS{" + LocalStrings(Enumerable.Range(240150, 10)) + "}=LocalStringTableAdapter",
+    }).Concat(PlaceAndNameTable(Roles + "_SelectPlayerList/_PlayerTable")).Concat(PlaceAndNameTable(Team + "_TeamFormationView/Pages/Grid/Autosub/_PlayerTable")).ToArray();
 
     // The finance screen: the tab bar (overview, income, then one tab per sponsor type) and the sponsor pages in
     // their draggable panel, each page held by its tab; the league ticket's price list (its spring strength).
@@ -146,7 +185,7 @@ public static class Scenes
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
-        new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage)
+        new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).Concat(teamRoles)
             .Concat(SubMenu(Team + "_SubMenuPopup", "menuPlayerList=_TeamManagePlayerList", "menuFormation=_TeamManageTeamFormation")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },
         // The training panels (rows before the manager's, whose fields they fill), each kind button's
