@@ -229,48 +229,91 @@ public static class Scenes
         yield return r + "=TradeRecycle_Controller";
     }
 
-    /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
-    /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it): path, component.</summary>
-    static readonly string[][] prefabs = new[]
+    // The gift popup of a friend's row or profile: the gifts to choose from (catalogue items).
+    static readonly string[] FriendGiftPopup =
     {
-        new[] { "Prefabs/MoDailyLoginPopup", "DailyLoginPopup" },
-        new[] { "Prefabs/Item/M_ExpBottlePopup", "PlayerExpBottlePopup" },
-        new[] { "Prefabs/Item/M_PlayerExpTradePopup", "PlayerExpTradePopup" },
-        new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
-        new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
-        new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
-    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
+        "Prefabs/Popup/M_FriendGiftPopup=MoFriendGiftPopup",
+        "Prefabs/Popup/M_FriendGiftPopup/friendGifts_0{itemId=40002}=MoFriendGift",
+        "Prefabs/Popup/M_FriendGiftPopup/friendGifts_1{itemId=60002}=MoFriendGift",
+    };
 
+    // Another manager's profile: its tab buttons (tabButtonS_0..3, checking one unchecks the others) over its pages in
+    // a draggable panel, the overview first, the squad, star and schedule pages loading their sub-scenes; the friend
+    // buttons below, whose friendly-match button goes to FriendlyMatch.
+    const string ManagerInfo = "Prefabs/Popup/M_ManagerInfoPopup";
+    static readonly string[] ManagerInfoPopup = new[]
+    {
+        ManagerInfo + string.Concat(Enumerable.Range(0, 4).Select(i => "|tabButtonS_" + i + ".tabRoot")) + "=MoManagerInfoPopup",
+        ManagerInfo + "/Pages=UIPanel,UIDraggablePanel",
+        ManagerInfo + "/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        ManagerInfo + "/Pages/Grid/Overview|firstTabContent|overview=MoTabContent,MoManagerInfoOverview",
+        ManagerInfo + "/tabButtonS_0|Overview.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton",
+        ManagerInfo + "/bottomButtons/goFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene",
+    }.Concat(new[] { "Squad", "Star", "Schedule" }.SelectMany((page, i) => new[]
+    {
+        ManagerInfo + "/Pages/Grid/" + page + "|loadedTabS_" + i + "{sceneName=ManagerInfo" + page + ",targetRootName=ManagerInfo" + page + "}=MoTabContent,MoSceneAttacher",
+        ManagerInfo + "/tabButtonS_" + (i + 1) + "|" + page + ".tabCtrl=MoTabCtrl,UIImageButton",
+    })).ToArray();
+
+    /// <summary>Prefabs by path (Resources.Load), in scene-row form: the root's row names the component that no caller asks
+    /// for by type (the prefab data held it); a row "path/child..." is an object inside the prefab.</summary>
+    static readonly string[] prefabs = new[]
+    {
+        "Prefabs/MoDailyLoginPopup=DailyLoginPopup",
+        "Prefabs/Item/M_ExpBottlePopup=PlayerExpBottlePopup",
+        "Prefabs/Item/M_PlayerExpTradePopup=PlayerExpTradePopup",
+        "Prefabs/M_TutorialUI=MoTutorialUI",
+        "Prefabs/M_CheatMessage=CheatMessage",
+        "Prefabs/ReleasePopup/MoReleasePlayerPopup=ReleasePlayerPopup",
+    }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
+        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).ToArray();
+
+    // Sub-scenes that MoSceneAttacher loads into a page (additive, under no UI root of their own): another manager's
+    // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
+    // the table's column tabs, the first checked.
+    static readonly string[][] subScenes =
+    {
+        new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
+            "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
+    };
+
+    /// <summary>Registers every scene and prefab with the engine; a component type not in the build is left out of its scene.</summary>
     public static void Register()
     {
-        var game = typeof(UILabel).Assembly;
-        var engine = typeof(GameObject).Assembly;
-        foreach (string[] row in prefabs)
-            EngineHost.RegisterPrefab(row[0], row[1] == "" ? new Type[0] : new[] { game.GetType(row[1]) });
-        foreach (string[] row in table)
+        foreach (string row in prefabs)
+        {
+            int eq = row.LastIndexOf('=');
+            EngineHost.RegisterPrefab(row.Substring(0, eq), Types(row.Substring(eq + 1), row));
+        }
+        foreach (string[] row in table.Concat(subScenes))
         {
             var paths = new List<string>();
             var components = new List<Type[]>();
-            var objects = new List<string>(row[0] == First ? new string[0] : uiRoot);
+            var objects = new List<string>(row[0] == First || subScenes.Contains(row) ? new string[0] : uiRoot);
             for (int i = 1; i < row.Length; i++)
                 objects.Add(row[i]);
             foreach (string entry in objects)
             {
                 int eq = entry.LastIndexOf('=');
                 string[] pathAndTypes = { entry.Substring(0, eq), entry.Substring(eq + 1) };
-                var types = new List<Type>();
-                foreach (string name in pathAndTypes[1].Split(','))
-                {
-                    Type t = game.GetType(name) ?? engine.GetType("UnityEngine." + name);
-                    if (t != null)
-                        types.Add(t);
-                    else
-                        Console.Error.WriteLine("scene " + row[0] + ": " + name + " is not in the build");
-                }
                 paths.Add(pathAndTypes[0]);
-                components.Add(types.ToArray());
+                components.Add(Types(pathAndTypes[1], "scene " + row[0]));
             }
             EngineHost.RegisterScene(row[0], paths.ToArray(), components.ToArray());
         }
+    }
+
+    static Type[] Types(string names, string where)
+    {
+        var types = new List<Type>();
+        foreach (string name in names.Split(',', StringSplitOptions.RemoveEmptyEntries))
+        {
+            Type t = typeof(UILabel).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+            if (t != null)
+                types.Add(t);
+            else
+                Console.Error.WriteLine(where + ": " + name + " is not in the build");
+        }
+        return types.ToArray();
     }
 }

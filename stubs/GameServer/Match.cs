@@ -657,6 +657,7 @@ namespace GameServer
         {
             var c = l.Clubs[club];
             if (c.User) return MatchEngine.TeamOf(server, a);
+            if (c.PresetTeam == 0) return MatchEngine.TeamOf(server, server.Accounts.ByCsn(c.Csn));   // one of the stand-in's managers
             var preset = global::GameServer.League.Presets(server).First(p => p.Id == c.PresetTeam);
             return MatchEngine.TeamOf(server, preset, c.Csn, a.FormationId);
         }

@@ -162,6 +162,19 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A preset team of the leagues (its CSN is its preset id) as a club: its name, country and
+        /// players from the tables, made up on each request like a bot; null for no such team.
+        /// </summary>
+        public static Account PresetClub(Server server, uint csn)
+        {
+            var t = League.Presets(server).FirstOrDefault(p => p.Id == csn);
+            if (t == null) return null;
+            var a = new Account { Id = "preset" + csn, Csn = csn, Created = true, ClubName = t.Name, ManagerName = t.Name, Country = t.Country, Level = 1, Registered = Clock.Now, StaminaUpdated = Clock.Now };
+            a.BuildSquad(server.Data, t.Players.Select(x => x.PlayerId), server.Settings.SquadSize);
+            return a;
+        }
+
+        /// <summary>
         /// The first time a club asks for its friends, the stand-in's first manager invites it.
         /// Once friends, each stand-in manager sends a gift and asks for an item (once).
         /// </summary>
@@ -632,12 +645,14 @@ namespace GameServer
 
         /// <summary>
         /// CI_ManagerInfoDBRequest(u32 csn) → IC_NewOtherInfo: u8 1 + UserInfo, u8 1 + TeamInfo,
-        /// u8 1 + CumulativeRecord (64 × u32), u8 1 + trophies (3 × u32 n=0); u8 0 for an unknown club.
+        /// u8 1 + CumulativeRecord (64 × u32), u8 1 + trophies (3 × u32 n=0) of a club or a preset
+        /// team of the leagues; u8 0 for an unknown club.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_ManagerInfoDBRequest)]
         static void OnManagerInfo(Session s, InPacket p)
         {
-            var a = Club(s.Server, p.Decode4());
+            uint csn = p.Decode4();
+            var a = Club(s.Server, csn) ?? PresetClub(s.Server, csn);
             s.Send(EINTERCLIENT.IC_NewOtherInfo, o =>
             {
                 if (a == null) { o.Encode1(0); return; }

@@ -1131,7 +1131,8 @@ namespace UnityEngine
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
         /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
-        internal static void BuildObjects(string[] paths, Type[][] types)
+        /// Returns the object the first path starts with (a prefab's root).
+        internal static GameObject BuildObjects(string[] paths, Type[][] types)
         {
             s_Wired.RemoveAll(w => w.m_Destroyed);
             Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
@@ -1182,7 +1183,11 @@ namespace UnityEngine
             foreach (var v in values) SetValues(v.Key, v.Value);
             foreach (GameObject go in roots) go.m_Hold = false;
             foreach (GameObject go in roots) Refresh(go);
+            return paths.Length == 0 ? null : made[paths[0].Split('/', '{')[0].Split('|')[0].TrimStart('!', '^', '~')];
         }
+
+        /// Drops the objects under root from those that serialized fields wired later look up by name (a prefab's own).
+        internal static void Unwire(GameObject root) => s_Wired.RemoveAll(w => w == root || w.m_Transform.IsChildOf(root.m_Transform));
 
         /// "field=value,...": each value goes to the first component of the object with that serialized field
         /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2), before the scene wakes.

@@ -1,5 +1,6 @@
 // Host API of the Unity engine stand-in: what the real engine's player would do (scene table, frame loop, input, settings).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -52,8 +53,11 @@ namespace UnityEngine
             Engine.RegisterScene(sceneName, () => Engine.BuildObjects(paths, types));
         }
 
-        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components.
-        public static void RegisterPrefab(string path, params Type[] components) => Resources.s_Prefabs[path] = (Type[])components.Clone();
+        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components; a path inside
+        /// it ("path/child") is an object of the prefab, and a path may carry what a scene row's does ("|field",
+        /// "!Name", "{field=value,...}").
+        public static void RegisterPrefab(string path, params Type[] components) =>
+            Resources.s_Prefabs.Add(new KeyValuePair<string, Type[]>(path, (Type[])components.Clone()));
 
         /// Same as Application.LoadLevel (at once between frames, after what Destroy marked; at the end of the frame inside one).
         public static void LoadScene(string name) => Application.LoadLevel(name);

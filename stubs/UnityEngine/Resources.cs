@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -10,8 +11,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
-        // Prefab table: the components a prefab's root holds (its data is not written, like the scenes').
-        internal static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>();
+        // Prefab table: a prefab's objects by path with their components, in scene-row form (its data is not written, like the scenes').
+        internal static readonly List<KeyValuePair<string, Type[]>> s_Prefabs = new List<KeyValuePair<string, Type[]>>();
 
         internal static void Reset()
         {
@@ -85,24 +86,16 @@ namespace UnityEngine
         {
             string key = typeof(GameObject).FullName + "|" + path;
             if (s_Cache.TryGetValue(key, out Object cached) && !Object.IsNull(cached)) return (GameObject)cached;
-            GameObject go = new GameObject(LastSegment(path), true) { };
-            go.m_Blank = true;
+            // Its rows, the root's first ("path", "path|field", "path{values}"), then the objects inside it
+            // ("path/child/..."), built as a scene's "^Name" asset is.
+            string folder = path.Substring(0, path.Length - LastSegment(path).Length);
+            bool Inside(string k) => k.Length > path.Length && k[path.Length] == '/';
+            var rows = s_Prefabs.Where(kv => kv.Key == path || kv.Key.StartsWith(path) && "/|{".IndexOf(kv.Key[path.Length]) >= 0).OrderBy(kv => Inside(kv.Key)).ToList();
+            if (rows.Count == 0 || Inside(rows[0].Key)) rows.Insert(0, new KeyValuePair<string, Type[]>(path, new Type[0]));
+            GameObject go = Engine.BuildObjects(rows.Select(kv => "^" + kv.Key.Substring(folder.Length)).ToArray(), rows.Select(kv => kv.Value).ToArray());
+            // Its fields hold its own objects: their names are no longer looked up for what is wired later.
+            Engine.Unwire(go);
             s_Cache[key] = go;
-            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
-            foreach (var kv in s_Prefabs)
-            {
-                if (!kv.Key.StartsWith(path + "/")) continue;
-                Transform t = go.m_Transform;
-                foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
-                {
-                    Transform child = null;
-                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
-                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
-                }
-                foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
-            }
-            if (s_Prefabs.TryGetValue(path, out Type[] types))
-                foreach (Type t in types) go.GetComponent(t);
             return go;
         }
 
