@@ -73,7 +73,7 @@ namespace GameServer
                 o.Encode4(it.Id);
                 o.Encode4((uint)it.Code);
                 o.Encode4(priority++);
-                o.Encode4(0);                                       // name string id
+                o.Encode4(it.Id);                                   // name string id (the client reads -id)
                 o.Encode4((uint)ItemInfo.E_SALE_TYPE.NORMAL);
                 o.Encode4((uint)it.Category);
                 o.Encode4((uint)it.PriceType);

@@ -114,6 +114,8 @@ namespace GameServer
         /// <summary>FP a gift earns its sender (the first FpGiftsPerDay of a day) and an FP gift its receiver.</summary>
         public const uint FpPerGift = 10;
         public const int FpGiftItem = 130001;
+        /// <summary>The gift box's message of a friend's gift ({0} the sender) and of an FP gift ({1} the FP).</summary>
+        public const int GiftMessage = 170032, FpGiftMessage = 170033;
         public static readonly TimeSpan GiftCooldown = TimeSpan.FromHours(24), RequestCooldown = TimeSpan.FromHours(24), GiftLife = TimeSpan.FromDays(7);
         /// <summary>Ids of the stand-in's own managers.</summary>
         public const string OtherPrefix = "standin-manager-";
@@ -443,7 +445,7 @@ namespace GameServer
         /// <summary>
         /// CI_RemoveInGameFriendRequest(u32 csn) → IC_BroadcastToRemoveInGameFriend(csn) to this
         /// club, IC_BroadcastRemoveFriend(this CSN) to the other when online. Requests between
-        /// them go too.
+        /// them go too (IC_RemoveRequestItemResult to the side that had one).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RemoveInGameFriendRequest)]
         static void OnRemove(Session s, InPacket p)
@@ -452,17 +454,19 @@ namespace GameServer
             uint csn = p.Decode4();
             if (me == null || !me.Social.Friends.Contains(csn)) return;
             me.Social.Friends.Remove(csn);
-            me.Social.Requests.Remove(csn);
+            bool asked = me.Social.Requests.Remove(csn), otherAsked = false;
             var other = s.Server.Accounts.ByCsn(csn);
             if (other != null)
             {
                 other.Social.Friends.Remove(me.Csn);
-                other.Social.Requests.Remove(me.Csn);
+                otherAsked = other.Social.Requests.Remove(me.Csn);
             }
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_BroadcastToRemoveInGameFriend, o => o.Encode4(csn));
+            if (asked) s.Send(EINTERCLIENT.IC_RemoveRequestItemResult, o => o.Encode4(csn));
             var os = s.Server.Online(csn);
             if (os != null) os.Send(EINTERCLIENT.IC_BroadcastRemoveFriend, o => o.Encode4(me.Csn));
+            if (os != null && otherAsked) os.Send(EINTERCLIENT.IC_RemoveRequestItemResult, o => o.Encode4(me.Csn));
         }
 
         // ---- gifts and item requests ----
@@ -478,6 +482,7 @@ namespace GameServer
                 // An FP gift carries its amount where an item gift carries the item id.
                 ItemId = itemId == FpGiftItem ? (int)FpPerGift : itemId,
                 SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_FRIENDS,
+                StringId = itemId == FpGiftItem ? FpGiftMessage : GiftMessage,
                 SenderName = from.ManagerName,
                 Received = Clock.Now,
                 Expire = Clock.Now + GiftLife,
