@@ -113,9 +113,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The league of a created club, made on first ask: the club, the stand-in's managers and preset teams, up to 10 (an
+        /// The league of a created club, made on first ask: the club and up to 9 preset teams (an
         /// even number of clubs), a double round robin (each pair meets home and away), the club's
-        /// own match first (slot 0) in each round, round 0 kicking off now (or as set).
+        /// own match first (slot 0) in each round, round 0 kicking off now (or as set). The
+        /// stand-in's own managers (Social.Others) play in the first preset teams' places.
         /// </summary>
         public static LeagueState Of(Session s)
         {
@@ -125,10 +126,10 @@ namespace GameServer
             var now = Clock.Now;
             var l = new LeagueState { Id = a.Csn, Start = now.AddMilliseconds(-now.Millisecond).AddSeconds(s.Server.Settings.LeagueStartSeconds) };
             l.Clubs.Add(new LeagueClub { Csn = a.Csn, User = true, Team = a.ClubName, Manager = a.ManagerName, Emblem = a.Emblem, Country = a.Country });
-            // The stand-in's own managers (Social.Others) come first after the club, preset teams fill the rest.
-            foreach (var m in Social.Others(s.Server))
+            var presets = Presets(s.Server).Take(9).ToList();
+            foreach (var m in Social.Others(s.Server).Take(presets.Count))
                 l.Clubs.Add(new LeagueClub { Csn = m.Csn, Team = m.ClubName, Manager = m.ManagerName, Emblem = m.Emblem, Country = m.Country });
-            foreach (var t in Presets(s.Server).Take(10 - l.Clubs.Count))
+            foreach (var t in presets.Skip(l.Clubs.Count - 1))
                 l.Clubs.Add(new LeagueClub { Csn = (uint)t.Id, PresetTeam = t.Id, Team = t.Name, Manager = t.Name, Country = t.Country, Emblem = (uint)(l.Clubs.Count) });
             if (l.Clubs.Count % 2 == 1) l.Clubs.RemoveAt(l.Clubs.Count - 1);
             l.Fixtures = RoundRobin(l.Clubs.Count, l.UserIndex);
