@@ -114,6 +114,8 @@ namespace GameServer
         /// <summary>FP a gift earns its sender (the first FpGiftsPerDay of a day) and an FP gift its receiver.</summary>
         public const uint FpPerGift = 10;
         public const int FpGiftItem = 130001;
+        /// <summary>The gift box's message of a friend's gift ({0} the sender) and of an FP gift ({1} the FP).</summary>
+        public const int GiftMessage = 170032, FpGiftMessage = 170033;
         public static readonly TimeSpan GiftCooldown = TimeSpan.FromHours(24), RequestCooldown = TimeSpan.FromHours(24), GiftLife = TimeSpan.FromDays(7);
         /// <summary>Ids of the stand-in's own managers.</summary>
         public const string OtherPrefix = "standin-manager-";
@@ -160,6 +162,19 @@ namespace GameServer
         {
             var a = new Account { Id = "bot" + (-csn), Csn = (uint)csn, Created = true, ClubName = "Bot " + (-csn), ManagerName = "Bot " + (-csn), Level = 1, Registered = Clock.Now, StaminaUpdated = Clock.Now };
             a.BuildSquad(server.Data, new int[0], server.Settings.SquadSize);
+            return a;
+        }
+
+        /// <summary>
+        /// A preset team of the leagues (its CSN is its preset id) as a club: its name, country and
+        /// players from the tables, made up on each request like a bot; null for no such team.
+        /// </summary>
+        public static Account PresetClub(Server server, uint csn)
+        {
+            var t = League.Presets(server).FirstOrDefault(p => p.Id == csn);
+            if (t == null) return null;
+            var a = new Account { Id = "preset" + csn, Csn = csn, Created = true, ClubName = t.Name, ManagerName = t.Name, Country = t.Country, Level = 1, Registered = Clock.Now, StaminaUpdated = Clock.Now };
+            a.BuildSquad(server.Data, t.Players.Select(x => x.PlayerId), server.Settings.SquadSize);
             return a;
         }
 
@@ -432,7 +447,7 @@ namespace GameServer
         /// <summary>
         /// CI_RemoveInGameFriendRequest(u32 csn) → IC_BroadcastToRemoveInGameFriend(csn) to this
         /// club, IC_BroadcastRemoveFriend(this CSN) to the other when online. Requests between
-        /// them go too.
+        /// them go too (IC_RemoveRequestItemResult to the side that had one).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_RemoveInGameFriendRequest)]
         static void OnRemove(Session s, InPacket p)
@@ -441,17 +456,19 @@ namespace GameServer
             uint csn = p.Decode4();
             if (me == null || !me.Social.Friends.Contains(csn)) return;
             me.Social.Friends.Remove(csn);
-            me.Social.Requests.Remove(csn);
+            bool asked = me.Social.Requests.Remove(csn), otherAsked = false;
             var other = s.Server.Accounts.ByCsn(csn);
             if (other != null)
             {
                 other.Social.Friends.Remove(me.Csn);
-                other.Social.Requests.Remove(me.Csn);
+                otherAsked = other.Social.Requests.Remove(me.Csn);
             }
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_BroadcastToRemoveInGameFriend, o => o.Encode4(csn));
+            if (asked) s.Send(EINTERCLIENT.IC_RemoveRequestItemResult, o => o.Encode4(csn));
             var os = s.Server.Online(csn);
             if (os != null) os.Send(EINTERCLIENT.IC_BroadcastRemoveFriend, o => o.Encode4(me.Csn));
+            if (os != null && otherAsked) os.Send(EINTERCLIENT.IC_RemoveRequestItemResult, o => o.Encode4(me.Csn));
         }
 
         // ---- gifts and item requests ----
@@ -467,6 +484,7 @@ namespace GameServer
                 // An FP gift carries its amount where an item gift carries the item id.
                 ItemId = itemId == FpGiftItem ? (int)FpPerGift : itemId,
                 SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_FRIENDS,
+                StringId = itemId == FpGiftItem ? FpGiftMessage : GiftMessage,
                 SenderName = from.ManagerName,
                 Received = Clock.Now,
                 Expire = Clock.Now + GiftLife,
@@ -634,12 +652,14 @@ namespace GameServer
 
         /// <summary>
         /// CI_ManagerInfoDBRequest(u32 csn) → IC_NewOtherInfo: u8 1 + UserInfo, u8 1 + TeamInfo,
-        /// u8 1 + CumulativeRecord (64 × u32), u8 1 + trophies (3 × u32 n=0); u8 0 for an unknown club.
+        /// u8 1 + CumulativeRecord (64 × u32), u8 1 + trophies (3 × u32 n=0) of a club or a preset
+        /// team of the leagues; u8 0 for an unknown club.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_ManagerInfoDBRequest)]
         static void OnManagerInfo(Session s, InPacket p)
         {
-            var a = Club(s.Server, p.Decode4());
+            uint csn = p.Decode4();
+            var a = Club(s.Server, csn) ?? PresetClub(s.Server, csn);
             s.Send(EINTERCLIENT.IC_NewOtherInfo, o =>
             {
                 if (a == null) { o.Encode1(0); return; }
