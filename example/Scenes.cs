@@ -129,6 +129,20 @@ public static class Scenes
         Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList",
     };
 
+    // The training panels' parts, each its own root object (go) that the panel shows and hides: the kind buttons, each
+    // holding its kind (team: attack, defence, physical, overall; individual: coach, technique, lab), the drills or the
+    // players' steps, the report; the team report's row with its three level columns (attack, defence, physical); the
+    // result popup, whose gauge's animation opens the result and then hides the gauge.
+    const string Training = Anchor + "Training/";
+    static readonly string[] training = Enumerable.Range(0, 4).Select(i => Training + "teamUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingMainType")
+        .Concat(Enumerable.Range(0, 3).Select(i => Training + "individualUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingIndividualMainType"))
+        .Concat(new[] { "teamUIController/subTypeCtrler|subTypeCtrler.go", "teamUIController/reportCtrler|reportCtrler.go",
+            "individualUIController/rightPartCtrler|rightPartCtrler.go", "individualUIController/reportCtrler|reportCtrler.go" }.Select(p => Training + p + "=Transform"))
+        .Concat(new[] { "^TeamReportRow|reportPlayerPrefab{trainingLevels.1.levelType=1,trainingLevels.2.levelType=2}=MoTrainingTeamReportItem" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^TeamReportRow/trainingLevels_" + i + "=Transform"))
+        .Concat(new[] { "^TrainingResultPopup|trainingResultPopupPrefab=MoTrainingResultPopup",
+            "^TrainingResultPopup/gauge{events=StartResultPopup@1.5 EndAnimation@1.5}=TrainingResultPopup_Gauge,Animation" }).ToArray();
+
     static readonly string[][] table =
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
@@ -154,6 +168,7 @@ public static class Scenes
         new[] { "Training", Anchor + "Training|trainingManager/teamUIController|trainingUIController=MoTrainingTeamUIController",
                 Anchor + "Training/individualUIController|trainingUIController=MoTrainingIndividualUIController",
                 Anchor + "Training/individualEXPUIController=MoTrainingIndividualEXPUIController,IndividualEXPTrainingLogic", Anchor + "Training=MoTrainingManager" }
+            .Concat(training)
             .Concat(SubMenu(Anchor + "Training/popup", "menuTeamTraining=_TrainingTeam", "menuIndividualTraining=_TrainingIndividual", "menuExpTraining=TrainingIndividualEXP")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
         // button and the rows it adds from the row prefab.

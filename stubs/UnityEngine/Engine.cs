@@ -551,9 +551,11 @@ namespace UnityEngine
         {
             if (s_Serialized.TryGetValue(type, out var fields)) return fields;
             List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            // The engine's own components serialize only what they mark (the data an Animation plays).
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(InstanceAll))
-                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                        && (f.IsPublic && t.Assembly != typeof(Engine).Assembly || f.IsDefined(typeof(SerializeField), false)))
                         list.Add(f);
             return s_Serialized[type] = list.ToArray();
         }
@@ -591,8 +593,11 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(c);
                     Type et = ft.IsArray ? ft.GetElementType() : ft;
+                    // An array is as long as the items the table made for it ("field_0".."field_N"), else blank.
+                    int n = 0;
+                    while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
                     if (v == null || v is Array e && e.Length == 0)
-                        v = ft.IsArray ? Array.CreateInstance(et, BlankArrayLength) : Activator.CreateInstance(ft, true);
+                        v = ft.IsArray ? Array.CreateInstance(et, n > 0 ? n : BlankArrayLength) : Activator.CreateInstance(ft, true);
                     f.SetValue(c, v);
                     Array items = ft.IsArray ? (Array)v : new[] { v };
                     for (int i = 0; i < items.Length; i++)
@@ -716,10 +721,12 @@ namespace UnityEngine
         {
             // A child the scene table already made under that name is the one the scene wired.
             Transform made = FindChildRaw(parent.m_Transform, name);
-            // "|Holder.field" is the field of that one holder (pages whose tabs sit in a tab bar).
+            // "|Holder.field" is the field of that one holder (pages whose tabs sit in a tab bar); of holders of the
+            // same name, the one in the object's own line (a panel's group that is its own root object).
             if (made == null)
                 foreach (GameObject w in s_Wired)
-                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, parent.name + "." + name) >= 0) made = w.m_Transform;
+                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, parent.name + "." + name) >= 0
+                        && (made == null || parent.m_Transform.IsChildOf(w.m_Transform) || w.m_Transform.IsChildOf(parent.m_Transform))) made = w.m_Transform;
             if (made == null)
                 foreach (GameObject w in s_Wired)
                     // Of several objects wired under that name, the one the field's object sits under is the one.
