@@ -244,13 +244,37 @@ public static class Scenes
         yield return r + "=TradeRecycle_Controller";
     }
 
+    // Objects inside prefabs (path under the prefab's, component), in the scene rows' form. The EXP bottle and EXP
+    // trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
+    // whose grids carry the popup's own names (bottleTargets, tradeSources, tradeTargets), the result, and the
+    // buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles and descriptions.
+    static IEnumerable<string[]> ExpPopups()
+    {
+        const string b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
+        return new[]
+        {
+            new[] { b + "/commonUI", "PlayerExpBottleCommonUI" },
+            new[] { b + "/stepUI_0", "MoPlayerExpBottleStep1UI" }, new[] { b + "/stepUI_0/targetPlayerList/bottleTargets|targetPlayerList.grid", "F1GridHelper" },
+            new[] { b + "/!stepUI_1", "MoPlayerExpBottleStep2UI" }, new[] { b + "/!stepUI_2/goResult|goResult", "PlayerExpBottleResultPlayer" },
+            new[] { b + "/bottleBack|btnBack", "UIImageButton" }, new[] { b + "/bottleNext|btnNext", "UIImageButton" }, new[] { b + "/!bottleOK|btnOK", "UIImageButton" },
+            new[] { t + "/commonUI{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}", "MoPlayerExpTradeCommonUI" },
+            new[] { t + "/commonUI/buttonLayout/tradeBack|btnBack", "UIImageButton" }, new[] { t + "/commonUI/buttonLayout/tradeNext|btnNext", "UIImageButton" },
+            new[] { t + "/commonUI/buttonLayout/!tradeOK|btnOK", "UIImageButton" },
+            new[] { t + "/stepUI_0", "MoPlayerExpTradeStep1UI" }, new[] { t + "/stepUI_0/sourcePlayerList/tradeSources|sourcePlayerList.grid", "F1GridHelper" },
+            new[] { t + "/!stepUI_1", "MoPlayerExpTradeStep2UI" },
+            new[] { t + "/!stepUI_2", "MoPlayerExpTradeStep3UI" }, new[] { t + "/!stepUI_2/targetPlayerList/tradeTargets|targetPlayerList.grid", "F1GridHelper" },
+            new[] { t + "/!stepUI_3", "MoPlayerExpTradeStep4UI" },
+            new[] { t + "/!stepUI_4", "MoPlayerExpTradeStep5UI" }, new[] { t + "/!stepUI_4/goConfirm|goConfirm.go", "" }, new[] { t + "/!stepUI_4/goResult|goResult.go", "" },
+        };
+    }
+
     /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
     /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it): path, component.</summary>
     static readonly string[][] prefabs = new[]
     {
         new[] { "Prefabs/MoDailyLoginPopup", "DailyLoginPopup" },
-        new[] { "Prefabs/Item/M_ExpBottlePopup", "PlayerExpBottlePopup" },
-        new[] { "Prefabs/Item/M_PlayerExpTradePopup", "PlayerExpTradePopup" },
+        new[] { "Prefabs/Item/M_ExpBottlePopup|popup", "PlayerExpBottlePopup" },
+        new[] { "Prefabs/Item/M_PlayerExpTradePopup|popup", "PlayerExpTradePopup" },
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
@@ -260,7 +284,7 @@ public static class Scenes
     {
         var game = typeof(UILabel).Assembly;
         var engine = typeof(GameObject).Assembly;
-        foreach (string[] row in prefabs)
+        foreach (string[] row in prefabs.Concat(ExpPopups()))
             EngineHost.RegisterPrefab(row[0], row[1] == "" ? new Type[0] : new[] { game.GetType(row[1]) });
         foreach (string[] row in table)
         {

@@ -1138,8 +1138,9 @@ namespace UnityEngine
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
         /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
-        internal static void BuildObjects(string[] paths, Type[][] types)
+        internal static GameObject BuildObjects(string[] paths, Type[][] types)
         {
+            GameObject first = null;
             s_Wired.RemoveAll(w => w.m_Destroyed);
             Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
             List<GameObject> roots = new List<GameObject>();
@@ -1177,6 +1178,7 @@ namespace UnityEngine
                         }
                         else if (parent != null) go.m_Transform.parent = parent.m_Transform;
                         made[key] = go;
+                        first = first ?? go;
                     }
                     parent = go;
                 }
@@ -1189,6 +1191,17 @@ namespace UnityEngine
             foreach (var v in values) SetValues(v.Key, v.Value);
             foreach (GameObject go in roots) go.m_Hold = false;
             foreach (GameObject go in roots) Refresh(go);
+            return first;
+        }
+
+        /// A prefab's objects as BuildObjects takes them, the first row its root ("^Name"): an asset whose "|field"
+        /// names serve only its own fields, as a prefab's data refers only to itself.
+        internal static GameObject BuildPrefab(string[] paths, Type[][] types)
+        {
+            List<GameObject> scene = new List<GameObject>(s_Wired);
+            s_Wired.Clear();
+            try { return BuildObjects(paths, types); }
+            finally { s_Wired.Clear(); s_Wired.AddRange(scene); }
         }
 
         /// "field=value,...": each value goes to the first component of the object with that serialized field

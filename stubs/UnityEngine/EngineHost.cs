@@ -52,7 +52,9 @@ namespace UnityEngine
             Engine.RegisterScene(sceneName, () => Engine.BuildObjects(paths, types));
         }
 
-        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components.
+        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components ("path|field": the
+        /// fields inside it that hold its root); a path under a prefab's ("path/child|field{field=value}") is an object
+        /// inside it, as RegisterScene takes its objects.
         public static void RegisterPrefab(string path, params Type[] components) => Resources.s_Prefabs[path] = (Type[])components.Clone();
 
         /// Same as Application.LoadLevel (at once between frames, after what Destroy marked; at the end of the frame inside one).

@@ -10,7 +10,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
-        // Prefab table: the components a prefab's root holds (its data is not written, like the scenes').
+        // Prefab table: the components a prefab's root holds and, under "path/...", its inner objects in the scene
+        // table's form (its data is not written, like the scenes').
         internal static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>();
 
         internal static void Reset()
@@ -85,24 +86,24 @@ namespace UnityEngine
         {
             string key = typeof(GameObject).FullName + "|" + path;
             if (s_Cache.TryGetValue(key, out Object cached) && !Object.IsNull(cached)) return (GameObject)cached;
-            GameObject go = new GameObject(LastSegment(path), true) { };
-            go.m_Blank = true;
-            s_Cache[key] = go;
-            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
+            // Its root ("path|field": the fields inside it that hold it) and the objects inside it that its data held
+            // ("path/child/...", in the scene table's form).
+            string root = "^" + LastSegment(path);
+            List<string> paths = new List<string> { root };
+            List<Type[]> types = new List<Type[]> { new Type[0] };
             foreach (var kv in s_Prefabs)
-            {
-                if (!kv.Key.StartsWith(path + "/")) continue;
-                Transform t = go.m_Transform;
-                foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
+                if (kv.Key == path || kv.Key.StartsWith(path + "|"))
                 {
-                    Transform child = null;
-                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
-                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
+                    paths[0] = root + kv.Key.Substring(path.Length);
+                    types[0] = kv.Value;
                 }
-                foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
-            }
-            if (s_Prefabs.TryGetValue(path, out Type[] types))
-                foreach (Type t in types) go.GetComponent(t);
+                else if (kv.Key.StartsWith(path + "/"))
+                {
+                    paths.Add(root + kv.Key.Substring(path.Length));
+                    types.Add(kv.Value);
+                }
+            GameObject go = Engine.BuildPrefab(paths.ToArray(), types.ToArray());
+            s_Cache[key] = go;
             return go;
         }
 
