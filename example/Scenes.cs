@@ -131,8 +131,9 @@ public static class Scenes
 
     // The training panels' parts, each its own root object (go) that the panel shows and hides: the kind buttons, each
     // holding its kind (team: attack, defence, physical, overall; individual: coach, technique, lab), the drills or the
-    // players' steps, the report; the team report's row with its three level columns (attack, defence, physical); the
-    // result popup, whose gauge's animation opens the result and then hides the gauge.
+    // players' steps, the report; the team report's and the EXP rooms' player rows with their three level columns
+    // (attack, defence, physical); the result popup, whose gauge's animation opens the result and then hides the gauge,
+    // with the EXP room's player and his three levels.
     const string Training = Anchor + "Training/";
     static readonly string[] training = Enumerable.Range(0, 4).Select(i => Training + "teamUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingMainType")
         .Concat(Enumerable.Range(0, 3).Select(i => Training + "individualUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingIndividualMainType"))
@@ -140,7 +141,13 @@ public static class Scenes
             "individualUIController/rightPartCtrler|rightPartCtrler.go", "individualUIController/reportCtrler|reportCtrler.go" }.Select(p => Training + p + "=Transform"))
         .Concat(new[] { "^TeamReportRow|reportPlayerPrefab{trainingLevels.1.levelType=1,trainingLevels.2.levelType=2}=MoTrainingTeamReportItem" })
         .Concat(Enumerable.Range(0, 3).Select(i => "^TeamReportRow/trainingLevels_" + i + "=Transform"))
+        .Concat(new[] { "^ExpPlayerRow|PlayerPrefab{PlayerData.1.levelType=1,PlayerData.2.levelType=2}=MoIndividualEXPTrainingPlayerInfo" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^ExpPlayerRow/PlayerData_" + i + "=Transform"))
         .Concat(new[] { "^TrainingResultPopup|trainingResultPopupPrefab=MoTrainingResultPopup",
+            "^TrainingResultPopup/result/resultInfo{level.1.levelType=1,level.2.levelType=2}=MoIndividualEXPTrainingResultInfo",
+            "^TrainingResultPopup/result/resultInfo/status=MoPlayerStatus" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^TrainingResultPopup/result/resultInfo/level_" + i + "=Transform"))
+        .Concat(new[] {
             "^TrainingResultPopup/gauge{events=StartResultPopup@1.5 EndAnimation@1.5}=TrainingResultPopup_Gauge,Animation" }).ToArray();
 
     static readonly string[][] table =
@@ -244,25 +251,29 @@ public static class Scenes
         yield return r + "=TradeRecycle_Controller";
     }
 
-    // Objects inside prefabs (path under the prefab's, component), in the scene rows' form. The EXP bottle and EXP
-    // trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
-    // whose grids carry the popup's own names (bottleTargets, tradeSources, tradeTargets), the result, and the
-    // buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles and descriptions.
-    static IEnumerable<string[]> ExpPopups()
+    // Objects inside prefabs (path under the prefab's, component), in the scene rows' form. The skill popup: its rows
+    // report four parents up, to the controller (the list lies in its panel's draggable panel). The EXP bottle and
+    // EXP trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
+    // whose grids (in their draggable panels) carry the popup's own names (bottleTargets, tradeSources, tradeTargets),
+    // the result, and the buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles
+    // and descriptions.
+    static IEnumerable<string[]> PrefabParts()
     {
-        const string b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
+        const string k = "Prefabs/Popup/M_SkillInsertPopup", b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
         return new[]
         {
+            new[] { k, "MoSkillInsertPopup" }, new[] { k + "/controller", "PlayerInformation_InsertSkillPopupController" },
+            new[] { k + "/controller/skillPanel|skillPanel/SkillDraggablePanel|SkillDraggablePanel/SkillListGrid|SkillListGrid", "UIGrid" },
             new[] { b + "/commonUI", "PlayerExpBottleCommonUI" },
-            new[] { b + "/stepUI_0", "MoPlayerExpBottleStep1UI" }, new[] { b + "/stepUI_0/targetPlayerList/bottleTargets|targetPlayerList.grid", "F1GridHelper" },
+            new[] { b + "/stepUI_0", "MoPlayerExpBottleStep1UI" }, new[] { b + "/stepUI_0/targetPlayerList/dragPanel/bottleTargets|targetPlayerList.grid", "F1GridHelper" },
             new[] { b + "/!stepUI_1", "MoPlayerExpBottleStep2UI" }, new[] { b + "/!stepUI_2/goResult|goResult", "PlayerExpBottleResultPlayer" },
             new[] { b + "/bottleBack|btnBack", "UIImageButton" }, new[] { b + "/bottleNext|btnNext", "UIImageButton" }, new[] { b + "/!bottleOK|btnOK", "UIImageButton" },
             new[] { t + "/commonUI{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}", "MoPlayerExpTradeCommonUI" },
             new[] { t + "/commonUI/buttonLayout/tradeBack|btnBack", "UIImageButton" }, new[] { t + "/commonUI/buttonLayout/tradeNext|btnNext", "UIImageButton" },
             new[] { t + "/commonUI/buttonLayout/!tradeOK|btnOK", "UIImageButton" },
-            new[] { t + "/stepUI_0", "MoPlayerExpTradeStep1UI" }, new[] { t + "/stepUI_0/sourcePlayerList/tradeSources|sourcePlayerList.grid", "F1GridHelper" },
+            new[] { t + "/stepUI_0", "MoPlayerExpTradeStep1UI" }, new[] { t + "/stepUI_0/sourcePlayerList/dragPanel/tradeSources|sourcePlayerList.grid", "F1GridHelper" },
             new[] { t + "/!stepUI_1", "MoPlayerExpTradeStep2UI" },
-            new[] { t + "/!stepUI_2", "MoPlayerExpTradeStep3UI" }, new[] { t + "/!stepUI_2/targetPlayerList/tradeTargets|targetPlayerList.grid", "F1GridHelper" },
+            new[] { t + "/!stepUI_2", "MoPlayerExpTradeStep3UI" }, new[] { t + "/!stepUI_2/targetPlayerList/dragPanel/tradeTargets|targetPlayerList.grid", "F1GridHelper" },
             new[] { t + "/!stepUI_3", "MoPlayerExpTradeStep4UI" },
             new[] { t + "/!stepUI_4", "MoPlayerExpTradeStep5UI" }, new[] { t + "/!stepUI_4/goConfirm|goConfirm.go", "" }, new[] { t + "/!stepUI_4/goResult|goResult.go", "" },
         };
@@ -284,7 +295,7 @@ public static class Scenes
     {
         var game = typeof(UILabel).Assembly;
         var engine = typeof(GameObject).Assembly;
-        foreach (string[] row in prefabs.Concat(ExpPopups()))
+        foreach (string[] row in prefabs.Concat(PrefabParts()))
             EngineHost.RegisterPrefab(row[0], row[1] == "" ? new Type[0] : new[] { game.GetType(row[1]) });
         foreach (string[] row in table)
         {

@@ -3,8 +3,10 @@ using UnityEngine;
 
 public class UIImageButton : MonoBehaviour
 {
-	// Not wired by a scene: null means the first sprite under this object.
-	[System.NonSerialized] public UISprite target;
+	// Not wired by a scene: until set, the first sprite under this object (as the prefab held it, also before the
+	// button wakes inside an inactive popup).
+	[System.NonSerialized] UISprite mTarget;
+	public UISprite target { get { if (mTarget == null) mTarget = GetComponentInChildren<UISprite>(); return mTarget; } set { mTarget = value; } }
 	public string normalSprite;
 	public string hoverSprite;
 	public string pressedSprite;
@@ -29,8 +31,6 @@ public class UIImageButton : MonoBehaviour
 			}
 		}
 	}
-
-	void Awake () { if (target == null) target = GetComponentInChildren<UISprite>(); }
 
 	void OnEnable () { UpdateImage(); }
 
