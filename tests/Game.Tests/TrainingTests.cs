@@ -14,25 +14,24 @@ namespace Game.Tests
         static TeamInfo Team => UserManager.UniqueInstance.TeamInfo;
 
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
+        static T[] FindAll<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+
+        /// <summary>The club's player on the server.</summary>
+        static GameServer.Player OnServer(GameSession s, long srl) => s.Server.Accounts.ByCsn((uint)User.CSN).Players.Single(p => (long)p.Srl == srl);
 
         /// <summary>The menu's training button, then the sub menu's entry (menuTeamTraining, menuIndividualTraining, menuExpTraining).</summary>
         static MoTrainingManager Open(GameSession s, string entry)
         {
             s.Go("Training");
             s.RunFrames(5);
-            var manager = Find<MoTrainingManager>();
-            KindButtons(manager.teamUIController.mainTypeCtrler.mainTypeList);
-            KindButtons(manager.individualUIController.mainTypeCtrler.mainTypeList);
             s.Send(entry, "OnClick");
             s.RunFrames(3);
-            return manager;
+            return Find<MoTrainingManager>();
         }
 
-        /// <summary>The kind buttons of a training panel, each holding its kind (1..4) as the scene does.</summary>
-        static void KindButtons(MoTrainingMainType[] buttons)
-        {
-            for (int i = 0; i < buttons.Length; i++) buttons[i].trainingType = i + 1;
-        }
+        /// <summary>Waits for the result popup's gauge animation to open the result (its title on screen).</summary>
+        static void Result(GameSession s) =>
+            s.RunUntil(() => s.Screen().Contains("TrainingResultPopup(Clone)/result/labelTitle"), 5, "training result");
 
         [Fact]
         public void TeamDrillTrainsTheSquadShowsTheResultAndReportAndCoolsDown()
@@ -40,49 +39,46 @@ namespace Game.Tests
             using (var s = GameSession.InMain())
             {
                 var manager = Open(s, "menuTeamTraining");
-                var kinds = manager.teamUIController.mainTypeCtrler.mainTypeList;
-                kinds[0].SendMessage("OnClick");
-                s.RunFrames(3);
+                s.Send("mainTypeList_0", "OnClick");
 
                 uint energy = User.Energy;
-                var player = Team.m_lPlayerList.First(p => p.Position == Position.GK);
-                long srl = player.nPlayerSrl;
-                int exp = player.Exp[0];
-                var drill = GameObject.Find("TeamTraining1").GetComponent<MoTrainingTeamDataSetter>();
-                Assert.Equal("-10", drill.CostLabel.text);
+                long srl = Team.m_lPlayerList.First(p => p.Position == Position.GK).nPlayerSrl;
+                int exp = Team.GetPlayerBySrl(srl).Exp[0];
+                Assert.Equal("-10", GameObject.Find("TeamTraining1").GetComponent<MoTrainingTeamDataSetter>().CostLabel.text);
                 Assert.Null(GameObject.Find("TeamTraining5"));   // an event drill, no event running
                 s.Send("TeamTraining1/trainingBtn", "OnClick");
-                s.RunUntil(() => Find<MoTrainingResultPopup>() != null, 5, "result popup");
+                Result(s);
 
                 // Drill 1: 10 energy, 30 attack exp; the squad's morale (70) makes it a good job, +10%.
                 Assert.Equal(energy - 10, User.Energy);
                 Assert.Equal(exp + 33, Team.GetPlayerBySrl(srl).Exp[0]);
-                var popup = Find<MoTrainingResultPopup>();
-                popup.SendMessage("StartResultPopup");
+                lock (s.Server.Sync) Assert.Equal((uint)(exp + 33), OnServer(s, srl).Exp[0]);
                 Assert.Contains("\"Good Job!\"", s.Screen());
                 Assert.Contains("\"+3\"", s.Screen());
-                popup.SendMessage("OnOkClicked");
+                s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
                 s.RunFrames(5);
-                Assert.Equal(Team.m_lPlayerList.Count(p => p.Position < Position.END), Object.FindObjectsOfType(typeof(MoTrainingTeamReportItem)).Length);
+
+                // The report: a row for each squad player, its columns attack, defence and physical (33, 5, 5 of level 1's 50).
+                var rows = FindAll<MoTrainingTeamReportItem>();
+                Assert.Equal(Team.m_lPlayerList.Count(p => p.Position < Position.END), rows.Length);
+                Assert.Equal(new[] { "66%", "10%", "10%" }, rows.Single(r => r.PlayerSrl == srl).trainingLevels.Select(l => l.upPercentLabel.text));
                 // Back from the report: the drill's kind is cooling down.
-                manager.mainbarSetter.backButtonListener.SendMessage("OnClick");
+                s.Send("btnBack", "OnClick");
                 s.RunFrames(3);
-                Assert.True(kinds[0].HasCooltime);
+                Assert.True(manager.teamUIController.mainTypeCtrler.mainTypeList[0].HasCooltime);
                 Assert.Empty(s.Errors);
             }
         }
 
-        /// <summary>Trains the drill of a kind and comes back from its result and report to the drills.</summary>
-        static void Train(GameSession s, MoTrainingManager manager, MoTrainingMainType kind, string drill)
+        /// <summary>Trains the attack drill and comes back from its result and report to the drills.</summary>
+        static void TrainAttack(GameSession s)
         {
-            kind.SendMessage("OnClick");
-            s.RunFrames(3);
-            s.Send(drill + "/trainingBtn", "OnClick");
-            s.RunUntil(() => Find<MoTrainingResultPopup>() != null, 5, "result popup");
-            Find<MoTrainingResultPopup>().SendMessage("StartResultPopup");
-            Find<MoTrainingResultPopup>().SendMessage("OnOkClicked");
+            s.Send("mainTypeList_0", "OnClick");
+            s.Send("TeamTraining1/trainingBtn", "OnClick");
+            Result(s);
+            s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
             s.RunFrames(5);
-            manager.mainbarSetter.backButtonListener.SendMessage("OnClick");
+            s.Send("btnBack", "OnClick");
             s.RunFrames(3);
         }
 
@@ -93,19 +89,18 @@ namespace Game.Tests
             {
                 var manager = Open(s, "menuTeamTraining");
                 var kind = manager.teamUIController.mainTypeCtrler.mainTypeList[0];
-                Train(s, manager, kind, "TeamTraining1");
+                TrainAttack(s);
                 Assert.True(kind.HasCooltime);
 
-                kind.SendMessage("OnResetClicked");
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
+                s.Send("mainTypeList_0", "OnResetClicked");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => !kind.HasCooltime, 5, "cooldown reset");
                 Assert.Equal(0u, User.Cash);
                 Assert.Equal(1, UserManager.UniqueInstance.freeDataManager.GetFreeData(FreeData.E_ID.TEAM_TRAINING_RESET_COUNT_PER_DAY).GetStrArgToIntArray()[0]);
 
                 // Again, with no cash left: the box says so and nothing is sent.
-                Train(s, manager, kind, "TeamTraining1");
-                kind.SendMessage("OnResetClicked");
-                s.RunFrames(3);
+                TrainAttack(s);
+                s.Send("mainTypeList_0", "OnResetClicked");
                 Assert.Contains(StringTable.Get(210075), s.Screen());
                 Assert.Equal(1, s.Requests("CI_ResetTeamTraining"));
                 Assert.True(kind.HasCooltime);
@@ -113,45 +108,55 @@ namespace Game.Tests
             }
         }
 
+        static string PlayerRow(Position position) => "Player_" + ((int)position).ToString("D3");
+
+        /// <summary>From a player's row on the individual screen: the skill popup, its first skill, and yes.</summary>
+        static void TeachSkill(GameSession s, Position position)
+        {
+            long srl = Team.m_lPlayerList.First(p => p.Position == position).nPlayerSrl;
+            s.Send(PlayerRow(position), "OnAddSkillClicked");
+            s.Send(Find<PlayerInformation_InsertSkillPopupDataSetter>().name, "OnInsertSkill");
+            s.Send("M_MessageBox(Clone)", "OnOkClicked");
+            s.RunUntil(() => Team.GetPlayerBySrl(srl).nSkillID != 0, 5, "skill");
+        }
+
         [Fact]
         public void IndividualSessionIsPricedByPlayersTrainsTheirSkillsAndCoolsDown()
         {
-            using (var s = GameSession.InMain())
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=20"))
             {
-                // Two players with a skill (the others cannot be chosen), on the next login.
-                var club = s.Server.Accounts.ByCsn((uint)User.CSN);
-                var skilled = club.Players.Where(p => p.Slot == (int)Position.GK || p.Slot == (int)Position.SUB1).ToList();
-                lock (s.Server.Sync) foreach (var p in skilled) p.SkillId = 100001;
-                s.StartClient();
-                s.LogIn();
-
                 var manager = Open(s, "menuIndividualTraining");
                 var ui = manager.individualUIController;
-                var kind = ui.mainTypeCtrler.mainTypeList[0];
-                kind.SendMessage("OnClick");
-                s.RunFrames(3);
-                s.Send("Player_" + ((int)Position.GK).ToString("D3"), "OnClick");
-                s.Send("Player_" + ((int)Position.SUB1).ToString("D3"), "OnClick");
-                s.Send("Player_" + ((int)Position.SUB2).ToString("D3"), "OnClick");   // no skill: not taken
+                s.Send("mainTypeList_0", "OnClick");
+                // Skills for two players from the skill popup (10 cash and 1,000 points each); one without a skill is not taken.
+                TeachSkill(s, Position.GK);
+                TeachSkill(s, Position.SUB1);
+                Assert.Equal(0u, User.Cash);
+                s.Send(PlayerRow(Position.GK), "OnClick");
+                s.Send(PlayerRow(Position.SUB1), "OnClick");
+                s.Send(PlayerRow(Position.SUB2), "OnClick");
                 Assert.Equal(2, ui.rightPartCtrler.SelectedPlayerList.Count);
-                ui.SendMessage("OnSelectPlayerNextClicked", ui.gameObject);
-                s.RunFrames(3);
+                s.Send("individualUIController", "OnSelectPlayerNextClicked", GameObject.Find("individualUIController"));
 
                 // Session 1: 300 points a player, ×1.5 for two; 20 skill exp, +10% for a good job.
                 uint money = User.Point;
                 Assert.Equal("-900", GameObject.Find("IndividualTraining1").GetComponent<MoTrainingIndividualDataSetter>().labelCost.text);
                 s.Send("IndividualTraining1/trainingBtn", "OnClick");
-                s.RunUntil(() => Find<MoTrainingResultPopup>() != null, 5, "result popup");
+                Result(s);
                 Assert.Equal(money - 900, User.Point);
-                foreach (var p in skilled) Assert.Equal(22u, Team.GetPlayerBySrl((long)p.Srl).nSkillExp);
+                foreach (long srl in ui.rightPartCtrler.SelectedPlayerList.Keys)
+                {
+                    Assert.Equal(22u, Team.GetPlayerBySrl(srl).nSkillExp);
+                    lock (s.Server.Sync) Assert.Equal(22u, OnServer(s, srl).SkillExp);
+                }
+                Assert.Contains("\"+2\"", s.Screen());
 
-                Find<MoTrainingResultPopup>().SendMessage("StartResultPopup");
-                Find<MoTrainingResultPopup>().SendMessage("OnOkClicked");
+                s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
                 s.RunFrames(5);
-                Assert.Equal(2, Object.FindObjectsOfType(typeof(MoTrainingPlayerInfo)).Count(x => ((MoTrainingPlayerInfo)x).gameObject.activeInHierarchy));
-                manager.mainbarSetter.backButtonListener.SendMessage("OnClick");
+                Assert.Equal(2, FindAll<MoTrainingPlayerInfo>().Length);
+                s.Send("btnBack", "OnClick");
                 s.RunFrames(3);
-                Assert.True(kind.HasCooltime);
+                Assert.True(ui.mainTypeCtrler.mainTypeList[0].HasCooltime);
                 Assert.Empty(s.Errors);
             }
         }
@@ -168,7 +173,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=22"))
             {
-                var manager = Open(s, "menuExpTraining");
+                Open(s, "menuExpTraining");
                 Assert.Equal(0, RoomState("ExpTrainingRoom1"));
                 Assert.Equal(2, RoomState("ExpTrainingRoom3"));
 
@@ -179,27 +184,69 @@ namespace Game.Tests
                 s.Send("0~000", "OnOpenEXPTrainingList");
                 s.Send("EXPSelectTrainingMgr", "OnSelectEXPTraining", 1);
                 s.Send("Training001", "OnClickTraining");
-                s.RunUntil(() => Find<MoTrainingResultPopup>() != null, 5, "result popup");
+                Result(s);
 
                 // Shooting practice: 200 points, 30 attack exp, +10% for a good job; the room cools down.
                 Assert.Equal(points - 200, User.Point);
                 Assert.Equal(exp + 33, player.Exp[0]);
-                Find<MoTrainingResultPopup>().SendMessage("StartResultPopup");
-                Assert.Contains("+3", s.Screen());
-                Find<MoTrainingResultPopup>().SendMessage("OnOkClicked");
+                lock (s.Server.Sync) Assert.Equal((uint)(exp + 33), OnServer(s, player.nPlayerSrl).Exp[0]);
+                s.RunUntil(() => s.Screen().Contains("resultInfo/level_0/progressLabel : \"66%\""), 5, "the player's levels");
+                s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
                 s.RunFrames(5);
                 Assert.Equal(1, RoomState("ExpTrainingRoom1"));
 
                 // Skip for 2 cash, then room C for 20.
                 s.Send("ExpTrainingRoom1", "OnSkipSelect");
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => User.Cash == 20 && RoomState("ExpTrainingRoom1") == 0, 5, "skipped");
                 s.RunFrames(2);   // the rooms made again start
                 s.Send("ExpTrainingRoom3", "OnBuySelect");
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => User.Cash == 0 && RoomState("ExpTrainingRoom3") == 0, 5, "room bought");
                 Assert.Empty(s.Errors);
             }
+        }
+
+        [Fact]
+        public void IndividualSessionWithoutPointsAndARoomWithoutCashAreRefused()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=10", "--start-money=1200"))
+            {
+                // A skill leaves 200 points; the session costs 300: the box offers the shop and nothing is sent.
+                var manager = Open(s, "menuIndividualTraining");
+                s.Send("mainTypeList_0", "OnClick");
+                TeachSkill(s, Position.GK);
+                s.Send(PlayerRow(Position.GK), "OnClick");
+                s.Send("individualUIController", "OnSelectPlayerNextClicked", GameObject.Find("individualUIController"));
+                s.Send("IndividualTraining1/trainingBtn", "OnClick");
+                Assert.Contains(StringTable.Get(210070), s.Screen());
+                Assert.Equal(0, s.Requests("CI_TrainingSkillSquad"));
+                s.Send("M_MessageBox(Clone)", "OnCancelClicked");
+                for (int i = 0; i < 3; i++) s.Send("btnBack", "OnClick");   // to the players, the kinds, the sub menu
+
+                // Room C costs 20 cash, the club has none: the server refuses and the room stays locked.
+                s.Send("menuExpTraining", "OnClick");
+                s.Send("ExpTrainingRoom3", "OnBuySelect");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.RunUntil(() => s.Screen().Contains(StringTable.Get(-50090104)), 5, "refusal");
+                Assert.Equal(2, RoomState("ExpTrainingRoom3"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        static void OpenShop(GameSession s)
+        {
+            s.Go("Shop");
+            s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
+            s.RunFrames(2);
+        }
+
+        /// <summary>In the shop, the row of the item of this name, then the buy popup's button (the item's own popup opens).</summary>
+        static void Buy(GameSession s, int nameId)
+        {
+            var row = FindAll<MoShopItem>().First(r => r.GetComponentsInChildren<UILabel>().Any(l => l.text == StringTable.Get(nameId)));
+            s.Send(row.name, "OnClick");
+            s.Send("buyPopup", "OnClickBuyButton");
         }
 
         [Fact]
@@ -238,24 +285,21 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain())
             {
-                s.Go("Shop");
-                s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
-                var buy = Find<MoShopUIController>().buyPopup;
-                buy.InitItemInfo(150001);   // the bottle's row in the shop list
-                buy.SendMessage("OnClickBuyButton");
-                s.RunFrames(2);
+                OpenShop(s);
+                Buy(s, 91040001);
 
-                // Bottle level 3: the exp of player level 1 (tfdata/playerlevel) in each category.
-                var popup = Find<PlayerExpBottlePopup>();
-                Assert.Equal(new long[] { 50, 50, 50 }, popup.toAddExp);
+                // Bottle level 3: the exp of player level 1 (tfdata/playerlevel) in each category, previewed on the keeper's row.
                 var player = Team.m_lPlayerList.First(p => p.Position == Position.GK);
+                string row = "bottleTargets/" + FindAll<PlayerExpBottleTargetPlayerListItem>().Single(r => r.playerInfo == player).name;
+                Assert.Contains(row + "/labelTotalNextLv : \"3\"", s.Screen());
                 uint points = User.Point;
-                popup.OnTargetPlayerSelected(player);   // the target list's row
-                popup.SendMessage("OnNextClicked");
-                popup.SendMessage("OnNextClicked");
+                s.Send(row, "OnSelectClicked");
+                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
                 s.RunUntil(() => User.Point == points - 500, 5, "bought");
                 Assert.Equal(new[] { 50, 50, 50 }, player.Exp);
                 Assert.Equal(new[] { 1, 1, 1 }, player.Level);
+                lock (s.Server.Sync) Assert.Equal(new uint[] { 50, 50, 50 }, OnServer(s, player.nPlayerSrl).Exp);
+                s.RunUntil(() => s.Screen().Contains("goResult/labelPlayerLv : \"3\""), 5, "result");
                 Assert.Empty(s.Errors);
             }
         }
@@ -265,32 +309,63 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=5"))
             {
-                // A keeper with exp to pass on, on the next login.
-                var club = s.Server.Accounts.ByCsn((uint)User.CSN);
-                lock (s.Server.Sync) club.Players.Single(p => p.Slot == (int)Position.GK).Exp = new uint[] { 100, 60, 40 };
+                // A reserve (no slot) with exp to pass on, on the next login.
+                lock (s.Server.Sync)
+                {
+                    var reserve = s.Server.Accounts.ByCsn((uint)User.CSN).Players.First(p => p.Slot < 0);
+                    reserve.Exp = new uint[] { 100, 60, 40 };
+                    reserve.Level = new ushort[] { 1, 1, 0 };
+                }
                 s.StartClient();
                 s.LogIn();
-                s.Go("Shop");
-                s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
-                var buy = Find<MoShopUIController>().buyPopup;
-                buy.InitItemInfo(140001);
-                buy.SendMessage("OnClickBuyButton");
-                s.RunFrames(2);
+                OpenShop(s);
+                Buy(s, 91011000);
 
-                // Trade 140001 passes 50%, 30% and 20% of the source's exp.
-                var popup = Find<PlayerExpTradePopup>();
-                var source = Team.m_lPlayerList.First(p => p.Position == Position.GK);
-                var target = Team.m_lPlayerList.First(p => p.Position == Position.SUB1);
-                popup.OnSourcePlayerSelected(source);
-                Assert.Equal(new long[] { 50, 18, 8 }, popup.extractionExp);
-                popup.GoNext();
-                popup.GoNext();
-                popup.OnTargetPlayerSelected(target);
-                for (int i = 0; i < 3; i++) popup.GoNext();
+                // Trade 140001 passes 50%, 30% and 20% of the source's exp; the source list holds the reserves.
+                var source = Team.m_lPlayerList.First(p => p.Position == Position.RES && p.Exp[0] == 100);
+                var target = Team.m_lPlayerList.First(p => p.Position == Position.GK);
+                s.Send("tradeSources/" + Team.m_lPlayerList.IndexOf(source).ToString("D3"), "OnSelectClicked");
+                Assert.Equal(new long[] { 50, 18, 8 }, Find<PlayerExpTradePopup>().extractionExp);
+                s.Send("commonUI", "OnNextClicked");
+                s.Send("tradeTargets/" + FindAll<PlayerExpTradeTargetPlayerListItem>().Single(r => r.playerInfo == target).name, "OnSelectClicked");
+                s.Send("commonUI", "OnNextClicked");
+                Assert.Contains("goConfirm/labelPrice : \"-5\"", s.Screen());
+                s.Send("commonUI", "OnNextClicked");
                 s.RunUntil(() => User.Cash == 0, 5, "bought");
                 Assert.Equal(new[] { 50, 42, 32 }, source.Exp);
                 Assert.Equal(new[] { 50, 18, 8 }, target.Exp);
                 Assert.Equal(new[] { 1, 0, 0 }, target.Level);
+                lock (s.Server.Sync) Assert.Equal(new uint[] { 50, 18, 8 }, OnServer(s, target.nPlayerSrl).Exp);
+                s.RunUntil(() => s.Screen().Contains("goResult/resultPlayer/totalExpInfo/labelTotalExp : \"76\""), 5, "result");
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ExpBottleWithoutAPlayerAndATradeFromALevelZeroPlayerAreRefused()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=5"))
+            {
+                // Next past the confirm step with no player chosen: the box says so and nothing is bought.
+                OpenShop(s);
+                Buy(s, 91040001);
+                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
+                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
+                Assert.Contains(StringTable.Get(-91040204), s.Screen());
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.Send("M_ExpBottlePopup(Clone)", "OnBackClicked");
+                s.Send("M_ExpBottlePopup(Clone)", "OnBackClicked");
+                s.Send("btnBack", "OnClick");
+                Assert.Null(GameObject.Find("M_ExpBottlePopup(Clone)"));
+
+                // A reserve of level 0 has no exp to give: refused, the trade stays on its first step.
+                Buy(s, 91011000);
+                var reserve = Team.m_lPlayerList.First(p => p.Position == Position.RES);
+                s.Send("tradeSources/" + Team.m_lPlayerList.IndexOf(reserve).ToString("D3"), "OnSelectClicked");
+                Assert.Contains(StringTable.Get(91011047), s.Screen());
+                Assert.Equal(PlayerExpTradePopup.PlayerExpTradeStep.SelectSourcePlayer, Find<PlayerExpTradePopup>().eStep);
+                Assert.Equal(0, s.Requests("CI_BuyItem"));
+                Assert.Equal(5u, User.Cash);
                 Assert.Empty(s.Errors);
             }
         }
@@ -308,10 +383,8 @@ namespace Game.Tests
                 s.StartClient();
                 s.LogIn();
                 var manager = Open(s, "menuTeamTraining");
-                var kind = manager.teamUIController.mainTypeCtrler.mainTypeList[0];
-                Assert.True(kind.goEvent.activeSelf);
-                kind.SendMessage("OnClick");
-                s.RunFrames(3);
+                Assert.True(manager.teamUIController.mainTypeCtrler.mainTypeList[0].goEvent.activeSelf);
+                s.Send("mainTypeList_0", "OnClick");
                 Assert.True(GameObject.Find("TeamTraining5").GetComponent<MoTrainingTeamDataSetter>().goEvent.activeSelf);
 
                 // The event ends before the click: the server refuses the drill.
