@@ -21,8 +21,6 @@ namespace GameServer
             public int Price, Count;
             /// <summary>Jersey/emblem id for kits and emblems.</summary>
             public int JerseyEmblemId;
-            /// <summary>The item's name in the string table (0: none).</summary>
-            public int NameId;
             public bool OnSale = true;
             /// <summary>Per-club stock of a count-limited item (0 = not limited).</summary>
             public int Limited;
@@ -51,10 +49,10 @@ namespace GameServer
             new Item { Id = 120001, Category = ItemInfo.E_CATEGORY_TYPE.PACKAGE, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 2000, Count = 1, Package = new[] { (40001, 3), (60001, 3) } },
             new Item { Id = 190003, Category = ItemInfo.E_CATEGORY_TYPE.PLAYER_PACK, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 3000, Count = 1 },
             // EXP bottle and EXP trade (Training.OnBuyExpItem).
-            new Item { Id = 150001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 500, Count = 1, NameId = 91040001 },
+            new Item { Id = 150001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 500, Count = 1 },
             // A player's stat reset (ResetPlayerStatPopup): the points he spent come back.
             new Item { Id = 160001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.POINT, Price = 3000, Count = 1 },
-            new Item { Id = 140001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 5, Count = 1, NameId = 91011000 },
+            new Item { Id = 140001, Category = ItemInfo.E_CATEGORY_TYPE.ALL, PriceType = ItemInfo.E_PRICE_TYPE.CASH, Price = 5, Count = 1 },
         };
 
         static DateTime SaleStart => Clock.Now.Date.AddDays(-1);
@@ -75,7 +73,7 @@ namespace GameServer
                 o.Encode4(it.Id);
                 o.Encode4((uint)it.Code);
                 o.Encode4(priority++);
-                o.Encode4(-it.NameId);                              // name string id (sent negated)
+                o.Encode4(it.Id);                                   // name string id (the item's, sent negated)
                 o.Encode4((uint)ItemInfo.E_SALE_TYPE.NORMAL);
                 o.Encode4((uint)it.Category);
                 o.Encode4((uint)it.PriceType);

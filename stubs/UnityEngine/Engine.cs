@@ -721,12 +721,11 @@ namespace UnityEngine
         {
             // A child the scene table already made under that name is the one the scene wired.
             Transform made = FindChildRaw(parent.m_Transform, name);
-            // "|Holder.field" is the field of that one holder (pages whose tabs sit in a tab bar); of holders of the
-            // same name, the one in the object's own line (a panel's group that is its own root object).
+            // "|Holder.field" is the field of that one holder (pages whose tabs sit in a tab bar); of several, the
+            // one the holder sits under (a row prefab's button and its row).
             if (made == null)
                 foreach (GameObject w in s_Wired)
-                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, parent.name + "." + name) >= 0
-                        && (made == null || parent.m_Transform.IsChildOf(w.m_Transform) || w.m_Transform.IsChildOf(parent.m_Transform))) made = w.m_Transform;
+                    if (!w.m_Destroyed && Array.IndexOf(w.m_WiredAs, parent.name + "." + name) >= 0 && (made == null || !parent.m_Transform.IsChildOf(made))) made = w.m_Transform;
             if (made == null)
                 foreach (GameObject w in s_Wired)
                     // Of several objects wired under that name, the one the field's object sits under is the one.

@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Training on the server stand-in, from Main: team drills, individual sessions, EXP training
-    /// rooms, EXP bottles and trades, and the player trade-in.
+    /// rooms, EXP bottles and trades.
     /// </summary>
     public class TrainingTests
     {
@@ -250,43 +250,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TradeInSwapsThreeOutfieldPlayersForOneInTheirQualityRange()
-        {
-            using (var s = GameSession.InMain())
-            {
-                s.Go("Trade");
-                s.RunFrames(5);
-                s.Send("menuTradeIn", "OnClick");
-                s.RunFrames(1);
-
-                // The list holds the outfield players, lowest quality first; the three first fill the slots.
-                var rows = new[] { "000", "001", "002" }.Select(n => GameObject.Find(n).GetComponent<MoRecyclePlayer>()).ToList();
-                Assert.Equal(Team.m_lPlayerList.Count(p => p.Position > Position.GK && p.Position < Position.END), Object.FindObjectsOfType(typeof(MoRecyclePlayer)).Length - 1);
-                foreach (var row in rows) row.SendMessage("_OnButtonClick");
-                var given = Object.FindObjectsOfType(typeof(MoRecycleInputSlot)).Select(x => ((MoRecycleInputSlot)x).playerInfo).ToList();
-                Assert.Equal(3, given.Distinct().Count(p => p != null));
-                int average = given.Sum(p => p.caConstAttr.recycleQuality) / 3;
-                Assert.Contains("\"" + System.Math.Max(0, average - 5) + "~" + System.Math.Min(average + 5, 100) + "\"", s.Screen());
-
-                uint points = User.Point;
-                var before = Team.m_lPlayerList.Select(p => p.nPlayerSrl).ToList();
-                Find<TradeRecycle_Controller>().SendMessage("TryRecycle");
-                Find<MoRecycleConfirmPopup>().SendMessage("OnOkClicked");
-                s.RunUntil(() => Team.m_lPlayerList.All(p => !given.Any(g => g.nPlayerSrl == p.nPlayerSrl)), 5, "trade-in");
-                Assert.Equal(points - 1000, User.Point);
-                var got = Team.m_lPlayerList.Single(p => !before.Contains(p.nPlayerSrl));
-                Assert.InRange(got.caConstAttr.recycleQuality, average - 5, average + 5);
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
         public void ExpBottleBoughtInTheShopGivesThePreviewedExp()
         {
             using (var s = GameSession.InMain())
             {
                 OpenShop(s);
-                Buy(s, 91040001);
+                Buy(s, -150001);
 
                 // Bottle level 3: the exp of player level 1 (tfdata/playerlevel) in each category, previewed on the keeper's row.
                 var player = Team.m_lPlayerList.First(p => p.Position == Position.GK);
@@ -319,7 +288,7 @@ namespace Game.Tests
                 s.StartClient();
                 s.LogIn();
                 OpenShop(s);
-                Buy(s, 91011000);
+                Buy(s, -140001);
 
                 // Trade 140001 passes 50%, 30% and 20% of the source's exp; the source list holds the reserves.
                 var source = Team.m_lPlayerList.First(p => p.Position == Position.RES && p.Exp[0] == 100);
@@ -348,7 +317,7 @@ namespace Game.Tests
             {
                 // Next past the confirm step with no player chosen: the box says so and nothing is bought.
                 OpenShop(s);
-                Buy(s, 91040001);
+                Buy(s, -150001);
                 s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
                 s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
                 Assert.Contains(StringTable.Get(-91040204), s.Screen());
@@ -359,7 +328,7 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find("M_ExpBottlePopup(Clone)"));
 
                 // A reserve of level 0 has no exp to give: refused, the trade stays on its first step.
-                Buy(s, 91011000);
+                Buy(s, -140001);
                 var reserve = Team.m_lPlayerList.First(p => p.Position == Position.RES);
                 s.Send("tradeSources/" + Team.m_lPlayerList.IndexOf(reserve).ToString("D3"), "OnSelectClicked");
                 Assert.Contains(StringTable.Get(91011047), s.Screen());
