@@ -168,6 +168,27 @@ public static class Scenes
         Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList",
     };
 
+    // The training panels' parts, each its own root object (go) that the panel shows and hides: the kind buttons, each
+    // holding its kind (team: attack, defence, physical, overall; individual: coach, technique, lab), the drills or the
+    // players' steps, the report; the team report's and the EXP rooms' player rows with their three level columns
+    // (attack, defence, physical); the result popup, whose gauge's animation opens the result and then hides the gauge,
+    // with the EXP room's player and his three levels.
+    const string Training = Anchor + "Training/";
+    static readonly string[] training = Enumerable.Range(0, 4).Select(i => Training + "teamUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingMainType")
+        .Concat(Enumerable.Range(0, 3).Select(i => Training + "individualUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingIndividualMainType"))
+        .Concat(new[] { "teamUIController/subTypeCtrler|subTypeCtrler.go", "teamUIController/reportCtrler|reportCtrler.go",
+            "individualUIController/rightPartCtrler|rightPartCtrler.go", "individualUIController/reportCtrler|reportCtrler.go" }.Select(p => Training + p + "=Transform"))
+        .Concat(new[] { "^TeamReportRow|reportPlayerPrefab{trainingLevels.1.levelType=1,trainingLevels.2.levelType=2}=MoTrainingTeamReportItem" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^TeamReportRow/trainingLevels_" + i + "=Transform"))
+        .Concat(new[] { "^ExpPlayerRow|PlayerPrefab{PlayerData.1.levelType=1,PlayerData.2.levelType=2}=MoIndividualEXPTrainingPlayerInfo" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^ExpPlayerRow/PlayerData_" + i + "=Transform"))
+        .Concat(new[] { "^TrainingResultPopup|trainingResultPopupPrefab=MoTrainingResultPopup",
+            "^TrainingResultPopup/result/resultInfo{level.1.levelType=1,level.2.levelType=2}=MoIndividualEXPTrainingResultInfo",
+            "^TrainingResultPopup/result/resultInfo/status=MoPlayerStatus" })
+        .Concat(Enumerable.Range(0, 3).Select(i => "^TrainingResultPopup/result/resultInfo/level_" + i + "=Transform"))
+        .Concat(new[] {
+            "^TrainingResultPopup/gauge{events=StartResultPopup@1.5 EndAnimation@1.5}=TrainingResultPopup_Gauge,Animation" }).ToArray();
+
     static readonly string[][] table =
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
@@ -193,6 +214,7 @@ public static class Scenes
         new[] { "Training", Anchor + "Training|trainingManager/teamUIController|trainingUIController=MoTrainingTeamUIController",
                 Anchor + "Training/individualUIController|trainingUIController=MoTrainingIndividualUIController",
                 Anchor + "Training/individualEXPUIController=MoTrainingIndividualEXPUIController,IndividualEXPTrainingLogic", Anchor + "Training=MoTrainingManager" }
+            .Concat(training)
             .Concat(SubMenu(Anchor + "Training/popup", "menuTeamTraining=_TrainingTeam", "menuIndividualTraining=_TrainingIndividual", "menuExpTraining=TrainingIndividualEXP")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
         // button and the rows it adds from the row prefab; the board sets a piece (a check box, none checked) in each
@@ -295,6 +317,34 @@ public static class Scenes
         }
     }
 
+    // Objects inside prefabs (path under the prefab's, component), in the scene rows' form. The skill popup: its rows
+    // report four parents up, to the controller (the list lies in its panel's draggable panel). The EXP bottle and
+    // EXP trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
+    // whose grids (in their draggable panels) carry the popup's own names (bottleTargets, tradeSources, tradeTargets),
+    // the result, and the buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles
+    // and descriptions.
+    static IEnumerable<string> PrefabParts()
+    {
+        const string k = "Prefabs/Popup/M_SkillInsertPopup", b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
+        return new[]
+        {
+            k + "=MoSkillInsertPopup", k + "/controller=PlayerInformation_InsertSkillPopupController",
+            k + "/controller/skillPanel|skillPanel/SkillDraggablePanel|SkillDraggablePanel/SkillListGrid|SkillListGrid=UIGrid",
+            b + "/commonUI=PlayerExpBottleCommonUI",
+            b + "/stepUI_0=MoPlayerExpBottleStep1UI", b + "/stepUI_0/targetPlayerList/dragPanel/bottleTargets|targetPlayerList.grid=F1GridHelper",
+            b + "/!stepUI_1=MoPlayerExpBottleStep2UI", b + "/!stepUI_2/goResult|goResult=PlayerExpBottleResultPlayer",
+            b + "/bottleBack|btnBack=UIImageButton", b + "/bottleNext|btnNext=UIImageButton", b + "/!bottleOK|btnOK=UIImageButton",
+            t + "/commonUI{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}=MoPlayerExpTradeCommonUI",
+            t + "/commonUI/buttonLayout/tradeBack|btnBack=UIImageButton", t + "/commonUI/buttonLayout/tradeNext|btnNext=UIImageButton",
+            t + "/commonUI/buttonLayout/!tradeOK|btnOK=UIImageButton",
+            t + "/stepUI_0=MoPlayerExpTradeStep1UI", t + "/stepUI_0/sourcePlayerList/dragPanel/tradeSources|sourcePlayerList.grid=F1GridHelper",
+            t + "/!stepUI_1=MoPlayerExpTradeStep2UI",
+            t + "/!stepUI_2=MoPlayerExpTradeStep3UI", t + "/!stepUI_2/targetPlayerList/dragPanel/tradeTargets|targetPlayerList.grid=F1GridHelper",
+            t + "/!stepUI_3=MoPlayerExpTradeStep4UI",
+            t + "/!stepUI_4=MoPlayerExpTradeStep5UI", t + "/!stepUI_4/goConfirm|goConfirm.go=", t + "/!stepUI_4/goResult|goResult.go=",
+        };
+    }
+
     // The new player's card (a prefab): its info (a level below the card) with the reveal, which shows the nine info rows
     // (role, nation, flag, height, weight, foot sprite and label, age, name) at its end.
     const string PlayerCard = "Prefabs/M_PlayerCardPopup/card/playerInfo|M_PlayerCardPopup.playerInfo";
@@ -333,13 +383,13 @@ public static class Scenes
     static readonly string[] prefabs = new[]
     {
         "Prefabs/MoDailyLoginPopup=DailyLoginPopup",
-        "Prefabs/Item/M_ExpBottlePopup=PlayerExpBottlePopup",
-        "Prefabs/Item/M_PlayerExpTradePopup=PlayerExpTradePopup",
+        "Prefabs/Item/M_ExpBottlePopup|popup=PlayerExpBottlePopup",
+        "Prefabs/Item/M_PlayerExpTradePopup|popup=PlayerExpTradePopup",
         "Prefabs/M_TutorialUI=MoTutorialUI",
         "Prefabs/M_CheatMessage=CheatMessage",
         "Prefabs/ReleasePopup/MoReleasePlayerPopup=ReleasePlayerPopup",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
-        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).ToArray();
+        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).ToArray();
 
     // Sub-scenes that MoSceneAttacher loads into a page (additive, under no UI root of their own): another manager's
     // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and

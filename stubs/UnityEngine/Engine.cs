@@ -551,9 +551,11 @@ namespace UnityEngine
         {
             if (s_Serialized.TryGetValue(type, out var fields)) return fields;
             List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            // The engine's own components serialize only what they mark (the data an Animation plays).
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(InstanceAll))
-                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    if (!f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                        && (f.IsPublic && t.Assembly != typeof(Engine).Assembly || f.IsDefined(typeof(SerializeField), false)))
                         list.Add(f);
             return s_Serialized[type] = list.ToArray();
         }
@@ -591,8 +593,11 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(c);
                     Type et = ft.IsArray ? ft.GetElementType() : ft;
+                    // An array is as long as the items the table made for it ("field_0".."field_N"), else blank.
+                    int n = 0;
+                    while (FindChildRaw(go.m_Transform, f.Name + "_" + n) != null) n++;
                     if (v == null || v is Array e && e.Length == 0)
-                        v = ft.IsArray ? Array.CreateInstance(et, BlankArrayLength) : Activator.CreateInstance(ft, true);
+                        v = ft.IsArray ? Array.CreateInstance(et, n > 0 ? n : BlankArrayLength) : Activator.CreateInstance(ft, true);
                     f.SetValue(c, v);
                     Array items = ft.IsArray ? (Array)v : new[] { v };
                     for (int i = 0; i < items.Length; i++)
@@ -1190,8 +1195,15 @@ namespace UnityEngine
             return paths.Length == 0 ? null : made[paths[0].Split('/', '{')[0].Split('|')[0].TrimStart('!', '^', '~')];
         }
 
-        /// Drops the objects under root from those that serialized fields wired later look up by name (a prefab's own).
-        internal static void Unwire(GameObject root) => s_Wired.RemoveAll(w => w == root || w.m_Transform.IsChildOf(root.m_Transform));
+        /// A prefab's objects as BuildObjects takes them, the first row its root ("^Name"): an asset whose "|field"
+        /// names serve only its own fields, as a prefab's data refers only to itself.
+        internal static GameObject BuildPrefab(string[] paths, Type[][] types)
+        {
+            List<GameObject> scene = new List<GameObject>(s_Wired);
+            s_Wired.Clear();
+            try { return BuildObjects(paths, types); }
+            finally { s_Wired.Clear(); s_Wired.AddRange(scene); }
+        }
 
         /// "field=value,...": each value goes to the first component of the object with that serialized field
         /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2, "a.Count" the length of

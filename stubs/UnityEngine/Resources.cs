@@ -92,9 +92,7 @@ namespace UnityEngine
             bool Inside(string k) => k.Length > path.Length && k[path.Length] == '/';
             var rows = s_Prefabs.Where(kv => kv.Key == path || kv.Key.StartsWith(path) && "/|{".IndexOf(kv.Key[path.Length]) >= 0).OrderBy(kv => Inside(kv.Key)).ToList();
             if (rows.Count == 0 || Inside(rows[0].Key)) rows.Insert(0, new KeyValuePair<string, Type[]>(path, new Type[0]));
-            GameObject go = Engine.BuildObjects(rows.Select(kv => "^" + kv.Key.Substring(folder.Length)).ToArray(), rows.Select(kv => kv.Value).ToArray());
-            // Its fields hold its own objects: their names are no longer looked up for what is wired later.
-            Engine.Unwire(go);
+            GameObject go = Engine.BuildPrefab(rows.Select(kv => "^" + kv.Key.Substring(folder.Length)).ToArray(), rows.Select(kv => kv.Value).ToArray());
             s_Cache[key] = go;
             return go;
         }
