@@ -229,8 +229,38 @@ public static class Scenes
         yield return r + "=TradeRecycle_Controller";
     }
 
-    /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
-    /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it): path, component.</summary>
+    // Sub-scenes that MoSceneAttachers load into their screens (no UI root of their own): the player popup's tabs
+    // (attributes, skills, statistics, contract), each one root named as its attacher finds it. The skill tab's
+    // add button opens the skill popup (it holds no list of its own); the contract tab's release box waits hidden.
+    static readonly string[][] subScenes =
+    {
+        new[] { "PlayerInfoAttribute", "PlayerInfoAttribute=MoPlayerInfoAttribute" },
+        new[] { "PlayerInfoSkill", "PlayerInfoSkill/SkillInsertButton{pInsertController=null}=PlayerInformation_SpecSkillInsertButton", "PlayerInfoSkill=MoPlayerInfoSkill" },
+        new[] { "PlayerInfoStatistics", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
+        new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
+    };
+
+    // The player popup: the tab bar in the order the popup's tab calls count them, each tab held by its page, and the
+    // pages in their draggable panel: the profile first, then the attachers of the sub-scenes above.
+    const string InfoPopup = "Prefabs/Popup/M_PlayerInfoPopup";
+    static readonly string[] infoTabs = { "Profile", "Attribute", "Skill", "Statistics", "Contract" };
+    static IEnumerable<string[]> InfoPopupRows()
+    {
+        yield return new[] { InfoPopup + "/Tabs|" + string.Join("|", infoTabs.Select((t, i) => i + "_" + t + ".tabRoot")), "Transform" };
+        for (int i = 0; i < infoTabs.Length; i++)
+            yield return new[] { InfoPopup + "/Tabs/" + i + "_" + infoTabs[i] + "|" + (i == 0 ? "profile" : "loadedTabS_" + (i - 1)) + ".tabCtrl" + (i == 0 ? "{startsChecked=true}" : ""), "MoTabCtrl,UIImageButton" };
+        yield return new[] { InfoPopup + "/Pages", "UIPanel,UIDraggablePanel" };
+        yield return new[] { InfoPopup + "/Pages/Grid", "UIGrid,MoTabGridCenterOnChild" };
+        // The profile's strings: height, weight, and the foot (right, left, both).
+        yield return new[] { InfoPopup + "/Pages/Grid/profile|M_PlayerInfoPopup.profile|M_PlayerInfoPopup.firstTabContent{"
+            + string.Join(",", new[] { 200040, 200041, 200042, 200043, 200047 }.Select((id, i) => "_LocalStringTable." + i + ".globalId=" + id)) + "}", "MoTabContent,MoPlayerProfile" };
+        for (int i = 1; i < infoTabs.Length; i++)
+            yield return new[] { InfoPopup + "/Pages/Grid/loadedTabS_" + (i - 1) + "|M_PlayerInfoPopup.loadedTabS_" + (i - 1) + "{sceneName=PlayerInfo" + infoTabs[i] + ",targetRootName=PlayerInfo" + infoTabs[i] + "}", "MoTabContent,MoSceneAttacher" };
+        yield return new[] { InfoPopup, "MoPlayerInfoPopup" };
+    }
+
+    /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it), and objects inside
+    /// prefabs: path, components.</summary>
     static readonly string[][] prefabs = new[]
     {
         new[] { "Prefabs/MoDailyLoginPopup", "DailyLoginPopup" },
@@ -239,19 +269,24 @@ public static class Scenes
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
-    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
+        // The skill popup's list, its rows four parents under its controller (they send it the skill chosen).
+        new[] { "Prefabs/Popup/M_SkillInsertPopup", "MoSkillInsertPopup" },
+        new[] { "Prefabs/Popup/M_SkillInsertPopup/controller/skillPanel|controller.skillPanel/SkillDraggablePanel|controller.SkillDraggablePanel/SkillListGrid|controller.SkillListGrid", "UIGrid" },
+    }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" }))   // the tutorial's 13 menu buttons, one a step
+        .Concat(InfoPopupRows()).ToArray();
 
+    /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
     public static void Register()
     {
         var game = typeof(UILabel).Assembly;
         var engine = typeof(GameObject).Assembly;
         foreach (string[] row in prefabs)
-            EngineHost.RegisterPrefab(row[0], row[1] == "" ? new Type[0] : new[] { game.GetType(row[1]) });
-        foreach (string[] row in table)
+            EngineHost.RegisterPrefab(row[0], row[1].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(n => game.GetType(n) ?? engine.GetType("UnityEngine." + n)).ToArray());
+        foreach (string[] row in table.Concat(subScenes))
         {
             var paths = new List<string>();
             var components = new List<Type[]>();
-            var objects = new List<string>(row[0] == First ? new string[0] : uiRoot);
+            var objects = new List<string>(row[0] == First || subScenes.Contains(row) ? new string[0] : uiRoot);
             for (int i = 1; i < row.Length; i++)
                 objects.Add(row[i]);
             foreach (string entry in objects)

@@ -674,7 +674,7 @@ namespace GameServer
 
         /// <summary>
         /// The outcome for the club and its reward (given to the account once): manager exp and
-        /// points by Rewards.
+        /// points by Rewards, and what the match did to the starters (Squad.AfterMatch).
         /// </summary>
         public static (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) Reward(Session s, LeagueState l, Fixture f, MatchPlan plan)
         {
@@ -689,7 +689,7 @@ namespace GameServer
                 f.Rewarded = true;
                 a.Exp += (uint)r.Exp;
                 a.Money += (uint)r.Point;
-                s.Server.Accounts.Save();
+                Squad.AfterMatch(s, outcome);
             }
             else { prevExp = (uint)Math.Max(0, (int)a.Exp - r.Exp); }
             return (outcome, r.Exp, r.Point, prevLevel, prevExp);
@@ -706,7 +706,7 @@ namespace GameServer
             o.Encode4(a.Exp);
             o.Encode4(r.Exp);               // manager exp
             o.Encode4(0);                   // of it from events
-            o.Encode4(0);                   // exp for all players
+            o.Encode4(type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL || type == Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE ? Squad.PlayerExp(r.Mine) : 0);  // each starter's exp
             o.Encode4(0);
             o.Encode4(r.Point);             // points
             o.Encode4(0);
@@ -1047,7 +1047,8 @@ namespace GameServer
         /// <summary>
         /// End of a stage: a win clears it (the continent's last cleared stage moves on) and pays
         /// the stage's first-clear reward the first time, its repeat reward after; a draw or loss
-        /// pays nothing. Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
+        /// pays nothing; the starters' exp, stamina and condition go as for any match (Squad.AfterMatch).
+        /// Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
         /// </summary>
         void EndStage(Session s)
         {
@@ -1069,7 +1070,7 @@ namespace GameServer
                 a.TourClears[st.Continent] = st.Id;
                 if (st.Treasure != 0 && !a.Treasures.ContainsKey(st.Treasure)) a.Treasures[st.Treasure] = 0;
             }
-            s.Server.Accounts.Save();
+            Squad.AfterMatch(s, outcome);
             var record = MatchEngine.Record(Plan, 0, 0, 0);
             s.Send(EINTERCLIENT.IC_GameEnd);
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });

@@ -1,6 +1,7 @@
 // Stand-in of the game server: the squad screens. Formation, autosub, team orders, tendencies,
 // jersey numbers and the star player; player care (stat points, skills, recovery items,
-// stamina and injury, contract renewal, release). Each answer is computed from the account state.
+// stamina and injury, contract renewal, release), and what a played match and training do to the
+// players. Each answer is computed from the account state.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,13 @@ namespace GameServer
         const int ConditionDrinkStep = 20;          // one ConditionSetter level
         const int TreatmentPacksPerDay = 3;         // TreatmentPackUsePopup.OnClickUse
         const int MaxContractDays = 90;             // PlayerInformation_ContractPopupSetter.UpdateUI
+        const int MinSquad = 18;                    // PlayerInformation_ContractController.OnOpenRelease
+        // A played match and training (invented; no table holds them): a starter's exp by result (win, draw,
+        // loss), the stamina and condition a match costs him, the stamina under which he ends it injured; the
+        // stamina a training session costs the squad and the condition it gives.
+        public static readonly int[] MatchExp = { 100, 70, 50 };
+        const int MatchStamina = 40, MatchCondition = 10, TiredStamina = 30;
+        const int TrainingStamina = 10, TrainingCondition = 5;
 
         static Player Find(Account a, ulong srl) => a == null ? null : a.Players.FirstOrDefault(x => x.Srl == srl);
 
@@ -420,6 +428,45 @@ namespace GameServer
             SendPlayer(s, x);
         }
 
+        // ---- a played match, training ----
+
+        /// <summary>A starter's exp for a match of this outcome.</summary>
+        public static int PlayerExp(MatchReward.Outcome outcome) =>
+            MatchExp[outcome == MatchReward.Outcome.MYOUTCOME_WIN ? 0 : outcome == MatchReward.Outcome.MYOUTCOME_DRAW ? 1 : 2];
+
+        /// <summary>
+        /// A match the club played: each starter gets PlayerExp in every category (its level-ups bring their
+        /// stat points) and spends MatchStamina and MatchCondition; the most tired starter, if he ends under
+        /// TiredStamina, is injured a day and one more for each 10 under it. → IC_Update_Team.
+        /// </summary>
+        public static void AfterMatch(Session s, MatchReward.Outcome outcome)
+        {
+            var a = s.Account;
+            var levels = TrainingTables.For(s.Server);
+            var starters = a.Players.Where(x => x.Slot >= 0 && x.Slot < (int)global::Position.STARTING_END).OrderBy(x => x.Slot).ToList();
+            foreach (var x in starters)
+            {
+                for (int c = 0; c < 3; c++) levels.AddExp(x, c, (uint)PlayerExp(outcome));
+                x.Stamina = (byte)Math.Max(0, x.Stamina - MatchStamina);
+                x.Condition = (byte)Math.Max(0, x.Condition - MatchCondition);
+            }
+            var tired = starters.OrderBy(x => x.Stamina).FirstOrDefault();
+            if (tired != null && tired.Stamina < TiredStamina)
+                tired.Recovery = (tired.Recovery > Clock.Now ? tired.Recovery : Clock.Now).AddDays(1 + (TiredStamina - tired.Stamina) / 10);
+            Save(s);
+            s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
+        }
+
+        /// <summary>A team training session: the squad spends TrainingStamina and gains TrainingCondition (to 100).</summary>
+        public static void AfterTraining(Account a)
+        {
+            foreach (var x in a.Players.Where(x => x.Slot >= 0))
+            {
+                x.Stamina = (byte)Math.Max(0, x.Stamina - TrainingStamina);
+                x.Condition = (byte)Math.Min(100, x.Condition + TrainingCondition);
+            }
+        }
+
         // ---- contract, release ----
 
         /// <summary>
@@ -482,7 +529,7 @@ namespace GameServer
 
         /// <summary>
         /// CI_PlayerRelease: u64 srl → IC_Update_Team (TeamInfo.Decodefrom) without him. Only a
-        /// player outside the 18 and not on the market can go.
+        /// player outside the 18 and not on the market can go, and the squad keeps MinSquad players.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_PlayerRelease)]
         static void OnPlayerRelease(Session s, InPacket p)
@@ -490,7 +537,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null) return;
             var x = Find(a, p.Decode8());
-            if (x != null && x.Slot < 0 && x.Lock == 0)
+            if (x != null && x.Slot < 0 && x.Lock == 0 && a.Players.Count > MinSquad)
             {
                 a.Players.Remove(x);
                 for (int i = 0; i < 10; i++) if (a.AutosubOrder[i] == x.Srl) a.AutosubOrder[i] = 0;

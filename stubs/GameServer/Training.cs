@@ -239,7 +239,8 @@ namespace GameServer
 
         /// <summary>
         /// CI_TrainingSquad(u32 trainingId): the drill costs its stamina in energy and gives its exp
-        /// (plus the grade's bonus) in each category to every player in the formation, then cools
+        /// (plus the grade's bonus) in each category to every player in the formation, who spend
+        /// stamina and gain condition on it (Squad.AfterTraining), then cools
         /// down for its retry minutes. → IC_Update_Manager (energy), IC_Update_Team (the players),
         /// IC_Update_TeamTraining(id, result, bonus %, cooldowns). Unknown, locked, cooling or
         /// unaffordable drills, and event drills outside their event, are refused with IC_ErrorCode.
@@ -264,6 +265,7 @@ namespace GameServer
             foreach (var x in a.Players.Where(x => x.Slot >= 0))
                 for (int c = 0; c < 3; c++)
                     data.AddExp(x, c, d.Exp[c] + d.Exp[c] * (uint)bonus / 100);
+            Squad.AfterTraining(a);
             a.TeamTrainingCool[id] = Clock.Now.AddMinutes(d.RetryMinutes);
             s.Server.Accounts.Save();
 

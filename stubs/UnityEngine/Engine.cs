@@ -1128,6 +1128,12 @@ namespace UnityEngine
         // Scene objects that serialized fields elsewhere in the scene hold ("A/Name|field|field").
         static readonly List<GameObject> s_Wired = new List<GameObject>();
 
+        internal static void Wired(GameObject go, string[] fields)
+        {
+            go.m_WiredAs = fields;
+            s_Wired.Add(go);
+        }
+
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
         /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
@@ -1218,6 +1224,8 @@ namespace UnityEngine
         static object ParseValue(string word, Type type)
         {
             if (type == typeof(string)) return word;
+            // "null": a field of an object that the scene left empty.
+            if (word == "null" && typeof(Object).IsAssignableFrom(type)) return null;
             if (type.IsEnum) return Enum.Parse(type, word);
             if (TryConvert(word, type, out object value)) return value;
             throw new FormatException("Scene value " + word + " is no " + type.Name);

@@ -52,7 +52,8 @@ namespace UnityEngine
             Engine.RegisterScene(sceneName, () => Engine.BuildObjects(paths, types));
         }
 
-        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components.
+        /// Prefab table: Resources.Load(path) gives a blank prefab whose root holds these components; "path/child/..."
+        /// an object inside it, its parts and values written as the scene table's ("Name|field", "!Name", "{field=value}").
         public static void RegisterPrefab(string path, params Type[] components) => Resources.s_Prefabs[path] = (Type[])components.Clone();
 
         /// Same as Application.LoadLevel (at once between frames, after what Destroy marked; at the end of the frame inside one).

@@ -88,21 +88,39 @@ namespace UnityEngine
             GameObject go = new GameObject(LastSegment(path), true) { };
             go.m_Blank = true;
             s_Cache[key] = go;
-            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
+            // Objects inside the prefab that its data held ("path/child/..."), all made before any is wired, their
+            // components then, its root's last. Parts as in the scene table: "Name|field" held by those fields,
+            // "!Name" inactive, and a row may end in "{field=value,...}", its serialized values.
+            var rows = new List<(GameObject Go, Type[] Types, string Values)>();
+            var root = new List<(GameObject Go, Type[] Types, string Values)>();
             foreach (var kv in s_Prefabs)
             {
-                if (!kv.Key.StartsWith(path + "/")) continue;
+                int brace = kv.Key.IndexOf('{');
+                string bare = brace < 0 ? kv.Key : kv.Key.Substring(0, brace);
+                if (bare != path && !bare.StartsWith(path + "/")) continue;
                 Transform t = go.m_Transform;
-                foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
-                {
-                    Transform child = null;
-                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
-                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
-                }
-                foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
+                if (bare != path)
+                    foreach (string part in bare.Substring(path.Length + 1).Split('/'))
+                    {
+                        string[] names = part.Split('|');
+                        Transform child = null;
+                        foreach (Transform c in t.m_Children) if (c.m_GameObject.name == names[0].TrimStart('!')) child = c;
+                        if (child == null)
+                        {
+                            GameObject made = Engine.NewBlankChild(t.m_GameObject, names[0].TrimStart('!'), 1, new Type[0]);
+                            if (names[0].StartsWith("!")) made.m_ActiveSelf = false;
+                            if (names.Length > 1) Engine.Wired(made, names[1..]);
+                            child = made.m_Transform;
+                        }
+                        t = child;
+                    }
+                (bare == path ? root : rows).Add((t.m_GameObject, kv.Value, brace < 0 ? null : kv.Key.Substring(brace + 1).TrimEnd('}')));
             }
-            if (s_Prefabs.TryGetValue(path, out Type[] types))
-                foreach (Type t in types) go.GetComponent(t);
+            rows.AddRange(root);
+            foreach (var r in rows)
+                foreach (Type t in r.Types) r.Go.GetComponent(t);
+            foreach (var r in rows)
+                if (r.Values != null) Engine.SetValues(r.Go, r.Values);
             return go;
         }
 

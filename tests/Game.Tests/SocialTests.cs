@@ -346,7 +346,7 @@ namespace Game.Tests
                 var birch = s.Server.Accounts.All.First(a => a.ManagerName == "Birch");
                 var player = birch.Players[0];
                 MoFullMaskPopup<MoPlayerInfoPopup>.instance.Show((long)player.Srl, false);
-                s.RunUntil(() => s.Requests("CI_PlayerInfoDBRequest") == 1 && s.Screen().Contains("MoPlayerInfoPopup/profile/playerName"), 5, "player info");
+                s.RunUntil(() => s.Requests("CI_PlayerInfoDBRequest") == 1 && s.Screen().Contains("MoPlayerInfoPopup/Pages/Grid/profile/playerName"), 5, "player info");
                 var row = TFPermanentData.UniqueInstance.GetPlayerInfo(player.PlayerId).caConstAttr;
                 Assert.Contains(row.sLastName, s.Screen());
                 Assert.Empty(s.Errors);
