@@ -269,6 +269,7 @@ public static class Scenes
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
+        new[] { "Prefabs/ReleasePopup/MoMessageBoxNotEnoughPlayerSlot", "MessageBoxNotEnoughPlayerSlot" },
         // The skill popup's list, its rows four parents under its controller (they send it the skill chosen).
         new[] { "Prefabs/Popup/M_SkillInsertPopup", "MoSkillInsertPopup" },
         new[] { "Prefabs/Popup/M_SkillInsertPopup/controller/skillPanel|controller.skillPanel/SkillDraggablePanel|controller.SkillDraggablePanel/SkillListGrid|controller.SkillListGrid", "UIGrid" },

@@ -859,11 +859,15 @@ namespace GameServer
             s.Items.Remove(Key);
         }
 
-        /// <summary>CI_ExitRoom → IC_ExitRoom. The match goes on without the watcher and is settled at its time.</summary>
+        /// <summary>
+        /// CI_ExitRoom → IC_Update_Team (the client has put back the squad it had before the match), IC_ExitRoom.
+        /// The match goes on without the watcher and is settled at its time.
+        /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_ExitRoom)]
         static void OnExitRoom(Session s, InPacket p)
         {
             Stop(s);
+            if (s.Account != null) s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, s.Account, s.Server.Data));
             s.Send(EINTERCLIENT.IC_ExitRoom);
         }
 

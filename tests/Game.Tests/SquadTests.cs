@@ -339,9 +339,7 @@ namespace Game.Tests
                 skill.OnInsertSkill();
                 s.RunFrames(2);
                 Assert.Contains("Teach this skill to the player?", s.Screen());
-                // The OK sends the row's message four parents up, to the list's controller in the prefab; the blank
-                // prefab holds the row closer to it, so the message goes to the controller here.
-                Find<PlayerInformation_InsertSkillPopupController>().SendMessage("OnInsertSkill", skillId);
+                s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => Team.GetPlayerBySrl(player.nPlayerSrl).nSkillID == skillId, 5, "skill bought");
                 Assert.Equal(0u, User.Cash);
                 Assert.Equal(9000u, User.Point);

@@ -1,0 +1,336 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Player care on the server stand-in, from the squad's player list: the player popup's tabs (stat points
+    /// spent by hand, skills, contract and release), the recovery items, the renewal a contract near its end
+    /// offers, the release the full squad's slot box offers; their refusals, and the server's rules that they
+    /// rest on (a played match's exp, level-up points, stamina, condition and injuries, contract days).
+    /// </summary>
+    public class PlayerTests
+    {
+        static UserInfo User => UserManager.UniqueInstance.UserInfo;
+        static TeamInfo Team => UserManager.UniqueInstance.TeamInfo;
+
+        static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
+
+        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
+
+        static GameServer.Player Saved(GameSession s, PlayerInfo p) => Club(s).Players.Single(x => (long)x.Srl == p.nPlayerSrl);
+
+        /// <summary>
+        /// A new club whose league's first rounds (a day apart) were this many days ago, so Main's first
+        /// requests settle its matches of them (the club plays in each); none when 0.
+        /// </summary>
+        static GameSession Session(int matches, params string[] args) =>
+            GameSession.InMain(serverArgs: new[] { "--league-start-seconds=" + (matches == 0 ? 86400 : -(86400 * (matches - 1) + 600)) }.Concat(args).ToArray());
+
+        /// <summary>The menu's team button, the sub menu's player list and its first column page.</summary>
+        static void OpenList(GameSession s)
+        {
+            s.Go("TeamManage");
+            s.RunFrames(5);
+            s.Send("menuPlayerList", "OnClick");
+            s.Send("Tabs/List0", "OnClick");
+            s.RunFrames(5);
+        }
+
+        /// <summary>The list's row of the player that matches.</summary>
+        static MoSquadPlayer Row(Func<PlayerInfo, bool> which) =>
+            Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().First(r => r.PlayerInfo != null && which(r.PlayerInfo));
+
+        static bool Keeper(PlayerInfo p) => p.Position == Position.GK;
+
+        static bool Reserve(PlayerInfo p) => p.Position >= Position.RES;
+
+        /// <summary>A row's name touched: the player popup, on one of its tabs (1 attributes, 2 skills, 4 contract).</summary>
+        static void OpenPopup(GameSession s, MoSquadPlayer row, string tab = null)
+        {
+            s.Send(row.name, "OnClick");
+            s.RunFrames(3);
+            if (tab == null) return;
+            s.Send(tab, "OnClick");
+            s.RunUntil(() => GameObject.Find("PlayerInfo" + tab.Substring(2)) != null, 5, tab);
+            s.RunFrames(3);
+        }
+
+        [Fact]
+        public void PointsAPlayedMatchBringsAreAddedByHandOnTheAttributesTabAndSavedOnLeaving()
+        {
+            using (var s = Session(1))
+            {
+                OpenList(s);
+                var keeper = Row(Keeper).PlayerInfo;
+                Assert.Equal(new[] { 1, 1, 1 }, keeper.UpPoint);
+                OpenPopup(s, Row(Keeper));
+                s.Send("resetAttributePoint", "OnClicked");            // nothing spent yet: no reset
+                Assert.Contains("Item: No using statpoint.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.Send("1_Attribute", "OnClick");
+                s.RunUntil(() => GameObject.Find("PlayerInfoAttribute") != null, 5, "attributes");
+                s.RunFrames(3);
+                Assert.Contains("objectDefense/labelAttributePoint : \"1\"", s.Screen());
+                short tackle = keeper.caVarAttr.GetScore(Constant.PVAIDX.PVA_TACKLE);
+
+                // One point, one +1; a second finds none.
+                s.Send("objectDefense", "OnTacklePlus");
+                s.Send("objectDefense", "OnTacklePlus");
+                Assert.Contains("objectDefense/labelTackleScore : \"" + (tackle + 1) + "\"", s.Screen());
+                EngineHost.PressKey(KeyCode.Escape);
+                s.RunFrames(3);
+                Assert.Contains("Save the stat points you added?", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => s.Requests("CI_AddStatPoint") == 1 && Team.GetPlayerBySrl(keeper.nPlayerSrl).OriginUpPoint[1] == 0, 5, "point saved");
+                Assert.Equal(new ushort[] { 1, 0, 1 }, Saved(s, keeper).UpPoint);
+                Assert.Equal(1, Saved(s, keeper).Attr[(int)Constant.PVAIDX.PVA_TACKLE]);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ASkillIsTaughtFromTheSkillTabsListWhileTheCashLasts()
+        {
+            using (var s = Session(0, "--start-cash=10"))
+            {
+                OpenList(s);
+                var keeper = Row(Keeper).PlayerInfo;
+                OpenPopup(s, Row(Keeper), "2_Skill");
+                s.Send("SkillInsertButton", "OnClick");
+                // A skill costs 10 cash and 1000 points; its row asks first.
+                s.Send("SkillListGrid/Super Dive", "OnInsertSkill");
+                Assert.Contains("Teach this skill to the player?", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => Team.GetPlayerBySrl(keeper.nPlayerSrl).nSkillID == 100001, 5, "skill taught");
+                Assert.Equal((0u, 9000u), (User.Cash, User.Point));
+                Assert.Equal(100001u, Saved(s, keeper).SkillId);
+
+                // The second finds no cash: refused before any request.
+                s.Send("SkillInsertButton", "OnClick");
+                s.Send("SkillListGrid/Penalty Stopper", "OnInsertSkill");
+                Assert.Contains("Item: Not enough cash.", s.Screen());
+                Assert.Equal(1, s.Requests("CI_BuySkill"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AfterAMatchTheKeepersStaminaConditionAndInjuryAreMendedWithTheItems()
+        {
+            using (var s = Session(2))
+            {
+                OpenList(s);
+                var row = Row(Keeper);
+                long srl = row.PlayerInfo.nPlayerSrl;
+                Assert.Equal((20, 60, 2), (row.PlayerInfo.nStamina, (int)row.PlayerInfo.bCondition, (int)row.PlayerInfo.InjuryDays));
+
+                s.Send(row.name, "_OnStaminaClick");                  // a health pack: 35 stamina
+                s.Send("M_HealthDrinkUsePopup(Clone)", "OnClickUse");
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).nStamina == 55, 5, "health pack");
+                s.Send(row.name + "/_PlayerSetter/Condition", "OnClick");  // a condition drink: 20
+                s.Send("M_ConditionUsePopup(Clone)", "OnClickUse");
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).bCondition == 80, 5, "condition drink");
+                s.Send(row.name + "/_PlayerSetter/Status", "OnInjuryClick");  // three treatment packs: a day
+                s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1, 5, "treatment");
+
+                var saved = Club(s).Players.Single(x => (long)x.Srl == srl);
+                Assert.Equal((55, 80), ((int)saved.Stamina, (int)saved.Condition));
+                Assert.Equal(new[] { 2, 2, 0 }, new[] { ItemCode.E_CODE.HEALTH_PACK, ItemCode.E_CODE.CONDITION_DRINK, ItemCode.E_CODE.TREATMENT_PACK }
+                    .Select(c => UserManager.UniqueInstance.inventoryManager.GetItemCount(c)));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void EachItemRefusesAPlayerItCannotHelpAndTreatmentWantsThreePacksADay()
+        {
+            using (var s = Session(2))
+            {
+                OpenList(s);
+                string reserve = Row(Reserve).name;
+                s.Send(reserve, "_OnStaminaClick");
+                Assert.Contains("This player's stamina is full.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.Send(reserve + "/_PlayerSetter/Condition", "OnClick");
+                Assert.Contains("This player is already in top condition.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.Send(reserve + "/_PlayerSetter/Status", "OnInjuryClick");
+                Assert.Contains("This player is not injured.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+
+                // The keeper's two days want six packs; the club has three.
+                s.Send(Row(Keeper).name + "/_PlayerSetter/Status", "OnInjuryClick");
+                s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickButton", 1);
+                s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
+                Assert.Contains("You do not have enough treatment packs. Go to the shop?", s.Screen());
+                Assert.Equal(0, s.Requests("CI_UseItem"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AContractWithinAWeekOfItsEndShowsItsMarkWhichRenewsItForThirtyDays()
+        {
+            using (var s = Session(0, "--squad-size=20"))
+            {
+                // Twenty-four days on, on the server's clock: the next start shows the contracts' last six days.
+                GameServer.Clock.Offset += TimeSpan.FromDays(24).TotalSeconds;
+                s.StartClient();
+                s.LogIn();
+                OpenList(s);
+                var row = Row(Reserve);                             // no match has hurt him
+                long srl = row.PlayerInfo.nPlayerSrl;
+                Assert.Equal(6, row.PlayerInfo.GetRemainContractDay());
+                Assert.Equal(MoPlayerStatus.Category.ContractExpiredAlarm, row.statusUi.category);
+                int o1, o2, o3;
+                uint points = User.Point - (uint)row.PlayerInfo.GetContractPrice(Constant.CONTRACT_TYPE.CONTRACT_TYPE_30, out o1, out o2, out o3);
+
+                s.Send(row.name + "/_PlayerSetter/Status", "OnExpireClick");
+                s.Send("MoContractPopup", "On30Day");
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).GetRemainContractDay() == 36, 5, "renewed");
+                Assert.Equal(points, User.Point);
+                Assert.InRange((Saved(s, Team.GetPlayerBySrl(srl)).ContractEnd - GameServer.Clock.Now).TotalDays, 35, 36);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AReserveIsReleasedFromThePopupsContractTabButAStarterIsNot()
+        {
+            using (var s = Session(0, "--squad-size=20"))
+            {
+                OpenList(s);
+                int count = Team.GetPlayerCount();
+                OpenPopup(s, Row(Keeper), "4_Contract");
+                s.Send("contract", "OnOpenRelease");
+                Assert.Contains("A player in the match squad cannot be released.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.Go("Main");
+                OpenList(s);
+
+                var reserve = Row(Reserve).PlayerInfo;
+                OpenPopup(s, Row(Reserve), "4_Contract");
+                s.Send("contract", "OnOpenRelease");
+                s.Send("contract", "OnSendRelease");                   // the release box's OK
+                Assert.Contains("The player was released.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => Team.GetPlayerCount() == count - 1, 5, "released");
+                Assert.Null(Team.GetPlayerBySrl(reserve.nPlayerSrl));
+                Assert.Equal(count - 1, Club(s).Players.Count);
+                Assert.Null(Find<MoPlayerInfoPopup>());
+                Assert.Equal(1, s.Requests("CI_PlayerRelease"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AFullSquadsSlotBoxOffersTheReleaseOfAReserve()
+        {
+            // 29 players fill the 28 slots and the start pack's one: a player card can't be bought.
+            using (var s = Session(0, "--squad-size=29"))
+            {
+                s.Go("Shop");
+                s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
+                // The star player card's row (its item id, as the shop list keeps it).
+                var field = typeof(MoShopItem).GetField("nItemId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                MoShopItem row = null;
+                s.RunUntil(() => (row = Object.FindObjectsOfType(typeof(MoShopItem)).Cast<MoShopItem>().FirstOrDefault(x => (int)field.GetValue(x) == 190003)) != null, 5, "the card's row");
+                s.Send(row.name, "OnClick");
+                s.Send("buyPopupList", "OnClickBuyButton");
+                s.Send("MoMessageBoxNotEnoughPlayerSlot(Clone)", "OnClickRelease");
+                // The release list holds the players outside the squad of 18, the first of them goes.
+                var items = Object.FindObjectsOfType(typeof(ReleasePlayerPopupItem)).Cast<ReleasePlayerPopupItem>().ToList();
+                Assert.Equal(Team.m_lPlayerList.Count(p => p.Position >= Position.RES), items.Count);
+                s.Send("00_player", "OnClickRelease");
+                Assert.Contains("Release this player? He leaves the club for good.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => Team.GetPlayerCount() == 28, 5, "released");
+                Assert.Equal(28, Club(s).Players.Count);
+                Assert.True(Team.HasEnoughPlayerSlot());
+                Assert.Equal(0, s.Requests("CI_BuyItem"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void TheServerKeepsEighteenPlayersAndOnlyReleasesOneOutsideTheSquad()
+        {
+            using (var s = Session(0))
+            {
+                // A club of 18 whose last substitute was left out of the squad (the team screen's move, kept on the server).
+                var club = Club(s);
+                GameServer.Player sub;
+                lock (s.Server.Sync)
+                {
+                    while (club.Players.Count > 18) club.Players.Remove(club.Players.First(x => x.Slot < 0));
+                    sub = club.Players.OrderBy(x => x.Slot).Last();
+                    sub.Slot = -1;
+                    s.Server.Accounts.Save();
+                }
+                s.StartClient();
+                s.LogIn();
+                var starter = club.Players.First(x => x.Slot == (int)Position.GK);
+                foreach (var x in new[] { sub, starter })
+                    new PacketSender(Protocol.ECLIENTINTER.CI_PlayerRelease).Encode8((long)x.Srl).Run();
+                s.RunUntil(() => s.ServerLog.Count(l => l.Contains("release refused")) == 2, 5, "both refused");
+                Assert.Equal(18, club.Players.Count);
+                Assert.Equal(18, Team.GetPlayerCount());
+            }
+        }
+
+        [Fact]
+        public void APlayedMatchGivesItsStartersExpAndTiresThemTheMostTiredOfTwoMatchesIsInjured()
+        {
+            using (var s = Session(2, "--squad-size=20"))
+            {
+                var club = Club(s);
+                var mine = club.League.Fixtures.Where(f => f.Finished).ToList();
+                Assert.Equal(2, mine.Count(f => club.League.Clubs[f.Home].User || club.League.Clubs[f.Away].User));
+                int exp = mine.Where(f => club.League.Clubs[f.Home].User || club.League.Clubs[f.Away].User).Sum(f =>
+                {
+                    bool home = club.League.Clubs[f.Home].User;
+                    int d = home ? f.HomeGoal - f.AwayGoal : f.AwayGoal - f.HomeGoal;
+                    return d > 0 ? 100 : d == 0 ? 70 : 50;        // a win, a draw, a loss
+                });
+                // Starters: the exp of both, 40 stamina and 10 condition a match; the others as they were.
+                foreach (var p in Team.m_lPlayerList)
+                {
+                    bool started = p.Position < Position.STARTING_END;
+                    Assert.Equal(started ? new[] { exp, exp, exp } : new[] { 0, 0, 0 }, p.Exp);
+                    Assert.Equal((started ? 20 : 100, started ? 60 : 80), (p.nStamina, (int)p.bCondition));
+                }
+                // Each level reached brings its points: level 1 (50 exp), level 2 (200).
+                var keeper = Team.m_lPlayerList.Single(p => p.Position == Position.GK);
+                int level = exp >= 200 ? 2 : 1;
+                Assert.Equal(new[] { level, level, level }, keeper.Level);
+                Assert.Equal(new[] { level, level, level }, keeper.UpPoint);
+                // All ended on 20, under 30: the first of them, the keeper, is out for two days, no one else.
+                Assert.Equal(new[] { keeper.nPlayerSrl }, Team.m_lPlayerList.Where(p => p.InjuryDays > 0).Select(p => p.nPlayerSrl));
+                Assert.Equal(2, keeper.InjuryDays);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void TeamTrainingCostsTheSquadStaminaAndGivesItCondition()
+        {
+            using (var s = Session(1, "--squad-size=20"))
+            {
+                // The drill a team-training button sends (drill 1, 10 energy).
+                new PacketSender(Protocol.ECLIENTINTER.CI_TrainingSquad).Encode4(1).Run();
+                s.RunUntil(() => s.Requests("CI_TrainingSquad") == 1 && Team.m_lPlayerList.Any(p => p.nStamina == 50), 5, "trained");
+                foreach (var p in Team.m_lPlayerList)
+                {
+                    bool squad = p.Position < Position.RES, started = p.Position < Position.STARTING_END;
+                    Assert.Equal(((started ? 60 : 100) - (squad ? 10 : 0), (started ? 70 : 80) + (squad ? 5 : 0)), (p.nStamina, (int)p.bCondition));
+                }
+                Assert.Empty(s.Errors);
+            }
+        }
+    }
+}
