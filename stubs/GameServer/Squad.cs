@@ -324,7 +324,8 @@ namespace GameServer
 
         /// <summary>
         /// CI_BuySkill: u64 srl, u32 skillId → IC_UpdatePlayer and IC_UpdateMoney. The skill must be
-        /// one sold (tfdata/skilllevel id ending in 01); its cash and point costs are paid.
+        /// one sold (tfdata/skilllevel id ending in 01); its cash and point costs are paid, and its exp
+        /// starts at its level's (the client counts a level's progress from there).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_BuySkill)]
         static void OnBuySkill(Session s, InPacket p)
@@ -334,13 +335,13 @@ namespace GameServer
             var x = Find(a, p.Decode8());
             int skillId = (int)p.Decode4();
             if (x == null) return;
-            (int Cash, int Point) cost;
+            (int Cash, int Point, int Exp) cost;
             if (skillId % 100 == 1 && s.Server.Data.Skills().TryGetValue(skillId, out cost) && a.Cash >= cost.Cash && a.Money >= cost.Point)
             {
                 a.Cash -= (uint)cost.Cash;
                 a.Money -= (uint)cost.Point;
                 x.SkillId = (uint)skillId;
-                x.SkillExp = 0;
+                x.SkillExp = (uint)cost.Exp;
                 Save(s);
                 SendMoney(s);
             }
@@ -552,24 +553,24 @@ namespace GameServer
     /// <summary>The tfdata rows the squad screens need beyond GameData's own: orders, sold skills, contract reductions.</summary>
     static class SquadData
     {
-        static readonly Dictionary<GameData, (HashSet<uint> Orders, Dictionary<int, (int, int)> Skills, Dictionary<int, int> Reduce)> cache
-            = new Dictionary<GameData, (HashSet<uint>, Dictionary<int, (int, int)>, Dictionary<int, int>)>();
+        static readonly Dictionary<GameData, (HashSet<uint> Orders, Dictionary<int, (int, int, int)> Skills, Dictionary<int, int> Reduce)> cache
+            = new Dictionary<GameData, (HashSet<uint>, Dictionary<int, (int, int, int)>, Dictionary<int, int>)>();
 
         public static HashSet<uint> Orders(this GameData d) => Load(d).Orders;
-        public static Dictionary<int, (int Cash, int Point)> Skills(this GameData d) => Load(d).Skills;
+        public static Dictionary<int, (int Cash, int Point, int Exp)> Skills(this GameData d) => Load(d).Skills;
         public static Dictionary<int, int> ContractReduce(this GameData d) => Load(d).Reduce;
 
-        static (HashSet<uint> Orders, Dictionary<int, (int, int)> Skills, Dictionary<int, int> Reduce) Load(GameData d)
+        static (HashSet<uint> Orders, Dictionary<int, (int, int, int)> Skills, Dictionary<int, int> Reduce) Load(GameData d)
         {
             lock (cache)
             {
-                (HashSet<uint>, Dictionary<int, (int, int)>, Dictionary<int, int>) t;
+                (HashSet<uint>, Dictionary<int, (int, int, int)>, Dictionary<int, int>) t;
                 if (cache.TryGetValue(d, out t)) return t;
                 var orders = new HashSet<uint>();
                 foreach (var c in Rows(d, "order.txt")) orders.Add(uint.Parse(c[0]));
                 // id|base|exp|effect|name id|name|icons ×2|param ×2|desc id|cash cost|point cost|...
-                var skills = new Dictionary<int, (int, int)>();
-                foreach (var c in Rows(d, "skilllevel.txt")) skills[int.Parse(c[0])] = (int.Parse(c[11]), int.Parse(c[12]));
+                var skills = new Dictionary<int, (int, int, int)>();
+                foreach (var c in Rows(d, "skilllevel.txt")) skills[int.Parse(c[0])] = (int.Parse(c[11]), int.Parse(c[12]), int.Parse(c[2]));
                 var reduce = new Dictionary<int, int>();
                 foreach (var c in Rows(d, "contractreducepercent.txt")) reduce[int.Parse(c[0])] = int.Parse(c[1]);
                 return cache[d] = (orders, skills, reduce);

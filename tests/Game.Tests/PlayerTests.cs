@@ -107,7 +107,10 @@ namespace Game.Tests
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => Team.GetPlayerBySrl(keeper.nPlayerSrl).nSkillID == 100001, 5, "skill taught");
                 Assert.Equal((0u, 9000u), (User.Cash, User.Point));
-                Assert.Equal(100001u, Saved(s, keeper).SkillId);
+                Assert.Equal((100001u, 100u), (Saved(s, keeper).SkillId, Saved(s, keeper).SkillExp));    // level 1 starts at its exp
+                s.RunFrames(3);
+                Assert.Contains("SkillOnController/labelSkillName : \"Super Dive\"", s.Screen());
+                Assert.Contains("SkillOnController/labelSkillExpPercent : \"0%\"", s.Screen());
 
                 // The second finds no cash: refused before any request.
                 s.Send("SkillInsertButton", "OnClick");
