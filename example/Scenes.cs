@@ -378,6 +378,25 @@ public static class Scenes
         ManagerInfo + "/tabButtonS_" + (i + 1) + "|" + page + ".tabCtrl=MoTabCtrl,UIImageButton",
     })).ToArray();
 
+    // The player popup: the tab bar in the order the popup's tab calls count them, each tab held by its page, and the
+    // pages in their draggable panel: the profile first, then the attachers of the sub-scenes above.
+    const string InfoPopup = "Prefabs/Popup/M_PlayerInfoPopup";
+    static readonly string[] infoTabs = { "Profile", "Attribute", "Skill", "Statistics", "Contract" };
+    static IEnumerable<string> InfoPopupRows()
+    {
+        yield return InfoPopup + "/Tabs|" + string.Join("|", infoTabs.Select((t, i) => i + "_" + t + ".tabRoot")) + "=Transform";
+        for (int i = 0; i < infoTabs.Length; i++)
+            yield return InfoPopup + "/Tabs/" + i + "_" + infoTabs[i] + "|" + (i == 0 ? "profile" : "loadedTabS_" + (i - 1)) + ".tabCtrl" + (i == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton";
+        yield return InfoPopup + "/Pages=UIPanel,UIDraggablePanel";
+        yield return InfoPopup + "/Pages/Grid=UIGrid,MoTabGridCenterOnChild";
+        // The profile's strings: height, weight, and the foot (right, left, both).
+        yield return InfoPopup + "/Pages/Grid/profile|M_PlayerInfoPopup.profile|M_PlayerInfoPopup.firstTabContent{"
+            + string.Join(",", new[] { 200040, 200041, 200042, 200043, 200047 }.Select((id, i) => "_LocalStringTable." + i + ".globalId=" + id)) + "}=MoTabContent,MoPlayerProfile";
+        for (int i = 1; i < infoTabs.Length; i++)
+            yield return InfoPopup + "/Pages/Grid/loadedTabS_" + (i - 1) + "|M_PlayerInfoPopup.loadedTabS_" + (i - 1) + "{sceneName=PlayerInfo" + infoTabs[i] + ",targetRootName=PlayerInfo" + infoTabs[i] + "}=MoTabContent,MoSceneAttacher";
+        yield return InfoPopup + "=MoPlayerInfoPopup";
+    }
+
     /// <summary>Prefabs by path (Resources.Load), in scene-row form: the root's row names the component that no caller asks
     /// for by type (the prefab data held it); a row "path/child..." is an object inside the prefab.</summary>
     static readonly string[] prefabs = new[]
@@ -388,14 +407,21 @@ public static class Scenes
         "Prefabs/M_TutorialUI=MoTutorialUI",
         "Prefabs/M_CheatMessage=CheatMessage",
         "Prefabs/ReleasePopup/MoReleasePlayerPopup=ReleasePlayerPopup",
+        "Prefabs/ReleasePopup/MoMessageBoxNotEnoughPlayerSlot=MessageBoxNotEnoughPlayerSlot",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
-        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).ToArray();
+        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 
-    // Sub-scenes that MoSceneAttacher loads into a page (additive, under no UI root of their own): another manager's
+    // Sub-scenes that MoSceneAttachers load into their screens (additive, under no UI root of their own): the player popup's tabs
+    // (attributes, skills, statistics, contract), each one root named as its attacher finds it (the skill tab's add button
+    // opens the skill popup, it holds no list of its own; the contract tab's release box waits hidden); another manager's
     // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
     // the table's column tabs, the first checked.
     static readonly string[][] subScenes =
     {
+        new[] { "PlayerInfoAttribute", "PlayerInfoAttribute=MoPlayerInfoAttribute" },
+        new[] { "PlayerInfoSkill", "PlayerInfoSkill/SkillInsertButton{pInsertController=null}=PlayerInformation_SpecSkillInsertButton", "PlayerInfoSkill=MoPlayerInfoSkill" },
+        new[] { "PlayerInfoStatistics", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
+        new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
     };

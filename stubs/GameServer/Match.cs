@@ -675,7 +675,7 @@ namespace GameServer
 
         /// <summary>
         /// The outcome for the club and its reward (given to the account once): manager exp and
-        /// points by Rewards.
+        /// points by Rewards, and what the match did to the starters (Squad.AfterMatch).
         /// </summary>
         public static (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) Reward(Session s, LeagueState l, Fixture f, MatchPlan plan)
         {
@@ -690,7 +690,7 @@ namespace GameServer
                 f.Rewarded = true;
                 a.Exp += (uint)r.Exp;
                 a.Money += (uint)r.Point;
-                s.Server.Accounts.Save();
+                Squad.AfterMatch(s, outcome);
             }
             else { prevExp = (uint)Math.Max(0, (int)a.Exp - r.Exp); }
             return (outcome, r.Exp, r.Point, prevLevel, prevExp);
@@ -707,7 +707,7 @@ namespace GameServer
             o.Encode4(a.Exp);
             o.Encode4(r.Exp);               // manager exp
             o.Encode4(0);                   // of it from events
-            o.Encode4(0);                   // exp for all players
+            o.Encode4(type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL || type == Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE ? Squad.PlayerExp(r.Mine) : 0);  // each starter's exp
             o.Encode4(0);
             o.Encode4(r.Point);             // points
             o.Encode4(0);
@@ -860,11 +860,15 @@ namespace GameServer
             s.Items.Remove(Key);
         }
 
-        /// <summary>CI_ExitRoom → IC_ExitRoom. The match goes on without the watcher and is settled at its time.</summary>
+        /// <summary>
+        /// CI_ExitRoom → IC_Update_Team (the client has put back the squad it had before the match), IC_ExitRoom.
+        /// The match goes on without the watcher and is settled at its time.
+        /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_ExitRoom)]
         static void OnExitRoom(Session s, InPacket p)
         {
             Stop(s);
+            if (s.Account != null) s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, s.Account, s.Server.Data));
             s.Send(EINTERCLIENT.IC_ExitRoom);
         }
 
@@ -1078,7 +1082,8 @@ namespace GameServer
         /// End of a stage: a win of the stage its continent plays now clears it (the continent
         /// moves on to the next stage; past its last, the next continent opens at its first) and
         /// pays the stage's first-clear reward; a win of a cleared stage its repeat reward; a draw
-        /// or loss pays nothing. Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
+        /// or loss pays nothing; the starters' exp, stamina and condition go as for any match (Squad.AfterMatch).
+        /// Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
         /// </summary>
         void EndStage(Session s)
         {
@@ -1104,7 +1109,7 @@ namespace GameServer
                 if (opened != null && !a.TourClears.ContainsKey(opened.Continent)) a.TourClears[opened.Continent] = opened.Id;
                 if (st.Treasure != 0 && !a.Treasures.ContainsKey(st.Treasure)) a.Treasures[st.Treasure] = 0;
             }
-            s.Server.Accounts.Save();
+            Squad.AfterMatch(s, outcome);
             var record = MatchEngine.Record(Plan, 0, 0, 0);
             s.Send(EINTERCLIENT.IC_GameEnd);
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });

@@ -1,6 +1,7 @@
 // Stand-in of the game server: the squad screens. Formation, autosub, team orders, tendencies,
 // jersey numbers and the star player; player care (stat points, skills, recovery items,
-// stamina and injury, contract renewal, release). Each answer is computed from the account state.
+// stamina and injury, contract renewal, release), and what a played match and training do to the
+// players. Each answer is computed from the account state.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,13 @@ namespace GameServer
         const int ConditionDrinkStep = 20;          // one ConditionSetter level
         const int TreatmentPacksPerDay = 3;         // TreatmentPackUsePopup.OnClickUse
         const int MaxContractDays = 90;             // PlayerInformation_ContractPopupSetter.UpdateUI
+        const int MinSquad = 18;                    // PlayerInformation_ContractController.OnOpenRelease
+        // A played match and training (invented; no table holds them): a starter's exp by result (win, draw,
+        // loss), the stamina and condition a match costs him, the stamina under which he ends it injured; the
+        // stamina a training session costs the squad and the condition it gives.
+        public static readonly int[] MatchExp = { 100, 70, 50 };
+        const int MatchStamina = 40, MatchCondition = 10, TiredStamina = 30;
+        const int TrainingStamina = 10, TrainingCondition = 5;
 
         static Player Find(Account a, ulong srl) => a == null ? null : a.Players.FirstOrDefault(x => x.Srl == srl);
 
@@ -316,7 +324,8 @@ namespace GameServer
 
         /// <summary>
         /// CI_BuySkill: u64 srl, u32 skillId → IC_UpdatePlayer and IC_UpdateMoney. The skill must be
-        /// one sold (tfdata/skilllevel id ending in 01); its cash and point costs are paid.
+        /// one sold (tfdata/skilllevel id ending in 01); its cash and point costs are paid, and its exp
+        /// starts at its level's (the client counts a level's progress from there).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_BuySkill)]
         static void OnBuySkill(Session s, InPacket p)
@@ -326,13 +335,13 @@ namespace GameServer
             var x = Find(a, p.Decode8());
             int skillId = (int)p.Decode4();
             if (x == null) return;
-            (int Cash, int Point) cost;
+            (int Cash, int Point, int Exp) cost;
             if (skillId % 100 == 1 && s.Server.Data.Skills().TryGetValue(skillId, out cost) && a.Cash >= cost.Cash && a.Money >= cost.Point)
             {
                 a.Cash -= (uint)cost.Cash;
                 a.Money -= (uint)cost.Point;
                 x.SkillId = (uint)skillId;
-                x.SkillExp = 0;
+                x.SkillExp = (uint)cost.Exp;
                 Save(s);
                 SendMoney(s);
             }
@@ -420,6 +429,45 @@ namespace GameServer
             SendPlayer(s, x);
         }
 
+        // ---- a played match, training ----
+
+        /// <summary>A starter's exp for a match of this outcome.</summary>
+        public static int PlayerExp(MatchReward.Outcome outcome) =>
+            MatchExp[outcome == MatchReward.Outcome.MYOUTCOME_WIN ? 0 : outcome == MatchReward.Outcome.MYOUTCOME_DRAW ? 1 : 2];
+
+        /// <summary>
+        /// A match the club played: each starter gets PlayerExp in every category (its level-ups bring their
+        /// stat points) and spends MatchStamina and MatchCondition; the most tired starter, if he ends under
+        /// TiredStamina, is injured a day and one more for each 10 under it. → IC_Update_Team.
+        /// </summary>
+        public static void AfterMatch(Session s, MatchReward.Outcome outcome)
+        {
+            var a = s.Account;
+            var levels = TrainingTables.For(s.Server);
+            var starters = a.Players.Where(x => x.Slot >= 0 && x.Slot < (int)global::Position.STARTING_END).OrderBy(x => x.Slot).ToList();
+            foreach (var x in starters)
+            {
+                for (int c = 0; c < 3; c++) levels.AddExp(x, c, (uint)PlayerExp(outcome));
+                x.Stamina = (byte)Math.Max(0, x.Stamina - MatchStamina);
+                x.Condition = (byte)Math.Max(0, x.Condition - MatchCondition);
+            }
+            var tired = starters.OrderBy(x => x.Stamina).FirstOrDefault();
+            if (tired != null && tired.Stamina < TiredStamina)
+                tired.Recovery = (tired.Recovery > Clock.Now ? tired.Recovery : Clock.Now).AddDays(1 + (TiredStamina - tired.Stamina) / 10);
+            Save(s);
+            s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
+        }
+
+        /// <summary>A team training session: the squad spends TrainingStamina and gains TrainingCondition (to 100).</summary>
+        public static void AfterTraining(Account a)
+        {
+            foreach (var x in a.Players.Where(x => x.Slot >= 0))
+            {
+                x.Stamina = (byte)Math.Max(0, x.Stamina - TrainingStamina);
+                x.Condition = (byte)Math.Min(100, x.Condition + TrainingCondition);
+            }
+        }
+
         // ---- contract, release ----
 
         /// <summary>
@@ -482,7 +530,7 @@ namespace GameServer
 
         /// <summary>
         /// CI_PlayerRelease: u64 srl → IC_Update_Team (TeamInfo.Decodefrom) without him. Only a
-        /// player outside the 18 and not on the market can go.
+        /// player outside the 18 and not on the market can go, and the squad keeps MinSquad players.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_PlayerRelease)]
         static void OnPlayerRelease(Session s, InPacket p)
@@ -490,7 +538,7 @@ namespace GameServer
             var a = s.Account;
             if (a == null) return;
             var x = Find(a, p.Decode8());
-            if (x != null && x.Slot < 0 && x.Lock == 0)
+            if (x != null && x.Slot < 0 && x.Lock == 0 && a.Players.Count > MinSquad)
             {
                 a.Players.Remove(x);
                 for (int i = 0; i < 10; i++) if (a.AutosubOrder[i] == x.Srl) a.AutosubOrder[i] = 0;
@@ -505,24 +553,24 @@ namespace GameServer
     /// <summary>The tfdata rows the squad screens need beyond GameData's own: orders, sold skills, contract reductions.</summary>
     static class SquadData
     {
-        static readonly Dictionary<GameData, (HashSet<uint> Orders, Dictionary<int, (int, int)> Skills, Dictionary<int, int> Reduce)> cache
-            = new Dictionary<GameData, (HashSet<uint>, Dictionary<int, (int, int)>, Dictionary<int, int>)>();
+        static readonly Dictionary<GameData, (HashSet<uint> Orders, Dictionary<int, (int, int, int)> Skills, Dictionary<int, int> Reduce)> cache
+            = new Dictionary<GameData, (HashSet<uint>, Dictionary<int, (int, int, int)>, Dictionary<int, int>)>();
 
         public static HashSet<uint> Orders(this GameData d) => Load(d).Orders;
-        public static Dictionary<int, (int Cash, int Point)> Skills(this GameData d) => Load(d).Skills;
+        public static Dictionary<int, (int Cash, int Point, int Exp)> Skills(this GameData d) => Load(d).Skills;
         public static Dictionary<int, int> ContractReduce(this GameData d) => Load(d).Reduce;
 
-        static (HashSet<uint> Orders, Dictionary<int, (int, int)> Skills, Dictionary<int, int> Reduce) Load(GameData d)
+        static (HashSet<uint> Orders, Dictionary<int, (int, int, int)> Skills, Dictionary<int, int> Reduce) Load(GameData d)
         {
             lock (cache)
             {
-                (HashSet<uint>, Dictionary<int, (int, int)>, Dictionary<int, int>) t;
+                (HashSet<uint>, Dictionary<int, (int, int, int)>, Dictionary<int, int>) t;
                 if (cache.TryGetValue(d, out t)) return t;
                 var orders = new HashSet<uint>();
                 foreach (var c in Rows(d, "order.txt")) orders.Add(uint.Parse(c[0]));
                 // id|base|exp|effect|name id|name|icons ×2|param ×2|desc id|cash cost|point cost|...
-                var skills = new Dictionary<int, (int, int)>();
-                foreach (var c in Rows(d, "skilllevel.txt")) skills[int.Parse(c[0])] = (int.Parse(c[11]), int.Parse(c[12]));
+                var skills = new Dictionary<int, (int, int, int)>();
+                foreach (var c in Rows(d, "skilllevel.txt")) skills[int.Parse(c[0])] = (int.Parse(c[11]), int.Parse(c[12]), int.Parse(c[2]));
                 var reduce = new Dictionary<int, int>();
                 foreach (var c in Rows(d, "contractreducepercent.txt")) reduce[int.Parse(c[0])] = int.Parse(c[1]);
                 return cache[d] = (orders, skills, reduce);

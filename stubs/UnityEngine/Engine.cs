@@ -1251,6 +1251,8 @@ namespace UnityEngine
         static object ParseValue(string word, Type type)
         {
             if (type == typeof(string)) return word;
+            // "null": a field of an object that the scene left empty.
+            if (word == "null" && typeof(Object).IsAssignableFrom(type)) return null;
             if (type.IsEnum) return Enum.Parse(type, word);
             if (TryConvert(word, type, out object value)) return value;
             throw new FormatException("Scene value " + word + " is no " + type.Name);

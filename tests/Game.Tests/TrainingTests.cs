@@ -140,14 +140,15 @@ namespace Game.Tests
 
                 // Session 1: 300 points a player, ×1.5 for two; 20 skill exp, +10% for a good job.
                 uint money = User.Point;
+                var before = ui.rightPartCtrler.SelectedPlayerList.Keys.ToDictionary(srl => srl, srl => Team.GetPlayerBySrl(srl).nSkillExp);
                 Assert.Equal("-900", GameObject.Find("IndividualTraining1").GetComponent<MoTrainingIndividualDataSetter>().labelCost.text);
                 s.Send("IndividualTraining1/trainingBtn", "OnClick");
                 Result(s);
                 Assert.Equal(money - 900, User.Point);
                 foreach (long srl in ui.rightPartCtrler.SelectedPlayerList.Keys)
                 {
-                    Assert.Equal(22u, Team.GetPlayerBySrl(srl).nSkillExp);
-                    lock (s.Server.Sync) Assert.Equal(22u, OnServer(s, srl).SkillExp);
+                    Assert.Equal(before[srl] + 22u, Team.GetPlayerBySrl(srl).nSkillExp);
+                    lock (s.Server.Sync) Assert.Equal(before[srl] + 22u, OnServer(s, srl).SkillExp);
                 }
                 Assert.Contains("\"+2\"", s.Screen());
 
