@@ -116,18 +116,40 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Role|_TeamFormationView._TabContentS_4=MoTabContent,MoFormationRoleView",
     };
 
-    // The finance screen: the tab bar (overview, income, then one tab per sponsor type) and the sponsor pages in
-    // their draggable panel, each page held by its tab; the league ticket's price list (its spring strength).
+    // The finance screen: the tab bar (overview, income, then one tab per sponsor type in FinanceSponsorInfo.E_TYPE
+    // order) and their pages in the draggable panel, each page held by its tab: the overview's sponsor cards
+    // (goOverviewInfo, each opening its type's tab), the income page's seven kinds (FinanceIncome.E_TYPE), each sponsor
+    // page of its type; the league ticket with its price list (its spring strength). A card's sponsor, time left and
+    // reward lie in its objectSponsor, shown while the type has a sponsor.
     const string Finance = Anchor + "Finance/";
-    static readonly string[] finance =
+    static IEnumerable<string> FinancePages()
     {
-        Finance + "goTabs/0=MoTabCtrl", Finance + "goTabs/1=MoTabCtrl",
-        Finance + "goTabs/2|TvRights.tabCtrl=MoTabCtrl",
-        Finance + "Pages=UIPanel,UIDraggablePanel",
-        Finance + "Pages/Grid=UIGrid,MoTabGridCenterOnChild",
-        Finance + "Pages/Grid/TvRights|sponsorControllers_0=MoTabContent,MoFinanceUISponsorController",
-        Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList",
-    };
+        string[] sponsors = { "TvRights=TV_RIGHT", "MainSponsor=MAIN_SPONSOR", "Equipment=EQUIPMENT_SPONSOR" };
+        yield return Finance + "goTabs|tabRoot=Transform";
+        yield return Finance + "goTabs/tabOverview|Overview.tabCtrl=MoTabCtrl";
+        yield return Finance + "goTabs/tabIncome|Income.tabCtrl=MoTabCtrl";
+        foreach (string[] t in sponsors.Select(x => x.Split('=')))
+            yield return Finance + "goTabs/tab" + t[0] + "|" + t[0] + ".tabCtrl|card" + t[0] + ".goCtrl=MoTabCtrl";
+        yield return Finance + "Pages=UIPanel,UIDraggablePanel";
+        yield return Finance + "Pages/Grid=UIGrid,MoTabGridCenterOnChild";
+        yield return Finance + "Pages/Grid/Overview=MoTabContent";
+        foreach (string[] t in sponsors.Select(x => x.Split('=')))
+        {
+            string card = Finance + "Pages/Grid/Overview/goOverviewInfo|goOverviewInfo/card" + t[0];
+            yield return card + "{financeType=" + t[1] + "}=MoFinanceUIOverviewInfo";
+            foreach (string[] w in new[] { "labelSponsorName=UILabel", "labelLeft=UILabel", "point/spritePoint=UISprite", "point/labelPoint=UILabel" }.Select(x => x.Split('=')))
+                yield return card + "/objectSponsor/" + w[0] + "|card" + t[0] + "." + w[0].Split('/').Last() + "=" + w[1];
+        }
+        yield return Finance + "Pages/Grid/Income=MoTabContent";
+        foreach (string kind in new[] { "TV_RIGHT", "MAIN_SPONSOR", "EQUIPMENT_SPONSOR", "EXCHANGE_POINT", "TRANSFER", "TICKET_PRIZE", "GAME_PRIZE" })
+            yield return Finance + "Pages/Grid/Income/" + kind + "{incomeType=" + kind + "}=MoFinanceUIOverviewIncome";
+        for (int i = 0; i < sponsors.Length; i++)
+        {
+            string[] t = sponsors[i].Split('=');
+            yield return Finance + "Pages/Grid/" + t[0] + "|sponsorControllers_" + i + "{type=" + t[1] + "}=MoTabContent,MoFinanceUISponsorController";
+        }
+        yield return Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList";
+    }
 
     static readonly string[][] table =
     {
@@ -163,7 +185,7 @@ public static class Scenes
         new[] { "Trade", Anchor + "Trade=MoTradeUIController" }.Concat(TradePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Shop" }.Concat(ShopTabs()).Concat(new[] { Anchor + "Shop=MoShopMenuManager,MoShopUIController", Anchor + "Shop/Pages=UIPanel,UIDraggablePanel",
             Anchor + "Shop/Pages/Grid=UIGrid,MoTabGridCenterOnChild" }).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(finance).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(FinancePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
             Anchor + "Facility/3_Panel_FacilityInfo/Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Club", Anchor + "Club=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",

@@ -237,8 +237,7 @@ public class FinanceInfo
         {
             FinanceSponsorInfo.E_TYPE type = pair.Key;
             FinanceSponsor sponsor = pair.Value;
-            // This uses local device time, while FinanceSponsor.IsEndSponsor uses ServerTimer.Now.
-            if (sponsor.m_dtEndDate > System.DateTime.Now)
+            if (sponsor.m_dtEndDate > ServerTimer.Now)
             {
                 FinanceSponsorInfo info = Singleton<TFPermanentData>.UniqueInstance.GetFinanceSponsor(sponsor.m_nSponsorId);
                 if (info == null)
