@@ -376,7 +376,8 @@ namespace GameServer
         /// <summary>
         /// CI_GetFacilityItem(u32 sub type, 2 = fitness center): a finished fitness center whose special
         /// effect gives injury recovery items gives that many treatment packs, once every
-        /// FacilityItemDays: IC_Update_FacilitySub with the new cooldown.
+        /// FacilityItemDays: IC_UseItem(TREATMENT_PACK, success, new count), whose count the client's
+        /// inventory takes, and IC_Update_FacilitySub with the new cooldown.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_GetFacilityItem)]
         static void OnGetFacilityItem(Session s, InPacket p)
@@ -395,6 +396,7 @@ namespace GameServer
                 a.Items[code] = have + fitness.SpecialValue;
                 a.Club.FacilityItemReady = Clock.Now.AddDays(FacilityItemDays);
                 s.Server.Accounts.Save();
+                s.Send(EINTERCLIENT.IC_UseItem, o => { o.Encode4(code); o.Encode4((uint)ErrorCode.E_TYPE.INVENTORY_SUCCESS); o.Encode4(a.Items[code]); });
             }
             SendFacilities(s, a, false);
         }

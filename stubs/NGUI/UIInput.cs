@@ -24,7 +24,8 @@ public class UIInput : MonoBehaviour
 	public int maxChars = 0;
 
 	/// <summary>
-	/// Visual carat character appended to the end of the text when typing.
+	/// Visual carat character blinking after the text when typing; no screen draws it here, so the label
+	/// hands on the typed text alone, as the game reads it once a button took the selection.
 	/// </summary>
 
 	public string caratChar = "|";
@@ -78,7 +79,7 @@ public class UIInput : MonoBehaviour
 			if (label != null)
 			{
 				if (string.IsNullOrEmpty(value)) value = mDefaultText;
-				label.text = selected ? value + caratChar : value;
+				label.text = value;
 				label.color = (selected || value != mDefaultText) ? activeColor : mDefaultColor;
 			}
 		}
@@ -245,6 +246,6 @@ public class UIInput : MonoBehaviour
 	void UpdateLabel ()
 	{
 		if (maxChars > 0 && mText.Length > maxChars) mText = mText.Substring(0, maxChars);
-		if (label != null) label.text = selected ? mText + caratChar : mText;
+		if (label != null) label.text = mText;
 	}
 }
