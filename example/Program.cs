@@ -9,7 +9,7 @@ using UnityEngine;
 /// The start: registers the scene table, loads the first scene and runs frames, reading typed
 /// lines on stdin as the player's touches:
 ///   send OBJECT METHOD [ARG]   sends a message to a named GameObject, as an NGUI button would
-///                              (\n in ARG is a new line: an input's submit; #N sends the int N,
+///                              (\n in ARG is a new line: an input's submit, \b a backspace; #N sends the int N,
 ///                              as a button whose message carries its int field; to a method that
 ///                              takes a GameObject, an ARG naming an active object hands on that
 ///                              object, as drag and drop or a list's row does, and no ARG the
@@ -101,7 +101,7 @@ public static class Program
                 else if (arg.StartsWith("#") && int.TryParse(arg.Substring(1), out number))
                     target.SendMessage(method, number, SendMessageOptions.DontRequireReceiver);
                 else if (arg.Length > 0)
-                    target.SendMessage(method, arg.Replace("\\n", "\n"), SendMessageOptions.DontRequireReceiver);
+                    target.SendMessage(method, arg.Replace("\\n", "\n").Replace("\\b", "\b"), SendMessageOptions.DontRequireReceiver);
                 else
                     target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
                 return true;
