@@ -188,8 +188,10 @@ public static class Scenes
         new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(FinancePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
             Anchor + "Facility/3_Panel_FacilityInfo/Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        new[] { "Club", Anchor + "Club=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",
-                "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        // The club screen's emblem and kit slots, each opening the picker of its kind.
+        new[] { "Club", Anchor + "Club|clubManager=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",
+                "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup", Anchor + "Club/goContents/myEmblem{eType=CLUB_EMBLEM}=MoClubMyEquipment",
+                Anchor + "Club/goContents/myHome{eType=CLUB_HOME}=MoClubMyEquipment", Anchor + "Club/goContents/myAway{eType=CLUB_AWAY}=MoClubMyEquipment" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Friend", Anchor + "Friend=MoFriendUIController", Anchor + "Friend/badgeStandby/labelStandby|labelStandby=UILabel",
             Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "FriendlyMatch", Anchor + "FriendlyMatch=MoFriendlyMatchUIController", Anchor + "FriendlyMatch/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),

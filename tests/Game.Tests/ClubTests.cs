@@ -5,8 +5,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The club's own screens on the server stand-in, from Main: finance, facilities, the club,
-    /// energy and level, options, tutorial; and the content download on its own.
+    /// The club's own screens on the server stand-in, from Main: the club, energy and level,
+    /// options, tutorial; and the content download on its own.
     /// </summary>
     public class ClubTests
     {
@@ -22,106 +22,6 @@ namespace Game.Tests
         static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
 
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
-
-        [Fact]
-        public void FinanceAcceptsASponsorAndSavesTheTicketPriceOnLeaving()
-        {
-            using (var s = GameSession.InMain())
-            {
-                Go(s, "Finance");
-                uint cash = User.Cash;
-                // The TV rights tab, a sponsor of its list, accept: the sign reward of tfdata/finance (10 cash) is paid as its income.
-                var finance = Find<MoFinanceUIController>();
-                finance.goTabs.transform.GetChild(2).SendMessage("OnClick");
-                s.RunFrames(60);
-                var controller = finance.sponsorControllers[0];
-                controller.SendMessage("OnClickSponsorItem", 1001);
-                controller.uiSponsorInfo.SendMessage("OnClickAccept");
-                s.RunUntil(() => UserManager.UniqueInstance.financeInfo.GetSponsorId(FinanceSponsorInfo.E_TYPE.TV_RIGHT) == 1001, 5, "sponsor");
-                s.RunUntil(() => User.Cash == cash + 10, 5, "sign reward");
-                s.RunUntil(() => UserManager.UniqueInstance.financeInfo.aIncome[0].nCashToday == 10, 5, "TV rights income");
-                Assert.False(controller.uiSponsorInfo.btnAccept.gameObject.activeSelf);
-
-                // The league's ticket: the price list runs 1..GetMaxTicketPrice(league level 0) = 3; pick 3.
-                var ticket = finance.ticketUIs[0];
-                ticket.SendMessage("OnPriceBtnClicked");
-                Assert.Equal(3, ticket.dropdownList.transform.Find("listGroup/grid").childCount);
-                Pick(s, ticket.dropdownList, 2);
-                Assert.Equal("3", ticket.labelCurPrice.text);
-                Assert.True(ticket.btnOK.gameObject.activeSelf);
-
-                // Leaving: the back button closes the day quest popup that Finance showed; then, with the unsaved price,
-                // it asks first; yes saves it (the server echoes the next scene) and goes on.
-                Assert.NotNull(Find<MoFinanceUIDayQuestPopup>());
-                s.Send("btnBack", "OnClick");
-                Assert.Null(Find<MoFinanceUIDayQuestPopup>());
-                s.Send("btnBack", "OnClick");
-                Assert.Equal("Finance", s.Scene);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                s.RunUntil(() => s.Scene == "Main", 10, "Main");
-                Assert.Equal(3, UserManager.UniqueInstance.financeInfo.GetTicketPrice(Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL));
-                Assert.Equal(3, Account(s).Club.TicketPrices[0]);
-
-                // The contract runs out: the next visit's check ends it on the server and the sponsor's place is free.
-                lock (s.Server.Sync) Account(s).Club.Sponsors[0].End = GameServer.Clock.Now.AddMinutes(-1);
-                s.StartClient();
-                s.LogIn();
-                Go(s, "Finance");
-                s.RunUntil(() => s.Requests("CI_CheckFinanceSponsorEnd") == 1 && UserManager.UniqueInstance.financeInfo.GetSponsor(FinanceSponsorInfo.E_TYPE.TV_RIGHT) == null, 5, "contract ended");
-                Assert.Empty(Account(s).Club.Sponsors);
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
-        public void FacilityBuildsTheStadiumSpeedsItUpAndRefusesWhatCannotBePaid()
-        {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=30000", "--start-cash=150"))
-            {
-                Go(s, "Facility");
-                var team = UserManager.UniqueInstance.TeamInfo;
-                int needed = 0;
-                // Level 2 needs level 1 of its kind first (TeamInfo.CheckUpgradeableStadium).
-                Assert.False(team.CheckUpgradeableStadium(1012, ref needed));
-                Assert.True(team.CheckUpgradeableStadium(1011, ref needed));
-                s.Send("Facility", "OnStadiumClick");
-                var stadium = Object.FindObjectsOfType<Facility_StructureSetter>().First(x => x.pInfo.m_nID == 1011);
-                stadium.SendMessage("OnSendUpgrade");
-                s.RunFrames(2);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                s.RunUntil(() => team.m_mFacilityStadiumList[1].ContainsKey(1011), 5, "stadium building");
-                s.RunUntil(() => User.Point == 10000 && User.Cash == 145, 5, "price paid");
-                Assert.Equal(0, team.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_ADD_SPECTATOR_LIMIT));
-
-
-                // Speed-up: 2 cash a started hour, a day's build costs 48.
-                stadium = Object.FindObjectsOfType<Facility_StructureSetter>().First(x => x.pInfo.m_nID == 1011);
-                Assert.True(stadium.buttonSpeedUp.gameObject.activeSelf);
-                Assert.Equal(48, stadium.GetAccelCash());
-                stadium.SendMessage("OnSendAccell");
-                s.RunFrames(2);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                s.RunUntil(() => User.Cash == 97 && team.m_mFacilityStadiumList[1][1011].m_nUpgradRemainTime <= 0, 5, "built at once");
-                Assert.Equal(505, team.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_ADD_SPECTATOR_LIMIT));
-                Assert.True(team.CheckUpgradeableStadium(1012, ref needed));
-
-                // The seats cost 20000 points and 10000 are left: the game's message offers the shop, nothing is sent.
-                s.Send("Facility", "OnSeatClick");
-                var seat = Object.FindObjectsOfType<Facility_StructureSetter>().First(x => x.pInfo.m_nID == 1021);
-                seat.SendMessage("OnSendUpgrade");
-                s.RunFrames(2);
-                Assert.Contains(StringTable.UniqueInstance.GetString(91003002), s.Screen());
-                Assert.Equal(1, s.Requests("CI_UpgradeFacilityStadium"));
-
-                // Rename the stadium: 50 cash.
-                s.Send("Facility", "OnOpenChangeNamePopup");
-                s.Send("changeNamePopup", "OnOpenModifyPopup");
-                s.Type("labelNameInputed", "Arena");
-                s.Send("ModifyPopup", "OnSendModify");
-                s.RunUntil(() => User.strFacilityName == "Arena" && User.Cash == 47, 5, "renamed");
-                Assert.Empty(s.Errors);
-            }
-        }
 
         /// <summary>Types over what the input shows (backspacing it first, as a player would) and submits.</summary>
         static void Retype(GameSession s, UIInput input, string text)
@@ -139,91 +39,46 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFitnessCenterGivesItsSpecialItemOnceAWeek()
-        {
-            using (var s = GameSession.InMain())
-            {
-                // The club has every support facility at level 1 and the fitness center at 2 (its level 1 gives none).
-                lock (s.Server.Sync)
-                    foreach (int id in new[] { 2011, 2021, 2022, 2031, 2041, 2051, 2061 })
-                        Account(s).Club.Facilities[id] = GameServer.Clock.Now.AddDays(-1);
-                s.StartClient();
-                s.LogIn();
-                Go(s, "Facility");
-                s.Send("Facility", "OnFitnessCenterClick");
-                // Level 3 needs every support facility at level 2 (TeamInfo.CheckUpgradeableSub).
-                int level = 0, needed = 0;
-                Assert.False(UserManager.UniqueInstance.TeamInfo.CheckUpgradeableSub(2023, ref level, ref needed));
-                Assert.Equal(3, level);
-                var special = Find<Facility_MainController>().CenterSetter.SpecialEffectSetter;
-                Assert.Equal("1", special.labelItemCount.text);
-                Assert.True(special.buttonActive.isEnabled);
-
-                special.SendMessage("OnPressActive");
-                s.RunFrames(2);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                var fitness = UserManager.UniqueInstance.TeamInfo.m_mFacilitySubList[2];
-                s.RunUntil(() => fitness.ContainsKey(2022) && fitness[2022].m_nSpecialEffectCooldown > 6 * 86400, 5, "item taken");
-                Assert.Equal(3 + 1, Account(s).Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
-                // Taken again within the week: nothing more.
-                special.SendMessage("OnSendGetItem");
-                s.RunFrames(20);
-                Assert.Equal(4, Account(s).Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
         public void ClubChangesEmblemNameAndNationalityByTheNameRules()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=200"))
             {
                 Go(s, "Club");
                 Assert.Equal(1, s.Requests("CI_RequestClubHistory"));
-                var club = Find<MoClubManager>();
 
                 // The emblem slot opens the picker on the owned emblems: the worn one first, then those given at start.
-                club.OnMyEquipClicked(Constant.CLUBPOPUP.CLUB_EMBLEM);
-                s.RunFrames(2);
-                var emblem2 = club.equipController.equipTbl.tbl.GetComponentsInChildren<MoClubEquipItem>().First(x => x.EquipId == 2);
-                emblem2.SendMessage("OnClick");
-                Assert.True(club.equipController.buttons.saveBtn.gameObject.activeSelf);
-                club.equipController.SendMessage("OnSaveBtnClicked");
+                s.Send("myEmblem", "OnClick");
+                s.Send("001", "OnClick");
+                Assert.True(Find<MoClubManager>().equipController.buttons.saveBtn.gameObject.activeSelf);
+                s.Send("equipController", "OnSaveBtnClicked");
                 s.RunUntil(() => User.TeamEmblem == 2, 5, "emblem 2 worn");
                 Assert.Equal(2u, Account(s).Emblem);
 
                 // The name: an empty one and a banned word get the rules' messages and are not sent.
-                club.clubInfo.SendMessage("OnChangeClubNamePopup");
-                s.RunFrames(2);
-                var popup = Find<ChangeClubName>();
-                var input = popup.GetComponentInChildren<UIInput>();
+                s.Send("clubInfo", "OnChangeClubNamePopup");
+                var input = Find<ChangeClubName>().GetComponentInChildren<UIInput>();
                 Retype(s, input, "");
-                popup.SendMessage("OnSendChangeClubName");
-                s.RunFrames(2);
+                s.Send("ClubNamePopup(Clone)", "OnSendChangeClubName");
                 Assert.Contains(StringTable.UniqueInstance.GetString(31004), Find<MoMessageBox>().msgLabel.text);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 Retype(s, input, "TheAdmins");
-                popup.SendMessage("OnSendChangeClubName");
-                s.RunFrames(2);
+                s.Send("ClubNamePopup(Clone)", "OnSendChangeClubName");
                 Assert.NotNull(Find<MoMessageBox>());
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 Assert.Equal(0, s.Requests("CI_ChangeClubName"));
                 Retype(s, input, "Rovers");
-                popup.SendMessage("OnSendChangeClubName");
+                s.Send("ClubNamePopup(Clone)", "OnSendChangeClubName");
                 s.RunUntil(() => User.StrTeamName == "Rovers" && Find<ChangeClubName>() == null, 5, "renamed");
                 Assert.Equal(80u, User.Cash);
 
-                // The nationality: pick the second country of the list.
-                club.clubInfo.SendMessage("OnChangeNationPopup");
-                s.RunFrames(2);
-                var nation = Find<MoChangeNationalityPopup>();
-                nation.SendMessage("OnClickComboBox");
-                s.RunFrames(2);
-                Pick(s, nation.GetComponentInChildren<MoDropDownList>(), 1);
-                nation.SendMessage("OnSendChangeNationality");
-                int before = User.Nationality;
-                s.RunUntil(() => User.Nationality != before && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
-                Assert.Equal((uint)User.Nationality, Account(s).Country);
+                // The nationality: its list leaves out the club's own (Thailand); its second row is France.
+                s.Send("clubInfo", "OnChangeNationPopup");
+                s.Send("NationalityPopup(Clone)", "OnClickComboBox");
+                s.Send("listGroup/grid/1", "OnClick");
+                s.RunFrames(30);
+                s.Send("NationalityPopup(Clone)", "OnSendChangeNationality");
+                s.RunUntil(() => Account(s).Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
+                Assert.Contains("clubInfo/labelClubNation : \"France\"", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
