@@ -175,7 +175,9 @@ public static class Scenes
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",
             Anchor + "News/contentTab|contentPage.tabCtrl=MoTabCtrl,UIImageButton", Anchor + "News/panel=UIDraggablePanel",
-            Anchor + "News/panel/listPage=MoTabContent,MoNewsList", Anchor + "News/panel/contentPage=MoTabContent,MoNewsContent" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "News/panel/listPage=MoTabContent,MoNewsList", Anchor + "News/panel/contentPage=MoTabContent,MoNewsContent",
+            // The content page's header strings: the date's format, the days-ago part, then the categories 1 to 5.
+            Anchor + "News/panel/contentPage/headerStringTable{" + string.Join(",", new[] { 68000, 68001, 68011, 68012, 68013, 68014, 68015 }.Select((id, i) => "_LocalStringTable." + i + ".globalId=" + id)) + "}=LocalStringTableAdapter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Achievement", Anchor + "Achievement=MoAchievementManager", Anchor + "Achievement/!AchievementUI|trophyController|pController=MoAchievementController",
             Anchor + "Achievement/!AchievementUI/goContents_5=MoAchievementItemList", Anchor + "Achievement/!TrophyUI|achievementController=MoTrophyController" }
             .Concat(SubMenu(Anchor + "Achievement/_SubMenuPopup", "menuTrophy=_TrainingTeam", "menuAchievement=_TrainingIndividual")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),

@@ -153,8 +153,8 @@ public class MoNewsContent : MonoBehaviour
 		}
 		timeStampText.text = text;
 		// The category label comes after the date strings in the header table: entry 0 is the date
-		// format, entry 1 the days-ago format if used, then category 1 maps to the next entry.
-		index += _focused.eCategory - 1;
+		// format, entry 1 the days-ago format, then category 1 maps to entry 2.
+		index = 2 + _focused.eCategory - 1;
 		categoryText.text = headerStringTable.LocalString(index);
 	}
 
