@@ -684,6 +684,7 @@ namespace GameServer
             var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
             var r = Rewards[mine > 0 ? 0 : mine == 0 ? 1 : 2];
             uint prevLevel = a.Level, prevExp = a.Exp;
+            if (!f.Rewarded) Social.CountMatch(s.Server, a, plan, home, false);
             if (!f.Rewarded)
             {
                 f.Rewarded = true;
@@ -1072,6 +1073,7 @@ namespace GameServer
             s.Server.Accounts.Save();
             var record = MatchEngine.Record(Plan, 0, 0, 0);
             s.Send(EINTERCLIENT.IC_GameEnd);
+            Social.CountMatch(s.Server, a, Plan, false, true);
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
             s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, false, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, st.Id, (outcome, exp, point, prevLevel, prevExp), Plan.Data.HomeInfo.TeamStatForDisplay));
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));

@@ -57,6 +57,8 @@ namespace GameServer
         public Dictionary<int, bool> Rewards = new Dictionary<int, bool>();
         /// <summary>Totals the achievements count: gifts sent, items asked for.</summary>
         public int GiftsSent, RequestsSent;
+        /// <summary>What play has counted, by achievement type: matches played and won, goals, hat tricks, trainings, tour wins.</summary>
+        public Dictionary<int, int> Counts = new Dictionary<int, int>();
         /// <summary>The roster update version last shown to the club.</summary>
         public int RosterVersion;
         /// <summary>Login events: event serial → rewards taken (in all, today), the day of the last.</summary>
@@ -732,7 +734,7 @@ namespace GameServer
             return int.TryParse(v.Trim(), out n) ? n : 0;
         }
 
-        /// <summary>What the club has reached in an achievement type, from its state; types of play the stand-in does not count stay 0.</summary>
+        /// <summary>What the club has reached in an achievement type, from its state or what play has counted (Counts).</summary>
         public static int Progress(Account a, Constant.E_ACHIEVEMENT_TYPE type)
         {
             switch (type)
@@ -742,8 +744,32 @@ namespace GameServer
                 case Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_REQUEST_PRESENT_FROM_FRIEND: return a.Social.RequestsSent;
                 case Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_MANAGER_LEVEL: return (int)a.Level;
                 case Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_ATTENDENCE: return a.Social.LoginDays;
-                default: return 0;
+                default: int n; return a.Social.Counts.TryGetValue((int)type, out n) ? n : 0;
             }
+        }
+
+        /// <summary>Counts what play did (type, how many) and moves the achievements on.</summary>
+        public static void Count(Server server, Account a, params (Constant.E_ACHIEVEMENT_TYPE Type, int N)[] done)
+        {
+            foreach (var (type, n) in done)
+            {
+                int had;
+                a.Social.Counts.TryGetValue((int)type, out had);
+                a.Social.Counts[(int)type] = had + n;
+            }
+            Achieve(server, a);
+            server.Accounts.Save();
+        }
+
+        /// <summary>A match the club played out (a league match once, a tour stage): played, won, its goals, its players' hat tricks, a tour win.</summary>
+        public static void CountMatch(Server server, Account a, MatchPlan plan, bool home, bool tour)
+        {
+            int mine = home ? plan.HomeGoal : plan.AwayGoal, theirs = home ? plan.AwayGoal : plan.HomeGoal;
+            var record = MatchEngine.Record(plan, 0, 0, 0);
+            int hatTricks = (home ? record.sHomeTeamRecord : record.sAwayTeamRecord).mRecordPlayer.Values.Count(p => p.nGoal >= 3);
+            Count(server, a, (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_TOTAL_MATCH_COUNT, 1), (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_TOTAL_WIN_COUNT, mine > theirs ? 1 : 0),
+                (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_GOAL_FOR_COUNT, mine), (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_HAT_TRICK_COUNT, hatTricks),
+                (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_PVE_WIN_COUNT, tour && mine > theirs ? 1 : 0));
         }
 
         /// <summary>

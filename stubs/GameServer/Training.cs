@@ -266,6 +266,7 @@ namespace GameServer
                     data.AddExp(x, c, d.Exp[c] + d.Exp[c] * (uint)bonus / 100);
             a.TeamTrainingCool[id] = Clock.Now.AddMinutes(d.RetryMinutes);
             s.Server.Accounts.Save();
+            Social.Count(s.Server, a, (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_USED_TEAM_TRAINING, 1));
 
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
@@ -338,6 +339,7 @@ namespace GameServer
             foreach (var x in players) x.SkillExp += d.SkillExp + d.SkillExp * (uint)bonus / 100;
             a.IndividualTrainingCool[id] = Clock.Now.AddMinutes(d.RetryMinutes);
             s.Server.Accounts.Save();
+            Social.Count(s.Server, a, (Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_USED_INDIVIDUAL_TRAINING, 1));
 
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             foreach (var x in players)
