@@ -158,6 +158,43 @@ namespace GameServer
         // ---- events and notices ----
 
         /// <summary>
+        /// The events, notices and roster update the operator gives in events.txt of the data
+        /// folder, read again each time a club enters the lobby ('~' rows, '|' columns, dates
+        /// yyyy-MM-dd HH:mm on the server's clock, UTC; missing columns keep their defaults):
+        ///   event|srl|type|start|end|title|message|point|cash|FP|energy|item|count|arg0|arg1
+        ///   notice|srl|start|end|minutes a slot|title|message
+        ///   roster|version|season string id|player id|level|player id|level...
+        /// Without the file the lists stay as they are.
+        /// </summary>
+        public static void LoadEvents(Server server)
+        {
+            string path = System.IO.Path.Combine(server.Settings.DataDir, "events.txt");
+            if (!System.IO.File.Exists(path)) return;
+            server.Events.Clear();
+            server.Notices.Clear();
+            server.RosterChanges.Clear();
+            foreach (var row in System.IO.File.ReadAllText(path).Split('~'))
+            {
+                var c = row.Trim().Split('|').Select(x => x.Trim()).ToArray();
+                Func<int, int> n = i => i < c.Length ? Int(c[i]) : 0;
+                Func<int, string> str = i => i < c.Length ? c[i] : "";
+                Func<int, DateTime> date = i => DateTime.ParseExact(str(i), "yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture,
+                    System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal);
+                if (c[0] == "event")
+                    server.Events.Add(new GameEvent { Srl = n(1), Type = (TFEvent.TFEventType)n(2), Start = date(3), End = date(4), Title = str(5), Message = str(6),
+                        Point = n(7), Cash = n(8), FP = n(9), Energy = n(10), ItemId = n(11), ItemCount = n(12), Args = new[] { n(13), n(14), 0, 0, 0, 0 } });
+                else if (c[0] == "notice")
+                    server.Notices.Add(new Notice { Srl = n(1), Start = date(2), End = date(3), ShowMinutes = n(4), Title = str(5), Message = str(6) });
+                else if (c[0] == "roster")
+                {
+                    server.RosterVersion = n(1);
+                    server.RosterSeasonStringId = n(2);
+                    for (int i = 3; i + 1 < c.Length; i += 2) server.RosterChanges.Add((n(i), n(i + 1)));
+                }
+            }
+        }
+
+        /// <summary>
         /// IC_EventList: u32 n × TFEvent (srl, type, title, message, gift message, url, count in
         /// period, count a day, level min, max, start, end, arg string, 6 args), u32 n ×
         /// TFEventReward (srl, item, count, cash, point, FP, energy, 5 × (type, item, count, 0)).
@@ -265,6 +302,7 @@ namespace GameServer
         {
             var a = s.Account;
             if (a == null) return;
+            LoadEvents(s.Server);
             foreach (var id in new[] { FreeData.E_ID.GIVE_GIFT_COUNT_PER_DAY, FreeData.E_ID.GET_FP_COUNT_BY_SENDING_GIFT_PER_DAY, FreeData.E_ID.SEND_REQUEST_COUNT_PER_DAY })
                 if (Today(a, id) > 0) SendCount(s, a, id);
             bool newDay = CountLogin(a, Clock.Now);
