@@ -63,6 +63,7 @@ namespace Game.Tests
                 var item = Find<MoTrophyItem>();
                 Assert.Equal(record.Year.ToString(), item.labelYear.text);
                 Assert.Equal("trophy_no." + record.Rank, item.spriteGrade.spriteName);
+                Assert.Equal(System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(record.Month), item.labelSeason.text);
                 Assert.False(Find<MoTrophyController>().objectLeagueEmpty.activeSelf);
 
                 // The club screen's history: the season's line.

@@ -183,34 +183,53 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AchievementOfThreeFriendsGivesItsReward()
+        public void AMatchPlayedOpensAnAchievementWhoseRewardIsTaken()
+        {
+            // The league's first round was played before the club was made: its match opens step 1 of "play matches" (1501).
+            using (var s = GameSession.InMain("TestClub", "Boss", "--league-start-seconds=-3000"))
+            {
+                var me = s.Server.Accounts.All.First(a => a.ManagerName == "Boss");
+                var achievements = Users.TeamInfo.m_Achievement;
+                s.RunUntil(() => achievements.m_mReceiveReward.ContainsKey(1501), 5, "reward open");
+
+                // The achievement list, the row's reward, the popup's take button: 1000 points and 50 manager exp.
+                Go(s, "Achievement");
+                s.Send("menuAchievement", "OnClick");
+                s.Send("00_First Steps", "OnOpenRewardPopup");
+                Assert.Contains("rewardPopup/rewardItem_0/labelItemCount : \"Points x [FFFF00]1000[-]\"", s.Screen());
+                Assert.Contains("rewardPopup/rewardItem_1/labelItemCount : \"Manager EXP x [FFFF00]50[-]\"", s.Screen());
+                uint money = me.Money, exp = me.Exp;
+                s.Send("rewardPopup", "OnSendReward");
+                s.RunUntil(() => achievements.m_mReceiveReward[1501].bGetted == 1 && Users.UserInfo.Point == money + 1000, 5, "reward taken");
+                Assert.True(me.Social.Rewards[1501]);
+                Assert.Equal(exp + 50, me.Exp);
+
+                // The row goes on to step 2 (10 matches), one played.
+                s.RunFrames(2);
+                Assert.Contains("pGrid/Regular/labelCurrentPoint : \"1\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void AnAchievementNotReachedGivesNoReward()
         {
             using (var s = GameSession.InMain())
             {
-                // Three friends on the server; the next login opens step 1 of "add friends" (3001).
+                // No match played: "play 1 match" has no reward to take; asked for anyway, the server refuses.
                 var me = s.Server.Accounts.All.First(a => a.ManagerName == "Boss");
-                foreach (var other in GameServer.Social.Others(s.Server)) { me.Social.Friends.Add(other.Csn); other.Social.Friends.Add(me.Csn); }
-                s.StartClient();
-                s.LogIn();
-                // The friend list comes sorted by manager level, highest first.
-                Assert.Equal(new[] { "Cedar", "Birch", "Alder" }, Users.Friends.Select(f => f.StrManagerName));
-                var achievements = Users.TeamInfo.m_Achievement;
-                Assert.Equal(1, achievements.GetStep(Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_ADDED_FRIEND));
-                Assert.Equal(3002, achievements.GetCurrentIDByType(Constant.E_ACHIEVEMENT_TYPE.E_ACHIEVEMENT_TYPE_ADDED_FRIEND));
-                Assert.Equal(0, achievements.m_mReceiveReward[3001].bGetted);
-
-                // The achievement list, its row's reward button, the popup's take button.
                 Go(s, "Achievement");
                 s.Send("menuAchievement", "OnClick");
-                s.RunFrames(3);
-                var row = Object.FindObjectsOfType(typeof(MoAchievementItem)).Cast<MoAchievementItem>().First(x => x.pInfo != null && x.pInfo.nID == 3001);
-                uint points = Users.UserInfo.Point;
-                int packs = Users.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK);
-                row.SendMessage("OnOpenRewardPopup");
-                row.pRewardPopup.SendMessage("OnSendReward");
-                s.RunUntil(() => achievements.m_mReceiveReward[3001].bGetted == 1, 5, "reward taken");
-                Assert.Equal(points + 1000, Users.UserInfo.Point);
-                Assert.Equal(packs + 1, s.Server.Accounts.All.First(a => a.ManagerName == "Boss").Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
+                uint money = me.Money;
+                int answers = s.ServerLog.Count(l => l.Contains("-> IC_UpdateAchievementReward"));
+                s.Send("First Steps", "OnOpenRewardPopup");
+                s.Send("rewardPopup", "OnSendReward");
+                s.RunUntil(() => s.ServerLog.Count(l => l.Contains("-> IC_UpdateAchievementReward")) == answers + 1, 5, "refused");
+                s.RunFrames(5);
+                Assert.Equal(money, me.Money);
+                Assert.Empty(me.Social.Rewards);
+                Assert.Empty(Users.TeamInfo.m_Achievement.m_mReceiveReward);
+                Assert.Contains("pGrid/First Steps/labelCurrentPoint : \"0\"", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
@@ -224,17 +243,15 @@ namespace Game.Tests
                 Assert.Equal(3, Users.NewsInfo.newsList.Count);
                 Go(s, "News");
                 var news = MoNewsManager.instance.transform;
-                news.Find("panel/listPage").GetComponent<MoTabContent>().MoveCenter();
-                s.RunFrames(2);
-                var list = news.Find("panel/listPage/listParent");
+                s.Send("newsListTab", "OnClick");
                 long first = Users.NewsInfo.newsList[0].nSerial, second = Users.NewsInfo.newsList[1].nSerial;
 
-                // Open the first (read), delete it from its page; the next one is shown and read.
-                list.Find(first.ToString()).SendMessage("OnClick");
+                // Open the first (read): its date and category head the page; delete it from its page; the next one is shown and read.
+                s.Send("listParent/" + first, "OnClick");
                 var content = news.Find("panel/contentPage");
-                content.GetComponent<MoTabContent>().MoveCenter();
-                s.RunFrames(2);
                 Assert.Equal(Constant.NEWS_STATE.NEWS_STATE_READ, Users.NewsInfo.newsList[0].eNewsState);
+                Assert.Contains("contentPage/timeStampText : \"" + Users.NewsInfo.newsList[0].stDate.ToString("yyyy/MM/dd HH:mm") + "\"", s.Screen());
+                Assert.Contains("contentPage/categoryText : \"Squad\"", s.Screen());
                 content.SendMessage("_OnDeleteNews");
                 Assert.Equal(2, Users.NewsInfo.newsList.Count);
 
@@ -285,26 +302,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EventsNoticesAndRosterUpdateArriveOnLogin()
+        public void EventsNoticesAndRosterUpdateArriveOnLoginAndTheEventsRewardOnce()
         {
             using (var s = GameSession.InMain())
             {
-                // The stand-in's operator starts a login event (500 points once), opens an event
-                // team training, posts a notice and a roster update; the next login brings them.
+                // The operator's events.txt: a login event (500 points once), an event team training, a notice
+                // and a roster update; the next login brings them.
                 var now = GameServer.Clock.Now;
-                int training = 2;
-                s.Server.Events.Add(new GameServer.GameEvent { Srl = 7, Type = TFEvent.TFEventType.TFEvent_Login, Title = "Welcome", Start = now.AddHours(-1), End = now.AddDays(1), Point = 500 });
-                s.Server.Events.Add(new GameServer.GameEvent { Srl = 8, Type = TFEvent.TFEventType.TFEvent_OpenClient, Start = now.AddHours(-1), End = now.AddDays(1),
-                    Args = new[] { (int)Constant.EventOpenClientScene.TeamTraining, training, 0, 0, 0, 0 } });
-                s.Server.Notices.Add(new GameServer.Notice { Srl = 1, Message = "Server check at noon", Start = now.AddMinutes(-5), End = now.AddMinutes(15), ShowMinutes = 10 });
-                s.Server.RosterVersion = 1;
-                s.Server.RosterChanges.Add((Users.TeamInfo.m_lPlayerList[0].nPlayerID, 5));
+                string At(System.DateTime t) => t.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+                int training = 5, player = Users.TeamInfo.m_lPlayerList[0].nPlayerID;
+                System.IO.File.WriteAllText(System.IO.Path.Combine(s.Server.Settings.DataDir, "events.txt"),
+                    "event|7|1|" + At(now.AddHours(-1)) + "|" + At(now.AddDays(1)) + "|Welcome week|Log in for 500 points.|500~\n" +
+                    "event|8|2|" + At(now.AddHours(-1)) + "|" + At(now.AddDays(1)) + "|Derby week|The derby drill is open.|0|0|0|0|0|0|" + (int)Constant.EventOpenClientScene.TeamTraining + "|" + training + "~\n" +
+                    "notice|1|" + At(now.AddMinutes(-5)) + "|" + At(now.AddMinutes(15)) + "|10|Check|Server check at noon~\n" +
+                    "roster|1|91040010|" + player + "|5~\n");
                 uint points = Users.UserInfo.Point;
                 s.StartClient();
                 s.LogIn();
 
                 // The event reward popup, the points; the event opens its training.
                 s.RunUntil(() => Find<EventRewardPopup>() != null, 5, "event reward popup");
+                s.RunFrames(2);
+                Assert.Contains("MoEventRewardPopup/eventTopic : \"Welcome week\"", s.Screen());
+                Assert.Contains("MoEventRewardPopup/itemUi/labelItemName : \"Points\"", s.Screen());
                 Assert.Equal(points + 500, Users.UserInfo.Point);
                 Assert.True(TFEventManager.UniqueInstance.IsActiveEventOpenClientSceneID(Constant.EventOpenClientScene.TeamTraining, training));
                 Assert.False(TFEventManager.UniqueInstance.IsActiveEventOpenClientSceneID(Constant.EventOpenClientScene.Shop, training));
@@ -313,11 +333,42 @@ namespace Game.Tests
                 var slots = MonoSingleton<BannerNoticeManager>.UniqueInstance.noticeList;
                 Assert.Equal(2, slots.Count);
                 Assert.Equal(slots[0].endDate, slots[1].startDate);
+                Assert.Equal("Server check at noon", slots[0].message);
 
                 // The roster update notice after its wait.
                 s.RunUntil(() => GameObject.Find("M_RosterNotice(Clone)") != null, 6, "roster notice");
                 s.RunFrames(2);
+                Assert.Contains("Roster update: New season", s.Screen());
                 Assert.Contains("Level 5", s.Screen());
+
+                // The next login the same day: the event has given its one reward, the roster update was shown.
+                s.StartClient();
+                s.LogIn();
+                s.RunFor(5);
+                Assert.Null(Find<EventRewardPopup>());
+                Assert.Null(GameObject.Find("M_RosterNotice(Clone)"));
+                Assert.Equal(points + 500, Users.UserInfo.Point);
+                Assert.Equal(1, s.ServerLog.Count(l => l.Contains("-> IC_EventReward (")));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ABottomNoticeIsQueuedOnceAndClosedForGood()
+        {
+            using (var s = GameSession.InMain())
+            {
+                // Energy 10: the energy notice shows after the welcome one; closed, no copy of it waits and it does not come back.
+                const string energy = "Your energy is above 10.";
+                s.RunUntil(() => s.Screen().Contains(energy), 25, "energy notice");
+                s.Send("M_BottomNoticeUI(Clone)", "OnClickClose");
+                lock (s.ClientLog) Assert.DoesNotContain(s.ClientLog, l => l.Contains("DeleteNotice] Remove(content)"));
+                s.RunUntil(() => !s.Screen().Contains(energy), 5, "notice gone");
+                for (int i = 0; i < 8; i++)
+                {
+                    s.RunFor(1);
+                    Assert.DoesNotContain(energy, s.Screen());
+                }
                 Assert.Empty(s.Errors);
             }
         }
