@@ -29,6 +29,8 @@ namespace GameServer
         public byte Type;
         /// <summary>The league season this competition belongs to.</summary>
         public int Season;
+        /// <summary>The club's place has been kept (Seasons.CupEnded) once the final was played.</summary>
+        public bool Recorded;
         public List<LeagueClub> Clubs = new List<LeagueClub>();
         public List<CupMatch> Matches = new List<CupMatch>();
         public List<DateTime> Dates = new List<DateTime>();
@@ -193,6 +195,7 @@ namespace GameServer
                 }
                 changed |= Advance(c);
             }
+            Seasons.CupEnded(s, c);
             s.Server.Accounts.Save();
         }
 

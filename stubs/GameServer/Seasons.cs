@@ -1,8 +1,8 @@
 // Stand-in of the game server: the club's ended seasons, kept with the account once a season is
-// over (League.cs), and what is built from them: the trophies (CI_TrophyList →
-// IC_NewTrophyListResult), the club history (CI_RequestClubHistory → IC_ClubHistoryList), and
-// the notices that the club's league is being made and is made for the next season
-// (IC_LeagueMakingNotice, IC_LeagueMadeNotice).
+// over (League.cs) or a cup's or champions league's final is played (Cup.cs), and what is built
+// from them: the trophies (CI_TrophyList → IC_NewTrophyListResult), the club history
+// (CI_RequestClubHistory → IC_ClubHistoryList), and the notices that the club's league is being
+// made and is made for the next season (IC_LeagueMakingNotice, IC_LeagueMadeNotice).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,6 +44,29 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_LeagueMakingNotice, o => { });
             int remain = Math.Max(0, (int)(l.Start - Clock.Now).TotalSeconds);
             s.Send(EINTERCLIENT.IC_LeagueMadeNotice, o => o.Encode4((uint)remain));
+            SendTrophies(s);
+        }
+
+        /// <summary>
+        /// A cup or champions league whose final is played: the club's line is kept once, its place
+        /// 1 (won the final), 2 (lost it), 3 (out in the semi-finals) or 5 (out before); its trophies follow.
+        /// </summary>
+        public static void CupEnded(Session s, CupState c)
+        {
+            var final = c.Matches.FirstOrDefault(m => m.Round == 12 && m.Finished);
+            int me = c.UserIndex;
+            if (final == null || c.Recorded || me < 0) return;
+            c.Recorded = true;
+            var r = new SeasonRecord { Type = c.LeagueType, Year = (ushort)c.Dates[0].Year, Month = (ushort)c.Dates[0].Month, Level = (ushort)s.Account.LeagueLevel };
+            foreach (var m in c.Matches.Where(m => m.Finished && (m.Home == me || m.Away == me)))
+            {
+                int mine = m.Home == me ? m.HomeGoal : m.AwayGoal, theirs = m.Home == me ? m.AwayGoal : m.HomeGoal;
+                r.For += (ushort)mine;
+                r.Against += (ushort)theirs;
+                if (mine > theirs) r.Win++; else if (mine < theirs) r.Lose++; else r.Draw++;
+            }
+            r.Rank = (ushort)(Cup.Winner(final, null) == me ? 1 : final.Home == me || final.Away == me ? 2 : c.Matches.Any(m => m.Round == 10 && (m.Home == me || m.Away == me)) ? 3 : 5);
+            s.Account.SeasonRecords.Add(r);
             SendTrophies(s);
         }
 
