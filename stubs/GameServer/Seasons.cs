@@ -47,17 +47,26 @@ namespace GameServer
             SendTrophies(s);
         }
 
-        /// <summary>
-        /// A cup or champions league whose final is played: the club's line is kept once, its place
-        /// 1 (won the final), 2 (lost it), 3 (out in the semi-finals) or 5 (out before); its trophies follow.
-        /// </summary>
+        /// <summary>A cup or champions league whose final is played: the club's line is kept once and its trophies follow.</summary>
         public static void CupEnded(Session s, CupState c)
+        {
+            var r = c.Recorded ? null : CupRecord(c, (ushort)s.Account.LeagueLevel);
+            if (r == null) return;
+            c.Recorded = true;
+            s.Account.SeasonRecords.Add(r);
+            SendTrophies(s);
+        }
+
+        /// <summary>
+        /// The club's line of a cup or champions league once its final is played (else null): its
+        /// results and its place, 1 (won the final), 2 (lost it), 3 (out in the semi-finals) or 5 (out before).
+        /// </summary>
+        public static SeasonRecord CupRecord(CupState c, ushort level)
         {
             var final = c.Matches.FirstOrDefault(m => m.Round == 12 && m.Finished);
             int me = c.UserIndex;
-            if (final == null || c.Recorded || me < 0) return;
-            c.Recorded = true;
-            var r = new SeasonRecord { Type = c.LeagueType, Year = (ushort)c.Dates[0].Year, Month = (ushort)c.Dates[0].Month, Level = (ushort)s.Account.LeagueLevel };
+            if (final == null || me < 0) return null;
+            var r = new SeasonRecord { Type = c.LeagueType, Year = (ushort)c.Dates[0].Year, Month = (ushort)c.Dates[0].Month, Level = level };
             foreach (var m in c.Matches.Where(m => m.Finished && (m.Home == me || m.Away == me)))
             {
                 int mine = m.Home == me ? m.HomeGoal : m.AwayGoal, theirs = m.Home == me ? m.AwayGoal : m.HomeGoal;
@@ -66,8 +75,7 @@ namespace GameServer
                 if (mine > theirs) r.Win++; else if (mine < theirs) r.Lose++; else r.Draw++;
             }
             r.Rank = (ushort)(Cup.Winner(final, null) == me ? 1 : final.Home == me || final.Away == me ? 2 : c.Matches.Any(m => m.Round == 10 && (m.Home == me || m.Away == me)) ? 3 : 5);
-            s.Account.SeasonRecords.Add(r);
-            SendTrophies(s);
+            return r;
         }
 
         /// <summary>

@@ -235,6 +235,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACupsPlaceIsKeptOnceItsFinalIsPlayed()
+        {
+            // The club (index 0) of a cup of 8: its place by how far it went once the final (round 12) is played.
+            GameServer.SeasonRecord Place(params GameServer.CupMatch[] matches)
+            {
+                var c = new GameServer.CupState { Type = (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Dates = { new System.DateTime(2026, 12, 1) } };
+                for (int i = 0; i < 8; i++) c.Clubs.Add(new GameServer.LeagueClub { User = i == 0 });
+                c.Matches.AddRange(matches);
+                return GameServer.Seasons.CupRecord(c, 2);
+            }
+            GameServer.CupMatch M(byte round, byte home, byte away, byte hg, byte ag, byte hpk = 0, byte apk = 0) =>
+                new GameServer.CupMatch { Round = round, Home = home, Away = away, HomeGoal = hg, AwayGoal = ag, HomePK = hpk, AwayPK = apk, Finished = true };
+
+            var won = Place(M(8, 0, 1, 2, 0), M(10, 0, 2, 1, 1), M(12, 4, 0, 1, 1, 3, 4));
+            Assert.Equal(1, won.Rank);
+            Assert.Equal((1, 2, 0, 4, 2), ((int)won.Win, (int)won.Draw, (int)won.Lose, (int)won.For, (int)won.Against));
+            Assert.Equal(2, Place(M(10, 0, 2, 1, 0), M(12, 0, 4, 0, 2)).Rank);
+            Assert.Equal(3, Place(M(10, 0, 2, 0, 1), M(12, 2, 4, 1, 0)).Rank);
+            Assert.Equal(5, Place(M(8, 0, 1, 0, 3), M(12, 2, 4, 1, 0)).Rank);
+            Assert.Null(Place(M(10, 0, 2, 1, 0)));
+        }
+
+        [Fact]
         public void NewsReadDeleteMoreAndLink()
         {
             using (var s = GameSession.InMain())
