@@ -224,8 +224,8 @@ public static class Scenes
             // The league widget's cards (league, cup, champions, tour: the digit in the name), each opening its screen.
             .Concat(Enumerable.Range(0, 4).Select(i => Anchor + "Main/rollingController/LeagueCard" + i + "=LeagueWidget_UI_ItemController"))
             // The top banner's eight banners (BannerNoticeManager.E_TYPE order; the league-made one counts down, the
-            // next match's opens it), before their controller.
-            .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : "Transform")))
+            // next match's opens it, the admin one shows a notice), before their controller.
+            .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : i == 2 ? "Schedule_UI_Notice_Admin" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
         new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).Concat(teamRoles)
@@ -262,7 +262,9 @@ public static class Scenes
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",
             Anchor + "News/contentTab|contentPage.tabCtrl=MoTabCtrl,UIImageButton", Anchor + "News/panel=UIDraggablePanel",
-            Anchor + "News/panel/listPage=MoTabContent,MoNewsList", Anchor + "News/panel/contentPage=MoTabContent,MoNewsContent" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "News/panel/listPage=MoTabContent,MoNewsList", Anchor + "News/panel/contentPage=MoTabContent,MoNewsContent",
+            // The content page's header strings: the date's format, the days-ago part, then the categories 1 to 5.
+            Anchor + "News/panel/contentPage/headerStringTable{" + string.Join(",", new[] { 68000, 68001, 68011, 68012, 68013, 68014, 68015 }.Select((id, i) => "_LocalStringTable." + i + ".globalId=" + id)) + "}=LocalStringTableAdapter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Achievement", Anchor + "Achievement=MoAchievementManager", Anchor + "Achievement/!AchievementUI|trophyController|pController=MoAchievementController",
             Anchor + "Achievement/!AchievementUI/goContents_5=MoAchievementItemList", Anchor + "Achievement/!TrophyUI|achievementController=MoTrophyController" }
             .Concat(SubMenu(Anchor + "Achievement/_SubMenuPopup", "menuTrophy=_TrainingTeam", "menuAchievement=_TrainingIndividual")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
