@@ -129,6 +129,22 @@ public static class Scenes
         Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList",
     };
 
+    // The full schedule (PvPScheduleManager on PvP_UI, where the calendar's days find its fold button): the month's
+    // title, the calendar (AlignCalender, which its days and fold button find) that marks the match days, its fold
+    // button, and the day list (2_Schedule, which the days find by name) with a page for each day of the month,
+    // in its slider (Schedule_Slider, found by name) around the list's grid.
+    const string PvP = Anchor + "PvP_UI/1_MySchedule/";
+    static readonly string[] pvp = new[]
+    {
+        PvP + "1_Calender/Label_YearMonth|goLabelYearMonth|labelMyTitle/labelString{mText={0} {1}}=UILabel",
+        PvP + "1_Calender/Label_YearMonth=PvPStringYearMonth",
+        PvP + "1_Calender/AlignCalender|goMyScheduleCal|calendarManager=Schedule_UI_Calender",
+        PvP + "1_Calender/Button|goMyButton/Button_Hide=CalenderHideButton",
+        PvP + "2_Schedule|goMyScheduleList/Schedule_Slider|goSlider|draggablePanel=UIPanel,UIDraggablePanel,SpringPanel",
+        PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
+    }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
+     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager" }).ToArray();
+
     static readonly string[][] table =
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
@@ -181,8 +197,8 @@ public static class Scenes
             .Concat(SubMenu(Anchor + "Achievement/_SubMenuPopup", "menuTrophy=_TrainingTeam", "menuAchievement=_TrainingIndividual")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager", Anchor + "Prize/goSubMenuList_0/standings=MoLeagueStandings" }
             .Concat(SubMenu(Anchor + "Prize/selectRanking", "menuLeague=_RankingLeague", "menuCup=_RankingCup", "menuSuperLeague=_RankingSuperLeague")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        // The full schedule, with its friendly match button (the schedule's calendar is not held here).
-        new[] { "PvP", Anchor + "PvP=MoPvPManager", Anchor + "PvP/buttonFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        // The full schedule, with its friendly match button.
+        new[] { "PvP", Anchor + "PvP_UI/buttonFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene" }.Concat(pvp).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
     };
 
     // The trade screen's pages (MoTradeUIController.goMenuList, hidden until picked, its sub-menu's entries): the
@@ -239,6 +255,7 @@ public static class Scenes
         new[] { "Prefabs/M_TutorialUI", "MoTutorialUI" },
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
+        new[] { "Prefabs/PvP_Prefab/2_CenterView/Image Button", "GoMatch" },   // the full schedule's live match: watched from its row
     }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
 
     public static void Register()

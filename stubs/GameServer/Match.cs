@@ -687,11 +687,15 @@ namespace GameServer
             if (!f.Rewarded)
             {
                 f.Rewarded = true;
-                a.Exp += (uint)r.Exp;
+                Club.GainExp(s.Server, a, (uint)r.Exp);
                 a.Money += (uint)r.Point;
                 s.Server.Accounts.Save();
             }
-            else { prevExp = (uint)Math.Max(0, (int)a.Exp - r.Exp); }
+            else
+            {
+                prevExp = (uint)Math.Max(0, (int)a.Exp - r.Exp);
+                prevLevel = (uint)ClubTables.Of(s.Server).Levels.Values.Where(x => x.AccExp <= prevExp).Max(x => x.Level);
+            }
             return (outcome, r.Exp, r.Point, prevLevel, prevExp);
         }
 
@@ -703,7 +707,6 @@ namespace GameServer
             o.Encode4(stage);
             o.Encode4((int)r.Mine);
             o.Encode4(a.Level);
-            o.Encode4(a.Exp);
             o.Encode4(r.Exp);               // manager exp
             o.Encode4(0);                   // of it from events
             o.Encode4(0);                   // exp for all players
@@ -1061,7 +1064,7 @@ namespace GameServer
             int point = won ? (first ? st.PointFirst : st.PointRepeat) : 0;
             int cash = won && first ? st.CashFirst : 0;
             uint prevLevel = a.Level, prevExp = a.Exp;
-            a.Exp += (uint)exp;
+            Club.GainExp(s.Server, a, (uint)exp);
             a.Money += (uint)point;
             a.Cash += (uint)cash;
             if (won && first)

@@ -819,7 +819,7 @@ namespace GameServer
             a.Social.Rewards[id] = true;
             a.Money += (uint)row.Point;
             a.Cash += (uint)row.Cash;
-            a.Exp += (uint)row.Exp;
+            global::GameServer.Club.GainExp(s.Server, a, (uint)row.Exp);
             for (int i = 0; i < row.Items.Length; i++)
             {
                 if (row.Items[i] == 0 || row.ItemCounts[i] <= 0) continue;

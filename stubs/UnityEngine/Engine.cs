@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -170,11 +171,17 @@ namespace UnityEngine
             return null;
         }
 
+        // The component types whose hooks (Awake, Start...) are running, innermost last.
+        static readonly List<Type> s_Running = new List<Type>();
+
         internal static void CallHook(MonoBehaviour mb, string name)
         {
             MethodInfo m = Hook(mb.GetType(), name);
             if (m == null) return;
-            object result = Invoke(mb, m, null);
+            s_Running.Add(mb.GetType());
+            object result;
+            try { result = Invoke(mb, m, null); }
+            finally { s_Running.RemoveAt(s_Running.Count - 1); }
             if (result is IEnumerator e && name == "Start" && !mb.m_Destroyed) StartCoroutine(mb, e, null);
         }
 
@@ -746,9 +753,15 @@ namespace UnityEngine
             map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneStructure(src, null, map, pairs);
-            // An instance is wired as its own prefab data: blank depth counts again from its root.
+            // An instance is wired as its own prefab data: blank depth counts again from its root. One that a
+            // component's hook makes links back to that component (its fields of that type hold the nearest
+            // parent with it), as a prefab holds no new one of it.
             foreach (Object o in map.Values)
-                if (o is GameObject cg) cg.m_BlankDepth = Math.Max(0, cg.m_BlankDepth - src.m_BlankDepth);
+                if (o is GameObject cg)
+                {
+                    cg.m_BlankDepth = Math.Max(0, cg.m_BlankDepth - src.m_BlankDepth);
+                    if (src.m_Blank) cg.m_BlankChain = cg.m_BlankChain.Concat(s_Running).ToArray();
+                }
             root.name = src.name + "(Clone)";
             root.m_Transform.localPosition = position ?? src.m_Transform.position;
             root.m_Transform.localRotation = rotation ?? src.m_Transform.rotation;
@@ -1174,7 +1187,7 @@ namespace UnityEngine
                     parent = go;
                 }
                 pending.Add(new KeyValuePair<GameObject, Type[]>(parent, types[i]));
-                if (brace >= 0) values.Add(new KeyValuePair<GameObject, string>(parent, paths[i].Substring(brace + 1).TrimEnd('}')));
+                if (brace >= 0) values.Add(new KeyValuePair<GameObject, string>(parent, paths[i][(brace + 1)..^1]));
             }
             foreach (var p in pending)
                 foreach (Type t in p.Value)
