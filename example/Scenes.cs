@@ -195,11 +195,57 @@ public static class Scenes
         new[] { "Achievement", Anchor + "Achievement=MoAchievementManager", Anchor + "Achievement/!AchievementUI|trophyController|pController=MoAchievementController",
             Anchor + "Achievement/!AchievementUI/goContents_5=MoAchievementItemList", Anchor + "Achievement/!TrophyUI|achievementController=MoTrophyController" }
             .Concat(SubMenu(Anchor + "Achievement/_SubMenuPopup", "menuTrophy=_TrainingTeam", "menuAchievement=_TrainingIndividual")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager", Anchor + "Prize/goSubMenuList_0/standings=MoLeagueStandings" }
+        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager" }.Concat(PrizePages())
             .Concat(SubMenu(Anchor + "Prize/selectRanking", "menuLeague=_RankingLeague", "menuCup=_RankingCup", "menuSuperLeague=_RankingSuperLeague")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The full schedule, with its friendly match button.
         new[] { "PvP", Anchor + "PvP_UI/buttonFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene" }.Concat(pvp).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
     };
+
+    // The ranking's pages under its sub-menu's root (goSubMenuList_N, one shown at a time: league, cup, champions),
+    // each a tab bar over its tab pages in a draggable panel, the first checked: the league's standings; the cup's
+    // knockout bracket (quarter-finals, semi-finals, final; each tie's legs touched for their record); the
+    // champions league's two groups of four and its semi-finals and final; on each, the competition's best players
+    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty.
+    static IEnumerable<string> PrizePages()
+    {
+        string[] types = { "LEAGUETYPE_NORMAL", "LEAGUETYPE_CUP", "LEAGUETYPE_CHAMPIONS" };
+        string[][] tabs = { new[] { "leagueStandings", "leagueBest" }, new[] { "cupKnockout", "cupBest" }, new[] { "champsGroups", "champsKnockout", "champsBest" } };
+        for (int i = 0; i < 3; i++)
+        {
+            string page = Anchor + "Prize/subMenuRoot/page" + i;
+            yield return page + "|goSubMenuList_" + i + "/Tabs|tabRoot=Transform";
+            for (int t = 0; t < tabs[i].Length; t++)
+                yield return page + "/Tabs/" + tabs[i][t] + "|" + tabs[i][t] + ".tabCtrl" + (t == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton";
+            yield return page + "/Pages=UIPanel,UIDraggablePanel";
+            yield return page + "/Pages/Grid=UIGrid,MoTabGridCenterOnChild";
+            string best = page + "/Pages/Grid/" + tabs[i].Last();
+            string[] records = { "GOAL", "ASSISTS", "RP" };
+            for (int r = 0; r < 3; r++)
+                yield return best + "/" + records[r] + "|showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
+            yield return best + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
+        }
+        yield return Anchor + "Prize/subMenuRoot/page0/Pages/Grid/leagueStandings=MoTabContent,MoLeagueStandings";
+        // Knockout rounds by match type: cup quarter-finals 5, semi-finals 6, final 7; champions semi-finals 9, final 10.
+        foreach (var (knockout, type, rounds) in new[] { ("page1/Pages/Grid/cupKnockout", "LEAGUETYPE_CUP", new[] { (5, 4), (6, 2), (7, 1) }),
+            ("page2/Pages/Grid/champsKnockout", "LEAGUETYPE_CHAMPIONS", new[] { (9, 2), (10, 1) }) })
+        {
+            for (int r = 0; r < rounds.Length; r++)
+                for (int t = 0; t < rounds[r].Item2; t++)
+                    yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "/knockoutData_" + t + "=MoKnockoutRoundData";
+            for (int r = 0; r < rounds.Length; r++)
+                yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "{leagueType=" + type + ",matchType=" + rounds[r].Item1 + "}=MoKnockoutRound";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "{leagueType=" + type + "}=MoTabContent,MoKnockout,MoRankingNoMatch";
+        }
+        for (int g = 0; g < 2; g++)
+        {
+            string group = Anchor + "Prize/subMenuRoot/page2/Pages/Grid/champsGroups/group" + g;
+            for (int t = 0; t < 4; t++) yield return group + "/teams_" + t + "=MoSuperLeagueGroupTeam";
+            yield return group + "{groupType=CHAMPS_USER_GROUP_" + "AB"[g] + "}=MoSuperLeagueGroup";
+        }
+        yield return Anchor + "Prize/subMenuRoot/page2/Pages/Grid/champsGroups=MoTabContent";
+    }
 
     // The trade screen's pages (MoTradeUIController.goMenuList, hidden until picked, its sub-menu's entries): the
     // auction and trade markets, each with its search, offers, own bids and sales, and squad-to-sell tabs, all

@@ -32,6 +32,8 @@ namespace GameServer
         public List<LeagueClub> Clubs = new List<LeagueClub>();
         public List<CupMatch> Matches = new List<CupMatch>();
         public List<DateTime> Dates = new List<DateTime>();
+        /// <summary>The players who played (League.Tally).</summary>
+        public List<PlayerTally> Best = new List<PlayerTally>();
 
         public Constant.LEAGUE_TYPE LeagueType => (Constant.LEAGUE_TYPE)Type;
         public int UserIndex => Clubs.FindIndex(c => c.User);
@@ -208,6 +210,7 @@ namespace GameServer
                 do m.AwayPK = (byte)r.Next(3, 6); while (m.AwayPK == m.HomePK);
             }
             m.Finished = true;
+            League.Tally(c.Best, plan);
         }
 
         /// <summary>The club's cup or champions league of that id, or null.</summary>

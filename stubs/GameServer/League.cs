@@ -37,6 +37,14 @@ namespace GameServer
         public int StrategySeed;
     }
 
+    /// <summary>A player's tally in a competition's played matches (the ranking's best players): goals, assists, ratings summed, matches.</summary>
+    public sealed class PlayerTally
+    {
+        public uint Csn;
+        public ulong Srl;
+        public int PlayerId, Goals, Assists, Rating, Apps;
+    }
+
     /// <summary>The club's line of an ended season (ClubHistoryData).</summary>
     public sealed class SeasonResult
     {
@@ -60,6 +68,8 @@ namespace GameServer
         public List<FriendlyMatch> Friendlies = new List<FriendlyMatch>();
         /// <summary>This season's cup and champions league (Cup.cs).</summary>
         public CupState Cup, Champions;
+        /// <summary>This season's players who played (Tally).</summary>
+        public List<PlayerTally> Best = new List<PlayerTally>();
 
         public DateTime RoundTime(int round) => Start.AddDays(round);
         public DateTime KickOff(Fixture f) => RoundTime(f.Round).AddMinutes(f.Slot * SlotMinutes);
@@ -193,6 +203,7 @@ namespace GameServer
                 f.HomeGoal = plan.HomeGoal;
                 f.AwayGoal = plan.AwayGoal;
                 f.Finished = true;
+                Tally(l.Best, plan);
                 if (l.Clubs[f.Home].User || l.Clubs[f.Away].User) MatchRoom.Reward(s, l, f, plan);
             }
             if (l.Fixtures.Count > 0 && l.Fixtures.All(f => f.Finished)) EndSeason(s, l);
@@ -223,6 +234,7 @@ namespace GameServer
             s.Account.Money += (uint)r.Reward;
             l.Unshown.Add(r);
             l.Season++;
+            l.Best.Clear();
             l.Start = l.Start.AddDays(LeagueState.Rounds);
             l.Fixtures = RoundRobin(l.Clubs.Count, me);
             Seasons.Ended(s, l, r);
@@ -257,6 +269,55 @@ namespace GameServer
                 l.Unshown.Clear();
                 s.Server.Accounts.Save();
                 s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, s.Account, s.Server.Data));
+            }
+        }
+
+        /// <summary>Adds a played match's players (the eleven and those who came on) to a competition's tallies.</summary>
+        public static void Tally(List<PlayerTally> best, MatchPlan plan)
+        {
+            var record = MatchEngine.Record(plan, 0, 0, 0);
+            foreach (var p in record.sHomeTeamRecord.mRecordPlayer.Values.Concat(record.sAwayTeamRecord.mRecordPlayer.Values))
+            {
+                if (p.nPosition >= (short)Position.SUB1 && p.nPosition != (short)Position.SUB_OUT) continue;
+                var t = best.FirstOrDefault(x => x.Csn == (uint)p.nManagerCSN && x.Srl == (ulong)p.nPlayerSrl);
+                if (t == null) best.Add(t = new PlayerTally { Csn = (uint)p.nManagerCSN, Srl = (ulong)p.nPlayerSrl, PlayerId = p.nPlayerID });
+                t.Goals += p.nGoal;
+                t.Assists += p.nAssist;
+                t.Rating += p.fEvaluation;
+                t.Apps++;
+            }
+        }
+
+        /// <summary>
+        /// TeamInfo's best players, one record a league type (normal, cup, champions; the others
+        /// empty): the five top scorers, assisters and average ratings of that competition this season.
+        /// </summary>
+        public static void EncodeBestPlayers(OutPacket o, Account a)
+        {
+            var l = a.League;
+            for (int type = 0; type < 5; type++)
+            {
+                var c = type == 1 ? l?.Cup : type == 2 ? l?.Champions : null;
+                var best = (type == 0 ? l?.Best : c?.Best) ?? new List<PlayerTally>();
+                var clubs = (type == 0 ? l?.Clubs : c?.Clubs) ?? new List<LeagueClub>();
+                // Goals, assists: the count; rating: the sum, ranked by its average (the client divides by the matches).
+                foreach (var (count, rank) in new (Func<PlayerTally, int>, Func<PlayerTally, double>)[]
+                    { (t => t.Goals, t => t.Goals), (t => t.Assists, t => t.Assists), (t => t.Rating, t => t.Rating / (double)t.Apps) })
+                {
+                    var top = best.OrderByDescending(rank).ThenByDescending(t => t.Apps).Take(5).ToList();
+                    for (int i = 0; i < 5; i++)
+                    {
+                        var t = i < top.Count ? top[i] : null;
+                        var club = t == null ? null : clubs.FirstOrDefault(x => x.Csn == t.Csn);
+                        o.Encode4(t?.Csn ?? 0);
+                        o.Encode8(t?.Srl ?? 0);
+                        o.Encode4(t?.PlayerId ?? 0);
+                        o.Encode4(t == null ? 0 : count(t));
+                        o.Encode4(t?.Apps ?? 0);
+                        o.Encode4(club?.Emblem ?? 0);
+                        o.EncodeStr(club?.Team ?? "");
+                    }
+                }
             }
         }
 

@@ -279,10 +279,7 @@ namespace GameServer
             foreach (var x in a.Players) EncodePlayer(o, a, x);
             Training.EncodeCooldowns(o, a.TeamTrainingCool);
             Training.EncodeCooldowns(o, a.IndividualTrainingCool);
-            for (int i = 0; i < 5 * 3 * 5; i++) // best players: none
-            {
-                o.Encode4(0); o.Encode8((ulong)0); o.Encode4(0); o.Encode4(0); o.Encode4(0); o.Encode4(0); o.EncodeStr("");
-            }
+            League.EncodeBestPlayers(o, a);
             Scouting.EncodeAgents(o, a);        // agents, scouted players
             Club.EncodeFacilities(o, data, a, true);
             Club.EncodeFacilities(o, data, a, false);

@@ -840,6 +840,7 @@ namespace GameServer
             }
             var l = League;
             var f = Fixture;
+            if (!f.Finished) global::GameServer.League.Tally(l.Best, Plan);
             f.HomeGoal = Plan.HomeGoal;
             f.AwayGoal = Plan.AwayGoal;
             f.Finished = true;

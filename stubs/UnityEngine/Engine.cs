@@ -1197,7 +1197,7 @@ namespace UnityEngine
             foreach (GameObject go in roots) Refresh(go);
         }
 
-        /// "field=value,...": each value goes to the first component of the object with that serialized field
+        /// "field=value,...": each value goes to every component of the object with that serialized field
         /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2), before the scene wakes.
         internal static void SetValues(GameObject go, string values)
         {
@@ -1207,7 +1207,7 @@ namespace UnityEngine
                 string[] names = pair.Substring(0, eq).Trim().Split('.');
                 bool set = false;
                 foreach (Component c in go.m_Components)
-                    if (set = SetValue(c, names, 0, pair.Substring(eq + 1).Trim())) break;
+                    set |= SetValue(c, names, 0, pair.Substring(eq + 1).Trim());
                 if (!set) Debug.LogError("Scene value " + pair + ": no component of " + go.name + " holds it");
             }
         }
