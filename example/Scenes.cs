@@ -129,6 +129,46 @@ public static class Scenes
         Finance + "ticketUIs_0/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList",
     };
 
+    // The match screen (MoMatchScreenManager, which its skip popup's manager field holds): the bottom bar (bottom/go) with
+    // its skip (a tour stage's only), strategy and retry buttons; the skip menu (skipMenu/go) with its half and full skip
+    // choices, and the skip popup whose window (goPopup) shows the choice's cost. The strategy screen (shown on demand)
+    // with its sub-menu (player list, formation), the player list (its column tabs, the first checked, and the swap
+    // popup, whose pitch and bench rows are made from their prefabs) and formation pitch as the team screen holds
+    // them, and the save bar that sends a change.
+    const string Match = Anchor + "Match/";
+    static readonly string[] match = new[]
+    {
+        Match + "bottom/go/btnSkip|bottom.skip=UIImageButton,UIButtonMessage",
+        Match + "bottom/go/btnStrategy|bottom.strategy=UIImageButton,UIButtonMessage",
+        Match + "bottom/go/btnRetry|bottom.retry=UIImageButton,UIButtonMessage",
+        Match + "mainbar/energy/energy{mText=0}=UILabel",
+        Match + "skipMenu/go/halfSkip|halfSkip=UIEventListener",
+        Match + "skipMenu/go/fullSkip|fullSkip=UIEventListener",
+        Match + "skipPopup/goPopup/skipLabel|skipPopup.skipLabel=UILabel",
+        Match + "skipPopup/goPopup/cost|skipPopup.cost=UILabel",
+        Match + "skipPopup/goPopup/costIcon|skipPopup.costIcon=UISprite",
+        Match + "skipPopup=MoMatchSkipPopup",
+        Match + "!strategy/strategyTop{_LocalStringTable.0.globalId=250107}=MoMatchStrategyTop",
+        Match + "!strategy/SaveBar|saveBar|_SaveBar=MoSaveBar,MoMatchTeamInfoSaveBar",
+        Match + "!strategy/playerListView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Match + "!strategy/playerListView/!_ChangePlayerPopup=MoChangePlayerPopup",
+        "^ShortItem|_NonStartingPlayerList._PlayerPrefab{startsChecked=false}=MoPlayerShortItem,UICheckbox",
+        "^PieceCheck|_FieldBoard.PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Match + "!strategy/playerListView/Pages=UIPanel,UIDraggablePanel",
+        Match + "!strategy/playerListView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Match + "!strategy/formationView/Tabs/Default|Default.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton",
+        Match + "!strategy/formationView/Pages=UIPanel,UIDraggablePanel",
+        Match + "!strategy/formationView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Match + "!strategy/formationView/Pages/Grid/Default|formationView._TabContentS_0|formationLineup=MoTabContent,MoFormationDefaultView",
+        Match + "!strategy/formationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
+        Match + "!strategy/formationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+    }.Concat(Enumerable.Range(0, 6).SelectMany(i => new[]
+    {
+        Match + "!strategy/playerListView/Tabs/List" + i + "|List" + i + ".tabCtrl" + (i == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton",
+        Match + "!strategy/playerListView/Pages/Grid/List" + i + "|playerListView._TabContentS_" + i + "=MoTabContent",
+    })).Concat(SubMenu(Match + "!strategy/selectingUi", "menuPlayerList=_TrainingTeam", "menuFormation=_TrainingIndividual"))
+    .Concat(new[] { Match + "!strategy/formationView=MoTeamFormationView", Match + "!strategy/playerListView=MoPlayerManageView", Match + "!strategy=MoMatchStartegy" }).ToArray();
+
     // The full schedule (PvPScheduleManager on PvP_UI, where the calendar's days find its fold button): the month's
     // title, the calendar (AlignCalender, which its days and fold button find) that marks the match days, its fold
     // button, and the day list (2_Schedule, which the days find by name) with a page for each day of the month,
@@ -161,7 +201,7 @@ public static class Scenes
             // next match's opens it), before their controller.
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
-        new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
+        new[] { "Match", Anchor + "Match|matchManager=MoMatchScreenManager" }.Concat(match).ToArray(),
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage)
             .Concat(SubMenu(Team + "_SubMenuPopup", "menuPlayerList=_TeamManagePlayerList", "menuFormation=_TeamManageTeamFormation")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },
