@@ -136,12 +136,16 @@ public static class Scenes
     // popup, whose pitch and bench rows are made from their prefabs) and formation pitch as the team screen holds
     // them, and the save bar that sends a change.
     const string Match = Anchor + "Match/";
+    // A match's title (MoMatchResultBrief's strings): league, cup, champions, friendly, world tour, the round's word.
+    const string resultBrief = "{_LocalStringTable.0.globalId=40010,_LocalStringTable.1.globalId=40011,_LocalStringTable.2.globalId=40012,"
+        + "_LocalStringTable.3.globalId=40015,_LocalStringTable.4.globalId=40013,_LocalStringTable.5.globalId=40023}";
     static readonly string[] match = new[]
     {
         Match + "bottom/go/btnSkip|bottom.skip=UIImageButton,UIButtonMessage",
         Match + "bottom/go/btnStrategy|bottom.strategy=UIImageButton,UIButtonMessage",
         Match + "bottom/go/btnRetry|bottom.retry=UIImageButton,UIButtonMessage",
         Match + "mainbar/energy/energy{mText=0}=UILabel",
+        Match + "broadcasting/resultBrief" + resultBrief + "=MoMatchResultBrief",
         Match + "skipMenu/go/halfSkip|halfSkip=UIEventListener",
         Match + "skipMenu/go/fullSkip|fullSkip=UIEventListener",
         Match + "skipPopup/goPopup/skipLabel|skipPopup.skipLabel=UILabel",
@@ -342,6 +346,7 @@ public static class Scenes
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
         new[] { "Prefabs/PvP_Prefab/2_CenterView/Image Button", "GoMatch" },   // the full schedule's live match: watched from its row
+        new[] { "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief, "MoMatchResultBrief" },   // a played match's result: its title
     }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
 
     public static void Register()

@@ -88,18 +88,21 @@ namespace UnityEngine
             GameObject go = new GameObject(LastSegment(path), true) { };
             go.m_Blank = true;
             s_Cache[key] = go;
-            // Objects inside the prefab that its data held ("path/child/..."), made before its root is wired.
+            // Objects inside the prefab that its data held ("path/child/...", maybe "{field=value,...}" as scene
+            // rows have them), made before its root is wired.
             foreach (var kv in s_Prefabs)
             {
                 if (!kv.Key.StartsWith(path + "/")) continue;
+                int brace = kv.Key.IndexOf('{');
                 Transform t = go.m_Transform;
-                foreach (string part in kv.Key.Substring(path.Length + 1).Split('/'))
+                foreach (string part in (brace < 0 ? kv.Key : kv.Key.Substring(0, brace)).Substring(path.Length + 1).Split('/'))
                 {
                     Transform child = null;
                     foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
                     t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
                 }
                 foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
+                if (brace >= 0) Engine.SetValues(t.m_GameObject, kv.Key[(brace + 1)..^1]);
             }
             if (s_Prefabs.TryGetValue(path, out Type[] types))
                 foreach (Type t in types) go.GetComponent(t);
