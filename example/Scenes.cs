@@ -176,15 +176,15 @@ public static class Scenes
     // The full schedule (PvPScheduleManager on PvP_UI, where the calendar's days find its fold button): the month's
     // title, the calendar (AlignCalender, which its days and fold button find) that marks the match days, its fold
     // button, and the day list (2_Schedule, which the days find by name) with a page for each day of the month,
-    // in its slider (Schedule_Slider, found by name) around the list's grid.
+    // in its slider (Schedule_Slider, found by name) around the list's grid. The days and the list's rows hold these.
     const string PvP = Anchor + "PvP_UI/1_MySchedule/";
     static readonly string[] pvp = new[]
     {
         PvP + "1_Calender/Label_YearMonth|goLabelYearMonth|labelMyTitle/labelString{mText={0} {1}}=UILabel",
         PvP + "1_Calender/Label_YearMonth=PvPStringYearMonth",
-        PvP + "1_Calender/AlignCalender|goMyScheduleCal|calendarManager=Schedule_UI_Calender",
-        PvP + "1_Calender/Button|goMyButton/Button_Hide=CalenderHideButton",
-        PvP + "2_Schedule|goMyScheduleList/Schedule_Slider|goSlider|draggablePanel=UIPanel,UIDraggablePanel,SpringPanel",
+        PvP + "1_Calender/AlignCalender|goMyScheduleCal|calendarManager|calMgr=Schedule_UI_Calender",
+        PvP + "1_Calender/Button|goMyButton/Button_Hide|hideButton=CalenderHideButton",
+        PvP + "2_Schedule|goMyScheduleList|createSchedule/Schedule_Slider|goSlider|draggablePanel|springPanel=UIPanel,UIDraggablePanel,SpringPanel",
         PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
     }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
      .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager" }).ToArray();
@@ -346,6 +346,7 @@ public static class Scenes
         new[] { "Prefabs/M_CheatMessage", "CheatMessage" },
         new[] { "Prefabs/ReleasePopup/MoReleasePlayerPopup", "ReleasePlayerPopup" },
         new[] { "Prefabs/PvP_Prefab/2_CenterView/Image Button", "GoMatch" },   // the full schedule's live match: watched from its row
+        new[] { "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg", "CalenderDayLeagueImg" },   // a calendar day's competition icons
         new[] { "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief, "MoMatchResultBrief" },   // a played match's result: its title
     }.Concat(Enumerable.Range(0, 13).Select(i => new[] { "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i, "" })).ToArray();   // the tutorial's 13 menu buttons, one a step
 

@@ -790,6 +790,7 @@ namespace UnityEngine
             go.m_Blank = src.m_Blank;
             go.m_BlankDepth = src.m_BlankDepth;
             go.m_BlankChain = src.m_BlankChain;
+            go.m_Rows = src.m_Rows;
             go.m_Transform.localPosition = src.m_Transform.localPosition;
             go.m_Transform.localRotation = src.m_Transform.localRotation;
             go.m_Transform.localScale = src.m_Transform.localScale;

@@ -97,9 +97,12 @@ namespace UnityEngine
                 Transform t = go.m_Transform;
                 foreach (string part in (brace < 0 ? kv.Key : kv.Key.Substring(0, brace)).Substring(path.Length + 1).Split('/'))
                 {
+                    // "~Name": the prefab held none of its children; the code adds them (a list's rows, icons).
+                    string name = part.TrimStart('~');
                     Transform child = null;
-                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == part) child = c;
-                    t = child ?? Engine.NewBlankChild(t.m_GameObject, part, 1, new Type[0]).m_Transform;
+                    foreach (Transform c in t.m_Children) if (c.m_GameObject.name == name) child = c;
+                    t = child ?? Engine.NewBlankChild(t.m_GameObject, name, 1, new Type[0]).m_Transform;
+                    if (part.StartsWith("~")) t.m_GameObject.m_Rows = true;
                 }
                 foreach (Type t2 in kv.Value) t.m_GameObject.GetComponent(t2);
                 if (brace >= 0) Engine.SetValues(t.m_GameObject, kv.Key[(brace + 1)..^1]);

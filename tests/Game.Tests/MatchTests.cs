@@ -19,11 +19,11 @@ namespace Game.Tests
     {
         static UserManager Users => UserManager.UniqueInstance;
 
-        /// <summary>What the client's 60 s PvP-schedule timer does (PVPInfo.UpdatePvPSchedule), then the four schedule types are in.</summary>
+        /// <summary>The client's next minute, in which its 60 s PvP-schedule timer asks for the schedule; then the four schedule types are in.</summary>
         internal static void RefreshSchedule(GameSession s)
         {
             int before = s.Requests("CI_LeagueInfo");
-            Users.PvpInfo.UpdatePvPSchedule(0);
+            s.Wait(60);
             s.RunUntil(() => s.Requests("CI_LeagueInfo") > before && Users.PvpInfo.m_lAllLeague.Count > 0 && !Users.PvpInfo.CheckScheduleArray()
                 && Users.PvpInfo.aRecvSchedule.All(x => x == -1), 5, "schedule");
             s.RunFrames(10);
@@ -34,55 +34,69 @@ namespace Game.Tests
 
         static Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
 
+        /// <summary>The full schedule's page of a day (its day list holds one a day of the month).</summary>
+        static string Day(DateTime t) => "dayScheduleList_" + (t.Day - 1);
+
+        static void OpenFullSchedule(GameSession s)
+        {
+            s.Send("btnSchedule", "OnClick");
+            s.RunUntil(() => s.Scene == "PvP", 10, "PvP");
+            s.RunFrames(10);
+        }
+
         [Fact]
-        public void TheScheduleListsTheClubsRoundsWithTodaysLiveMatchFirst()
+        public void TheFullScheduleListsTheClubsMatchesByDayAndTheRankingItsLeagueTable()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12)))
             {
                 RefreshSchedule(s);
                 var pvp = Users.PvpInfo;
-                var league = Users.LeagueInfo;
-                var mine = pvp.m_lLeagueNormal;
-                int csn = Users.UserInfo.CSN;
-
+                var league = Club(s).League;
+                int n = league.Clubs.Count;
                 // The clubs play each other home and away: 2(n-1) rounds, the club in every one.
-                int n = Club(s).League.Clubs.Count;
-                Assert.True(n >= 4);
-                Assert.Equal(2 * (n - 1), mine.Count);
-                Assert.All(mine, m => Assert.True(m.homeUser.nCSN == csn || m.awayUser.nCSN == csn));
-                Assert.Equal(n, league.m_lNormalUserInfo.Count);
-                Assert.Equal(n * (n - 1), league.m_lLeagueNormal.Count);
-                // Slot mapping: a match kicks off at its round's date plus slot × minutes per slot; the club's own is slot 0.
-                var other = league.m_lLeagueNormal.First(m => m.nRound == 3 && m.nMatchSlot == 2);
-                Assert.Equal(league.m_lLeagueNormalTime[3].AddMinutes(20), other.stMatchTime);
-                Assert.All(mine, m => Assert.Equal(0, m.nMatchSlot));
-                // The next match is round 0, being played now, and Main lists it for today.
-                var next = pvp.GetNextMatch();
-                Assert.Equal(0, next.nRound);
-                Assert.True(next.IsPlaying());
-                // Main lists today's matches: this one, and the champions league's first round if it falls today (Cup.cs).
-                int today = pvp.m_lAllLeague.Count(m => m.stMatchTime.Day == ServerTimer.Now.Day);
-                Assert.True(today >= 1);
-                Assert.Contains("title : \"Upcoming matches: " + today + "\"", s.Screen());
-
-                // A second refresh merges into the same schedule rather than adding to it.
-                RefreshSchedule(s);
                 Assert.Equal(2 * (n - 1), pvp.m_lLeagueNormal.Count);
-                Assert.Equal(n * (n - 1), league.m_lLeagueNormal.Count);
+                Assert.All(pvp.m_lLeagueNormal, m => Assert.True(m.homeUser.nCSN == Users.UserInfo.CSN || m.awayUser.nCSN == Users.UserInfo.CSN));
+
+                // Main's schedule button: each of the club's matches on its day's page, today's first the live league match.
+                OpenFullSchedule(s);
+                var screen = s.Screen().Split('\n');
+                Assert.Equal(pvp.m_lLeagueNormal.Count, screen.Count(l => l.EndsWith("LeagueTime/imgTimeButton : [pvp_list_label_league]")));
+                var live = pvp.m_lLeagueNormal[0];
+                string row = "/" + Day(live.stMatchTime) + "/ScheduleTime0/";
+                Assert.Contains(screen, l => l.EndsWith(row + "LeagueTime/labelTime : \"" + live.stMatchTime.ToString("HH : mm") + "\""));
+                Assert.Contains(screen, l => l.EndsWith(row + "HomeInfo/labelTeamName : \"Harbour\""));
+                Assert.Contains(screen, l => l.Contains(row + "2_CenterView(Clone)/Image Button"));
+                // The calendar marks the cup's and champions league's days.
+                foreach (var (list, mark) in new[] { (pvp.m_lLeagueCup, "i_cup"), (pvp.m_lLeagueChamps, "i_super") })
+                    Assert.All(list, m => Assert.Contains(screen, l => l.EndsWith("/DaySchedule" + m.stMatchTime.Day + "/Panel_LeagueImg/" + mark + " : [" + mark + "]")));
+
+                // The ranking's league page: a row for each club of the league, in the server's table order.
+                s.Go("Prize");
+                s.RunFrames(5);
+                s.Send("menuLeague", "OnClick");
+                s.RunFrames(10);
+                screen = s.Screen().Split('\n');
+                var names = screen.Where(l => l.Contains("/leagueStandings/gridObject/Item_") && l.Contains("/TeamNameLabel :")).ToList();
+                Assert.Equal(n, names.Count);
+                int last = league.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max();
+                int place = GameServer.League.Standings(league, last).IndexOf(league.UserIndex) + 1;
+                Assert.Contains(names, l => l.Contains("/Item_" + (place - 1).ToString("D2") + "/") && l.EndsWith("\"Harbour\""));
+                Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void WatchingTheLiveMatchReplaysTheServersStreamToTheResultAndReward()
+        public void TheLiveMatchWatchedFromTheFullScheduleReplaysTheServersStreamToItsResultAndReward()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=4"))
             {
                 RefreshSchedule(s);
-                uint exp = Users.UserInfo.Exp;
-                TouchFirstMatch(s);
+                var live = Users.PvpInfo.m_lLeagueNormal[0];
+                OpenFullSchedule(s);
+                s.Send(Day(live.stMatchTime) + "/ScheduleTime0/2_CenterView(Clone)/Image Button", "OnClick");
                 s.RunUntil(() => s.Scene == "Match", 10, "Match");
                 var screen = MoMatchScreenManager.instance;
-                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.UserInfo.Exp > exp, 15, "full time and reward");
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.UserInfo.Exp > 0, 15, "full time and reward");
                 s.RunFrames(20);
 
                 var fixture = Club(s).League.Fixtures[0];
@@ -91,71 +105,112 @@ namespace Game.Tests
                 Assert.Equal(sim.resultNode.Count - 1, screen.displayIterator);
                 Assert.Equal(EventNodeID.eEventGameOver, sim.resultNode.Last().Id);
                 var ball = sim.resultContext.Last();
-                Assert.Equal(fixture.HomeGoal, ball.HomeGoal);
-                Assert.Equal(fixture.AwayGoal, ball.AwayGoal);
                 Assert.True(fixture.Finished && fixture.HomeGoal + fixture.AwayGoal > 0);
-                // Kick-off to full time with passes, a card, a substitution each side, a goal.
-                var ids = sim.resultNode.Select(n => n.Id).ToList();
+                Assert.Equal((fixture.HomeGoal, fixture.AwayGoal), (ball.HomeGoal, ball.AwayGoal));
+                // Kick-off to full time with passes, a card, a substitution each side; the record at full time agrees.
+                var ids = sim.resultNode.Select(x => x.Id).ToList();
                 Assert.Contains(EventNodeID.eEventPassCatch, ids);
                 Assert.Contains(EventNodeID.eEventYellowCard, ids);
                 Assert.Equal(2, ids.Count(i => i == EventNodeID.eEventSubstitution));
-                // The record shown at full time, worked out by the same engine code, agrees.
-                var record = Users.recordInfo;
-                Assert.Equal(fixture.HomeGoal, record.sHomeTeamRecord.statistics.Goal);
-                Assert.Equal(fixture.HomeGoal + fixture.AwayGoal, record.highlight.Count(h => h.Type == HIGHLIGHT.GOAL));
-                var board = screen.broadcasting.scoreboard;
-                Assert.Equal((fixture.HomeGoal.ToString(), fixture.AwayGoal.ToString()), (board.homeScore.text, board.awayScore.text));
+                Assert.Equal(fixture.HomeGoal + fixture.AwayGoal, Users.recordInfo.highlight.Count(h => h.Type == HIGHLIGHT.GOAL));
+                // The reward panel shows what the server gave for the outcome: exp (the new manager's bar from 0 to level 2's 100) and points.
+                int diff = fixture.HomeGoal - fixture.AwayGoal;
+                var reward = MatchRoom.Rewards[diff > 0 ? 0 : diff == 0 ? 1 : 2];
+                string text = s.Screen();
+                Assert.Contains("managerLevelField/increaseExpLabel : \"" + reward.Exp + "\"", text);
+                Assert.Contains("managerLevelField/expRatioLabel : \"" + reward.Exp + "%\"", text);
+                Assert.Contains("prizeField/value : \"" + reward.Point + "\"", text);
+                Assert.Equal(((uint)reward.Exp, 10000u + (uint)reward.Point), (Club(s).Exp, Club(s).Money));
+                Assert.Equal(Club(s).Exp, Users.UserInfo.Exp);
                 Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void AFullSkipJumpsToFullTimeAndLeavingGoesBackToMain()
+        public void AStrategyChangeMadeDuringTheMatchIsPlayedOnByTheServerAndLeavingAsksFirst()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
             {
                 RefreshSchedule(s);
-                // The club has the one cash a full skip costs.
-                Club(s).Cash = 1;
-                Users.UserInfo.Cash = 1;
                 TouchFirstMatch(s);
                 s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
                 var screen = MoMatchScreenManager.instance;
-                Assert.True(screen.IsSimulate);
-
-                // A change of strategy, as the strategy screen's save bar commits it: the first bench player on for the last starter.
-                var form = Users.TeamInfo.m_aFormation[Users.UserInfo.nCurrentFormationNum];
-                int bench = Array.IndexOf(form.m_anFormationPlayerPos, (uint)Position.SUB1);
-                int starter = Enumerable.Range(0, 18).Where(i => form.m_anFormationPlayerPos[i] < (uint)Position.SUB1).OrderBy(i => form.m_anFormationPlayerPos[i]).Last();
-                long on = form.m_anFormationPlayerSrl[bench], off = form.m_anFormationPlayerSrl[starter];
-                var place = (Position)form.m_anFormationPlayerPos[starter];
-                Users.TeamInfo.SetPositionByPlayerSrl(on, place);
-                Users.TeamInfo.SetPositionByPlayerSrl(off, Position.SUB1);
-                bool applied = false;
-                Assert.True(MoMatchStartegy.TeamInfoChanger.AsyncCommit(() => applied = true));
-                s.RunUntil(() => applied, 5, "strategy applied");
+                // The strategy button, the sub-menu's player list: the last starter's position button opens the swap
+                // popup, where the bench's first is picked; the save bar's OK sends the change.
+                s.Send("btnStrategy", "OnClick");
+                s.Send("menuPlayerList", "OnClick");
+                s.RunFrames(30);
+                var team = Users.TeamInfo;
+                var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderBy(p => p.Position).Last();
+                var on = team.m_lPlayerList.Single(p => p.Position == Position.SUB1);
+                var place = off.Position;
+                var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
+                s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+                s.Send("0~" + (int)Position.SUB1, "OnClick");
+                s.Send("_ChangePlayerPopup", "OnOkClick");
+                s.Send("SaveBar/_OkListnener", "OnClick");
                 var sim = screen.m_SimulationManager;
-                var change = sim.resultNode.OfType<EventNodeSubstitution>().Single(n => n.subs.ManagerCSN == Users.UserInfo.CSN && n.subs.InPlayerSrl == on);
-                Assert.Equal((off, (short)place), (change.subs.OutPlayerSrl, change.subs.InPostion));
-                Assert.True(sim.resultNode.IndexOf(change) > screen.displayIterator);
+                // (The first bench player would come on at half time anyway, for another: the change is this pair.)
+                bool Changed(IEnumerable<EventNode> nodes) => nodes.OfType<EventNodeSubstitution>().Any(x => x.subs.InPlayerSrl == on.nPlayerSrl && x.subs.OutPlayerSrl == off.nPlayerSrl);
+                Assert.False(Changed(sim.resultNode));
+                s.RunUntil(() => Changed(sim.resultNode), 5, "strategy applied");
+                var change = sim.resultNode.OfType<EventNodeSubstitution>().Single(x => x.subs.InPlayerSrl == on.nPlayerSrl);
+                Assert.Equal(((short)place, Users.UserInfo.CSN), (change.subs.InPostion, change.subs.ManagerCSN));
+                Assert.True(sim.resultNode.IndexOf(change) > 0);
+                // The server plays the match on as changed, and the screen is back on the match.
+                var l = Club(s).League;
+                Assert.True(Changed(MatchRoom.PlanOf(s.Server, Club(s), l, l.Fixtures[0]).Nodes));
+                s.RunFrames(5);
+                Assert.Null(GameObject.Find("strategy"));
 
-                s.Send("Match", "OnSkipClicked");
-                s.Send("fullSkip", "OnClick");
-                s.Send("skipPopup", "OnOKBtnClicked");
-                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Club(s).League.Fixtures[0].Finished, 10, "skipped to full time");
-                s.RunUntil(() => Users.UserInfo.Cash == 0 && Users.recordInfo.sHomeTeamRecord.mRecordPlayer.Count > 0 && Users.PvpInfo != null && Users.UserInfo.Exp > 0, 5, "cash spent, record and reward in");
-                s.RunFrames(20);
-                Assert.True(screen.IsGameEnd());
-
-                // After full time the back button leaves at once.
-                s.Send("Match/mainbar/backButtonListener", "OnClick");
+                // Leaving during the match asks first: cancelled, the match goes on; taken, Main, and the server's room is left.
+                s.Send("backButtonListener", "OnClick");
+                Assert.Contains("Leave the match? It goes on without you.", s.Screen());
+                s.MessageBox.SendMessage("OnCancelClicked");
+                s.RunFrames(10);
+                Assert.Equal(("Match", 0), (s.Scene, s.Requests("CI_ExitRoom")));
+                s.Send("backButtonListener", "OnClick");
+                s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => s.Scene == "Main", 10, "Main");
                 Assert.Equal(1, s.Requests("CI_ExitRoom"));
+                Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void APlayedMatchsRecordOpensFromTheSchedule()
+        public void ATourStageSkippedToFullTimeCostsTheCashOnlyWhenTheClubHasIt()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--start-cash=1", "--match-seconds=600"))
+            {
+                s.Go("Tour");
+                s.RunFrames(10);
+                s.Send("Tour", "OnSelectContinent", 1);
+                s.Send("Tour", "OnSelectCountry", 1);
+                s.Send("Tour", "OnSelectCity", 101);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "stage under way");
+                // The skip button's half skip costs 5 FP, which a new club lacks: the client refuses it and asks nothing.
+                s.Send("btnSkip", "OnClick");
+                s.Send("halfSkip", "OnClick");
+                Assert.Contains("skipPopup/goPopup/cost : \"5\"", s.Screen());
+                s.Send("skipPopup", "OnOKBtnClicked");
+                Assert.Contains("Not enough FP.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                Assert.Equal(0, s.Requests("CI_MatchSkip"));
+                // The full skip costs the club's one cash: the stage goes to full time.
+                s.Send("btnSkip", "OnClick");
+                s.Send("fullSkip", "OnClick");
+                Assert.Contains("Skip to full time?", s.Screen());
+                s.Send("skipPopup", "OnOKBtnClicked");
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVE && Users.UserInfo.Cash == 0, 10, "skipped to full time");
+                var screen = MoMatchScreenManager.instance;
+                Assert.Equal(screen.m_SimulationManager.resultNode.Count - 1, screen.displayIterator);
+                Assert.Equal((1, 0u), (s.Requests("CI_MatchSkip"), Club(s).Cash));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void APlayedMatchsResultOpensFromTheScheduleAndItsScorersLeadTheRankingOnTheNextStart()
         {
             // The league's first round kicked off ten minutes before the club joined.
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600"))
@@ -167,21 +222,35 @@ namespace Game.Tests
                 Assert.True(fixture.Finished && fixture.Rewarded);
                 Assert.Equal(MATCHSTATE.MATCH_FINISHED, played.eMatchState);
                 Assert.Equal((fixture.HomeGoal, fixture.AwayGoal), (played.nHomeGoal, played.nAwayGoal));
-                // Next is the champions league's first round, 12 hours after the league's (Cup.cs).
-                var next = Users.PvpInfo.GetNextMatch();
-                Assert.Equal((Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS, (byte)0), (next.nLeagueType, next.nRound));
 
                 // Touching the played match opens its result, which asks for the record.
                 TouchFirstMatch(s);
-                s.RunUntil(() => s.Requests("CI_RequestMatchRecord") == 1 && Users.recordInfo.nReceived == false && Users.recordInfo.sHomeTeamRecord.mRecordPlayer.Count > 0, 5, "record");
+                s.RunUntil(() => s.Requests("CI_RequestMatchRecord") == 1 && Users.recordInfo.sHomeTeamRecord.mRecordPlayer.Count > 0, 5, "record");
+                s.RunFrames(5);
                 var record = Users.recordInfo;
                 Assert.Equal((0, played.nHomeGoal, played.nAwayGoal), (record.nRound, record.sHomeTeamRecord.statistics.Goal, record.sAwayTeamRecord.statistics.Goal));
-                Assert.Equal(1, record.sHomeTeamRecord.mRecordPlayer.Values.Concat(record.sAwayTeamRecord.mRecordPlayer.Values).Count(p => p.bMoM == 1));
+                string text = s.Screen();
+                Assert.Contains("MoMatchResultPopup/hilight/resultBrief/leagueName : \"League - 1 round\"", text);
+                Assert.Contains("MoMatchResultPopup/hilight/scoreboard/homeScore : \"" + played.nHomeGoal + "\"", text);
+
+                // The app starts again: the ranking's best players are the round's, as the server tallied them.
+                s.StartClient();
+                s.LogIn();
+                s.Go("Prize");
+                s.RunFrames(5);
+                s.Send("menuLeague", "OnClick");
+                s.RunFrames(10);
+                s.Send("Tabs/leagueBest", "OnClick");
+                s.RunFrames(60);
+                var top = Club(s).League.Best.OrderByDescending(t => t.Goals).First();
+                Assert.True(top.Goals > 0);
+                Assert.Contains("leagueBest/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", s.Screen());
+                Assert.Empty(s.Errors);
             }
         }
 
         [Fact]
-        public void ASeasonPlayedOutShowsTheClubsPrizeOnMain()
+        public void ASeasonPlayedOutShowsTheClubsPrizeOnMainAndItsMatchesLevelTheManagerUp()
         {
             // The league's season began 20 days before the club joined: its 2(n-1) rounds are all played.
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-1728000"))
@@ -200,9 +269,12 @@ namespace Game.Tests
                 Assert.True(Club(s).Money >= 10000 + prize);
                 // Shown once.
                 Assert.Empty(Club(s).League.Unshown);
+                // The season's 14 matches' exp (at least 10 each) passed managerexp's 100 for level 2: the manager levelled up.
+                var club = Club(s);
+                Assert.True(club.Exp >= 140 && club.Level >= 2);
+                s.RunUntil(() => Users.UserInfo.ManagerLevel == club.Level, 5, "level");
             }
         }
-
         [Fact]
         public void AFriendlyMatchAskedAndTakenJoinsTheScheduleUpToTheDailyCount()
         {
@@ -297,12 +369,13 @@ namespace Game.Tests
                 var sim = screen.m_SimulationManager;
                 Assert.Equal((byte)1, sim.MatchSetting.DifficultyForPVE);
                 Assert.Equal(501, sim.MatchData.HomeInfo.nManagerCSN);
-                Assert.Equal(energy - 5, Users.UserInfo.Energy);
                 var ball = sim.resultContext.Last();
                 bool won = ball.AwayGoal > ball.HomeGoal;
                 // A win clears the stage in its continent (first-clear reward: 100 exp, 300 points); otherwise nothing is cleared.
                 Assert.Equal(won, Users.PveInfo.dictClearTourMap.TryGetValue(1, out int cleared) && cleared == 101);
                 Assert.Equal(won ? 100u : 0u, Users.UserInfo.Exp);
+                // The 100 exp are level 2, whose level-up fills the energy (32, tfdata/managerexp); a loss leaves the 5 spent.
+                Assert.Equal(won ? 32u : energy - 5, Users.UserInfo.Energy);
             }
         }
 

@@ -91,6 +91,18 @@ namespace Game.Tests
         /// <summary>Runs frames for this many seconds of game (and wall) time.</summary>
         public void RunFor(double seconds) => EngineHost.RunFrames((int)Math.Ceiling(seconds / EngineHost.FrameStep));
 
+        /// <summary>
+        /// The client's next seconds of game time at full speed, its frames not held to the wall clock (a player
+        /// who waits that long; the server's clock runs on as the machine's): its timers fire, the PvP schedule's
+        /// first minute among them.
+        /// </summary>
+        public void Wait(double seconds)
+        {
+            EngineHost.RealTime = false;
+            try { RunFor(seconds); }
+            finally { EngineHost.RealTime = true; }
+        }
+
         /// <summary>Runs frames until done() holds; fails after that many seconds.</summary>
         public void RunUntil(Func<bool> done, double seconds = 10, string what = "condition")
         {
