@@ -105,15 +105,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Who goes through a tie: the more goals over both legs; level, the first leg's away side
-        /// (as the bracket draws it). A single-leg final level after the match goes to penalties.
+        /// Who goes through a tie: the more goals over both legs; level, the first leg's home side
+        /// (as the ranking's bracket draws it, MoKnockoutRoundData). A single-leg final level after the
+        /// match goes to penalties.
         /// </summary>
         public static int Winner(CupMatch first, CupMatch second)
         {
             if (second == null)
                 return first.HomeGoal + first.HomePK > first.AwayGoal + first.AwayPK ? first.Home : first.Away;
             int home = first.HomeGoal + second.AwayGoal, away = first.AwayGoal + second.HomeGoal;
-            return home > away ? first.Home : first.Away;
+            return home >= away ? first.Home : first.Away;
         }
 
         /// <summary>The group table (club indexes) by points, goal difference, goals scored.</summary>

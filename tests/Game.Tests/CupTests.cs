@@ -10,55 +10,66 @@ namespace Game.Tests
     /// <summary>
     /// The cup and champions league beside the club's league: their schedules and tables as the
     /// PvP timer brings them, the next match across the league types, the cup's knockout bracket
-    /// drawn by the game's own bracket panels; and the server's rules for who goes through.
+    /// and the champions groups on the ranking's pages, a cup leg watched live; and the server's
+    /// rules for who goes through.
     /// </summary>
     public class CupTests
     {
         static UserManager Users => UserManager.UniqueInstance;
 
         [Fact]
-        public void TheCupBracketAndTheChampionsGroupsFollowThePlayedRounds()
+        public void TheRankingsCupBracketAndChampionsGroupsFollowThePlayedRounds()
         {
             // The season began 10 days and 2.4 hours ago: the cup quarter-finals (days 8-9) and the
             // champions groups (days 0-5) are played, league round 10 too; the semi-finals are drawn.
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-872640"))
             {
-                int before = s.Requests("CI_LeagueInfo");
-                Users.PvpInfo.UpdatePvPSchedule(0);
-                s.RunUntil(() => s.Requests("CI_LeagueInfo") > before && Users.LeagueInfo.m_lLeagueChamps.Count > 0 && Users.PvpInfo.m_lAllLeague.Count > 0
-                    && Users.PvpInfo.aRecvSchedule.All(x => x == -1), 5, "schedule");
-                s.RunFrames(10);
+                MatchTests.RefreshSchedule(s);
                 var league = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League;
                 var info = Users.LeagueInfo;
 
-                // The bracket's quarter-final panels, filled by the game's own controller: each tie's
-                // two legs, and the side the line marks going through is in the semi-finals.
-                var quarter = new GameObject("Object8").AddComponent<LeagueCupKnockoutDataController>();
-                quarter.MatchType = Constant.CUP_MATCH_TYPE.CUP_MATCH_TYPE_TOP8;
-                quarter.gameObject.SendMessage("ClearObject");
-                quarter.gameObject.SendMessage("SetData");
-                var semi = info.m_lLeagueCup.Where(m => m.nRound == 10).OrderBy(m => m.nMatchSlot).ToList();
-                Assert.Equal(2, semi.Count);
-                var through = semi.SelectMany(m => new[] { m.homeUser.strTeamName, m.awayUser.strTeamName }).ToList();
+                // The ranking's cup page: the quarter-finals' ties, each with its two legs' scores and the club that
+                // went through to the semi-finals.
+                s.Go("Prize");
+                s.RunFrames(5);
+                s.Send("menuCup", "OnClick");
+                s.RunFrames(10);
+                string text = s.Screen();
+                string Label(string path) => text.Split('\n').Single(l => l.Contains("/cupKnockout/" + path + " : ")).Split(" : ")[1].Trim('"');
+                var semi = info.m_lLeagueCup.Where(m => m.nRound == 10).SelectMany(m => new[] { m.homeUser.strTeamName, m.awayUser.strTeamName }).ToList();
+                Assert.Equal(4, semi.Count);
                 for (int i = 0; i < 4; i++)
                 {
-                    var panel = quarter.PanelObject[i];
-                    var first = league.Cup.Matches.Single(m => m.Round == 8 && m.Slot == i);
-                    Assert.Equal((league.Cup.Clubs[first.Home].Team, league.Cup.Clubs[first.Away].Team), (panel.HomeNameLabel.text, panel.AwayNameLabel.text));
-                    Assert.Equal(first.HomeGoal.ToString(), panel.HomeScoreLabel1.text);
-                    // Winners of panels 1-2 meet in the first semi-final, of 3-4 in the second.
-                    Assert.Equal(through[i], panel.WinPlayerNameAtNextGame.text);
+                    string tie = "knockoutRounds_0/knockoutData_" + i + "/";
+                    var first = league.Cup.Matches.Single(m => m.Round == 8 && league.Cup.Clubs[m.Home].Team == Label(tie + "home/teamName"));
+                    var second = league.Cup.Matches.Single(m => m.Round == 9 && m.Home == first.Away);
+                    Assert.Equal((league.Cup.Clubs[first.Away].Team, first.HomeGoal.ToString(), second.AwayGoal.ToString()), (Label(tie + "away/teamName"), Label(tie + "home/score1"), Label(tie + "home/score2")));
+                    Assert.Equal(league.Cup.Clubs[Cup.Winner(first, second)].Team, Label(tie + "winner"));
+                    Assert.Contains(Label(tie + "winner"), semi);
                 }
-                // The club's own tie comes first in every stage it plays.
-                Assert.Contains(league.Cup.Matches.Where(m => m.Slot == 0), m => league.Cup.Clubs[m.Home].User || league.Cup.Clubs[m.Away].User);
+                // A played leg touched in the bracket opens its result: the record of that cup match.
+                s.Send("knockoutRounds_0/knockoutData_1/matchListener1", "OnClick");
+                s.RunUntil(() => s.Requests("CI_RequestMatchRecord") == 1 && Users.recordInfo.nLeagueID == (int)league.Cup.Id && Users.recordInfo.sHomeTeamRecord.mRecordPlayer.Count > 0, 5, "cup record");
+                var record = Users.recordInfo;
+                var leg = league.Cup.Matches.Single(m => m.Round == 8 && league.Cup.Clubs[m.Home].Team == Label("knockoutRounds_0/knockoutData_1/home/teamName"));
+                Assert.Equal((8, leg.HomeGoal, leg.AwayGoal), (record.nRound, record.sHomeTeamRecord.statistics.Goal, record.sAwayTeamRecord.statistics.Goal));
+                s.RunFrames(5);
+                Assert.Contains("hilight/resultBrief/leagueName : \"Cup - Quarter-finals\"", s.Screen());
 
-                // Champions: two groups of four, each club's place in its group as the server ranks it; A1-B2 and B1-A2 in the semi-finals.
+                // Champions: two groups of four, each club's place in its group as the server ranks it, on the ranking's champions page.
                 Assert.Equal(8, info.m_lChampsUserInfo.Count);
                 var a = Cup.Table(league.Champions, Enumerable.Range(0, 4));
                 var b = Cup.Table(league.Champions, Enumerable.Range(4, 4));
                 Assert.All(Enumerable.Range(0, 8), i => Assert.Equal(i < 4 ? a.IndexOf(i) : b.IndexOf(i),
                     info.m_lChampsUserInfo[i].GetData(Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS, SimpleUserInfo.E_DATA_TYPE.GROUP_RANK)));
-                // The club's place in its group, as Main's league widget shows it.
+                s.Send("MoMatchResultPopup", "Hide");   // its close button
+                s.Send("btnBack", "OnClick");
+                s.Send("menuSuperLeague", "OnClick");
+                s.RunFrames(10);
+                text = s.Screen();
+                for (int g = 0; g < 2; g++)
+                    Assert.Contains("champsGroups/group" + g + "/teams_0/teamName : \"" + league.Champions.Clubs[(g == 0 ? a : b)[0]].Team + "\"", text);
+                // The club's place in its group, as Main's league widget shows it; A1-B2 and B1-A2 in the semi-finals.
                 int mine = league.Champions.UserIndex;
                 Assert.Equal((mine < 4 ? a : b).IndexOf(mine) + 1, info.GetRank(Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS));
                 var semis = info.m_lLeagueChamps.Where(m => m.nRound == 10).Select(m => new[] { m.homeUser.nCSN, m.awayUser.nCSN }.OrderBy(x => x)).ToList();
@@ -67,7 +78,7 @@ namespace Game.Tests
                 Assert.Contains(semis, p => p.SequenceEqual(new[] { Csn(b[0]), Csn(a[1]) }.OrderBy(x => x)));
 
                 // The next match is the club's earliest not yet over, whatever its competition.
-                                var times = new List<(DateTime, Constant.LEAGUE_TYPE)>();
+                var times = new List<(DateTime, Constant.LEAGUE_TYPE)>();
                 int me = league.UserIndex;
                 times.AddRange(league.Fixtures.Where(f => !f.Finished && (f.Home == me || f.Away == me)).Select(f => (league.KickOff(f), Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)));
                 foreach (var c in new[] { league.Cup, league.Champions })
@@ -75,14 +86,6 @@ namespace Game.Tests
                 var expected = times.OrderBy(t => t.Item1).First();
                 var next = Users.PvpInfo.GetNextMatch();
                 Assert.Equal((expected.Item1.Ticks / TimeSpan.TicksPerSecond, expected.Item2), (next.stMatchTime.Ticks / TimeSpan.TicksPerSecond, next.nLeagueType));
-
-                // A played leg's result, opened as the ranking's bracket opens it (MoRankingManager.OnMatchClick): the record of that cup match.
-                var leg = info.m_lLeagueCup.First(m => m.nRound == 8 && m.nMatchSlot == 1);
-                MoFullMaskPopup<MoMatchResultPopup>.instance.Show(leg);
-                s.RunUntil(() => s.Requests("CI_RequestMatchRecord") == 1 && Users.recordInfo.nLeagueID == (int)league.Cup.Id && Users.recordInfo.sHomeTeamRecord.mRecordPlayer.Count > 0, 5, "cup record");
-                var record = Users.recordInfo;
-                Assert.Equal((8, leg.nHomeGoal, leg.nAwayGoal), (record.nRound, record.sHomeTeamRecord.statistics.Goal, record.sAwayTeamRecord.statistics.Goal));
-                Assert.Equal(leg.homeUser.nCSN, record.sHomeTeamRecord.nManagerCSN);
                 Assert.Empty(s.Errors);
             }
         }
@@ -90,13 +93,11 @@ namespace Game.Tests
         [Fact]
         public void ACupMatchKickingOffIsWatchedLiveToTheResultTheServerKeeps()
         {
-            // Day 8 of the season at 03:00: the cup quarter-final's first leg kicks off now, the league's round 8 was yesterday evening.
-            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(3), "--match-seconds=6", "--league-start-seconds=-712800"))
+            // Day 8 of the season at 03:00: the cup quarter-final's first leg kicked off as the club joined, the league's round 8 was yesterday evening.
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(3), "--match-seconds=12", "--league-start-seconds=-712801"))
             {
                 MatchTests.RefreshSchedule(s);
                 var cup = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League.Cup;
-                cup.Dates[8] = Clock.Now.AddSeconds(-1);
-                MatchTests.RefreshSchedule(s);
                 Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Users.PvpInfo.GetNextMatch().nLeagueType);
                 MatchTests.TouchFirstMatch(s);
                 s.RunUntil(() => s.Scene == "Match", 10, "Match");
@@ -113,14 +114,14 @@ namespace Game.Tests
             new CupMatch { Round = (byte)round, Home = (byte)home, Away = (byte)away, HomeGoal = (byte)homeGoal, AwayGoal = (byte)awayGoal, Finished = true };
 
         [Fact]
-        public void ATieGoesToTheMoreGoalsOverBothLegsLevelToTheFirstLegsAwaySideAndAFinalToPenalties()
+        public void ATieGoesToTheMoreGoalsOverBothLegsLevelToTheFirstLegsHomeSideAndAFinalToPenalties()
         {
             // 2-1 and 0-3: the first leg's away side, 4-2 over both.
             Assert.Equal(1, Cup.Winner(Played(8, 0, 1, 2, 1), Played(9, 1, 0, 3, 0)));
             // 2-1 and 0-1: the first leg's home side, 3-1.
             Assert.Equal(0, Cup.Winner(Played(8, 0, 1, 2, 1), Played(9, 1, 0, 0, 1)));
-            // 2-1 and 1-0: level at 2-2, the first leg's away side.
-            Assert.Equal(1, Cup.Winner(Played(8, 0, 1, 2, 1), Played(9, 1, 0, 1, 0)));
+            // 2-1 and 1-0: level at 2-2, the first leg's home side.
+            Assert.Equal(0, Cup.Winner(Played(8, 0, 1, 2, 1), Played(9, 1, 0, 1, 0)));
             // A final level after the match goes to penalties.
             var final = Played(12, 3, 5, 1, 1);
             final.HomePK = 5; final.AwayPK = 4;

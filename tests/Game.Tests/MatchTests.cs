@@ -10,10 +10,11 @@ namespace Game.Tests
 {
     /// <summary>
     /// The league schedule and matches on the server stand-in, from Main: the schedule the PvP
-    /// timer brings, watching the club's live match (the server's node stream replayed by the
-    /// client), a change of strategy, skipping and leaving it, the record of a played match, the
-    /// season's prize, a world-tour stage, a tour treasure and a friend's lent star, friendly matches; and the server's rules for a change
-    /// of strategy during a match.
+    /// timer brings on the full schedule and the ranking's table, watching the club's live match
+    /// (the server's node stream replayed by the client) to its reward, a change of strategy and
+    /// leaving, skipping a tour stage, the record of a played match and the best players, the
+    /// season's prize, a world-tour stage, a tour treasure and a friend's lent star, friendly
+    /// matches; and the server's rules for a change of strategy during a match.
     /// </summary>
     public class MatchTests
     {
