@@ -187,7 +187,8 @@ public static class Scenes
         PvP + "2_Schedule|goMyScheduleList|createSchedule/Schedule_Slider|goSlider|draggablePanel|springPanel=UIPanel,UIDraggablePanel,SpringPanel",
         PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
     }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
-     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager" }).ToArray();
+     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager",
+        Anchor + "!TooltipPublic|goTooltip=TooltipManager" }).ToArray();   // the calendar icons' shared tooltip, shown on hover
 
     static readonly string[][] table =
     {
