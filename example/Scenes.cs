@@ -337,7 +337,10 @@ public static class Scenes
     }
 
     /// <summary>Registers every scene with the engine; a component type not in the build is left out of its scene.</summary>
-    /// <summary>Prefabs whose root component no caller asks for by type (the prefab data held it): path, component.</summary>
+    /// <summary>
+    /// Prefabs whose root component no caller asks for by type (the prefab data held it): path, component. A
+    /// path inside a prefab may end in {field=value,...} and name a "~Name" that holds only what code adds, as rows do.
+    /// </summary>
     static readonly string[][] prefabs = new[]
     {
         new[] { "Prefabs/MoDailyLoginPopup", "DailyLoginPopup" },
