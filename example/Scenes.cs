@@ -211,6 +211,67 @@ public static class Scenes
         .Concat(new[] {
             "^TrainingResultPopup/gauge{events=StartResultPopup@1.5 EndAnimation@1.5}=TrainingResultPopup_Gauge,Animation" }).ToArray();
 
+    // The match screen (MoMatchScreenManager, which its skip popup's manager field holds): the bottom bar (bottom/go) with
+    // its skip (a tour stage's only), strategy and retry buttons; the skip menu (skipMenu/go) with its half and full skip
+    // choices, and the skip popup whose window (goPopup) shows the choice's cost. The strategy screen (shown on demand)
+    // with its sub-menu (player list, formation), the player list (its column tabs, the first checked, and the swap
+    // popup, whose pitch and bench rows are made from their prefabs) and formation pitch as the team screen holds
+    // them, and the save bar that sends a change.
+    const string Match = Anchor + "Match/";
+    // A match's title (MoMatchResultBrief's strings): league, cup, champions, friendly, world tour, the round's word.
+    const string resultBrief = "{_LocalStringTable.0.globalId=40010,_LocalStringTable.1.globalId=40011,_LocalStringTable.2.globalId=40012,"
+        + "_LocalStringTable.3.globalId=40015,_LocalStringTable.4.globalId=40013,_LocalStringTable.5.globalId=40023}";
+    static readonly string[] match = new[]
+    {
+        Match + "bottom/go/btnSkip|bottom.skip=UIImageButton,UIButtonMessage",
+        Match + "bottom/go/btnStrategy|bottom.strategy=UIImageButton,UIButtonMessage",
+        Match + "bottom/go/btnRetry|bottom.retry=UIImageButton,UIButtonMessage",
+        Match + "mainbar/energy/energy{mText=0}=UILabel",
+        Match + "broadcasting/resultBrief" + resultBrief + "=MoMatchResultBrief",
+        Match + "skipMenu/go/halfSkip|halfSkip=UIEventListener",
+        Match + "skipMenu/go/fullSkip|fullSkip=UIEventListener",
+        Match + "skipPopup/goPopup/skipLabel|skipPopup.skipLabel=UILabel",
+        Match + "skipPopup/goPopup/cost|skipPopup.cost=UILabel",
+        Match + "skipPopup/goPopup/costIcon|skipPopup.costIcon=UISprite",
+        Match + "skipPopup=MoMatchSkipPopup",
+        Match + "!strategy/strategyTop{_LocalStringTable.0.globalId=250107}=MoMatchStrategyTop",
+        Match + "!strategy/SaveBar|saveBar|_SaveBar=MoSaveBar,MoMatchTeamInfoSaveBar",
+        Match + "!strategy/playerListView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Match + "!strategy/playerListView/!_ChangePlayerPopup=MoChangePlayerPopup",
+        "^ShortItem|_NonStartingPlayerList._PlayerPrefab{startsChecked=false}=MoPlayerShortItem,UICheckbox",
+        "^PieceCheck|_FieldBoard.PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
+        Match + "!strategy/playerListView/Pages=UIPanel,UIDraggablePanel",
+        Match + "!strategy/playerListView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Match + "!strategy/formationView/Tabs/Default|Default.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton",
+        Match + "!strategy/formationView/Pages=UIPanel,UIDraggablePanel",
+        Match + "!strategy/formationView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Match + "!strategy/formationView/Pages/Grid/Default|formationView._TabContentS_0|formationLineup=MoTabContent,MoFormationDefaultView",
+        Match + "!strategy/formationView/Pages/Grid/Default/_FieldBoard/PlayerParent_/Piece=MoFormationPlayerPiece",
+        Match + "!strategy/formationView/Pages/Grid/Default/_cursor/_Parent/Piece=UISprite",
+    }.Concat(Enumerable.Range(0, 6).SelectMany(i => new[]
+    {
+        Match + "!strategy/playerListView/Tabs/List" + i + "|List" + i + ".tabCtrl" + (i == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton",
+        Match + "!strategy/playerListView/Pages/Grid/List" + i + "|playerListView._TabContentS_" + i + "=MoTabContent",
+    })).Concat(SubMenu(Match + "!strategy/selectingUi", "menuPlayerList=_TrainingTeam", "menuFormation=_TrainingIndividual"))
+    .Concat(new[] { Match + "!strategy/formationView=MoTeamFormationView", Match + "!strategy/playerListView=MoPlayerManageView", Match + "!strategy=MoMatchStartegy" }).ToArray();
+
+    // The full schedule (PvPScheduleManager on PvP_UI, where the calendar's days find its fold button): the month's
+    // title, the calendar (AlignCalender, which its days and fold button find) that marks the match days, its fold
+    // button, and the day list (2_Schedule, which the days find by name) with a page for each day of the month,
+    // in its slider (Schedule_Slider, found by name) around the list's grid. The days and the list's rows hold these.
+    const string PvP = Anchor + "PvP_UI/1_MySchedule/";
+    static readonly string[] pvp = new[]
+    {
+        PvP + "1_Calender/Label_YearMonth|goLabelYearMonth|labelMyTitle/labelString{mText={0} {1}}=UILabel",
+        PvP + "1_Calender/Label_YearMonth=PvPStringYearMonth",
+        PvP + "1_Calender/AlignCalender|goMyScheduleCal|calendarManager|calMgr=Schedule_UI_Calender",
+        PvP + "1_Calender/Button|goMyButton/Button_Hide|hideButton=CalenderHideButton",
+        PvP + "2_Schedule|goMyScheduleList|createSchedule/Schedule_Slider|goSlider|draggablePanel|springPanel=UIPanel,UIDraggablePanel,SpringPanel",
+        PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
+    }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
+     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager",
+        Anchor + "!TooltipPublic|goTooltip=TooltipManager" }).ToArray();   // the calendar icons' shared tooltip, shown on hover
+
     static readonly string[][] table =
     {
         new[] { First, "MoPreLogin=MoPreLogin" },
@@ -227,7 +288,7 @@ public static class Scenes
             // next match's opens it, the admin one shows a notice), before their controller.
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : i == 2 ? "Schedule_UI_Notice_Admin" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
-        new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
+        new[] { "Match", Anchor + "Match|matchManager=MoMatchScreenManager" }.Concat(match).ToArray(),
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).Concat(teamRoles)
             .Concat(SubMenu(Team + "_SubMenuPopup", "menuPlayerList=_TeamManagePlayerList", "menuFormation=_TeamManageTeamFormation")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },
@@ -268,11 +329,57 @@ public static class Scenes
         new[] { "Achievement", Anchor + "Achievement=MoAchievementManager", Anchor + "Achievement/!AchievementUI|trophyController|pController=MoAchievementController",
             Anchor + "Achievement/!AchievementUI/goContents_5=MoAchievementItemList", Anchor + "Achievement/!TrophyUI|achievementController=MoTrophyController" }
             .Concat(SubMenu(Anchor + "Achievement/_SubMenuPopup", "menuTrophy=_TrainingTeam", "menuAchievement=_TrainingIndividual")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager", Anchor + "Prize/goSubMenuList_0/standings=MoLeagueStandings" }
+        new[] { "Prize", Anchor + "Prize=RankingFirstSelectManager,MoRankingManager" }.Concat(PrizePages())
             .Concat(SubMenu(Anchor + "Prize/selectRanking", "menuLeague=_RankingLeague", "menuCup=_RankingCup", "menuSuperLeague=_RankingSuperLeague")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        // The full schedule, with its friendly match button (the schedule's calendar is not held here).
-        new[] { "PvP", Anchor + "PvP=MoPvPManager", Anchor + "PvP/buttonFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        // The full schedule, with its friendly match button.
+        new[] { "PvP", Anchor + "PvP_UI/buttonFriendlyMatch{sceneName=FriendlyMatch}=MoGoScene" }.Concat(pvp).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
     };
+
+    // The ranking's pages under its sub-menu's root (goSubMenuList_N, one shown at a time: league, cup, champions),
+    // each a tab bar over its tab pages in a draggable panel, the first checked: the league's standings; the cup's
+    // knockout bracket (quarter-finals, semi-finals, final; each tie's legs touched for their record); the
+    // champions league's two groups of four and its semi-finals and final; on each, the competition's best players
+    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty.
+    static IEnumerable<string> PrizePages()
+    {
+        string[] types = { "LEAGUETYPE_NORMAL", "LEAGUETYPE_CUP", "LEAGUETYPE_CHAMPIONS" };
+        string[][] tabs = { new[] { "leagueStandings", "leagueBest" }, new[] { "cupKnockout", "cupBest" }, new[] { "champsGroups", "champsKnockout", "champsBest" } };
+        for (int i = 0; i < 3; i++)
+        {
+            string page = Anchor + "Prize/subMenuRoot/page" + i;
+            yield return page + "|goSubMenuList_" + i + "/Tabs|tabRoot=Transform";
+            for (int t = 0; t < tabs[i].Length; t++)
+                yield return page + "/Tabs/" + tabs[i][t] + "|" + tabs[i][t] + ".tabCtrl" + (t == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton";
+            yield return page + "/Pages=UIPanel,UIDraggablePanel";
+            yield return page + "/Pages/Grid=UIGrid,MoTabGridCenterOnChild";
+            string best = page + "/Pages/Grid/" + tabs[i].Last();
+            string[] records = { "GOAL", "ASSISTS", "RP" };
+            for (int r = 0; r < 3; r++)
+                yield return best + "/" + records[r] + "|showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
+            yield return best + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
+        }
+        yield return Anchor + "Prize/subMenuRoot/page0/Pages/Grid/leagueStandings=MoTabContent,MoLeagueStandings";
+        // Knockout rounds by match type: cup quarter-finals 5, semi-finals 6, final 7; champions semi-finals 9, final 10.
+        foreach (var (knockout, type, rounds) in new[] { ("page1/Pages/Grid/cupKnockout", "LEAGUETYPE_CUP", new[] { (5, 4), (6, 2), (7, 1) }),
+            ("page2/Pages/Grid/champsKnockout", "LEAGUETYPE_CHAMPIONS", new[] { (9, 2), (10, 1) }) })
+        {
+            for (int r = 0; r < rounds.Length; r++)
+                for (int t = 0; t < rounds[r].Item2; t++)
+                    yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "/knockoutData_" + t + "=MoKnockoutRoundData";
+            for (int r = 0; r < rounds.Length; r++)
+                yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "{leagueType=" + type + ",matchType=" + rounds[r].Item1 + "}=MoKnockoutRound";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "{leagueType=" + type + "}=MoTabContent,MoKnockout,MoRankingNoMatch";
+        }
+        for (int g = 0; g < 2; g++)
+        {
+            string group = Anchor + "Prize/subMenuRoot/page2/Pages/Grid/champsGroups/group" + g;
+            for (int t = 0; t < 4; t++) yield return group + "/teams_" + t + "=MoSuperLeagueGroupTeam";
+            yield return group + "{groupType=CHAMPS_USER_GROUP_" + "AB"[g] + "}=MoSuperLeagueGroup";
+        }
+        yield return Anchor + "Prize/subMenuRoot/page2/Pages/Grid/champsGroups=MoTabContent";
+    }
 
     // The trade screen's pages (MoTradeUIController.goMenuList, hidden until picked, its sub-menu's entries): the
     // auction and trade markets, each with its search, offers, own bids and sales, and squad-to-sell tabs, all
@@ -434,6 +541,9 @@ public static class Scenes
         "Prefabs/M_CheatMessage=CheatMessage",
         "Prefabs/ReleasePopup/MoReleasePlayerPopup=ReleasePlayerPopup",
         "Prefabs/ReleasePopup/MoMessageBoxNotEnoughPlayerSlot=MessageBoxNotEnoughPlayerSlot",
+        "Prefabs/PvP_Prefab/2_CenterView/Image Button=GoMatch",   // the full schedule's live match: watched from its row
+        "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg=CalenderDayLeagueImg",   // a calendar day's competition icons
+        "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief + "=MoMatchResultBrief",   // a played match's result: its title
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
         .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 

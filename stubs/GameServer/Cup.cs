@@ -34,6 +34,8 @@ namespace GameServer
         public List<LeagueClub> Clubs = new List<LeagueClub>();
         public List<CupMatch> Matches = new List<CupMatch>();
         public List<DateTime> Dates = new List<DateTime>();
+        /// <summary>The players who played (League.Tally).</summary>
+        public List<PlayerTally> Best = new List<PlayerTally>();
 
         public Constant.LEAGUE_TYPE LeagueType => (Constant.LEAGUE_TYPE)Type;
         public int UserIndex => Clubs.FindIndex(c => c.User);
@@ -105,15 +107,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Who goes through a tie: the more goals over both legs; level, the first leg's away side
-        /// (as the bracket draws it). A single-leg final level after the match goes to penalties.
+        /// Who goes through a tie: the more goals over both legs; level, the first leg's home side
+        /// (as the ranking's bracket draws it, MoKnockoutRoundData). A single-leg final level after the
+        /// match goes to penalties.
         /// </summary>
         public static int Winner(CupMatch first, CupMatch second)
         {
             if (second == null)
                 return first.HomeGoal + first.HomePK > first.AwayGoal + first.AwayPK ? first.Home : first.Away;
             int home = first.HomeGoal + second.AwayGoal, away = first.AwayGoal + second.HomeGoal;
-            return home > away ? first.Home : first.Away;
+            return home >= away ? first.Home : first.Away;
         }
 
         /// <summary>The group table (club indexes) by points, goal difference, goals scored.</summary>
@@ -211,6 +214,7 @@ namespace GameServer
                 do m.AwayPK = (byte)r.Next(3, 6); while (m.AwayPK == m.HomePK);
             }
             m.Finished = true;
+            League.Tally(c.Best, plan);
         }
 
         /// <summary>The club's cup or champions league of that id, or null.</summary>

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -170,11 +171,17 @@ namespace UnityEngine
             return null;
         }
 
+        // The component types whose hooks (Awake, Start...) are running, innermost last.
+        static readonly List<Type> s_Running = new List<Type>();
+
         internal static void CallHook(MonoBehaviour mb, string name)
         {
             MethodInfo m = Hook(mb.GetType(), name);
             if (m == null) return;
-            object result = Invoke(mb, m, null);
+            s_Running.Add(mb.GetType());
+            object result;
+            try { result = Invoke(mb, m, null); }
+            finally { s_Running.RemoveAt(s_Running.Count - 1); }
             if (result is IEnumerator e && name == "Start" && !mb.m_Destroyed) StartCoroutine(mb, e, null);
         }
 
@@ -753,9 +760,15 @@ namespace UnityEngine
             map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneStructure(src, null, map, pairs);
-            // An instance is wired as its own prefab data: blank depth counts again from its root.
+            // An instance is wired as its own prefab data: blank depth counts again from its root. One that a
+            // component's hook makes links back to that component (its fields of that type hold the nearest
+            // parent with it), as a prefab holds no new one of it.
             foreach (Object o in map.Values)
-                if (o is GameObject cg) cg.m_BlankDepth = Math.Max(0, cg.m_BlankDepth - src.m_BlankDepth);
+                if (o is GameObject cg)
+                {
+                    cg.m_BlankDepth = Math.Max(0, cg.m_BlankDepth - src.m_BlankDepth);
+                    if (src.m_Blank) cg.m_BlankChain = cg.m_BlankChain.Concat(s_Running).ToArray();
+                }
             root.name = src.name + "(Clone)";
             root.m_Transform.localPosition = position ?? src.m_Transform.position;
             root.m_Transform.localRotation = rotation ?? src.m_Transform.rotation;
@@ -784,6 +797,7 @@ namespace UnityEngine
             go.m_Blank = src.m_Blank;
             go.m_BlankDepth = src.m_BlankDepth;
             go.m_BlankChain = src.m_BlankChain;
+            go.m_Rows = src.m_Rows;
             go.m_Transform.localPosition = src.m_Transform.localPosition;
             go.m_Transform.localRotation = src.m_Transform.localRotation;
             go.m_Transform.localScale = src.m_Transform.localScale;
@@ -1184,7 +1198,7 @@ namespace UnityEngine
                     parent = go;
                 }
                 pending.Add(new KeyValuePair<GameObject, Type[]>(parent, types[i]));
-                if (brace >= 0) values.Add(new KeyValuePair<GameObject, string>(parent, paths[i].Substring(brace + 1).TrimEnd('}')));
+                if (brace >= 0) values.Add(new KeyValuePair<GameObject, string>(parent, paths[i][(brace + 1)..^1]));
             }
             foreach (var p in pending)
                 foreach (Type t in p.Value)
@@ -1205,7 +1219,7 @@ namespace UnityEngine
             finally { s_Wired.Clear(); s_Wired.AddRange(scene); }
         }
 
-        /// "field=value,...": each value goes to the first component of the object with that serialized field
+        /// "field=value,...": each value goes to every component of the object with that serialized field
         /// ("a.b" a field of the [Serializable] class in field a, "a.2.b" of its item 2, "a.Count" the length of
         /// its list or array), before the scene wakes.
         internal static void SetValues(GameObject go, string values)
@@ -1216,7 +1230,7 @@ namespace UnityEngine
                 string[] names = pair.Substring(0, eq).Trim().Split('.');
                 bool set = false;
                 foreach (Component c in go.m_Components)
-                    if (set = SetValue(c, names, 0, pair.Substring(eq + 1).Trim())) break;
+                    set |= SetValue(c, names, 0, pair.Substring(eq + 1).Trim());
                 if (!set) Debug.LogError("Scene value " + pair + ": no component of " + go.name + " holds it");
             }
         }
