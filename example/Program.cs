@@ -14,7 +14,9 @@ using UnityEngine;
 ///                              takes a GameObject, an ARG naming an active object hands on that
 ///                              object, as drag and drop or a list's row does, and no ARG the
 ///                              target itself, as its button would); a name with spaces
-///                              goes in double quotes (send "02~South America" OnClick)
+///                              goes in double quotes (send "02~South America" OnClick); OBJECT
+///                              and ARG may be paths (A/B), and NAME[N] is the Nth (0 the first)
+///                              of several active objects of that name, in the order screen lists them
 ///   key KEY...                 holds these keys (KeyCode names) down for the next frame, together
 ///                              (key LeftControl Slash)
 ///   screen                     prints the text and sprite of each active widget
@@ -83,7 +85,7 @@ public static class Program
                     Console.WriteLine("usage: send OBJECT METHOD [ARG]");
                     return true;
                 }
-                GameObject target = GameObject.Find(name1);
+                GameObject target = Find(name1);
                 if (target == null)
                 {
                     Console.WriteLine("no active object named " + name1);
@@ -92,7 +94,7 @@ public static class Program
                 string arg = rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
                 // A method that takes a GameObject gets the one ARG names, or without ARG the target itself (as its button would).
                 bool takesObject = TakesObject(target, method);
-                GameObject named = !takesObject ? null : arg.Length > 0 ? GameObject.Find(arg) : target;
+                GameObject named = !takesObject ? null : arg.Length > 0 ? Find(arg) : target;
                 int number;
                 if (takesObject && named == null)
                     Console.WriteLine("no active object named " + arg);
@@ -109,6 +111,18 @@ public static class Program
                 Console.WriteLine("commands: send OBJECT METHOD [ARG] | key KEY... | screen | quit");
                 return true;
         }
+    }
+
+    /// <summary>The active object of that name or path; "NAME[N]" the Nth of several (0 the first), in the order screen lists them.</summary>
+    public static GameObject Find(string name)
+    {
+        var m = System.Text.RegularExpressions.Regex.Match(name, @"^(.*)\[(\d+)\]$");
+        if (!m.Success)
+            return GameObject.Find(name);
+        string path = m.Groups[1].Value, last = path.Substring(path.LastIndexOf('/') + 1);
+        return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
+            .Where(t => t.name == last && t.gameObject.activeInHierarchy && ("/" + Path(t)).EndsWith("/" + path))
+            .Select(t => t.gameObject).ElementAtOrDefault(int.Parse(m.Groups[2].Value));
     }
 
     /// <summary>Takes the next word off the line; a word in double quotes may hold spaces.</summary>

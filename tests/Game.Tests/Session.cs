@@ -113,7 +113,7 @@ namespace Game.Tests
         /// <summary>Sends a message to the named active object, as a button would (fails if there is none).</summary>
         public void Send(string objectName, string method, object arg = null)
         {
-            GameObject go = GameObject.Find(objectName);
+            GameObject go = Program.Find(objectName);
             Assert.True(go != null, "no active object named " + objectName + " in " + Scene);
             if (arg == null) go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
             else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
