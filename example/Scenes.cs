@@ -15,8 +15,12 @@ public static class Scenes
 
     // The NGUI root that every screen's UI hangs under; the game finds it and its anchor by name.
     const string Anchor = "UI Root (2D)/Camera/Anchor/";
-    // The menu's options and gift buttons put their popups under the anchor.
-    static readonly string[] uiRoot = { "UI Root (2D)=UIRoot,GameUiRoot", "UI Root (2D)/Camera=Camera,UICamera", "UI Root (2D)/Camera/Anchor|btn_option.parent|btn_gift.popupParent=UIAnchor,UIPanel" };
+    // The menu's options and gift buttons put their popups under the anchor. The shared tooltip (TooltipPublic, which a
+    // tooltip's goTooltip holds and TooltipColumn finds under the anchor) with its kinds hidden until one is shown.
+    static readonly string[] uiRoot = new[] { "UI Root (2D)=UIRoot,GameUiRoot", "UI Root (2D)/Camera=Camera,UICamera",
+        "UI Root (2D)/Camera/Anchor|btn_option.parent|btn_gift.popupParent=UIAnchor,UIPanel", Anchor + "TooltipPublic|goTooltip=TooltipManager" }
+        .Concat(new[] { "Base", "TitleContents", "PlayerBasicInfo", "Rating", "Role", "PlayerScore", "Skill", "Status", "National", "League",
+            "FinanceEquip", "Finance", "Condition", "ContractFee", "ResetAttributePoint" }.Select(kind => Anchor + "TooltipPublic/!go" + kind + "=")).ToArray();
 
     // The main bar of a screen (at bar; the screen's fields of the bar's type hold it): its back button, which the
     // menu button takes over while the menu is open, and the menu button with the main menu, whose buttons
@@ -269,8 +273,7 @@ public static class Scenes
         PvP + "2_Schedule|goMyScheduleList|createSchedule/Schedule_Slider|goSlider|draggablePanel|springPanel=UIPanel,UIDraggablePanel,SpringPanel",
         PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
     }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
-     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager",
-        Anchor + "!TooltipPublic|goTooltip=TooltipManager" }).ToArray();   // the calendar icons' shared tooltip, shown on hover
+     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager" }).ToArray();
 
     static readonly string[][] table =
     {
