@@ -70,9 +70,9 @@ public static class Scenes
     }.Concat(Enumerable.Range(0, 22).Select(i => Anchor + "2_Panel_SelectPlayer/objectMakedPlayerList_" + i + "=MoCreateuserMarkedPlayerItem")).ToArray();
 
     // The team screen (its save bar, which every view's field holds, comes before the manager): the exit popup, its own
-    // window (shown on demand); the player list's swap popup (shown on demand: its pitch's and its list's piece
-    // prefabs, unchecked, and the list's layout holding its bench and reserve separators) and its six column pages with
-    // their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
+    // window (shown on demand) with its title, question and the save and discard buttons' labels; the player list's
+    // swap popup (shown on demand: its pitch's and its list's piece prefabs, unchecked, and the list's layout holding its
+    // bench and reserve separators) and its six column pages with their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
     // panel. The pitch holds the first player piece, which the view copies for each place, and the drag cursor its piece;
     // the formations page's list holds the note it copies for each formation; the orders page its six selectors (the
     // last, marking, two boxes), before the page that holds them; the autosub page grows its pieces on its pitch from a
@@ -95,6 +95,8 @@ public static class Scenes
     static readonly string[] teamManage = new[]
     {
         Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
+        Team + "!_ExitPopup/_TitleLabelAnchoredCenter{mStringId=240170}=UILabel", Team + "!_ExitPopup/Message{mStringId=240171}=UILabel",
+        Team + "!_ExitPopup/_ButtonS/Commit/Label{mStringId=240172}=UILabel", Team + "!_ExitPopup/_ButtonS/Revert/Label{mStringId=240173}=UILabel",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
         Team + "_PlayManageView/_PlayerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
     }.Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i =>
@@ -488,6 +490,21 @@ public static class Scenes
         .Select((c, i) => PlayerCard + "/objectInfos_" + i + "=" + c)
         .Concat(new[] { PlayerCard + "/rotateEffect=MoPlayerCardRotateEffect", "Prefabs/M_PlayerCardPopup=MoPlayerCardPopup" }).ToArray();
 
+    // A squad row's jersey number popup: its tens' and ones' reels, each a vertical grid of its ten digits that rolls
+    // itself (the items' parent) a digit's height a step.
+    const string Jersey = "Prefabs/Popup/M_JerseyNumberPopup";
+    static readonly string[] JerseyNumberPopup = new[] { "10", "1" }.SelectMany(reel => new[]
+    {
+        Jersey + "/rollingController" + reel + "|rollingController" + reel + ".objectItemParent{arrangement=Vertical,height=60,cellHeight=60}=RollingObject_UI_Controller,UIGrid",
+    }.Concat(Enumerable.Range(0, 10).Select(d => Jersey + "/rollingController" + reel + "/transformItems_" + d + "{mText=" + d + "}=UILabel")))
+        .Prepend(Jersey + "=JerseyNumberPopup").ToArray();
+
+    // The manager's level-up popup: its reward rows (cash, points, energy refilled, more energy), each value's label in
+    // its row, so a row the level does not give hides its value.
+    const string LevelUp = "Prefabs/Popup/M_ManagerLevelUpPopupUI";
+    static readonly string[] ManagerLevelUpPopup = new[] { LevelUp + "=MoManagerLevelUpPopupUI,ManagerLevelUpPopupUI", LevelUp + "/objectRewards_2=" }
+        .Concat(new[] { 0, 1, 3 }.Select(i => LevelUp + "/objectRewards_" + i + "/labelRewards_" + i + "|labelRewards_" + i + "=UILabel")).ToArray();
+
     // The gift popup of a friend's row or profile: the gifts to choose from (catalogue items).
     static readonly string[] FriendGiftPopup =
     {
@@ -548,7 +565,7 @@ public static class Scenes
         "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg=CalenderDayLeagueImg",   // a calendar day's competition icons
         "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief + "=MoMatchResultBrief",   // a played match's result: its title
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
-        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
+        .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(JerseyNumberPopup).Concat(ManagerLevelUpPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 
     // Sub-scenes that MoSceneAttachers load into their screens (additive, under no UI root of their own): the player popup's tabs
     // (attributes, skills, statistics, contract), each one root named as its attacher finds it (the skill tab's add button

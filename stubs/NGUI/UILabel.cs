@@ -59,6 +59,15 @@ public class UILabel : UIWidget
 	}
 
 	/// <summary>
+	/// A label that its scene or prefab gave a string id shows that entry from its start.
+	/// </summary>
+
+	void Awake ()
+	{
+		if (mStringId != 0) stringId = mStringId;
+	}
+
+	/// <summary>
 	/// Sent down the UI root by OptionManager.ApplyLanguage when the language changes: shows the entry again
 	/// in the new language.
 	/// </summary>
