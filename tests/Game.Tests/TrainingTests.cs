@@ -62,6 +62,9 @@ namespace Game.Tests
                 var rows = FindAll<MoTrainingTeamReportItem>();
                 Assert.Equal(Team.m_lPlayerList.Count(p => p.Position < Position.END), rows.Length);
                 Assert.Equal(new[] { "66%", "10%", "10%" }, rows.Single(r => r.PlayerSrl == srl).trainingLevels.Select(l => l.upPercentLabel.text));
+                // In the order of their places (the team's list sorted, each player looked up in it).
+                var places = rows.OrderBy(r => r.name).Select(r => Team.GetPlayerBySrl(r.PlayerSrl).Position).ToList();
+                Assert.Equal(places.OrderBy(p => p), places);
                 // Back from the report: the drill's kind is cooling down.
                 s.Send("btnBack", "OnClick");
                 s.RunFrames(3);
