@@ -213,8 +213,8 @@ namespace Game.Tests
                 s.Send("contract", "OnOpenRelease");
                 Assert.Contains("A player in the match squad cannot be released.", s.Screen());
                 s.MessageBox.SendMessage("OnOkClicked");
-                s.Go("Main");
-                OpenList(s);
+                s.Send("btnBack", "OnClick");                           // the popup closed, the list's rows show again
+                s.RunFrames(3);
 
                 var reserve = Row(Reserve).PlayerInfo;
                 OpenPopup(s, Row(Reserve), "4_Contract");

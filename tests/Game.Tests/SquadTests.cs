@@ -93,6 +93,12 @@ namespace Game.Tests
                 Assert.Equal(2, club.FormationId);
                 byte[] places = Singleton<TFPermanentData>.UniqueInstance.GetFormationInfo(2).baEnablePosition;
                 Assert.Equal(Enumerable.Range(0, 24).Where(i => places[i] != 0), club.Players.Select(p => p.Slot).Where(x => x >= 0 && x < 24).OrderBy(x => x));
+
+                // The notes share a name: the second of the list now (4-4-2, 4-2-3-1, ...) by its place.
+                s.Send("Note[1]", "_OnApplyClick");
+                Assert.Equal("4-2-3-1", Label("_CurrentFormationNote/_FormaitionName"));
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 4 && Club(s).FormationId == 3, 5, "second formation saved");
                 Assert.Empty(s.Errors);
             }
         }
