@@ -36,7 +36,10 @@ public static class Scenes
         yield return bar + "/goMain/btn_tour=MoGoTour";
         yield return bar + "/goMain/btn_gift=MoGoGift";
         yield return bar + "/goMain/btn_option=MoCreateOptionPopup";
-        yield return "^OptionPopup|btn_option.prefab=MoOptionPopup";
+        yield return "^OptionPopup|btn_option.prefab|slider.eventReceiver=MoOptionPopup";
+        // Its sound sliders, which tell the popup of a move.
+        yield return "^OptionPopup/bgm/slider{functionName=OnSliderChangeBGM}=UISlider";
+        yield return "^OptionPopup/effectSound/slider{functionName=OnSliderChangeEffectSound}=UISlider";
         // The drop-down list that the options, nationality and market filter popups make, springing to a picked row.
         yield return "^DropDownList|dropdownListPrefab{listGroup.strengthOnFocus=20}=MoDropDownList";
     }

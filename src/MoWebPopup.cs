@@ -1,21 +1,28 @@
 using UnityEngine;
 using System;
+using System.Collections;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Mobile counterpart of WebPopup: a titled window over a web page (redeem, local payment, mobile
-/// charging, notice). The page is the url with the postData query; it is opened through
-/// Application.OpenURL, since no web view draws inside the popup. Closing runs the callback once.
-/// Type 1 (the notice) also offers "don't show again today".
+/// charging, notice). The page is the url with the postData query; the popup's web view shows its
+/// text in pageLabel, and a line typed into pageInput fills the page's form field and posts it.
+/// Closing runs the callback once. Type 1 (the notice) also offers "don't show again today".
 /// </summary>
 public class MoWebPopup : MonoBehaviour
 {
 	public UILabel titleLabel;
 	public UIImageButton okBtn;
 	public GameObject closeOneDayBtn;
+	public UILabel pageLabel;
+	public UIInput pageInput;
 
 	public System.Action OkCB;
 	public string url;
 	public int type;
+
+	/// <summary>The name of the page form's field (its input tag), if it has one.</summary>
+	private string fieldName;
 
 	public static MoWebPopup Create()
 	{
@@ -53,7 +60,36 @@ public class MoWebPopup : MonoBehaviour
 		if (!string.IsNullOrEmpty(_postData))
 			url += (url.Contains("?") ? "&" : "?") + _postData;
 		if (!string.IsNullOrEmpty(url))
-			Application.OpenURL(url);
+			StartCoroutine(LoadPage(null));
+		if (pageInput != null)
+			pageInput.onSubmit = OnSubmitPage;
+	}
+
+	/// <summary>
+	/// Loads the page (posting the form when there is one) and shows its text without the markup;
+	/// the new page's field is empty.
+	/// </summary>
+	private IEnumerator LoadPage(WWWForm form)
+	{
+		WWW www = (form == null) ? new WWW(url) : new WWW(url, form);
+		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+			yield break;
+		Match field = Regex.Match(www.text, "<input name=\"(\\w+)\"");
+		fieldName = field.Success ? field.Groups[1].Value : null;
+		if (pageInput != null)
+			pageInput.text = string.Empty;
+		if (pageLabel != null)
+			pageLabel.text = Regex.Replace(Regex.Replace(www.text, "<title>.*?</title>|<[^>]*>", " "), "\\s+", " ").Trim();
+	}
+
+	private void OnSubmitPage(string text)
+	{
+		if (fieldName == null)
+			return;
+		WWWForm form = new WWWForm();
+		form.AddField(fieldName, text);
+		StartCoroutine(LoadPage(form));
 	}
 
 	/// <summary>

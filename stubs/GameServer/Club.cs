@@ -31,6 +31,9 @@ namespace GameServer
         /// <summary>Jerseys and emblems bought beyond the ones given at start.</summary>
         public List<int> Jerseys = new List<int>(), Emblems = new List<int>();
         public DateTime EnergyUpdated = DateTime.MinValue;
+        /// <summary>The coupons redeemed (each once), and whether one is not yet reported by CI_CheckRedeem.</summary>
+        public List<string> Coupons = new List<string>();
+        public bool CouponUnchecked;
         /// <summary>Facilities built or building: facility id → when its construction ends (UTC).</summary>
         public Dictionary<int, DateTime> Facilities = new Dictionary<int, DateTime>();
         public string FacilityName = "";
@@ -129,8 +132,8 @@ namespace GameServer
 
     static class Club
     {
-        /// <summary>Seconds for the energy recharge of one step (managerexp's recharge column per step).</summary>
-        public const int EnergyRechargeSeconds = 600;
+        /// <summary>Seconds for the energy recharge of one step (managerexp's recharge column per step; Settings.EnergySeconds).</summary>
+        public static int EnergyRechargeSeconds = 600;
         /// <summary>Cash a full energy charge costs.</summary>
         public const uint EnergyChargeCash = 5;
 
@@ -558,16 +561,51 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_LanguageInfoList, o => { o.Encode4((uint)on.Count); foreach (var (l, b) in on) { o.Encode4(l); o.EncodeBoolean(b); } });
         }
 
-        /// <summary>CI_CheckRedeem → IC_NewCheckRedeemResult(false): the coupon page stand-in redeems nothing.</summary>
-        [Handles(Side.Game, ECLIENTINTER.CI_CheckRedeem)]
-        static void OnCheckRedeem(Session s, InPacket p)
+        /// <summary>
+        /// The redeem page's coupon (Http.cs): a coupon of Settings.Coupons this club has not used
+        /// puts its gift (sender: redeem) into the gift box, to be reported by the next
+        /// CI_CheckRedeem. Returns the page's answer.
+        /// </summary>
+        public static string Redeem(Server server, Account a, string code)
         {
-            s.Send(EINTERCLIENT.IC_NewCheckRedeemResult, o => o.EncodeBoolean(false));
+            code = (code ?? "").Trim().ToUpperInvariant();
+            string[] coupon = server.Settings.Coupons.Split(',').Select(c => c.Split('=', ':')).FirstOrDefault(c => c.Length == 3 && c[0].Trim().ToUpperInvariant() == code);
+            var kinds = new Dictionary<string, Constant.GIFT_TYPE> { ["cash"] = Constant.GIFT_TYPE.E_GIFT_TYPE_CASH, ["point"] = Constant.GIFT_TYPE.E_GIFT_TYPE_POINT,
+                ["energy"] = Constant.GIFT_TYPE.E_GIFT_TYPE_ENERGY, ["fp"] = Constant.GIFT_TYPE.E_GIFT_TYPE_FP };
+            Constant.GIFT_TYPE kind;
+            int amount;
+            if (a == null || coupon == null || !kinds.TryGetValue(coupon[1].Trim(), out kind) || !int.TryParse(coupon[2], out amount)) return "This coupon is not valid.";
+            if (a.Club.Coupons.Contains(code)) return "This coupon has already been used.";
+            a.Club.Coupons.Add(code);
+            a.Club.CouponUnchecked = true;
+            a.Social.Gifts.Add(new Gift { Srl = a.Social.NextSrl++, Type = kind, ItemId = amount, SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_REDEEM,
+                Message = "Coupon " + code, Received = Clock.Now, Expire = Clock.Now + Social.GiftLife });
+            server.Accounts.Save();
+            return "The coupon is redeemed: " + amount + " " + coupon[1].Trim() + " in your gift box.";
         }
 
         /// <summary>
-        /// CI_SystemCommand(str): the GM console's text. "cash N", "point N", "energy N" and "level N"
-        /// set that value and answer IC_Update_Manager; anything else is logged and not answered.
+        /// CI_CheckRedeem (the coupon page was closed) → IC_NewCheckRedeemResult(redeemed[, gift box]):
+        /// a coupon redeemed since the last check brings the gift box.
+        /// </summary>
+        [Handles(Side.Game, ECLIENTINTER.CI_CheckRedeem)]
+        static void OnCheckRedeem(Session s, InPacket p)
+        {
+            var a = s.Account;
+            bool redeemed = a != null && a.Club.CouponUnchecked;
+            if (redeemed) { a.Club.CouponUnchecked = false; s.Server.Accounts.Save(); }
+            s.Send(EINTERCLIENT.IC_NewCheckRedeemResult, o =>
+            {
+                o.EncodeBoolean(redeemed);
+                if (redeemed) Social.EncodeGiftBox(o, a);
+            });
+        }
+
+        /// <summary>
+        /// CI_SystemCommand(str): the GM console's line, "command amount". "cash N", "point N",
+        /// "energy N" and "exp N" (manager exp, with its level-ups) give that much: IC_Update_Manager;
+        /// "stamina N" sets every player's stamina (0..100): IC_Update_Team. Anything else is
+        /// refused with IC_ErrorCode(ITEM_INVALID_PACKET).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_SystemCommand)]
         static void OnSystemCommand(Session s, InPacket p)
@@ -575,15 +613,25 @@ namespace GameServer
             string text = p.DecodeStr();
             var a = s.Account;
             var words = text.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            uint value;
-            if (a == null || words.Length != 2 || !uint.TryParse(words[1], out value)) { s.Server.Log("[gm] " + text); return; }
-            switch (words[0].ToLowerInvariant())
+            uint value = 0;
+            s.Server.Log("[gm] " + text);
+            if (a == null) return;
+            string command = words.Length == 2 && uint.TryParse(words[1], out value) ? words[0].ToLowerInvariant() : "";
+            switch (command)
             {
-                case "cash": a.Cash = value; break;
-                case "point": a.Money = value; break;
-                case "energy": a.Energy = value; break;
-                case "level": if (!ClubTables.Of(s.Server).Levels.ContainsKey((int)value)) return; a.Level = value; break;
-                default: s.Server.Log("[gm] " + text); return;
+                case "cash": a.Cash += value; break;
+                case "point": a.Money += value; break;
+                case "energy": a.Energy += value; break;
+                case "exp": GainExp(s.Server, a, value); break;
+                case "stamina":
+                    if (value > 100) goto default;
+                    foreach (var x in a.Players) x.Stamina = (byte)value;
+                    s.Server.Accounts.Save();
+                    s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
+                    return;
+                default:
+                    s.Send(EINTERCLIENT.IC_ErrorCode, o => o.Encode4((uint)ErrorCode.E_TYPE.ITEM_INVALID_PACKET));
+                    return;
             }
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
@@ -599,31 +647,50 @@ namespace GameServer
 
         /// <summary>
         /// Energy comes back by the level's recharge column each EnergyRechargeSeconds, up to the
-        /// level's energy; returns the seconds to the next step (0 when full).
+        /// level's energy; returns the seconds to the next step (0 when full). A full bar is not
+        /// counted: the count starts at the first recharge after energy is spent.
         /// </summary>
         public static int Recharge(Server server, Account a)
         {
             var t = ClubTables.Of(server);
             int max = t.MaxEnergy(a.Level);
             var now = Clock.Now;
-            // A full bar starts counting when it is next spent.
-            if (a.Energy >= max) { a.Club.EnergyUpdated = now; return 0; }
+            if (a.Energy >= max) { a.Club.EnergyUpdated = DateTime.MinValue; return 0; }
             if (a.Club.EnergyUpdated == DateTime.MinValue) a.Club.EnergyUpdated = now;
             ClubTables.LevelRow row;
             int step = t.Levels.TryGetValue((int)a.Level, out row) ? Math.Max(1, row.Recharge) : 1;
             long steps = (long)((now - a.Club.EnergyUpdated).TotalSeconds / EnergyRechargeSeconds);
             a.Energy = (uint)Math.Min(max, a.Energy + steps * step);
             a.Club.EnergyUpdated = a.Club.EnergyUpdated.AddSeconds(steps * EnergyRechargeSeconds);
-            if (a.Energy >= max) return 0;
-            return EnergyRechargeSeconds - (int)(now - a.Club.EnergyUpdated).TotalSeconds;
+            if (a.Energy >= max) { a.Club.EnergyUpdated = DateTime.MinValue; return 0; }
+            return (int)Math.Ceiling(EnergyRechargeSeconds - (now - a.Club.EnergyUpdated).TotalSeconds);
         }
 
         /// <summary>Seconds to the next energy step (0 when full), as IC_DBUser and IC_Update_Manager carry them.</summary>
         public static long EnergyCooldown(GameData data, Account a)
         {
-            if (a.Energy >= ClubTables.Of(data).MaxEnergy(a.Level) || a.Club.EnergyUpdated == DateTime.MinValue) return 0;
+            if (a.Energy >= ClubTables.Of(data).MaxEnergy(a.Level)) return 0;
+            if (a.Club.EnergyUpdated == DateTime.MinValue) return EnergyRechargeSeconds;
             double since = (Clock.Now - a.Club.EnergyUpdated).TotalSeconds % EnergyRechargeSeconds;
             return Math.Max(1, (long)Math.Ceiling(EnergyRechargeSeconds - since));
+        }
+
+        /// <summary>
+        /// The energy clock of a game session, each second: the steps recharged since the last
+        /// count, or a count that starts after energy was spent, go to the client as IC_UpdateEnergy.
+        /// </summary>
+        public static void StartEnergyClock(Session s)
+        {
+            s.Every(1000, () =>
+            {
+                var a = s.Account;
+                uint energy = a.Energy;
+                var since = a.Club.EnergyUpdated;
+                int remain = Recharge(s.Server, a);
+                if (a.Energy == energy && a.Club.EnergyUpdated == since) return;
+                s.Server.Accounts.Save();
+                SendEnergy(s, a, remain);
+            });
         }
 
         static void SendEnergy(Session s, Account a, int remain)

@@ -87,6 +87,7 @@ namespace GameServer
         uint keyIn;     // the client's send seed
         uint keyOut;    // the client's receive seed
         Timer alive;
+        readonly List<Timer> clocks = new List<Timer>();
         int aliveCounter;
         uint aliveCode;
         volatile bool closed;
@@ -186,12 +187,33 @@ namespace GameServer
         }
         public uint LastAliveCode => aliveCode;
 
+        /// <summary>Runs tick under the server's lock every period until the connection closes.</summary>
+        public void Every(int milliseconds, Action tick)
+        {
+            var t = new Timer(_ =>
+            {
+                if (closed) return;
+                lock (Server.Sync)
+                {
+                    try { tick(); }
+                    catch (Exception e) { Server.Log(string.Format("[{0}] clock failed: {1}", Side, e)); }
+                }
+            }, null, milliseconds, milliseconds);
+            lock (clocks) clocks.Add(t);
+        }
+
+        void StopClocks()
+        {
+            alive?.Dispose();
+            lock (clocks) foreach (var t in clocks) t.Dispose();
+        }
+
         /// <summary>Drops the connection at once: the client sees it reset, as a lost connection looks.</summary>
         public void Abort()
         {
             if (closed) return;
             closed = true;
-            alive?.Dispose();
+            StopClocks();
             try { client.Client.Close(0); } catch (Exception) { }
         }
 
@@ -199,7 +221,7 @@ namespace GameServer
         {
             if (closed) return;
             closed = true;
-            alive?.Dispose();
+            StopClocks();
             try { client.Close(); } catch (Exception) { }
         }
     }

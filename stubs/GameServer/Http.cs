@@ -1,5 +1,5 @@
 // Stand-in of the game server: the web side on http://127.0.0.1:<http-port>/ that the config URLs
-// name: event tracking, crash reports, the notice page, coupons (redeem), web payments and
+// name: event tracking, crash reports, the notice page, the coupon page (redeem), web payments and
 // purchase verification. Nothing is ever paid: verification always answers "not verified".
 using System;
 using System.Collections.Generic;
@@ -96,7 +96,12 @@ namespace GameServer
             }
             else if (path.Contains("redeem") || path.Contains("coupon"))
             {
-                Reply(ctx, "text/html", Page("Coupon", "No coupon can be redeemed."));
+                // The coupon page and its form of one field: a coupon sent in is redeemed for the club of csn.
+                string csn, coupon, answer = "Type your coupon.";
+                uint n;
+                if (form.TryGetValue("coupon", out coupon))
+                    lock (server.Sync) answer = Club.Redeem(server, form.TryGetValue("csn", out csn) && uint.TryParse(csn, out n) ? server.Accounts.ByCsn(n) : null, coupon);
+                Reply(ctx, "text/html", Page("Coupon", WebUtility.HtmlEncode(answer) + "</p><form method=\"post\"><input name=\"coupon\"></form><p>"));
             }
             else if (path.Contains("pay") || path.Contains("charg"))
             {

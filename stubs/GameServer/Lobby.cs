@@ -1,6 +1,7 @@
 // Stand-in of the game server: the replies to what the client asks on entering the lobby and on
 // its timers (news, friends, gifts, trophies, season reward, league info, day change,
-// stamina, keep-alive, options, end of tutorial), computed from the account state.
+// stamina, keep-alive, options, end of tutorial), computed from the account state on the
+// server's clock.
 using System;
 using NetworkModule;
 using Protocol;
@@ -83,24 +84,57 @@ namespace GameServer
             League.SendSchedule(s);
         }
 
-        /// <summary>CI_CheckChangedDate → IC_CheckChangedDate(1): the new day is taken.</summary>
+        /// <summary>
+        /// CI_CheckChangedDate (the client's timer, just before its midnight) → IC_CheckChangedDate(1)
+        /// once the server's day has changed since the club's last login day: the new day counts as
+        /// a login day (the daily login calendar and its popup) and the day's counts start again
+        /// (IC_InitializeFPCooltime, team training resets and friendly matches hosted in
+        /// IC_UpdateFreeData). Before that, 0: the client asks again 20 s later.
+        /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_CheckChangedDate)]
         static void OnCheckChangedDate(Session s, InPacket p)
         {
+            var a = s.Account;
+            if (a == null || !Social.CountLogin(a, Clock.Now)) { s.Send(EINTERCLIENT.IC_CheckChangedDate, o => o.Encode1(0)); return; }
+            s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_InitializeFPCooltime);
+            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => Training.EncodeResetFreeData(o, a));
+            s.Send(EINTERCLIENT.IC_UpdateFreeData, o => Friendly.EncodeFreeData(o, a));
+            Social.SendDailyLogin(s, a, true);
             s.Send(EINTERCLIENT.IC_CheckChangedDate, o => o.Encode1(1));
         }
 
+        /// <summary>Hours of one stamina step, as the client's timer waits them (PacketHandler.RegisterUpdateStamina).</summary>
+        public const int StaminaHours = 3;
+        /// <summary>Stamina every player gets back a step.</summary>
+        public const int StaminaPerStep = 20;
+
         /// <summary>
-        /// CI_UpdateStamina → the stamina time moves to now: IC_Update_Manager (the user info with
-        /// it), then IC_UpdateStamina(1), after which the client waits three hours from that time.
+        /// The whole stamina steps since the club's stamina time: each player gets StaminaPerStep
+        /// back a step (up to 100) and the time moves on by the steps. Returns the steps.
+        /// </summary>
+        public static int Rest(Account a)
+        {
+            int steps = (int)((Clock.Now - a.StaminaUpdated).TotalHours / StaminaHours);
+            if (steps <= 0) return 0;
+            a.StaminaUpdated = a.StaminaUpdated.AddHours(steps * (double)StaminaHours);
+            foreach (var x in a.Players) x.Stamina = (byte)Math.Min(100, x.Stamina + (long)steps * StaminaPerStep);
+            return steps;
+        }
+
+        /// <summary>
+        /// CI_UpdateStamina (the client's timer, three hours after the stamina time) → the steps due
+        /// (Rest): IC_Update_Team (the players), IC_Update_Manager (the new stamina time), then
+        /// IC_UpdateStamina(1), after which the client waits three hours from that time. No step
+        /// due yet: IC_UpdateStamina(0), and the client asks again 20 s later.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_UpdateStamina)]
         static void OnUpdateStamina(Session s, InPacket p)
         {
             var a = s.Account;
-            if (a == null) { s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(0)); return; }
-            a.StaminaUpdated = s.Server.Now;
+            if (a == null || Rest(a) == 0) { s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(0)); return; }
             s.Server.Accounts.Save();
+            s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             s.Send(EINTERCLIENT.IC_UpdateStamina, o => o.Encode1(1));
         }

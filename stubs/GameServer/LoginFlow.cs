@@ -178,6 +178,10 @@ namespace GameServer
                 return;
             }
             s.Account = account;
+            // The energy and stamina that came back while away.
+            Club.Recharge(s.Server, account);
+            Lobby.Rest(account);
+            s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_CharacterLogin, o =>
             {
                 o.Encode1((byte)ERRORCODE.RC_Success);
@@ -192,6 +196,7 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_EnterLobby);
             Social.EnterLobby(s);
             s.StartKeepAlive(s.Server.Settings.AliveSeconds);
+            Club.StartEnergyClock(s);
 
             if (p.BytesAvalable >= 2)
                 s.Server.Dispatch(s, p.Decode2(), p);

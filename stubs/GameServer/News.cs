@@ -284,6 +284,12 @@ namespace GameServer
                 });
             }
             s.Server.Accounts.Save();
+            SendDailyLogin(s, a, newDay);
+        }
+
+        /// <summary>The daily login calendar (IC_DailyLoginRewardList, the FreeData), and on a new day or with the day's reward not taken IC_DailyLogin, which opens it.</summary>
+        public static void SendDailyLogin(Session s, Account a, bool newDay)
+        {
             if (a.Social.LoginDays == 0) return;
             var rewards = DailyRewards(s.Server);
             var now = Clock.Now;

@@ -37,6 +37,8 @@ namespace GameServer
         public string Notice = "There is no notice.";
         public int MatchSeconds = 240;              // a match from kick-off to full time (Match.cs)
         public int LeagueStartSeconds = 0;          // a new league's first round kicks off this long after it is made (League.cs; < 0: before)
+        public int EnergySeconds = 600;             // one step of the energy recharge (Club.cs)
+        public string Coupons = "WELCOME=cash:50";  // the coupons the redeem page takes: CODE=kind:amount,... (kind: cash, point, energy, fp)
 
         public static Settings Parse(string[] args)
         {
@@ -80,6 +82,8 @@ namespace GameServer
             if ((x = get("notice")) != null) s.Notice = x;
             if ((x = get("match-seconds")) != null) s.MatchSeconds = int.Parse(x);
             if ((x = get("league-start-seconds")) != null) s.LeagueStartSeconds = int.Parse(x);
+            if ((x = get("energy-seconds")) != null) s.EnergySeconds = int.Parse(x);
+            if ((x = get("coupons")) != null) s.Coupons = x;
             return s;
         }
     }
@@ -120,6 +124,7 @@ namespace GameServer
         {
             Settings = settings;
             Clock.Offset = settings.ClockOffset;
+            Club.EnergyRechargeSeconds = Math.Max(1, settings.EnergySeconds);
             Data = new GameData(settings.ResourcesDir, s => Log(s));
             Accounts = new AccountStore(settings.DataDir);
         }

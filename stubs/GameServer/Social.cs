@@ -570,20 +570,22 @@ namespace GameServer
         public static void SendGiftBox(Session s, bool bought, bool redeemed)
         {
             var me = s.Account;
-            var gifts = new List<Gift>();
-            if (me != null)
-            {
-                me.Social.Gifts.RemoveAll(g => g.Expire <= Clock.Now);
-                gifts = me.Social.Gifts.ToList();
-            }
             s.Send(EINTERCLIENT.IC_NewUpdateGift, o =>
             {
                 o.EncodeBoolean(bought);
                 o.EncodeBoolean(redeemed);
-                o.Encode4((uint)gifts.Count);
-                o.Encode2((ushort)gifts.Count);
-                foreach (var g in gifts) EncodeGift(o, me.Csn, g);
+                if (me != null) EncodeGiftBox(o, me);
+                else { o.Encode4(0); o.Encode2((ushort)0); }
             });
+        }
+
+        /// <summary>GiftBoxManager.DecodeFrom (u32 total, u16 n, n × GiftData): the gift box without the expired gifts.</summary>
+        public static void EncodeGiftBox(OutPacket o, Account me)
+        {
+            me.Social.Gifts.RemoveAll(g => g.Expire <= Clock.Now);
+            o.Encode4((uint)me.Social.Gifts.Count);
+            o.Encode2((ushort)me.Social.Gifts.Count);
+            foreach (var g in me.Social.Gifts) EncodeGift(o, me.Csn, g);
         }
 
         /// <summary>

@@ -37,10 +37,10 @@ public class UISlider : MonoBehaviour
 	public Direction direction = Direction.Horizontal;
 
 	/// <summary>
-	/// Event receiver that will be notified of the value changes, or null. Not wired by a scene.
+	/// Event receiver that will be notified of the value changes (as the scene wired it).
 	/// </summary>
 
-	[System.NonSerialized] public GameObject eventReceiver;
+	public GameObject eventReceiver;
 
 	/// <summary>
 	/// Function on the event receiver that will receive notifications.
