@@ -148,7 +148,8 @@ public static class Scenes
             // next match's opens it), before their controller.
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : "Transform")))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
-        new[] { "Match", Anchor + "Match=MoMatchScreenManager" },
+        // The match's bar holds the energy label's placeholder, which the energy setter reads back.
+        new[] { "Match", Anchor + "Match/mainbar/energy/energy{mText=0}=UILabel", Anchor + "Match=MoMatchScreenManager" },
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage)
             .Concat(SubMenu(Team + "_SubMenuPopup", "menuPlayerList=_TeamManagePlayerList", "menuFormation=_TeamManageTeamFormation")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "PVETeamManage", Anchor + "TeamManage=MoTeamManager" },

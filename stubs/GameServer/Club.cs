@@ -34,6 +34,8 @@ namespace GameServer
         /// <summary>The coupons redeemed (each once), and whether one is not yet reported by CI_CheckRedeem.</summary>
         public List<string> Coupons = new List<string>();
         public bool CouponUnchecked;
+        /// <summary>The manager level the client last showed (FreeData LAST_PLAY_MANAGER_LEVEL); a new club's is its first.</summary>
+        public uint LevelShown = 1;
         /// <summary>Facilities built or building: facility id → when its construction ends (UTC).</summary>
         public Dictionary<int, DateTime> Facilities = new Dictionary<int, DateTime>();
         public string FacilityName = "";
@@ -762,12 +764,17 @@ namespace GameServer
             }
         }
 
-        /// <summary>CI_UpdateManagerLevelFreeData: the client has shown the level-ups; LAST_PLAY_MANAGER_LEVEL is the level now.</summary>
+        /// <summary>
+        /// CI_UpdateManagerLevelFreeData: the client has shown the level-ups; LAST_PLAY_MANAGER_LEVEL
+        /// is the level now, kept for the next login (a level gained while away shows then).
+        /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_UpdateManagerLevelFreeData)]
         static void OnUpdateManagerLevelFreeData(Session s, InPacket p)
         {
             var a = s.Account;
             if (a == null) return;
+            a.Club.LevelShown = a.Level;
+            s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_UpdateFreeData, o => LoginFlow.FreeDataEntry(o, global::FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Level));
         }
     }

@@ -337,7 +337,7 @@ namespace GameServer
         /// <summary>FreeDataManager: u32 n × (u32 id, u32 a1, u32 a2, u32 a3, str a4, u64 a5).</summary>
         static void EncodeFreeData(OutPacket o, Account a, GameData data)
         {
-            var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Level) };
+            var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Club.LevelShown) };
             if (a.TutorialDone) list.Add((FreeData.E_ID.TUTORIAL_MOBILE, 1));
             var club = Club.FreeDataEntries(a, data);
             o.Encode4((uint)(list.Count + club.Count + 2));
