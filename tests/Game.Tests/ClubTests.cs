@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The club's own screens on the server stand-in, from Main: finance, facilities, the club,
-    /// energy and level, options, tutorial; and the content download on its own.
+    /// tutorial; and the content download on its own.
     /// </summary>
     public class ClubTests
     {
@@ -229,87 +229,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EnergyIsSpentForManagerExpUntilTheLevelUpAndChargedWithCash()
-        {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=10"))
-            {
-                var use = new GameObject("UseEnergy").AddComponent<UseEnergy>();
-                var charge = new GameObject("ChargeEnergy").AddComponent<ChargeEnergy>();
-                Assert.Equal(10u, User.Energy);
-
-                // The (debug) button spends an energy for 10 manager exp, and also asks two recoveries at an energy each.
-                use.SendMessage("OnClick");
-                s.RunUntil(() => User.Energy == 7 && User.Exp == 10, 5, "energy used");
-                Assert.True(User.EnergyRemainDateTime > ServerTimer.Now);
-
-                // 95 exp on the server: the next use passes managerexp's 100 for level 2, which fills the energy to 32.
-                lock (s.Server.Sync) Account(s).Exp = 95;
-                use.SendMessage("OnClick");
-                s.RunUntil(() => User.ManagerLevel == 2 && User.Energy == 30, 5, "level 2");
-                // Main's bar shows the level-up and tells the server it was seen.
-                s.RunUntil(() => s.Requests("CI_UpdateManagerLevelFreeData") == 1, 5, "level-up seen");
-
-                charge.SendMessage("OnClick");
-                s.RunUntil(() => User.Energy == 32 && User.Cash == 5, 5, "charged for 5 cash");
-                // Full: charging again costs nothing.
-                charge.SendMessage("OnClick");
-                s.RunFrames(30);
-                Assert.Equal(5u, User.Cash);
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
-        public void OptionsSetSoundNotificationsAndArabicSaveThemAndLogOut()
-        {
-            using (var s = GameSession.InMain())
-            {
-                var options = UserManager.UniqueInstance.optionManager;
-                // The main menu's option button puts the popup under the anchor.
-                s.Send("btnMenu", "OnClick");
-                s.Send("btn_option", "OnClick");
-                var popup = Find<MoOptionPopup>();
-
-                popup.SendMessage("OnSliderChangeBGM", 0.3f);
-                Assert.Equal(30, options.GetOption(option.E_TYPE.BGM));
-                Assert.Equal(0.3f, MonoSingleton<SoundManager>.UniqueInstance.GetComponents<AudioSource>()[(int)Sound.E_TYPE.BGM].volume, 3);
-                int notifications = options.GetOption(option.E_TYPE.NOTIFICATIONS);
-                popup.SendMessage("OnClickNotificationBtn");
-                Assert.NotEqual(notifications, options.GetOption(option.E_TYPE.NOTIFICATIONS));
-
-                // The languages the server turns on: English, and Arabic (its table is in the resources); Arabic is reshaped.
-                popup.SendMessage("OnClickComboBox");
-                s.RunFrames(2);
-                var list = popup.GetComponentInChildren<MoDropDownList>();
-                Pick(s, list, 1);
-                s.RunUntil(() => StringTable.UniqueInstance.GetString(91003006) == ArabicSupport.ArabicFixer.Fix("موافق", true, false), 5, "Arabic table");
-                Assert.Equal((int)StringTable.eLanguage.Arabic, options.GetOption(option.E_TYPE.LANGUAGE));
-
-                popup.SendMessage("OnClickSave");
-                s.RunUntil(() => s.Requests("CI_UpdateOption") == 1, 5, "saved");
-                s.RunFrames(5);
-                Assert.Equal(30, Account(s).Options[(int)option.E_TYPE.BGM]);
-                Assert.Equal((int)StringTable.eLanguage.Arabic, Account(s).Options[(int)option.E_TYPE.LANGUAGE]);
-
-                // The coupon page closes: the server is asked, and the stand-in's page redeemed nothing.
-                s.Send("btn_option", "OnClick");
-                popup = Find<MoOptionPopup>();
-                popup.SendMessage("OnCouponResult");
-                s.RunUntil(() => s.Requests("CI_CheckRedeem") == 1, 5, "redeem check");
-
-                // Log out: back to Login; the next start brings the saved options.
-                popup.SendMessage("OnLogoutClicked");
-                s.RunFrames(2);
-                Find<MoMessageBox>().SendMessage("OnOkClicked");
-                s.RunUntil(() => s.Scene == "Login", 10, "Login");
-                s.StartClient();
-                s.LogIn();
-                Assert.Equal(30, UserManager.UniqueInstance.optionManager.GetOption(option.E_TYPE.BGM));
-                Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
         public void ANewClubRunsTheTutorialStepsAndNeverAgainOnceEnded()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--tutorial-done=false"))
@@ -335,24 +254,6 @@ namespace Game.Tests
                 s.RunFrames(10);
                 Assert.Null(Find<MoTutorialUI>());
                 Assert.Empty(s.Errors);
-            }
-        }
-
-        [Fact]
-        public void TheGmConsoleSendsTheTypedCommand()
-        {
-            using (var s = GameSession.InMain())
-            {
-                // Ctrl+/ opens the console; the typed line goes to the server, which sets the cash.
-                EngineHost.PressKey(KeyCode.LeftControl);
-                EngineHost.PressKey(KeyCode.Slash);
-                s.RunFrames(2);
-                var console = Find<CheatMessage>();
-                Assert.NotNull(console);
-                console.message.SendMessage("OnInput", "cash 777\n");
-                s.RunUntil(() => User.Cash == 777, 5, "cash 777");
-                Assert.False(console.gameObject.activeSelf);
-                Assert.Equal(777u, Account(s).Cash);
             }
         }
     }

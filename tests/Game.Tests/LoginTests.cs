@@ -146,26 +146,39 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void TimersInMainAreAnsweredOnceEach()
+        public void DayAndStaminaTimersAskedEarlyAreRefusedAndTakenOnTheirRetry()
         {
             // The server's clock 40 s short of the client's next midnight, keep-alive every second.
             double toMidnight = (DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds - 40;
             using var s = GameSession.InMain("TimeClub", "Boss", "--alive-seconds=1", "--clock-offset=" + toMidnight.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            // Stamina falls due 20 s after the next login.
+            // The day's team training resets used up; the players at 50, their stamina step due 20 s after the next login.
             var account = s.Server.Accounts.ByCsn((uint)Singleton<UserManager>.UniqueInstance.UserInfo.CSN);
-            lock (s.Server.Sync) { account.StaminaUpdated = s.Server.Now.AddHours(-3).AddSeconds(20); s.Server.Accounts.Save(); }
+            lock (s.Server.Sync)
+            {
+                account.ResetDay = s.Server.Now.Date;
+                account.ResetsUsed = new[] { 3, 3, 3, 3 };
+                foreach (var p in account.Players) p.Stamina = 50;
+                account.StaminaUpdated = s.Server.Now.AddHours(-3).AddSeconds(20);
+                s.Server.Accounts.Save();
+            }
             s.StartClient();
             s.WaitForMain();
+            var free = Singleton<UserManager>.UniqueInstance.freeDataManager;
+            Assert.Equal("3~3~3~3", free.GetFreeData(FreeData.E_ID.TEAM_TRAINING_RESET_COUNT_PER_DAY).m_sArg4);
 
             int league = s.Requests("CI_LeagueInfo"), acks = s.Requests("CI_AliveAck");
-            // 130 s of game time in 0.1 s frames, at least 2.5 s of wall time for the keep-alive.
+            // 130 s of game time in 0.1 s frames, at least 2.5 s of wall time for the keep-alive; the server's
+            // clock keeps pace with the game's a second behind, so each timer asks a second early.
             EngineHost.RealTime = false;
             EngineHost.FrameStep = 0.1f;
+            double offset = GameServer.Clock.Offset;
+            float start = Time.realtimeSinceStartup;
             var wall = System.Diagnostics.Stopwatch.StartNew();
-            double until = Time.realtimeSinceStartup + 130;
+            double until = start + 130;
             while (Time.realtimeSinceStartup < until || wall.Elapsed.TotalSeconds < 2.5)
             {
                 EngineHost.Step();
+                GameServer.Clock.Offset = offset + (Time.realtimeSinceStartup - start) - wall.Elapsed.TotalSeconds - 1;
                 if (Time.realtimeSinceStartup >= until) System.Threading.Thread.Sleep(10);
             }
             EngineHost.RealTime = true;
@@ -174,10 +187,19 @@ namespace Game.Tests
             Assert.Equal("Main", s.Scene);
             Assert.Empty(s.Errors);
             Assert.InRange(s.Requests("CI_LeagueInfo") - league, 2, 3);
-            Assert.Equal(1, s.Requests("CI_CheckChangedDate"));
-            Assert.Equal(1, s.Requests("CI_UpdateStamina"));
             Assert.True(s.Requests("CI_AliveAck") - acks >= 2);
             Assert.True(ServerTimer.Now.Date > DateTime.Now.Date || DateTime.Now.Hour == 0);
+            // Each timer's early ask is refused and asked again 20 s later, which is taken.
+            Assert.Equal(2, s.Requests("CI_CheckChangedDate"));
+            Assert.Equal(2, s.Requests("CI_UpdateStamina"));
+            // The new day: its login counts (the calendar of day 2 opens) and the resets start again.
+            Assert.Equal(2, account.Social.LoginDays);
+            Assert.Equal(2, free.GetFreeData(FreeData.E_ID.DAILY_LOGIN_REWARD).m_nArg1);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(DailyLoginPopup)));
+            Assert.Equal("0~0~0~0", free.GetFreeData(FreeData.E_ID.TEAM_TRAINING_RESET_COUNT_PER_DAY).m_sArg4);
+            // A stamina step: 50 + 20 for every player.
+            Assert.All(Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList, p => Assert.Equal(70, p.nStamina));
+            Assert.All(account.Players, p => Assert.Equal(70, p.Stamina));
         }
     
         [Fact]
