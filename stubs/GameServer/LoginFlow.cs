@@ -178,6 +178,10 @@ namespace GameServer
                 return;
             }
             s.Account = account;
+            // The energy and stamina that came back while away.
+            Club.Recharge(s.Server, account);
+            Lobby.Rest(account);
+            s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_CharacterLogin, o =>
             {
                 o.Encode1((byte)ERRORCODE.RC_Success);
@@ -192,6 +196,7 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_EnterLobby);
             Social.EnterLobby(s);
             s.StartKeepAlive(s.Server.Settings.AliveSeconds);
+            Club.StartEnergyClock(s);
 
             if (p.BytesAvalable >= 2)
                 s.Server.Dispatch(s, p.Decode2(), p);
@@ -329,7 +334,7 @@ namespace GameServer
         /// <summary>FreeDataManager: u32 n × (u32 id, u32 a1, u32 a2, u32 a3, str a4, u64 a5).</summary>
         static void EncodeFreeData(OutPacket o, Account a, GameData data)
         {
-            var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Level) };
+            var list = new List<(FreeData.E_ID, uint)> { (FreeData.E_ID.LAST_PLAY_MANAGER_LEVEL, a.Club.LevelShown) };
             if (a.TutorialDone) list.Add((FreeData.E_ID.TUTORIAL_MOBILE, 1));
             var club = Club.FreeDataEntries(a, data);
             o.Encode4((uint)(list.Count + club.Count + 2));
