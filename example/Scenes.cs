@@ -405,9 +405,12 @@ public static class Scenes
             string p = Anchor + "Trade/!goMenuList_" + i;
             string market = "{marketType=" + (i == 0 ? "AUCTION" : "TRADE") + "}";
             yield return p + "=MoMarketUIController";
-            yield return p + "/search=MoMarketUIBidSearch";
+            // The search bar: the name input (three letters or more search by name) and, where the filter is, its button.
+            yield return p + "/search|inputPlayerName.eventReceiver=MoMarketUIBidSearch";
+            yield return p + "/search/barObject/inputPlayerName{functionName=OnSubmitPlayerName}=UILabel,UIInput";
+            if (i == 0) yield return p + "/search/barObject/btnFilter=UIImageButton,UIButtonActivate";
             yield return p + "/search/searchPlayerList" + (i == 0 ? "|searchPlayerList" : "") + market + "=MarketSearchPlayerList,UIGrid";
-            if (i == 0) yield return p + "/search/filterPopupObject=MoMarketUIFilterSearchPopup";
+            if (i == 0) yield return p + "/search/filterPopupObject|btnFilter.target=MoMarketUIFilterSearchPopup";
             if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_5=UILabel";
             if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_6=UILabel";
             yield return p + "/buy=MoMarketBuy";
@@ -544,6 +547,11 @@ public static class Scenes
         "Prefabs/PvP_Prefab/2_CenterView/Image Button=GoMatch",   // the full schedule's live match: watched from its row
         "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg=CalenderDayLeagueImg",   // a calendar day's competition icons
         "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief + "=MoMatchResultBrief",   // a played match's result: its title
+        // The market's popups: each closes itself (its target) by the button its CloseButton makes ("CloseButton(Clone)").
+        "Prefabs/Popup/M_MarketBiddingPopup|target{eType=DESTROY}=MoMarketUIBiddingPopup,CloseButton",
+        "Prefabs/Popup/M_MarketSellPopup|target{eType=DESTROY}=MoMarketUISellPopup,CloseButton",
+        "Prefabs/Popup/M_MarketGetPlayerPopup|target{eType=DESTROY}=MoMarketUIGetPlayerPopup,CloseButton",
+        "Prefabs/Popup/M_MarketGetPointPopup|target{eType=DESTROY}=MoMarketUIGetPointPopup,CloseButton",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
         .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class UIButtonActivate : MonoBehaviour
 {
-	// Not wired by a scene: null does nothing.
-	[System.NonSerialized] public GameObject target;
+	// Wired by a scene (the market's filter button opens its popup); null does nothing.
+	public GameObject target;
 	public bool state = true;
 
 	void OnClick () { if (target != null) NGUITools.SetActive(target, state); }

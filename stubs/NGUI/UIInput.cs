@@ -38,10 +38,10 @@ public class UIInput : MonoBehaviour
 
 	/// <summary>
 	/// Event receiver that will be notified when the input field submits its data (enter gets pressed);
-	/// null means this object. Not wired by a scene.
+	/// null means this object. Wired by a scene (the market's name search sends to its search).
 	/// </summary>
 
-	[System.NonSerialized] public GameObject eventReceiver;
+	public GameObject eventReceiver;
 
 	/// <summary>
 	/// Function that will be called on the event receiver when the input field submits its data.
