@@ -63,6 +63,10 @@ namespace Game.Tests
                 var list = page.GetComponentInChildren<MarketSearchPlayerList>();
                 Assert.NotEmpty(Rows<MoMarketSearchPlayer>(list));
 
+                // A name typed into the search bar: the players whose first or last name holds it.
+                s.Send("inputPlayerName", "OnInput", "ferr\n");
+                Assert.Equal(new[] { "Lucas Ferrant" }, Rows<MoMarketSearchPlayer>(list).Select(r => Text(r, "labelName")));
+
                 // Position: centre backs (row 3, away from the centred row), foot: left (row 1); each pick
                 // springs its row to the centre and closes the list; then apply.
                 foreach (var (combo, row) in new[] { ("OnClickComboBoxPosition", 3), ("OnClickComboBoxFoot", 1) })
@@ -72,6 +76,10 @@ namespace Game.Tests
                     s.RunUntil(() => GameObject.Find("listGroup") == null, 5, "row picked");
                 }
                 s.Send("filterPopupObject", "OnClickApply");
+                var filter = page.GetComponentInChildren<MoMarketUIFilterSearchPopup>(true).gameObject;
+                Assert.False(filter.activeSelf);
+                s.Send("btnFilter", "OnClick");                 // the bar's filter button opens it again
+                Assert.True(filter.activeSelf);
                 var found = Rows<MoMarketSearchPlayer>(list);
                 Assert.NotEmpty(found);
                 Assert.All(found, r => Assert.Equal("DC", Text(r, "role/_Label")));
@@ -173,6 +181,9 @@ namespace Game.Tests
                 s.RunUntil(() => Find<MoMarketUIGetPointPopup>() != null, 5, "money collected");
                 Assert.Equal((2000 - Market.GetCommission(2000, market.E_TYPE.AUCTION)).ToString("N0"), Text(Find<MoMarketUIGetPointPopup>(), "totalPrice/priceLabel"));
                 Assert.True(s.Server.Market.Find(0, (ulong)listings[0]).SellerDone);
+                s.Send("CloseButton(Clone)", "OnClick");
+                s.RunFrames(1);
+                Assert.Null(Find<MoMarketUIGetPointPopup>());
                 s.Send("mySellList/" + listings[1] + "/getPlayerBtn", "OnClick");
                 s.RunUntil(() => Team.GetPlayerBySrl(long.Parse(reserves[1])).ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE, 5, "player back");
                 Assert.Empty(Market.GetSellList(market.E_TYPE.AUCTION));
@@ -241,15 +252,22 @@ namespace Game.Tests
                 s.Send("priceNum", "OnInput", "\n");
                 s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
                 Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_MONEY), s.Screen());
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.Send("CloseButton(Clone)", "OnClick");       // the popup's close button
+                s.RunFrames(1);
+                Assert.Null(Find<MoMarketUIBiddingPopup>());
 
                 // A reserve put on the trade market without the cash for its fee.
-                Go(s, "Main");
-                Go(s, "Trade");
+                s.Send("btnBack", "OnClick");
                 var page = Page(s, 2);
                 string reserve = page.GetComponentInChildren<MoMarketSellPlayerList>().transform.GetChild(0).name;
                 s.Send("sellPlayerList/" + reserve, "OnClickSell");
                 s.Send("M_MarketSellPopup(Clone)", "OnOkBtnClicked");
                 Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_REGISTER_FEE), s.Screen());
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.Send("CloseButton(Clone)", "OnClick");
+                s.RunFrames(1);
+                Assert.Null(Find<MoMarketUISellPopup>());
 
                 // Agent 2 asks 5,000 points.
                 s.Send("btnBack", "OnClick");
