@@ -181,7 +181,7 @@ namespace Game.Tests
                 s.RunUntil(() => Find<MoMarketUIGetPointPopup>() != null, 5, "money collected");
                 Assert.Equal((2000 - Market.GetCommission(2000, market.E_TYPE.AUCTION)).ToString("N0"), Text(Find<MoMarketUIGetPointPopup>(), "totalPrice/priceLabel"));
                 Assert.True(s.Server.Market.Find(0, (ulong)listings[0]).SellerDone);
-                s.Send("CloseButton(Clone)", "OnClick");
+                s.Send("M_MarketGetPointPopup(Clone)/CloseButton(Clone)", "OnClick");
                 s.RunFrames(1);
                 Assert.Null(Find<MoMarketUIGetPointPopup>());
                 s.Send("mySellList/" + listings[1] + "/getPlayerBtn", "OnClick");
@@ -253,7 +253,7 @@ namespace Game.Tests
                 s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
                 Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_MONEY), s.Screen());
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
-                s.Send("CloseButton(Clone)", "OnClick");       // the popup's close button
+                s.Send("M_MarketBiddingPopup(Clone)/CloseButton(Clone)", "OnClick");       // the popup's close button
                 s.RunFrames(1);
                 Assert.Null(Find<MoMarketUIBiddingPopup>());
 
@@ -265,7 +265,7 @@ namespace Game.Tests
                 s.Send("M_MarketSellPopup(Clone)", "OnOkBtnClicked");
                 Assert.Contains(Message(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_REGISTER_FEE), s.Screen());
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
-                s.Send("CloseButton(Clone)", "OnClick");
+                s.Send("M_MarketSellPopup(Clone)/CloseButton(Clone)", "OnClick");
                 s.RunFrames(1);
                 Assert.Null(Find<MoMarketUISellPopup>());
 
