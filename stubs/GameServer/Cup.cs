@@ -20,6 +20,8 @@ namespace GameServer
         public byte Round, Slot, Home, Away;
         public byte HomeGoal, AwayGoal, HomePK, AwayPK;
         public bool Finished;
+        /// <summary>The club's starters have had this match's exp (watched to full time).</summary>
+        public bool Rewarded;
     }
 
     public sealed class CupState

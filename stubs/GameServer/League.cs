@@ -502,6 +502,8 @@ namespace GameServer
         public DateTime Time;
         public bool Confirmed, Finished;
         public byte HomeGoal, AwayGoal;
+        /// <summary>The clubs whose starters have had this match's exp (watched to full time).</summary>
+        public List<uint> Rewarded = new List<uint>();
     }
 
     /// <summary>

@@ -711,7 +711,7 @@ namespace GameServer
             o.Encode4(a.Level);
             o.Encode4(r.Exp);               // manager exp
             o.Encode4(0);                   // of it from events
-            o.Encode4(type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL || type == Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE ? Squad.PlayerExp(r.Mine) : 0);  // each starter's exp
+            o.Encode4(Squad.PlayerExp(r.Mine));  // each starter's exp
             o.Encode4(0);
             o.Encode4(r.Point);             // points
             o.Encode4(0);
@@ -1141,7 +1141,7 @@ namespace GameServer
             Watch(s, new MatchRoom { Friendly = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = (int)m.Id }, Plan = global::GameServer.Friendly.PlanOf(s.Server, m), KickOff = m.Time });
         }
 
-        /// <summary>Full time of a friendly: the result is kept (no reward), then IC_GameEnd, the record, IC_MatchReward and the record against that friend.</summary>
+        /// <summary>Full time of a friendly: the result is kept (no points or manager exp), then IC_GameEnd, the record, IC_MatchReward (the starters' exp, once a club) and the record against that friend.</summary>
         void EndFriendly(Session s)
         {
             var a = s.Account;
@@ -1149,17 +1149,20 @@ namespace GameServer
             m.HomeGoal = Plan.HomeGoal;
             m.AwayGoal = Plan.AwayGoal;
             m.Finished = true;
+            bool first = !m.Rewarded.Contains(a.Csn);
+            if (first) m.Rewarded.Add(a.Csn);
             s.Server.Accounts.Save();
-            SendEnd(s, m.Home == a.Csn, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, (int)m.Id, byte.MaxValue, byte.MaxValue);
+            SendEnd(s, m.Home == a.Csn, Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND, (int)m.Id, byte.MaxValue, byte.MaxValue, first);
             global::GameServer.Friendly.SendSchedule(s, a, 1);
         }
 
-        /// <summary>Full time of a match that pays nothing: IC_GameEnd, the record and IC_MatchReward with the club's outcome.</summary>
-        void SendEnd(Session s, bool home, Constant.LEAGUE_TYPE type, int id, byte round, byte slot)
+        /// <summary>Full time of a match that pays no points: the starters' exp (Squad.AfterMatch) the first time, IC_GameEnd, the record and IC_MatchReward with the club's outcome.</summary>
+        void SendEnd(Session s, bool home, Constant.LEAGUE_TYPE type, int id, byte round, byte slot, bool first)
         {
             var a = s.Account;
             int mine = home ? Plan.HomeGoal - Plan.AwayGoal : Plan.AwayGoal - Plan.HomeGoal;
             var outcome = mine > 0 ? MatchReward.Outcome.MYOUTCOME_WIN : mine < 0 ? MatchReward.Outcome.MYOUTCOME_LOSE : MatchReward.Outcome.MYOUTCOME_DRAW;
+            if (first) Squad.AfterMatch(s, outcome);
             var record = MatchEngine.Record(Plan, id, round, slot);
             uint other = home ? Plan.Data.AwayInfo.TeamStatForDisplay : Plan.Data.HomeInfo.TeamStatForDisplay;
             s.Send(EINTERCLIENT.IC_GameEnd);
@@ -1183,12 +1186,14 @@ namespace GameServer
             Watch(s, new MatchRoom { Competition = c, CupMatch = m, Fixture = new Fixture { Finished = m.Finished, StrategySeed = Cup.Seed(c, m) }, Plan = Cup.PlanOf(s, c, m), KickOff = c.KickOff(m) });
         }
 
-        /// <summary>Full time of a cup or champions match: the result is kept (no reward, as for the matches the server settles), then IC_GameEnd, the record and IC_MatchReward.</summary>
+        /// <summary>Full time of a cup or champions match: the result is kept (no points or manager exp, as for the matches the server settles), then IC_GameEnd, the record and IC_MatchReward (the starters' exp, once).</summary>
         void EndCup(Session s)
         {
             if (!CupMatch.Finished) Cup.Finish(Competition, CupMatch, Plan);
+            bool first = !CupMatch.Rewarded;
+            CupMatch.Rewarded = true;
             s.Server.Accounts.Save();
-            SendEnd(s, Competition.Clubs[CupMatch.Home].User, Competition.LeagueType, (int)Competition.Id, CupMatch.Round, CupMatch.Slot);
+            SendEnd(s, Competition.Clubs[CupMatch.Home].User, Competition.LeagueType, (int)Competition.Id, CupMatch.Round, CupMatch.Slot, first);
         }
 
         /// <summary>

@@ -97,7 +97,10 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(3), "--match-seconds=12", "--league-start-seconds=-712801"))
             {
                 MatchTests.RefreshSchedule(s);
-                var cup = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League.Cup;
+                var club = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
+                var cup = club.League.Cup;
+                var starters = club.Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
+                var before = starters.Select(p => p.Exp[0]).ToList();
                 Assert.Equal(Constant.LEAGUE_TYPE.LEAGUETYPE_CUP, Users.PvpInfo.GetNextMatch().nLeagueType);
                 MatchTests.TouchFirstMatch(s);
                 s.RunUntil(() => s.Scene == "Match", 10, "Match");
@@ -106,6 +109,11 @@ namespace Game.Tests
                 var ball = MoMatchScreenManager.instance.m_SimulationManager.resultContext.Last();
                 Assert.True(leg.Finished);
                 Assert.Equal((leg.HomeGoal, leg.AwayGoal), (ball.HomeGoal, ball.AwayGoal));
+                // The starters have the match's exp, as the reward panel shows it.
+                int d = cup.Clubs[leg.Home].User ? leg.HomeGoal - leg.AwayGoal : leg.AwayGoal - leg.HomeGoal;
+                int exp = new[] { 100, 70, 50 }[d > 0 ? 0 : d == 0 ? 1 : 2];   // a win, a draw, a loss
+                s.RunUntil(() => s.Screen().Contains("playerExpField/value : \"" + exp + "\""), 5, "reward");
+                Assert.Equal(before.Select(x => x + (uint)exp), starters.Select(p => p.Exp[0]));
                 Assert.Empty(s.Errors);
             }
         }

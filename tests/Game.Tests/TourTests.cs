@@ -170,6 +170,8 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600", "--match-seconds=3"))
             {
                 var alder = TakeAldersInvite(s);
+                var starters = Club(s).Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
+                var before = starters.Select(p => p.Exp[0]).ToList();
                 FriendlyScreen(s);
                 Assert.Contains("labelRemaining : \"Friendlies left today: 5/5\"", s.Screen());
                 AskAlder(s);
@@ -185,6 +187,10 @@ namespace Game.Tests
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && m.Finished, 15, "friendly played");
                 var end = MoMatchScreenManager.instance.m_SimulationManager.resultContext.Last();
                 Assert.Equal(((int)m.HomeGoal, (int)m.AwayGoal), ((int)end.HomeGoal, (int)end.AwayGoal));
+                // The starters have the match's exp, as the reward panel shows it.
+                int exp = new[] { 100, 70, 50 }[m.HomeGoal > m.AwayGoal ? 0 : m.HomeGoal == m.AwayGoal ? 1 : 2];   // a win, a draw, a loss
+                s.RunUntil(() => s.Screen().Contains("playerExpField/value : \"" + exp + "\""), 5, "reward");
+                Assert.Equal(before.Select(x => x + (uint)exp), starters.Select(p => p.Exp[0]));
             }
         }
 
