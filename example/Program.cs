@@ -16,7 +16,8 @@ using UnityEngine;
 ///                              target itself, as its button would); a name with spaces
 ///                              goes in double quotes (send "02~South America" OnClick); OBJECT
 ///                              and ARG may be paths (A/B), and NAME[N] is the Nth (0 the first)
-///                              of several active objects of that name, in the order screen lists them
+///                              of several active objects of that name, in the order screen lists them;
+///                              an object whose collider is disabled (a disabled button) takes none
 ///   key KEY...                 holds these keys (KeyCode names) down for the next frame, together
 ///                              (key LeftControl Slash)
 ///   screen                     prints the text and sprite of each active widget
@@ -91,6 +92,11 @@ public static class Program
                     Console.WriteLine("no active object named " + name1);
                     return true;
                 }
+                if (TakesNoTouch(target))
+                {
+                    Console.WriteLine(name1 + " takes no touch: its collider is disabled");
+                    return true;
+                }
                 string arg = rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
                 // A method that takes a GameObject gets the one ARG names, or without ARG the target itself (as its button would).
                 bool takesObject = TakesObject(target, method);
@@ -123,6 +129,13 @@ public static class Program
         return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
             .Where(t => t.name == last && t.gameObject.activeInHierarchy && ("/" + Path(t)).EndsWith("/" + path))
             .Select(t => t.gameObject).ElementAtOrDefault(int.Parse(m.Groups[2].Value));
+    }
+
+    /// <summary>True when the object's colliders are all disabled (a disabled NGUI button's): a player's touch finds nothing there.</summary>
+    public static bool TakesNoTouch(GameObject target)
+    {
+        Collider[] colliders = target.GetComponents<Collider>();
+        return colliders.Length > 0 && colliders.All(c => !c.enabled);
     }
 
     /// <summary>Takes the next word off the line; a word in double quotes may hold spaces.</summary>

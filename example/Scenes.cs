@@ -301,8 +301,11 @@ public static class Scenes
             .Concat(SubMenu(Anchor + "Training/popup", "menuTeamTraining=_TrainingTeam", "menuIndividualTraining=_TrainingIndividual", "menuExpTraining=TrainingIndividualEXP")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
         // button and the rows it adds from the row prefab; the board sets a piece (a check box, none checked) in each
-        // starter's place. The check flag of each continent, country and city (one prefab) blinks on the one played now.
+        // starter's place. The check flag of each continent, country and city (one prefab) blinks on the one played now. A
+        // country's and a city's row: its entrance is the button that a locked row disables.
         new[] { "Tour", "^CheckTourFlagPrefab|CheckTourFlagPrefab|CheckTourFlag|checkTourFlagPrefab/blink=TweenAlpha", "^CheckTourFlagPrefab=MoCheckTourFlag",
+                "^TourCountry|CountryPrefab=MoTourCountry", "^TourCountry/entranceListener|TourCountry.entranceButton=UIEventListener,UIImageButton",
+                "^TourCity|cityPrefab=MoTourCity", "^TourCity/entranceListener|TourCity.entranceButton=UIEventListener,UIImageButton",
                 "^SmallPiece|_FieldBoard.PlayerPrefab{startsChecked=false}=UICheckbox,MoSmallPiece",
                 Anchor + "Tour/!changePlayer|_changePlayerUi=MoTourChangePlayer", Anchor + "Tour/!friendUi/scrollFriend|scrollFriend=UIScrollBar",
                 Anchor + "Tour/!friendUi/~_list|_grid/_Skip|_skipButton=MoTourFriendSkip", "^FriendRow|_friendPrefab=MoTourFriend",

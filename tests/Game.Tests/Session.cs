@@ -110,12 +110,17 @@ namespace Game.Tests
             Assert.True(ok, what + " not reached in " + seconds + " s; scene " + Scene + "\n" + Screen() + "\n" + string.Join("\n", Errors));
         }
 
-        /// <summary>Sends a message to the named active object, as a button would (fails if there is none).</summary>
+        /// <summary>
+        /// Sends a message to the named active object, as a button would (fails if there is none); as the example's
+        /// send, none to one whose collider is disabled (a disabled button), which logs why.
+        /// </summary>
         public void Send(string objectName, string method, object arg = null)
         {
             GameObject go = Program.Find(objectName);
             Assert.True(go != null, "no active object named " + objectName + " in " + Scene);
-            if (arg == null) go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+            if (Program.TakesNoTouch(go))
+                EngineHost.Log(objectName + " takes no touch: its collider is disabled");
+            else if (arg == null) go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
             else go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
             RunFrames(2);
         }

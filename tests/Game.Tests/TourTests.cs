@@ -115,14 +115,13 @@ namespace Game.Tests
                 TakeAldersInvite(s);
                 s.Go("Tour");
                 Cities(s);
-                // Hill Town is not open yet: played without a star, the server refuses it and the tour comes back.
+                // Hill Town is not open yet: its entrance is disabled, a touch finds nothing (no friend list, no request).
                 s.Send("01~Hill Town/entranceListener", "OnClick");
-                s.Send("_Skip", "OnClick");
-                s.RunUntil(() => s.Requests("CI_EnterRoom") == 1 && s.Scene == "Tour", 10, "refused");
-                Assert.Equal((5u, 101), (Club(s).Energy, Club(s).TourClears[1]));
+                Assert.Contains("01~Hill Town/entranceListener takes no touch: its collider is disabled", s.ClientLog);
+                Assert.Null(GameObject.Find("_Skip"));
+                Assert.Equal(0, s.Requests("CI_EnterRoom"));
 
                 // Riverport with Alder's star: OK before a player is picked to make way asks for one.
-                Cities(s);
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 s.Send("0000", "OnClick");
                 s.Send("changePlayer", "OnOkClick");
@@ -137,7 +136,7 @@ namespace Game.Tests
                 Assert.Equal(0u, Club(s).Energy);
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 Assert.Contains("Not enough energy for this stage", s.Screen());
-                Assert.Equal(2, s.Requests("CI_EnterRoom"));
+                Assert.Equal(1, s.Requests("CI_EnterRoom"));
             }
         }
 
