@@ -339,7 +339,8 @@ public static class Scenes
     // each a tab bar over its tab pages in a draggable panel, the first checked: the league's standings; the cup's
     // knockout bracket (quarter-finals, semi-finals, final; each tie's legs touched for their record); the
     // champions league's two groups of four and its semi-finals and final; on each, the competition's best players
-    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty.
+    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty. A tab bar
+    // is the tab root of its own tabs only, not of a profile popup's squad tabs (which would uncheck the page's).
     static IEnumerable<string> PrizePages()
     {
         string[] types = { "LEAGUETYPE_NORMAL", "LEAGUETYPE_CUP", "LEAGUETYPE_CHAMPIONS" };
@@ -347,7 +348,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             string page = Anchor + "Prize/subMenuRoot/page" + i;
-            yield return page + "|goSubMenuList_" + i + "/Tabs|tabRoot=Transform";
+            yield return page + "|goSubMenuList_" + i + "/Tabs" + string.Concat(tabs[i].Select(t => "|" + t + ".tabRoot")) + "=Transform";
             for (int t = 0; t < tabs[i].Length; t++)
                 yield return page + "/Tabs/" + tabs[i][t] + "|" + tabs[i][t] + ".tabCtrl" + (t == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton";
             yield return page + "/Pages=UIPanel,UIDraggablePanel";

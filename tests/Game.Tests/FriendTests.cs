@@ -36,7 +36,7 @@ namespace Game.Tests
         /// <summary>The ranking screen's league table (the league comes with the client's 60 s schedule timer).</summary>
         static void Standings(GameSession s)
         {
-            Users.PvpInfo.UpdatePvPSchedule(0);
+            MatchTests.RefreshSchedule(s);
             s.RunUntil(() => Users.LeagueInfo.m_lNormalUserInfo.Count > 0, 5, "league");
             s.Go("Prize");
             s.Send("menuLeague", "OnClick");
