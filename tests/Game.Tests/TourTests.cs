@@ -43,11 +43,15 @@ namespace Game.Tests
         static MoTourCity City(string name) =>
             Object.FindObjectsOfType(typeof(MoTourCity)).Cast<MoTourCity>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.name.EndsWith("~" + name));
 
-        /// <summary>Riverport's stage entered: played to its reward, then the back button to the city list.</summary>
+        /// <summary>
+        /// Riverport's stage entered: played to its reward, then the back button to the city list (a first win's exp levels
+        /// the manager up: the back button closes the level-up popup first).
+        /// </summary>
         static void Played(GameSession s)
         {
             s.RunUntil(() => s.Scene == "Match" && GameObject.Find("rewardContent/pveInfoView/city")?.GetComponent<UILabel>().text == "Riverport", 20, "stage played");
             s.RunFrames(30);
+            if (GameObject.Find("MoManagerLevelUpPopupUI") != null) s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.RunUntil(() => s.Scene == "Tour" && City("Riverport") != null && City("Hill Town") != null, 10, "back on the cities");
         }
@@ -68,15 +72,15 @@ namespace Game.Tests
                     s.Send("00~Riverport/entranceListener", "OnClick");
                     Played(s);
                 }
-                // Won: Hill Town is the stage to play, Riverport's first-clear points paid once.
-                Assert.Equal((102, money + 300), (Club(s).TourClears[1], Club(s).Money));
+                // Won: Hill Town is the stage to play, Riverport's first-clear points paid once, and level 2's 1,000 (its exp).
+                Assert.Equal((102, 2u, money + 300 + 1000), (Club(s).TourClears[1], Club(s).Level, Club(s).Money));
                 Assert.Equal((TOURSTATE.STATE_CLEAR, TOURSTATE.STATE_NOW), (City("Riverport").State, City("Hill Town").State));
 
                 // Riverport's treasure (1,000 points, a treatment pack) is offered; closing its popup opens it.
                 s.RunUntil(() => GameObject.Find("treasureOpenPopup") != null, 5, "treasure offered");
                 int packs = Club(s).Items[(int)GameData.CodeOf(40001)];
                 s.Send("treasureOpenPopup", "OnCloseClick");
-                s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 1300, 5, "treasure opened");
+                s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 2300, 5, "treasure opened");
                 Assert.Equal((1, packs + 1), (Club(s).Treasures[1], Club(s).Items[(int)GameData.CodeOf(40001)]));
             }
         }
@@ -131,7 +135,9 @@ namespace Game.Tests
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.Send("changePlayer", "OnCloseClick");
 
-                // Played without him, the stage spends the club's energy; the next has too little.
+                // Played without him, the stage spends the club's energy; the next has too little. (A manager at level 2 already,
+                // whom a won stage's exp takes no level further: no level-up fills his energy.)
+                lock (s.Server.Sync) { Club(s).Level = 2; Club(s).Exp = 100; }
                 s.Send("_Skip", "OnClick");
                 Played(s);
                 Assert.Equal(0u, Club(s).Energy);
