@@ -98,7 +98,8 @@ namespace Game.Tests
                 var before = Team.m_lPlayerList.Select(p => p.nPlayerSrl).ToList();
                 Tap(s, "Star Player Card");
                 s.Send("buyPopupList", "OnClickBuyButton");
-                s.RunUntil(() => Team.m_lPlayerList.Count == before.Count + 1, 5, "player signed");
+                // The player comes (IC_UpdatePlayer) before the buy's answer with the points left.
+                s.RunUntil(() => Team.m_lPlayerList.Count == before.Count + 1 && User.Point != 10000u, 5, "player signed, paid");
                 Assert.Equal(7000u, User.Point);
                 var signed = Team.m_lPlayerList.Single(p => !before.Contains(p.nPlayerSrl));
                 Assert.Contains(Club(s).Players, p => p.PlayerId == signed.nPlayerID);
