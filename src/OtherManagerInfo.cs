@@ -65,8 +65,8 @@ public class OtherManagerInfo
 			return 0;
 		}
 
-		// Returns 0 when this manager is absent from the normal league user list.
-		return simple.GetData(Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, SimpleUserInfo.E_DATA_TYPE.NEW_RANK);
+		// The place in the table (NEW_RANK counts from 0); 0 when this manager is absent from the normal league user list.
+		return simple.GetData(Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, SimpleUserInfo.E_DATA_TYPE.NEW_RANK) + 1;
 	}
 	public SimpleUserInfo GetSimpleUserInfo()
 	{

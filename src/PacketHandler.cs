@@ -1167,7 +1167,9 @@ public class PacketHandler : Singleton<PacketHandler>
 		F1Logger.Logger.Log("OnBroadcastToRequestItemToFriend");
 
 		var outData = new CFriendRequestItem();
-		outData.DecodeFrom(iPacket);
+		// A sender not (yet) in the friends list is dropped: its row would have no friend to show.
+		if (outData.DecodeFrom(iPacket) == false)
+			return;
 
 		// Only one pending request per friend CSN is kept. A repeat broadcast is dropped before
 		// the notice and the UI update.

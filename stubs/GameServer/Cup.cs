@@ -305,6 +305,26 @@ namespace GameServer
             });
         }
 
+        /// <summary>IC_OtherLeagueInfo of another club's cup or champions league: as League.EncodeOther, the cup's dates and slot lengths.</summary>
+        public static void EncodeOther(OutPacket o, CupState c, uint csn)
+        {
+            var now = Clock.Now;
+            int club = c.Clubs.FindIndex(k => k.Csn == csn);
+            var its = c.Matches.Where(m => m.Home == club || m.Away == club).ToList();
+            int lastRound = c.Matches.Where(m => m.Finished).Select(m => (int)m.Round).DefaultIfEmpty(-1).Max();
+            o.Encode2((ushort)c.LeagueType);
+            o.Encode4(c.Id);
+            o.Encode2((ushort)KnockoutSlotMinutes);
+            EncodeClubsAndDates(o, c);
+            o.Encode4((uint)its.Count);
+            foreach (var m in its) EncodeMatch(o, c, m, now);
+            foreach (var table in new[] { Order(c, lastRound), Order(c, lastRound - 1) })
+            {
+                o.Encode1((byte)table.Count);
+                foreach (var i in table) o.Encode1((byte)i);
+            }
+        }
+
         /// <summary>The clubs by how far they went (the last round each played, then group place / index), counting rounds up to upTo.</summary>
         static List<int> Order(CupState c, int upTo)
         {

@@ -442,6 +442,30 @@ namespace GameServer
             GameServer.Cup.SendLeagueInfo(s, Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS);
         }
 
+        /// <summary>
+        /// IC_OtherLeagueInfo of another club's league (FriendLeagueInfo.DecodeFrom: u16 type, u32 league,
+        /// u16 minutes per slot, clubs, dates, slot lengths, u32 n, n×that club's match, u8 n + club indexes
+        /// in table order now, u8 n + the same before the last played round).
+        /// </summary>
+        public static void EncodeOther(OutPacket o, LeagueState l, uint csn)
+        {
+            var now = Clock.Now;
+            int club = l.Clubs.FindIndex(c => c.Csn == csn);
+            var its = l.Fixtures.Where(f => f.Home == club || f.Away == club).ToList();
+            int lastRound = l.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max();
+            o.Encode2((ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+            o.Encode4(l.Id);
+            o.Encode2((ushort)l.SlotMinutes);
+            EncodeClubsAndDates(o, l);
+            o.Encode4((uint)its.Count);
+            foreach (var f in its) EncodeFixture(o, l, f, now);
+            foreach (var table in new[] { Standings(l, lastRound), Standings(l, lastRound - 1) })
+            {
+                o.Encode1((byte)table.Count);
+                foreach (var i in table) o.Encode1((byte)i);
+            }
+        }
+
         /// <summary>IC_MyLeagueInfo or IC_LeagueInfo of a league type the club plays none of.</summary>
         public static void SendNone(Session s, EINTERCLIENT reply, Constant.LEAGUE_TYPE type) =>
             s.Send(reply, o => { o.Encode4(0); o.Encode1((byte)type); o.Encode1(0); });

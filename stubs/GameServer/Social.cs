@@ -693,15 +693,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// CI_FriendLeagueInfo(u32 csn, u32 leagueId, u8 type, u8) → IC_OtherLeagueInfo(u16 100 +
-        /// type): the stand-in runs no league schedule for another club.
+        /// CI_FriendLeagueInfo(u32 csn, u32 leagueId, u8 type, u8) → IC_OtherLeagueInfo of the league,
+        /// cup or champions league that club plays in (the one asked for, else the asker's, else any
+        /// club's that holds it), or u16 100 + type when it plays none of that type.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_FriendLeagueInfo)]
         static void OnFriendLeagueInfo(Session s, InPacket p)
         {
-            p.Decode4();
-            p.Decode4();
+            uint csn = p.Decode4();
+            uint id = p.Decode4();
             byte type = p.Decode1();
+            var leagues = s.Server.Accounts.All.Select(a => a.League).Where(l => l != null).OrderByDescending(l => l == s.Account?.League).ToList();
+            if (type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
+            {
+                var l = leagues.Where(x => x.Clubs.Any(c => c.Csn == csn)).OrderByDescending(x => x.Id == id).FirstOrDefault();
+                if (l != null) { s.Send(EINTERCLIENT.IC_OtherLeagueInfo, o => League.EncodeOther(o, l, csn)); return; }
+            }
+            else
+            {
+                Func<LeagueState, CupState> of = x => type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP ? x.Cup : x.Champions;
+                var c = leagues.Where(x => of(x)?.Season == x.Season).Select(of)
+                    .Where(x => x.Clubs.Count >= 8 && x.Clubs.Any(k => k.Csn == csn)).OrderByDescending(x => x.Id == id).FirstOrDefault();
+                if (c != null) { s.Send(EINTERCLIENT.IC_OtherLeagueInfo, o => Cup.EncodeOther(o, c, csn)); return; }
+            }
             ushort none = type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP ? (ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NO_CUP
                 : type == (byte)Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS ? (ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NO_CHAMPS
                 : (ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NO_LEAGUE;
