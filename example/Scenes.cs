@@ -318,7 +318,10 @@ public static class Scenes
                 "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup", Anchor + "Club/goContents/myEmblem{eType=CLUB_EMBLEM}=MoClubMyEquipment",
                 Anchor + "Club/goContents/myHome{eType=CLUB_HOME}=MoClubMyEquipment", Anchor + "Club/goContents/myAway{eType=CLUB_AWAY}=MoClubMyEquipment" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Friend", Anchor + "Friend=MoFriendUIController", Anchor + "Friend/badgeStandby/labelStandby|labelStandby=UILabel",
-            Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper",
+            // Each tab's text when it is empty.
+            Anchor + "Friend/inviteUI{emptyStringId=170023}=MoFriendInviteUI", Anchor + "Friend/standbyUI{emptyStringId=170024}=MoFriendStandbyUI",
+            Anchor + "Friend/listUI{emptyStringId=170025}=MoFriendListUI", Anchor + "Friend/requestUI{emptyStringId=170026}=MoFriendRequestUI" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "FriendlyMatch", Anchor + "FriendlyMatch=MoFriendlyMatchUIController", Anchor + "FriendlyMatch/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",
@@ -355,8 +358,8 @@ public static class Scenes
             string best = page + "/Pages/Grid/" + tabs[i].Last();
             string[] records = { "GOAL", "ASSISTS", "RP" };
             for (int r = 0; r < 3; r++)
-                yield return best + "/" + records[r] + "|showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
-            yield return best + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+                yield return best + "/" + records[r] + "|" + tabs[i].Last() + ".showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
+            yield return best + "/noMatchObject/noMatchLabel|" + tabs[i].Last() + ".noMatchLabel=UILabel";
             yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
         }
         yield return Anchor + "Prize/subMenuRoot/page0/Pages/Grid/leagueStandings=MoTabContent,MoLeagueStandings";
@@ -369,7 +372,7 @@ public static class Scenes
                     yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "/knockoutData_" + t + "=MoKnockoutRoundData";
             for (int r = 0; r < rounds.Length; r++)
                 yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "{leagueType=" + type + ",matchType=" + rounds[r].Item1 + "}=MoKnockoutRound";
-            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|" + knockout.Split('/').Last() + ".noMatchLabel=UILabel";
             yield return Anchor + "Prize/subMenuRoot/" + knockout + "{leagueType=" + type + "}=MoTabContent,MoKnockout,MoRankingNoMatch";
         }
         for (int g = 0; g < 2; g++)
@@ -552,6 +555,7 @@ public static class Scenes
     // opens the skill popup, it holds no list of its own; the contract tab's release box waits hidden); another manager's
     // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
     // the table's column tabs, the first checked.
+    const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
         new[] { "PlayerInfoAttribute", "PlayerInfoAttribute=MoPlayerInfoAttribute" },
@@ -560,6 +564,10 @@ public static class Scenes
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
+        new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",
+            Sched + "/calendar/background{mSpriteName=calendar_bg,mAtlas.sprites.Count=1,mAtlas.sprites.0.name=calendar_bg}=UISprite", Sched + "/calendar/hideButton|hideButton=MoCalenderHideButton" }
+            .Concat(Enumerable.Range(0, 31).Select(i => Sched + "/calendar/" + (i + 1).ToString("D2") + "|dayButtonS_" + i + "=MoCalenderDayButton"))
+            .Concat(new[] { Sched + "/list|scheduleList|schedule|scheduleCreator=MoPvPCreateSchedule", "ManagerInfoSchedule=MoManagerInfoSchedule" }).ToArray(),
     };
 
     /// <summary>Registers every scene and prefab with the engine; a component type not in the build is left out of its scene.</summary>
