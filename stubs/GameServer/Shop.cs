@@ -84,8 +84,8 @@ namespace GameServer
                 o.Encode4(0);                                       // discount %
                 o.Encode4(it.Count);
                 o.Encode4((uint)ItemInfo.E_COUNT_TYPE.UNIT);
-                o.Encode4(0);
-                o.Encode4(it.Id + 1000000);                         // long description string id (sent negated)
+                o.Encode4(it.Id + 1000000);                         // short and long description string id (sent negated)
+                o.Encode4(it.Id + 1000000);
                 o.EncodeStr("");
                 o.Encode4(it.JerseyEmblemId);
                 o.EncodeUtc(SaleStart);                             // on sale from yesterday for ten years

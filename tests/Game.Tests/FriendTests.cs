@@ -213,6 +213,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFriendsProfileShowsHisScheduleAndHisPlaceInTheLeague()
+        {
+            using (var s = GameSession.InMain())
+            {
+                var alder = Club(s, "Alder");
+                var league = Club(s, "Boss").League;
+                int me = league.Clubs.FindIndex(c => c.Csn == alder.Csn);
+                var ui = FriendsWithAlder(s);
+                Row(ui.listUI, (int)alder.Csn).SendMessage("OnClickFriendMgrInfoPopup");
+                s.RunUntil(() => s.Screen().Contains("Overview/labelManagerName : \"Alder\""), 5, "Alder's profile");
+
+                // His schedule tab: his first match on its day's page, from the server's league.
+                s.Send("tabButtonS_3", "OnClick");
+                var first = league.Fixtures.First(f => f.Home == me || f.Away == me);
+                string row = "/ScheduleDate" + (league.KickOff(first).Day - 1).ToString("D3") + "/ScheduleTime0/1_LeftInfo/labelTeamName : \"" + league.Clubs[first.Home].Team + "\"";
+                s.RunUntil(() => s.Screen().Contains(row), 5, "his first match");
+
+                // His place in the table (the league came after the profile: the next opening shows it).
+                s.Send("btnBack", "OnClick");
+                Row(ui.listUI, (int)alder.Csn).SendMessage("OnClickFriendMgrInfoPopup");
+                int place = GameServer.League.Standings(league, league.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max()).IndexOf(me) + 1;
+                s.RunUntil(() => s.Screen().Contains("Overview/labelRank : \"" + place + "\""), 5, "his place");
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void InvitesToAPresetTeamOrTheClubItselfAreRefused()
         {
             using (var s = GameSession.InMain())

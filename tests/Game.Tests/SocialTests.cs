@@ -236,6 +236,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCupsAndChampionsBestPlayersAsTheClientGotThemAtLogin()
+        {
+            // The season began 12 days before the club joined: the cup and champions league have played rounds.
+            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-1100000"))
+            {
+                var pages = new[] { ("menuCup", "cupBest"), ("menuSuperLeague", "champsBest") };
+                string Page(string menu, string tab)
+                {
+                    Users.PvpInfo.UpdatePvPSchedule(0);
+                    s.RunUntil(() => Users.LeagueInfo.m_lLeagueChamps.Count > 0, 5, "league");
+                    Go(s, "Prize");
+                    s.Send(menu, "OnClick");
+                    s.RunFrames(10);
+                    s.Send("Tabs/" + tab, "OnClick");
+                    s.RunFrames(30);
+                    return s.Screen();
+                }
+                // At its creation the club got none (the competitions were drawn later): each page shows its own notice.
+                foreach (var (menu, tab) in pages)
+                {
+                    Assert.Contains(tab + "/noMatchObject/noMatchLabel", Page(menu, tab));
+                    Assert.DoesNotContain(tab + "/GOAL", s.Screen());
+                    s.Send("btnBack", "OnClick");
+                }
+
+                // The next start: each competition's top scorer, as the server tallied him.
+                s.StartClient();
+                s.LogIn();
+                var league = s.Server.Accounts.All.First(a => a.ManagerName == "Ann").League;
+                foreach (var (best, (menu, tab)) in new[] { league.Cup.Best, league.Champions.Best }.Zip(pages))
+                {
+                    var top = best.OrderByDescending(t => t.Goals).ThenByDescending(t => t.Apps).First();
+                    string name = TFPermanentData.UniqueInstance.GetPlayerInfo(top.PlayerId).caConstAttr.sLastName;
+                    string text = Page(menu, tab);
+                    Assert.Contains(tab + "/GOAL/bestPlayerList_0/player/label : \"" + name + "\"", text);
+                    Assert.Contains(tab + "/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", text);
+                    s.Send("btnBack", "OnClick");
+                }
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void RankingStandingsAndAnotherClubsPlayer()
         {
             using (var s = GameSession.InMain())
