@@ -40,7 +40,10 @@ public static class Scenes
         yield return bar + "/goMain/btn_tour=MoGoTour";
         yield return bar + "/goMain/btn_gift=MoGoGift";
         yield return bar + "/goMain/btn_option=MoCreateOptionPopup";
-        yield return "^OptionPopup|btn_option.prefab=MoOptionPopup";
+        yield return "^OptionPopup|btn_option.prefab|slider.eventReceiver=MoOptionPopup";
+        // Its sound sliders, which tell the popup of a move.
+        yield return "^OptionPopup/bgm/slider{functionName=OnSliderChangeBGM}=UISlider";
+        yield return "^OptionPopup/effectSound/slider{functionName=OnSliderChangeEffectSound}=UISlider";
         // The drop-down list that the options, nationality and market filter popups make, springing to a picked row.
         yield return "^DropDownList|dropdownListPrefab{listGroup.strengthOnFocus=20}=MoDropDownList";
     }
@@ -306,8 +309,11 @@ public static class Scenes
             .Concat(SubMenu(Anchor + "Training/popup", "menuTeamTraining=_TrainingTeam", "menuIndividualTraining=_TrainingIndividual", "menuExpTraining=TrainingIndividualEXP")).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The tour's change-player board, which its friend list opens; the list (its own sort grid) holds the skip
         // button and the rows it adds from the row prefab; the board sets a piece (a check box, none checked) in each
-        // starter's place. The check flag of each continent, country and city (one prefab) blinks on the one played now.
+        // starter's place. The check flag of each continent, country and city (one prefab) blinks on the one played now. A
+        // country's and a city's row: its entrance is the button that a locked row disables.
         new[] { "Tour", "^CheckTourFlagPrefab|CheckTourFlagPrefab|CheckTourFlag|checkTourFlagPrefab/blink=TweenAlpha", "^CheckTourFlagPrefab=MoCheckTourFlag",
+                "^TourCountry|CountryPrefab=MoTourCountry", "^TourCountry/entranceListener|TourCountry.entranceButton=UIEventListener,UIImageButton",
+                "^TourCity|cityPrefab=MoTourCity", "^TourCity/entranceListener|TourCity.entranceButton=UIEventListener,UIImageButton",
                 "^SmallPiece|_FieldBoard.PlayerPrefab{startsChecked=false}=UICheckbox,MoSmallPiece",
                 Anchor + "Tour/!changePlayer|_changePlayerUi=MoTourChangePlayer", Anchor + "Tour/!friendUi/scrollFriend|scrollFriend=UIScrollBar",
                 Anchor + "Tour/!friendUi/~_list|_grid/_Skip|_skipButton=MoTourFriendSkip", "^FriendRow|_friendPrefab=MoTourFriend",
@@ -323,7 +329,10 @@ public static class Scenes
                 "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup", Anchor + "Club/goContents/myEmblem{eType=CLUB_EMBLEM}=MoClubMyEquipment",
                 Anchor + "Club/goContents/myHome{eType=CLUB_HOME}=MoClubMyEquipment", Anchor + "Club/goContents/myAway{eType=CLUB_AWAY}=MoClubMyEquipment" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Friend", Anchor + "Friend=MoFriendUIController", Anchor + "Friend/badgeStandby/labelStandby|labelStandby=UILabel",
-            Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper",
+            // Each tab's text when it is empty.
+            Anchor + "Friend/inviteUI{emptyStringId=170023}=MoFriendInviteUI", Anchor + "Friend/standbyUI{emptyStringId=170024}=MoFriendStandbyUI",
+            Anchor + "Friend/listUI{emptyStringId=170025}=MoFriendListUI", Anchor + "Friend/requestUI{emptyStringId=170026}=MoFriendRequestUI" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "FriendlyMatch", Anchor + "FriendlyMatch=MoFriendlyMatchUIController", Anchor + "FriendlyMatch/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",
@@ -344,7 +353,8 @@ public static class Scenes
     // each a tab bar over its tab pages in a draggable panel, the first checked: the league's standings; the cup's
     // knockout bracket (quarter-finals, semi-finals, final; each tie's legs touched for their record); the
     // champions league's two groups of four and its semi-finals and final; on each, the competition's best players
-    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty.
+    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty. A tab bar
+    // is the tab root of its own tabs only, not of a profile popup's squad tabs (which would uncheck the page's).
     static IEnumerable<string> PrizePages()
     {
         string[] types = { "LEAGUETYPE_NORMAL", "LEAGUETYPE_CUP", "LEAGUETYPE_CHAMPIONS" };
@@ -352,7 +362,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             string page = Anchor + "Prize/subMenuRoot/page" + i;
-            yield return page + "|goSubMenuList_" + i + "/Tabs|tabRoot=Transform";
+            yield return page + "|goSubMenuList_" + i + "/Tabs" + string.Concat(tabs[i].Select(t => "|" + t + ".tabRoot")) + "=Transform";
             for (int t = 0; t < tabs[i].Length; t++)
                 yield return page + "/Tabs/" + tabs[i][t] + "|" + tabs[i][t] + ".tabCtrl" + (t == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton";
             yield return page + "/Pages=UIPanel,UIDraggablePanel";
@@ -360,8 +370,8 @@ public static class Scenes
             string best = page + "/Pages/Grid/" + tabs[i].Last();
             string[] records = { "GOAL", "ASSISTS", "RP" };
             for (int r = 0; r < 3; r++)
-                yield return best + "/" + records[r] + "|showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
-            yield return best + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+                yield return best + "/" + records[r] + "|" + tabs[i].Last() + ".showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
+            yield return best + "/noMatchObject/noMatchLabel|" + tabs[i].Last() + ".noMatchLabel=UILabel";
             yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
         }
         yield return Anchor + "Prize/subMenuRoot/page0/Pages/Grid/leagueStandings=MoTabContent,MoLeagueStandings";
@@ -374,7 +384,7 @@ public static class Scenes
                     yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "/knockoutData_" + t + "=MoKnockoutRoundData";
             for (int r = 0; r < rounds.Length; r++)
                 yield return Anchor + "Prize/subMenuRoot/" + knockout + "/knockoutRounds_" + r + "{leagueType=" + type + ",matchType=" + rounds[r].Item1 + "}=MoKnockoutRound";
-            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|noMatchLabel=UILabel";
+            yield return Anchor + "Prize/subMenuRoot/" + knockout + "/noMatchObject/noMatchLabel|" + knockout.Split('/').Last() + ".noMatchLabel=UILabel";
             yield return Anchor + "Prize/subMenuRoot/" + knockout + "{leagueType=" + type + "}=MoTabContent,MoKnockout,MoRankingNoMatch";
         }
         for (int g = 0; g < 2; g++)
@@ -410,9 +420,12 @@ public static class Scenes
             string p = Anchor + "Trade/!goMenuList_" + i;
             string market = "{marketType=" + (i == 0 ? "AUCTION" : "TRADE") + "}";
             yield return p + "=MoMarketUIController";
-            yield return p + "/search=MoMarketUIBidSearch";
+            // The search bar: the name input (three letters or more search by name) and, where the filter is, its button.
+            yield return p + "/search|inputPlayerName.eventReceiver=MoMarketUIBidSearch";
+            yield return p + "/search/barObject/inputPlayerName{functionName=OnSubmitPlayerName}=UILabel,UIInput";
+            if (i == 0) yield return p + "/search/barObject/btnFilter=UIImageButton,UIButtonActivate";
             yield return p + "/search/searchPlayerList" + (i == 0 ? "|searchPlayerList" : "") + market + "=MarketSearchPlayerList,UIGrid";
-            if (i == 0) yield return p + "/search/filterPopupObject=MoMarketUIFilterSearchPopup";
+            if (i == 0) yield return p + "/search/filterPopupObject|btnFilter.target=MoMarketUIFilterSearchPopup";
             if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_5=UILabel";
             if (i == 0) yield return p + "/search/filterPopupObject/labelComboBox_6=UILabel";
             yield return p + "/buy=MoMarketBuy";
@@ -564,6 +577,11 @@ public static class Scenes
         "Prefabs/PvP_Prefab/2_CenterView/Image Button=GoMatch",   // the full schedule's live match: watched from its row
         "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg=CalenderDayLeagueImg",   // a calendar day's competition icons
         "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief + "=MoMatchResultBrief",   // a played match's result: its title
+        // The market's popups: each closes itself (its target) by the button its CloseButton makes ("CloseButton(Clone)").
+        "Prefabs/Popup/M_MarketBiddingPopup|target{eType=DESTROY}=MoMarketUIBiddingPopup,CloseButton",
+        "Prefabs/Popup/M_MarketSellPopup|target{eType=DESTROY}=MoMarketUISellPopup,CloseButton",
+        "Prefabs/Popup/M_MarketGetPlayerPopup|target{eType=DESTROY}=MoMarketUIGetPlayerPopup,CloseButton",
+        "Prefabs/Popup/M_MarketGetPointPopup|target{eType=DESTROY}=MoMarketUIGetPointPopup,CloseButton",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
         .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(JerseyNumberPopup).Concat(ManagerLevelUpPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 
@@ -572,6 +590,7 @@ public static class Scenes
     // opens the skill popup, it holds no list of its own; the contract tab's release box waits hidden); another manager's
     // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
     // the table's column tabs, the first checked.
+    const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
         new[] { "PlayerInfoAttribute", "PlayerInfoAttribute=MoPlayerInfoAttribute" },
@@ -580,6 +599,10 @@ public static class Scenes
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
+        new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",
+            Sched + "/calendar/background{mSpriteName=calendar_bg,mAtlas.sprites.Count=1,mAtlas.sprites.0.name=calendar_bg}=UISprite", Sched + "/calendar/hideButton|hideButton=MoCalenderHideButton" }
+            .Concat(Enumerable.Range(0, 31).Select(i => Sched + "/calendar/" + (i + 1).ToString("D2") + "|dayButtonS_" + i + "=MoCalenderDayButton"))
+            .Concat(new[] { Sched + "/list|scheduleList|schedule|scheduleCreator=MoPvPCreateSchedule", "ManagerInfoSchedule=MoManagerInfoSchedule" }).ToArray(),
     };
 
     /// <summary>Registers every scene and prefab with the engine; a component type not in the build is left out of its scene.</summary>

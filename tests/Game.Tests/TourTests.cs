@@ -43,11 +43,15 @@ namespace Game.Tests
         static MoTourCity City(string name) =>
             Object.FindObjectsOfType(typeof(MoTourCity)).Cast<MoTourCity>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.name.EndsWith("~" + name));
 
-        /// <summary>Riverport's stage entered: played to its reward, then the back button to the city list.</summary>
+        /// <summary>
+        /// Riverport's stage entered: played to its reward, then the back button to the city list (a first win's exp levels
+        /// the manager up: the back button closes the level-up popup first).
+        /// </summary>
         static void Played(GameSession s)
         {
             s.RunUntil(() => s.Scene == "Match" && GameObject.Find("rewardContent/pveInfoView/city")?.GetComponent<UILabel>().text == "Riverport", 20, "stage played");
             s.RunFrames(30);
+            if (GameObject.Find("MoManagerLevelUpPopupUI") != null) s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.RunUntil(() => s.Scene == "Tour" && City("Riverport") != null && City("Hill Town") != null, 10, "back on the cities");
         }
@@ -68,15 +72,15 @@ namespace Game.Tests
                     s.Send("00~Riverport/entranceListener", "OnClick");
                     Played(s);
                 }
-                // Won: Hill Town is the stage to play, Riverport's first-clear points paid once.
-                Assert.Equal((102, money + 300), (Club(s).TourClears[1], Club(s).Money));
+                // Won: Hill Town is the stage to play, Riverport's first-clear points paid once, and level 2's 1,000 (its exp).
+                Assert.Equal((102, 2u, money + 300 + 1000), (Club(s).TourClears[1], Club(s).Level, Club(s).Money));
                 Assert.Equal((TOURSTATE.STATE_CLEAR, TOURSTATE.STATE_NOW), (City("Riverport").State, City("Hill Town").State));
 
                 // Riverport's treasure (1,000 points, a treatment pack) is offered; closing its popup opens it.
                 s.RunUntil(() => GameObject.Find("treasureOpenPopup") != null, 5, "treasure offered");
                 int packs = Club(s).Items[(int)GameData.CodeOf(40001)];
                 s.Send("treasureOpenPopup", "OnCloseClick");
-                s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 1300, 5, "treasure opened");
+                s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 2300, 5, "treasure opened");
                 Assert.Equal((1, packs + 1), (Club(s).Treasures[1], Club(s).Items[(int)GameData.CodeOf(40001)]));
             }
         }
@@ -115,14 +119,13 @@ namespace Game.Tests
                 TakeAldersInvite(s);
                 s.Go("Tour");
                 Cities(s);
-                // Hill Town is not open yet: played without a star, the server refuses it and the tour comes back.
+                // Hill Town is not open yet: its entrance is disabled, a touch finds nothing (no friend list, no request).
                 s.Send("01~Hill Town/entranceListener", "OnClick");
-                s.Send("_Skip", "OnClick");
-                s.RunUntil(() => s.Requests("CI_EnterRoom") == 1 && s.Scene == "Tour", 10, "refused");
-                Assert.Equal((5u, 101), (Club(s).Energy, Club(s).TourClears[1]));
+                Assert.Contains("01~Hill Town/entranceListener takes no touch: its collider is disabled", s.ClientLog);
+                Assert.Null(GameObject.Find("_Skip"));
+                Assert.Equal(0, s.Requests("CI_EnterRoom"));
 
                 // Riverport with Alder's star: OK before a player is picked to make way asks for one.
-                Cities(s);
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 s.Send("0000", "OnClick");
                 s.Send("changePlayer", "OnOkClick");
@@ -131,13 +134,15 @@ namespace Game.Tests
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.Send("changePlayer", "OnCloseClick");
 
-                // Played without him, the stage spends the club's energy; the next has too little.
+                // Played without him, the stage spends the club's energy; the next has too little. (A manager at level 2 already,
+                // whom a won stage's exp takes no level further: no level-up fills his energy.)
+                lock (s.Server.Sync) { Club(s).Level = 2; Club(s).Exp = 100; }
                 s.Send("_Skip", "OnClick");
                 Played(s);
                 Assert.Equal(0u, Club(s).Energy);
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 Assert.Contains("Not enough energy for this stage", s.Screen());
-                Assert.Equal(2, s.Requests("CI_EnterRoom"));
+                Assert.Equal(1, s.Requests("CI_EnterRoom"));
             }
         }
 
@@ -170,6 +175,8 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600", "--match-seconds=3"))
             {
                 var alder = TakeAldersInvite(s);
+                var starters = Club(s).Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
+                var before = starters.Select(p => p.Exp[0]).ToList();
                 FriendlyScreen(s);
                 Assert.Contains("labelRemaining : \"Friendlies left today: 5/5\"", s.Screen());
                 AskAlder(s);
@@ -185,6 +192,10 @@ namespace Game.Tests
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && m.Finished, 15, "friendly played");
                 var end = MoMatchScreenManager.instance.m_SimulationManager.resultContext.Last();
                 Assert.Equal(((int)m.HomeGoal, (int)m.AwayGoal), ((int)end.HomeGoal, (int)end.AwayGoal));
+                // The starters have the match's exp, as the reward panel shows it.
+                int exp = new[] { 100, 70, 50 }[m.HomeGoal > m.AwayGoal ? 0 : m.HomeGoal == m.AwayGoal ? 1 : 2];   // a win, a draw, a loss
+                s.RunUntil(() => s.Screen().Contains("playerExpField/value : \"" + exp + "\""), 5, "reward");
+                Assert.Equal(before.Select(x => x + (uint)exp), starters.Select(p => p.Exp[0]));
             }
         }
 
