@@ -370,7 +370,13 @@ public static class Scenes
             string best = page + "/Pages/Grid/" + tabs[i].Last();
             string[] records = { "GOAL", "ASSISTS", "RP" };
             for (int r = 0; r < 3; r++)
+            {
                 yield return best + "/" + records[r] + "|" + tabs[i].Last() + ".showObjectList_" + r + "{eType=BEST_PLAYER_RECORD_TYPE_" + records[r] + ",eLeagueType=" + types[i] + "}=MoBestPlayerList";
+                // A row's player and team names are its buttons, each touched on its own object.
+                for (int k = 0; k < 5; k++)
+                    foreach (string button in new[] { "player", "team" })
+                        yield return best + "/" + records[r] + "/bestPlayerList_" + k + "/" + button + "|" + button + ".eventListener=UIEventListener";
+            }
             yield return best + "/noMatchObject/noMatchLabel|" + tabs[i].Last() + ".noMatchLabel=UILabel";
             yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
         }

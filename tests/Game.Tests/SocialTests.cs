@@ -272,6 +272,10 @@ namespace Game.Tests
                     string text = Page(menu, tab);
                     Assert.Contains(tab + "/GOAL/bestPlayerList_0/player/label : \"" + name + "\"", text);
                     Assert.Contains(tab + "/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", text);
+                    // His row opens his popup (whichever club he plays for).
+                    s.Send(tab + "/GOAL/bestPlayerList_0/player", "OnClick");
+                    s.RunUntil(() => s.Screen().Split('\n').Any(l => l.Contains("MoPlayerInfoPopup/Pages/Grid/profile/playerName") && l.Contains(name)), 5, "player info");
+                    s.Send("btnBack", "OnClick");
                     s.Send("btnBack", "OnClick");
                 }
                 Assert.Empty(s.Errors);
@@ -279,7 +283,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RankingStandingsAndAnotherClubsPlayer()
+        public void RankingStandings()
         {
             using (var s = GameSession.InMain())
             {
@@ -298,13 +302,6 @@ namespace Game.Tests
                 Assert.Contains(rows, r => r.TeamNameLabel.text == "TestClub");
                 Assert.Equal(Enumerable.Range(1, clubs).Select(i => i.ToString()), rows.Select(r => r.RankLabel.text).OrderBy(x => int.Parse(x)));
 
-                // A player of another club, as a best-player row opens it.
-                var birch = s.Server.Accounts.All.First(a => a.ManagerName == "Birch");
-                var player = birch.Players[0];
-                MoFullMaskPopup<MoPlayerInfoPopup>.instance.Show((long)player.Srl, false);
-                s.RunUntil(() => s.Requests("CI_PlayerInfoDBRequest") == 1 && s.Screen().Contains("MoPlayerInfoPopup/Pages/Grid/profile/playerName"), 5, "player info");
-                var row = TFPermanentData.UniqueInstance.GetPlayerInfo(player.PlayerId).caConstAttr;
-                Assert.Contains(row.sLastName, s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
