@@ -164,9 +164,13 @@ public class MoPlayerTable : LocalStringTableAdapter
 
         _CheckTemporaryRoot();
 
-        // Sorts the caller's list in place, because this is the same list reference that was
-        // passed to Build.
-        _playerList.Sort();
+        // Sorts the caller's list, because this is the same list reference that was passed to
+        // Build. A copy is sorted and put back: each comparison looks the players up in the team's
+        // list, which must hold all of them while the sort moves them.
+        List<PlayerInfo> sortedList = new List<PlayerInfo>(_playerList);
+        sortedList.Sort();
+        _playerList.Clear();
+        _playerList.AddRange(sortedList);
 
         bool hasFirstTeam = false;
         bool hasReserve = false;

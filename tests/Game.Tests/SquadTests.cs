@@ -213,6 +213,12 @@ namespace Game.Tests
                 s.Send("menuPlayerList", "OnClick");
                 s.Send("Tabs/List0", "OnClick");
                 s.RunFrames(5);
+                // Its rows go by place (the team's list sorted, each player looked up in it).
+                string list = s.Screen();
+                var places = Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Where(r => r.PlayerInfo != null && list.Contains("/" + r.name + "/"))
+                    .OrderBy(r => list.IndexOf("/" + r.name + "/")).Select(r => r.PlayerInfo.Position).ToList();
+                Assert.True(places.Count > 11);
+                Assert.Equal(places.OrderBy(p => p), places);
                 s.Send(Row(striker), "_OnJerseyNumberClick");
                 Roll(s, striker.nJerseyNumber, 77);
                 Assert.Equal("This number is free.", Label("M_JerseyNumberPopup(Clone)/labelState"));
