@@ -24,12 +24,8 @@ public class MoIndividualEXPTrainingPlayerMgr : MonoBehaviour {
 	public void InitEXPPlayerList()
 	{
 		List<PlayerInfo> lPlayerList = Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList;
-		// Sorts the shared team list: a copy is sorted and put back, as each comparison looks the
-		// players up in the team's list, which must hold all of them while the sort moves them.
-		List<PlayerInfo> sortedList = new List<PlayerInfo>(lPlayerList);
-		sortedList.Sort();
-		lPlayerList.Clear();
-		lPlayerList.AddRange(sortedList);
+		// Sorts the shared team list in place, not a copy.
+		lPlayerList.SortPlayers();
 
 		ExpPlayerGrid.RemoveChild();
 

@@ -164,13 +164,9 @@ public class MoPlayerTable : LocalStringTableAdapter
 
         _CheckTemporaryRoot();
 
-        // Sorts the caller's list, because this is the same list reference that was passed to
-        // Build. A copy is sorted and put back: each comparison looks the players up in the team's
-        // list, which must hold all of them while the sort moves them.
-        List<PlayerInfo> sortedList = new List<PlayerInfo>(_playerList);
-        sortedList.Sort();
-        _playerList.Clear();
-        _playerList.AddRange(sortedList);
+        // Sorts the caller's list in place, because this is the same list reference that was
+        // passed to Build.
+        _playerList.SortPlayers();
 
         bool hasFirstTeam = false;
         bool hasReserve = false;

@@ -464,13 +464,9 @@ public class MoTrainingTeamUIController : MonoBehaviour
 
 			List<PlayerInfo> playerList = UserManager.UniqueInstance.TeamInfo.m_lPlayerList;
 
-			// Sorts the shared player list, which changes its order for every other reader as
-			// well. A copy is sorted and put back: each comparison looks the players up in the
-			// team's list, which must hold all of them while the sort moves them.
-			List<PlayerInfo> sortedList = new List<PlayerInfo>(playerList);
-			sortedList.Sort();
-			playerList.Clear();
-			playerList.AddRange(sortedList);
+			// Sorts the shared player list in place, which changes its order for every other
+			// reader as well.
+			playerList.SortPlayers();
 
 			for (int i = 0; i < playerList.Count; i++, index++)
 			{

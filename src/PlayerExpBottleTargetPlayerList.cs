@@ -19,14 +19,9 @@ public class PlayerExpBottleTargetPlayerList : MonoBehaviour {
         grid.RemoveChild();
         mPlayers.Clear();
 
-        // Sorting the team's own list reorders it for every other user of that list. A copy is
-        // sorted and put back: each comparison looks the players up in the team's list, which
-        // must hold all of them while the sort moves them.
+        // Sorting the team's own list reorders it in place for every other user of that list.
         List<PlayerInfo> lPlayerList = Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList;
-        List<PlayerInfo> sortedList = new List<PlayerInfo>(lPlayerList);
-        sortedList.Sort();
-        lPlayerList.Clear();
-        lPlayerList.AddRange(sortedList);
+        lPlayerList.SortPlayers();
 
         for (int i = 0; i < lPlayerList.Count; ++i)
         {

@@ -20,13 +20,8 @@ public class PlayerExpTradeSourcePlayerList : MonoBehaviour
 
 		mPlayers.Clear();
 
-		// A copy is sorted and put back: each comparison looks the players up in the team's list,
-		// which must hold all of them while the sort moves them (the taker list shows it as is).
 		List<PlayerInfo> list = Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList;
-		List<PlayerInfo> sortedList = new List<PlayerInfo>(list);
-		sortedList.Sort();
-		list.Clear();
-		list.AddRange(sortedList);
+		list.SortPlayers();
 
 		for (int i=0; i<list.Count; ++i)
 		{

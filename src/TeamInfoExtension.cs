@@ -4,6 +4,19 @@ using System.Collections.Generic;
 public static class TeamInfoExtension
 {
 	/// <summary>
+	/// Sorts a team's own player list in place. A copy is sorted and put back: each comparison
+	/// looks the players up in the team's list, which must hold all of them while the sort moves
+	/// them.
+	/// </summary>
+	public static void SortPlayers(this List<PlayerInfo> playerList)
+	{
+		List<PlayerInfo> sortedList = new List<PlayerInfo>(playerList);
+		sortedList.Sort();
+		playerList.Clear();
+		playerList.AddRange(sortedList);
+	}
+
+	/// <summary>
 	/// Places the first eleven players, after sorting, into the enabled slots of formation _id and
 	/// records those slots in the current formation.
 	/// </summary>
@@ -21,13 +34,9 @@ public static class TeamInfoExtension
 		// Capacity is eleven; the loop below fills it up to that count and no further.
 		List<PlayerInfo> sortedBest11 = new List<PlayerInfo>((int)Constant.DEFAULTVALUE.BEST_ELEVEN_COUNT);
 
-		// Sorts the team's own list, so the order of m_lPlayerList changes for every later reader.
-		// A copy is sorted and put back: each comparison looks the players up in the team's list,
-		// which must hold all of them while the sort moves them.
-		List<PlayerInfo> sortedList = new List<PlayerInfo>(playerList);
-		sortedList.Sort();
-		playerList.Clear();
-		playerList.AddRange(sortedList);
+		// Sorts the team's own list in place, so the order of m_lPlayerList changes for every
+		// later reader.
+		playerList.SortPlayers();
 
 		for (int i = 0; i < playerList.Count; ++i)
 		{

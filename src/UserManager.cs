@@ -250,15 +250,10 @@ public class UserManager : Singleton<UserManager>
 	// PvE
 	public bool CheckEnterPossiblePvE()
 	{
-		// Sorting reorders the shared team list. The first 18 entries are treated as the match
-		// squad, and fewer than 18 players throws. A copy is sorted and put back: each comparison
-		// looks the players up in the team's list, which must hold all of them while the sort
-		// moves them.
+		// Sorting reorders the shared team list in place. The first 18 entries are treated as the
+		// match squad, and fewer than 18 players throws.
 		List<PlayerInfo> lPlayer = Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList;
-		List<PlayerInfo> sortedList = new List<PlayerInfo>(lPlayer);
-		sortedList.Sort();
-		lPlayer.Clear();
-		lPlayer.AddRange(sortedList);
+		lPlayer.SortPlayers();
 		int nStringPlayerID = 60214,
 		nStringPlayerExpireID = 60215,
 		nStringPlayerTimer5Min = 60218;
