@@ -19,8 +19,6 @@ namespace Game.Tests
             s.RunFrames(20);
         }
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
 
         /// <summary>Types over what the input shows (backspacing it first, as a player would) and submits.</summary>
@@ -52,7 +50,7 @@ namespace Game.Tests
                 Assert.True(Find<MoClubManager>().equipController.buttons.saveBtn.gameObject.activeSelf);
                 s.Send("equipController", "OnSaveBtnClicked");
                 s.RunUntil(() => User.TeamEmblem == 2, 5, "emblem 2 worn");
-                Assert.Equal(2u, Account(s).Emblem);
+                Assert.Equal(2u, s.Account.Emblem);
 
                 // The name: an empty one and a banned word get the rules' messages and are not sent.
                 s.Send("clubInfo", "OnChangeClubNamePopup");
@@ -77,7 +75,7 @@ namespace Game.Tests
                 s.Send("listGroup/grid/1", "OnClick");
                 s.RunFrames(30);
                 s.Send("NationalityPopup(Clone)", "OnSendChangeNationality");
-                s.RunUntil(() => Account(s).Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
+                s.RunUntil(() => s.Account.Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
                 Assert.Contains("clubInfo/labelClubNation : \"France\"", s.Screen());
                 Assert.Empty(s.Errors);
             }
@@ -101,7 +99,7 @@ namespace Game.Tests
                 Assert.Equal(0, s.Requests("CI_EndTutorial"));
                 tutorial.SendMessage("OnClickNextButton");
                 s.RunUntil(() => s.Requests("CI_EndTutorial") == 1 && Find<MoTutorialUI>() == null, 5, "tutorial ended");
-                s.RunUntil(() => Account(s).TutorialDone, 5, "server flag");
+                s.RunUntil(() => s.Account.TutorialDone, 5, "server flag");
 
                 // The next start: the free-data flag from the server skips it.
                 s.StartClient();

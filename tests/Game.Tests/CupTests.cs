@@ -25,7 +25,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-872640"))
             {
                 MatchTests.RefreshSchedule(s);
-                var league = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN).League;
+                var league = s.Account.League;
                 var info = Users.LeagueInfo;
 
                 // The ranking's cup page: the quarter-finals' ties, each with its two legs' scores and the club that
@@ -97,7 +97,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(3), "--match-seconds=12", "--league-start-seconds=-712801"))
             {
                 MatchTests.RefreshSchedule(s);
-                var club = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
+                var club = s.Account;
                 var cup = club.League.Cup;
                 var starters = club.Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
                 var before = starters.Select(p => p.Exp[0]).ToList();

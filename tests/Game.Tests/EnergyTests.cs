@@ -13,8 +13,6 @@ namespace Game.Tests
     {
         static UserInfo User => UserManager.UniqueInstance.UserInfo;
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         /// <summary>Ctrl+/ and a line typed into the GM console.</summary>
         internal static void Gm(GameSession s, string line)
         {
@@ -33,7 +31,7 @@ namespace Game.Tests
                 Assert.Contains("Main/energy/energy : \"10\"", s.Screen());
                 Assert.Matches("Main/energy/energyRecoveryTime : \"00:0[0-2]\"", s.Screen());
                 s.RunUntil(() => User.Energy == 11, 5, "a step back");
-                Assert.Equal(11u, Account(s).Energy);
+                Assert.Equal(11u, s.Account.Energy);
                 Assert.Contains("Main/energy/energy : \"11\"", s.Screen());
 
                 // 100 manager exp: level 2, whose 32 energy fill the bar; Main shows the level-up and tells the server.
@@ -41,7 +39,7 @@ namespace Game.Tests
                 s.RunUntil(() => s.Requests("CI_UpdateManagerLevelFreeData") == 1, 5, "level-up shown");
                 Assert.Contains("MoManagerLevelUpPopupUI/labelLevel : \"2\"", s.Screen());
                 Assert.Contains("Main/energy/energyRecoveryTime : \"Full\"", s.Screen());
-                Assert.Equal((2u, 32u, 2u), (Account(s).Level, Account(s).Energy, Account(s).Club.LevelShown));
+                Assert.Equal((2u, 32u, 2u), (s.Account.Level, s.Account.Energy, s.Account.Club.LevelShown));
                 Assert.Empty(s.Errors);
             }
         }
@@ -70,7 +68,7 @@ namespace Game.Tests
                 s.RunUntil(() => User.Energy >= 5, 10, "5 energy back");
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 s.RunUntil(() => s.Scene == "Match" && s.Requests("CI_EnterRoom") == 1, 10, "stage played");
-                Assert.InRange(Account(s).Energy, 0u, 1u);
+                Assert.InRange(s.Account.Energy, 0u, 1u);
                 Assert.Empty(s.Errors);
             }
         }
@@ -82,15 +80,15 @@ namespace Game.Tests
             {
                 // Full (level 1 holds 31): nothing counts.
                 Assert.Contains("Main/energy/energyRecoveryTime : \"Full\"", s.Screen());
-                Assert.Equal(DateTime.MinValue, Account(s).Club.EnergyUpdated);
+                Assert.Equal(DateTime.MinValue, s.Account.Club.EnergyUpdated);
 
                 // Spent from full: the count starts then, a whole step (600 s) to go.
-                lock (s.Server.Sync) Account(s).Energy = 20;
+                lock (s.Server.Sync) s.Account.Energy = 20;
                 s.RunUntil(() => User.Energy == 20, 5, "the spend counted");
                 Assert.InRange((User.EnergyRemainDateTime - ServerTimer.Now).TotalSeconds, 595, 600);
 
                 // Away for three steps and a half: the three come back at the next login, the half goes on.
-                lock (s.Server.Sync) { Account(s).Club.EnergyUpdated = GameServer.Clock.Now.AddSeconds(-3.5 * 600); s.Server.Accounts.Save(); }
+                lock (s.Server.Sync) { s.Account.Club.EnergyUpdated = GameServer.Clock.Now.AddSeconds(-3.5 * 600); s.Server.Accounts.Save(); }
                 s.StartClient();
                 s.LogIn();
                 Assert.Equal(23u, User.Energy);
@@ -105,13 +103,13 @@ namespace Game.Tests
             using (var s = GameSession.InMain())
             {
                 // Exp that the server paid while the club was away (a match of its league): level 3.
-                lock (s.Server.Sync) { Account(s).Exp = 500; Account(s).Level = 3; s.Server.Accounts.Save(); }
+                lock (s.Server.Sync) { s.Account.Exp = 500; s.Account.Level = 3; s.Server.Accounts.Save(); }
                 s.StartClient();
                 s.LogIn();
                 s.RunUntil(() => s.Requests("CI_UpdateManagerLevelFreeData") == 1, 5, "level-ups shown");
                 // One popup a level, level 2's on top.
                 Assert.Contains("MoManagerLevelUpPopupUI/labelLevel : \"2\"", s.Screen());
-                Assert.Equal(3u, Account(s).Club.LevelShown);
+                Assert.Equal(3u, s.Account.Club.LevelShown);
 
                 // The next start has nothing new to show.
                 s.StartClient();
@@ -131,14 +129,14 @@ namespace Game.Tests
                 // Ten hours away at 50: three steps of 20, up to 100; the hour over counts on to the next step.
                 lock (s.Server.Sync)
                 {
-                    foreach (var p in Account(s).Players) p.Stamina = 50;
-                    Account(s).StaminaUpdated = GameServer.Clock.Now.AddHours(-10);
+                    foreach (var p in s.Account.Players) p.Stamina = 50;
+                    s.Account.StaminaUpdated = GameServer.Clock.Now.AddHours(-10);
                     s.Server.Accounts.Save();
                 }
                 s.StartClient();
                 s.LogIn();
                 Assert.All(UserManager.UniqueInstance.TeamInfo.m_lPlayerList, p => Assert.Equal(100, p.nStamina));
-                Assert.InRange((GameServer.Clock.Now - Account(s).StaminaUpdated).TotalMinutes, 59, 61);
+                Assert.InRange((GameServer.Clock.Now - s.Account.StaminaUpdated).TotalMinutes, 59, 61);
                 Assert.Equal(0, s.Requests("CI_UpdateStamina"));
                 Assert.Empty(s.Errors);
             }

@@ -9,8 +9,6 @@ namespace Game.Tests
     {
         static UserInfo User => UserManager.UniqueInstance.UserInfo;
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         static void Go(GameSession s)
         {
             s.Go("Facility");
@@ -34,7 +32,7 @@ namespace Game.Tests
                 Go(s);
                 // The stadium's level 1: 20000 points and 5 cash, a day's build.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendUpgrade");
-                s.RunUntil(() => Account(s).Club.Facilities.ContainsKey(10101) && User.Point == 10000 && User.Cash == 145, 5, "stadium building");
+                s.RunUntil(() => s.Account.Club.Facilities.ContainsKey(10101) && User.Point == 10000 && User.Cash == 145, 5, "stadium building");
 
                 // Speed-up: 2 cash a started hour, 48 for the day; built, its 505 seats add to the spectators.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendAccell");
@@ -49,7 +47,7 @@ namespace Game.Tests
                 s.Send("labelNameInputed", "OnInput", "Lakeside Arena");
                 s.Send("ModifyPopup", "OnSendModify");
                 s.RunUntil(() => User.strFacilityName == "Lakeside Arena" && User.Cash == 47, 5, "renamed");
-                Assert.Equal("Lakeside Arena", Account(s).Club.FacilityName);
+                Assert.Equal("Lakeside Arena", s.Account.Club.FacilityName);
                 Assert.Empty(s.Errors);
             }
         }
@@ -94,7 +92,7 @@ namespace Game.Tests
                 // The club has every support facility at level 1 and the fitness centre at 2 (its level 1 gives none).
                 lock (s.Server.Sync)
                     foreach (int id in new[] { 20101, 20201, 20202, 20301, 20401, 20501, 20601 })
-                        Account(s).Club.Facilities[id] = GameServer.Clock.Now.AddDays(-1);
+                        s.Account.Club.Facilities[id] = GameServer.Clock.Now.AddDays(-1);
                 s.StartClient();
                 s.LogIn();
                 Go(s);
@@ -107,13 +105,13 @@ namespace Game.Tests
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 var inventory = UserManager.UniqueInstance.inventoryManager;
                 s.RunUntil(() => inventory.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK) == 4, 5, "item counted");
-                Assert.Equal(4, Account(s).Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
+                Assert.Equal(4, s.Account.Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
 
                 // Taken again within the week: nothing more. Main's menu counts the four.
                 s.Send("Panel_SpecialEffect", "OnPressActive");
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunFrames(20);
-                Assert.Equal(4, Account(s).Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
+                Assert.Equal(4, s.Account.Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
                 s.Go("Main");
                 s.RunFrames(20);
                 s.Send("btnMenu", "OnClick");

@@ -10,8 +10,6 @@ namespace Game.Tests
     {
         static UserInfo User => UserManager.UniqueInstance.UserInfo;
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         /// <summary>Main's menu to Finance, then the TV rights tab; its first sponsor (manager level 1) signed by its accept button.</summary>
         static void SignTvRights(GameSession s)
         {
@@ -21,7 +19,7 @@ namespace Game.Tests
             s.RunFrames(30);
             s.Send("1001", "OnClick");
             s.Send("uiSponsorInfo", "OnClickAccept");
-            s.RunUntil(() => Account(s).Club.Sponsors.Any(x => x.Id == 1001), 5, "sponsor signed");
+            s.RunUntil(() => s.Account.Club.Sponsors.Any(x => x.Id == 1001), 5, "sponsor signed");
         }
 
         [Fact]
@@ -54,7 +52,7 @@ namespace Game.Tests
                 Assert.Equal("Finance", s.Scene);
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => s.Scene == "Main", 10, "Main");
-                Assert.Equal(3, Account(s).Club.TicketPrices[0]);
+                Assert.Equal(3, s.Account.Club.TicketPrices[0]);
                 Assert.Empty(s.Errors);
             }
         }
@@ -72,7 +70,7 @@ namespace Game.Tests
                 s.Send("uiSponsorInfo", "OnClickAccept");
                 s.RunFrames(30);
                 Assert.Equal(1, s.Requests("CI_FinanceAccept"));
-                Assert.Equal(new[] { 1001 }, Account(s).Club.Sponsors.Select(x => x.Id));
+                Assert.Equal(new[] { 1001 }, s.Account.Club.Sponsors.Select(x => x.Id));
 
                 // A month later on the server's clock: the contract is over. The visit's check ends it on the server,
                 // once (not every frame), and the login schedules no notification of its end.
@@ -88,7 +86,7 @@ namespace Game.Tests
                 }
                 finally { AndroidJavaObject.ActivityMethods.Remove("AddNotification"); }
                 Assert.Equal(1, s.Requests("CI_CheckFinanceSponsorEnd"));
-                Assert.Empty(Account(s).Club.Sponsors);
+                Assert.Empty(s.Account.Club.Sponsors);
                 Assert.DoesNotContain("cardTvRights/objectSponsor", s.Screen());
                 Assert.DoesNotContain(notifications, x => x.Contains("Channel Nine Sports"));
                 Assert.Empty(s.Errors);

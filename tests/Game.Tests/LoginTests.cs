@@ -152,7 +152,7 @@ namespace Game.Tests
             double toMidnight = (DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds - 40;
             using var s = GameSession.InMain("TimeClub", "Boss", "--alive-seconds=1", "--clock-offset=" + toMidnight.ToString(System.Globalization.CultureInfo.InvariantCulture));
             // The day's team training resets used up; the players at 50, their stamina step due 20 s after the next login.
-            var account = s.Server.Accounts.ByCsn((uint)Singleton<UserManager>.UniqueInstance.UserInfo.CSN);
+            var account = s.Account;
             lock (s.Server.Sync)
             {
                 account.ResetDay = s.Server.Now.Date;

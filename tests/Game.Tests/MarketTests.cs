@@ -39,8 +39,6 @@ namespace Game.Tests
 
         static string Text(Component row, string path) => row.transform.Find(path).GetComponent<UILabel>().text;
 
-        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         /// <summary>What Util.AddMessageBox(type) shows.</summary>
         static string Message(ErrorCode.E_TYPE type) => StringTable.UniqueInstance.GetString(-(int)type);
 
@@ -113,7 +111,7 @@ namespace Game.Tests
                 s.Send("bidPlayerList/0", "OnClickBidding");
                 s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
                 s.RunUntil(() => User.Point == money - price, 5, "bid paid");
-                Assert.Equal(Club(s).Csn, s.Server.Market.Find(0, (ulong)won.m_nMarketSrl).TopBidderCsn);
+                Assert.Equal(s.Account.Csn, s.Server.Market.Find(0, (ulong)won.m_nMarketSrl).TopBidderCsn);
 
                 // The trade market: a buy at the price and its fee, taken from my bids at once.
                 s.Send("btnBack", "OnClick");
@@ -139,7 +137,7 @@ namespace Game.Tests
                 s.Send("myBuyList/" + won.m_nMarketSrl + "/getPlayerBtn", "OnClick");
                 s.Send("M_MarketGetPlayerPopup(Clone)", "OnOkBtnClicked");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 2, 5, "won player joined");
-                Assert.Equal(won.m_nPlayerId, (int)Club(s).Players.Last().PlayerId);
+                Assert.Equal(won.m_nPlayerId, (int)s.Account.Players.Last().PlayerId);
                 Assert.Empty(Market.GetBidList(market.E_TYPE.AUCTION));
                 Assert.Empty(s.Errors);
             }
@@ -166,7 +164,7 @@ namespace Game.Tests
                 }
                 Assert.Equal(money - 3 * (uint)MarketManager.AUCTION_REGISTER_FEE, User.Point);
                 var listings = reserves.Select(srl => Market.GetSellList(market.E_TYPE.AUCTION).Single(l => l.m_nPlayerSrl.ToString() == srl).m_nMarketSrl).ToArray();
-                Assert.All(Club(s).Players.Where(p => reserves.Contains(p.Srl.ToString())), p => Assert.Equal(1u, p.Lock));
+                Assert.All(s.Account.Players.Where(p => reserves.Contains(p.Srl.ToString())), p => Assert.Equal(1u, p.Lock));
 
                 // The third is taken back within its first 5 minutes.
                 s.Send("mySellList/" + listings[2] + "/cancelBtn", "OnClick");
@@ -187,8 +185,8 @@ namespace Game.Tests
                 s.Send("mySellList/" + listings[1] + "/getPlayerBtn", "OnClick");
                 s.RunUntil(() => Team.GetPlayerBySrl(long.Parse(reserves[1])).ePlayerLock == PlayerInfo.E_LOCK_TYPE.NONE, 5, "player back");
                 Assert.Empty(Market.GetSellList(market.E_TYPE.AUCTION));
-                Assert.DoesNotContain(Club(s).Players, p => p.Srl.ToString() == reserves[0]);
-                Assert.All(Club(s).Players, p => Assert.Equal(0u, p.Lock));
+                Assert.DoesNotContain(s.Account.Players, p => p.Srl.ToString() == reserves[0]);
+                Assert.All(s.Account.Players, p => Assert.Equal(0u, p.Lock));
                 Assert.Empty(s.Errors);
             }
         }
@@ -211,7 +209,7 @@ namespace Game.Tests
                 s.RunUntil(() => Team.m_lAgentPlayerList.Count == table.bScoutPlayerCount && User.Point == money - table.nPricePoint, 5, "scouted");
                 var agent = Team.m_lAgentList.Single(a => a.m_nAgentID == 1);
                 Assert.True(card().bottomProgressing.go.activeSelf);
-                Assert.Equal(table.bScoutPlayerCount, Club(s).ScoutPlayers.Count);
+                Assert.Equal(table.bScoutPlayerCount, s.Account.ScoutPlayers.Count);
 
                 // Reset its rest for the reset price.
                 money = User.Point;
@@ -229,11 +227,11 @@ namespace Game.Tests
                 s.Send("gridHelper/000", "OnBuyBtnClicked");
                 s.Send("scoutPlayerBuyPopup", "OnBuyBtnClicked");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1, 5, "scouted player joined");
-                Assert.Equal(table.bScoutPlayerCount - 1, Club(s).ScoutPlayers.Count);
+                Assert.Equal(table.bScoutPlayerCount - 1, s.Account.ScoutPlayers.Count);
 
                 // The list's time runs out: the client asks to delete it.
                 s.RunUntil(() => Team.m_lAgentPlayerList.Count == 0, 10, "list deleted");
-                Assert.Empty(Club(s).ScoutPlayers);
+                Assert.Empty(s.Account.ScoutPlayers);
                 Assert.Empty(s.Errors);
             }
         }
@@ -275,7 +273,7 @@ namespace Game.Tests
                 s.Send("0002", "OnClick");
                 Assert.Contains(Message(ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_POINT), s.Screen());
                 Assert.Equal(requests, s.Requests("CI_MarketBid") + s.Requests("CI_MarketRegister") + s.Requests("CI_AgentStart"));
-                Assert.Equal(4000u, Club(s).Money);
+                Assert.Equal(4000u, s.Account.Money);
 
                 // The reserve on auction, then a bid on that offer (the list's last, once it is loaded again): the server's refusal.
                 Go(s, "Main");
@@ -290,7 +288,7 @@ namespace Game.Tests
                 s.Send("bidPlayerList/" + offers.Single(r => r.marketPlayer.m_nSellerCSN == (int)User.CSN).name, "OnClickBidding");
                 s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
                 s.RunUntil(() => s.Screen().Contains(Message(ErrorCode.E_TYPE.MARKET_MY_PLAYER)), 5, "refused");
-                Assert.Equal(0u, s.Server.Market.Listings.Single(l => l.SellerCsn == Club(s).Csn).TopBidderCsn);
+                Assert.Equal(0u, s.Server.Market.Listings.Single(l => l.SellerCsn == s.Account.Csn).TopBidderCsn);
                 Assert.Empty(s.Errors);
             }
         }

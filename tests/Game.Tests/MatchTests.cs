@@ -32,8 +32,6 @@ namespace Game.Tests
         /// <summary>Touches the centre of the first match on Main's schedule (the live match opens the Match scene, a played one its result).</summary>
         internal static void TouchFirstMatch(GameSession s) => s.Send("1_MoMainScheduleItem/centerInfo/eventListener", "OnClick");
 
-        static Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
-
         /// <summary>The full schedule's page of a day (its day list holds one a day of the month).</summary>
         static string Day(DateTime t) => "dayScheduleList_" + (t.Day - 1);
 
@@ -51,7 +49,7 @@ namespace Game.Tests
             {
                 RefreshSchedule(s);
                 var pvp = Users.PvpInfo;
-                var league = Club(s).League;
+                var league = s.Account.League;
                 int n = league.Clubs.Count;
                 // The clubs play each other home and away: 2(n-1) rounds, the club in every one.
                 Assert.Equal(2 * (n - 1), pvp.m_lLeagueNormal.Count);
@@ -99,7 +97,7 @@ namespace Game.Tests
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVP && Users.UserInfo.Exp > 0, 15, "full time and reward");
                 s.RunFrames(20);
 
-                var fixture = Club(s).League.Fixtures[0];
+                var fixture = s.Account.League.Fixtures[0];
                 var sim = screen.m_SimulationManager;
                 // The client replayed the whole stream: its own count of goals is the server's result.
                 Assert.Equal(sim.resultNode.Count - 1, screen.displayIterator);
@@ -120,8 +118,8 @@ namespace Game.Tests
                 Assert.Contains("managerLevelField/increaseExpLabel : \"" + reward.Exp + "\"", text);
                 Assert.Contains("managerLevelField/expRatioLabel : \"" + reward.Exp + "%\"", text);
                 Assert.Contains("prizeField/value : \"" + reward.Point + "\"", text);
-                Assert.Equal(((uint)reward.Exp, 10000u + (uint)reward.Point), (Club(s).Exp, Club(s).Money));
-                Assert.Equal(Club(s).Exp, Users.UserInfo.Exp);
+                Assert.Equal(((uint)reward.Exp, 10000u + (uint)reward.Point), (s.Account.Exp, s.Account.Money));
+                Assert.Equal(s.Account.Exp, Users.UserInfo.Exp);
                 Assert.Empty(s.Errors);
             }
         }
@@ -158,8 +156,8 @@ namespace Game.Tests
                 Assert.Equal(((short)place, Users.UserInfo.CSN), (change.subs.InPostion, change.subs.ManagerCSN));
                 Assert.True(sim.resultNode.IndexOf(change) > 0);
                 // The server plays the match on as changed, and the screen is back on the match.
-                var l = Club(s).League;
-                Assert.True(Changed(MatchRoom.PlanOf(s.Server, Club(s), l, l.Fixtures[0]).Nodes));
+                var l = s.Account.League;
+                Assert.True(Changed(MatchRoom.PlanOf(s.Server, s.Account, l, l.Fixtures[0]).Nodes));
                 s.RunFrames(5);
                 Assert.Null(GameObject.Find("strategy"));
 
@@ -204,7 +202,7 @@ namespace Game.Tests
                 s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVE && Users.UserInfo.Cash == 0, 10, "skipped to full time");
                 var screen = MoMatchScreenManager.instance;
                 Assert.Equal(screen.m_SimulationManager.resultNode.Count - 1, screen.displayIterator);
-                Assert.Equal((1, 0u), (s.Requests("CI_MatchSkip"), Club(s).Cash));
+                Assert.Equal((1, 0u), (s.Requests("CI_MatchSkip"), s.Account.Cash));
                 Assert.Empty(s.Errors);
             }
         }
@@ -218,7 +216,7 @@ namespace Game.Tests
                 RefreshSchedule(s);
                 var played = Users.PvpInfo.m_lAllLeague[0];
                 // It was settled without the club watching, its reward still given, and the schedule has its score.
-                var fixture = Club(s).League.Fixtures[0];
+                var fixture = s.Account.League.Fixtures[0];
                 Assert.True(fixture.Finished && fixture.Rewarded);
                 Assert.Equal(MATCHSTATE.MATCH_FINISHED, played.eMatchState);
                 Assert.Equal((fixture.HomeGoal, fixture.AwayGoal), (played.nHomeGoal, played.nAwayGoal));
@@ -242,7 +240,7 @@ namespace Game.Tests
                 s.RunFrames(10);
                 s.Send("Tabs/leagueBest", "OnClick");
                 s.RunFrames(60);
-                var top = Club(s).League.Best.OrderByDescending(t => t.Goals).First();
+                var top = s.Account.League.Best.OrderByDescending(t => t.Goals).First();
                 Assert.True(top.Goals > 0);
                 Assert.Contains("leagueBest/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", s.Screen());
                 Assert.Empty(s.Errors);
@@ -258,19 +256,19 @@ namespace Game.Tests
                 var main = (MoSeasonResultPopupMgr)UnityEngine.Object.FindObjectOfType(typeof(MoSeasonResultPopupMgr));
                 s.RunUntil(() => main.GetComponentsInChildren<MoSeasonResultPopup>().Length > 0, 5, "season result popup");
                 var popup = main.GetComponentsInChildren<MoSeasonResultPopup>().Single();
-                var league = Club(s).League;
+                var league = s.Account.League;
                 Assert.Equal(1, league.Season);
                 Assert.All(league.Fixtures, f => Assert.False(f.Finished));
                 // The prize of one of the eight places (tfdata/matchprize, normal league), paid in.
                 var prizes = new[] { 9000, 8000, 7000, 6000, 5000, 4000, 3000, 2000 };
                 int prize = prizes.SingleOrDefault(p => p.ToString("N0") == popup.labelPoint.text);
                 Assert.True(prize > 0, popup.labelPoint.text);
-                s.RunUntil(() => Users.UserInfo.Point == Club(s).Money, 5, "money");
-                Assert.True(Club(s).Money >= 10000 + prize);
+                s.RunUntil(() => Users.UserInfo.Point == s.Account.Money, 5, "money");
+                Assert.True(s.Account.Money >= 10000 + prize);
                 // Shown once.
-                Assert.Empty(Club(s).League.Unshown);
+                Assert.Empty(s.Account.League.Unshown);
                 // The season's 14 matches' exp (at least 10 each) passed managerexp's 100 for level 2: the manager levelled up.
-                var club = Club(s);
+                var club = s.Account;
                 Assert.True(club.Exp >= 140 && club.Level >= 2);
                 s.RunUntil(() => Users.UserInfo.ManagerLevel == club.Level, 5, "level");
             }

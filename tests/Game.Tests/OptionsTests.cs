@@ -14,8 +14,6 @@ namespace Game.Tests
 
         static UserManager Users => UserManager.UniqueInstance;
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
-
         static void OpenOptions(GameSession s)
         {
             s.Send("btnMenu", "OnClick");
@@ -44,8 +42,8 @@ namespace Game.Tests
                 s.RunUntil(() => s.Requests("CI_UpdateOption") == 1, 5, "saved");
                 s.RunFrames(5);
                 Assert.Null(GameObject.Find(Popup));
-                Assert.Equal(0, Account(s).Options[(int)option.E_TYPE.BGM]);
-                Assert.Equal((int)StringTable.eLanguage.Arabic, Account(s).Options[(int)option.E_TYPE.LANGUAGE]);
+                Assert.Equal(0, s.Account.Options[(int)option.E_TYPE.BGM]);
+                Assert.Equal((int)StringTable.eLanguage.Arabic, s.Account.Options[(int)option.E_TYPE.LANGUAGE]);
                 Assert.Empty(s.Errors);
             }
         }
@@ -90,7 +88,7 @@ namespace Game.Tests
                 s.RunUntil(() => GameObject.Find("pageInput") != null, 5, "the coupon page");
                 s.Type("pageInput", "KICKOFF");
                 s.RunUntil(() => s.Screen().Contains("pageLabel : \"This coupon has already been used.\""), 5, "used");
-                Assert.Equal(new[] { "KICKOFF" }, Account(s).Club.Coupons);
+                Assert.Equal(new[] { "KICKOFF" }, s.Account.Club.Coupons);
                 Assert.Empty(s.Errors);
             }
         }
@@ -122,8 +120,6 @@ namespace Game.Tests
     {
         static UserInfo User => UserManager.UniqueInstance.UserInfo;
 
-        static GameServer.Account Account(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         [Fact]
         public void TheConsoleGivesWhatItsLineSays()
         {
@@ -133,7 +129,7 @@ namespace Game.Tests
                 s.RunUntil(() => User.Cash == 500, 5, "cash 500");
                 Assert.Null(Object.FindObjectOfType(typeof(CheatMessage)));
                 Assert.Contains("Main/cash : \"500\"", s.Screen());
-                Assert.Equal(500u, Account(s).Cash);
+                Assert.Equal(500u, s.Account.Cash);
                 Assert.Empty(s.Errors);
             }
         }
@@ -150,8 +146,8 @@ namespace Game.Tests
                     Assert.Contains("Item: Invalid packet.", s.MessageBox.msgLabel.text);
                     s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 }
-                Assert.Equal((0u, 10000u), (Account(s).Cash, Account(s).Money));
-                Assert.All(Account(s).Players, p => Assert.Equal(100, p.Stamina));
+                Assert.Equal((0u, 10000u), (s.Account.Cash, s.Account.Money));
+                Assert.All(s.Account.Players, p => Assert.Equal(100, p.Stamina));
                 Assert.Empty(s.Errors);
             }
         }

@@ -19,9 +19,7 @@ namespace Game.Tests
 
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
 
-        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
-        static GameServer.Player Saved(GameSession s, PlayerInfo p) => Club(s).Players.Single(x => (long)x.Srl == p.nPlayerSrl);
+        static GameServer.Player Saved(GameSession s, PlayerInfo p) => s.Account.Players.Single(x => (long)x.Srl == p.nPlayerSrl);
 
         /// <summary>
         /// A new club whose league's first rounds (a day apart) were this many days ago, so Main's first
@@ -141,7 +139,7 @@ namespace Game.Tests
                 s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1, 5, "treatment");
 
-                var saved = Club(s).Players.Single(x => (long)x.Srl == srl);
+                var saved = s.Account.Players.Single(x => (long)x.Srl == srl);
                 Assert.Equal((55, 80), ((int)saved.Stamina, (int)saved.Condition));
                 Assert.Equal(new[] { 2, 2, 0 }, new[] { ItemCode.E_CODE.HEALTH_PACK, ItemCode.E_CODE.CONDITION_DRINK, ItemCode.E_CODE.TREATMENT_PACK }
                     .Select(c => UserManager.UniqueInstance.inventoryManager.GetItemCount(c)));
@@ -224,7 +222,7 @@ namespace Game.Tests
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => Team.GetPlayerCount() == count - 1, 5, "released");
                 Assert.Null(Team.GetPlayerBySrl(reserve.nPlayerSrl));
-                Assert.Equal(count - 1, Club(s).Players.Count);
+                Assert.Equal(count - 1, s.Account.Players.Count);
                 Assert.Null(Find<MoPlayerInfoPopup>());
                 Assert.Equal(1, s.Requests("CI_PlayerRelease"));
                 Assert.Empty(s.Errors);
@@ -253,7 +251,7 @@ namespace Game.Tests
                 Assert.Contains("Release this player? He leaves the club for good.", s.Screen());
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => Team.GetPlayerCount() == 28, 5, "released");
-                Assert.Equal(28, Club(s).Players.Count);
+                Assert.Equal(28, s.Account.Players.Count);
                 Assert.True(Team.HasEnoughPlayerSlot());
                 Assert.Equal(0, s.Requests("CI_BuyItem"));
                 Assert.Empty(s.Errors);
@@ -266,7 +264,7 @@ namespace Game.Tests
             using (var s = Session(0))
             {
                 // A club of 18 whose last substitute was left out of the squad (the team screen's move, kept on the server).
-                var club = Club(s);
+                var club = s.Account;
                 GameServer.Player sub;
                 lock (s.Server.Sync)
                 {
@@ -291,7 +289,7 @@ namespace Game.Tests
         {
             using (var s = Session(2, "--squad-size=20"))
             {
-                var club = Club(s);
+                var club = s.Account;
                 var mine = club.League.Fixtures.Where(f => f.Finished).ToList();
                 Assert.Equal(2, mine.Count(f => club.League.Clubs[f.Home].User || club.League.Clubs[f.Away].User));
                 int exp = mine.Where(f => club.League.Clubs[f.Home].User || club.League.Clubs[f.Away].User).Sum(f =>

@@ -28,7 +28,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12)))
             {
                 // The club's squad made far stronger, the season moved 20 days back: on the next login all its rounds are played.
-                var club = s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
+                var club = s.Account;
                 lock (s.Server.Sync)
                 {
                     foreach (var p in club.Players) for (int i = 0; i < p.Attr.Length; i++) p.Attr[i] = 150;

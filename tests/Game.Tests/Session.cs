@@ -80,6 +80,9 @@ namespace Game.Tests
             lock (ServerLog) return ServerLog.Count(l => l.EndsWith("<- " + name));
         }
 
+        /// <summary>The club the client is logged in as, on the server stand-in.</summary>
+        public GameServer.Account Account => Server.Accounts.ByCsn((uint)UserManager.UniqueInstance.UserInfo.CSN);
+
         /// <summary>The message box on screen, if any (its buttons: Send("M_MessageBox(Clone)", "OnOkClicked" / "OnCancelClicked")).</summary>
         public MoMessageBox MessageBox => (MoMessageBox)UnityEngine.Object.FindObjectOfType(typeof(MoMessageBox));
 

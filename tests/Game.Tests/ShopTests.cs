@@ -15,8 +15,6 @@ namespace Game.Tests
         static TeamInfo Team => UserManager.UniqueInstance.TeamInfo;
         static InventoryManager Inventory => UserManager.UniqueInstance.inventoryManager;
 
-        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         static string Message(ErrorCode.E_TYPE code) => StringTable.UniqueInstance.GetString(-(int)code);
 
         /// <summary>The shop by the menu, its home tab filled from the server's catalogue.</summary>
@@ -56,14 +54,14 @@ namespace Game.Tests
                 Assert.Equal(Message(ErrorCode.E_TYPE.ITEM_SUCCESS), Box(s));
                 Assert.Equal(9000u, User.Point);
                 Assert.Equal(packs + 5, Inventory.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK));
-                Assert.Equal(packs + 5, Club(s).Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
+                Assert.Equal(packs + 5, s.Account.Items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
 
                 // A kit for 50 cash: owned, its row shows it bought.
                 Tap(s, "Hooped Kit");
                 s.Send("buyPopup", "OnClickBuyButton");
                 s.RunUntil(() => UserManager.UniqueInstance.HasJersey(4), 5, "kit owned");
                 Assert.Equal(50u, User.Cash);
-                Assert.Equal(50u, Club(s).Cash);
+                Assert.Equal(50u, s.Account.Cash);
                 Assert.True(Row("Hooped Kit").itemPrice.PurchaseCompleted);
                 Assert.Empty(s.Errors);
             }
@@ -75,7 +73,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain())
             {
                 OpenShop(s);
-                var items = Club(s).Items;
+                var items = s.Account.Items;
                 int packs = items[(int)ItemCode.E_CODE.TREATMENT_PACK], drinks = items[(int)ItemCode.E_CODE.CONDITION_DRINK];
                 Tap(s, "Starter Package");
                 s.RunUntil(() => ShopManager.UniqueInstance.m_mPackageInfo.ContainsKey(120001), 5, "package contents");
@@ -102,7 +100,7 @@ namespace Game.Tests
                 s.RunUntil(() => Team.m_lPlayerList.Count == before.Count + 1 && User.Point != 10000u, 5, "player signed, paid");
                 Assert.Equal(7000u, User.Point);
                 var signed = Team.m_lPlayerList.Single(p => !before.Contains(p.nPlayerSrl));
-                Assert.Contains(Club(s).Players, p => p.PlayerId == signed.nPlayerID);
+                Assert.Contains(s.Account.Players, p => p.PlayerId == signed.nPlayerID);
                 // The card reveals his name at the end of its effect.
                 s.RunUntil(() => s.Screen().Contains("objectInfos_8 : \"" + Util.GetPlayerFullName(signed.nPlayerID) + "\""), 5, "card");
                 s.Send("M_PlayerCardPopup(Clone)", "OnClose");
@@ -123,7 +121,7 @@ namespace Game.Tests
                 s.RunUntil(() => s.Scene == "Login", 10, "Login");
                 s.WaitForMain(20);
                 Assert.Equal(cash, User.Cash);
-                Assert.Equal(cash, Club(s).Cash);
+                Assert.Equal(cash, s.Account.Cash);
             }
         }
 
@@ -156,15 +154,15 @@ namespace Game.Tests
                 s.Send("Youth000", "OnOpenBuyPopup");
 
                 // The academy's popup: the price all in points, no scout cash.
-                long price = GameServer.Scouting.YouthPoints(s.Server.Data, Club(s).YouthPlayers.Single(x => x.PlayerId == candidate.nPlayerID));
+                long price = GameServer.Scouting.YouthPoints(s.Server.Data, s.Account.YouthPlayers.Single(x => x.PlayerId == candidate.nPlayerID));
                 Assert.Contains("Panel_BuyPopup/labelContract30Days : \"" + price.ToString("N0") + "\"", s.Screen());
                 Assert.DoesNotContain("Panel_BuyPopup/labelScoutCost", s.Screen());
                 int squad = Team.m_lPlayerList.Count;
                 s.Send("Panel_BuyPopup", "OnScoutPlayer");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1 && User.Point == 1000000 - price, 5, "youth joined");
                 Assert.Equal(candidate.nPlayerID, Team.m_lPlayerList.Last().nPlayerID);
-                Assert.Equal(1000000 - price, Club(s).Money);
-                Assert.Contains(Club(s).Players, p => p.PlayerId == candidate.nPlayerID);
+                Assert.Equal(1000000 - price, s.Account.Money);
+                Assert.Contains(s.Account.Players, p => p.PlayerId == candidate.nPlayerID);
                 s.RunUntil(() => Team.m_lYouthPlayerList.Count == offered && !Team.m_lYouthPlayerList.Any(p => p.nPlayerID == candidate.nPlayerID), 5, "academy refilled");
                 Assert.Empty(s.Errors);
             }
@@ -195,7 +193,7 @@ namespace Game.Tests
                 Assert.Equal(9000u, User.Point);
                 var got = Team.m_lPlayerList.Single(p => !before.Contains(p.nPlayerSrl));
                 Assert.InRange(got.caConstAttr.recycleQuality, average - 5, average + 5);
-                Assert.Equal(Team.m_lPlayerList.Select(p => p.nPlayerID).OrderBy(x => x), Club(s).Players.Select(p => p.PlayerId).OrderBy(x => x));
+                Assert.Equal(Team.m_lPlayerList.Select(p => p.nPlayerID).OrderBy(x => x), s.Account.Players.Select(p => p.PlayerId).OrderBy(x => x));
 
                 // The new player's card shows him; closed, the list starts again with empty slots.
                 s.RunUntil(() => s.Screen().Contains("objectInfos_8 : \"" + Util.GetPlayerFullName(got.nPlayerID) + "\""), 5, "card");
@@ -228,7 +226,7 @@ namespace Game.Tests
                 s.Send("buyPopupList", "OnClickBuyButton");
                 Assert.Equal(Message(ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_POINT), Box(s));
                 Assert.Equal(3, s.Requests("CI_BuyItem"));
-                Assert.Equal(1000u, Club(s).Money);
+                Assert.Equal(1000u, s.Account.Money);
             }
         }
 
@@ -253,7 +251,7 @@ namespace Game.Tests
                 Assert.Equal(StringTable.UniqueInstance.GetString(92000413), Box(s));
                 Assert.Null(GameObject.Find("recyclePopup"));
                 Assert.Equal(0, s.Requests("CI_RecyclePlayers"));
-                Assert.Equal(500u, Club(s).Money);
+                Assert.Equal(500u, s.Account.Money);
             }
         }
     }

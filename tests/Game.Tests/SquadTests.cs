@@ -17,8 +17,6 @@ namespace Game.Tests
 
         static T Find<T>() where T : Object => Object.FindObjectOfType(typeof(T)) as T;
 
-        static GameServer.Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)User.CSN);
-
         /// <summary>The menu's team button, then the sub menu's formation entry and a tab of it (the pitch first).</summary>
         static void OpenPitch(GameSession s, string tab = "Default")
         {
@@ -46,7 +44,7 @@ namespace Game.Tests
 
         static string Label(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
 
-        static GameServer.Player Saved(GameSession s, PlayerInfo player) => Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl);
+        static GameServer.Player Saved(GameSession s, PlayerInfo player) => s.Account.Players.Single(p => (long)p.Srl == player.nPlayerSrl);
 
         [Fact]
         public void ASwapInThePopupAMoveToAFreePlaceAndAFormationAreSaved()
@@ -89,7 +87,7 @@ namespace Game.Tests
                 Assert.Equal("4-3-3", Label("_CurrentFormationNote/_FormaitionName"));
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 s.RunUntil(() => Team.IsEqualFormationPosition() && s.Requests("CI_SaveFormationPosition") == 3, 5, "formation saved");
-                var club = Club(s);
+                var club = s.Account;
                 Assert.Equal(2, club.FormationId);
                 byte[] places = Singleton<TFPermanentData>.UniqueInstance.GetFormationInfo(2).baEnablePosition;
                 Assert.Equal(Enumerable.Range(0, 24).Where(i => places[i] != 0), club.Players.Select(p => p.Slot).Where(x => x >= 0 && x < 24).OrderBy(x => x));
@@ -98,7 +96,7 @@ namespace Game.Tests
                 s.Send("Note[1]", "_OnApplyClick");
                 Assert.Equal("4-2-3-1", Label("_CurrentFormationNote/_FormaitionName"));
                 s.Send("SaveBar/_OkListnener", "OnClick");
-                s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 4 && Club(s).FormationId == 3, 5, "second formation saved");
+                s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 4 && s.Account.FormationId == 3, 5, "second formation saved");
                 Assert.Empty(s.Errors);
             }
         }
@@ -134,7 +132,7 @@ namespace Game.Tests
 
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 s.RunUntil(() => Team.IsEqualTotalData() && s.Requests("CI_SaveFormationOrder") == 1, 5, "saved");
-                var club = Club(s);
+                var club = s.Account;
                 Assert.Equal(new uint[] { 15, 23, 32, 42, 52, 61 }, club.Orders);
                 Assert.Equal((ulong)sub.nPlayerSrl, club.AutosubSrl[System.Array.IndexOf(club.AutosubPos, (uint)Position.RS)]);
                 Assert.Equal((ulong)keeper.nPlayerSrl, club.AutosubOrder[0]);
@@ -180,7 +178,7 @@ namespace Game.Tests
                     .ToDictionary(i => Formation.m_anFormationPlayerSrl[i], i => (int)layout[i]);
                 s.RunUntil(() => Team.IsEqualFormationPosition(), 5, "forced formation saved");
                 Assert.Contains("the default positions were set", s.Screen());
-                var club = Club(s);
+                var club = s.Account;
                 foreach (var kv in sent)
                 {
                     Assert.Equal(kv.Value, club.Players.Single(p => (long)p.Srl == kv.Key).Slot);
@@ -319,7 +317,7 @@ namespace Game.Tests
         /// <summary>Gives the club's players stat points on the server, then starts the app again and logs in.</summary>
         static void GivePoints(GameSession s, ushort points)
         {
-            foreach (var p in Club(s).Players) p.UpPoint = new[] { points, points, points };
+            foreach (var p in s.Account.Players) p.UpPoint = new[] { points, points, points };
             s.Server.Accounts.Save();
             s.StartClient();
             s.LogIn();
@@ -362,7 +360,7 @@ namespace Game.Tests
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => s.Requests("CI_AddStatPoint") == 1 && player.OriginUpPoint[0] == left, 5, "points saved");
                 Assert.Equal(score, Team.GetPlayerBySrl(player.nPlayerSrl).caOriginVarAttr.GetScore(finishing));
-                var saved = Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl);
+                var saved = s.Account.Players.Single(p => (long)p.Srl == player.nPlayerSrl);
                 Assert.Equal(left, saved.UpPoint[0]);
 
                 // The reset button's popup (its prefab, as the button holds it) buys the reset: the points come back.
@@ -390,7 +388,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain())
             {
-                var club = Club(s);
+                var club = s.Account;
                 foreach (var p in club.Players) p.Stamina = 40;
                 club.Items[(int)ItemCode.E_CODE.HEALTH_PACK] = 1;
                 club.Cash = 10;                                     // one skill's cash
@@ -407,7 +405,7 @@ namespace Game.Tests
                 s.RunUntil(() => Find<HealthDrinkUsePopup>() == null, 5, "pack used");
                 Assert.Equal(75, Team.GetPlayerBySrl(player.nPlayerSrl).nStamina);
                 Assert.Equal(0, UserManager.UniqueInstance.inventoryManager.GetItemCount(ItemCode.E_CODE.HEALTH_PACK));
-                Assert.Equal(75, Club(s).Players.Single(p => (long)p.Srl == player.nPlayerSrl).Stamina);
+                Assert.Equal(75, s.Account.Players.Single(p => (long)p.Srl == player.nPlayerSrl).Stamina);
                 row.SendMessage("_OnStaminaClick");                // none left: the shop is offered
                 s.RunFrames(2);
                 Assert.Contains("You do not have enough health packs.", s.Screen());
@@ -481,7 +479,7 @@ namespace Game.Tests
                 s.RunFrames(2);
                 s.MessageBox.SendMessage("OnOkClicked");
                 s.RunUntil(() => Team.GetPlayerCount() == 19, 5, "released");
-                Assert.Equal(19, Club(s).Players.Count);
+                Assert.Equal(19, s.Account.Players.Count);
                 Assert.Empty(s.Errors);
             }
         }

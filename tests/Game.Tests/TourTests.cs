@@ -15,8 +15,6 @@ namespace Game.Tests
     {
         static UserManager Users => UserManager.UniqueInstance;
 
-        static Account Club(GameSession s) => s.Server.Accounts.ByCsn((uint)Users.UserInfo.CSN);
-
         /// <summary>On the Friend screen (from the menu), Alder's invite taken: he is a friend.</summary>
         static Account TakeAldersInvite(GameSession s)
         {
@@ -66,22 +64,22 @@ namespace Game.Tests
                 Cities(s);
                 // A new club plays its first city; the next waits.
                 Assert.Equal((TOURSTATE.STATE_NOW, TOURSTATE.STATE_LOCK), (City("Riverport").State, City("Hill Town").State));
-                uint money = Club(s).Money;
-                for (int i = 0; i < 8 && Club(s).TourClears[1] == 101; i++)
+                uint money = s.Account.Money;
+                for (int i = 0; i < 8 && s.Account.TourClears[1] == 101; i++)
                 {
                     s.Send("00~Riverport/entranceListener", "OnClick");
                     Played(s);
                 }
                 // Won: Hill Town is the stage to play, Riverport's first-clear points paid once, and level 2's 1,000 (its exp).
-                Assert.Equal((102, 2u, money + 300 + 1000), (Club(s).TourClears[1], Club(s).Level, Club(s).Money));
+                Assert.Equal((102, 2u, money + 300 + 1000), (s.Account.TourClears[1], s.Account.Level, s.Account.Money));
                 Assert.Equal((TOURSTATE.STATE_CLEAR, TOURSTATE.STATE_NOW), (City("Riverport").State, City("Hill Town").State));
 
                 // Riverport's treasure (1,000 points, a treatment pack) is offered; closing its popup opens it.
                 s.RunUntil(() => GameObject.Find("treasureOpenPopup") != null, 5, "treasure offered");
-                int packs = Club(s).Items[(int)GameData.CodeOf(40001)];
+                int packs = s.Account.Items[(int)GameData.CodeOf(40001)];
                 s.Send("treasureOpenPopup", "OnCloseClick");
                 s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 2300, 5, "treasure opened");
-                Assert.Equal((1, packs + 1), (Club(s).Treasures[1], Club(s).Items[(int)GameData.CodeOf(40001)]));
+                Assert.Equal((1, packs + 1), (s.Account.Treasures[1], s.Account.Items[(int)GameData.CodeOf(40001)]));
             }
         }
 
@@ -136,10 +134,10 @@ namespace Game.Tests
 
                 // Played without him, the stage spends the club's energy; the next has too little. (A manager at level 2 already,
                 // whom a won stage's exp takes no level further: no level-up fills his energy.)
-                lock (s.Server.Sync) { Club(s).Level = 2; Club(s).Exp = 100; }
+                lock (s.Server.Sync) { s.Account.Level = 2; s.Account.Exp = 100; }
                 s.Send("_Skip", "OnClick");
                 Played(s);
-                Assert.Equal(0u, Club(s).Energy);
+                Assert.Equal(0u, s.Account.Energy);
                 s.Send("00~Riverport/entranceListener", "OnClick");
                 Assert.Contains("Not enough energy for this stage", s.Screen());
                 Assert.Equal(1, s.Requests("CI_EnterRoom"));
@@ -175,15 +173,15 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600", "--match-seconds=3"))
             {
                 var alder = TakeAldersInvite(s);
-                var starters = Club(s).Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
+                var starters = s.Account.Players.Where(p => p.Slot >= 0 && p.Slot < (int)Position.STARTING_END).ToList();
                 var before = starters.Select(p => p.Exp[0]).ToList();
                 FriendlyScreen(s);
                 Assert.Contains("labelRemaining : \"Friendlies left today: 5/5\"", s.Screen());
                 AskAlder(s);
                 // The count shown follows the match taken at once.
                 Assert.Contains("labelRemaining : \"Friendlies left today: 4/5\"", s.Screen());
-                var m = Club(s).League.Friendlies.Single();
-                Assert.Equal((Club(s).Csn, alder.Csn, true), (m.Home, m.Away, m.Confirmed));
+                var m = s.Account.League.Friendlies.Single();
+                Assert.Equal((s.Account.Csn, alder.Csn, true), (m.Home, m.Away, m.Confirmed));
 
                 // Main's next-match banner holds it: watched, it is played out between the two squads and kept.
                 s.Send("btnBack", "OnClick");
@@ -213,7 +211,7 @@ namespace Game.Tests
                 s.Send("FriendlyMatch", "OnOkClicked");
                 Assert.Contains("Friendly match: Over 5times.", s.Screen());
                 Assert.Equal(asked, s.Requests("CI_RequestFriendlyMatch"));
-                Assert.Equal(Friendly.PerDay, Club(s).League.Friendlies.Count(m => m.Confirmed));
+                Assert.Equal(Friendly.PerDay, s.Account.League.Friendlies.Count(m => m.Confirmed));
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Game.Tests
         static T[] FindAll<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
         /// <summary>The club's player on the server.</summary>
-        static GameServer.Player OnServer(GameSession s, long srl) => s.Server.Accounts.ByCsn((uint)User.CSN).Players.Single(p => (long)p.Srl == srl);
+        static GameServer.Player OnServer(GameSession s, long srl) => s.Account.Players.Single(p => (long)p.Srl == srl);
 
         /// <summary>The menu's training button, then the sub menu's entry (menuTeamTraining, menuIndividualTraining, menuExpTraining).</summary>
         static MoTrainingManager Open(GameSession s, string entry)
@@ -285,7 +285,7 @@ namespace Game.Tests
                 // A reserve (no slot) with exp to pass on, on the next login.
                 lock (s.Server.Sync)
                 {
-                    var reserve = s.Server.Accounts.ByCsn((uint)User.CSN).Players.First(p => p.Slot < 0);
+                    var reserve = s.Account.Players.First(p => p.Slot < 0);
                     reserve.Exp = new uint[] { 100, 60, 40 };
                     reserve.Level = new ushort[] { 1, 1, 0 };
                 }
