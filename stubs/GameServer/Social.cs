@@ -916,7 +916,7 @@ namespace GameServer
 
         // ---- another club's player (best players, ranking) ----
 
-        /// <summary>CI_PlayerInfoDBRequest(u64 srl) → IC_OtherPlayerInfo(u64 srl, u8 found, PlayerInfo) from any club.</summary>
+        /// <summary>CI_PlayerInfoDBRequest(u64 srl) → IC_OtherPlayerInfo(u64 srl, u8 found, PlayerInfo) from any club, a preset one's too.</summary>
         [Handles(Side.Game, ECLIENTINTER.CI_PlayerInfoDBRequest)]
         static void OnPlayerInfo(Session s, InPacket p)
         {
@@ -927,6 +927,14 @@ namespace GameServer
             {
                 player = a.Players.FirstOrDefault(x => x.Srl == srl);
                 if (player != null) { owner = a; break; }
+            }
+            // A preset club's player, numbered as MatchEngine.TeamOf numbers them: the club's CSN (its preset id) << 24, then its place.
+            var preset = player == null ? League.Presets(s.Server).FirstOrDefault(t => t.Id == (int)(srl >> 24)) : null;
+            var row = preset == null ? default : preset.Players.Where(x => s.Server.Data.Players.ContainsKey(x.PlayerId)).ElementAtOrDefault((int)(srl & 0xFFFFFF) - 1);
+            if (row.PlayerId != 0)
+            {
+                owner = new Account { Csn = (uint)preset.Id };
+                player = new Player { Srl = srl, PlayerId = row.PlayerId, Jersey = row.Jersey, Level = new ushort[] { 1, 1, 1 }, Fatigue = 0 };
             }
             s.Send(EINTERCLIENT.IC_OtherPlayerInfo, o =>
             {

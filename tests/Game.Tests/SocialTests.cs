@@ -272,9 +272,11 @@ namespace Game.Tests
                     string text = Page(menu, tab);
                     Assert.Contains(tab + "/GOAL/bestPlayerList_0/player/label : \"" + name + "\"", text);
                     Assert.Contains(tab + "/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", text);
-                    // His row opens his popup (whichever club he plays for).
-                    s.Send(tab + "/GOAL/bestPlayerList_0/player", "OnClick");
-                    s.RunUntil(() => s.Screen().Split('\n').Any(l => l.Contains("MoPlayerInfoPopup/Pages/Grid/profile/playerName") && l.Contains(name)), 5, "player info");
+                    // A player of a preset club: his row opens his popup with the server's copy of him.
+                    int k = Enumerable.Range(0, 5).First(i => !text.Contains(tab + "/GOAL/bestPlayerList_" + i + "/team/label : \"Harbour\""));
+                    string his = text.Split('\n').First(l => l.Contains(tab + "/GOAL/bestPlayerList_" + k + "/player/label")).Split('"')[1];
+                    s.Send(tab + "/GOAL/bestPlayerList_" + k + "/player", "OnClick");
+                    s.RunUntil(() => s.Screen().Split('\n').Any(l => l.Contains("MoPlayerInfoPopup/Pages/Grid/profile/playerName") && l.Contains(his)), 5, "player info");
                     s.Send("btnBack", "OnClick");
                     s.Send("btnBack", "OnClick");
                 }
