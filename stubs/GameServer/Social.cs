@@ -928,13 +928,12 @@ namespace GameServer
                 player = a.Players.FirstOrDefault(x => x.Srl == srl);
                 if (player != null) { owner = a; break; }
             }
-            // A preset club's player, numbered as MatchEngine.TeamOf numbers them: the club's CSN (its preset id) << 24, then its place.
+            // A preset club's player: the club's CSN (its preset id) tops his serial, as MatchEngine.TeamOf numbers its side.
             var preset = player == null ? League.Presets(s.Server).FirstOrDefault(t => t.Id == (int)(srl >> 24)) : null;
-            var row = preset == null ? default : preset.Players.Where(x => s.Server.Data.Players.ContainsKey(x.PlayerId)).ElementAtOrDefault((int)(srl & 0xFFFFFF) - 1);
-            if (row.PlayerId != 0)
+            if (preset != null && MatchEngine.TeamOf(s.Server, preset, (uint)preset.Id, 0).squad.TryGetValue((long)srl, out var m))
             {
                 owner = new Account { Csn = (uint)preset.Id };
-                player = new Player { Srl = srl, PlayerId = row.PlayerId, Jersey = row.Jersey, Level = new ushort[] { 1, 1, 1 }, Fatigue = 0 };
+                player = new Player { Srl = srl, PlayerId = m.m_nPlayerID, Jersey = m.m_nJerseyNumber, Level = new ushort[] { 1, 1, 1 }, Fatigue = 0 };
             }
             s.Send(EINTERCLIENT.IC_OtherPlayerInfo, o =>
             {
