@@ -445,7 +445,7 @@ public static class Scenes
         yield return Anchor + "Trade/!goMenuList_2/agents=MoScoutAgentUIController";
         // The cost popup shows each price on a row of its own (the label's parent), hidden at 0.
         foreach (string cost in new[] { "Cash", "Point", "FP" })
-            yield return Anchor + "Trade/!goMenuList_2/agents/costUsePopup/row" + cost + "/label" + cost + "|label" + cost + "=UILabel";
+            yield return Anchor + "Trade/!goMenuList_2/agents/costUsePopup/row" + cost + "/label" + cost + "|costUsePopup.label" + cost + "=UILabel";
         yield return Anchor + "Trade/!goMenuList_2/scoutPlayers=MoScoutPlayerUIController";
         yield return Anchor + "Trade/!goMenuList_2/scoutPlayers/!scoutPlayerBuyPopup=MoScoutPlayerBuyPopup";   // hidden until a row's buy button
         // The trade-in page: its controller, the squad list it reports to (rows made from playerPrefab),

@@ -237,6 +237,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AgentsResetPopupShowsItsOwnPriceBesideTheScoutedPlayersPrices()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=1000"))
+            {
+                Go(s, "Trade");
+                Page(s, 3);
+                var table = TFPermanentData.UniqueInstance.GetAgent(1);
+                s.Send("0001", "OnClick");
+                s.Send("costUsePopup", "OnOkClicked");
+                s.RunUntil(() => Team.m_lAgentPlayerList.Count == table.bScoutPlayerCount, 5, "scouted");
+
+                // The reset popup, opened while the scouted rows come in: its price stays the reset's, each row shows his own.
+                s.Send("0001", "OnClick");
+                s.RunFor(3);
+                string screen = s.Screen();
+                Assert.Contains("costUsePopup/rowCash/labelCash : \"" + table.nResetCash.ToString("N0") + "\"", screen);
+                Assert.Contains("costUsePopup/rowPoint/labelPoint : \"" + table.nResetPoint.ToString("N0") + "\"", screen);
+                var first = Team.m_lAgentPlayerList[0];
+                Assert.Contains("gridHelper/000/labelCash : \"" + first.GetScoutCash() + "\"", screen);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void BidsBeyondThePointsOrOnOwnOffersSalesWithoutTheFeeAndAgentsBeyondThePointsAreRefused()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=4000"))
