@@ -322,8 +322,10 @@ public static class Scenes
         new[] { "Shop" }.Concat(ShopTabs()).Concat(new[] { Anchor + "Shop=MoShopMenuManager,MoShopUIController", Anchor + "Shop/Pages=UIPanel,UIDraggablePanel",
             Anchor + "Shop/Pages/Grid=UIGrid,MoTabGridCenterOnChild" }).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Finance", Anchor + "Finance=MoFinanceUIController" }.Concat(FinancePages()).Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+        // The facility screen: the special-effect panel (a built youth academy's or fitness centre's), hidden until that
+        // kind's levels show it, and the youth's buy popup.
         new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
-            Anchor + "Facility/3_Panel_FacilityInfo/Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "Facility/3_Panel_FacilityInfo/!Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         // The club screen's emblem and kit slots, each opening the picker of its kind.
         new[] { "Club", Anchor + "Club|clubManager=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",
                 "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup", Anchor + "Club/goContents/myEmblem{eType=CLUB_EMBLEM}=MoClubMyEquipment",

@@ -85,6 +85,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void YouthsAreOfferedOnlyOnceTheAcademyIsBuilt()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=30000", "--start-cash=100"))
+            {
+                Go(s);
+                // A new club has no academy: its levels show no panel to touch for youths.
+                s.Send("Facility", "OnYouthClick");
+                Assert.Null(GameObject.Find("Panel_SpecialEffect"));
+
+                // Level 1 built and sped up: its youths.
+                var academy = UserManager.UniqueInstance.TeamInfo.m_mFacilitySubList[3];
+                Touch(s, "OnYouthClick", "Facility01", "OnSendUpgrade");
+                s.RunUntil(() => academy.ContainsKey(20301), 5, "academy building");
+                Touch(s, "OnYouthClick", "Facility01", "OnSendAccell");
+                s.RunUntil(() => academy[20301].m_nUpgradRemainTime <= 0, 5, "built at once");
+                s.Send("Facility", "OnYouthClick");
+                s.Send("Panel_SpecialEffect", "OnPressActive");
+                Assert.Contains("Panel_SpecialEffect/pYouthSetter/PlayerListGrid/Youth000/labelPlayerName", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void TheFitnessCentreGivesItsItemToTheClubsCountOnceAWeek()
         {
             using (var s = GameSession.InMain())

@@ -142,14 +142,24 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The club's youth academy built (level 1) on the server, the app started again: Facility, the academy's youths.</summary>
+        static void OpenYouths(GameSession s)
+        {
+            lock (s.Server.Sync) s.Account.Club.Facilities[20301] = GameServer.Clock.Now.AddDays(-1);
+            s.StartClient();
+            s.LogIn();
+            s.Go("Facility");
+            s.Send("Facility", "OnYouthClick");
+            s.Send("Panel_SpecialEffect", "OnPressActive");
+        }
+
         [Fact]
         public void YouthAcademyPlayerIsBoughtIntoTheSquad()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=1000000"))
             {
-                s.Go("Facility");
+                OpenYouths(s);
                 int offered = Team.m_lYouthPlayerList.Count;
-                s.Send("Panel_SpecialEffect", "OnPressActive");
                 var candidate = GameObject.Find("Youth000").GetComponent<Facility_YouthPlayerSetter>().pInfo;
                 s.Send("Youth000", "OnOpenBuyPopup");
 
@@ -236,8 +246,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=500"))
             {
                 // The youth popup stays open and sends nothing.
-                s.Go("Facility");
-                s.Send("Panel_SpecialEffect", "OnPressActive");
+                OpenYouths(s);
                 s.Send("Youth000", "OnOpenBuyPopup");
                 s.Send("Panel_BuyPopup", "OnScoutPlayer");
                 Assert.NotNull(GameObject.Find("Panel_BuyPopup"));
