@@ -202,8 +202,9 @@ public static class Scenes
     // The training panels' parts, each its own root object (go) that the panel shows and hides: the kind buttons, each
     // holding its kind (team: attack, defence, physical, overall; individual: coach, technique, lab), the drills or the
     // players' steps, the report; the team report's and the EXP rooms' player rows with their three level columns
-    // (attack, defence, physical); the result popup, whose gauge's animation opens the result and then hides the gauge,
-    // with the EXP room's player and his three levels.
+    // (attack, defence, physical) and the individual report's rows, which show the session's skill gain (expanded); the
+    // result popup, whose gauge's animation opens the result and then hides the gauge, with the EXP room's player and
+    // his three levels.
     const string Training = Anchor + "Training/";
     static readonly string[] training = Enumerable.Range(0, 4).Select(i => Training + "teamUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingMainType")
         .Concat(Enumerable.Range(0, 3).Select(i => Training + "individualUIController/mainTypeCtrler|mainTypeCtrler.go/mainTypeList_" + i + "{trainingType=" + (i + 1) + "}=MoTrainingIndividualMainType"))
@@ -213,6 +214,7 @@ public static class Scenes
         .Concat(Enumerable.Range(0, 3).Select(i => "^TeamReportRow/trainingLevels_" + i + "=Transform"))
         .Concat(new[] { "^ExpPlayerRow|PlayerPrefab{PlayerData.1.levelType=1,PlayerData.2.levelType=2}=MoIndividualEXPTrainingPlayerInfo" })
         .Concat(Enumerable.Range(0, 3).Select(i => "^ExpPlayerRow/PlayerData_" + i + "=Transform"))
+        .Concat(new[] { "^IndividualReportRow|reportItemPrefab{UseExpandedSkill=true}=MoTrainingPlayerInfo" })
         .Concat(new[] { "^TrainingResultPopup|trainingResultPopupPrefab=MoTrainingResultPopup",
             "^TrainingResultPopup/result/resultInfo{level.1.levelType=1,level.2.levelType=2}=MoIndividualEXPTrainingResultInfo",
             "^TrainingResultPopup/result/resultInfo/status=MoPlayerStatus" })

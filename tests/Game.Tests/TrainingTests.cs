@@ -165,6 +165,29 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void IndividualReportShowsTheSessionsSkillGain()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=10"))
+            {
+                Open(s, "menuIndividualTraining");
+                s.Send("mainTypeList_0", "OnClick");
+                TeachSkill(s, Position.GK);
+                s.Send(PlayerRow(Position.GK), "OnClick");
+                s.Send("individualUIController", "OnSelectPlayerNextClicked", GameObject.Find("individualUIController"));
+                s.Send("IndividualTraining1/trainingBtn", "OnClick");
+                Result(s);
+                s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
+                s.RunFor(1);
+
+                // The keeper's new skill (Lv.1 at 100 exp, Lv.2 at 400) after the session's 22 exp: 7%, all of it gained.
+                string screen = s.Screen();
+                Assert.Contains("reportCtrler/grid/Player_000/labelSkillExpPercent : \"7%\"", screen);
+                Assert.Contains("reportCtrler/grid/Player_000/expandedSkill/labelExpUpPercent : \"7%\"", screen);
+                Assert.Empty(s.Errors);
+            }
+        }
+
         /// <summary>Which of open (0), cooling down (1) and locked (2) an EXP training room shows.</summary>
         static int RoomState(string room)
         {
