@@ -76,11 +76,11 @@ public static class Scenes
     // window (shown on demand) with its title, question and the save and discard buttons' labels; the player list's
     // swap popup (shown on demand: its pitch's and its list's piece prefabs, unchecked, and the list's layout holding its
     // bench and reserve separators) and its six column pages with their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
-    // panel. The pitch holds the first player piece, which the view copies for each place, and the drag cursor its piece;
-    // the formations page's list holds the note it copies for each formation; the orders page its six selectors (the
-    // last, marking, two boxes), before the page that holds them; the autosub page grows its pieces on its pitch from a
-    // piece prefab. The player list's rows (a row prefab, seven labels to each ability: six attributes and their mean)
-    // lie in its layout, whose clipper shows those within the list's length (2400: 30 rows); its 45 column titles.
+    // panel; each bar the root of its tabs (checking one unchecks the others). The pitch holds the first player piece,
+    // which the view copies for each place, and the drag cursor its piece; the formations page's list holds the note it
+    // copies for each formation; the orders page its six selectors (the last, marking, two boxes), before the page that
+    // holds them; the autosub page grows its pieces on its pitch from a piece prefab. The player list's rows (a row
+    // prefab) lie in its layout, whose clipper shows those within the list's length (2400: 30 rows); its columns.
     const string Team = Anchor + "TeamManage/";
     // The strings of a LocalStringTableAdapter (its local string table: one global id an item).
     static string LocalStrings(IEnumerable<int> ids) =>
@@ -95,15 +95,17 @@ public static class Scenes
         table + "/!_RowPrefab/Parent/Role=MoPlayerWidgetRole", table + "/!_RowPrefab/Parent/Name=MoPlayerWidgetName", table + "/!_RowPrefab=MoDiyPlayerRow,UIEventListener",
         table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
     };
+    // A player list's table: its 45 column titles and its row prefab's seven labels to each ability (six attributes and
+    // their mean).
+    static IEnumerable<string> PlayerColumns(string table) => new[] { table + "{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable" }
+        .Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i => table + "/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel")));
     static readonly string[] teamManage = new[]
     {
         Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "!_ExitPopup/_TitleLabelAnchoredCenter{mStringId=240170}=UILabel", Team + "!_ExitPopup/Message{mStringId=240171}=UILabel",
         Team + "!_ExitPopup/_ButtonS/Commit/Label{mStringId=240172}=UILabel", Team + "!_ExitPopup/_ButtonS/Revert/Label{mStringId=240173}=UILabel",
         Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
-        Team + "_PlayManageView/_PlayerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
-    }.Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i =>
-        Team + "_PlayManageView/_PlayerTable/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel"))).Concat(new[]
+    }.Concat(PlayerColumns(Team + "_PlayManageView/_PlayerTable")).Concat(new[]
     {
         Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Team + "_PlayManageView/!_ChangePlayerPopup/_NonStartingPlayerList/!_PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
@@ -113,6 +115,7 @@ public static class Scenes
         Team + "_PlayManageView/!_ChangePlayerPopup=MoChangePlayerPopup",
         Team + "_PlayManageView/Pages=UIPanel,UIDraggablePanel",
         Team + "_PlayManageView/Pages/Grid=UIGrid,MoTabGridCenterOnChild",
+        Team + "_PlayManageView/Tabs" + string.Concat(Enumerable.Range(0, 6).Select(i => "|List" + i + ".tabRoot")) + "=Transform",
         Team + "_PlayManageView/Tabs/List0|List0.tabCtrl=MoTabCtrl,UIImageButton",
         Team + "_PlayManageView/Pages/Grid/List0|_PlayManageView._TabContentS_0=MoTabContent",
         Team + "_PlayManageView/Tabs/List1|List1.tabCtrl=MoTabCtrl,UIImageButton",
@@ -125,6 +128,7 @@ public static class Scenes
         Team + "_PlayManageView/Pages/Grid/List4|_PlayManageView._TabContentS_4=MoTabContent",
         Team + "_PlayManageView/Tabs/List5|List5.tabCtrl=MoTabCtrl,UIImageButton",
         Team + "_PlayManageView/Pages/Grid/List5|_PlayManageView._TabContentS_5=MoTabContent",
+        Team + "_TeamFormationView/Tabs|Default.tabRoot|Formation.tabRoot|Order.tabRoot|Autosub.tabRoot|Role.tabRoot=Transform",
         Team + "_TeamFormationView/Tabs/Default|Default.tabCtrl=MoTabCtrl,UIImageButton",
         Team + "_TeamFormationView/Tabs/Formation|Formation.tabCtrl=MoTabCtrl,UIImageButton",
         Team + "_TeamFormationView/Tabs/Order|Order.tabCtrl=MoTabCtrl,UIImageButton",
@@ -223,9 +227,10 @@ public static class Scenes
     // The match screen (MoMatchScreenManager, which its skip popup's manager field holds): the bottom bar (bottom/go) with
     // its skip (a tour stage's only), strategy and retry buttons; the skip menu (skipMenu/go) with its half and full skip
     // choices, and the skip popup whose window (goPopup) shows the choice's cost. The strategy screen (shown on demand)
-    // with its sub-menu (player list, formation), the player list (its column tabs, the first checked, and the swap
-    // popup, whose pitch and bench rows are made from their prefabs) and formation pitch as the team screen holds
-    // them, and the save bar that sends a change.
+    // with its sub-menu (player list, formation), the player list (its column tabs, the first checked, their bar the
+    // root of its tabs; its columns; and the swap popup, whose pitch and bench rows are made from their prefabs) and
+    // formation pitch as the team screen holds them, the save bar that sends a change, and the exit popup (shown on
+    // demand) that, as the team screen's, asks to save or discard a change unsaved when back leaves the list or pitch.
     const string Match = Anchor + "Match/";
     // A match's title (MoMatchResultBrief's strings): league, cup, champions, friendly, world tour, the round's word.
     const string resultBrief = "{_LocalStringTable.0.globalId=40010,_LocalStringTable.1.globalId=40011,_LocalStringTable.2.globalId=40012,"
@@ -245,8 +250,12 @@ public static class Scenes
         Match + "skipPopup=MoMatchSkipPopup",
         Match + "!strategy/strategyTop{_LocalStringTable.0.globalId=250107}=MoMatchStrategyTop",
         Match + "!strategy/SaveBar|saveBar|_SaveBar=MoSaveBar,MoMatchTeamInfoSaveBar",
+        Match + "!strategy/!exitPopup|_PopupWindow=MoMatchStartegyExitPopup,MoOverlayedWindow",
+        Match + "!strategy/!exitPopup/_TitleLabelAnchoredCenter{mStringId=240170}=UILabel", Match + "!strategy/!exitPopup/Message{mStringId=240171}=UILabel",
+        Match + "!strategy/!exitPopup/_ButtonS/Commit/Label{mStringId=240172}=UILabel", Match + "!strategy/!exitPopup/_ButtonS/Revert/Label{mStringId=240173}=UILabel",
         Match + "!strategy/playerListView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
         Match + "!strategy/playerListView/!_ChangePlayerPopup=MoChangePlayerPopup",
+        Match + "!strategy/playerListView/Tabs" + string.Concat(Enumerable.Range(0, 6).Select(i => "|List" + i + ".tabRoot")) + "=Transform",
         "^ShortItem|_NonStartingPlayerList._PlayerPrefab{startsChecked=false}=MoPlayerShortItem,UICheckbox",
         "^PieceCheck|_FieldBoard.PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
         Match + "!strategy/playerListView/Pages=UIPanel,UIDraggablePanel",
@@ -261,7 +270,7 @@ public static class Scenes
     {
         Match + "!strategy/playerListView/Tabs/List" + i + "|List" + i + ".tabCtrl" + (i == 0 ? "{startsChecked=true}" : "") + "=MoTabCtrl,UIImageButton",
         Match + "!strategy/playerListView/Pages/Grid/List" + i + "|playerListView._TabContentS_" + i + "=MoTabContent",
-    })).Concat(SubMenu(Match + "!strategy/selectingUi", "menuPlayerList=_TrainingTeam", "menuFormation=_TrainingIndividual"))
+    })).Concat(PlayerColumns(Match + "!strategy/playerListView/_PlayerTable")).Concat(SubMenu(Match + "!strategy/selectingUi", "menuPlayerList=_TrainingTeam", "menuFormation=_TrainingIndividual"))
     .Concat(new[] { Match + "!strategy/formationView=MoTeamFormationView", Match + "!strategy/playerListView=MoPlayerManageView", Match + "!strategy=MoMatchStartegy" }).ToArray();
 
     // The full schedule (PvPScheduleManager on PvP_UI, where the calendar's days find its fold button): the month's

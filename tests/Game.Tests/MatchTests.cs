@@ -176,6 +176,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStrategyListsColumnTabsTakeATouchAgainAndBackAsksBeforeAnUnsavedChangeIsLost()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
+            {
+                RefreshSchedule(s);
+                TouchFirstMatch(s);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                s.Send("btnStrategy", "OnClick");
+                s.Send("menuPlayerList", "OnClick");
+                s.RunFrames(30);
+                // The statistics columns, then the first page's again, as on the team screen.
+                s.Send("Tabs/List1", "OnClick");
+                s.RunFrames(5);
+                Assert.Contains("List1/_PlayerTable/_HeaderLayout/10/Label : \"Apps\"", s.Screen());
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                Assert.Contains("List0/_PlayerTable/_HeaderLayout/03/Label : \"Role\"", s.Screen());
+
+                // A swap left unsaved: back asks first; its discard takes it back to the menu, nothing sent.
+                var off = Users.TeamInfo.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderBy(p => p.Position).Last();
+                var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
+                s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+                s.Send("0~" + (int)Position.SUB1, "OnClick");
+                s.Send("_ChangePlayerPopup", "OnOkClick");
+                s.Send("backButtonListener", "OnClick");
+                Assert.Contains("exitPopup/Message : \"Save your changes before you leave?\"", s.Screen());
+                s.Send("exitPopup", "_OnRevertClick");
+                Assert.Null(GameObject.Find("exitPopup"));
+                Assert.NotNull(GameObject.Find("menuPlayerList"));
+                Assert.Equal(0, s.Requests("CI_SimulateStrategy"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void ATourStageSkippedToFullTimeCostsTheCashOnlyWhenTheClubHasIt()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", "--start-cash=1", "--match-seconds=600"))

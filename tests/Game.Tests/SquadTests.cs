@@ -102,6 +102,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachTabTakesATouchAgainOnceAnotherIsChecked()
+        {
+            using (var s = GameSession.InMain())
+            {
+                // The formations page, the pitch (in its place), the formations again: a formation applied shows on the pitch.
+                OpenPitch(s, "Formation");
+                s.Send("Tabs/Default", "OnClick");
+                s.RunFrames(5);
+                Assert.Null(GameObject.Find("_FormationNoteLayout"));
+                s.Send("Tabs/Formation", "OnClick");
+                s.RunFrames(5);
+                s.Send("Note", "_OnApplyClick");
+                Assert.Equal("4-3-3", Label("_CurrentFormationNote/_FormaitionName"));
+                s.Send("Tabs/Default", "OnClick");
+                s.RunFrames(5);
+                Assert.Null(GameObject.Find("_FormationNoteLayout"));
+                byte[] places = Singleton<TFPermanentData>.UniqueInstance.GetFormationInfo(2).baEnablePosition;
+                Assert.All(Enumerable.Range(0, 24).Where(i => places[i] != 0), i => Assert.NotNull(GameObject.Find(Piece((Position)i))));
+
+                // The list's columns: the statistics, then the first page's again.
+                s.Send("btnBack", "OnClick");
+                s.Send("_ExitPopup", "_OnRevertClick");
+                s.Send("menuPlayerList", "OnClick");
+                s.Send("Tabs/List0", "OnClick");
+                s.Send("Tabs/List1", "OnClick");
+                s.RunFrames(5);
+                Assert.Contains("List1/_PlayerTable/_HeaderLayout/10/Label : \"Apps\"", s.Screen());
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                Assert.Contains("List0/_PlayerTable/_HeaderLayout/03/Label : \"Role\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void OrdersAnAutosubAndACaptainAreSaved()
         {
             using (var s = GameSession.InMain())
