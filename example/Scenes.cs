@@ -602,15 +602,18 @@ public static class Scenes
 
     // Sub-scenes that MoSceneAttachers load into their screens (additive, under no UI root of their own): the player popup's tabs
     // (attributes, skills, statistics, contract), each one root named as its attacher finds it (the skill tab's add button
-    // opens the skill popup, it holds no list of its own; the contract tab's release box waits hidden); another manager's
-    // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
-    // the table's column tabs, the first checked.
+    // opens the skill popup, it holds no list of its own; the statistics tab's two sub-tabs, the new season's checked and
+    // the total's, lie in its root, hidden until the tab is shown with its player; the contract tab's release box waits
+    // hidden); another manager's squad: under its root, shown once the squad has come, the player table (its layout's
+    // clipper shows 30 rows) and the table's column tabs, the first checked.
     const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
         new[] { "PlayerInfoAttribute", "PlayerInfoAttribute=MoPlayerInfoAttribute" },
         new[] { "PlayerInfoSkill", "PlayerInfoSkill/SkillInsertButton{pInsertController=null}=PlayerInformation_SpecSkillInsertButton", "PlayerInfoSkill=MoPlayerInfoSkill" },
-        new[] { "PlayerInfoStatistics", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
+        new[] { "PlayerInfoStatistics", "PlayerInfoStatistics/!root|tabNewSeason.tabRoot|tabTotal.tabRoot=Transform",
+            "PlayerInfoStatistics/!root/tabNewSeason|subTabS_0.tab{startsChecked=true}=MoTabCtrl,UIImageButton", "PlayerInfoStatistics/!root/tabTotal|subTabS_1.tab=MoTabCtrl,UIImageButton",
+            "PlayerInfoStatistics/subTabS_0=", "PlayerInfoStatistics/subTabS_1=", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },

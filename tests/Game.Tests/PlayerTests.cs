@@ -91,6 +91,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStatisticsTabShowsTheNewSeasonAtOnceAndEachSubTabTakesATouch()
+        {
+            using (var s = Session(0))
+            {
+                OpenList(s);
+                OpenPopup(s, Row(Keeper), "3_Statistics");
+                // The new season's sub-tab starts checked: the page shows the league's, cup's and champions league's counts.
+                string page = s.Screen();
+                Assert.Contains("contents/labelLeagueGameCount : \"0\"", page);
+                Assert.Contains("contents/labelCupRating : \"0.0\"", page);
+                // The total, then the new season again.
+                s.Send("tabTotal", "OnClick");
+                s.Send("tabNewSeason", "OnClick");
+                lock (s.ClientLog) Assert.DoesNotContain(s.ClientLog, l => l.Contains("takes no touch"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void ASkillIsTaughtFromTheSkillTabsListWhileTheCashLasts()
         {
             using (var s = Session(0, "--start-cash=10"))
