@@ -24,6 +24,8 @@ namespace GameServer
         public List<Sponsor> Sponsors = new List<Sponsor>();
         /// <summary>Ticket price per league type (0..3).</summary>
         public int[] TicketPrices = { FinanceTicketPrice.MIN_TICKET_PRICE, FinanceTicketPrice.MIN_TICKET_PRICE, FinanceTicketPrice.MIN_TICKET_PRICE, FinanceTicketPrice.MIN_TICKET_PRICE };
+        /// <summary>The last home match's spectators and ticket income per league type (0..3).</summary>
+        public int[] LastSpectators = new int[4], LastIncome = new int[4];
         /// <summary>7 income kinds (FinanceIncome.E_TYPE) × (cash today, cash season, point today, point season).</summary>
         public int[] Income = new int[7 * 4];
         /// <summary>The sponsor ids the client has seen unlocked ('~' list, FreeData FINANCE_NEW_UNLOCK_SPONSOR).</summary>
@@ -61,7 +63,7 @@ namespace GameServer
 
         public sealed class FacilityRow
         {
-            public int Id, Type, Level, LimitId, OverallNeed, Point, Cash, Days, SpecialId, SpecialValue;
+            public int Id, Type, Level, LimitId, OverallNeed, Point, Cash, Days, Effect, EffectValue, SpecialId, SpecialValue;
             public bool Stadium;
         }
 
@@ -97,10 +99,10 @@ namespace GameServer
                 Levels[Int(c, 0)] = new LevelRow { Level = Int(c, 0), NeedExp = Int(c, 1), AccExp = Int(c, 2), LevelupEnergy = Int(c, 3), Recharge = Int(c, 4), AddPoint = Int(c, 5), AddCash = Int(c, 6) };
             // stadium: id|type|needed facility|level|point|cash|effect|effect value|days|...
             foreach (var c in Rows(Path.Combine(dir, "facility_stadium.txt")))
-                Facilities[Int(c, 0)] = new FacilityRow { Id = Int(c, 0), Stadium = true, Type = Int(c, 1), LimitId = Int(c, 2), Level = Int(c, 3), Point = Int(c, 4), Cash = Int(c, 5), Days = Int(c, 8) };
+                Facilities[Int(c, 0)] = new FacilityRow { Id = Int(c, 0), Stadium = true, Type = Int(c, 1), LimitId = Int(c, 2), Level = Int(c, 3), Point = Int(c, 4), Cash = Int(c, 5), Effect = Int(c, 6), EffectValue = Int(c, 7), Days = Int(c, 8) };
             // sub: id|type|level|level every sub type needs|point|cash|days|effect|effect value|special effect|its value|...
             foreach (var c in Rows(Path.Combine(dir, "facility_sub.txt")))
-                Facilities[Int(c, 0)] = new FacilityRow { Id = Int(c, 0), Stadium = false, Type = Int(c, 1), Level = Int(c, 2), OverallNeed = Int(c, 3), Point = Int(c, 4), Cash = Int(c, 5), Days = Int(c, 6), SpecialId = Int(c, 9), SpecialValue = Int(c, 10) };
+                Facilities[Int(c, 0)] = new FacilityRow { Id = Int(c, 0), Stadium = false, Type = Int(c, 1), Level = Int(c, 2), OverallNeed = Int(c, 3), Point = Int(c, 4), Cash = Int(c, 5), Days = Int(c, 6), Effect = Int(c, 7), EffectValue = Int(c, 8), SpecialId = Int(c, 9), SpecialValue = Int(c, 10) };
             foreach (var c in Rows(Path.Combine(dir, "banlist.txt")))
                 BannedWords.Add(c[0].ToLowerInvariant());
             foreach (var c in Rows(Path.Combine(dir, "facebookcountrymatch.txt")))
@@ -148,10 +150,34 @@ namespace GameServer
             foreach (int v in c.Income) o.Encode4(v);
             o.Encode4((uint)c.Sponsors.Count);
             foreach (var sp in c.Sponsors) EncodeSponsor(o, sp);
-            for (int i = 0; i < 4; i++) { o.Encode4(c.TicketPrices[i]); o.Encode4(0); o.Encode4(0); }
+            EncodeTickets(o, c);
             o.Encode4(0);
             o.Encode4((int)FinanceInfo.E_DAYQUEST_POPUP.NONE);
             o.EncodeUtc(DateTime.MinValue);
+        }
+
+        /// <summary>FinanceTicketPrice.DecodeFrom: per league type the price, the last home match's spectators and income.</summary>
+        public static void EncodeTickets(OutPacket o, ClubState c)
+        {
+            for (int i = 0; i < 4; i++) { o.Encode4(c.TicketPrices[i]); o.Encode4(c.LastSpectators[i]); o.Encode4(c.LastIncome[i]); }
+        }
+
+        /// <summary>
+        /// A home league match's gate: the stadium full to the capacity the ticket card shows
+        /// (MoFinanceUITicket: facility effect MAX_SPECTATOR, at least 100) at the league ticket's
+        /// price, in points, kept as the last match's and added to today's and the season's ticket
+        /// income (IC_FinanceIncomeUpdate).
+        /// </summary>
+        public static void TicketIncome(Session s, Account a)
+        {
+            var c = a.Club;
+            int slot = (int)FinanceIncome.E_TYPE.TICKET_PRIZE * 4;
+            c.LastSpectators[0] = Math.Max(100, EffectSum(s.Server.Data, a, Constant.FACILITY_EFFECT.FACILITY_EFFECT_MAX_SPECTATOR));
+            c.LastIncome[0] = c.LastSpectators[0] * c.TicketPrices[0];
+            a.Money += (uint)c.LastIncome[0];
+            c.Income[slot + 2] += c.LastIncome[0];
+            c.Income[slot + 3] += c.LastIncome[0];
+            s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in c.Income) o.Encode4(v); });
         }
 
         static void EncodeSponsor(OutPacket o, ClubState.Sponsor sp)
@@ -285,6 +311,18 @@ namespace GameServer
         }
 
         static long SecondsLeft(DateTime end) => Math.Max(0, (long)Math.Ceiling((end - Clock.Now).TotalSeconds));
+
+        /// <summary>
+        /// TeamInfo.GetEffectValueSumFromFacility: of each facility type the highest level built adds
+        /// its effect's value, and its special effect's, where that is this effect.
+        /// </summary>
+        public static int EffectSum(GameData data, Account a, Constant.FACILITY_EFFECT effect)
+        {
+            var t = ClubTables.Of(data);
+            return a.Club.Facilities.Where(kv => SecondsLeft(kv.Value) == 0 && t.Facilities.ContainsKey(kv.Key)).Select(kv => t.Facilities[kv.Key])
+                .GroupBy(r => (r.Stadium, r.Type)).Select(g => g.OrderByDescending(r => r.Id).First())
+                .Sum(r => (r.Effect == (int)effect ? r.EffectValue : 0) + (r.SpecialId == (int)effect ? r.SpecialValue : 0));
+        }
 
         /// <summary>The highest level of a facility type built or building (0 = none).</summary>
         static int LevelOf(ClubTables t, Account a, bool stadium, int type, bool finishedOnly)

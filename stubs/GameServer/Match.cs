@@ -675,7 +675,8 @@ namespace GameServer
 
         /// <summary>
         /// The outcome for the club and its reward (given to the account once): manager exp and
-        /// points by Rewards, and what the match did to the starters (Squad.AfterMatch).
+        /// points by Rewards, a home match's ticket income (Club.TicketIncome), and what the match
+        /// did to the starters (Squad.AfterMatch).
         /// </summary>
         public static (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) Reward(Session s, LeagueState l, Fixture f, MatchPlan plan)
         {
@@ -691,6 +692,7 @@ namespace GameServer
                 f.Rewarded = true;
                 Club.GainExp(s.Server, a, (uint)r.Exp);
                 a.Money += (uint)r.Point;
+                if (home) Club.TicketIncome(s, a);
                 Squad.AfterMatch(s, outcome);
             }
             else
@@ -717,7 +719,7 @@ namespace GameServer
             o.Encode4(0);
             o.Encode4(0);                   // fan base
             o.Encode4(0);                   // fans
-            o.Encode4(0);                   // spectator income
+            o.Encode4(home && type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? a.Club.LastIncome[0] : 0);   // spectator income
             o.Encode4(0);
             o.Encode1(0);                   // pvp exp bonus %
             o.Encode1(0);                   // pvp income bonus %
@@ -726,7 +728,7 @@ namespace GameServer
             o.Encode4(0);                   // friend points
             o.Encode4(0);
             o.Encode4(0);                   // players' exp: none
-            new FinanceTicketPrice().EncodeInto(o);
+            Club.EncodeTickets(o, a.Club);
             o.Encode4(0);                   // events
             o.Encode4(0);                   // reward item
             o.Encode4(0);

@@ -37,7 +37,7 @@ namespace Game.Tests
                 // Speed-up: 2 cash a started hour, 48 for the day; built, its 505 seats add to the spectators.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendAccell");
                 s.RunUntil(() => User.Cash == 97 && UserManager.UniqueInstance.TeamInfo.m_mFacilityStadiumList[1][10101].m_nUpgradRemainTime <= 0, 5, "built at once");
-                Assert.Equal(505, UserManager.UniqueInstance.TeamInfo.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_ADD_SPECTATOR_LIMIT));
+                Assert.Equal(505, UserManager.UniqueInstance.TeamInfo.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_MAX_SPECTATOR));
                 s.Send("Facility", "OnStadiumClick");
                 Assert.Contains("Facility01/labelTopPosition : \"Current level\"", s.Screen());
 

@@ -58,6 +58,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHomeLeagueMatchFillsTheStadiumAtTheTicketPriceAndItsIncomeShows()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", GameSession.ClockAt(12)))
+            {
+                // A stadium built (505 seats) and the league ticket at 2; ten minutes on, the club's first (home) match is played.
+                lock (s.Server.Sync)
+                {
+                    s.Account.Club.Facilities[10101] = GameServer.Clock.Now.AddDays(-1);
+                    s.Account.Club.TicketPrices[0] = 2;
+                }
+                GameServer.Clock.Offset += 600;
+                s.StartClient();
+                s.LogIn();
+                s.RunUntil(() => UserManager.UniqueInstance.financeInfo.aIncome[(int)FinanceIncome.E_TYPE.TICKET_PRIZE].nPointToday > 0, 5, "ticket income");
+                s.Go("Finance");
+                s.RunFrames(20);
+                s.Send("tabIncome", "OnClick");
+                s.RunFrames(30);
+                Assert.Contains("Income/TICKET_PRIZE/labelTodayPoint : \"1,010\"", s.Screen());
+
+                // The next start's ticket card: the last match's spectators of the capacity, and its income.
+                s.StartClient();
+                s.LogIn();
+                s.Go("Finance");
+                s.RunFrames(20);
+                Assert.Contains("ticketUIs_0/labelSpectator : \"505 / 505\"", s.Screen());
+                Assert.Contains("ticketUIs_0/labelIncome : \"1.01K\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void FinanceRefusesASecondSponsorOfATypeAndEndsAContractOnceByTheServersClock()
         {
             using (var s = GameSession.InMain())

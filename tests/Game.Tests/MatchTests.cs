@@ -111,14 +111,16 @@ namespace Game.Tests
                 Assert.Contains(EventNodeID.eEventYellowCard, ids);
                 Assert.Equal(2, ids.Count(i => i == EventNodeID.eEventSubstitution));
                 Assert.Equal(fixture.HomeGoal + fixture.AwayGoal, Users.recordInfo.highlight.Count(h => h.Type == HIGHLIGHT.GOAL));
-                // The reward panel shows what the server gave for the outcome: exp (the new manager's bar from 0 to level 2's 100) and points.
+                // The reward panel shows what the server gave for the outcome: exp (the new manager's bar from 0 to level 2's 100) and
+                // points, and the gate of the home match (100 spectators, no stadium built, at 1 point).
                 int diff = fixture.HomeGoal - fixture.AwayGoal;
                 var reward = MatchRoom.Rewards[diff > 0 ? 0 : diff == 0 ? 1 : 2];
                 string text = s.Screen();
                 Assert.Contains("managerLevelField/increaseExpLabel : \"" + reward.Exp + "\"", text);
                 Assert.Contains("managerLevelField/expRatioLabel : \"" + reward.Exp + "%\"", text);
                 Assert.Contains("prizeField/value : \"" + reward.Point + "\"", text);
-                Assert.Equal(((uint)reward.Exp, 10000u + (uint)reward.Point), (s.Account.Exp, s.Account.Money));
+                Assert.Contains("spectatorRevenueField/value : \"100\"", text);
+                Assert.Equal(((uint)reward.Exp, 10000u + (uint)reward.Point + 100u), (s.Account.Exp, s.Account.Money));
                 Assert.Equal(s.Account.Exp, Users.UserInfo.Exp);
                 Assert.Empty(s.Errors);
             }
