@@ -29,6 +29,8 @@ namespace GameServer
         public readonly Dictionary<int, Drill> Individual = new Dictionary<int, Drill>();
         /// <summary>EXP training room id → cash to unlock it (tfdata/trainingroom).</summary>
         public readonly SortedDictionary<int, uint> Rooms = new SortedDictionary<int, uint>();
+        /// <summary>EXP training room id → the league level it needs (unlock condition 1, "League level {0}"; else 0).</summary>
+        public readonly Dictionary<int, uint> RoomLeagueLevel = new Dictionary<int, uint>();
         /// <summary>EXP trainings (tfdata/individualexptraining): LP = point price, Cash, Exp by category, ResetPrice = cash to skip.</summary>
         public readonly Dictionary<int, Drill> Exp = new Dictionary<int, Drill>();
         /// <summary>Trade-in (tfdata/recyclebasic): quality bounds around the average, and the point cost.</summary>
@@ -69,7 +71,10 @@ namespace GameServer
                 Individual[Int(c, 0)] = new Drill { Id = Int(c, 0), Kind = Int(c, 3), LimitManagerLevel = (uint)Int(c, 5), LP = (uint)Int(c, 8), RetryMinutes = (uint)Int(c, 11), SkillExp = (uint)Int(c, 13), Event = Int(c, 14) != 0 };
             }
             foreach (var c in Rows(Path.Combine(dir, "trainingroom.txt")))
+            {
                 Rooms[Int(c, 0)] = (uint)Int(c, 5);    // id|name|nameId|unlockCondition|unlockValue|unlockPrice|event|show
+                RoomLeagueLevel[Int(c, 0)] = Int(c, 3) == 1 ? (uint)Int(c, 4) : 0;
+            }
             foreach (var c in Rows(Path.Combine(dir, "individualexptraining.txt")))
             {
                 // id|kind|name|nameId|point|cash|retry|atk|def|pm|resetPrice|event|show
@@ -351,9 +356,9 @@ namespace GameServer
 
         // ---- individual EXP training rooms ----
 
-        /// <summary>The rooms the club owns: the free ones and the ones bought.</summary>
+        /// <summary>The rooms the club owns: the free ones of its league level and the ones bought.</summary>
         public static List<int> OwnedRooms(Account a, TrainingTables t) =>
-            t.Rooms.Where(r => r.Value == 0 || a.ExpRooms.Contains(r.Key)).Select(r => r.Key).ToList();
+            t.Rooms.Where(r => r.Value == 0 && a.LeagueLevel >= t.RoomLeagueLevel[r.Key] || a.ExpRooms.Contains(r.Key)).Select(r => r.Key).ToList();
 
         /// <summary>FreeData INDIVIDUAL_EXP_TRAINING_ROOM: a4 is the owned room ids, "~" list.</summary>
         public static void EncodeRoomFreeData(OutPacket o, Account a, TrainingTables t)
@@ -476,7 +481,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// CI_BuyIndividualEXPTrainingRoom(u32 room): unlocks a room for its price in cash.
+        /// CI_BuyIndividualEXPTrainingRoom(u32 room): unlocks a room for its price in cash, once the
+        /// club is at the league level the room needs (else INCORRECT_ROOMID: not a room it may buy).
         /// → IC_Update_Manager, IC_UpdateFreeData (owned rooms), IC_ResultBuyIndividualEXPTrainingRoom(SUCCESS) or (error).
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_BuyIndividualEXPTrainingRoom)]
@@ -491,6 +497,7 @@ namespace GameServer
             if (!t.Rooms.TryGetValue(room, out price)) { reply(ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_INCORRECT_ROOMID); return; }
             if (OwnedRooms(a, t).Contains(room)) { reply(ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_DUPLICATE); return; }
             if (a.Cash < price) { reply(ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_NOT_ENOUGHT_CASH); return; }
+            if (a.LeagueLevel < t.RoomLeagueLevel[room]) { reply(ErrorCode.E_TYPE.BUY_INDIVIDUAL_EXP_TRAINING_INCORRECT_ROOMID); return; }
 
             a.Cash -= price;
             a.ExpRooms.Add(room);

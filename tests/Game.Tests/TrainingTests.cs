@@ -199,7 +199,8 @@ namespace Game.Tests
                 s.RunFrames(5);
                 Assert.Equal(1, RoomState("ExpTrainingRoom1"));
 
-                // Skip for 2 cash, then room C for 20.
+                // Skip for 2 cash, then room C for 20 (the club at league level 10, which it needs).
+                lock (s.Server.Sync) s.Account.LeagueLevel = 10;
                 s.Send("ExpTrainingRoom1", "OnSkipSelect");
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => User.Cash == 20 && RoomState("ExpTrainingRoom1") == 0, 5, "skipped");
@@ -234,6 +235,23 @@ namespace Game.Tests
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => s.Screen().Contains(StringTable.Get(-50090104)), 5, "refusal");
                 Assert.Equal(2, RoomState("ExpTrainingRoom3"));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ARoomIsNotSoldBelowTheLeagueLevelItNeeds()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=30"))
+            {
+                // Rooms B and C need league levels 5 and 10; the new club's is 0: both locked, and room C's 20 cash refused.
+                Open(s, "menuExpTraining");
+                Assert.Equal(2, RoomState("ExpTrainingRoom2"));
+                s.Send("ExpTrainingRoom3", "OnBuySelect");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                s.RunUntil(() => s.Screen().Contains(StringTable.Get(-50090102)), 5, "refusal");
+                Assert.Equal(2, RoomState("ExpTrainingRoom3"));
+                Assert.Equal((30u, 30u), (User.Cash, s.Account.Cash));
                 Assert.Empty(s.Errors);
             }
         }
