@@ -374,9 +374,11 @@ namespace GameServer
             SendFacilities(s, a, stadium);
         }
 
+        /// <summary>The facility list; with the sub facilities, the youths their academy offers (IC_YouthPlayerListUpdate).</summary>
         static void SendFacilities(Session s, Account a, bool stadium)
         {
             s.Send(stadium ? EINTERCLIENT.IC_Update_FacilityStadium : EINTERCLIENT.IC_Update_FacilitySub, o => EncodeFacilities(o, s.Server.Data, a, stadium));
+            if (!stadium) s.Send(EINTERCLIENT.IC_YouthPlayerListUpdate, o => Scouting.EncodeYouth(o, a, s.Server.Data));
         }
 
         /// <summary>CI_UpgradeFacilityStadium(u32 id) → IC_UpdateMoney, IC_Update_FacilityStadium (unchanged when the rules refuse).</summary>

@@ -602,8 +602,6 @@ namespace GameServer
             public bool Resettable;
         }
 
-        /// <summary>Youth players a club is offered at a time.</summary>
-        public const int YouthCount = 3;
         static readonly Random random = new Random();
         static Dictionary<int, AgentRow> agents;
         static Dictionary<int, int> grades;
@@ -714,11 +712,12 @@ namespace GameServer
             return (long)sec;
         }
 
-        /// <summary>Fills the youth academy up to YouthCount from the table players the club lacks.</summary>
+        /// <summary>Fills the youth academy up to its youth count (facility effect YOUTH_PLAYER_COUNT; none without one) from the table players the club lacks.</summary>
         public static void FillYouth(Account a, GameData data)
         {
             var pool = data.Players.Values.ToList();
-            while (a.YouthPlayers.Count < YouthCount)
+            int count = Club.EffectSum(data, a, Constant.FACILITY_EFFECT.FACILITY_EFFECT_YOUTH_PLAYER_COUNT);
+            while (a.YouthPlayers.Count < count)
             {
                 var x = NewCandidate(a, data, pool);
                 if (x == null) break;

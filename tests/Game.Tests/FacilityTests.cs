@@ -85,6 +85,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheYouthAcademyOffersTheYouthsOfItsLevel()
+        {
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=30000", "--start-cash=150"))
+            {
+                // No academy, no youths. Its level 1 (youth count 5) built at once: five youths in its list.
+                var team = UserManager.UniqueInstance.TeamInfo;
+                Assert.Empty(team.m_lYouthPlayerList);
+                Go(s);
+                Touch(s, "OnYouthClick", "Facility01", "OnSendUpgrade");
+                s.RunUntil(() => s.Account.Club.Facilities.ContainsKey(20301) && User.Cash == 146, 5, "academy building");
+                Touch(s, "OnYouthClick", "Facility01", "OnSendAccell");
+                s.RunUntil(() => team.m_lYouthPlayerList.Count == 5, 5, "youths offered");
+                s.Send("Facility", "OnYouthClick");
+                s.Send("Panel_SpecialEffect", "OnPressActive");
+                Assert.Contains("PlayerListGrid/Youth004/labelPlayerName", s.Screen());
+                Assert.DoesNotContain("PlayerListGrid/Youth005", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void TheFitnessCentreGivesItsItemToTheClubsCountOnceAWeek()
         {
             using (var s = GameSession.InMain())

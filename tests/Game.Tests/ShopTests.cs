@@ -142,11 +142,20 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The club's youth academy built (level 1), from the next start: its youths are offered.</summary>
+        static void BuildAcademy(GameSession s)
+        {
+            lock (s.Server.Sync) s.Account.Club.Facilities[20301] = GameServer.Clock.Now.AddDays(-1);
+            s.StartClient();
+            s.LogIn();
+        }
+
         [Fact]
         public void YouthAcademyPlayerIsBoughtIntoTheSquad()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=1000000"))
             {
+                BuildAcademy(s);
                 s.Go("Facility");
                 int offered = Team.m_lYouthPlayerList.Count;
                 s.Send("Panel_SpecialEffect", "OnPressActive");
@@ -236,6 +245,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=500"))
             {
                 // The youth popup stays open and sends nothing.
+                BuildAcademy(s);
                 s.Go("Facility");
                 s.Send("Panel_SpecialEffect", "OnPressActive");
                 s.Send("Youth000", "OnOpenBuyPopup");
