@@ -37,7 +37,7 @@ namespace Game.Tests
                 // Speed-up: 2 cash a started hour, 48 for the day; built, its 505 seats add to the spectators.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendAccell");
                 s.RunUntil(() => User.Cash == 97 && UserManager.UniqueInstance.TeamInfo.m_mFacilityStadiumList[1][10101].m_nUpgradRemainTime <= 0, 5, "built at once");
-                Assert.Equal(505, UserManager.UniqueInstance.TeamInfo.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_ADD_SPECTATOR_LIMIT));
+                Assert.Equal(505, UserManager.UniqueInstance.TeamInfo.GetEffectValueSumFromFacility(Constant.FACILITY_EFFECT.FACILITY_EFFECT_MAX_SPECTATOR));
                 s.Send("Facility", "OnStadiumClick");
                 Assert.Contains("Facility01/labelTopPosition : \"Current level\"", s.Screen());
 
@@ -85,24 +85,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void YouthsAreOfferedOnlyOnceTheAcademyIsBuilt()
+        public void YouthsAreOfferedOnlyOnceTheAcademyIsBuiltAsManyAsItsLevelGives()
         {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=30000", "--start-cash=100"))
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-money=30000", "--start-cash=150"))
             {
+                // A new club has no academy: no youths, and its levels show no panel to touch for them.
+                var team = UserManager.UniqueInstance.TeamInfo;
+                Assert.Empty(team.m_lYouthPlayerList);
                 Go(s);
-                // A new club has no academy: its levels show no panel to touch for youths.
                 s.Send("Facility", "OnYouthClick");
                 Assert.Null(GameObject.Find("Panel_SpecialEffect"));
 
-                // Level 1 built and sped up: its youths.
-                var academy = UserManager.UniqueInstance.TeamInfo.m_mFacilitySubList[3];
+                // Its level 1 (youth count 5) built at once: five youths in its list.
                 Touch(s, "OnYouthClick", "Facility01", "OnSendUpgrade");
-                s.RunUntil(() => academy.ContainsKey(20301), 5, "academy building");
+                s.RunUntil(() => s.Account.Club.Facilities.ContainsKey(20301) && User.Cash == 146, 5, "academy building");
                 Touch(s, "OnYouthClick", "Facility01", "OnSendAccell");
-                s.RunUntil(() => academy[20301].m_nUpgradRemainTime <= 0, 5, "built at once");
+                s.RunUntil(() => team.m_lYouthPlayerList.Count == 5, 5, "youths offered");
                 s.Send("Facility", "OnYouthClick");
                 s.Send("Panel_SpecialEffect", "OnPressActive");
-                Assert.Contains("Panel_SpecialEffect/pYouthSetter/PlayerListGrid/Youth000/labelPlayerName", s.Screen());
+                Assert.Contains("PlayerListGrid/Youth004/labelPlayerName", s.Screen());
+                Assert.DoesNotContain("PlayerListGrid/Youth005", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
