@@ -410,6 +410,10 @@ public static class Scenes
         // The lists' row prefab and "more" row live outside the grids the lists clear.
         yield return Anchor + "Trade/rowPrefab|prefab=Transform";
         yield return Anchor + "Trade/rowMore|goMore=Transform";
+        // The foot sprites' atlas (an asset that the foot sprite of each market row and popup holds): the right, left and
+        // both feet, each also big.
+        yield return "^FootAtlas|playerFoot.mAtlas{sprites.Count=6," + string.Join(",", new[] { "foot_right", "foot_left", "foot" }
+            .SelectMany(n => new[] { n, n + "_big" }).Select((n, i) => "sprites." + i + ".name=" + n)) + "}=UIAtlas";
         // The rows of the own bids and own sales lists: each button sends its handler, with itself, to its row.
         yield return "^MyBuyRow|myBuyList.prefab|getPlayerBtn.target|bidBtn.target|getPointBtn.target=MoMarketMyAuctionBuyPlayer";
         yield return "^MyBuyRow/getPlayerBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";

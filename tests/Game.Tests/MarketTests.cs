@@ -96,6 +96,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SearchRowsShowThePlayersFoot()
+        {
+            using (var s = GameSession.InMain())
+            {
+                Go(s, "Trade");
+                var list = Page(s, 1).GetComponentInChildren<MarketSearchPlayerList>();
+                s.Send("inputPlayerName", "OnInput", "ferr\n");
+                // A searched player's row: his foot's sprite (of the foot atlas, big) and its name.
+                var row = Rows<MoMarketSearchPlayer>(list).Single();
+                Assert.Equal("foot_left_big", row.transform.Find("playerFoot").GetComponent<UISprite>().spriteName);
+                Assert.Equal("Left", Text(row, "playerFoot/labelFoot"));
+            }
+        }
+
+        [Fact]
         public void TradeBuyJoinsAtOnceAndAWonAuctionTheDayAfter()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=100"))
