@@ -598,8 +598,8 @@ public static class Scenes
     // Sub-scenes that MoSceneAttachers load into their screens (additive, under no UI root of their own): the player popup's tabs
     // (attributes, skills, statistics, contract), each one root named as its attacher finds it (the skill tab's add button
     // opens the skill popup, it holds no list of its own; the contract tab's release box waits hidden); another manager's
-    // squad: under its root, shown once the squad has come, the player table (its layout's clipper shows 30 rows) and
-    // the table's column tabs, the first checked.
+    // squad: under its root, shown once the squad has come, the player table (its 45 column titles, as the squad screen's;
+    // its layout's clipper shows 30 rows) and the table's column tabs, the first checked.
     const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
@@ -608,6 +608,7 @@ public static class Scenes
         new[] { "PlayerInfoStatistics", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
+            "ManagerInfoSquad/!root/playerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
         new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",
             Sched + "/calendar/background{mSpriteName=calendar_bg,mAtlas.sprites.Count=1,mAtlas.sprites.0.name=calendar_bg}=UISprite", Sched + "/calendar/hideButton|hideButton=MoCalenderHideButton" }

@@ -213,6 +213,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AProfilesSquadTabTitlesItsColumns()
+        {
+            using (var s = GameSession.InMain())
+            {
+                // Alder's squad tab: its first tab's ten columns, titled as the squad screen's.
+                Standings(s);
+                Profile(s, "Alder FC");
+                s.Send("tabButtonS_1", "OnClick");
+                s.RunUntil(() => s.Screen().Contains("playerTable/_HeaderLayout/09/Label"), 5, "Alder's squad");
+                var titles = s.Screen().Split('\n').Where(l => l.Contains("playerTable/_HeaderLayout/") && l.Contains("/Label : "));
+                Assert.Equal(new[] { "Pos", "No.", "Name", "Role", "Level", "Grade", "Stamina", "Condition", "Status", "Skill" },
+                    titles.Select(l => l.Substring(l.IndexOf(" : ") + 3).Trim().Trim('"')));
+            }
+        }
+
+        [Fact]
         public void AFriendsProfileShowsHisScheduleAndHisPlaceInTheLeague()
         {
             using (var s = GameSession.InMain())
