@@ -383,7 +383,7 @@ namespace GameServer
                 o.Encode4(it.id);
                 o.Encode4((uint)it.code);
                 o.Encode4(priority++);
-                o.Encode4(0);                                       // name string id (sent negated)
+                o.Encode4(it.id);                                   // name string id (the item's, sent negated)
                 o.Encode4((uint)ItemInfo.E_SALE_TYPE.NORMAL);
                 o.Encode4((uint)it.cat);
                 o.Encode4((uint)ItemInfo.E_PRICE_TYPE.POINT);

@@ -128,7 +128,7 @@ namespace GameServer
 
         /// <summary>
         /// CI_CheckDailyLogin (the calendar was closed): today's reward goes into the gift box
-        /// (sender: reward) once; IC_UpdateFreeData(DAILY_LOGIN_REWARD) marks it taken.
+        /// (sender: reward, with its message) once; IC_UpdateFreeData(DAILY_LOGIN_REWARD) marks it taken.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_CheckDailyLogin)]
         static void OnCheckDailyLogin(Session s, InPacket p)
@@ -145,6 +145,7 @@ namespace GameServer
                     Type = (Constant.GIFT_TYPE)r.Type,
                     ItemId = r.Type == (int)Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM ? r.Item : r.Count,
                     SenderType = Constant.GIFT_SENDER_TYPE.E_GIFT_SENDER_REWARD,
+                    StringId = LoginGiftMessage,
                     Received = Clock.Now,
                     Expire = Clock.Now + GiftLife,
                 };

@@ -116,8 +116,8 @@ namespace GameServer
         /// <summary>FP a gift earns its sender (the first FpGiftsPerDay of a day) and an FP gift its receiver.</summary>
         public const uint FpPerGift = 10;
         public const int FpGiftItem = 130001;
-        /// <summary>The gift box's message of a friend's gift ({0} the sender) and of an FP gift ({1} the FP).</summary>
-        public const int GiftMessage = 170032, FpGiftMessage = 170033;
+        /// <summary>The gift box's message of a friend's gift ({0} the sender), of an FP gift ({1} the FP) and of the daily login reward.</summary>
+        public const int GiftMessage = 170032, FpGiftMessage = 170033, LoginGiftMessage = 310006;
         public static readonly TimeSpan GiftCooldown = TimeSpan.FromHours(24), RequestCooldown = TimeSpan.FromHours(24), GiftLife = TimeSpan.FromDays(7);
         /// <summary>Ids of the stand-in's own managers.</summary>
         public const string OtherPrefix = "standin-manager-";

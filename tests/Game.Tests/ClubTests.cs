@@ -82,6 +82,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePickersNameTheEmblemsAndKitsGivenAtStart()
+        {
+            using (var s = GameSession.InMain())
+            {
+                // Each picker names the worn one and its rows by their shop items' names.
+                Go(s, "Club");
+                s.Send("myEmblem", "OnClick");
+                Assert.Contains("nowEquip/name : \"Shield Crest\"", s.Screen());
+                Assert.Contains("tbl/001/equipName : \"Star Crest\"", s.Screen());
+                s.Send("btnBack", "OnClick");
+                s.Send("myHome", "OnClick");
+                Assert.Contains("nowEquip/name : \"Classic Kit\"", s.Screen());
+                Assert.Contains("tbl/002/equipName : \"Halved Kit\"", s.Screen());
+            }
+        }
+
+        [Fact]
         public void ANewClubRunsTheTutorialStepsAndNeverAgainOnceEnded()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--tutorial-done=false"))

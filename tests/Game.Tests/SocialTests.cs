@@ -154,6 +154,8 @@ namespace Game.Tests
                 Assert.Equal(Constant.GIFT_TYPE.E_GIFT_TYPE_POINT, gift.eGiftType);
                 Assert.Equal(1000, gift.nItemID);
                 s.RunUntil(() => Users.freeDataManager.GetFreeData(FreeData.E_ID.DAILY_LOGIN_REWARD).m_sArg4 == "1", 5, "taken");
+                s.Go("Gift");
+                Assert.Contains("layout/0/labelMessage : \"Your daily login reward.\"", s.Screen());
 
                 // The next start the same day opens no calendar.
                 s.StartClient();
