@@ -423,6 +423,10 @@ public static class Scenes
         // The lists' row prefab and "more" row live outside the grids the lists clear.
         yield return Anchor + "Trade/rowPrefab|prefab=Transform";
         yield return Anchor + "Trade/rowMore|goMore=Transform";
+        // The foot sprites' atlas (an asset that the foot sprite of each market row and popup holds): the right, left and
+        // both feet, each also big.
+        yield return "^FootAtlas|playerFoot.mAtlas{sprites.Count=6," + string.Join(",", new[] { "foot_right", "foot_left", "foot" }
+            .SelectMany(n => new[] { n, n + "_big" }).Select((n, i) => "sprites." + i + ".name=" + n)) + "}=UIAtlas";
         // The rows of the own bids and own sales lists: each button sends its handler, with itself, to its row.
         yield return "^MyBuyRow|myBuyList.prefab|getPlayerBtn.target|bidBtn.target|getPointBtn.target=MoMarketMyAuctionBuyPlayer";
         yield return "^MyBuyRow/getPlayerBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";
@@ -608,8 +612,8 @@ public static class Scenes
     // (attributes, skills, statistics, contract), each one root named as its attacher finds it (the skill tab's add button
     // opens the skill popup, it holds no list of its own; the statistics tab's two sub-tabs, the new season's checked and
     // the total's, lie in its root, hidden until the tab is shown with its player; the contract tab's release box waits
-    // hidden); another manager's squad: under its root, shown once the squad has come, the player table (its layout's
-    // clipper shows 30 rows) and the table's column tabs, the first checked.
+    // hidden); another manager's squad: under its root, shown once the squad has come, the player table (its 45 column
+    // titles, as the squad screen's; its layout's clipper shows 30 rows) and the table's column tabs, the first checked.
     const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
@@ -620,6 +624,7 @@ public static class Scenes
             "PlayerInfoStatistics/subTabS_0=", "PlayerInfoStatistics/subTabS_1=", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
+            "ManagerInfoSquad/!root/playerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
         new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",
             Sched + "/calendar/background{mSpriteName=calendar_bg,mAtlas.sprites.Count=1,mAtlas.sprites.0.name=calendar_bg}=UISprite", Sched + "/calendar/hideButton|hideButton=MoCalenderHideButton" }
