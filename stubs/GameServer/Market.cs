@@ -500,8 +500,9 @@ namespace GameServer
 
         /// <summary>
         /// CI_MarketGetMoney(u32 type, u64 srl) → IC_MarketGetMoney(rc, type, srl, playerSrl, total,
-        /// commission) and IC_UpdateMoney: the seller of a sold player takes the price less the
-        /// commission; the player leaves the club if the buyer has not taken him yet.
+        /// commission), IC_Update_Team and IC_UpdateMoney: the seller of a sold player takes the price
+        /// less the commission; the player leaves the club if the buyer has not taken him yet, and the
+        /// client's squad.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_MarketGetMoney)]
         static void OnMarketGetMoney(Session s, InPacket p)
@@ -534,6 +535,7 @@ namespace GameServer
                 o.Encode4(total);
                 o.Encode4(commission);
             });
+            s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, a, s.Server.Data));
             SendMoney(s);
         }
 

@@ -187,6 +187,15 @@ namespace Game.Tests
                 Assert.Empty(Market.GetSellList(market.E_TYPE.AUCTION));
                 Assert.DoesNotContain(s.Account.Players, p => p.Srl.ToString() == reserves[0]);
                 Assert.All(s.Account.Players, p => Assert.Equal(0u, p.Lock));
+
+                // Squad's player list without a new start: the sold one is gone, the one come back is there.
+                s.Go("TeamManage");
+                s.Send("menuPlayerList", "OnClick");
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                string Row(string srl) => "_" + long.Parse(srl).ToString("x") + "#0/_CommonSetter/Name";
+                Assert.DoesNotContain(Row(reserves[0]), s.Screen());
+                Assert.Contains(Row(reserves[1]), s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
