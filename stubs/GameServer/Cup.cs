@@ -186,22 +186,26 @@ namespace GameServer
         public static MatchPlan PlanOf(Session s, CupState c, CupMatch m) =>
             MatchEngine.Play(s.Server, SideOf(s, c, m.Home), SideOf(s, c, m.Away), c.LeagueType, Seed(c, m));
 
-        /// <summary>Plays out every match whose time is over, then draws the next stage, until nothing more is due.</summary>
+        /// <summary>
+        /// Plays out every match whose time is over, then draws the next stage, until nothing more is
+        /// due; where any was played, IC_Update_Team brings the client the best players (TeamInfo's).
+        /// </summary>
         public static void Settle(Session s, CupState c, DateTime now)
         {
-            bool changed = true;
+            bool changed = true, played = false;
             while (changed)
             {
                 changed = false;
                 foreach (var m in c.Matches.Where(m => !m.Finished && now >= c.KickOff(m).AddSeconds(s.Server.Settings.MatchSeconds)).ToList())
                 {
                     Finish(c, m, PlanOf(s, c, m));
-                    changed = true;
+                    changed = played = true;
                 }
                 changed |= Advance(c);
             }
             Seasons.CupEnded(s, c);
             s.Server.Accounts.Save();
+            if (played) s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, s.Account, s.Server.Data));
         }
 
         /// <summary>A match played out: its score, and a level final's penalty shoot-out.</summary>

@@ -118,6 +118,32 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheCupsAndChampionsBestPlayersComeWhenTheirMatchesArePlayed()
+        {
+            // The season began 12 days before the club joined: the competitions, drawn when the schedule comes, have played rounds.
+            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-1100000"))
+            {
+                Users.PvpInfo.UpdatePvPSchedule(0);
+                s.RunUntil(() => Users.LeagueInfo.m_lLeagueChamps.Count > 0, 5, "league");
+                s.Go("Prize");
+                s.RunFrames(5);
+                // Each page's top scorer as the server tallied him, without a new start.
+                var league = s.Account.League;
+                foreach (var (menu, tab, best) in new[] { ("menuCup", "cupBest", league.Cup.Best), ("menuSuperLeague", "champsBest", league.Champions.Best) })
+                {
+                    s.Send(menu, "OnClick");
+                    s.RunFrames(10);
+                    s.Send("Tabs/" + tab, "OnClick");
+                    s.RunFrames(30);
+                    var top = best.OrderByDescending(t => t.Goals).ThenByDescending(t => t.Apps).First();
+                    Assert.Contains(tab + "/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", s.Screen());
+                    s.Send("btnBack", "OnClick");
+                }
+                Assert.Empty(s.Errors);
+            }
+        }
+
         static CupMatch Played(int round, int home, int away, int homeGoal, int awayGoal) =>
             new CupMatch { Round = (byte)round, Home = (byte)home, Away = (byte)away, HomeGoal = (byte)homeGoal, AwayGoal = (byte)awayGoal, Finished = true };
 

@@ -253,15 +253,10 @@ namespace Game.Tests
                     s.RunFrames(30);
                     return s.Screen();
                 }
-                // At its creation the club got none (the competitions were drawn later): each page shows its own notice.
-                foreach (var (menu, tab) in pages)
-                {
-                    Assert.Contains(tab + "/noMatchObject/noMatchLabel", Page(menu, tab));
-                    Assert.DoesNotContain(tab + "/GOAL", s.Screen());
-                    s.Send("btnBack", "OnClick");
-                }
-
-                // The next start: each competition's top scorer, as the server tallied him.
+                // The competitions are drawn and played when the schedule comes; the next start: each one's top
+                // scorer, as the server tallied him.
+                Users.PvpInfo.UpdatePvPSchedule(0);
+                s.RunUntil(() => Users.LeagueInfo.m_lLeagueChamps.Count > 0, 5, "league");
                 s.StartClient();
                 s.LogIn();
                 var league = s.Server.Accounts.All.First(a => a.ManagerName == "Ann").League;
