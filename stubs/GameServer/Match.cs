@@ -17,7 +17,7 @@ using Protocol;
 
 namespace GameServer
 {
-    /// <summary>One simulated match: the squads as they kick off, the node stream, the result.</summary>
+    /// <summary>One simulated match: the squads as they kick off (or stood at the change of strategy it replays from), the node stream, the result.</summary>
     public sealed class MatchPlan
     {
         public CMatchData Data = new CMatchData();
@@ -925,19 +925,26 @@ namespace GameServer
             var room = Of(s);
             if (room == null || room.Ended) { s.Send(EINTERCLIENT.IC_FailureStrategy); return; }
             var plan = room.Plan;
-            var mine = plan.Data.GetTeamInfo((int)s.Account.Csn);
-            var error = Check(room, mine, change, Math.Max(shown, room.Shown), out var subs);
+            int begin = Math.Max(shown, room.Shown) + 1;
+            // The squads as they stand at the shown node: the substitutions before it (earlier
+            // changes' and half time's) have put their players on and off.
+            var home = new CMatchDataTeam(plan.Data.HomeInfo);
+            var away = new CMatchDataTeam(plan.Data.AwayInfo);
+            foreach (var n in plan.Nodes.Take(begin).OfType<EventNodeSubstitution>())
+            {
+                var squad = (n.subs.ManagerCSN == home.nManagerCSN ? home : away).squad;
+                squad[n.subs.InPlayerSrl].m_nPosition = n.subs.InPostion;
+                squad[n.subs.OutPlayerSrl].m_nPosition = (short)Position.SUB_OUT;
+            }
+            var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
+            var error = Check(room, side, change, begin - 1, out var subs);
             if (error != SIMULATION_ERROR.NONE)
             {
                 s.Send(EINTERCLIENT.IC_SimulateStrategy2, o => o.Encode1((byte)error));
                 return;
             }
-            int begin = Math.Max(shown, room.Shown) + 1;
             // The new side: the positions of the players staying where they are or moving on the
             // pitch change now; the players coming on and going off change with their substitution node.
-            var home = new CMatchDataTeam(plan.Data.HomeInfo);
-            var away = new CMatchDataTeam(plan.Data.AwayInfo);
-            var side = home.nManagerCSN == mine.nManagerCSN ? home : away;
             var onOff = new HashSet<long>(subs.SelectMany(x => new[] { x.InPlayerSrl, x.OutPlayerSrl }));
             foreach (var kv in change.Players)
             {

@@ -176,6 +176,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachStrategyChangeSpendsOnlyItsOwnSubstitutionsAndTheThirdIsTaken()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
+            {
+                RefreshSchedule(s);
+                TouchFirstMatch(s);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                var screen = MoMatchScreenManager.instance;
+                var sim = screen.m_SimulationManager;
+                string brief = sim.MatchData.HomeInfo.nManagerCSN == Users.UserInfo.CSN ? "homeBrief" : "awayBrief";
+                // Three changes, each a starter of his own off for the bench's first: the strategy screen's top counts the
+                // substitutions left down by one each, and each comes on once.
+                var came = new List<long>();
+                for (int left = 3; left >= 0; left--)
+                {
+                    s.Send("btnStrategy", "OnClick");
+                    s.RunFrames(5);
+                    Assert.Contains("strategyTop/" + brief + "/_subCount : \"" + left + " left\"", s.Screen());
+                    if (left == 0) break;
+                    s.Send("menuPlayerList", "OnClick");
+                    s.RunFrames(30);
+                    var team = Users.TeamInfo;
+                    var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderByDescending(p => p.Position).ElementAt(3 - left);
+                    var on = team.m_lPlayerList.Where(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
+                    var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
+                    s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+                    s.Send("0~" + (int)on.Position, "OnClick");
+                    s.Send("_ChangePlayerPopup", "OnOkClick");
+                    s.Send("SaveBar/_OkListnener", "OnClick");
+                    s.RunUntil(() => sim.resultNode.FindIndex(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == on.nPlayerSrl && n.subs.OutPlayerSrl == off.nPlayerSrl) is int i
+                        && i > 0 && i <= screen.displayIterator, 10, "substitution shown");
+                    came.Add(on.nPlayerSrl);
+                    Assert.All(came, srl => Assert.Single(sim.resultNode.OfType<EventNodeSubstitution>(), x => x.subs.InPlayerSrl == srl));
+                }
+                Assert.Null(s.MessageBox);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void ATourStageSkippedToFullTimeCostsTheCashOnlyWhenTheClubHasIt()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", "--start-cash=1", "--match-seconds=600"))
