@@ -664,12 +664,12 @@ namespace GameServer
 
         public static bool SkippedToEnd(Server server, LeagueState l, Fixture f) => f.SkipOffset == int.MaxValue;
 
-        /// <summary>The replay position by the clock: kick-off to full time in MatchSeconds, or further where skipped.</summary>
+        /// <summary>The replay position by the clock: kick-off to full time in MatchSeconds, ahead by the nodes skipped.</summary>
         public int IndexAt(Server server, DateTime now)
         {
             double part = (now - KickOff).TotalSeconds / Math.Max(1, server.Settings.MatchSeconds);
             int i = (int)Math.Floor(Math.Max(0, Math.Min(1, part)) * Plan.Last);
-            if (Fixture != null && Fixture.SkipOffset > i) i = Math.Min(Plan.Last, Fixture.SkipOffset);
+            if (Fixture != null) i = (int)Math.Min(Plan.Last, (long)i + Fixture.SkipOffset);
             return i;
         }
 
@@ -878,8 +878,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// CI_MatchSkip(u32 csn, u8 type): a half skip (5 friend points) jumps to half time, a full
-        /// skip (1 cash) to full time; the client checks the balance first, the server again.
+        /// CI_MatchSkip(u32 csn, u8 type): a half skip (5 friend points) jumps to half time (in the
+        /// second half, to full time), a full skip (1 cash) to full time; the client checks the
+        /// balance first, the server again.
         /// Then the new position (and at full time the end) and the manager's new figures.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_MatchSkip)]
@@ -892,9 +893,9 @@ namespace GameServer
             if (room == null || room.Ended || a == null) return;
             if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_HALF)
             {
-                if (a.FriendPoint < 5 || room.Shown >= room.Plan.HalfTime) return;
+                if (a.FriendPoint < 5) return;
                 a.FriendPoint -= 5;
-                room.Fixture.SkipOffset = room.Plan.HalfTime;
+                room.Fixture.SkipOffset = room.Shown < room.Plan.HalfTime ? room.Plan.HalfTime - room.Shown : int.MaxValue;
             }
             else if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_FULL)
             {

@@ -248,6 +248,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATourStagesHalfSkipPlaysOnFromHalfTimeAndTheSecondHalfsSkipsToFullTime()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=300"))
+            {
+                lock (s.Server.Sync) s.Account.FriendPoint = 10;
+                s.Go("Tour");
+                s.RunFrames(10);
+                s.Send("Tour", "OnSelectContinent", 1);
+                s.Send("Tour", "OnSelectCountry", 1);
+                s.Send("Tour", "OnSelectCity", 101);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "stage under way");
+                var screen = MoMatchScreenManager.instance;
+                int half = screen.m_SimulationManager.resultNode.FindIndex(n => n.Id == EventNodeID.eEvent1stHalfTime);
+                // The half skip (5 FP) jumps to half time, and the match plays on from there.
+                s.Send("btnSkip", "OnClick");
+                s.Send("halfSkip", "OnClick");
+                s.Send("skipPopup", "OnOKBtnClicked");
+                s.RunUntil(() => screen.displayIterator >= half && Users.UserInfo.FriendPoint == 5, 10, "skipped to half time");
+                s.RunUntil(() => screen.displayIterator > half + 2, 10, "second half under way");
+                // The skip button now offers the second half (5 FP): taken, the stage goes to full time.
+                s.Send("btnSkip", "OnClick");
+                Assert.Contains("skipPopup/goPopup/skipLabel : \"Skip the second half?\"", s.Screen());
+                s.Send("skipPopup", "OnOKBtnClicked");
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVE && Users.UserInfo.FriendPoint == 0, 10, "skipped to full time");
+                Assert.Equal(screen.m_SimulationManager.resultNode.Count - 1, screen.displayIterator);
+                Assert.Equal((2, 0u), (s.Requests("CI_MatchSkip"), s.Account.FriendPoint));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void APlayedMatchsResultOpensFromTheScheduleAndItsScorersLeadTheRankingOnTheNextStart()
         {
             // The league's first round kicked off ten minutes before the club joined.
