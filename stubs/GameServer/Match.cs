@@ -17,7 +17,7 @@ using Protocol;
 
 namespace GameServer
 {
-    /// <summary>One simulated match: the squads as they kick off, the node stream, the result.</summary>
+    /// <summary>One simulated match: the squads as they kick off (or stood at the change of strategy it replays from), the node stream, the result.</summary>
     public sealed class MatchPlan
     {
         public CMatchData Data = new CMatchData();
@@ -664,12 +664,12 @@ namespace GameServer
 
         public static bool SkippedToEnd(Server server, LeagueState l, Fixture f) => f.SkipOffset == int.MaxValue;
 
-        /// <summary>The replay position by the clock: kick-off to full time in MatchSeconds, or further where skipped.</summary>
+        /// <summary>The replay position by the clock: kick-off to full time in MatchSeconds, ahead by the nodes skipped.</summary>
         public int IndexAt(Server server, DateTime now)
         {
             double part = (now - KickOff).TotalSeconds / Math.Max(1, server.Settings.MatchSeconds);
             int i = (int)Math.Floor(Math.Max(0, Math.Min(1, part)) * Plan.Last);
-            if (Fixture != null && Fixture.SkipOffset > i) i = Math.Min(Plan.Last, Fixture.SkipOffset);
+            if (Fixture != null) i = (int)Math.Min(Plan.Last, (long)i + Fixture.SkipOffset);
             return i;
         }
 
@@ -880,8 +880,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// CI_MatchSkip(u32 csn, u8 type): a half skip (5 friend points) jumps to half time, a full
-        /// skip (1 cash) to full time; the client checks the balance first, the server again.
+        /// CI_MatchSkip(u32 csn, u8 type): a half skip (5 friend points) jumps to half time (in the
+        /// second half, to full time), a full skip (1 cash) to full time; the client checks the
+        /// balance first, the server again.
         /// Then the new position (and at full time the end) and the manager's new figures.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_MatchSkip)]
@@ -894,9 +895,9 @@ namespace GameServer
             if (room == null || room.Ended || a == null) return;
             if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_HALF)
             {
-                if (a.FriendPoint < 5 || room.Shown >= room.Plan.HalfTime) return;
+                if (a.FriendPoint < 5) return;
                 a.FriendPoint -= 5;
-                room.Fixture.SkipOffset = room.Plan.HalfTime;
+                room.Fixture.SkipOffset = room.Shown < room.Plan.HalfTime ? room.Plan.HalfTime - room.Shown : int.MaxValue;
             }
             else if (type == Constant.MATCH_SKIP_TYPE.MATCH_SKIP_FULL)
             {
@@ -927,19 +928,26 @@ namespace GameServer
             var room = Of(s);
             if (room == null || room.Ended) { s.Send(EINTERCLIENT.IC_FailureStrategy); return; }
             var plan = room.Plan;
-            var mine = plan.Data.GetTeamInfo((int)s.Account.Csn);
-            var error = Check(room, mine, change, Math.Max(shown, room.Shown), out var subs);
+            int begin = Math.Max(shown, room.Shown) + 1;
+            // The squads as they stand at the shown node: the substitutions before it (earlier
+            // changes' and half time's) have put their players on and off.
+            var home = new CMatchDataTeam(plan.Data.HomeInfo);
+            var away = new CMatchDataTeam(plan.Data.AwayInfo);
+            foreach (var n in plan.Nodes.Take(begin).OfType<EventNodeSubstitution>())
+            {
+                var squad = (n.subs.ManagerCSN == home.nManagerCSN ? home : away).squad;
+                squad[n.subs.InPlayerSrl].m_nPosition = n.subs.InPostion;
+                squad[n.subs.OutPlayerSrl].m_nPosition = (short)Position.SUB_OUT;
+            }
+            var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
+            var error = Check(room, side, change, begin - 1, out var subs);
             if (error != SIMULATION_ERROR.NONE)
             {
                 s.Send(EINTERCLIENT.IC_SimulateStrategy2, o => o.Encode1((byte)error));
                 return;
             }
-            int begin = Math.Max(shown, room.Shown) + 1;
             // The new side: the positions of the players staying where they are or moving on the
             // pitch change now; the players coming on and going off change with their substitution node.
-            var home = new CMatchDataTeam(plan.Data.HomeInfo);
-            var away = new CMatchDataTeam(plan.Data.AwayInfo);
-            var side = home.nManagerCSN == mine.nManagerCSN ? home : away;
             var onOff = new HashSet<long>(subs.SelectMany(x => new[] { x.InPlayerSrl, x.OutPlayerSrl }));
             foreach (var kv in change.Players)
             {

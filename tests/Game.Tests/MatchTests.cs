@@ -213,6 +213,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachStrategyChangeSpendsOnlyItsOwnSubstitutionsAndTheThirdIsTaken()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
+            {
+                RefreshSchedule(s);
+                TouchFirstMatch(s);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                var screen = MoMatchScreenManager.instance;
+                var sim = screen.m_SimulationManager;
+                string brief = sim.MatchData.HomeInfo.nManagerCSN == Users.UserInfo.CSN ? "homeBrief" : "awayBrief";
+                // Three changes, each a starter of his own off for the bench's first: the strategy screen's top counts the
+                // substitutions left down by one each, and each comes on once.
+                var came = new List<long>();
+                for (int left = 3; left >= 0; left--)
+                {
+                    s.Send("btnStrategy", "OnClick");
+                    s.RunFrames(5);
+                    Assert.Contains("strategyTop/" + brief + "/_subCount : \"" + left + " left\"", s.Screen());
+                    if (left == 0) break;
+                    s.Send("menuPlayerList", "OnClick");
+                    s.RunFrames(30);
+                    var team = Users.TeamInfo;
+                    var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderByDescending(p => p.Position).ElementAt(3 - left);
+                    var on = team.m_lPlayerList.Where(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
+                    var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
+                    s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+                    s.Send("0~" + (int)on.Position, "OnClick");
+                    s.Send("_ChangePlayerPopup", "OnOkClick");
+                    s.Send("SaveBar/_OkListnener", "OnClick");
+                    s.RunUntil(() => sim.resultNode.FindIndex(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == on.nPlayerSrl && n.subs.OutPlayerSrl == off.nPlayerSrl) is int i
+                        && i > 0 && i <= screen.displayIterator, 10, "substitution shown");
+                    came.Add(on.nPlayerSrl);
+                    Assert.All(came, srl => Assert.Single(sim.resultNode.OfType<EventNodeSubstitution>(), x => x.subs.InPlayerSrl == srl));
+                }
+                Assert.Null(s.MessageBox);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void ATourStageSkippedToFullTimeCostsTheCashOnlyWhenTheClubHasIt()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", "--start-cash=1", "--match-seconds=600"))
@@ -240,6 +280,37 @@ namespace Game.Tests
                 var screen = MoMatchScreenManager.instance;
                 Assert.Equal(screen.m_SimulationManager.resultNode.Count - 1, screen.displayIterator);
                 Assert.Equal((1, 0u), (s.Requests("CI_MatchSkip"), s.Account.Cash));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void ATourStagesHalfSkipPlaysOnFromHalfTimeAndTheSecondHalfsSkipsToFullTime()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=300"))
+            {
+                lock (s.Server.Sync) s.Account.FriendPoint = 10;
+                s.Go("Tour");
+                s.RunFrames(10);
+                s.Send("Tour", "OnSelectContinent", 1);
+                s.Send("Tour", "OnSelectCountry", 1);
+                s.Send("Tour", "OnSelectCity", 101);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "stage under way");
+                var screen = MoMatchScreenManager.instance;
+                int half = screen.m_SimulationManager.resultNode.FindIndex(n => n.Id == EventNodeID.eEvent1stHalfTime);
+                // The half skip (5 FP) jumps to half time, and the match plays on from there.
+                s.Send("btnSkip", "OnClick");
+                s.Send("halfSkip", "OnClick");
+                s.Send("skipPopup", "OnOKBtnClicked");
+                s.RunUntil(() => screen.displayIterator >= half && Users.UserInfo.FriendPoint == 5, 10, "skipped to half time");
+                s.RunUntil(() => screen.displayIterator > half + 2, 10, "second half under way");
+                // The skip button now offers the second half (5 FP): taken, the stage goes to full time.
+                s.Send("btnSkip", "OnClick");
+                Assert.Contains("skipPopup/goPopup/skipLabel : \"Skip the second half?\"", s.Screen());
+                s.Send("skipPopup", "OnOKBtnClicked");
+                s.RunUntil(() => Users.PveInfo.State == StateStageSelect.STATE_RESULT_PVE && Users.UserInfo.FriendPoint == 0, 10, "skipped to full time");
+                Assert.Equal(screen.m_SimulationManager.resultNode.Count - 1, screen.displayIterator);
+                Assert.Equal((2, 0u), (s.Requests("CI_MatchSkip"), s.Account.FriendPoint));
                 Assert.Empty(s.Errors);
             }
         }
