@@ -212,6 +212,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ExpRoomResultIsTitledByItsTrainingKind()
+        {
+            using (var s = GameSession.InMain())
+            {
+                Open(s, "menuExpTraining");
+                s.Send("ExpTrainingRoom1", "OnRoomSelect");
+                s.Send("0~000", "OnOpenEXPTrainingList");
+                s.Send("EXPSelectTrainingMgr", "OnSelectEXPTraining", 2);
+                s.Send("Training002", "OnClickTraining");
+                Result(s);
+
+                // Defending practice: the defence title (string 210050).
+                Assert.Contains("result/labelIndividualTitle : \"Defence EXP Training Complete\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void IndividualSessionWithoutPointsAndARoomWithoutCashAreRefused()
         {
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=10", "--start-money=1200"))
