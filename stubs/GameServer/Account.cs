@@ -130,6 +130,8 @@ namespace GameServer
         public DateTime ContractEnd;
         public ushort ContractDays = 30;
         public uint Lock, Untradeable;
+        /// <summary>The ended seasons' figures by competition, in PlayerInfo's order (League.SeasonTally).</summary>
+        public PlayerTally[] Career = new PlayerTally[4];
     }
 
     /// <summary>An EXP training room in use: the training, its player, and when the room is free again.</summary>

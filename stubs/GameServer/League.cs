@@ -37,12 +37,19 @@ namespace GameServer
         public int StrategySeed;
     }
 
-    /// <summary>A player's tally in a competition's played matches (the ranking's best players): goals, assists, ratings summed, matches.</summary>
+    /// <summary>A player's tally in a competition's played matches (the ranking's best players, the player's statistics): goals, assists, ratings summed, matches, men of the match, cards.</summary>
     public sealed class PlayerTally
     {
         public uint Csn;
         public ulong Srl;
-        public int PlayerId, Goals, Assists, Rating, Apps;
+        public int PlayerId, Goals, Assists, Rating, Apps, Mom, Yellow, Red;
+
+        /// <summary>This tally and another (none: nothing) summed.</summary>
+        public PlayerTally Plus(PlayerTally o)
+        {
+            o = o ?? new PlayerTally();
+            return new PlayerTally { Goals = Goals + o.Goals, Assists = Assists + o.Assists, Rating = Rating + o.Rating, Apps = Apps + o.Apps, Mom = Mom + o.Mom, Yellow = Yellow + o.Yellow, Red = Red + o.Red };
+        }
     }
 
     /// <summary>The club's line of an ended season (ClubHistoryData).</summary>
@@ -217,8 +224,8 @@ namespace GameServer
         /// <summary>
         /// The season is over once every match is played: the club's line (results, goals, place
         /// in the table) and its prize money by place (tfdata/matchprize, normal league row: the
-        /// prizes of places 1 to 8), kept to be shown; the next season's rounds start 30 days after
-        /// this season's.
+        /// prizes of places 1 to 8), kept to be shown; its players' figures go to their careers; the
+        /// next season's rounds start 30 days after this season's.
         /// </summary>
         static void EndSeason(Session s, LeagueState l)
         {
@@ -236,11 +243,15 @@ namespace GameServer
             int prize;
             if (prizes != null && r.Rank >= 1 && r.Rank <= 8 && int.TryParse(prizes[r.Rank], out prize)) r.Reward = prize;
             s.Account.Money += (uint)r.Reward;
+            // The club's players keep the season's figures (its cup's and champions league's too) in their careers.
+            foreach (var x in s.Account.Players)
+                for (int k = 1; k < 4; k++) x.Career[k] = SeasonTally(l, k, s.Account.Csn, x.Srl).Plus(x.Career[k]);
             l.Unshown.Add(r);
             l.Season++;
             l.Best.Clear();
             l.Start = l.Start.AddDays(LeagueState.Rounds);
             l.Fixtures = RoundRobin(l.Clubs.Count, me);
+            s.Send(EINTERCLIENT.IC_Update_Team, o => LoginFlow.EncodeTeamInfo(o, s.Account, s.Server.Data));    // the players' new season
             Seasons.Ended(s, l, r);
         }
 
@@ -276,10 +287,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>Adds a played match's players (the eleven and those who came on) to a competition's tallies.</summary>
+        /// <summary>Adds a played match's players (the eleven and those who came on) to a competition's tallies; their cards as the last node holds them (a second yellow, YELLOW2, is two).</summary>
         public static void Tally(List<PlayerTally> best, MatchPlan plan)
         {
             var record = MatchEngine.Record(plan, 0, 0, 0);
+            var cards = plan.Contexts[plan.Last];
             foreach (var p in record.sHomeTeamRecord.mRecordPlayer.Values.Concat(record.sAwayTeamRecord.mRecordPlayer.Values))
             {
                 if (p.nPosition >= (short)Position.SUB1 && p.nPosition != (short)Position.SUB_OUT) continue;
@@ -289,7 +301,22 @@ namespace GameServer
                 t.Assists += p.nAssist;
                 t.Rating += p.fEvaluation;
                 t.Apps++;
+                t.Mom += p.bMoM;
+                Card card;
+                if (cards.mYellowCardMap.TryGetValue(p.nPlayerSrl, out card)) t.Yellow += (int)card;
+                if (cards.mRedCardMap.ContainsKey(p.nPlayerSrl)) t.Red++;
             }
+        }
+
+        /// <summary>
+        /// A player's tally this season in a competition, in PlayerInfo's order of them (the world tour, which
+        /// keeps none, the league, the champions league, the cup); an empty one where he has not played.
+        /// </summary>
+        public static PlayerTally SeasonTally(LeagueState l, int k, uint csn, ulong srl)
+        {
+            var c = k == 2 ? l?.Champions : k == 3 ? l?.Cup : null;
+            var best = k == 1 ? l?.Best : c != null && c.Season == l.Season ? c.Best : null;
+            return best?.FirstOrDefault(t => t.Csn == csn && t.Srl == srl) ?? new PlayerTally();
         }
 
         /// <summary>

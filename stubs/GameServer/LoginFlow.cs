@@ -314,13 +314,15 @@ namespace GameServer
             o.Encode4(x.SkillId);
             o.Encode4(x.SkillExp);
             for (int i = 0; i < 18; i++) o.Encode2(x.Attr[i]);
-            for (int k = 0; k < 4; k++)         // league stats: PvE, league, champions, cup
+            for (int k = 0; k < 4; k++)         // league stats: PvE, league, champions, cup; this season's, then with the seasons before
             {
+                var season = League.SeasonTally(a.League, k, a.Csn, x.Srl);
                 o.Encode1(0);
-                for (int i = 0; i < 3; i++) o.Encode2((ushort)0);
-                for (int i = 0; i < 4; i++) o.Encode4(0);
-                for (int i = 0; i < 3; i++) o.Encode2((ushort)0);
-                for (int i = 0; i < 4; i++) o.Encode4(0);
+                foreach (var t in new[] { season, season.Plus(x.Career[k]) })
+                {
+                    o.Encode2((ushort)t.Goals); o.Encode2((ushort)t.Assists); o.Encode2((ushort)t.Apps);
+                    o.Encode4(t.Red); o.Encode4(t.Yellow); o.Encode4(t.Mom); o.Encode4(t.Rating);
+                }
             }
             o.Encode1(0);                       // friend star
             long left = (long)(x.ContractEnd - Clock.Now).TotalSeconds;

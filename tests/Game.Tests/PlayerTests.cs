@@ -91,6 +91,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStatisticsTabCountsThePlayedLeagueMatchesThisSeasonAndInAll()
+        {
+            using (var s = Session(1))
+            {
+                // The keeper's league line (the sub tabs: in all, this season) is the first round as the server tallied it.
+                OpenList(s);
+                var first = s.Account.League.Best.Single(t => t.Srl == (ulong)Row(Keeper).PlayerInfo.nPlayerSrl);
+                OpenPopup(s, Row(Keeper), "3_Statistics");
+                foreach (var tab in new[] { "subTabS_1/tab", "subTabS_0/tab" })
+                {
+                    s.Send(tab, "OnClick");
+                    Assert.Contains("contents/labelLeagueGameCount : \"1\"", s.Screen());
+                    Assert.Contains("contents/labelLeagueRating : \"" + (first.Rating / 10f).ToString("#.#") + "\"", s.Screen());
+                    Assert.Contains("contents/labelCupGameCount : \"0\"", s.Screen());
+                }
+
+                // The season played out (its rounds moved 20 days back, the next login plays them): his matches of it (all
+                // the club's) count in all, the new season has none yet.
+                lock (s.Server.Sync) s.Account.League.Start = s.Account.League.Start.AddDays(-20);
+                s.StartClient();
+                s.LogIn();
+                s.RunUntil(() => s.Account.League.Season == 1, 10, "season ended");
+                var season = s.Account.SeasonRecords.Single();
+                OpenList(s);
+                OpenPopup(s, Row(Keeper), "3_Statistics");
+                s.Send("subTabS_1/tab", "OnClick");
+                Assert.Contains("contents/labelLeagueGameCount : \"" + (season.Win + season.Draw + season.Lose) + "\"", s.Screen());
+                s.Send("subTabS_0/tab", "OnClick");
+                Assert.Contains("contents/labelLeagueGameCount : \"0\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void ASkillIsTaughtFromTheSkillTabsListWhileTheCashLasts()
         {
             using (var s = Session(0, "--start-cash=10"))
