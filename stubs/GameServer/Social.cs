@@ -52,8 +52,8 @@ namespace GameServer
         public Dictionary<int, int[]> Daily = new Dictionary<int, int[]>();
         /// <summary>True once the stand-in's managers have met this club.</summary>
         public bool Met;
-        /// <summary>Achievements: type → steps done; reward id (type*100+step) → taken.</summary>
-        public Dictionary<int, int> Steps = new Dictionary<int, int>();
+        /// <summary>Achievements: type → steps done, and the progress last sent to the club; reward id (type*100+step) → taken.</summary>
+        public Dictionary<int, int> Steps = new Dictionary<int, int>(), Told = new Dictionary<int, int>();
         public Dictionary<int, bool> Rewards = new Dictionary<int, bool>();
         /// <summary>Totals the achievements count: gifts sent, items asked for.</summary>
         public int GiftsSent, RequestsSent;
@@ -812,16 +812,18 @@ namespace GameServer
 
         /// <summary>
         /// Moves each achievement type through the steps its progress has reached: a step done
-        /// (type*100 + step) opens its reward. The online club gets IC_UpdateAchievement_201412
-        /// (type, step, value) and IC_UpdateAchievementReward(1, id, 0) for each change.
+        /// (type*100 + step) opens its reward. The online club gets IC_UpdateAchievementReward(1,
+        /// id, 0) for each step done and IC_UpdateAchievement_201412 (type, step, value) for each
+        /// type whose step or progress has changed since it was last told.
         /// </summary>
         public static void Achieve(Server server, Account a)
         {
             var s = server.Online(a.Csn);
             foreach (var type in Achievements(server).Select(r => r.Type).Distinct())
             {
-                int step, value = Progress(a, (Constant.E_ACHIEVEMENT_TYPE)type);
+                int step, told, value = Progress(a, (Constant.E_ACHIEVEMENT_TYPE)type);
                 a.Social.Steps.TryGetValue(type, out step);
+                a.Social.Told.TryGetValue(type, out told);
                 int before = step;
                 AchievementRow next;
                 while ((next = Achievements(server).FirstOrDefault(r => r.Id == type * 100 + step + 1)) != null && value >= next.Count)
@@ -831,8 +833,11 @@ namespace GameServer
                     if (s != null) s.Send(EINTERCLIENT.IC_UpdateAchievementReward, o => { o.Encode4(1); o.Encode4(next.Id); o.Encode1(0); });
                 }
                 a.Social.Steps[type] = step;
-                if (s != null && step != before)
+                if (s != null && (step != before || value != told))
+                {
+                    a.Social.Told[type] = value;
                     s.Send(EINTERCLIENT.IC_UpdateAchievement_201412, o => { o.Encode4(type); o.Encode1((byte)step); o.Encode4(value); });
+                }
             }
         }
 

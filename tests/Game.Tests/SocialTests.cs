@@ -51,6 +51,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AchievementsShowWhatPlayHasCountedBetweenTheirSteps()
+        {
+            // Four rounds played before the club was made: the matches (type 15) go past step 1's one, the goals (19) toward 25.
+            using (var s = GameSession.InMain("TestClub", "Boss", "--league-start-seconds=-260000"))
+            {
+                var counts = s.Account.Social.Counts;
+                s.RunUntil(() => counts.ContainsKey(15) && counts[15] == 4, 5, "four matches");
+                Go(s, "Achievement");
+                s.Send("menuAchievement", "OnClick");
+                Assert.Contains("pGrid/00_First Steps/labelCurrentPoint : \"4\"", s.Screen());
+                Assert.Contains("pGrid/Goal Machine/labelCurrentPoint : \"" + counts[19] + "\"", s.Screen());
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void AnAchievementNotReachedGivesNoReward()
         {
             using (var s = GameSession.InMain())
