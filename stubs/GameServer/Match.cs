@@ -702,7 +702,7 @@ namespace GameServer
         }
 
         /// <summary>RewardInfo.DecodeFrom.</summary>
-        static void EncodeReward(OutPacket o, Account a, bool home, Constant.LEAGUE_TYPE type, int stage, (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) r, uint otherStat)
+        static void EncodeReward(OutPacket o, Account a, bool home, Constant.LEAGUE_TYPE type, int stage, (MatchReward.Outcome Mine, int Exp, int Point, uint PrevLevel, uint PrevExp) r, uint otherStat, int? playerExp = null)
         {
             o.Encode1(home ? (byte)1 : (byte)0);
             o.Encode1((byte)type);
@@ -711,7 +711,7 @@ namespace GameServer
             o.Encode4(a.Level);
             o.Encode4(r.Exp);               // manager exp
             o.Encode4(0);                   // of it from events
-            o.Encode4(Squad.PlayerExp(r.Mine));  // each starter's exp
+            o.Encode4(playerExp ?? Squad.PlayerExp(r.Mine));  // each starter's exp
             o.Encode4(0);
             o.Encode4(r.Point);             // points
             o.Encode4(0);
@@ -994,7 +994,7 @@ namespace GameServer
         public sealed class TourStage
         {
             public int Id, Continent, Country, City, Opponent, Energy, Treasure, Coefficient, Difficulty;
-            public int ExpFirst, PointFirst, CashFirst, ExpRepeat, PointRepeat;
+            public int ExpFirst, PlayerExpFirst, PointFirst, CashFirst, ExpRepeat, PlayerExpRepeat, PointRepeat;
         }
 
         public static List<TourStage> Stages(Server server)
@@ -1011,7 +1011,8 @@ namespace GameServer
                 list.Add(new TourStage
                 {
                     Id = n(0) + n(2) * 100, Continent = n(1), Country = n(2), City = n(3), Opponent = n(4), Energy = n(5), Treasure = n(6),
-                    Coefficient = n(7), Difficulty = n(8), ExpFirst = n(11), PointFirst = n(13), CashFirst = n(14), ExpRepeat = n(17), PointRepeat = n(19),
+                    Coefficient = n(7), Difficulty = n(8), ExpFirst = n(11), PlayerExpFirst = n(12), PointFirst = n(13), CashFirst = n(14),
+                    ExpRepeat = n(17), PlayerExpRepeat = n(18), PointRepeat = n(19),
                 });
             }
             return list;
@@ -1086,8 +1087,9 @@ namespace GameServer
         /// <summary>
         /// End of a stage: a win of the stage its continent plays now clears it (the continent
         /// moves on to the next stage; past its last, the next continent opens at its first) and
-        /// pays the stage's first-clear reward; a win of a cleared stage its repeat reward; a draw
-        /// or loss pays nothing; the starters' exp, stamina and condition go as for any match (Squad.AfterMatch).
+        /// pays the stage's first-clear reward (the manager's and the starters' exp, points, cash); a win of a cleared
+        /// stage its repeat reward; a draw or loss pays nothing; the starters' stamina and condition go as for any match
+        /// (Squad.AfterMatch).
         /// Then IC_GameEnd, the record, IC_MatchReward, the manager's new figures.
         /// </summary>
         void EndStage(Session s)
@@ -1099,6 +1101,7 @@ namespace GameServer
             int now;
             bool first = a.TourClears.TryGetValue(st.Continent, out now) && now == st.Id;
             int exp = won ? (first ? st.ExpFirst : st.ExpRepeat) : 0;
+            int playerExp = won ? (first ? st.PlayerExpFirst : st.PlayerExpRepeat) : 0;
             int point = won ? (first ? st.PointFirst : st.PointRepeat) : 0;
             int cash = won && first ? st.CashFirst : 0;
             uint prevLevel = a.Level, prevExp = a.Exp;
@@ -1114,12 +1117,12 @@ namespace GameServer
                 if (opened != null && !a.TourClears.ContainsKey(opened.Continent)) a.TourClears[opened.Continent] = opened.Id;
                 if (st.Treasure != 0 && !a.Treasures.ContainsKey(st.Treasure)) a.Treasures[st.Treasure] = 0;
             }
-            Squad.AfterMatch(s, outcome);
+            Squad.AfterMatch(s, outcome, playerExp);
             var record = MatchEngine.Record(Plan, 0, 0, 0);
             s.Send(EINTERCLIENT.IC_GameEnd);
             Social.CountMatch(s.Server, a, Plan, false, true);
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
-            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, false, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, st.Id, (outcome, exp, point, prevLevel, prevExp), Plan.Data.HomeInfo.TeamStatForDisplay));
+            s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, false, Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE, st.Id, (outcome, exp, point, prevLevel, prevExp), Plan.Data.HomeInfo.TeamStatForDisplay, playerExp));
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
         }
 

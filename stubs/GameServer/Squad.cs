@@ -22,7 +22,7 @@ namespace GameServer
         const int MaxContractDays = 90;             // PlayerInformation_ContractPopupSetter.UpdateUI
         const int MinSquad = 18;                    // PlayerInformation_ContractController.OnOpenRelease
         // A played match and training (invented; no table holds them): a starter's exp by result (win, draw,
-        // loss), the stamina and condition a match costs him, the stamina under which he ends it injured; the
+        // loss; a tour stage's is tfdata/tourstage's), the stamina and condition a match costs him, the stamina under which he ends it injured; the
         // stamina a training session costs the squad and the condition it gives.
         public static readonly int[] MatchExp = { 100, 70, 50 };
         const int MatchStamina = 40, MatchCondition = 10, TiredStamina = 30;
@@ -436,18 +436,18 @@ namespace GameServer
             MatchExp[outcome == MatchReward.Outcome.MYOUTCOME_WIN ? 0 : outcome == MatchReward.Outcome.MYOUTCOME_DRAW ? 1 : 2];
 
         /// <summary>
-        /// A match the club played: each starter gets PlayerExp in every category (its level-ups bring their
-        /// stat points) and spends MatchStamina and MatchCondition; the most tired starter, if he ends under
+        /// A match the club played: each starter gets PlayerExp (a tour stage's own) in every category (its level-ups
+        /// bring their stat points) and spends MatchStamina and MatchCondition; the most tired starter, if he ends under
         /// TiredStamina, is injured a day and one more for each 10 under it. → IC_Update_Team.
         /// </summary>
-        public static void AfterMatch(Session s, MatchReward.Outcome outcome)
+        public static void AfterMatch(Session s, MatchReward.Outcome outcome, int? exp = null)
         {
             var a = s.Account;
             var levels = TrainingTables.For(s.Server);
             var starters = a.Players.Where(x => x.Slot >= 0 && x.Slot < (int)global::Position.STARTING_END).OrderBy(x => x.Slot).ToList();
             foreach (var x in starters)
             {
-                for (int c = 0; c < 3; c++) levels.AddExp(x, c, (uint)PlayerExp(outcome));
+                for (int c = 0; c < 3; c++) levels.AddExp(x, c, (uint)(exp ?? PlayerExp(outcome)));
                 x.Stamina = (byte)Math.Max(0, x.Stamina - MatchStamina);
                 x.Condition = (byte)Math.Max(0, x.Condition - MatchCondition);
             }

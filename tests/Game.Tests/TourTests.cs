@@ -42,13 +42,14 @@ namespace Game.Tests
             Object.FindObjectsOfType(typeof(MoTourCity)).Cast<MoTourCity>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.name.EndsWith("~" + name));
 
         /// <summary>
-        /// Riverport's stage entered: played to its reward, then the back button to the city list (a first win's exp levels
-        /// the manager up: the back button closes the level-up popup first).
+        /// Riverport's stage entered: played to its reward (which `reward` looks at), then the back button to the city list
+        /// (a first win's exp levels the manager up: the back button closes the level-up popup first).
         /// </summary>
-        static void Played(GameSession s)
+        static void Played(GameSession s, System.Action reward = null)
         {
             s.RunUntil(() => s.Scene == "Match" && GameObject.Find("rewardContent/pveInfoView/city")?.GetComponent<UILabel>().text == "Riverport", 20, "stage played");
             s.RunFrames(30);
+            reward?.Invoke();
             if (GameObject.Find("MoManagerLevelUpPopupUI") != null) s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.Send("Match/mainbar/backButtonListener", "OnClick");
             s.RunUntil(() => s.Scene == "Tour" && City("Riverport") != null && City("Hill Town") != null, 10, "back on the cities");
@@ -80,6 +81,31 @@ namespace Game.Tests
                 s.Send("treasureOpenPopup", "OnCloseClick");
                 s.RunUntil(() => Users.PveInfo.dictTreasureOpen[1] == 1 && Users.UserInfo.Point == money + 2300, 5, "treasure opened");
                 Assert.Equal((1, packs + 1), (s.Account.Treasures[1], s.Account.Items[(int)GameData.CodeOf(40001)]));
+            }
+        }
+
+        [Fact]
+        public void AStageGivesTheStartersThePlayersExpOfItsRow()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", "--match-seconds=3", "--start-energy=100"))
+            {
+                s.Go("Tour");
+                Cities(s);
+                // Riverport's row (tfdata/tourstage) gives the players 200 exp on its first win; a draw or a loss nothing.
+                var keeper = s.Account.Players.Single(p => p.Slot == (int)Position.GK);
+                for (int i = 0; i < 8 && s.Account.TourClears[1] == 101; i++)
+                {
+                    uint before = keeper.Exp[0];
+                    s.Send("00~Riverport/entranceListener", "OnClick");
+                    string exp = "0";
+                    Played(s, () =>
+                    {
+                        exp = s.Account.TourClears[1] == 101 ? "0" : "200";
+                        Assert.Contains("rewardContent/playerExpField/value : \"" + exp + "\"", s.Screen());
+                    });
+                    Assert.Equal(before + uint.Parse(exp), keeper.Exp[0]);
+                }
+                Assert.Equal(102, s.Account.TourClears[1]);
             }
         }
 
