@@ -38,7 +38,7 @@ namespace Game.Tests
                 s.LogIn();
 
                 // The new season's league is made: the schedule waits on it, its first round is the deadline shown.
-                s.RunUntil(() => Users.PvpInfo.IsLeagueMaking(), 5, "league making");
+                s.RunUntil(() => Users.PvpInfo.IsLeagueMaking() && BannerNoticeManager.UniqueInstance.GetCloseConnectTime() > ServerTimer.Now, 5, "league making and made");
                 var record = club.SeasonRecords.Single();
                 var left = BannerNoticeManager.UniqueInstance.GetCloseConnectTime() - ServerTimer.Now;
                 Assert.InRange((club.League.Start - GameServer.Clock.Now - left).TotalSeconds, -5, 5);
