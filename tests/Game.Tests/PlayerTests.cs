@@ -91,20 +91,37 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStatisticsTabShowsTheNewSeasonAtOnceAndEachSubTabTakesATouch()
+        public void TheStatisticsTabCountsThePlayedLeagueMatchesThisSeasonAndInAll()
         {
-            using (var s = Session(0))
+            using (var s = Session(1))
             {
+                // The keeper's league line is the first round as the server tallied it: the new season's sub-tab shows it at
+                // once (it starts checked), then the total's, then the new season's again (each takes a touch again).
+                OpenList(s);
+                var first = s.Account.League.Best.Single(t => t.Srl == (ulong)Row(Keeper).PlayerInfo.nPlayerSrl);
+                OpenPopup(s, Row(Keeper), "3_Statistics");
+                foreach (var tab in new[] { null, "tabTotal", "tabNewSeason" })
+                {
+                    if (tab != null) s.Send(tab, "OnClick");
+                    Assert.Contains("contents/labelLeagueGameCount : \"1\"", s.Screen());
+                    Assert.Contains("contents/labelLeagueRating : \"" + (first.Rating / 10f).ToString("#.#") + "\"", s.Screen());
+                    Assert.Contains("contents/labelCupGameCount : \"0\"", s.Screen());
+                }
+                lock (s.ClientLog) Assert.DoesNotContain(s.ClientLog, l => l.Contains("takes no touch"));
+
+                // The season played out (its rounds moved 20 days back, the next login plays them): his matches of it (all
+                // the club's) count in all, the new season has none yet.
+                lock (s.Server.Sync) s.Account.League.Start = s.Account.League.Start.AddDays(-20);
+                s.StartClient();
+                s.LogIn();
+                s.RunUntil(() => s.Account.League.Season == 1, 10, "season ended");
+                var season = s.Account.SeasonRecords.Single();
                 OpenList(s);
                 OpenPopup(s, Row(Keeper), "3_Statistics");
-                // The new season's sub-tab starts checked: the page shows the league's, cup's and champions league's counts.
-                string page = s.Screen();
-                Assert.Contains("contents/labelLeagueGameCount : \"0\"", page);
-                Assert.Contains("contents/labelCupRating : \"0.0\"", page);
-                // The total, then the new season again.
                 s.Send("tabTotal", "OnClick");
+                Assert.Contains("contents/labelLeagueGameCount : \"" + (season.Win + season.Draw + season.Lose) + "\"", s.Screen());
                 s.Send("tabNewSeason", "OnClick");
-                lock (s.ClientLog) Assert.DoesNotContain(s.ClientLog, l => l.Contains("takes no touch"));
+                Assert.Contains("contents/labelLeagueGameCount : \"0\"", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
