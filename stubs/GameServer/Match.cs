@@ -221,6 +221,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>A substitution's players on and off in their side's squad (of a copy of the match's squads).</summary>
+        public static void PutOnAndOff(CMatchData data, Substitute sub)
+        {
+            var squad = data.GetSquad(sub.ManagerCSN);
+            CMatchPlayer pin, pout;
+            if (squad.TryGetValue(sub.InPlayerSrl, out pin)) pin.m_nPosition = sub.InPostion;
+            if (squad.TryGetValue(sub.OutPlayerSrl, out pout)) pout.m_nPosition = (short)Position.SUB_OUT;
+        }
+
         /// <summary>
         /// The record of a played match as the client's own SimulationManager.Analyze works it out
         /// (statistics, highlights, ratings), over a copy of the squads, with the players' match
@@ -241,13 +250,7 @@ namespace GameServer
                 time += plan.Nodes[i].nTimeforRealGame;
                 sm.Analyze(i, plan.Nodes[i], plan.Contexts[i], record, time);
                 var sub = plan.Nodes[i] as EventNodeSubstitution;
-                if (sub != null)
-                {
-                    var squad = sm.MatchData.GetSquad(sub.subs.ManagerCSN);
-                    CMatchPlayer pin, pout;
-                    if (squad.TryGetValue(sub.subs.InPlayerSrl, out pin)) pin.m_nPosition = sub.subs.InPostion;
-                    if (squad.TryGetValue(sub.subs.OutPlayerSrl, out pout)) pout.m_nPosition = (short)Position.SUB_OUT;
-                }
+                if (sub != null) PutOnAndOff(sm.MatchData, sub.subs);
             }
             record.nLeagueID = leagueId;
             record.nRound = round;
@@ -931,14 +934,11 @@ namespace GameServer
             int begin = Math.Max(shown, room.Shown) + 1;
             // The squads as they stand at the shown node: the substitutions before it (earlier
             // changes' and half time's) have put their players on and off.
-            var home = new CMatchDataTeam(plan.Data.HomeInfo);
-            var away = new CMatchDataTeam(plan.Data.AwayInfo);
+            var data = new CMatchData(plan.Data);
             foreach (var n in plan.Nodes.Take(begin).OfType<EventNodeSubstitution>())
-            {
-                var squad = (n.subs.ManagerCSN == home.nManagerCSN ? home : away).squad;
-                squad[n.subs.InPlayerSrl].m_nPosition = n.subs.InPostion;
-                squad[n.subs.OutPlayerSrl].m_nPosition = (short)Position.SUB_OUT;
-            }
+                MatchEngine.PutOnAndOff(data, n.subs);
+            var home = data.HomeInfo;
+            var away = data.AwayInfo;
             var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
             var error = Check(room, side, change, begin - 1, out var subs);
             if (error != SIMULATION_ERROR.NONE)
