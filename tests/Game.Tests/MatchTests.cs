@@ -32,6 +32,23 @@ namespace Game.Tests
         /// <summary>Touches the centre of the first match on Main's schedule (the live match opens the Match scene, a played one its result).</summary>
         internal static void TouchFirstMatch(GameSession s) => s.Send("1_MoMainScheduleItem/centerInfo/eventListener", "OnClick");
 
+        /// <summary>From Main, the live match: the schedule in, its first match touched, the Match scene playing it.</summary>
+        static void WatchFirstMatch(GameSession s)
+        {
+            RefreshSchedule(s);
+            TouchFirstMatch(s);
+            s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+        }
+
+        /// <summary>On the strategy's player list: a starter's row's position button, a bench place picked in the swap popup, its OK.</summary>
+        static void Swap(GameSession s, PlayerInfo off, Position bench)
+        {
+            var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
+            s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+            s.Send("0~" + (int)bench, "OnClick");
+            s.Send("_ChangePlayerPopup", "OnOkClick");
+        }
+
         /// <summary>The full schedule's page of a day (its day list holds one a day of the month).</summary>
         static string Day(DateTime t) => "dayScheduleList_" + (t.Day - 1);
 
@@ -131,9 +148,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
             {
-                RefreshSchedule(s);
-                TouchFirstMatch(s);
-                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                WatchFirstMatch(s);
                 var screen = MoMatchScreenManager.instance;
                 // The strategy button, the sub-menu's player list: the last starter's position button opens the swap
                 // popup, where the bench's first is picked; the save bar's OK sends the change.
@@ -144,10 +159,7 @@ namespace Game.Tests
                 var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderBy(p => p.Position).Last();
                 var on = team.m_lPlayerList.Single(p => p.Position == Position.SUB1);
                 var place = off.Position;
-                var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
-                s.Send(row.name + "/_CommonSetter/Position", "OnClick");
-                s.Send("0~" + (int)Position.SUB1, "OnClick");
-                s.Send("_ChangePlayerPopup", "OnOkClick");
+                Swap(s, off, Position.SUB1);
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 var sim = screen.m_SimulationManager;
                 // (The first bench player would come on at half time anyway, for another: the change is this pair.)
@@ -182,9 +194,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
             {
-                RefreshSchedule(s);
-                TouchFirstMatch(s);
-                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                WatchFirstMatch(s);
                 s.Send("btnStrategy", "OnClick");
                 s.Send("menuPlayerList", "OnClick");
                 s.RunFrames(30);
@@ -198,10 +208,7 @@ namespace Game.Tests
 
                 // A swap left unsaved: back asks first; its discard takes it back to the menu, nothing sent.
                 var off = Users.TeamInfo.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderBy(p => p.Position).Last();
-                var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
-                s.Send(row.name + "/_CommonSetter/Position", "OnClick");
-                s.Send("0~" + (int)Position.SUB1, "OnClick");
-                s.Send("_ChangePlayerPopup", "OnOkClick");
+                Swap(s, off, Position.SUB1);
                 s.Send("backButtonListener", "OnClick");
                 Assert.Contains("exitPopup/Message : \"Save your changes before you leave?\"", s.Screen());
                 s.Send("exitPopup", "_OnRevertClick");
@@ -217,9 +224,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
             {
-                RefreshSchedule(s);
-                TouchFirstMatch(s);
-                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                WatchFirstMatch(s);
                 var screen = MoMatchScreenManager.instance;
                 var sim = screen.m_SimulationManager;
                 string brief = sim.MatchData.HomeInfo.nManagerCSN == Users.UserInfo.CSN ? "homeBrief" : "awayBrief";
@@ -237,10 +242,7 @@ namespace Game.Tests
                     var team = Users.TeamInfo;
                     var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderByDescending(p => p.Position).ElementAt(3 - left);
                     var on = team.m_lPlayerList.Where(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
-                    var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
-                    s.Send(row.name + "/_CommonSetter/Position", "OnClick");
-                    s.Send("0~" + (int)on.Position, "OnClick");
-                    s.Send("_ChangePlayerPopup", "OnOkClick");
+                    Swap(s, off, on.Position);
                     s.Send("SaveBar/_OkListnener", "OnClick");
                     s.RunUntil(() => sim.resultNode.FindIndex(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == on.nPlayerSrl && n.subs.OutPlayerSrl == off.nPlayerSrl) is int i
                         && i > 0 && i <= screen.displayIterator, 10, "substitution shown");
