@@ -173,7 +173,9 @@ namespace Game.Tests
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).bCondition == 80, 5, "condition drink");
                 s.Send(row.name + "/_PlayerSetter/Status", "OnInjuryClick");  // three treatment packs: a day
                 s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
-                s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1, 5, "treatment");
+                // The player's update comes before the item's (IC_UseItem): both are in.
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1
+                    && UserManager.UniqueInstance.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK) == 0, 5, "treatment");
 
                 var saved = s.Account.Players.Single(x => (long)x.Srl == srl);
                 Assert.Equal((55, 80), ((int)saved.Stamina, (int)saved.Condition));
