@@ -5,9 +5,9 @@ public class PlayerInformation_StatusAttackController : PlayerInformation_Status
 	protected override Constant.ESCORE_CATEGORY eCategory { get { return Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK; } }
 	protected override Constant.PVAIDX eFirstAttribute { get { return Constant.PVAIDX.PVA_PASS; } }
 
-	protected override void SetTriangleFlag()
+	protected override void SetTriangleFlag(bool bIsUp)
 	{
-		TriangleController.SetAttackFlag(true, (float)(pInfo.caVarAttr.GetOffenseStatSum() / (600.0f) * 100.0f));
+		TriangleController.SetAttackFlag(bIsUp, (float)(pInfo.caVarAttr.GetOffenseStatSum() / (600.0f) * 100.0f));
 	}
 
 	protected override bool HasScoreDif()

@@ -5,9 +5,9 @@ public class PlayerInformation_StatusPMController : PlayerInformation_StatusCate
 	protected override Constant.ESCORE_CATEGORY eCategory { get { return Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_PM; } }
 	protected override Constant.PVAIDX eFirstAttribute { get { return Constant.PVAIDX.PVA_FITNESS; } }
 
-	protected override void SetTriangleFlag()
+	protected override void SetTriangleFlag(bool bIsUp)
 	{
-		TriangleController.SetPMFlag(true, (float)(pInfo.caVarAttr.GetPMStatSum() / (600.0f) * 100.0f));
+		TriangleController.SetPMFlag(bIsUp, (float)(pInfo.caVarAttr.GetPMStatSum() / (600.0f) * 100.0f));
 	}
 
 	protected override bool HasScoreDif()

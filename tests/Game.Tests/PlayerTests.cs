@@ -91,6 +91,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheAttackAndPMPagesPointsAreAddedTakenBackSpreadAndSavedByOKOrDroppedByCancel()
+        {
+            using (var s = Session(1))
+            {
+                OpenList(s);
+                var keeper = Row(Keeper).PlayerInfo;
+                OpenPopup(s, Row(Keeper), "1_Attribute");
+                short pass = keeper.caVarAttr.GetScore(Constant.PVAIDX.PVA_PASS);
+                Assert.NotNull(GameObject.Find("objectAttack/buttonAverage"));      // a plus shows, so does the even spread
+
+                // Attack's one point on pass, taken back, again; OK saves it and the page shows it saved, no points left.
+                s.Send("objectAttack", "OnPlus", 0);
+                Assert.Contains("objectAttack/labelScores_0 : \"" + (pass + 1) + "\"", s.Screen());
+                s.Send("objectAttack", "OnMinus", 0);
+                Assert.Contains("objectAttack/labelAttributePoint : \"1\"", s.Screen());
+                s.Send("objectAttack", "OnPlus", 0);
+                s.Send("objectAttack", "OnOK");
+                s.RunUntil(() => s.Requests("CI_AddStatPoint") == 1 && keeper.OriginUpPoint[0] == 0, 5, "attack saved");
+                s.RunFrames(3);
+                Assert.Contains("objectAttack/labelScores_0 : \"" + (pass + 1) + "\"", s.Screen());
+                Assert.Contains("objectAttack/labelAttributePoint : \"0\"", s.Screen());
+                Assert.Equal(1, Saved(s, keeper).Attr[(int)Constant.PVAIDX.PVA_PASS]);
+
+                // PM's point: a plus that cancel drops, then the even spread puts it on the lowest (the first of equals).
+                s.Send("objectPM", "OnPlus", 0);
+                s.Send("objectPM", "OnCancel");
+                Assert.Contains("objectPM/labelAttributePoint : \"1\"", s.Screen());
+                int lowest = Enumerable.Range(0, 6).OrderBy(i => keeper.caVarAttr.GetScore(Constant.PVAIDX.PVA_FITNESS + i)).First();
+                s.Send("objectPM", "OnAverage");
+                s.Send("objectPM", "OnOK");
+                s.RunUntil(() => s.Requests("CI_AddStatPoint") == 2 && keeper.OriginUpPoint[2] == 0, 5, "PM saved");
+                Assert.Equal(new ushort[] { 0, 1, 0 }, Saved(s, keeper).UpPoint);
+                Assert.Equal(1, Saved(s, keeper).Attr[(int)Constant.PVAIDX.PVA_FITNESS + lowest]);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void TheStatisticsTabCountsThePlayedLeagueMatchesThisSeasonAndInAll()
         {
             using (var s = Session(1))
