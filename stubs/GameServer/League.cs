@@ -202,10 +202,12 @@ namespace GameServer
 
         /// <summary>
         /// Plays out every match whose time is over (kick-off + the match length, less what was
-        /// skipped): the result of its node stream, and the user's reward once.
+        /// skipped): the result of its node stream, and the user's reward once; the points it
+        /// brought (reward, tickets, season prize) are told (IC_UpdateMoney).
         /// </summary>
         public static void Settle(Session s, LeagueState l, DateTime now)
         {
+            uint money = s.Account.Money;
             foreach (var f in l.Fixtures)
             {
                 if (f.Finished) continue;
@@ -218,6 +220,7 @@ namespace GameServer
                 if (l.Clubs[f.Home].User || l.Clubs[f.Away].User) MatchRoom.Reward(s, l, f, plan);
             }
             if (l.Fixtures.Count > 0 && l.Fixtures.All(f => f.Finished)) EndSeason(s, l);
+            if (s.Account.Money != money) Club.SendMoney(s, s.Account);
             s.Server.Accounts.Save();
         }
 

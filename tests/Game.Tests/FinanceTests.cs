@@ -72,6 +72,7 @@ namespace Game.Tests
                 s.StartClient();
                 s.LogIn();
                 s.RunUntil(() => UserManager.UniqueInstance.financeInfo.aIncome[(int)FinanceIncome.E_TYPE.TICKET_PRIZE].nPointToday > 0, 5, "ticket income");
+                s.RunUntil(() => UserManager.UniqueInstance.UserInfo.Point == s.Account.Money, 5, "the points it brought told");
                 s.Go("Finance");
                 s.RunFrames(20);
                 s.Send("tabIncome", "OnClick");
