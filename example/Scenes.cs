@@ -427,8 +427,10 @@ public static class Scenes
         // both feet, each also big.
         yield return "^FootAtlas|playerFoot.mAtlas{sprites.Count=6," + string.Join(",", new[] { "foot_right", "foot_left", "foot" }
             .SelectMany(n => new[] { n, n + "_big" }).Select((n, i) => "sprites." + i + ".name=" + n)) + "}=UIAtlas";
-        // The rows of the own bids and own sales lists: each button sends its handler, with itself, to its row.
+        // The rows of the own bids and own sales lists: each button sends its handler, with itself, to its row; an outbid
+        // row's own price sits in its second line.
         yield return "^MyBuyRow|myBuyList.prefab|getPlayerBtn.target|bidBtn.target|getPointBtn.target=MoMarketMyAuctionBuyPlayer";
+        yield return "^MyBuyRow/auctionPart/go2ndLine/mypriceOn2nd|auctionPart.mypriceOn2nd=UILabel";
         yield return "^MyBuyRow/getPlayerBtn{functionName=OnGetPlayerBtnClicked}=UIImageButton,UIButtonMessage";
         yield return "^MyBuyRow/auctionPart/bidBtn{functionName=OnBidBtnClicked}=UIImageButton,UIButtonMessage";
         yield return "^MyBuyRow/auctionPart/getPointBtn{functionName=OnRedeemMoneyBtnClicked}=UIImageButton,UIButtonMessage";

@@ -159,6 +159,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOutbidAuctionBidGivesItsPointsBackOnceTheOfferHasClosed()
+        {
+            using (var s = GameSession.InMain())
+            {
+                Go(s, "Trade");
+                var offers = Page(s, 1).GetComponentInChildren<MoMarketBidPlayerList>();
+                s.RunUntil(() => Rows<MoMarketBidPlayer>(offers).Length > 0, 5, "auction offers");
+                var lost = Rows<MoMarketBidPlayer>(offers)[0].marketPlayer;
+                uint money = User.Point;
+                s.Send("bidPlayerList/0", "OnClickBidding");
+                s.Send("M_MarketBiddingPopup(Clone)", "OnClickBidding");
+                s.RunUntil(() => User.Point < money, 5, "bid paid");
+                uint paid = money - User.Point;
+                lock (s.Server.Sync)
+                {
+                    var listing = s.Server.Market.Find(0, (ulong)lost.m_nMarketSrl);
+                    Assert.Equal(ErrorCode.E_TYPE.MARKET_SUCCESS, s.Server.Market.Bid(new GameServer.Account { Csn = 9999, Money = 100000 }, listing, listing.CurPrice + 5000, GameServer.Clock.Now));
+                }
+
+                // Closed, the outbid row offers the points back (its own price's line hidden); the touch gives them and the row goes.
+                NextDay(s);
+                Page(s, 1);
+                string row = "myBuyList/" + lost.m_nMarketSrl;
+                Assert.DoesNotContain("mypriceOn2nd", s.Screen());
+                money = User.Point;
+                s.Send(row + "/auctionPart/getPointBtn", "OnClick");
+                s.RunUntil(() => User.Point == money + paid, 5, "points back");
+                s.RunFrames(3);
+                Assert.Null(GameObject.Find(row));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void AuctionedReservesPayTheSellerComeBackUnsoldOrAreTakenBackAtOnce()
         {
             // Three reserves (a squad of 21) can be sold.
@@ -355,7 +389,6 @@ namespace Game.Tests
             m.FillHouse(data, now);
             return (data, m);
         }
-
         [Fact]
         public void AuctionBidsRaiseByTheStepPayTheDifferenceAndOnlyTheWinnerTakesThePlayer()
         {
