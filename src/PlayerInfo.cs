@@ -594,25 +594,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 	public void AveragePointUp()
 	{		
 		for( Constant.ESCORE_CATEGORY _level = Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_ATTACK; _level < Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_MAX ; _level++)
-		{
-			ScoreRecursiveAverage( _level, (Constant.PVAIDX)((int)_level*6), (Constant.PVAIDX)((int)_level*6+5));
-
-			// Second pass over all six attributes, repeated until a full sweep raises nothing, so
-			// points left after the minimum hit a costly tier still go to cheaper attributes.
-			bool bTemp = true;
-			
-			do
-			{
-				bTemp = true;
-				for( Constant.PVAIDX _idx = (Constant.PVAIDX)((int)_level*6) ; _idx <= (Constant.PVAIDX)((int)_level*6+5);  _idx++)
-				{
-					if(ScorePlus( _level, _idx))
-					{
-						bTemp = false;
-					}
-				}
-			}while(bTemp == false);
-		}
+			ScoreAverage( _level);
 
 		// Counts the raised attributes; the server reads this count before the index/amount pairs
 		// that follow.
@@ -642,6 +624,31 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		}
 		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(packet , Protocol.EINTERCLIENT.NUM_IC);
 
+	}
+
+	/// <summary>
+	/// Spends one category's remaining points evenly over its six attributes, category*6 to
+	/// category*6+5: the lowest first, then a point to each in turn.
+	/// </summary>
+	public void ScoreAverage( Constant.ESCORE_CATEGORY _level)
+	{
+		ScoreRecursiveAverage( _level, (Constant.PVAIDX)((int)_level*6), (Constant.PVAIDX)((int)_level*6+5));
+
+		// Second pass over all six attributes, repeated until a full sweep raises nothing, so
+		// points left after the minimum hit a costly tier still go to cheaper attributes.
+		bool bTemp = true;
+		
+		do
+		{
+			bTemp = true;
+			for( Constant.PVAIDX _idx = (Constant.PVAIDX)((int)_level*6) ; _idx <= (Constant.PVAIDX)((int)_level*6+5);  _idx++)
+			{
+				if(ScorePlus( _level, _idx))
+				{
+					bTemp = false;
+				}
+			}
+		}while(bTemp == false);
 	}
 
 	internal int CompareAttack( PlayerInfo x )

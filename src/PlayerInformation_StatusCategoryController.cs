@@ -163,13 +163,7 @@ public abstract class PlayerInformation_StatusCategoryController : MonoBehaviour
 	/// </summary>
 	public void OnAverage()
 	{
-		pInfo.ScoreRecursiveAverage(eCategory, eFirstAttribute, eFirstAttribute + 5);
-		for (bool bRaised = true; bRaised; )
-		{
-			bRaised = false;
-			for (int i = 0; i < 6; ++i)
-				bRaised |= pInfo.ScorePlus(eCategory, eFirstAttribute + i);
-		}
+		pInfo.ScoreAverage(eCategory);
 		UpdateScores(true);
 	}
 
