@@ -228,6 +228,7 @@ namespace Game.Tests
                 s.RunUntil(() => Find<MoMarketUIGetPointPopup>() != null, 5, "money collected");
                 Assert.Equal((2000 - Market.GetCommission(2000, market.E_TYPE.AUCTION)).ToString("N0"), Text(Find<MoMarketUIGetPointPopup>(), "totalPrice/priceLabel"));
                 Assert.True(s.Server.Market.Find(0, (ulong)listings[0]).SellerDone);
+                s.RunUntil(() => Program.Find("M_MarketGetPointPopup(Clone)/CloseButton(Clone)") != null, 5, "close button");   // made in its Start
                 s.Send("M_MarketGetPointPopup(Clone)/CloseButton(Clone)", "OnClick");
                 s.RunFrames(1);
                 Assert.Null(Find<MoMarketUIGetPointPopup>());
