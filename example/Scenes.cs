@@ -337,8 +337,10 @@ public static class Scenes
         // kind's levels show it, and the youth's buy popup.
         new[] { "Facility", Anchor + "Facility=Facility_MainController", Anchor + "Facility/ModifyPopup|objectModifyPopup/labelNameInputed=UILabel,UIInput",
             Anchor + "Facility/3_Panel_FacilityInfo/!Panel_SpecialEffect|SpecialEffectSetter=Facility_SpecialEffectSetter", Anchor + "Facility/!Panel_BuyPopup{popupType=YOUTH}=TradeScout_BuyPopupSetter" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
-        // The club screen's emblem and kit slots, each opening the picker of its kind.
+        // The club screen's emblem and kit slots, each opening the picker of its kind; the picker's row, whose label and
+        // its background (home, away, equipped) sit in the cover that marks the pick.
         new[] { "Club", Anchor + "Club|clubManager=MoClubManager", "^ClubNamePopup|goChangeClubNamePrefab=ChangeClubName", "^ClubNamePopup/clubName=UILabel,UIInput",
+                "^ClubEquipItem|equipTbl.prefab=MoClubEquipItem", "^ClubEquipItem/goCover/labelJersey|labelJersey=UILabel", "^ClubEquipItem/goCover/textBg|textBg=UISprite",
                 "^NationalityPopup|goChangeNationPrefab=MoChangeNationalityPopup", Anchor + "Club/goContents/myEmblem{eType=CLUB_EMBLEM}=MoClubMyEquipment",
                 Anchor + "Club/goContents/myHome{eType=CLUB_HOME}=MoClubMyEquipment", Anchor + "Club/goContents/myAway{eType=CLUB_AWAY}=MoClubMyEquipment" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Friend", Anchor + "Friend=MoFriendUIController", Anchor + "Friend/badgeStandby/labelStandby|labelStandby=UILabel",
@@ -498,7 +500,7 @@ public static class Scenes
     // EXP trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
     // whose grids (in their draggable panels) carry the popup's own names (bottleTargets, tradeSources, tradeTargets),
     // the result, and the buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles
-    // and descriptions.
+    // and descriptions, in the step selection that the confirm and result steps hide.
     static IEnumerable<string> PrefabParts()
     {
         const string k = "Prefabs/Popup/M_SkillInsertPopup", b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
@@ -511,6 +513,7 @@ public static class Scenes
             b + "/!stepUI_1=MoPlayerExpBottleStep2UI", b + "/!stepUI_2/goResult|goResult=PlayerExpBottleResultPlayer",
             b + "/bottleBack|btnBack=UIImageButton", b + "/bottleNext|btnNext=UIImageButton", b + "/!bottleOK|btnOK=UIImageButton",
             t + "/commonUI{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}=MoPlayerExpTradeCommonUI",
+            t + "/commonUI/goStepSelect/labelStepTitle|labelStepTitle=UILabel", t + "/commonUI/goStepSelect/labelStepDesc|labelStepDesc=UILabel",
             t + "/commonUI/buttonLayout/tradeBack|btnBack=UIImageButton", t + "/commonUI/buttonLayout/tradeNext|btnNext=UIImageButton",
             t + "/commonUI/buttonLayout/!tradeOK|btnOK=UIImageButton",
             t + "/stepUI_0=MoPlayerExpTradeStep1UI", t + "/stepUI_0/sourcePlayerList/dragPanel/tradeSources|sourcePlayerList.grid=F1GridHelper",

@@ -47,6 +47,7 @@ namespace Game.Tests
                 // The emblem slot opens the picker on the owned emblems: the worn one first, then those given at start.
                 s.Send("myEmblem", "OnClick");
                 s.Send("001", "OnClick");
+                Assert.Single(s.Screen().Split('\n'), l => l.Contains("\"Equipped\""));   // the pick's row, no more the worn one's
                 Assert.True(Find<MoClubManager>().equipController.buttons.saveBtn.gameObject.activeSelf);
                 s.Send("equipController", "OnSaveBtnClicked");
                 s.RunUntil(() => User.TeamEmblem == 2, 5, "emblem 2 worn");

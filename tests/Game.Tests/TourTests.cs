@@ -186,7 +186,7 @@ namespace Game.Tests
         {
             s.Send("itemPrefab(Clone)", "OnClick");
             s.Send("FriendlyMatch", "OnOkClicked");
-            s.RunUntil(() => s.Screen().Contains("Friendly match: Confirm."), 5, "time offered");
+            s.RunUntil(() => s.Screen().Contains("A friendly match is offered at "), 5, "time offered");
             s.Send("M_MessageBox(Clone)", "OnOkClicked");
             s.RunUntil(() => s.Screen().Contains("Friendly match: Success."), 5, "taken");
             s.Send("M_MessageBox(Clone)", "OnOkClicked");

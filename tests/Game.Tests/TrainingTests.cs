@@ -362,6 +362,7 @@ namespace Game.Tests
                 s.Send("tradeTargets/" + FindAll<PlayerExpTradeTargetPlayerListItem>().Single(r => r.playerInfo == target).name, "OnSelectClicked");
                 s.Send("commonUI", "OnNextClicked");
                 Assert.Contains("goConfirm/labelPrice : \"-5\"", s.Screen());
+                Assert.DoesNotContain("labelStepTitle", s.Screen());   // the step selection hidden, with step 4's title
                 s.Send("commonUI", "OnNextClicked");
                 s.RunUntil(() => User.Cash == 0, 5, "bought");
                 Assert.Equal(new[] { 50, 42, 32 }, source.Exp);
