@@ -95,9 +95,11 @@ public static class Scenes
         table + "/!_RowPrefab/Parent/Role=MoPlayerWidgetRole", table + "/!_RowPrefab/Parent/Name=MoPlayerWidgetName", table + "/!_RowPrefab=MoDiyPlayerRow,UIEventListener",
         table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
     };
-    // A player list's table: its 45 column titles and its row prefab's seven labels to each ability (six attributes and
-    // their mean).
+    // A player list's table: its 45 column titles, its row prefab (held hidden) with its six setters (one a tab, its
+    // categories: the row shows the checked tab's) and their seven labels to each ability (six attributes and their mean).
     static IEnumerable<string> PlayerColumns(string table) => new[] { table + "{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable" }
+        .Concat(new[] { "_PlayerSetter", "_StatisticsSetter", "_AttackSetter", "_DefenseSetter", "_PnmSetter", "_EtcSetter" }
+            .Select((setter, i) => table + "/!_PlayerPrefab/" + setter + "|_Categories_" + i + "=")).Append(table + "/!_PlayerPrefab=MoSquadPlayer")
         .Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i => table + "/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel")));
     static readonly string[] teamManage = new[]
     {
@@ -615,7 +617,8 @@ public static class Scenes
     // opens the skill popup, it holds no list of its own; the statistics tab's two sub-tabs, the new season's checked and
     // the total's, lie in its root, hidden until the tab is shown with its player; the contract tab's release box waits
     // hidden); another manager's squad: under its root, shown once the squad has come, the player table (its 45 column
-    // titles, as the squad screen's; its layout's clipper shows 30 rows) and the table's column tabs, the first checked.
+    // titles, as the squad screen's; its two separators, first team and reserves, without the viewer's reserve-slot row;
+    // its layout's clipper shows 30 rows) and the table's column tabs, the first checked.
     const string Sched = "ManagerInfoSchedule/!schedule";
     static readonly string[][] subScenes =
     {
@@ -626,7 +629,7 @@ public static class Scenes
             "PlayerInfoStatistics/subTabS_0=", "PlayerInfoStatistics/subTabS_1=", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
         new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
-            "ManagerInfoSquad/!root/playerTable{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
+            "ManagerInfoSquad/!root/playerTable{_PlayerSeparatorS.Count=2," + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
         new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",
             Sched + "/calendar/background{mSpriteName=calendar_bg,mAtlas.sprites.Count=1,mAtlas.sprites.0.name=calendar_bg}=UISprite", Sched + "/calendar/hideButton|hideButton=MoCalenderHideButton" }

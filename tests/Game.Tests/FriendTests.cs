@@ -191,6 +191,7 @@ namespace Game.Tests
                 s.RunFrames(5);
                 var alder = Club(s, "Alder");
                 Assert.Equal(alder.Players.Count, Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Count(p => p.transform.parent.name == "_PlayerLayout"));
+                Assert.DoesNotContain("_PlayerSeparatorS_2", s.Screen());   // no reserve-slot row of the viewer's own
 
                 // A preset team's row: its name and players from the tables.
                 s.Send("btnBack", "OnClick");

@@ -132,6 +132,7 @@ namespace Game.Tests
                 s.Send("Tabs/List0", "OnClick");
                 s.RunFrames(5);
                 Assert.Contains("List0/_PlayerTable/_HeaderLayout/03/Label : \"Role\"", s.Screen());
+                Assert.DoesNotContain("/_StatisticsSetter/", s.Screen());   // the rows' cells of the first page only
                 Assert.Empty(s.Errors);
             }
         }
