@@ -327,6 +327,16 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find("_ExitPopup"));
                 Assert.Null(GameObject.Find("_OderSlectComponentS_4"));
                 Assert.Equal(0, s.Requests("CI_SaveFormationOrder"));
+                // Reopened, the checked page shows what is kept: the order, then a discarded formation's page.
+                s.Send("menuFormation", "OnClick");
+                Assert.Equal("Mixed", Label("_OderSlectComponentS_4/_ValueLabel"));
+                s.Send("Tabs/Formation", "OnClick");
+                s.RunFrames(5);
+                s.Send("Note", "_OnApplyClick");
+                s.Send("btnBack", "OnClick");
+                s.Send("_ExitPopup", "_OnRevertClick");
+                s.Send("menuFormation", "OnClick");
+                Assert.Equal("4-4-2", Label("_CurrentFormationNote/_FormaitionName"));
                 Assert.Empty(s.Errors);
             }
         }
