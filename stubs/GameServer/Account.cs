@@ -198,9 +198,12 @@ namespace GameServer
         public List<int> ExpRooms = new List<int>();
         public Dictionary<int, ExpRoomUse> ExpRoomUses = new Dictionary<int, ExpRoomUse>();
 
-        public Player AddPlayer(int playerId)
+        public Player AddPlayer(int playerId) => AddPlayer(new Player { Srl = ((ulong)Csn << 24) + NextSrl++, PlayerId = playerId, ContractEnd = Clock.Now.AddDays(30) });
+
+        /// <summary>A player joins the squad with the first shirt number from 2 that the club does not use.</summary>
+        public Player AddPlayer(Player p)
         {
-            var p = new Player { Srl = ((ulong)Csn << 24) + NextSrl++, PlayerId = playerId, ContractEnd = Clock.Now.AddDays(30) };
+            p.Jersey = (byte)Enumerable.Range(2, 98).First(n => Players.All(x => x.Jersey != n));
             Players.Add(p);
             return p;
         }

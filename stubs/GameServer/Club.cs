@@ -165,20 +165,27 @@ namespace GameServer
         /// <summary>
         /// A home league match's gate: the stadium full to the capacity the ticket card shows
         /// (MoFinanceUITicket: facility effect MAX_SPECTATOR, at least 100) at the league ticket's
-        /// price, in points, kept as the last match's and added to today's and the season's ticket
-        /// income (IC_FinanceIncomeUpdate).
+        /// price, in points, kept as the last match's and taken as ticket income (PointIncome).
         /// </summary>
         public static void TicketIncome(Session s, Account a)
         {
             var c = a.Club;
-            int slot = (int)FinanceIncome.E_TYPE.TICKET_PRIZE * 4;
             c.LastSpectators[0] = Math.Max(100, EffectSum(s.Server.Data, a, Constant.FACILITY_EFFECT.FACILITY_EFFECT_MAX_SPECTATOR));
             c.LastIncome[0] = c.LastSpectators[0] * c.TicketPrices[0];
-            a.Money += (uint)c.LastIncome[0];
-            c.Income[slot + 2] += c.LastIncome[0];
-            c.Income[slot + 3] += c.LastIncome[0];
-            s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in c.Income) o.Encode4(v); });
+            PointIncome(a, FinanceIncome.E_TYPE.TICKET_PRIZE, c.LastIncome[0]);
         }
+
+        /// <summary>Points earned as income of a kind: to the wallet and to today's and the season's income of that kind (told by SendIncome).</summary>
+        public static void PointIncome(Account a, FinanceIncome.E_TYPE type, int points)
+        {
+            int slot = (int)type * 4;
+            a.Money += (uint)points;
+            a.Club.Income[slot + 2] += points;
+            a.Club.Income[slot + 3] += points;
+        }
+
+        /// <summary>IC_FinanceIncomeUpdate: the club's incomes.</summary>
+        public static void SendIncome(Session s, Account a) => s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in a.Club.Income) o.Encode4(v); });
 
         static void EncodeSponsor(OutPacket o, ClubState.Sponsor sp)
         {

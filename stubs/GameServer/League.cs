@@ -203,7 +203,7 @@ namespace GameServer
         /// <summary>
         /// Plays out every match whose time is over (kick-off + the match length, less what was
         /// skipped): the result of its node stream, and the user's reward once; the points it
-        /// brought (reward, tickets, season prize) are told (IC_UpdateMoney).
+        /// brought (reward, tickets, season prize) are told (IC_UpdateMoney), and the income they make.
         /// </summary>
         public static void Settle(Session s, LeagueState l, DateTime now)
         {
@@ -220,7 +220,7 @@ namespace GameServer
                 if (l.Clubs[f.Home].User || l.Clubs[f.Away].User) MatchRoom.Reward(s, l, f, plan);
             }
             if (l.Fixtures.Count > 0 && l.Fixtures.All(f => f.Finished)) EndSeason(s, l);
-            if (s.Account.Money != money) Club.SendMoney(s, s.Account);
+            if (s.Account.Money != money) { Club.SendMoney(s, s.Account); Club.SendIncome(s, s.Account); }
             s.Server.Accounts.Save();
         }
 
@@ -245,7 +245,7 @@ namespace GameServer
             var prizes = Rows(Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "matchprize.txt")).FirstOrDefault(c => c[0] == ((int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL).ToString());
             int prize;
             if (prizes != null && r.Rank >= 1 && r.Rank <= 8 && int.TryParse(prizes[r.Rank], out prize)) r.Reward = prize;
-            s.Account.Money += (uint)r.Reward;
+            Club.PointIncome(s.Account, FinanceIncome.E_TYPE.GAME_PRIZE, r.Reward);
             // The club's players keep the season's figures (its cup's and champions league's too) in their careers.
             foreach (var x in s.Account.Players)
                 for (int k = 1; k < 4; k++) x.Career[k] = SeasonTally(l, k, s.Account.Csn, x.Srl).Plus(x.Career[k]);

@@ -430,7 +430,7 @@ namespace GameServer
                 x.Slot = -1;
                 x.Lock = 0;
                 x.Untradeable = 0;
-                a.Players.Add(x);
+                a.AddPlayer(x);
             }
             else x = a.AddPlayer(l.PlayerId);
             x.ContractDays = (ushort)(days > 0 ? days : 30);
@@ -834,7 +834,7 @@ namespace GameServer
             a.Cash -= (uint)cash;
             a.ScoutPlayers.Remove(x);
             x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
-            a.Players.Add(x);
+            a.AddPlayer(x);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_ScoutPlayerResult, o => { o.Encode8(srl); LoginFlow.EncodePlayer(o, a, x); });
             SendMoney(s);
@@ -871,7 +871,7 @@ namespace GameServer
             a.Money -= (uint)points;
             a.YouthPlayers.Remove(x);
             x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
-            a.Players.Add(x);
+            a.AddPlayer(x);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_YouthPlayerResult, o => { o.Encode4(playerId); LoginFlow.EncodePlayer(o, a, x); });
             s.Send(EINTERCLIENT.IC_YouthPlayerListUpdate, o => EncodeYouth(o, a, data));

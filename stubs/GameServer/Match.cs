@@ -694,7 +694,7 @@ namespace GameServer
             {
                 f.Rewarded = true;
                 Club.GainExp(s.Server, a, (uint)r.Exp);
-                a.Money += (uint)r.Point;
+                Club.PointIncome(a, FinanceIncome.E_TYPE.GAME_PRIZE, r.Point);
                 if (home) Club.TicketIncome(s, a);
                 Squad.AfterMatch(s, outcome);
             }
@@ -860,6 +860,7 @@ namespace GameServer
             s.Send(EINTERCLIENT.IC_ResultMatchRecord, o => { o.Encode1(1); record.EncodeInto(o); });
             s.Send(EINTERCLIENT.IC_MatchReward, o => EncodeReward(o, a, home, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, 0, reward, other));
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
+            Club.SendIncome(s, a);
         }
 
         static void Stop(Session s)

@@ -160,8 +160,9 @@ namespace GameServer
 
         /// <summary>
         /// CI_BuyItem(u32 itemId) → IC_BuyItemResult(id, code[, cash, point, what the item's
-        /// DecodeBuyResultPacket reads]). The server repeats the client's can-buy checks: on sale,
-        /// stock left, enough money, a kit or emblem not owned yet, energy under 999, a squad slot.
+        /// DecodeBuyResultPacket reads]), after a package's items' new counts (IC_UseItem each). The
+        /// server repeats the client's can-buy checks: on sale, stock left, enough money, a kit or
+        /// emblem not owned yet, energy under 999, a squad slot.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_BuyItem)]
         static void OnBuyItem(Session s, InPacket p)
@@ -217,7 +218,11 @@ namespace GameServer
             }
             else if (it.Package != null)
             {
-                foreach (var (pid, n) in it.Package) AddToInventory(a, pid, n);
+                foreach (var (pid, n) in it.Package)
+                {
+                    int itemCode = (int)GameData.CodeOf(pid), total = AddToInventory(a, pid, n);
+                    s.Send(EINTERCLIENT.IC_UseItem, o => { o.Encode4(itemCode); o.Encode4((uint)ErrorCode.E_TYPE.INVENTORY_SUCCESS); o.Encode4(total); });
+                }
             }
             else if (cardPlayer > 0)
             {

@@ -544,7 +544,6 @@ namespace GameServer
             a.Money -= (uint)t.RecycleCost;
             foreach (var x in given) a.Players.Remove(x);
             var got = a.AddPlayer(pick.Id);
-            got.Jersey = (byte)Enumerable.Range(2, 98).First(n => a.Players.All(x => x.Jersey != n));
             got.Slot = given.Where(x => x.Slot >= 0).Select(x => x.Slot).DefaultIfEmpty(-1).Min();    // the first place they leave
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, data));

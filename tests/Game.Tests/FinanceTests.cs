@@ -78,6 +78,7 @@ namespace Game.Tests
                 s.Send("tabIncome", "OnClick");
                 s.RunFrames(30);
                 Assert.Contains("Income/TICKET_PRIZE/labelTodayPoint : \"1,010\"", s.Screen());
+                Assert.Matches("Income/GAME_PRIZE/labelTodayPoint : \"(300|150|100)\"", s.Screen());    // the match's prize by its outcome
 
                 // The next start's ticket card: the last match's spectators of the capacity, and its income.
                 s.StartClient();

@@ -145,6 +145,7 @@ namespace Game.Tests
                 s.Send("M_MarketGetPlayerPopup(Clone)", "OnOkBtnClicked");
                 s.RunUntil(() => Team.m_lPlayerList.Count == squad + 1, 5, "player joined");
                 Assert.Equal(bought.m_nPlayerId, Team.m_lPlayerList.Last().nPlayerID);
+                Assert.Equal(Enumerable.Range(2, 98).First(n => Team.m_lPlayerList.Take(squad).All(p => p.nJerseyNumber != n)), Team.m_lPlayerList.Last().nJerseyNumber);
 
                 // The auction has closed by the next day: the winner takes his player.
                 NextDay(s);

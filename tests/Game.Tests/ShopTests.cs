@@ -83,6 +83,8 @@ namespace Game.Tests
                 Assert.Equal(8000u, User.Point);
                 Assert.Equal(packs + 3, items[(int)ItemCode.E_CODE.TREATMENT_PACK]);
                 Assert.Equal(drinks + 3, items[(int)ItemCode.E_CODE.CONDITION_DRINK]);
+                Assert.Equal(packs + 3, Inventory.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK));
+                Assert.Equal(drinks + 3, Inventory.GetItemCount(ItemCode.E_CODE.CONDITION_DRINK));
                 Assert.Empty(s.Errors);
             }
         }
