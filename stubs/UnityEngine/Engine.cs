@@ -1157,7 +1157,7 @@ namespace UnityEngine
 
         /// Scene objects by path ("A/B/C"): blank objects as the scene data would have held them, each
         /// with its components; objects named on the way are made, or reused when an earlier path made them.
-        /// A name may carry "|field" parts: the serialized fields of that name in the scene hold this object.
+        /// A name may carry "|field" parts, on any path that names it: the serialized fields of that name in the scene hold this object.
         /// Returns the object the first path starts with (a prefab's root).
         internal static GameObject BuildObjects(string[] paths, Type[][] types)
         {
@@ -1194,6 +1194,12 @@ namespace UnityEngine
                         }
                         else if (parent != null) go.m_Transform.parent = parent.m_Transform;
                         made[key] = go;
+                    }
+                    // A later path's "|field" parts join the earlier path's.
+                    else if (parts[j].Contains('|'))
+                    {
+                        string[] more = parts[j].Split('|')[1..];
+                        if (go.m_WiredAs == null) WireAs(go, more); else go.m_WiredAs = go.m_WiredAs.Union(more).ToArray();
                     }
                     parent = go;
                 }
