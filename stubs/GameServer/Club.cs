@@ -225,11 +225,11 @@ namespace GameServer
             a.Club.Sponsors.Add(sp);
             int slot = (row.Type - 1) * 4;
             if (row.RewardCash > 0) { a.Cash += (uint)row.RewardCash; a.Club.Income[slot] += row.RewardCash; a.Club.Income[slot + 1] += row.RewardCash; }
-            else if (row.RewardPoint > 0) { a.Money += (uint)row.RewardPoint; a.Club.Income[slot + 2] += row.RewardPoint; a.Club.Income[slot + 3] += row.RewardPoint; }
+            else if (row.RewardPoint > 0) PointIncome(a, (FinanceIncome.E_TYPE)(row.Type - 1), row.RewardPoint);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_FinanceAcceptResult, o => { o.Encode4((uint)code); EncodeSponsor(o, sp); });
             SendMoney(s, a);
-            s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in a.Club.Income) o.Encode4(v); });
+            SendIncome(s, a);
         }
 
         /// <summary>
