@@ -178,6 +178,9 @@ namespace Game.Tests
             while (Time.realtimeSinceStartup < until || wall.Elapsed.TotalSeconds < 2.5)
             {
                 EngineHost.Step();
+                // A timer's ask (both log this line) reaches the server before the clocks move on, as a busy machine may not.
+                int asked; lock (s.ClientLog) asked = s.ClientLog.Count(l => l == "[UserManaver::CheckChangedDate]");
+                while (s.Requests("CI_CheckChangedDate") + s.Requests("CI_UpdateStamina") < asked) System.Threading.Thread.Sleep(1);
                 GameServer.Clock.Offset = offset + (Time.realtimeSinceStartup - start) - wall.Elapsed.TotalSeconds - 1;
                 if (Time.realtimeSinceStartup >= until) System.Threading.Thread.Sleep(10);
             }
