@@ -501,8 +501,9 @@ public static class Scenes
     // report four parents up, to the controller (the list lies in its panel's draggable panel). The EXP bottle and
     // EXP trade popups (their parts' popup fields hold them): their steps (the first shown), the steps' player lists,
     // whose grids (in their draggable panels) carry the popup's own names (bottleTargets, tradeSources, tradeTargets),
-    // the result, and the buttons, named apart from the main bar's (bottleBack.., tradeBack..); the trade's step titles
-    // and descriptions, in the step selection that the confirm and result steps hide.
+    // the result, and the buttons, named apart from the main bar's (bottleBack.., tradeBack..), each sending its handler to
+    // the bottle popup or the trade's common UI; the trade's step titles and descriptions, in the step selection that the
+    // confirm and result steps hide, as they hide the button row (the confirm step holds its own, confirmBack..).
     static IEnumerable<string> PrefabParts()
     {
         const string k = "Prefabs/Popup/M_SkillInsertPopup", b = "Prefabs/Item/M_ExpBottlePopup", t = "Prefabs/Item/M_PlayerExpTradePopup";
@@ -513,16 +514,21 @@ public static class Scenes
             b + "/commonUI=PlayerExpBottleCommonUI",
             b + "/stepUI_0=MoPlayerExpBottleStep1UI", b + "/stepUI_0/targetPlayerList/dragPanel/bottleTargets|targetPlayerList.grid=F1GridHelper",
             b + "/!stepUI_1=MoPlayerExpBottleStep2UI", b + "/!stepUI_2/goResult|goResult=PlayerExpBottleResultPlayer",
-            b + "/bottleBack|btnBack=UIImageButton", b + "/bottleNext|btnNext=UIImageButton", b + "/!bottleOK|btnOK=UIImageButton",
-            t + "/commonUI{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}=MoPlayerExpTradeCommonUI",
+            b + "/bottleBack|btnBack{functionName=OnBackClicked}=UIImageButton,UIButtonMessage", b + "/bottleNext|btnNext{functionName=OnNextClicked}=UIImageButton,UIButtonMessage",
+            b + "/!bottleOK|btnOK{functionName=OnOKClicked}=UIImageButton,UIButtonMessage",
+            t + "/commonUI|tradeBack.target|tradeNext.target|tradeOK.target|confirmBack.target|confirmNext.target|confirmOK.target{" + string.Join(",", Enumerable.Range(0, 4).Select(i => "stepTitleStringIds." + i + "=" + (91011001 + i) + ",stepDescStringIds." + i + "=" + (91011011 + i))) + "}=MoPlayerExpTradeCommonUI",
             t + "/commonUI/goStepSelect/labelStepTitle|labelStepTitle=UILabel", t + "/commonUI/goStepSelect/labelStepDesc|labelStepDesc=UILabel",
-            t + "/commonUI/buttonLayout/tradeBack|btnBack=UIImageButton", t + "/commonUI/buttonLayout/tradeNext|btnNext=UIImageButton",
-            t + "/commonUI/buttonLayout/!tradeOK|btnOK=UIImageButton",
+            t + "/commonUI/buttonLayout/tradeBack|btnBack{functionName=OnBackClicked}=UIImageButton,UIButtonMessage",
+            t + "/commonUI/buttonLayout/tradeNext|btnNext{functionName=OnNextClicked}=UIImageButton,UIButtonMessage",
+            t + "/commonUI/buttonLayout/!tradeOK|btnOK{functionName=OnOKClicked}=UIImageButton,UIButtonMessage",
             t + "/stepUI_0=MoPlayerExpTradeStep1UI", t + "/stepUI_0/sourcePlayerList/dragPanel/tradeSources|sourcePlayerList.grid=F1GridHelper",
             t + "/!stepUI_1=MoPlayerExpTradeStep2UI",
             t + "/!stepUI_2=MoPlayerExpTradeStep3UI", t + "/!stepUI_2/targetPlayerList/dragPanel/tradeTargets|targetPlayerList.grid=F1GridHelper",
             t + "/!stepUI_3=MoPlayerExpTradeStep4UI",
             t + "/!stepUI_4=MoPlayerExpTradeStep5UI", t + "/!stepUI_4/goConfirm|goConfirm.go=", t + "/!stepUI_4/goResult|goResult.go=",
+            t + "/!stepUI_4/confirmBack|stepUI_4.btnBack{functionName=OnBackClicked}=UIImageButton,UIButtonMessage",
+            t + "/!stepUI_4/confirmNext|stepUI_4.btnNext{functionName=OnNextClicked}=UIImageButton,UIButtonMessage",
+            t + "/!stepUI_4/!confirmOK|stepUI_4.btnOK{functionName=OnOKClicked}=UIImageButton,UIButtonMessage",
         };
     }
 
@@ -598,7 +604,7 @@ public static class Scenes
     static readonly string[] prefabs = new[]
     {
         "Prefabs/MoDailyLoginPopup=DailyLoginPopup",
-        "Prefabs/Item/M_ExpBottlePopup|popup=PlayerExpBottlePopup",
+        "Prefabs/Item/M_ExpBottlePopup|popup|bottleBack.target|bottleNext.target|bottleOK.target=PlayerExpBottlePopup",
         "Prefabs/Item/M_PlayerExpTradePopup|popup=PlayerExpTradePopup",
         "Prefabs/M_TutorialUI=MoTutorialUI",
         "Prefabs/M_CheatMessage=CheatMessage",

@@ -87,6 +87,8 @@ public class MoPlayerExpTradeCommonUI : MonoBehaviour
         else {
             // No Next button on target selection, since picking a player advances by itself.
             btnNext.gameObject.SetActive(eStep != PlayerExpTradePopup.PlayerExpTradeStep.SelectTargetPlayer);
+            // Next stays disabled until a source has been chosen.
+            btnNext.isEnabled = popup.sourcePlayerInfo != null;
             btnOK.gameObject.SetActive(false);
 
             buttonLayout.gameObject.SetActive(true);

@@ -326,7 +326,7 @@ namespace Game.Tests
                 Assert.Contains(row + "/labelTotalNextLv : \"3\"", s.Screen());
                 uint points = User.Point;
                 s.Send(row, "OnSelectClicked");
-                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
+                s.Send("bottleNext", "OnClick");
                 s.RunUntil(() => User.Point == points - 500, 5, "bought");
                 Assert.Equal(new[] { 50, 50, 50 }, player.Exp);
                 Assert.Equal(new[] { 1, 1, 1 }, player.Level);
@@ -358,12 +358,12 @@ namespace Game.Tests
                 var target = Team.m_lPlayerList.First(p => p.Position == Position.GK);
                 s.Send("tradeSources/" + Team.m_lPlayerList.IndexOf(source).ToString("D3"), "OnSelectClicked");
                 Assert.Equal(new long[] { 50, 18, 8 }, Find<PlayerExpTradePopup>().extractionExp);
-                s.Send("commonUI", "OnNextClicked");
+                s.Send("tradeNext", "OnClick");
                 s.Send("tradeTargets/" + FindAll<PlayerExpTradeTargetPlayerListItem>().Single(r => r.playerInfo == target).name, "OnSelectClicked");
-                s.Send("commonUI", "OnNextClicked");
+                s.Send("tradeNext", "OnClick");
                 Assert.Contains("goConfirm/labelPrice : \"-5\"", s.Screen());
                 Assert.DoesNotContain("labelStepTitle", s.Screen());   // the step selection hidden, with step 4's title
-                s.Send("commonUI", "OnNextClicked");
+                s.Send("confirmNext", "OnClick");
                 s.RunUntil(() => User.Cash == 0, 5, "bought");
                 Assert.Equal(new[] { 50, 42, 32 }, source.Exp);
                 Assert.Equal(new[] { 50, 18, 8 }, target.Exp);
@@ -382,12 +382,12 @@ namespace Game.Tests
                 // Next past the confirm step with no player chosen: the box says so and nothing is bought.
                 OpenShop(s);
                 Buy(s, -150001);
-                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
-                s.Send("M_ExpBottlePopup(Clone)", "OnNextClicked");
+                s.Send("bottleNext", "OnClick");
+                s.Send("bottleNext", "OnClick");
                 Assert.Contains(StringTable.Get(-91040204), s.Screen());
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
-                s.Send("M_ExpBottlePopup(Clone)", "OnBackClicked");
-                s.Send("M_ExpBottlePopup(Clone)", "OnBackClicked");
+                s.Send("bottleBack", "OnClick");
+                s.Send("bottleBack", "OnClick");
                 s.Send("btnBack", "OnClick");
                 Assert.Null(GameObject.Find("M_ExpBottlePopup(Clone)"));
 
@@ -396,6 +396,7 @@ namespace Game.Tests
                 var reserve = Team.m_lPlayerList.First(p => p.Position == Position.RES);
                 s.Send("tradeSources/" + Team.m_lPlayerList.IndexOf(reserve).ToString("D3"), "OnSelectClicked");
                 Assert.Contains(StringTable.Get(91011047), s.Screen());
+                s.Send("tradeNext", "OnClick");   // takes no touch until a giver is chosen
                 Assert.Equal(PlayerExpTradePopup.PlayerExpTradeStep.SelectSourcePlayer, Find<PlayerExpTradePopup>().eStep);
                 Assert.Equal(0, s.Requests("CI_BuyItem"));
                 Assert.Equal(5u, User.Cash);
