@@ -1,6 +1,6 @@
 // Stand-in of the game server: the match. The server simulates it: it builds the two squads
 // (CMatchData), plays the match into a stream of event nodes with their contexts (kick-off to full
-// time: passes, tackles, fouls and cards, shots, saves, goals, a substitution each side at half
+// time: passes, tackles, fouls and cards, shots, saves, goals, the substitutions at half
 // time), and sends the stream in IC_Simulate in the layout SimulationManager.DecodeInterim reads,
 // then the replay position (IC_DisplayIndex) as the match clock runs, IC_GameEnd, the record and
 // the reward. The client replays the nodes itself and works out the commentary, ratings,
@@ -133,6 +133,8 @@ namespace GameServer
                 t.squad[(long)x.Srl] = MakePlayer(server, (int)a.Csn, (long)x.Srl, x.PlayerId, x.Jersey, x.Slot, x);
             for (int i = 0; i < 6; i++) t.TeamOrder[i + 1] = (byte)(a.Orders[i] % 10);
             t.nSubstitutionCard = SubstitutionCards;
+            // Its autosub: who comes on at each of its 11 places (0: nobody), as the client's strategy sends it.
+            for (int i = 0; i < 11; i++) if (!t.AutoSubSlotPlayer.ContainsKey((byte)a.AutosubPos[i])) t.AutoSubSlotPlayer.Add((byte)a.AutosubPos[i], (long)a.AutosubSrl[i]);
             return t;
         }
 
@@ -291,7 +293,7 @@ namespace GameServer
         /// pitch, then the phase ends in an interception, a tackle, a foul (maybe a card and a
         /// free kick), the ball out of play, or a shot (saved, wide, parried for a corner, or a
         /// goal). The stronger side keeps the ball and scores more often. Each half runs
-        /// HalfLength nodes; at half time each side brings on its first bench player. A match
+        /// HalfLength nodes; at half time a club's autosubs come on, a preset side's first bench player. A match
         /// always has a goal and a card: if none has come by late in the match, the next shot
         /// scores, the next foul is booked.
         /// </summary>
@@ -471,13 +473,25 @@ namespace GameServer
                 foreach (var s in subs) Substitute(s, true);
             }
 
-            /// <summary>At half time each side brings on its first bench player for an outfield player in the same band of the pitch.</summary>
+            /// <summary>
+            /// At half time a club (whose side carries its autosub, TeamOf) brings on each bench player its autosub
+            /// names for the player at his place, while it has substitutions left, spending one each; a preset
+            /// side brings on its first bench player for an outfield player in the same band of the pitch.
+            /// </summary>
             void HalfTimeSubs()
             {
-                foreach (int csn in new[] { homeCsn, awayCsn })
+                foreach (var t in new[] { plan.Data.HomeInfo, plan.Data.AwayInfo })
                 {
+                    int csn = t.nManagerCSN;
+                    foreach (var kv in t.AutoSubSlotPlayer)
+                    {
+                        var off = pos[csn].Where(x => x.Value == kv.Key && !SentOff(x.Key)).Select(x => x.Key).ToList();
+                        if (t.nSubstitutionCard == 0 || off.Count == 0 || !pos[csn].TryGetValue(kv.Value, out var at) || at < (short)Position.SUB1 || at > (short)Position.SUB7) continue;
+                        Substitute(new Substitute { ManagerCSN = csn, InPlayerSrl = kv.Value, InPostion = kv.Key, OutPlayerSrl = off[0] }, true);
+                        t.nSubstitutionCard--;
+                    }
                     var bench = pos[csn].Where(kv => kv.Value >= (short)Position.SUB1 && kv.Value <= (short)Position.SUB7).OrderBy(kv => kv.Value).ToList();
-                    if (bench.Count == 0) continue;
+                    if (bench.Count == 0 || t.AutoSubSlotPlayer.Count > 0) continue;
                     var inSrl = bench[0].Key;
                     var outP = Pick(csn, 1, 23);
                     Substitute(new Substitute { ManagerCSN = csn, InPlayerSrl = inSrl, InPostion = pos[csn][outP.m_nPlayerSrl], OutPlayerSrl = outP.m_nPlayerSrl }, true);
@@ -940,6 +954,8 @@ namespace GameServer
             var home = data.HomeInfo;
             var away = data.AwayInfo;
             var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
+            // The side's substitutions from `begin` on (half time's autosubs) are played again: their cards come back.
+            side.nSubstitutionCard += (byte)plan.Nodes.Skip(begin).OfType<EventNodeSubstitution>().Count(n => n.subs.ManagerCSN == side.nManagerCSN);
             var error = Check(room, side, change, begin - 1, out var subs);
             if (error != SIMULATION_ERROR.NONE)
             {

@@ -122,11 +122,12 @@ namespace Game.Tests
                 var ball = sim.resultContext.Last();
                 Assert.True(fixture.Finished && fixture.HomeGoal + fixture.AwayGoal > 0);
                 Assert.Equal((fixture.HomeGoal, fixture.AwayGoal), (ball.HomeGoal, ball.AwayGoal));
-                // Kick-off to full time with passes, a card, a substitution each side; the record at full time agrees.
+                // Kick-off to full time with passes, a card, the preset side's substitution at half time (the club, no
+                // autosub set, makes none); the record at full time agrees.
                 var ids = sim.resultNode.Select(x => x.Id).ToList();
                 Assert.Contains(EventNodeID.eEventPassCatch, ids);
                 Assert.Contains(EventNodeID.eEventYellowCard, ids);
-                Assert.Equal(2, ids.Count(i => i == EventNodeID.eEventSubstitution));
+                Assert.NotEqual(Users.UserInfo.CSN, Assert.Single(sim.resultNode.OfType<EventNodeSubstitution>()).subs.ManagerCSN);
                 Assert.Equal(fixture.HomeGoal + fixture.AwayGoal, Users.recordInfo.highlight.Count(h => h.Type == HIGHLIGHT.GOAL));
                 // The reward panel shows what the server gave for the outcome: exp (the new manager's bar from 0 to level 2's 100) and
                 // points, and the gate of the home match (100 spectators, no stadium built, at 1 point).
@@ -249,6 +250,8 @@ namespace Game.Tests
                     came.Add(on.nPlayerSrl);
                     Assert.All(came, srl => Assert.Single(sim.resultNode.OfType<EventNodeSubstitution>(), x => x.subs.InPlayerSrl == srl));
                 }
+                // The stream to full time (half time still ahead) brings on none of the club's beyond its three.
+                Assert.Equal(3, sim.resultNode.OfType<EventNodeSubstitution>().Count(x => x.subs.ManagerCSN == Users.UserInfo.CSN));
                 Assert.Null(s.MessageBox);
                 Assert.Empty(s.Errors);
             }

@@ -259,6 +259,8 @@ namespace Game.Tests
                 GameServer.Clock.Offset += TimeSpan.FromDays(24).TotalSeconds;
                 s.StartClient();
                 s.LogIn();
+                // The matches settled at login reach the client over some frames; the manager's figures come last.
+                s.RunUntil(() => User.Exp == s.Account.Exp, 5, "the matches settled at login");
                 OpenList(s);
                 var row = Row(Reserve);                             // no match has hurt him
                 long srl = row.PlayerInfo.nPlayerSrl;
