@@ -122,6 +122,7 @@ namespace Game.Tests
                 Go(s, "News");
                 var news = MoNewsManager.instance.transform;
                 s.Send("newsListTab", "OnClick");
+                Assert.Contains("listParent/" + Users.NewsInfo.newsList[0].nSerial + "/category : [i_player]", s.Screen());
                 long first = Users.NewsInfo.newsList[0].nSerial, second = Users.NewsInfo.newsList[1].nSerial;
 
                 // Open the first (read): its date and category head the page; delete it from its page; the next one is shown and read.
@@ -129,7 +130,7 @@ namespace Game.Tests
                 var content = news.Find("panel/contentPage");
                 Assert.Equal(Constant.NEWS_STATE.NEWS_STATE_READ, Users.NewsInfo.newsList[0].eNewsState);
                 Assert.Contains("contentPage/timeStampText : \"" + Users.NewsInfo.newsList[0].stDate.ToString("yyyy/MM/dd HH:mm") + "\"", s.Screen());
-                Assert.Contains("contentPage/categoryText : \"Squad\"", s.Screen());
+                Assert.Contains("contentPage/categoryText : \"Player\"", s.Screen());
                 content.SendMessage("_OnDeleteNews");
                 Assert.Equal(2, Users.NewsInfo.newsList.Count);
 
