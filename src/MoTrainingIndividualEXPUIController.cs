@@ -60,6 +60,7 @@ public class MoTrainingIndividualEXPUIController : MonoBehaviour
 		EXPSelectTrainingMgr.gameObject.SetActive(false);
 
 		EXPRoomMgr.CreateRoom();
+		labelTitle.stringId = 290001;
 		expTrainingState = IndividualEXPTrainingState.SelectRoom;
 	}
 
