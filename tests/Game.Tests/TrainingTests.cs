@@ -201,6 +201,7 @@ namespace Game.Tests
             using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=22"))
             {
                 Open(s, "menuExpTraining");
+                Assert.Contains("individualEXPUIController/labelTitle : \"Training Rooms\"", s.Screen());
                 Assert.Equal(0, RoomState("ExpTrainingRoom1"));
                 Assert.Equal(2, RoomState("ExpTrainingRoom3"));
 
