@@ -96,10 +96,13 @@ public static class Scenes
         table + "/_Header/_Layout/_Transform=HorizontalLayout", table + "/_Header{FieldWidthS.Count=2," + LocalStrings(new[] { 240160, 240161 }) + "}=MoTableHeader",
     };
     // A player list's table: its 45 column titles, its row prefab (held hidden) with its six setters (one a tab, its
-    // categories: the row shows the checked tab's) and their seven labels to each ability (six attributes and their mean).
+    // categories: the row shows the checked tab's) and their seven labels to each ability (six attributes and their mean);
+    // its status's injury mark sends OnInjuryClick to the status.
     static IEnumerable<string> PlayerColumns(string table) => new[] { table + "{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable" }
         .Concat(new[] { "_PlayerSetter", "_StatisticsSetter", "_AttackSetter", "_DefenseSetter", "_PnmSetter", "_EtcSetter" }
             .Select((setter, i) => table + "/!_PlayerPrefab/" + setter + "|_Categories_" + i + "=")).Append(table + "/!_PlayerPrefab=MoSquadPlayer")
+        .Append(table + "/_PlayerPrefab/_PlayerSetter/Status|injuryButton.target=MoPlayerStatus")
+        .Append(table + "/_PlayerPrefab/_PlayerSetter/Status/injuryButton{functionName=OnInjuryClick}=UIImageButton,UIButtonMessage")
         .Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i => table + "/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel")));
     static readonly string[] teamManage = new[]
     {
@@ -618,6 +621,10 @@ public static class Scenes
         "Prefabs/Popup/M_MarketSellPopup|target{eType=DESTROY}=MoMarketUISellPopup,CloseButton",
         "Prefabs/Popup/M_MarketGetPlayerPopup|target{eType=DESTROY}=MoMarketUIGetPlayerPopup,CloseButton",
         "Prefabs/Popup/M_MarketGetPointPopup|target{eType=DESTROY}=MoMarketUIGetPointPopup,CloseButton",
+        // The treatment pack, health drink and condition drink popups close the same way.
+        "Prefabs/Popup/M_TreatmentPackUsePopup|target{eType=DESTROY}=TreatmentPackUsePopup,CloseButton",
+        "Prefabs/Popup/M_HealthDrinkUsePopup|target{eType=DESTROY}=HealthDrinkUsePopup,CloseButton",
+        "Prefabs/Popup/M_ConditionUsePopup|target{eType=DESTROY}=ConditionUsePopup,CloseButton",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
         .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(JerseyNumberPopup).Concat(ManagerLevelUpPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 

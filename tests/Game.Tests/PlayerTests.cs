@@ -209,7 +209,11 @@ namespace Game.Tests
                 s.Send(row.name + "/_PlayerSetter/Condition", "OnClick");  // a condition drink: 20
                 s.Send("M_ConditionUsePopup(Clone)", "OnClickUse");
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).bCondition == 80, 5, "condition drink");
-                s.Send(row.name + "/_PlayerSetter/Status", "OnInjuryClick");  // three treatment packs: a day
+                s.Send(row.name + "/_PlayerSetter/Status/injuryButton", "OnClick");  // the injury mark: three treatment packs a day
+                s.Send("M_TreatmentPackUsePopup(Clone)/CloseButton(Clone)", "OnClick");  // closed unused
+                s.RunFrames(1);
+                Assert.Null(Find<TreatmentPackUsePopup>());
+                s.Send(row.name + "/_PlayerSetter/Status/injuryButton", "OnClick");
                 s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
                 // The player's update comes before the item's (IC_UseItem): both are in.
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1
