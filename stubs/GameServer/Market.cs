@@ -852,8 +852,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// CI_BuyYouthPlayer(u64 playerId) → IC_YouthPlayerResult(u32 playerId, PlayerInfo),
-        /// IC_YouthPlayerListUpdate (the academy refilled) and IC_UpdateMoney: the youth player
+        /// CI_BuyYouthPlayer(u64 playerId) → IC_YouthPlayerListUpdate (the academy refilled, first:
+        /// the result's handler redraws the panel from the list), IC_YouthPlayerResult(u32 playerId,
+        /// PlayerInfo) and IC_UpdateMoney: the youth player
         /// joins the squad for his scout cash at 2375 points each plus a 30-day contract, all in
         /// points (TradeScout_BuyPopupSetter's youth price).
         /// </summary>
@@ -873,8 +874,8 @@ namespace GameServer
             x.ContractEnd = Clock.Now.AddDays(x.ContractDays);
             a.AddPlayer(x);
             s.Server.Accounts.Save();
-            s.Send(EINTERCLIENT.IC_YouthPlayerResult, o => { o.Encode4(playerId); LoginFlow.EncodePlayer(o, a, x); });
             s.Send(EINTERCLIENT.IC_YouthPlayerListUpdate, o => EncodeYouth(o, a, data));
+            s.Send(EINTERCLIENT.IC_YouthPlayerResult, o => { o.Encode4(playerId); LoginFlow.EncodePlayer(o, a, x); });
             s.Server.Accounts.Save();
             SendMoney(s);
         }

@@ -176,6 +176,8 @@ namespace Game.Tests
                 Assert.Equal(1000000 - price, s.Account.Money);
                 Assert.Contains(s.Account.Players, p => p.PlayerId == candidate.nPlayerID);
                 s.RunUntil(() => Team.m_lYouthPlayerList.Count == offered && !Team.m_lYouthPlayerList.Any(p => p.nPlayerID == candidate.nPlayerID), 5, "academy refilled");
+                // The panel, redrawn by the buy's result, lists the refilled academy.
+                Assert.Contains("PlayerListGrid/Youth00" + (offered - 1) + "/labelPlayerName", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
