@@ -163,7 +163,7 @@ namespace GameServer
         /// <summary>
         /// CI_MigrateIn: u32 CSN, u32 sessionKey, u8 accountType, then maybe a saved request
         /// (opcode + fields) to run after login. → IC_CharacterLogin(0, now UTC, bias 0),
-        /// IC_DBUser, IC_EnterLobby.
+        /// IC_LanguageInfoList, IC_DBUser, IC_EnterLobby.
         /// </summary>
         [Handles(Side.Game, ECLIENTINTER.CI_MigrateIn)]
         static void OnMigrateIn(Session s, InPacket p)
@@ -188,11 +188,12 @@ namespace GameServer
                 o.EncodeUtc(s.Server.Now);
                 o.Encode4(0);
             });
+            // The languages before IC_DBUser: its options apply the saved language only if it is on.
+            Club.SendLanguages(s);
             s.Send(EINTERCLIENT.IC_DBUser, o => DbUser(o, account, s.Server.Data));
             s.Send(EINTERCLIENT.IC_TFSetting, Training.EncodeSettings);
             s.Send(EINTERCLIENT.IC_FeatureList, Training.EncodeFeatures);
             Training.SendRooms(s);
-            Club.SendLanguages(s);
             s.Send(EINTERCLIENT.IC_EnterLobby);
             Social.EnterLobby(s);
             s.StartKeepAlive(s.Server.Settings.AliveSeconds);

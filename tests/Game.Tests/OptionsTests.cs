@@ -44,6 +44,11 @@ namespace Game.Tests
                 Assert.Null(GameObject.Find(Popup));
                 Assert.Equal(0, s.Account.Options[(int)option.E_TYPE.BGM]);
                 Assert.Equal((int)StringTable.eLanguage.Arabic, s.Account.Options[(int)option.E_TYPE.LANGUAGE]);
+
+                // The next start applies it (the server's languages come before the options).
+                s.StartClient();
+                s.LogIn();
+                s.RunUntil(() => StringTable.UniqueInstance.GetString(91003006) == ArabicSupport.ArabicFixer.Fix("موافق", true, false), 5, "Arabic at the next start");
                 Assert.Empty(s.Errors);
             }
         }
