@@ -352,7 +352,9 @@ public static class Scenes
             Anchor + "Friend/inviteUI/customDragPanel/itemRoot|inviteUI.grid=F1GridHelper", Anchor + "Friend/standbyUI/customDragPanel/itemRoot|standbyUI.grid=F1GridHelper", Anchor + "Friend/listUI/customDragPanel/itemRoot|listUI.grid=F1GridHelper", Anchor + "Friend/requestUI/customDragPanel/itemRoot|requestUI.grid=F1GridHelper",
             // Each tab's text when it is empty.
             Anchor + "Friend/inviteUI{emptyStringId=170023}=MoFriendInviteUI", Anchor + "Friend/standbyUI{emptyStringId=170024}=MoFriendStandbyUI",
-            Anchor + "Friend/listUI{emptyStringId=170025}=MoFriendListUI", Anchor + "Friend/requestUI{emptyStringId=170026}=MoFriendRequestUI" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
+            Anchor + "Friend/listUI{emptyStringId=170025}=MoFriendListUI", Anchor + "Friend/requestUI{emptyStringId=170026}=MoFriendRequestUI",
+            // The tabs' row, whose gift button sends the row OnBtnGiftClicked.
+            "^itemPrefab|itemPrefab|btnGift.target=MoFriendListItem", "^itemPrefab/_list/btnGift{functionName=OnBtnGiftClicked}=UIImageButton,UIButtonMessage" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "FriendlyMatch", Anchor + "FriendlyMatch=MoFriendlyMatchUIController", Anchor + "FriendlyMatch/dropdownList{listGroup.strengthOnFocus=20}=MoDropDownList" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "Gift", Anchor + "Gift=MoGiftUIController" }.Concat(MainBar(Anchor + "Mainbar")).ToArray(),
         new[] { "News", Anchor + "News|tabRoot=MoNewsManager", Anchor + "News/newsListTab|listPage.tabCtrl=MoTabCtrl,UIImageButton",

@@ -100,7 +100,7 @@ namespace Game.Tests
                 var ui = FriendsWithAlder(s);
 
                 // His row's gift button, the treatment pack: it goes to his box; FP for giving; his request is answered.
-                Row(ui.listUI, (int)alder.Csn).SendMessage("OnBtnGiftClicked");
+                s.Send("listUI/customDragPanel/itemRoot/itemPrefab(Clone)/_list/btnGift", "OnClick");
                 s.RunFrames(2);
                 Assert.Contains("Choose a gift for Alder.", s.Screen());
                 Choose(s, "friendGifts_0");
@@ -141,7 +141,7 @@ namespace Game.Tests
                 var ui = FriendsWithAlder(s);
 
                 // OK with no gift chosen: the popup stays, nothing is sent.
-                Row(ui.listUI, (int)alder.Csn).SendMessage("OnBtnGiftClicked");
+                s.Send("listUI/customDragPanel/itemRoot/itemPrefab(Clone)/_list/btnGift", "OnClick");
                 s.RunFrames(2);
                 Choose(s, null);
                 Assert.Contains("Choose a gift for Alder.", s.Screen());
@@ -149,7 +149,10 @@ namespace Game.Tests
                 Choose(s, "friendGifts_0");
                 s.RunUntil(() => Users.FindFriend((int)alder.Csn).m_sendGiftCoolDateTime > ServerTimer.Now, 5, "gift sent");
 
-                // A second gift and a second ask the same day: the server refuses (the friend's cooldown).
+                // During the cooldown the gift button takes no touch; a second gift sent past it and a second ask the same day:
+                // the server refuses (the friend's cooldown).
+                s.Send("listUI/customDragPanel/itemRoot/itemPrefab(Clone)/_list/btnGift", "OnClick");
+                Assert.DoesNotContain("M_FriendGiftPopup(Clone)", s.Screen());
                 Row(ui.listUI, (int)alder.Csn).SendMessage("OnBtnGiftClicked");
                 s.RunFrames(2);
                 Choose(s, "friendGifts_1");
