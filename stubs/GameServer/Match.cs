@@ -598,13 +598,30 @@ namespace GameServer
 
         // ---- wire ----
 
-        /// <summary>IC_Simulate: the node stream from index 0 (SimulationManager.EncodeInterim), the squads, the setting, the index shown now.</summary>
+        /// <summary>IC_Simulate: the node stream from index 0 (SimulationManager.EncodeInterim), the squads (with the cards left at the index shown), the setting, the index shown now.</summary>
         public static void EncodeSimulate(OutPacket o, MatchPlan plan, int shown)
         {
             EncodeNodes(o, plan, 0);
-            plan.Data.EncodeInto(o);
+            CardsAt(plan, shown).EncodeInto(o);
             plan.Setting.EncodeInto(o);
             o.Encode2((short)shown);
+        }
+
+        /// <summary>
+        /// A copy of the plan's squads with the substitution cards of each club's side (a preset side spends none) as
+        /// they stand after node `at`: the plan's data has spent those of the whole stream, half time's autosubs too.
+        /// </summary>
+        public static CMatchData CardsAt(MatchPlan plan, int at)
+        {
+            var data = new CMatchData(plan.Data);
+            foreach (var (t, from) in new[] { (data.HomeInfo, plan.Data.HomeInfo), (data.AwayInfo, plan.Data.AwayInfo) })
+            {
+                // The game's copy of a player drops his borrowed mark (a friend's star lent for a stage): he keeps it.
+                foreach (var kv in t.squad) kv.Value.m_bBorrow = from.squad[kv.Key].m_bBorrow;
+                if (t.AutoSubSlotPlayer.Count > 0)
+                    t.nSubstitutionCard += (byte)plan.Nodes.Skip(at + 1).OfType<EventNodeSubstitution>().Count(n => n.subs.ManagerCSN == t.nManagerCSN);
+            }
+            return data;
         }
 
         /// <summary>SimulationManager.EncodeInterim's layout: begin, count, then each node id, its Substitute if a substitution, its context.</summary>
@@ -948,15 +965,14 @@ namespace GameServer
             var plan = room.Plan;
             int begin = Math.Max(shown, room.Shown) + 1;
             // The squads as they stand at the shown node: the substitutions before it (earlier
-            // changes' and half time's) have put their players on and off.
-            var data = new CMatchData(plan.Data);
+            // changes' and half time's) have put their players on and off; those from `begin` on
+            // are played again, and their cards come back.
+            var data = MatchEngine.CardsAt(plan, begin - 1);
             foreach (var n in plan.Nodes.Take(begin).OfType<EventNodeSubstitution>())
                 MatchEngine.PutOnAndOff(data, n.subs);
             var home = data.HomeInfo;
             var away = data.AwayInfo;
             var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
-            // The side's substitutions from `begin` on (half time's autosubs) are played again: their cards come back.
-            side.nSubstitutionCard += (byte)plan.Nodes.Skip(begin).OfType<EventNodeSubstitution>().Count(n => n.subs.ManagerCSN == side.nManagerCSN);
             var error = Check(room, side, change, begin - 1, out var subs);
             if (error != SIMULATION_ERROR.NONE)
             {
@@ -964,7 +980,8 @@ namespace GameServer
                 return;
             }
             // The new side: the positions of the players staying where they are or moving on the
-            // pitch change now; the players coming on and going off change with their substitution node.
+            // pitch change now; in the stream the players coming on and going off change with their
+            // substitution node (the squads sent back hold them, and the cards, as after it at once).
             var onOff = new HashSet<long>(subs.SelectMany(x => new[] { x.InPlayerSrl, x.OutPlayerSrl }));
             foreach (var kv in change.Players)
             {
@@ -982,11 +999,13 @@ namespace GameServer
             replay.Setting = plan.Setting;
             room.Plan = replay;
             if (room.League != null) Replace(s.Server, room.League, fixture, replay);
+            var sent = MatchEngine.CardsAt(replay, begin - 1 + subs.Count);
+            foreach (var x in subs) MatchEngine.PutOnAndOff(sent, x);
             s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
             {
                 o.Encode1((byte)SIMULATION_ERROR.NONE);
                 MatchEngine.EncodeNodes(o, replay, begin);
-                replay.Data.EncodeInto(o);
+                sent.EncodeInto(o);
             });
         }
 

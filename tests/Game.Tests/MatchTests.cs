@@ -223,14 +223,25 @@ namespace Game.Tests
         [Fact]
         public void EachStrategyChangeSpendsOnlyItsOwnSubstitutionsAndTheThirdIsTaken()
         {
-            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=3000", "--league-start-seconds=-30"))
             {
+                // An autosub set (the right striker's, the bench's first): its card is spent at half time, not from kick-off.
+                s.Go("TeamManage");
+                s.Send("menuFormation", "OnClick");
+                s.Send("Tabs/Autosub", "OnClick");
+                s.RunFrames(5);
+                s.Send("Autosub/_FieldBoard/PlayerParent_/RS", "OnClick");
+                s.Send("Autosub/_PlayerTable/_RowLayout/024", "OnClick");
+                s.Send("SaveBar/_OkListnener", "OnClick");
+                s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 1, 5, "autosub saved");
+                s.Go("Main");
                 WatchFirstMatch(s);
                 var screen = MoMatchScreenManager.instance;
                 var sim = screen.m_SimulationManager;
                 string brief = sim.MatchData.HomeInfo.nManagerCSN == Users.UserInfo.CSN ? "homeBrief" : "awayBrief";
-                // Three changes, each a starter of his own off for the bench's first: the strategy screen's top counts the
-                // substitutions left down by one each, and each comes on once.
+                // Three changes in a row, within a node (16 s a node), each a starter of his own off for the bench's first
+                // after the autosub's: the strategy screen's top counts the substitutions left down by one each at once,
+                // and each comes on once.
                 var came = new List<long>();
                 for (int left = 3; left >= 0; left--)
                 {
@@ -241,16 +252,17 @@ namespace Game.Tests
                     s.Send("menuPlayerList", "OnClick");
                     s.RunFrames(30);
                     var team = Users.TeamInfo;
-                    var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderByDescending(p => p.Position).ElementAt(3 - left);
-                    var on = team.m_lPlayerList.Where(p => p.Position >= Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
+                    var off = team.m_lPlayerList.Where(p => p.Position < Position.SUB1).OrderByDescending(p => p.Position).ElementAt(4 - left);
+                    var on = team.m_lPlayerList.Where(p => p.Position > Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
                     Swap(s, off, on.Position);
                     s.Send("SaveBar/_OkListnener", "OnClick");
-                    s.RunUntil(() => sim.resultNode.FindIndex(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == on.nPlayerSrl && n.subs.OutPlayerSrl == off.nPlayerSrl) is int i
-                        && i > 0 && i <= screen.displayIterator, 10, "substitution shown");
+                    s.RunUntil(() => sim.resultNode.Any(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == on.nPlayerSrl), 10, "substitution in the stream");
+                    // The second change is taken before the first's node is shown.
+                    if (left == 2) Assert.True(sim.resultNode.FindIndex(x => x is EventNodeSubstitution n && n.subs.InPlayerSrl == came[0]) > screen.displayIterator);
                     came.Add(on.nPlayerSrl);
                     Assert.All(came, srl => Assert.Single(sim.resultNode.OfType<EventNodeSubstitution>(), x => x.subs.InPlayerSrl == srl));
                 }
-                // The stream to full time (half time still ahead) brings on none of the club's beyond its three.
+                // The stream to full time (half time still ahead) brings on none of the club's beyond its three, nor the autosub's.
                 Assert.Equal(3, sim.resultNode.OfType<EventNodeSubstitution>().Count(x => x.subs.ManagerCSN == Users.UserInfo.CSN));
                 Assert.Null(s.MessageBox);
                 Assert.Empty(s.Errors);
