@@ -160,14 +160,15 @@ public static class Program
         return false;
     }
 
-    /// <summary>The text of each active label and the sprite of each active sprite, by object path.</summary>
+    /// <summary>The text of each active label and the sprite of each active sprite, by object path; a widget faded out
+    /// (alpha 0, as an unchecked box's mark) shows nothing.</summary>
     public static string ShowScreen()
     {
         var sb = new System.Text.StringBuilder();
         sb.AppendLine("[scene " + Application.loadedLevelName + "]");
         foreach (UIWidget w in UnityEngine.Object.FindObjectsOfType(typeof(UIWidget)).Cast<UIWidget>())
         {
-            if (!w.enabled || !w.gameObject.activeInHierarchy)
+            if (!w.enabled || !w.gameObject.activeInHierarchy || w.alpha == 0f)
                 continue;
             if (w is UILabel label && !string.IsNullOrEmpty(label.text))
                 sb.AppendLine(Path(w.transform) + " : \"" + label.text + "\"");

@@ -78,9 +78,11 @@ public static class Scenes
     // bench and reserve separators) and its six column pages with their tab bar; the formation view's tab bar and pages (pitch, formations, orders, autosub, roles) in its draggable
     // panel; each bar the root of its tabs (checking one unchecks the others). The pitch holds the first player piece,
     // which the view copies for each place, and the drag cursor its piece; the formations page's list holds the note it
-    // copies for each formation; the orders page its six selectors (the last, marking, two boxes), before the page that
-    // holds them; the autosub page grows its pieces on its pitch from a piece prefab. The player list's rows (a row
-    // prefab) lie in its layout, whose clipper shows those within the list's length (2400: 30 rows); its columns.
+    // copies for each formation; the orders page its six selectors (the last, marking, two boxes: zonal and man, one radio
+    // group under it, each with its check mark and telling it its choice), before the page that holds them; the autosub
+    // page grows its pieces on its pitch from a piece prefab. The player list's rows (a row prefab) lie in its layout,
+    // whose clipper shows those within the list's length (5600: 70 rows, the most players a club can have, 18 and 50
+    // reserves, with their separators); its columns.
     const string Team = Anchor + "TeamManage/";
     // The strings of a LocalStringTableAdapter (its local string table: one global id an item).
     static string LocalStrings(IEnumerable<int> ids) =>
@@ -106,7 +108,7 @@ public static class Scenes
         Team + "!_ExitPopup|_PopupWindow=MoTeamManageExitPopup,MoOverlayedWindow",
         Team + "!_ExitPopup/_TitleLabelAnchoredCenter{mStringId=240170}=UILabel", Team + "!_ExitPopup/Message{mStringId=240171}=UILabel",
         Team + "!_ExitPopup/_ButtonS/Commit/Label{mStringId=240172}=UILabel", Team + "!_ExitPopup/_ButtonS/Revert/Label{mStringId=240173}=UILabel",
-        Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=2400}=MoDragItemClipper",
+        Team + "_PlayManageView/_PlayerTable/_PlayerLayout|_PlayerClipper{_extend=5600}=MoDragItemClipper",
     }.Concat(PlayerColumns(Team + "_PlayManageView/_PlayerTable")).Concat(new[]
     {
         Team + "_PlayManageView/!_ChangePlayerPopup/_FieldBoard/!PlayerPrefab{startsChecked=false}=MoPlayerPieceCheck,UICheckbox",
@@ -150,9 +152,10 @@ public static class Scenes
         Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_2" + OrderLevels(3, 4) + "=MoOrderSelectView",
         Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_3" + OrderLevels(4, 4) + "=MoOrderSelectView",
         Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_4" + OrderLevels(5, 3) + "=MoOrderSelectView",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_0=UICheckbox",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_1=UICheckbox",
-        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5=MoMarkingSelectView",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_0/checkSprite{mSpriteName=p_check}=UISprite", Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_1/checkSprite{mSpriteName=p_check}=UISprite",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_0{option=true,functionName=_OnCheckZonal}=UICheckbox,UIButtonMessage",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5/_CheckBoxS_1{option=true,functionName=_OnCheckManOnMan}=UICheckbox,UIButtonMessage",
+        Team + "_TeamFormationView/Pages/Grid/Order/_OderSlectComponentS_5|_CheckBoxS_0.target|_CheckBoxS_1.target=MoMarkingSelectView",
         Team + "_TeamFormationView/Pages/Grid/Order|_TeamFormationView._TabContentS_2=MoTabContent,MoFormationOrderView",
         Team + "_TeamFormationView/Pages/Grid/Autosub/_FieldBoard/PlayerParent_|_PieceLayout._Transform=Transform",
         Team + "_TeamFormationView/Pages/Grid/Autosub/_PieceLayout/_Prefab=MoAutosubPlayerPiece",
@@ -281,6 +284,8 @@ public static class Scenes
     // title, the calendar (AlignCalender, which its days and fold button find) that marks the match days, its fold
     // button, and the day list (2_Schedule, which the days find by name) with a page for each day of the month,
     // in its slider (Schedule_Slider, found by name) around the list's grid. The days and the list's rows hold these.
+    // The record popup that a played match's score opens (Util.CreateMatchResultPopup makes it when the anchor holds
+    // none; a blank anchor would hold a blank one, too deep for its players' places), hidden until shown.
     const string PvP = Anchor + "PvP_UI/1_MySchedule/";
     static readonly string[] pvp = new[]
     {
@@ -291,7 +296,7 @@ public static class Scenes
         PvP + "2_Schedule|goMyScheduleList|createSchedule/Schedule_Slider|goSlider|draggablePanel|springPanel=UIPanel,UIDraggablePanel,SpringPanel",
         PvP + "2_Schedule/Schedule_Slider/Grid|goGrid|grid|gridSchedule=UIF1Grid",
     }.Concat(Enumerable.Range(0, 31).Select(i => PvP + "2_Schedule/dayScheduleList_" + i + "=PvPTodayItem"))
-     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager" }).ToArray();
+     .Concat(new[] { PvP + "2_Schedule=PvPCreateSchedule", Anchor + "PvP_UI=MoPvPManager,PvPScheduleManager", Anchor + "!MatchResultPopup/0_MatchResult=MatchResultPopupMgr" }).ToArray();
 
     static readonly string[][] table =
     {
@@ -611,6 +616,13 @@ public static class Scenes
         "Prefabs/ReleasePopup/MoReleasePlayerPopup=ReleasePlayerPopup",
         "Prefabs/ReleasePopup/MoMessageBoxNotEnoughPlayerSlot=MessageBoxNotEnoughPlayerSlot",
         "Prefabs/PvP_Prefab/2_CenterView/Image Button=GoMatch",   // the full schedule's live match: watched from its row
+        // A played match's score in the full schedule: its button asks for the match's record.
+        "Prefabs/PvP_Prefab/2_CenterInfo|imgScoreButton.target=ScheduleScore",
+        "Prefabs/PvP_Prefab/2_CenterInfo/imgScoreButton{functionName=SendRequestMatchRecord}=UIImageButton,UIButtonMessage",
+        // The record popup's highlight cards: the match screen's player lists, which they find there by name, held aside
+        // inactive (a blank one would start a match of its own).
+        "Prefabs/Highligit_HomeCard=HighlightOrganizer", "Prefabs/Highligit_HomeCard/!matchLists|pveControllerHome|pveControllerAway=",
+        "Prefabs/Highligit_AwayCard=HighlightOrganizer", "Prefabs/Highligit_AwayCard/!matchLists|pveControllerHome|pveControllerAway=",
         "Prefabs/PvP_Prefab/CalenderDay/~Panel_LeagueImg=CalenderDayLeagueImg",   // a calendar day's competition icons
         "Prefabs/Popup/M_MatchResultPopup/hilight/resultBrief" + resultBrief + "=MoMatchResultBrief",   // a played match's result: its title
         // The market's popups: each closes itself (its target) by the button its CloseButton makes ("CloseButton(Clone)").

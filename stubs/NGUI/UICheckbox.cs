@@ -20,7 +20,7 @@ public class UICheckbox : MonoBehaviour
 
 	/// <summary>
 	/// If the checkbox is part of a radio button group, specify the root object to use that all checkboxes are parented to.
-	/// Not wired by a scene: null means no group.
+	/// Not wired by a scene (its 'option' makes the parent the root): null means no group.
 	/// </summary>
 
 	[System.NonSerialized] public Transform radioButtonRoot;
@@ -49,6 +49,12 @@ public class UICheckbox : MonoBehaviour
 
 	public OnStateChange onStateChange;
 
+	/// <summary>
+	/// NGUI's older radio group switch: a scene that set it makes the checkbox's parent its group's root.
+	/// </summary>
+
+	[HideInInspector][SerializeField] bool option = false;
+
 	bool mChecked = true;
 	bool mStarted = false;
 
@@ -69,6 +75,12 @@ public class UICheckbox : MonoBehaviour
 	void Awake ()
 	{
 		if (checkSprite != null) checkSprite.alpha = startsChecked ? 1f : 0f;
+
+		if (option)
+		{
+			option = false;
+			if (radioButtonRoot == null) radioButtonRoot = transform.parent;
+		}
 	}
 
 	/// <summary>

@@ -343,6 +343,10 @@ namespace Game.Tests
                 string text = s.Screen();
                 Assert.Contains("MoMatchResultPopup/hilight/resultBrief/leagueName : \"League - 1 round\"", text);
                 Assert.Contains("MoMatchResultPopup/hilight/scoreboard/homeScore : \"" + played.nHomeGoal + "\"", text);
+                // The full schedule's score of that match opens its record too.
+                OpenFullSchedule(s);
+                s.Send("2_CenterInfo(Clone)/imgScoreButton", "OnClick");
+                s.RunUntil(() => s.Requests("CI_RequestMatchRecord") == 2 && s.Screen().Contains("MatchResultPopup/0_MatchResult/labelMyScore : \"" + played.nHomeGoal + "\""), 5, "record popup");
 
                 // The app starts again: the ranking's best players are the round's, as the server tallied them.
                 s.StartClient();

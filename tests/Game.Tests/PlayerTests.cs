@@ -313,6 +313,12 @@ namespace Game.Tests
             // 29 players fill the 28 slots and the start pack's one: a player card can't be bought.
             using (var s = Session(0, "--squad-size=29"))
             {
+                // Each of the 29 has his row on the squad's list.
+                s.Go("TeamManage");
+                s.Send("menuPlayerList", "OnClick");
+                s.Send("Tabs/List0", "OnClick");
+                s.RunFrames(5);
+                Assert.Equal(29, Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Count(r => r.PlayerInfo != null && r.gameObject.activeInHierarchy));
                 s.Go("Shop");
                 s.RunUntil(() => ShopManager.UniqueInstance.Version == GameServer.ShopCatalogue.Version, 5, "catalogue");
                 // The star player card's row (its item id, as the shop list keeps it).

@@ -148,7 +148,11 @@ namespace Game.Tests
                 s.Send("_OderSlectComponentS_0/_Slider", "OnKey", KeyCode.RightArrow);
                 s.Send("_OderSlectComponentS_0/_Slider", "OnKey", KeyCode.RightArrow);
                 Assert.Equal("Very Attacking", Label("_OderSlectComponentS_0/_ValueLabel"));
-                s.Send("_OderSlectComponentS_5", "_OnCheckZonal");
+                // The marking's boxes: man's checked, zonal's touched takes the mark.
+                Assert.Contains("_CheckBoxS_1/checkSprite : [p_check]", s.Screen());
+                s.Send("_CheckBoxS_0", "OnClick");
+                Assert.Contains("_CheckBoxS_0/checkSprite : [p_check]", s.Screen());
+                Assert.DoesNotContain("_CheckBoxS_1/checkSprite", s.Screen());
 
                 // The right striker's autosub: the first substitute.
                 s.Send("Tabs/Autosub", "OnClick");
