@@ -658,7 +658,7 @@ public static class Scenes
             "PlayerInfoStatistics/!root/tabNewSeason|subTabS_0.tab{startsChecked=true}=MoTabCtrl,UIImageButton", "PlayerInfoStatistics/!root/tabTotal|subTabS_1.tab=MoTabCtrl,UIImageButton",
             "PlayerInfoStatistics/subTabS_0=", "PlayerInfoStatistics/subTabS_1=", "PlayerInfoStatistics=MoPlayerInfoStatistics" },
         new[] { "PlayerInfoContract", "PlayerInfoContract/contract/!objectReleasePopup=Transform", "PlayerInfoContract=MoPlayerInfoContract" },
-        new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=2400}=MoDragItemClipper",
+        new[] { "ManagerInfoSquad", "ManagerInfoSquad/!root/playerTable|playerTable/_PlayerLayout|playerTable._PlayerClipper{_extend=5600}=MoDragItemClipper",
             "ManagerInfoSquad/!root/playerTable{_PlayerSeparatorS.Count=2," + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable",
             "ManagerInfoSquad/!root/tabs/tab0|tabS_0.tabCtrl{startsChecked=true}=MoTabCtrl,UIImageButton", "ManagerInfoSquad=MoManagerInfoPlayerList" },
         new[] { "ManagerInfoSchedule", Sched + "|scheduleManager=MoPvPScheduleManager", Sched + "/calendar|calendarDays|calenderMgr|calendarManager=MoCalenderDayMgr",

@@ -50,7 +50,7 @@ public class UICheckbox : MonoBehaviour
 	public OnStateChange onStateChange;
 
 	/// <summary>
-	/// NGUI's older radio group switch: a scene that set it makes the checkbox's parent its group's root.
+	/// Set by a scene: the checkbox's parent is the root of its radio group.
 	/// </summary>
 
 	[HideInInspector][SerializeField] bool option = false;
