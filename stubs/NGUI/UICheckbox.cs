@@ -76,11 +76,7 @@ public class UICheckbox : MonoBehaviour
 	{
 		if (checkSprite != null) checkSprite.alpha = startsChecked ? 1f : 0f;
 
-		if (option)
-		{
-			option = false;
-			if (radioButtonRoot == null) radioButtonRoot = transform.parent;
-		}
+		if (option && radioButtonRoot == null) radioButtonRoot = transform.parent;
 	}
 
 	/// <summary>
