@@ -1015,7 +1015,7 @@ namespace GameServer
             subs = new List<Substitute>();
             if (shown + MatchEngine.StrategyMargin >= room.Plan.Last) return SIMULATION_ERROR.NEED_MORE_TIME;
             var on = new List<(long Srl, short Pos)>();
-            var off = new List<long>();
+            var off = new List<(long Srl, short Pos)>();
             foreach (var m in mine.squad.Values)
             {
                 StrategyTeam.Entry e;
@@ -1027,12 +1027,17 @@ namespace GameServer
                     if (m.m_nPosition == (short)Position.SUB_OUT) return SIMULATION_ERROR.SUBSTITUTION_MISS;
                     on.Add((m.m_nPlayerSrl, e.Position));
                 }
-                else if (wasOn && !isOn) off.Add(m.m_nPlayerSrl);
+                else if (wasOn && !isOn) off.Add((m.m_nPlayerSrl, m.m_nPosition));
             }
             if (on.Count != off.Count) return SIMULATION_ERROR.SUBSTITUTION_MISS;
             if (on.Count > mine.nSubstitutionCard) return SIMULATION_ERROR.SUBSTITUTION_COUNT;
-            for (int i = 0; i < on.Count; i++)
-                subs.Add(new Substitute { ManagerCSN = mine.nManagerCSN, InPlayerSrl = on[i].Srl, InPostion = on[i].Pos, OutPlayerSrl = off[i] });
+            // Each coming on replaces the one going off whose place he takes (those taking another's, in turn).
+            foreach (var x in on.OrderBy(x => off.Exists(o => o.Pos == x.Pos) ? 0 : 1))
+            {
+                int k = Math.Max(0, off.FindIndex(o => o.Pos == x.Pos));
+                subs.Add(new Substitute { ManagerCSN = mine.nManagerCSN, InPlayerSrl = x.Srl, InPostion = x.Pos, OutPlayerSrl = off[k].Srl });
+                off.RemoveAt(k);
+            }
             return SIMULATION_ERROR.NONE;
         }
 

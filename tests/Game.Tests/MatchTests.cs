@@ -432,6 +432,9 @@ namespace Game.Tests
             Assert.Equal(SIMULATION_ERROR.NONE, MatchRoom.Check(room, mine, Change(mine, (11, 6), (3, (short)Position.SUB1)), 50, out subs));
             var sub = Assert.Single(subs);
             Assert.Equal((711L, 703L, (short)6), (sub.InPlayerSrl, sub.OutPlayerSrl, sub.InPostion));
+            // Two at once: each replaces the one whose place he takes (11 starter 3's, 12 starter 1's), not in the squad's order.
+            Assert.Equal(SIMULATION_ERROR.NONE, MatchRoom.Check(room, mine, Change(mine, (11, 6), (12, 2), (1, 24), (3, 25)), 50, out subs));
+            Assert.Equal(new[] { (711L, 703L), (712L, 701L) }, subs.Select(x => (x.InPlayerSrl, x.OutPlayerSrl)));
             // Moving starters about is no substitution.
             Assert.Equal(SIMULATION_ERROR.NONE, MatchRoom.Check(room, mine, Change(mine, (1, 4), (2, 2)), 50, out subs));
             Assert.Empty(subs);
