@@ -126,6 +126,7 @@ namespace GameServer
             account.Country = country;
             account.Money = set.StartMoney;
             account.Cash = set.StartCash;
+            account.LeagueLevel = set.StartLeagueLevel;
             account.Energy = set.StartEnergy;
             account.Level = 1;
             account.Registered = Clock.Now;

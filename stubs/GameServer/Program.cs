@@ -31,6 +31,7 @@ namespace GameServer
         public bool TutorialDone = false;           // new clubs start with the tutorial finished
         public uint StartMoney = 10000;
         public uint StartCash = 0;
+        public uint StartLeagueLevel = 1;
         public int ScoutListSeconds = 86400;        // how long a scouted list is on offer
         public uint StartEnergy = 10;
         public int SquadSize = 18;
@@ -76,6 +77,7 @@ namespace GameServer
             if ((x = get("tutorial-done")) != null) s.TutorialDone = bool.Parse(x);
             if ((x = get("start-money")) != null) s.StartMoney = uint.Parse(x);
             if ((x = get("start-cash")) != null) s.StartCash = uint.Parse(x);
+            if ((x = get("start-league-level")) != null) s.StartLeagueLevel = uint.Parse(x);
             if ((x = get("scout-list-seconds")) != null) s.ScoutListSeconds = int.Parse(x);
             if ((x = get("start-energy")) != null) s.StartEnergy = uint.Parse(x);
             if ((x = get("squad-size")) != null) s.SquadSize = int.Parse(x);

@@ -282,13 +282,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARoomIsNotSoldBelowTheLeagueLevelItNeeds()
+        public void ARoomTrainsFromTheLeagueLevelItNeedsAndIsNotSoldBelowIt()
         {
-            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=30"))
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-cash=30", "--start-league-level=5"))
             {
-                // Rooms B and C need league levels 5 and 10; the new club's is 0: both locked, and room C's 20 cash refused.
+                // Rooms B and C need league levels 5 and 10; the new club's is 5: room B trains a player, room C's 20 cash is refused.
                 Open(s, "menuExpTraining");
-                Assert.Equal(2, RoomState("ExpTrainingRoom2"));
+                s.Send("ExpTrainingRoom2", "OnRoomSelect");
+                int exp = Team.m_lPlayerList[0].Exp[0];
+                s.Send("0~000", "OnOpenEXPTrainingList");
+                s.Send("EXPSelectTrainingMgr", "OnSelectEXPTraining", 1);
+                s.Send("Training001", "OnClickTraining");
+                Result(s);
+                Assert.Equal(exp + 33, Team.m_lPlayerList[0].Exp[0]);
+                s.Send("TrainingResultPopup(Clone)", "OnOkClicked");
+                s.RunFrames(5);
+                Assert.Equal(1, RoomState("ExpTrainingRoom2"));
                 s.Send("ExpTrainingRoom3", "OnBuySelect");
                 s.Send("M_MessageBox(Clone)", "OnOkClicked");
                 s.RunUntil(() => s.Screen().Contains(StringTable.Get(-50090102)), 5, "refusal");
