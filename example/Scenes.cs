@@ -99,12 +99,13 @@ public static class Scenes
     };
     // A player list's table: its 45 column titles, its row prefab (held hidden) with its six setters (one a tab, its
     // categories: the row shows the checked tab's) and their seven labels to each ability (six attributes and their mean);
-    // its status's injury mark sends OnInjuryClick to the status.
+    // its status's injury mark, which sends OnInjuryClick to the status, and icon lie in its card and injury layout.
     static IEnumerable<string> PlayerColumns(string table) => new[] { table + "{" + LocalStrings(Enumerable.Range(240200, 45)) + "}=MoPlayerTable" }
         .Concat(new[] { "_PlayerSetter", "_StatisticsSetter", "_AttackSetter", "_DefenseSetter", "_PnmSetter", "_EtcSetter" }
             .Select((setter, i) => table + "/!_PlayerPrefab/" + setter + "|_Categories_" + i + "=")).Append(table + "/!_PlayerPrefab=MoSquadPlayer")
         .Append(table + "/_PlayerPrefab/_PlayerSetter/Status|injuryButton.target=MoPlayerStatus")
-        .Append(table + "/_PlayerPrefab/_PlayerSetter/Status/injuryButton{functionName=OnInjuryClick}=UIImageButton,UIButtonMessage")
+        .Append(table + "/_PlayerPrefab/_PlayerSetter/Status/cardAndInjuryLayout/injuryButton|Status.injuryButton{functionName=OnInjuryClick}=UIImageButton,UIButtonMessage")
+        .Append(table + "/_PlayerPrefab/_PlayerSetter/Status/cardAndInjuryLayout/injuryIcon|Status.injuryIcon=UISprite")
         .Concat(new[] { "_AttackSetter", "_DefenseSetter", "_PnmSetter" }.SelectMany(setter => Enumerable.Range(0, 7).Select(i => table + "/_PlayerPrefab/" + setter + "/AttributeS_" + i + "=UILabel")));
     static readonly string[] teamManage = new[]
     {
@@ -308,8 +309,8 @@ public static class Scenes
         new[] { "CreateUser", Anchor + "Intro=MoCreateUserUIController" }.Concat(createUserPanels).ToArray(),
         new[] { "CreateUserGuestLogin", Anchor + "Intro=MoCreateUserUIController_GuestLogin", Anchor + "1_Panel_InsertTeamName/labelManagerName|labelManagerName=UILabel,UIInput",
             Anchor + "1_Panel_InsertTeamName/nationDropDown|nationDropDown=MoNationDropDownController" }.Concat(createUserPanels).ToArray(),
-        // Main is its own main bar; its schedule's button opens the full schedule.
-        new[] { "Main", Anchor + "Main=MoMainMenu,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller",
+        // Main is its own main bar; its schedule's grid, which holds its rows, is the helper that clears them; its schedule's button opens the full schedule.
+        new[] { "Main", Anchor + "Main=MoMainMenu,MoMainScheduleController,MoMainbarSetter,MoSeasonResultPopupMgr,LeagueWidget_UI_Controller,News_UI_Controller", Anchor + "Main/grid|gridHelper=UIGrid,F1GridHelper",
             Anchor + "EventUI=EventUIController", Anchor + "Main/btnSchedule{sceneName=PvP}=MoGoScene" }.Concat(MainBar(Anchor + "Main"))
             // The league widget's cards (league, cup, champions, tour: the digit in the name), each opening its screen.
             .Concat(Enumerable.Range(0, 4).Select(i => Anchor + "Main/rollingController/LeagueCard" + i + "=LeagueWidget_UI_ItemController"))

@@ -339,6 +339,9 @@ namespace Game.Tests
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--league-start-seconds=-600"))
             {
                 RefreshSchedule(s);
+                // Main's schedule holds a row a match: the next minute's rows take the place of the first ones.
+                RefreshSchedule(s);
+                Assert.Contains("Main/title : \"Upcoming matches: " + UnityEngine.Object.FindObjectsOfType(typeof(MoMainScheduleItem)).Length + "\"", s.Screen());
                 var played = Users.PvpInfo.m_lAllLeague[0];
                 // It was settled without the club watching, its reward still given, and the schedule has its score.
                 var fixture = s.Account.League.Fixtures[0];

@@ -209,11 +209,11 @@ namespace Game.Tests
                 s.Send(row.name + "/_PlayerSetter/Condition", "OnClick");  // a condition drink: 20
                 s.Send("M_ConditionUsePopup(Clone)", "OnClickUse");
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).bCondition == 80, 5, "condition drink");
-                s.Send(row.name + "/_PlayerSetter/Status/injuryButton", "OnClick");  // the injury mark: three treatment packs a day
+                s.Send(row.name + "/_PlayerSetter/Status/cardAndInjuryLayout/injuryButton", "OnClick");  // the injury mark: three treatment packs a day
                 s.Send("M_TreatmentPackUsePopup(Clone)/CloseButton(Clone)", "OnClick");  // closed unused
                 s.RunFrames(1);
                 Assert.Null(Find<TreatmentPackUsePopup>());
-                s.Send(row.name + "/_PlayerSetter/Status/injuryButton", "OnClick");
+                s.Send(row.name + "/_PlayerSetter/Status/cardAndInjuryLayout/injuryButton", "OnClick");
                 s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
                 // The player's update comes before the item's (IC_UseItem): both are in.
                 s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 1
@@ -223,6 +223,20 @@ namespace Game.Tests
                 Assert.Equal((55, 80), ((int)saved.Stamina, (int)saved.Condition));
                 Assert.Equal(new[] { 2, 2, 0 }, new[] { ItemCode.E_CODE.HEALTH_PACK, ItemCode.E_CODE.CONDITION_DRINK, ItemCode.E_CODE.TREATMENT_PACK }
                     .Select(c => UserManager.UniqueInstance.inventoryManager.GetItemCount(c)));
+
+                // Five packs from the shop take his last day: his row shows no injury mark.
+                s.Go("Shop");
+                s.Send("tabRecovery", "OnClick");
+                s.Send("001", "OnClick");
+                s.Send("buyPopup", "OnClickBuyButton");
+                s.RunUntil(() => UserManager.UniqueInstance.inventoryManager.GetItemCount(ItemCode.E_CODE.TREATMENT_PACK) == 5, 5, "packs bought");
+                s.Send("M_MessageBox(Clone)", "OnOkClicked");
+                OpenList(s);
+                s.Send(Row(Keeper).name + "/_PlayerSetter/Status/cardAndInjuryLayout/injuryButton", "OnClick");
+                s.Send("M_TreatmentPackUsePopup(Clone)", "OnClickUse");
+                s.RunUntil(() => Team.GetPlayerBySrl(srl).InjuryDays == 0, 5, "healed");
+                s.RunFrames(3);
+                Assert.DoesNotContain("injury", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
