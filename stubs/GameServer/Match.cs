@@ -843,15 +843,31 @@ namespace GameServer
             Tick(s, Clock.Now);
         }
 
-        /// <summary>Sends the new replay position; at full time the end of the match.</summary>
+        /// <summary>
+        /// Sends the new replay position; at full time the end of the match. A substitution among the nodes now shown
+        /// (half time's autosubs too) has spent its card: IC_SimulateStrategy2 then brings the squads as after it, the
+        /// stream left as it is (no node from its end on).
+        /// </summary>
         void Tick(Session s, DateTime now)
         {
             if (Ended) return;
             int i = Fixture.Finished ? Plan.Last : IndexAt(s.Server, now);
             if (i > Shown)
             {
+                bool subs = Plan.Nodes.Skip(Shown + 1).Take(i - Shown).OfType<EventNodeSubstitution>().Any();
                 Shown = i;
                 s.Send(EINTERCLIENT.IC_DisplayIndex, o => o.Encode2((short)i));
+                if (subs)
+                {
+                    var data = MatchEngine.CardsAt(Plan, i);
+                    foreach (var n in Plan.Nodes.Take(i + 1).OfType<EventNodeSubstitution>()) MatchEngine.PutOnAndOff(data, n.subs);
+                    s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
+                    {
+                        o.Encode1((byte)SIMULATION_ERROR.NONE);
+                        MatchEngine.EncodeNodes(o, Plan, Plan.Nodes.Count);
+                        data.EncodeInto(o);
+                    });
+                }
             }
             if (Shown >= Plan.Last) End(s);
         }

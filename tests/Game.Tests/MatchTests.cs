@@ -40,6 +40,20 @@ namespace Game.Tests
             s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
         }
 
+        /// <summary>An autosub set (the right striker's, the bench's first): its card is spent at half time, not from kick-off.</summary>
+        static void SetAutosub(GameSession s)
+        {
+            s.Go("TeamManage");
+            s.Send("menuFormation", "OnClick");
+            s.Send("Tabs/Autosub", "OnClick");
+            s.RunFrames(5);
+            s.Send("Autosub/_FieldBoard/PlayerParent_/RS", "OnClick");
+            s.Send("Autosub/_PlayerTable/_RowLayout/024", "OnClick");
+            s.Send("SaveBar/_OkListnener", "OnClick");
+            s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 1, 5, "autosub saved");
+            s.Go("Main");
+        }
+
         /// <summary>On the strategy's player list: a starter's row's position button, a bench place picked in the swap popup, its OK.</summary>
         static void Swap(GameSession s, PlayerInfo off, Position bench)
         {
@@ -225,16 +239,7 @@ namespace Game.Tests
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=3000", "--league-start-seconds=-30"))
             {
-                // An autosub set (the right striker's, the bench's first): its card is spent at half time, not from kick-off.
-                s.Go("TeamManage");
-                s.Send("menuFormation", "OnClick");
-                s.Send("Tabs/Autosub", "OnClick");
-                s.RunFrames(5);
-                s.Send("Autosub/_FieldBoard/PlayerParent_/RS", "OnClick");
-                s.Send("Autosub/_PlayerTable/_RowLayout/024", "OnClick");
-                s.Send("SaveBar/_OkListnener", "OnClick");
-                s.RunUntil(() => s.Requests("CI_SaveFormationPosition") == 1, 5, "autosub saved");
-                s.Go("Main");
+                SetAutosub(s);
                 WatchFirstMatch(s);
                 var screen = MoMatchScreenManager.instance;
                 var sim = screen.m_SimulationManager;
@@ -265,6 +270,44 @@ namespace Game.Tests
                 // The stream to full time (half time still ahead) brings on none of the club's beyond its three, nor the autosub's.
                 Assert.Equal(3, sim.resultNode.OfType<EventNodeSubstitution>().Count(x => x.subs.ManagerCSN == Users.UserInfo.CSN));
                 Assert.Null(s.MessageBox);
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void HalfTimesAutosubWithTheLastCardLeavesNoneOnTheStrategyScreenAndTheClientStopsAFurtherSwap()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=60", "--league-start-seconds=-5"))
+            {
+                SetAutosub(s);
+                WatchFirstMatch(s);
+                var screen = MoMatchScreenManager.instance;
+                var sim = screen.m_SimulationManager;
+                string brief = sim.MatchData.HomeInfo.nManagerCSN == Users.UserInfo.CSN ? "homeBrief" : "awayBrief";
+                long autosub = sim.MatchData.GetTeamInfo(Users.UserInfo.CSN).squad.Values.Single(p => p.m_nPosition == (short)Position.SUB1).m_nPlayerSrl;
+                // Two changes in the first half (a midfielder off each time for a bench player after the autosub's), then a third once
+                // the autosub has come on at half time with the last card: the top reads none left, the client's check stops it.
+                for (int n = 0; n < 3; n++)
+                {
+                    if (n == 2)
+                    {
+                        s.RunUntil(() => sim.resultNode.FindIndex(x => x is EventNodeSubstitution b && b.subs.InPlayerSrl == autosub) is int k && k >= 0 && k <= screen.displayIterator, 60, "autosub on");
+                        s.RunFrames(5);
+                    }
+                    s.Send("btnStrategy", "OnClick");
+                    s.RunFrames(5);
+                    Assert.Contains("strategyTop/" + brief + "/_subCount : \"" + (n == 2 ? 0 : 3 - n) + " left\"", s.Screen());
+                    s.Send("menuPlayerList", "OnClick");
+                    s.RunFrames(30);
+                    var team = Users.TeamInfo;
+                    var off = team.m_lPlayerList.Where(p => p.Position >= Position.MIDFIEDLER_BEGIN && p.Position < Position.MIDFIEDER_END).OrderByDescending(p => p.Position).ElementAt(n);
+                    var on = team.m_lPlayerList.Where(p => p.Position > Position.SUB1 && p.Position <= Position.SUB7).OrderBy(p => p.Position).First();
+                    Swap(s, off, on.Position);
+                    s.Send("SaveBar/_OkListnener", "OnClick");
+                    if (n < 2) s.RunUntil(() => sim.resultNode.Any(x => x is EventNodeSubstitution b && b.subs.InPlayerSrl == on.nPlayerSrl), 10, "substitution in the stream");
+                }
+                Assert.Contains("Each player coming on must take the place of one going off, within the substitutions left.", s.Screen());
+                Assert.Equal(2, s.Requests("CI_SimulateStrategy"));
                 Assert.Empty(s.Errors);
             }
         }
