@@ -624,6 +624,14 @@ namespace GameServer
             return data;
         }
 
+        /// <summary>CardsAt's squads with the players of the substitutions up to node `at` put on and off, as they stand once it is shown.</summary>
+        public static CMatchData SquadsAt(MatchPlan plan, int at)
+        {
+            var data = CardsAt(plan, at);
+            foreach (var n in plan.Nodes.Take(at + 1).OfType<EventNodeSubstitution>()) PutOnAndOff(data, n.subs);
+            return data;
+        }
+
         /// <summary>SimulationManager.EncodeInterim's layout: begin, count, then each node id, its Substitute if a substitution, its context.</summary>
         public static void EncodeNodes(OutPacket o, MatchPlan plan, int begin)
         {
@@ -857,17 +865,7 @@ namespace GameServer
                 bool subs = Plan.Nodes.Skip(Shown + 1).Take(i - Shown).OfType<EventNodeSubstitution>().Any();
                 Shown = i;
                 s.Send(EINTERCLIENT.IC_DisplayIndex, o => o.Encode2((short)i));
-                if (subs)
-                {
-                    var data = MatchEngine.CardsAt(Plan, i);
-                    foreach (var n in Plan.Nodes.Take(i + 1).OfType<EventNodeSubstitution>()) MatchEngine.PutOnAndOff(data, n.subs);
-                    s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
-                    {
-                        o.Encode1((byte)SIMULATION_ERROR.NONE);
-                        MatchEngine.EncodeNodes(o, Plan, Plan.Nodes.Count);
-                        data.EncodeInto(o);
-                    });
-                }
+                if (subs) SendStrategy(s, Plan, Plan.Nodes.Count, MatchEngine.SquadsAt(Plan, i));
             }
             if (Shown >= Plan.Last) End(s);
         }
@@ -983,9 +981,7 @@ namespace GameServer
             // The squads as they stand at the shown node: the substitutions before it (earlier
             // changes' and half time's) have put their players on and off; those from `begin` on
             // are played again, and their cards come back.
-            var data = MatchEngine.CardsAt(plan, begin - 1);
-            foreach (var n in plan.Nodes.Take(begin).OfType<EventNodeSubstitution>())
-                MatchEngine.PutOnAndOff(data, n.subs);
+            var data = MatchEngine.SquadsAt(plan, begin - 1);
             var home = data.HomeInfo;
             var away = data.AwayInfo;
             var side = home.nManagerCSN == (int)s.Account.Csn ? home : away;
@@ -1017,13 +1013,16 @@ namespace GameServer
             if (room.League != null) Replace(s.Server, room.League, fixture, replay);
             var sent = MatchEngine.CardsAt(replay, begin - 1 + subs.Count);
             foreach (var x in subs) MatchEngine.PutOnAndOff(sent, x);
-            s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
-            {
-                o.Encode1((byte)SIMULATION_ERROR.NONE);
-                MatchEngine.EncodeNodes(o, replay, begin);
-                sent.EncodeInto(o);
-            });
+            SendStrategy(s, replay, begin, sent);
         }
+
+        /// <summary>IC_SimulateStrategy2 taken: the plan's nodes from `begin` on and the squads the client is to hold.</summary>
+        static void SendStrategy(Session s, MatchPlan plan, int begin, CMatchData squads) => s.Send(EINTERCLIENT.IC_SimulateStrategy2, o =>
+        {
+            o.Encode1((byte)SIMULATION_ERROR.NONE);
+            MatchEngine.EncodeNodes(o, plan, begin);
+            squads.EncodeInto(o);
+        });
 
         /// <summary>The substitutions a strategy change makes, or why it is refused.</summary>
         public static SIMULATION_ERROR Check(MatchRoom room, CMatchDataTeam mine, StrategyTeam change, int shown, out List<Substitute> subs)
