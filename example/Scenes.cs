@@ -380,13 +380,16 @@ public static class Scenes
     // The ranking's pages under its sub-menu's root (goSubMenuList_N, one shown at a time: league, cup, champions),
     // each a tab bar over its tab pages in a draggable panel, the first checked: the league's standings; the cup's
     // knockout bracket (quarter-finals, semi-finals, final; each tie's legs touched for their record); the
-    // champions league's two groups of four and its semi-finals and final; on each, the competition's best players
-    // (scorers, assists, ratings). The bracket and best-player pages show their no-match notice when empty. A tab bar
-    // is the tab root of its own tabs only, not of a profile popup's squad tabs (which would uncheck the page's).
+    // champions league's two groups of four and its semi-finals and final; on each, the competition's awards (its
+    // prizes, and its rules button, which opens the scene's one rules popup) and best players (scorers, assists,
+    // ratings). The bracket and best-player pages show their no-match notice when empty. A tab bar is the tab root
+    // of its own tabs only, not of a profile popup's squad tabs (which would uncheck the page's).
     static IEnumerable<string> PrizePages()
     {
         string[] types = { "LEAGUETYPE_NORMAL", "LEAGUETYPE_CUP", "LEAGUETYPE_CHAMPIONS" };
-        string[][] tabs = { new[] { "leagueStandings", "leagueBest" }, new[] { "cupKnockout", "cupBest" }, new[] { "champsGroups", "champsKnockout", "champsBest" } };
+        string[][] tabs = { new[] { "leagueStandings", "leagueAwards", "leagueBest" }, new[] { "cupKnockout", "cupAwards", "cupBest" }, new[] { "champsGroups", "champsKnockout", "champsAwards", "champsBest" } };
+        // The awards' place and stage prizes (the league's one a match), as the rule setters count them.
+        int[] grades = { 8, 3, 3 }, steps = { 1, 7, 5 };
         for (int i = 0; i < 3; i++)
         {
             string page = Anchor + "Prize/subMenuRoot/page" + i;
@@ -407,7 +410,15 @@ public static class Scenes
             }
             yield return best + "/noMatchObject/noMatchLabel|" + tabs[i].Last() + ".noMatchLabel=UILabel";
             yield return best + "{leagueType=" + types[i] + ",isBestPlayerTab=true}=MoTabContent,MoRankingNoMatch";
+            string awards = page + "/Pages/Grid/" + tabs[i][tabs[i].Length - 2];
+            for (int g = 0; g < grades[i]; g++) yield return awards + "/gradePrizeLabels_" + g + "=UILabel";
+            for (int g = 0; g < steps[i]; g++) yield return awards + "/stepPrizeLabels_" + g + "=UILabel";
+            yield return awards + "/btnRules{functionName=OnShowRulesPopup}=UIImageButton,UIButtonMessage";
+            yield return awards + "|btnRules.target{leagueType=" + types[i] + "}=MoTabContent,MoRankingAwards";
         }
+        // The rules popup, which each awards page's rules button opens with its competition's title and text.
+        yield return Anchor + "Prize/!rulesPopup|rulesPopup|btnCloseRules.target=MoRulesPopup";
+        yield return Anchor + "Prize/!rulesPopup/btnCloseRules{functionName=OnClose}=UIImageButton,UIButtonMessage";
         yield return Anchor + "Prize/subMenuRoot/page0/Pages/Grid/leagueStandings=MoTabContent,MoLeagueStandings";
         // Knockout rounds by match type: cup quarter-finals 5, semi-finals 6, final 7; champions semi-finals 9, final 10.
         foreach (var (knockout, type, rounds) in new[] { ("page1/Pages/Grid/cupKnockout", "LEAGUETYPE_CUP", new[] { (5, 4), (6, 2), (7, 1) }),

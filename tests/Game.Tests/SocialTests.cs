@@ -317,6 +317,16 @@ namespace Game.Tests
                 Assert.Equal(clubs, rows.Count);
                 Assert.Contains(rows, r => r.TeamNameLabel.text == "TestClub");
                 Assert.Equal(Enumerable.Range(1, clubs).Select(i => i.ToString()), rows.Select(r => r.RankLabel.text).OrderBy(x => int.Parse(x)));
+                // Its awards tab: the place prizes at the club's level 1; its rules button opens the league's rules, their close button closes them.
+                s.Send("Tabs/leagueAwards", "OnClick");
+                s.RunFrames(1);
+                s.Send("btnRules", "OnClick");
+                s.RunFrames(1);
+                Assert.Contains("leagueAwards/gradePrizeLabels_0 : \"9000\"", s.Screen());
+                Assert.Contains("rulesPopup/titleLabel : \"League Rules\"", s.Screen());
+                s.Send("btnCloseRules", "OnClick");
+                s.RunFrames(1);
+                Assert.DoesNotContain("rulesPopup", s.Screen());
 
                 Assert.Empty(s.Errors);
             }
