@@ -28,6 +28,9 @@ namespace GameServer
         public int[] LastSpectators = new int[4], LastIncome = new int[4];
         /// <summary>7 income kinds (FinanceIncome.E_TYPE) × (cash today, cash season, point today, point season).</summary>
         public int[] Income = new int[7 * 4];
+        /// <summary>The day (Clock.Now's) and league season Income's today and season figures count.</summary>
+        public DateTime IncomeDay;
+        public int IncomeSeason;
         /// <summary>The sponsor ids the client has seen unlocked ('~' list, FreeData FINANCE_NEW_UNLOCK_SPONSOR).</summary>
         public string SeenUnlockedSponsors = "";
         /// <summary>Jerseys and emblems bought beyond the ones given at start.</summary>
@@ -147,7 +150,7 @@ namespace GameServer
         public static void EncodeFinance(OutPacket o, Account a)
         {
             var c = a.Club;
-            foreach (int v in c.Income) o.Encode4(v);
+            foreach (int v in Incomes(a)) o.Encode4(v);
             o.Encode4((uint)c.Sponsors.Count);
             foreach (var sp in c.Sponsors) EncodeSponsor(o, sp);
             EncodeTickets(o, c);
@@ -180,12 +183,24 @@ namespace GameServer
         {
             int slot = (int)type * 4;
             a.Money += (uint)points;
-            a.Club.Income[slot + 2] += points;
+            Incomes(a)[slot + 2] += points;
             a.Club.Income[slot + 3] += points;
         }
 
+        /// <summary>The club's incomes, today's started again on a new day (Clock.Now's), the season's on a new league season.</summary>
+        static int[] Incomes(Account a)
+        {
+            var c = a.Club;
+            int season = a.League?.Season ?? 0;
+            for (int i = 0; i < c.Income.Length; i++)
+                if (i % 2 == 0 ? c.IncomeDay != Clock.Now.Date : c.IncomeSeason != season) c.Income[i] = 0;
+            c.IncomeDay = Clock.Now.Date;
+            c.IncomeSeason = season;
+            return c.Income;
+        }
+
         /// <summary>IC_FinanceIncomeUpdate: the club's incomes.</summary>
-        public static void SendIncome(Session s, Account a) => s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in a.Club.Income) o.Encode4(v); });
+        public static void SendIncome(Session s, Account a) => s.Send(EINTERCLIENT.IC_FinanceIncomeUpdate, o => { foreach (int v in Incomes(a)) o.Encode4(v); });
 
         static void EncodeSponsor(OutPacket o, ClubState.Sponsor sp)
         {
@@ -224,7 +239,7 @@ namespace GameServer
             var sp = new ClubState.Sponsor { Id = id, Type = row.Type, Start = Clock.Now, End = Clock.Now.AddDays(row.Days) };
             a.Club.Sponsors.Add(sp);
             int slot = (row.Type - 1) * 4;
-            if (row.RewardCash > 0) { a.Cash += (uint)row.RewardCash; a.Club.Income[slot] += row.RewardCash; a.Club.Income[slot + 1] += row.RewardCash; }
+            if (row.RewardCash > 0) { a.Cash += (uint)row.RewardCash; Incomes(a)[slot] += row.RewardCash; a.Club.Income[slot + 1] += row.RewardCash; }
             else if (row.RewardPoint > 0) PointIncome(a, (FinanceIncome.E_TYPE)(row.Type - 1), row.RewardPoint);
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_FinanceAcceptResult, o => { o.Encode4((uint)code); EncodeSponsor(o, sp); });

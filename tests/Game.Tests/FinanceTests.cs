@@ -80,13 +80,19 @@ namespace Game.Tests
                 Assert.Contains("Income/TICKET_PRIZE/labelTodayPoint : \"1,010\"", s.Screen());
                 Assert.Matches("Income/GAME_PRIZE/labelTodayPoint : \"(300|150|100)\"", s.Screen());    // the match's prize by its outcome
 
-                // The next start's ticket card: the last match's spectators of the capacity, and its income.
+                // The next start, the next day before its match: the ticket card shows the last match's spectators of
+                // the capacity and its income; today's income starts again at 0, the season's still counts it.
+                GameServer.Clock.Offset += 23 * 3600;
                 s.StartClient();
                 s.LogIn();
                 s.Go("Finance");
                 s.RunFrames(20);
                 Assert.Contains("ticketUIs_0/labelSpectator : \"505 / 505\"", s.Screen());
                 Assert.Contains("ticketUIs_0/labelIncome : \"1.01K\"", s.Screen());
+                s.Send("tabIncome", "OnClick");
+                s.RunFrames(30);
+                Assert.Contains("Income/TICKET_PRIZE/labelTodayPoint : \"0\"", s.Screen());
+                Assert.Contains("Income/TICKET_PRIZE/labelSeaonPoint : \"1,010\"", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
