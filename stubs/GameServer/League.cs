@@ -68,9 +68,9 @@ namespace GameServer
         public int SlotMinutes = 10;
         public List<LeagueClub> Clubs = new List<LeagueClub>();
         public List<Fixture> Fixtures = new List<Fixture>();
-        /// <summary>Seasons played before this one; ended seasons whose result the club has not been shown yet.</summary>
+        /// <summary>Seasons played before this one; ended seasons (the cups' too) whose result the club has not been shown yet.</summary>
         public int Season;
-        public List<SeasonResult> Unshown = new List<SeasonResult>();
+        public List<SeasonRecord> Unshown = new List<SeasonRecord>();
         /// <summary>The friendly matches this club asked for (Friendly).</summary>
         public List<FriendlyMatch> Friendlies = new List<FriendlyMatch>();
         /// <summary>This season's cup and champions league (Cup.cs).</summary>
@@ -225,10 +225,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A competition's prize of a place at the club's league level: tfdata/matchprize's row of
+        /// its league type (the league's places 1 to 8, the cups' 1 to 3; 0 for another), grown 10%
+        /// a level above 1 as the client shows it (MoRankingAwards).
+        /// </summary>
+        public static int Prize(Session s, Constant.LEAGUE_TYPE type, int rank)
+        {
+            var prizes = Rows(Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "matchprize.txt")).FirstOrDefault(c => c[0] == ((int)type).ToString());
+            int prize;
+            if (prizes == null || rank < 1 || rank > (type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? 8 : Seasons.TrophyPlaces) || !int.TryParse(prizes[rank], out prize)) return 0;
+            return (int)(prize * (1.0f + ((float)s.Account.LeagueLevel - 1.0f) * 0.1f));
+        }
+
+        /// <summary>
         /// The season is over once every match is played: the club's line (results, goals, place
-        /// in the table) and its prize money by place (tfdata/matchprize, normal league row: the
-        /// prizes of places 1 to 8), kept to be shown; its players' figures go to their careers; the
-        /// next season's rounds start 30 days after this season's.
+        /// in the table) and its prize money by place (Prize), kept to be shown; its players' figures
+        /// go to their careers; the next season's rounds start 30 days after this season's.
         /// </summary>
         static void EndSeason(Session s, LeagueState l)
         {
@@ -242,14 +254,11 @@ namespace GameServer
                 if (mine > theirs) r.Win++; else if (mine < theirs) r.Lose++; else r.Draw++;
             }
             r.Rank = (ushort)(Standings(l, int.MaxValue).IndexOf(me) + 1);
-            var prizes = Rows(Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "matchprize.txt")).FirstOrDefault(c => c[0] == ((int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL).ToString());
-            int prize;
-            if (prizes != null && r.Rank >= 1 && r.Rank <= 8 && int.TryParse(prizes[r.Rank], out prize)) r.Reward = prize;
+            r.Reward = Prize(s, Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, r.Rank);
             Club.PointIncome(s.Account, FinanceIncome.E_TYPE.GAME_PRIZE, r.Reward);
             // The club's players keep the season's figures (its cup's and champions league's too) in their careers.
             foreach (var x in s.Account.Players)
                 for (int k = 1; k < 4; k++) x.Career[k] = SeasonTally(l, k, s.Account.Csn, x.Srl).Plus(x.Career[k]);
-            l.Unshown.Add(r);
             l.Season++;
             l.Best.Clear();
             l.Start = l.Start.AddDays(LeagueState.Rounds);
@@ -258,12 +267,16 @@ namespace GameServer
             Seasons.Ended(s, l, r);
         }
 
-        /// <summary>IC_SeasonReward(u32 n, n×ClubHistoryData) of the seasons ended since the club last looked; then they are shown.</summary>
+        /// <summary>IC_SeasonReward(u32 n, n×ClubHistoryData) of the seasons (league, cup, champions league) ended since the club last looked; then they are shown.</summary>
         public static void SendSeasonReward(Session s)
         {
             var l = Of(s);
-            if (l != null) Settle(s, l, Clock.Now);
-            var list = l != null ? l.Unshown.ToList() : new List<SeasonResult>();
+            if (l != null)
+            {
+                Settle(s, l, Clock.Now);
+                foreach (var c in new[] { l.Cup, l.Champions }) if (c != null) Cup.Settle(s, c, Clock.Now);
+            }
+            var list = l != null ? l.Unshown.ToList() : new List<SeasonRecord>();
             s.Send(EINTERCLIENT.IC_SeasonReward, o =>
             {
                 o.Encode4((uint)list.Count);
@@ -272,8 +285,8 @@ namespace GameServer
                     o.Encode4(s.Account.Csn);
                     o.Encode2(r.Year);
                     o.Encode2(r.Month);
-                    o.Encode2((ushort)s.Account.LeagueLevel);
-                    o.Encode2((ushort)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL);
+                    o.Encode2(r.Level);
+                    o.Encode2((ushort)r.Type);
                     o.Encode2(r.Win); o.Encode2(r.Draw); o.Encode2(r.Lose);
                     o.Encode2(r.For); o.Encode2(r.Against); o.Encode2(r.Rank);
                     o.Encode1(0); o.Encode1(0); o.Encode1(0);   // the club's top scorer, assists, rating: not kept

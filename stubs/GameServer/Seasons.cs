@@ -30,30 +30,41 @@ namespace GameServer
 
         /// <summary>
         /// A season of the normal league is over (League.EndSeason): its line is kept with the
-        /// account; the club is told its league is being made and is made, with the seconds until
+        /// account and to be shown (IC_SeasonReward); the club is told its league is being made and is made, with the seconds until
         /// the new season's first round; its trophies follow.
         /// </summary>
         public static void Ended(Session s, LeagueState l, SeasonResult r)
         {
             var a = s.Account;
-            a.SeasonRecords.Add(new SeasonRecord
+            var record = new SeasonRecord
             {
                 Type = Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Year = r.Year, Month = r.Month, Level = (ushort)a.LeagueLevel,
                 Win = r.Win, Draw = r.Draw, Lose = r.Lose, For = r.For, Against = r.Against, Rank = r.Rank, Reward = r.Reward,
-            });
+            };
+            a.SeasonRecords.Add(record);
+            l.Unshown.Add(record);
             s.Send(EINTERCLIENT.IC_LeagueMakingNotice, o => { });
             int remain = Math.Max(0, (int)(l.Start - Clock.Now).TotalSeconds);
             s.Send(EINTERCLIENT.IC_LeagueMadeNotice, o => o.Encode4((uint)remain));
             SendTrophies(s);
         }
 
-        /// <summary>A cup or champions league whose final is played: the club's line is kept once and its trophies follow.</summary>
+        /// <summary>
+        /// A cup or champions league whose final is played: the club's line is kept once, with its
+        /// place's prize (League.Prize) paid in and told (IC_UpdateMoney, the income) and kept to be
+        /// shown (IC_SeasonReward); its trophies follow.
+        /// </summary>
         public static void CupEnded(Session s, CupState c)
         {
             var r = c.Recorded ? null : CupRecord(c, (ushort)s.Account.LeagueLevel);
             if (r == null) return;
             c.Recorded = true;
+            r.Reward = League.Prize(s, r.Type, r.Rank);
+            Club.PointIncome(s.Account, FinanceIncome.E_TYPE.GAME_PRIZE, r.Reward);
+            Club.SendMoney(s, s.Account);
+            Club.SendIncome(s, s.Account);
             s.Account.SeasonRecords.Add(r);
+            s.Account.League.Unshown.Add(r);
             SendTrophies(s);
         }
 

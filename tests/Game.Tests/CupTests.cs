@@ -122,8 +122,9 @@ namespace Game.Tests
         public void TheCupsAndChampionsBestPlayersComeWhenTheirMatchesArePlayed()
         {
             // The season began 12 days before the club joined: the competitions, drawn when the schedule comes, have played rounds.
-            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-1100000"))
+            using (var s = GameSession.InMain("Harbour", "Ann", "--league-start-seconds=-1100000", "--start-league-level=5"))
             {
+                uint money = s.Account.Money;
                 Users.PvpInfo.UpdatePvPSchedule(0);
                 s.RunUntil(() => Users.LeagueInfo.m_lLeagueChamps.Count > 0, 5, "league");
                 s.Go("Prize");
@@ -140,6 +141,15 @@ namespace Game.Tests
                     Assert.Contains(tab + "/GOAL/bestPlayerList_0/point1 : \"" + top.Goals + "\"", s.Screen());
                     s.Send("btnBack", "OnClick");
                 }
+                // Both finals are played: a place of 1 to 3 is paid its prize (matchprize, 40% more at level 5) and, back on Main, shown.
+                var placed = s.Account.SeasonRecords.Where(r => r.Rank <= 3).ToList();
+                Assert.NotEmpty(placed);
+                Assert.All(placed, r => Assert.Equal(new[] { 18000, 16000, 14000, 27000, 24000, 21000 }[((int)r.Type - 1) * 3 + r.Rank - 1] * 14 / 10, r.Reward));
+                Assert.Equal(money + placed.Sum(r => r.Reward), s.Account.Money);
+                s.Go("Main");
+                var main = (MoSeasonResultPopupMgr)UnityEngine.Object.FindObjectOfType(typeof(MoSeasonResultPopupMgr));
+                s.RunUntil(() => main.GetComponentsInChildren<MoSeasonResultPopup>().Length == placed.Count && Users.UserInfo.Point == s.Account.Money, 5, "season result popups");
+                Assert.Equal(placed.Select(r => r.Reward.ToString("N0")).OrderBy(x => x), main.GetComponentsInChildren<MoSeasonResultPopup>().Select(p => p.labelPoint.text).OrderBy(x => x));
                 Assert.Empty(s.Errors);
             }
         }
