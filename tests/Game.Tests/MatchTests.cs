@@ -59,6 +59,8 @@ namespace Game.Tests
         {
             var row = UnityEngine.Object.FindObjectsOfType(typeof(MoSquadPlayer)).Cast<MoSquadPlayer>().Single(r => r.PlayerSerial == off.nPlayerSrl);
             s.Send(row.name + "/_CommonSetter/Position", "OnClick");
+            // Its list holds a piece for each of the bench and reserves, none left from an earlier opening.
+            Assert.Equal(Users.TeamInfo.m_lPlayerList.Count(p => p.Position >= Position.SUB1), s.Screen().Split('\n').Count(l => l.Contains("_NonStartingPlayerList/_Layout/") && l.Contains("/_Name :")));
             s.Send("0~" + (int)bench, "OnClick");
             s.Send("_ChangePlayerPopup", "OnOkClick");
         }
