@@ -52,13 +52,6 @@ namespace GameServer
         }
     }
 
-    /// <summary>The club's line of an ended season (ClubHistoryData).</summary>
-    public sealed class SeasonResult
-    {
-        public ushort Year, Month, Win, Draw, Lose, For, Against, Rank;
-        public int Reward;
-    }
-
     public sealed class LeagueState
     {
         public const int Rounds = 30;
@@ -245,7 +238,7 @@ namespace GameServer
         static void EndSeason(Session s, LeagueState l)
         {
             int me = l.UserIndex;
-            var r = new SeasonResult { Year = (ushort)l.Start.Year, Month = (ushort)l.Start.Month };
+            var r = new SeasonRecord { Type = Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Year = (ushort)l.Start.Year, Month = (ushort)l.Start.Month, Level = (ushort)s.Account.LeagueLevel };
             foreach (var f in l.Fixtures.Where(f => f.Home == me || f.Away == me))
             {
                 int mine = f.Home == me ? f.HomeGoal : f.AwayGoal, theirs = f.Home == me ? f.AwayGoal : f.HomeGoal;

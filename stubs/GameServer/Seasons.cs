@@ -33,16 +33,10 @@ namespace GameServer
         /// account and to be shown (IC_SeasonReward); the club is told its league is being made and is made, with the seconds until
         /// the new season's first round; its trophies follow.
         /// </summary>
-        public static void Ended(Session s, LeagueState l, SeasonResult r)
+        public static void Ended(Session s, LeagueState l, SeasonRecord r)
         {
-            var a = s.Account;
-            var record = new SeasonRecord
-            {
-                Type = Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL, Year = r.Year, Month = r.Month, Level = (ushort)a.LeagueLevel,
-                Win = r.Win, Draw = r.Draw, Lose = r.Lose, For = r.For, Against = r.Against, Rank = r.Rank, Reward = r.Reward,
-            };
-            a.SeasonRecords.Add(record);
-            l.Unshown.Add(record);
+            s.Account.SeasonRecords.Add(r);
+            l.Unshown.Add(r);
             s.Send(EINTERCLIENT.IC_LeagueMakingNotice, o => { });
             int remain = Math.Max(0, (int)(l.Start - Clock.Now).TotalSeconds);
             s.Send(EINTERCLIENT.IC_LeagueMadeNotice, o => o.Encode4((uint)remain));
