@@ -227,7 +227,7 @@ namespace GameServer
             var prizes = Rows(Path.Combine(s.Server.Settings.ResourcesDir, "tfdata", "matchprize.txt")).FirstOrDefault(c => c[0] == ((int)type).ToString());
             int prize;
             if (prizes == null || rank < 1 || rank > (type == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL ? 8 : Seasons.TrophyPlaces) || !int.TryParse(prizes[rank], out prize)) return 0;
-            return (int)(prize * (1.0f + ((float)s.Account.LeagueLevel - 1.0f) * 0.1f));
+            return (int)Math.Round(prize * (1.0f + ((float)s.Account.LeagueLevel - 1.0f) * 0.1f));
         }
 
         /// <summary>
