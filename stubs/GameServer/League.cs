@@ -266,8 +266,8 @@ namespace GameServer
             var l = Of(s);
             if (l != null)
             {
-                Settle(s, l, Clock.Now);
                 foreach (var c in new[] { l.Cup, l.Champions }) if (c != null) Cup.Settle(s, c, Clock.Now);
+                Settle(s, l, Clock.Now);
             }
             var list = l != null ? l.Unshown.ToList() : new List<SeasonRecord>();
             s.Send(EINTERCLIENT.IC_SeasonReward, o =>
