@@ -318,8 +318,9 @@ public static class Scenes
             // The league widget's cards (league, cup, champions, tour: the digit in the name), each opening its screen.
             .Concat(Enumerable.Range(0, 4).Select(i => Anchor + "Main/rollingController/LeagueCard" + i + "=LeagueWidget_UI_ItemController"))
             // The top banner's eight banners (BannerNoticeManager.E_TYPE order; the league-made one counts down, the
-            // next match's opens it, the admin one shows a notice), before their controller.
+            // next match's opens it, its two clubs' emblems and flags drawn by sprites, the admin one shows a notice), before their controller.
             .Concat(Enumerable.Range(0, 8).Select(i => Anchor + "Main/banner/bannerList_" + i + "=" + (i == 6 ? "Schedule_UI_Notice_LeagueMade" : i == 1 ? "Schedule_UI_Notice_Match" : i == 2 ? "Schedule_UI_Notice_Admin" : "Transform")))
+            .Concat(new[] { "home", "away" }.Select(s => Anchor + "Main/banner/bannerList_1/" + s + "UserInfo{textureEmblem=null,textureFlag=null}=Schedule_UI_Notice_Match_UserInfo"))
             .Concat(new[] { Anchor + "Main/banner/bannerList_1/objectMatchNotice/btnWatchMatch=GoMatch", Anchor + "Main/banner=Schedule_UI_Controller" }).ToArray(),
         new[] { "Match", Anchor + "Match|matchManager=MoMatchScreenManager" }.Concat(match).ToArray(),
         new[] { "TeamManage", Team + "SaveBar|_SaveBar=MoSaveBar,MoTeamInfoSaveBar", Anchor + "TeamManage=MoTeamManager" }.Concat(teamManage).Concat(teamRoles)
