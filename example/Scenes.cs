@@ -650,10 +650,11 @@ public static class Scenes
         "Prefabs/Popup/M_MarketSellPopup|target{eType=DESTROY}=MoMarketUISellPopup,CloseButton",
         "Prefabs/Popup/M_MarketGetPlayerPopup|target{eType=DESTROY}=MoMarketUIGetPlayerPopup,CloseButton",
         "Prefabs/Popup/M_MarketGetPointPopup|target{eType=DESTROY}=MoMarketUIGetPointPopup,CloseButton",
-        // The treatment pack, health drink and condition drink popups close the same way.
+        // The treatment pack, health drink and condition drink popups, and Main's season result, close the same way.
         "Prefabs/Popup/M_TreatmentPackUsePopup|target{eType=DESTROY}=TreatmentPackUsePopup,CloseButton",
         "Prefabs/Popup/M_HealthDrinkUsePopup|target{eType=DESTROY}=HealthDrinkUsePopup,CloseButton",
         "Prefabs/Popup/M_ConditionUsePopup|target{eType=DESTROY}=ConditionUsePopup,CloseButton",
+        "Prefabs/Main/SeasonResultPopup|target{eType=DESTROY}=MoSeasonResultPopup,CloseButton",
     }.Concat(Enumerable.Range(0, 13).Select(i => "Prefabs/M_TutorialUI/objData/objSceneButtons_" + i + "=")).ToArray()   // the tutorial's 13 menu buttons, one a step
         .Concat(FriendGiftPopup).Concat(ManagerInfoPopup).Concat(PlayerCardPopup).Concat(JerseyNumberPopup).Concat(ManagerLevelUpPopup).Concat(PrefabParts()).Concat(InfoPopupRows()).ToArray();
 

@@ -442,8 +442,11 @@ namespace Game.Tests
                 Assert.True(prize > 0, popup.labelPoint.text);
                 s.RunUntil(() => Users.UserInfo.Point == s.Account.Money, 5, "money");
                 Assert.True(s.Account.Money >= 10000 + prize);
-                // Shown once.
+                // Shown once; its close button takes it away.
                 Assert.Empty(s.Account.League.Unshown);
+                s.RunUntil(() => Program.Find("SeasonResultPopup(Clone)/CloseButton(Clone)") != null, 5, "close button");
+                s.Send("SeasonResultPopup(Clone)/CloseButton(Clone)", "OnClick");
+                Assert.Empty(main.GetComponentsInChildren<MoSeasonResultPopup>());
                 // The season's 14 matches' exp (at least 10 each) passed managerexp's 100 for level 2: the manager levelled up.
                 var club = s.Account;
                 Assert.True(club.Exp >= 140 && club.Level >= 2);
