@@ -301,7 +301,7 @@ namespace Game.Tests
         [Fact]
         public void RankingStandings()
         {
-            using (var s = GameSession.InMain())
+            using (var s = GameSession.InMain("TestClub", "Boss", "--start-league-level=4"))
             {
                 // The league's table comes with the schedule (the client's 60 s timer).
                 int before = s.Requests("CI_LeagueInfo");
@@ -317,12 +317,12 @@ namespace Game.Tests
                 Assert.Equal(clubs, rows.Count);
                 Assert.Contains(rows, r => r.TeamNameLabel.text == "TestClub");
                 Assert.Equal(Enumerable.Range(1, clubs).Select(i => i.ToString()), rows.Select(r => r.RankLabel.text).OrderBy(x => int.Parse(x)));
-                // Its awards tab: the place prizes at the club's level 1; its rules button opens the league's rules, their close button closes them.
+                // Its awards tab: the place prizes grown 30% at the club's level 4, rounded (7th 3000 is 3900); its rules button opens the league's rules, their close button closes them.
                 s.Send("Tabs/leagueAwards", "OnClick");
                 s.RunFrames(1);
                 s.Send("btnRules", "OnClick");
                 s.RunFrames(1);
-                Assert.Contains("leagueAwards/gradePrizeLabels_0 : \"9000\"", s.Screen());
+                Assert.Contains("leagueAwards/gradePrizeLabels_6 : \"3900\"", s.Screen());
                 Assert.Contains("rulesPopup/titleLabel : \"League Rules\"", s.Screen());
                 s.Send("btnCloseRules", "OnClick");
                 s.RunFrames(1);
