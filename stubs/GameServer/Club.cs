@@ -534,7 +534,12 @@ namespace GameServer
             var data = s.Server.Data;
             if (type == Constant.CLUBPOPUP.CLUB_EMBLEM)
             {
-                if (OwnedEmblems(a, data).Contains((int)first)) a.Emblem = first;
+                if (OwnedEmblems(a, data).Contains((int)first))
+                {
+                    a.Emblem = first;
+                    // The league and the cups copied the club when drawn; their copies wear it from now too.
+                    foreach (var c in new[] { a.League?.Clubs, a.League?.Cup?.Clubs, a.League?.Champions?.Clubs }.Where(x => x != null).SelectMany(x => x).Where(x => x.User)) c.Emblem = first;
+                }
             }
             else if (type == Constant.CLUBPOPUP.CLUB_HOME || type == Constant.CLUBPOPUP.CLUB_AWAY)
             {
