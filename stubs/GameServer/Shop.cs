@@ -86,7 +86,7 @@ namespace GameServer
                 o.Encode4((uint)ItemInfo.E_COUNT_TYPE.UNIT);
                 o.Encode4(it.Id + 1000000);                         // short and long description string id (sent negated)
                 o.Encode4(it.Id + 1000000);
-                o.EncodeStr("");
+                o.EncodeStr(it.JerseyEmblemId > 0 ? it.JerseyEmblemId.ToString() : "");   // icon name: a kit's or an emblem's id
                 o.Encode4(it.JerseyEmblemId);
                 o.EncodeUtc(SaleStart);                             // on sale from yesterday for ten years
                 o.EncodeUtc(SaleStart.AddYears(10));
