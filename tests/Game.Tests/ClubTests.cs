@@ -78,6 +78,12 @@ namespace Game.Tests
                 s.Send("NationalityPopup(Clone)", "OnSendChangeNationality");
                 s.RunUntil(() => s.Account.Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
                 Assert.Contains("clubInfo/labelClubNation : \"France\"", s.Screen());
+
+                // Main's full schedule draws the club by the worn emblem's number (emblem2_ss) in its champions league, drawn since.
+                Go(s, "Main");
+                MatchTests.RefreshSchedule(s);
+                s.Send("btnSchedule", "OnClick");
+                s.RunUntil(() => Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Any(u => u.nScheduleCSN == User.CSN && u.spriteLogo.spriteName == "emblem2_ss"), 10, "emblem2_ss in the schedule");
                 Assert.Empty(s.Errors);
             }
         }
