@@ -397,7 +397,7 @@ namespace GameServer
                 o.Encode4((uint)ItemInfo.E_COUNT_TYPE.UNIT);
                 o.Encode4(0);                                       // short desc string id
                 o.Encode4(0);                                       // long desc string id
-                o.EncodeStr((it.id % 10000).ToString());   // icon
+                o.EncodeStr((it.id % 10000).ToString());            // icon: the jersey / emblem id
                 o.Encode4(it.id % 10000);                           // jersey / emblem id
                 o.EncodeUtc(DateTime.MinValue);                     // sale start
                 o.EncodeUtc(DateTime.MinValue);                     // sale end
