@@ -537,8 +537,7 @@ namespace GameServer
                 if (OwnedEmblems(a, data).Contains((int)first))
                 {
                     a.Emblem = first;
-                    // The league and the cups copied the club when drawn; their copies wear it from now too.
-                    foreach (var c in new[] { a.League?.Clubs, a.League?.Cup?.Clubs, a.League?.Champions?.Clubs }.Where(x => x != null).SelectMany(x => x).Where(x => x.User)) c.Emblem = first;
+                    foreach (var c in Copies(a)) c.Emblem = first;
                 }
             }
             else if (type == Constant.CLUBPOPUP.CLUB_HOME || type == Constant.CLUBPOPUP.CLUB_AWAY)
@@ -551,6 +550,10 @@ namespace GameServer
             s.Server.Accounts.Save();
             s.Send(EINTERCLIENT.IC_UpdateClubItem, o => { o.Encode4(a.Emblem); o.Encode4(a.HomeJersey); o.Encode4(a.AwayJersey); });
         }
+
+        /// <summary>The club's own entries in its league and cups, copied when each was drawn: a change to the club reaches them too.</summary>
+        static IEnumerable<LeagueClub> Copies(Account a) =>
+            new[] { a.League?.Clubs, a.League?.Cup?.Clubs, a.League?.Champions?.Clubs }.Where(x => x != null).SelectMany(x => x).Where(x => x.User);
 
         /// <summary>Cash a club name change costs (the shop's name change ticket, item 101001).</summary>
         public const uint ClubNameCash = 120;
@@ -584,6 +587,7 @@ namespace GameServer
             {
                 a.Cash -= ClubNameCash;
                 a.ClubName = name;
+                foreach (var c in Copies(a)) c.Team = name;
                 s.Server.Accounts.Save();
                 s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             }
@@ -605,6 +609,7 @@ namespace GameServer
             else
             {
                 a.Country = country;
+                foreach (var c in Copies(a)) c.Country = country;
                 s.Server.Accounts.Save();
                 s.Send(EINTERCLIENT.IC_Update_Manager, o => LoginFlow.EncodeUserInfo(o, a, s.Server.Data));
             }
