@@ -79,12 +79,12 @@ namespace Game.Tests
                 s.RunUntil(() => s.Account.Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
                 Assert.Contains("clubInfo/labelClubNation : \"France\"", s.Screen());
 
-                // Main's full schedule draws the club by the worn emblem's number (emblem2_ss) in each of its competitions.
+                // Main's full schedule draws the club by its new name and the worn emblem's number (emblem2_ss) in each of its competitions.
                 Go(s, "Main");
                 MatchTests.RefreshSchedule(s);
                 s.Send("btnSchedule", "OnClick");
                 s.RunUntil(() => Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Any(u => u.nScheduleCSN == User.CSN), 10, "the schedule");
-                Assert.All(Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Where(u => u.nScheduleCSN == User.CSN), u => Assert.Equal("emblem2_ss", u.spriteLogo.spriteName));
+                Assert.All(Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Where(u => u.nScheduleCSN == User.CSN), u => Assert.Equal(("emblem2_ss", "Rovers"), (u.spriteLogo.spriteName, u.labelTeamName.text)));
                 Assert.Empty(s.Errors);
             }
         }
