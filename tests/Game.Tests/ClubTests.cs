@@ -85,6 +85,8 @@ namespace Game.Tests
                 s.Send("btnSchedule", "OnClick");
                 s.RunUntil(() => Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Any(u => u.nScheduleCSN == User.CSN), 10, "the schedule");
                 Assert.All(Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Where(u => u.nScheduleCSN == User.CSN), u => Assert.Equal(("emblem2_ss", "Rovers"), (u.spriteLogo.spriteName, u.labelTeamName.text)));
+                // Its rows draw no flag; the schedule they come from, which the match notice draws, holds France's.
+                Assert.All(UserManager.UniqueInstance.PvpInfo.m_lAllLeague.SelectMany(m => new[] { m.homeUser, m.awayUser }).Where(u => u.nCSN == User.CSN), u => Assert.Equal(18u, u.nCountry));
                 Assert.Empty(s.Errors);
             }
         }
