@@ -42,6 +42,7 @@ public class ScheduleUserInfo : MonoBehaviour {
 
     public void SetFlagImage(uint nValue)
     {
+        texFlag.id = (int)nValue;
     }
 
     public void SetScheduleUserInfo(string strName, int nCSN)

@@ -79,14 +79,12 @@ namespace Game.Tests
                 s.RunUntil(() => s.Account.Country == 18 && Find<MoChangeNationalityPopup>() == null, 5, "nationality");
                 Assert.Contains("clubInfo/labelClubNation : \"France\"", s.Screen());
 
-                // Main's full schedule draws the club by its new name and the worn emblem's number (emblem2_ss) in each of its competitions.
+                // Main's full schedule draws the club by its new name, the worn emblem's number (emblem2_ss) and France's flag (18) in each of its competitions.
                 Go(s, "Main");
                 MatchTests.RefreshSchedule(s);
                 s.Send("btnSchedule", "OnClick");
                 s.RunUntil(() => Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Any(u => u.nScheduleCSN == User.CSN), 10, "the schedule");
-                Assert.All(Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Where(u => u.nScheduleCSN == User.CSN), u => Assert.Equal(("emblem2_ss", "Rovers"), (u.spriteLogo.spriteName, u.labelTeamName.text)));
-                // Its rows draw no flag; the schedule they come from, which the match notice draws, holds France's.
-                Assert.All(UserManager.UniqueInstance.PvpInfo.m_lAllLeague.SelectMany(m => new[] { m.homeUser, m.awayUser }).Where(u => u.nCSN == User.CSN), u => Assert.Equal(18u, u.nCountry));
+                Assert.All(Object.FindObjectsOfType(typeof(ScheduleUserInfo)).Cast<ScheduleUserInfo>().Where(u => u.nScheduleCSN == User.CSN), u => Assert.Equal(("emblem2_ss", "Rovers", 18), (u.spriteLogo.spriteName, u.labelTeamName.text, u.texFlag.id)));
                 Assert.Empty(s.Errors);
             }
         }
