@@ -21,6 +21,7 @@ public class DisableGamePlaying : MonoBehaviour
     private UIButton button = null;
     private UIImageButton imageButton = null;
     private Color originalFontColor;
+    private bool bHidden = false;
 
     public bool bDisableActive = false;
     // Use this for initialization
@@ -104,20 +105,27 @@ public class DisableGamePlaying : MonoBehaviour
     {
         if (button != null)
         {
-            // Toggles only when the playing state equals the active state, which keeps the object
-            // active exactly while no match is playing.
-            if (_league.IsPlaying() == button.gameObject.activeSelf)
+            // Toggles only when the playing state differs from the hidden state, which keeps the
+            // object's widgets and colliders enabled exactly while no match is playing.
+            if (_league.IsPlaying() != bHidden)
             {
-                button.gameObject.SetActive(!button.gameObject.activeSelf);
+                SetShown(button.gameObject, bHidden);
             }
         }
         else if (imageButton != null)
         {
-            if (_league.IsPlaying() == imageButton.gameObject.activeSelf)
+            if (_league.IsPlaying() != bHidden)
             {
-                imageButton.gameObject.SetActive(!imageButton.gameObject.activeSelf);
+                SetShown(imageButton.gameObject, bHidden);
                 imageButton.UpdateImage();
             }
         }
+    }
+
+    private void SetShown(GameObject go, bool show)
+    {
+        foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true)) w.enabled = show;
+        foreach (Collider c in go.GetComponentsInChildren<Collider>(true)) c.enabled = show;
+        bHidden = !show;
     }
 }
