@@ -217,7 +217,7 @@ public class Achievement_Setter : MonoBehaviour
 			return;
 		}
 		
-		if(nRewardTypeCount == 2)
+		if(nRewardTypeCount == 1 || nRewardTypeCount == 2)
 		{
 			// nTemp counts free slots: items take slots 1 and 2 first, then cash, point and EXP
 			// fill whatever is left in that order.
@@ -265,9 +265,9 @@ public class Achievement_Setter : MonoBehaviour
 				nTemp--;
 			}
 			
-			// Terminates only because exactly two reward kinds were counted above, so each pass
-			// fills at least one slot.
-			while(nTemp != 0)
+			// Stops once as many slots as reward kinds counted above are filled; each pass fills at
+			// least one slot.
+			while(nTemp > 2 - nRewardTypeCount)
 			{
 				if(pTFInfo.nRewardCash > 0)
 				{

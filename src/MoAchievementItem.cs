@@ -191,8 +191,8 @@ public class MoAchievementItem : MonoBehaviour
 
 				return;
 		}
-		//  2개인 경우에만 개별 배치(그외는 2개의 그리드에 병합해서 표시)
-		else if(nRewardTypeCount == 2)
+		//  1개나 2개인 경우 개별 배치(보상 종류 수만큼 앞 칸부터 채움)
+		else if(nRewardTypeCount == 1 || nRewardTypeCount == 2)
 		{
 			// 몇개의 보상이 남았는지 체크(fail safe)
 			int nCheckReward = 2;
@@ -227,7 +227,7 @@ public class MoAchievementItem : MonoBehaviour
 			}
 			
 			// cash, point가 있으면 itemUI는 Cash, Point 타입
-			while(nCheckReward != 0)
+			while(nCheckReward > 2 - nRewardTypeCount)
 			{
 					if(pInfo.nRewardCash > 0)
 					{
