@@ -33,6 +33,7 @@ public class AppsFlyerManager : MonoSingleton<AppsFlyerManager>
         AppsFlyer.setAppsFlyerKey("YOUR_APPSFLYER_DEV_KEY");
         AppsFlyer.setAppID ("com.cyvarel.totalfootballmanager");
         AppsFlyer.loadConversionData("AppsFlyerTrackerCallbacks", "didReceiveConversionData");        
+        AppsFlyer.trackAppLaunch();
     }
 
     //E_APPSFLYER_ID로 정의된 KeyString 은 이넘값으로, Value값은 _dict에 넣어 보낸다
@@ -61,7 +62,5 @@ public class AppsFlyerManager : MonoSingleton<AppsFlyerManager>
             return;
         }
         AppsFlyer.trackRichEvent(strInfo, _dict);
-        // Runs after every event, not only once at start-up.
-        AppsFlyer.trackAppLaunch();
     }
 }
