@@ -80,7 +80,7 @@ public class CSVObject : IEnumerable, IEnumerable<CSVRow>
 	{
 		_grid = null;
 		_headerIndex.Clear();
-		_headerIndex = null;
+		_headerIndex = new Dictionary<string, int>();
 		_dataStartRow = 0;
 	}
 
