@@ -85,11 +85,10 @@ public class ClubUIJerseyItemsController : MonoBehaviour
     {
         int itemit = 0;
         int counter = 0;
-        // Without owned-item data, the first three sale items are shown, which needs at least
-        // three of them.
+        // Without owned-item data, up to the first three sale items are shown.
         if (nowFreeData == null)
         {
-            for (int i = 0; i < ITEM_COUNT_MAX; ++i)
+            for (int i = 0; i < ITEM_COUNT_MAX && i < aShopItemInfo.Count; ++i)
             {
                 aShopUIItem[counter].gameObject.SetActive(true);
                 aShopUIItem[counter].InitShopItem(aShopItemInfo[itemit].nItemId);
@@ -133,10 +132,11 @@ public class ClubUIJerseyItemsController : MonoBehaviour
             {
 
                 // Fills the remaining slots from the sale list starting at index counter.
-                for (int i = counter; i < (aShopItemInfo.Count); ++i)
+                for (int i = counter; i < (aShopItemInfo.Count) && counter < ITEM_COUNT_MAX; ++i)
                 {
                     aShopUIItem[counter].gameObject.SetActive(true);
                     aShopUIItem[counter].InitShopItem(aShopItemInfo[i].nItemId);
+                    ++counter;
                 }
             }
         }
