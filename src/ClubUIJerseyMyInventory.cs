@@ -72,7 +72,8 @@ public class ClubUIJerseyMyInventory : MonoBehaviour
 		}
 
         // Reading index 0 requires at least one owned item.
-        _nReturnId = aMyJerseyIdList[0];
+        if (aMyJerseyIdList.Count > 0)
+            _nReturnId = aMyJerseyIdList[0];
 
 		return _nReturnId;
     }
