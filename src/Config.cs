@@ -337,8 +337,11 @@ public static class Config {
 			dlcUri = dlcUri.Replace("#file#", "{0}");
 			dlcUri = dlcUri.Replace("#version#", "{1}");
 			
-			dlcVerFormat = dlcVerFormat.Replace("#file#", "{0}");
-			dlcVerFormat = dlcVerFormat.Replace("#version#", "{1}");
+			if (dlcVerFormat != null)
+			{
+				dlcVerFormat = dlcVerFormat.Replace("#file#", "{0}");
+				dlcVerFormat = dlcVerFormat.Replace("#version#", "{1}");
+			}
 			
 			F1Logger.Logger.Log(dlcUri);
 			
