@@ -60,7 +60,7 @@ public class DailyLoginManager : MonoSingleton<DailyLoginManager> {
 			
 			if ( obj != null )
 			{
-				DestroyObject(obj);
+				DestroyObject(obj.gameObject);
 			}
 		}
 	
