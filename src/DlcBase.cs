@@ -72,6 +72,7 @@ public class DlcTextureUiBase : MonoBehaviour
 			// result.
 			if (_id != value) {
 				_id = value;
+				TextureCache.Cancle(_dlcRequest);
 				_dlcRequest = TextureCache.RequestDlc(_GetUri(value), _ApplyTexture);
 			}
 			else{
