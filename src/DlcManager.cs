@@ -153,8 +153,8 @@ public class DlcManager : Singleton<DlcManager>
 
 
     /// <summary>
-    /// Even after an error inside the try, the callback runs a second time with an empty string; a
-    /// request error returns early and calls it only once.
+    /// On success the callback runs with an empty string; a parse error or a request error returns
+    /// early and calls it only once.
     /// </summary>
     private void OnLoadHeader(IDlcRequest _request, Action<string> _errorCallback) {
         using (_request) {
@@ -197,6 +197,7 @@ public class DlcManager : Singleton<DlcManager>
                 if (_errorCallback != null) {
                     _errorCallback(ex.Message);
                 }
+                return;
             }
 
             if (_errorCallback != null) {
