@@ -395,9 +395,14 @@ public static class DlcUtil
 
         public void Run()
         {
-            // An empty list sends no requests and never calls the end callback.
+            // An empty list sends no requests and ends at once.
             requestCount = requestList.Count;
             responseCount = 0;
+            if (requestCount == 0)
+            {
+                _OnEnd();
+                return;
+            }
             Item one = null;
             for (int i = 0; i < requestList.Count; i++)
             {
@@ -575,7 +580,7 @@ public static class DlcUtil
 			var origin = tmpCallback.Target;
 			// Casting to UnityEngine.Object uses Unity's null check, which skips callbacks whose
 			// owner has been destroyed even though the reference is not null.
-			var check = origin is UnityEngine.Object ? origin as UnityEngine.Object != null : origin != null;			
+			var check = origin is UnityEngine.Object ? origin as UnityEngine.Object != null : true;
 			if (check)
 				tmpCallback(this);
 			
