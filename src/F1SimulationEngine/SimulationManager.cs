@@ -683,7 +683,7 @@ namespace F1SimulationEngine
                 }
             }
             
-            if (resultNode[idx].Id == EventNodeID.eEventPass && resultNode[idx - 1].Id == EventNodeID.eEventPass)
+            if (resultNode[idx].Id == EventNodeID.eEventPass && idx > 0 && resultNode[idx - 1].Id == EventNodeID.eEventPass)
             {                
                 MatchContext context = resultContext[idx - 1];
                 if (context.playerA != null)
