@@ -157,7 +157,7 @@ public class FacebookController : MonoSingleton<FacebookController> {
 
 	/// <summary>
 	/// Requires public_profile and email, then publish_actions. If either of the first two is
-	/// missing, login is asked for again; if only publish_actions is missing, it is asked for
+	/// missing, the player may retry login or quit; if only publish_actions is missing, it is asked for
 	/// separately.
 	/// </summary>
 	void PermissionCallback(FBResult result) 
@@ -214,7 +214,10 @@ public class FacebookController : MonoSingleton<FacebookController> {
 
 				if (false == affirmative_public_profile || false == affirmative_email)
 				{
-					FB.Login("public_profile,email,user_friends", LoginCallback);
+					Util.AddMessageBox("Cannot acquire facebook permission!!\n Do you want to retry?",
+									  MessageBox.TYPE.OK_CANCEL,
+									  () => FB.Login("public_profile,email,user_friends", LoginCallback),
+									  Application.Quit);
 				}
 				else if (true == affirmative_publish_actions)
 				{
@@ -262,8 +265,9 @@ public class FacebookController : MonoSingleton<FacebookController> {
 		OnProcessCallback(message_onLoggedIn);
 		F1Logger.Logger.LogWarning("Logged in. ID: " + FB.UserId);
 		
-		// Every successful login adds the handler once more, so repeated logins would handle each
-		// web message more than once.
+		// The handler is removed before it is added, so repeated logins handle each web message
+		// only once.
+		WebProxy.onMessageFromWeb -= this.OnRequestFromWeb;
 		WebProxy.onMessageFromWeb += this.OnRequestFromWeb;
 		FB.API("/v2.4/me?fields=id,first_name,email,locale,picture&redirect=false", HttpMethod.GET, APICallback);
 		
@@ -363,7 +367,7 @@ public class FacebookController : MonoSingleton<FacebookController> {
 	
 	/// <summary>
 	/// Builds a relative Graph path. With no size or type the result is
-	/// "/v2.4/{id}/picture&amp;redirect=false". With width 50 it is
+	/// "/v2.4/{id}/picture?redirect=false". With width 50 it is
 	/// "/v2.4/{id}/picture?g&amp;width=50&amp;redirect=false".
 	/// </summary>
 	public string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null) 
@@ -375,7 +379,7 @@ public class FacebookController : MonoSingleton<FacebookController> {
 		if (query != string.Empty) {
 			url += "?g" + query;
 		}
-		return url + "&redirect=false";
+		return url + (query != string.Empty ? "&" : "?") + "redirect=false";
 	}
 
 	/// <summary>
