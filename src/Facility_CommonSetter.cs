@@ -27,6 +27,7 @@ public class Facility_CommonSetter : MonoBehaviour {
 		TeamInfo	teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 		
 		float		fRemainTime = 0;
+		bool		bFound = false;
 		
 		// Tracks only the one upgrade found by UpdateUI; an upgrade started later is not seen
 		// until UpdateUI runs again.
@@ -39,13 +40,14 @@ public class Facility_CommonSetter : MonoBehaviour {
 				if(teamInfo.m_mFacilityStadiumList[i].TryGetValue(CurrentStructeredStadium, out tempFacility))
 				{
 					fRemainTime = tempFacility.m_nUpgradRemainTime;
+					bFound = true;
 					break;
 				}
 			}
 
-			// A remaining time of exactly 0 skips the update, so the bar and label keep their last
-			// values.
-			if(fRemainTime != 0)
+			// The update is skipped only when the tracked upgrade was not found, so the bar and
+			// label then keep their last values.
+			if(bFound)
 			{
 				// Fraction already elapsed; e.g. an original 7200 s with 1800 s left gives 0.75.
 				float		fGageRate = (fOriginStadiumTime - fRemainTime) / fOriginStadiumTime;
@@ -96,20 +98,22 @@ public class Facility_CommonSetter : MonoBehaviour {
 			}
 		}
 		
-		// fRemainTime is not reset here, so when the ID is not found the stadium value is reused.
+		// fRemainTime is not reset here; bFound keeps the stadium value unused when the ID is not found.
 		if(CurrentStructeredSub > 0 && bUpdateSubStart)
 		{
+			bFound = false;
 			for(int i = 1; i < 7; i++)
 			{
 				CFacility	tempFacility;
 				if(teamInfo.m_mFacilitySubList[i].TryGetValue(CurrentStructeredSub, out tempFacility))
 				{
 				fRemainTime = tempFacility.m_nUpgradRemainTime;
+				bFound = true;
 					break;
 				}
 			}
 			
-			if(fRemainTime != 0)
+			if(bFound)
 			{
 				float		fGageRate = (fOriginSubTime - fRemainTime) / fOriginSubTime;
 				
