@@ -166,6 +166,7 @@ public class Facility_SpecialEffectSetter : MonoBehaviour
 
 			if(pFitnessCenter == null)
 			{
+				bIsUpdateCool = false;
 				return;
 			}
 
