@@ -193,7 +193,13 @@ public class Facility_ViewStructContoller : MonoBehaviour
 	/// </summary>
 	void SetCollider (string strName, string strTarget)
 	{
-		Mesh createMesh = Instantiate (Resources.Load("Collider/" + strName + "_collider")) as Mesh;
+		Object loadedMesh = Resources.Load("Collider/" + strName + "_collider");
+		if (null == loadedMesh)
+		{
+			return;
+		}
+
+		Mesh createMesh = Instantiate (loadedMesh) as Mesh;
 
 		if (null == createMesh)
 		{
