@@ -121,11 +121,14 @@ public class FinanceUIDayQuestPopup : MonoBehaviour
         labelReward.stringId = 101110; // 지급 완료
 
         // play success effect
-        objectSuccessEffect.SetActive(true);
+        if (null != objectSuccessEffect)
+        {
+          objectSuccessEffect.SetActive(true);
+          // The effect is destroyed after 2 seconds, so it can show only once for each popup
+          // instance.
+          Destroy(objectSuccessEffect, 2f);
+        }
         fSuccessSound = true;
-        // The effect is destroyed after 2 seconds, so it can show only once for each popup
-        // instance.
-        Destroy(objectSuccessEffect, 2f);
       }
       labelRewardCash.text = sponsorInfo.nRewardDayQuestCash.ToString();
     }
@@ -253,6 +256,7 @@ public class FinanceUIDayQuestPopup : MonoBehaviour
     // objectDayItems follows E_DAY_TYPE order: 3, 7, 15, then 30 days.
     if (3 == sponsorInfo.nDayQuestCount)
     {
+      objectDayItems[0].SetActive(false);
       objectDayItems[0].SetActive(true);
       objectDayItems[1].SetActive(false);
       objectDayItems[2].SetActive(false);
@@ -261,6 +265,7 @@ public class FinanceUIDayQuestPopup : MonoBehaviour
     else if (7 == sponsorInfo.nDayQuestCount)
     {
       objectDayItems[0].SetActive(false);
+      objectDayItems[1].SetActive(false);
       objectDayItems[1].SetActive(true);
       objectDayItems[2].SetActive(false);
       objectDayItems[3].SetActive(false);
@@ -269,6 +274,7 @@ public class FinanceUIDayQuestPopup : MonoBehaviour
     {
       objectDayItems[0].SetActive(false);
       objectDayItems[1].SetActive(false);
+      objectDayItems[2].SetActive(false);
       objectDayItems[2].SetActive(true);
       objectDayItems[3].SetActive(false);
     }
@@ -277,6 +283,7 @@ public class FinanceUIDayQuestPopup : MonoBehaviour
       objectDayItems[0].SetActive(false);
       objectDayItems[1].SetActive(false);
       objectDayItems[2].SetActive(false);
+      objectDayItems[3].SetActive(false);
       objectDayItems[3].SetActive(true);
     }
     else

@@ -101,9 +101,12 @@ public class MoFinanceUIDayQuestPopup : MoFullMaskMultiPopup<MoFinanceUIDayQuest
             {
                 labelReward.text = StringTable.UniqueInstance.GetString(140060);
                 // The effect is only for the reward state and removes itself after 2 seconds.
-                goSuccessEffect.SetActive(true);
+                if (goSuccessEffect != null)
+                {
+                    goSuccessEffect.SetActive(true);
+                    Destroy(goSuccessEffect, 2f);
+                }
                 fSuccessSound = true;
-                Destroy(goSuccessEffect, 2f);
             }
         }
         else
