@@ -40,6 +40,7 @@ public class FriendInfoMgr : MonoBehaviour
 	private bool bFirstUpdate;
 	private int nResetCount;
 	private long nSelectedCSN;
+	private List<GameObject> listHiddenChildren;
 	
 	
 	/// <summary>
@@ -108,12 +109,24 @@ public class FriendInfoMgr : MonoBehaviour
 			||Application.loadedLevelName == "Login"
 			||Application.loadedLevelName == "ConnectError")
 		{
-			if (gameObject.activeSelf) {
-				gameObject.SetActive(false);
+			if (listHiddenChildren == null) {
+				listHiddenChildren = new List<GameObject>();
+				foreach (Transform child in transform) {
+					if (child.gameObject.activeSelf) {
+						listHiddenChildren.Add(child.gameObject);
+						child.gameObject.SetActive(false);
+					}
+				}
 			}
 		}
-		else if (gameObject.activeSelf == false)
-			gameObject.SetActive(true);
+		else if (listHiddenChildren != null)
+		{
+			foreach (GameObject goHidden in listHiddenChildren) {
+				if (goHidden != null)
+					goHidden.SetActive(true);
+			}
+			listHiddenChildren = null;
+		}
 			
 		// Runs every frame even while hidden, since it checks the friendly-match panel's own
 		// active state.
