@@ -353,7 +353,12 @@ public class FriendStarItem : TextureDownloadListItem
 
     void OnDisable()
     {
-        // Stops a pending download when the row is hidden; bNowUrlDown then stays set.
+        // Stops a pending download when the row is hidden; the photo is requested again once shown.
         StopCoroutine("OnPhotoDownStart");
+        if (bNowUrlDown)
+        {
+            bNowUrlDown = false;
+            bStartPhoto = true;
+        }
     }
 }
