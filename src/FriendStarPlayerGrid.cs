@@ -97,6 +97,11 @@ public class FriendStarPlayerGrid : MonoBehaviour {
                     return 1;
                 }
 
+                if (fMineCool.TotalSeconds == fOtherCool.TotalSeconds)
+                {
+                    return 0;
+                }
+
                 return -1;
             });
 
