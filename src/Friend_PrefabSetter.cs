@@ -440,7 +440,7 @@ public class Friend_PrefabSetter : TextureDownloadListItem
 
     public void UpdateUI(CFriendRequestItem pInfo)
     {
-        strID = pInfo.pFriend.m_strFacebookID;
+        strID = pInfo.pFriend != null ? pInfo.pFriend.m_strFacebookID : null;
 
         this.objectInvite.SetActive(false);
         this.objectStandby.SetActive(false);
@@ -449,8 +449,6 @@ public class Friend_PrefabSetter : TextureDownloadListItem
 
         friendRequestItem = pInfo;
         friendInfo = friendRequestItem.pFriend;
-        // pFriend is read in the line above without a check, so this null check only catches a
-        // null friend after that read.
         if (friendInfo == null)
         {
             Debug.LogError(string.Format("{0} csn has not friendinfo", pInfo.m_nCSN));
@@ -505,11 +503,12 @@ public class Friend_PrefabSetter : TextureDownloadListItem
     }
 
     /// <summary>
-    /// A disabled row stops its download. That coroutine then never clears bNowUrlDown.
+    /// A disabled row stops its download and clears bNowUrlDown, so a later try can start again.
     /// </summary>
     void OnDisable()
     {
         StopCoroutine("OnPhotoDownStart");
+        bNowUrlDown = false;
     }
 
     public string strID;
