@@ -52,6 +52,8 @@ public class GiftReceivePopup : MonoBehaviour {
 	
 	public void SetItemTable(GiftData pData)
 	{
+		textureItem.gameObject.SetActive(false);
+		spriteItem.gameObject.SetActive(true);
 		switch( pData.eGiftType )
 		{
 		case ( Constant.GIFT_TYPE.E_GIFT_TYPE_POINT ):
@@ -74,16 +76,23 @@ public class GiftReceivePopup : MonoBehaviour {
 		case( Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM ):
 			textureItem.gameObject.SetActive(false);
 			ItemInfo item = ShopManager.UniqueInstance.GetItemInfo( pData.nItemID );
+			if( item == null )
+			{
+				Debug.LogError("GiftReceivePopup.cs -> ItemInfo is NULL");
+				break;
+			}
 			if( item.eCategoryType == ItemInfo.E_CATEGORY_TYPE.JERSEY )
 			{
 				SmallJerseyUi.Build(textureItem, item.nJerseyEmblemId);
 				textureItem.transform.localScale = new Vector3(128, 128, 1);
+				textureItem.gameObject.SetActive(true);
 				spriteItem.gameObject.SetActive(false);
 			}
 			else if( item.eCategoryType == ItemInfo.E_CATEGORY_TYPE.EMBLEM )
 			{
 				SmallEmblemUi.Build(textureItem, item.nJerseyEmblemId);
 				textureItem.transform.localScale = new Vector3(100, 100, 1);
+				textureItem.gameObject.SetActive(true);
 				spriteItem.gameObject.SetActive(false);
 			}
 			else
