@@ -44,7 +44,7 @@ public class IndividualEXPTrainingRoomMgr : MonoBehaviour
         
         // The free-room argument is a '~'-separated list of room IDs. An entry that is not numeric
         // makes Convert.ToInt32 throw.
-        string[] freeRoomID = _freeData.m_sArg4.Split('~');
+        string[] freeRoomID = _freeData.m_sArg4.Split(new char[] { '~' }, StringSplitOptions.RemoveEmptyEntries);
         bool bRoom = false;
         
         foreach (var iter in Singleton<TFPermanentData>.UniqueInstance.GetIndividualEXPTrainingRoomMap())

@@ -34,7 +34,7 @@ public class MoIndividualEXPTrainingRoomMgr : MonoBehaviour {
 			return;
 		}
 		// sArg4에 보유 아이템 ID 체크
-		string[] stringArray = freeData.m_sArg4.Split('~');
+		string[] stringArray = freeData.m_sArg4.Split(new char[] { '~' }, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		
 		Dictionary<int, TFIndividualEXPTrainingRoom> mapRoomList = Singleton<TFPermanentData>.UniqueInstance.GetIndividualEXPTrainingRoomMap();
