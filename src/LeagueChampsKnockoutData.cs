@@ -163,6 +163,7 @@ public class LeagueChampsKnockoutData : MonoBehaviour
 		// matchstate가 왼성상태일때 스코어를 표시해줌
 		if( null != result1 && result1.eMatchState == MATCHSTATE.MATCH_FINISHED )
 		{
+			Result1Button.enabled = true;
 			AwayScoreLabel1.gameObject.SetActive( true );
 			HomeScoreLabel1.gameObject.SetActive( true );
 
@@ -172,8 +173,7 @@ public class LeagueChampsKnockoutData : MonoBehaviour
 		}
 		else
 		{
-			// The disabled button is never enabled again on this path, so a reused panel keeps it
-			// disabled even after the match finishes.
+			// The button is disabled until the match finishes; the path above enables it again.
 			Result1Button.enabled = false;
 			AwayScoreLabel1.gameObject.SetActive( false );
 			HomeScoreLabel1.gameObject.SetActive( false );
@@ -182,6 +182,10 @@ public class LeagueChampsKnockoutData : MonoBehaviour
 		if ( null != result2 && result2.eMatchState == MATCHSTATE.MATCH_FINISHED )
 		{
 			eMatchState2 = result2.eMatchState;
+			if ( null != Result2Button )
+			{
+				Result2Button.enabled = true;
+			}
 
 			if ( null != AwayScoreLabel2 )
 			{

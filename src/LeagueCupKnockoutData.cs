@@ -147,6 +147,7 @@ public class LeagueCupKnockoutData : MonoBehaviour
         // result1 has already been dereferenced above, so by this point it cannot be null.
         if (result1 != null && result1.eMatchState == MATCHSTATE.MATCH_FINISHED)
         {
+            Result1Button.enabled = true;
             AwayScoreLabel1.gameObject.SetActive(true);
             HomeScoreLabel1.gameObject.SetActive(true);
 
@@ -170,6 +171,11 @@ public class LeagueCupKnockoutData : MonoBehaviour
             // eMatchState2 changes only on this path, so an unfinished second leg keeps the state
             // left by an earlier call.
             eMatchState2 = result2.eMatchState;
+
+            if (Result2Button != null)
+            {
+                Result2Button.enabled = true;
+            }
 
             if (AwayScoreLabel2 != null)
             {
@@ -248,8 +254,8 @@ public class LeagueCupKnockoutData : MonoBehaviour
             {
                 Result2Button.SendMessage("SetTooltipStringID", nStringID, SendMessageOptions.DontRequireReceiver);
 
-                // This dereferences result2 whenever a Result2Button exists.
-                if (result2.eMatchState == MATCHSTATE.MATCH_FINISHED)
+                // A missing second leg is shown as not played.
+                if (result2 != null && result2.eMatchState == MATCHSTATE.MATCH_FINISHED)
                 {
                     // In the second leg the player's home team plays away, so its goals are in
                     // nHomeScore2.
@@ -324,7 +330,7 @@ public class LeagueCupKnockoutData : MonoBehaviour
             {
                 Result2Button.SendMessage("SetTooltipStringID", nStringID, SendMessageOptions.DontRequireReceiver);
 
-                if (result2.eMatchState == MATCHSTATE.MATCH_FINISHED)
+                if (result2 != null && result2.eMatchState == MATCHSTATE.MATCH_FINISHED)
                 {
                     if (nHomeScore2 < nAwayScore2)
                     {
