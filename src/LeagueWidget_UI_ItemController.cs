@@ -220,6 +220,7 @@ public class LeagueWidget_UI_ItemController : MonoBehaviour
 
 				bDragStart = true;
 				dragStartPosition = UICamera.currentTouch.pos;
+				dragEndPosition = dragStartPosition;
 				objPosition = ui.rollingController.transform.localPosition;
 			}
 		} else {
@@ -228,8 +229,8 @@ public class LeagueWidget_UI_ItemController : MonoBehaviour
 				LeagueWidget_UI_Controller ui = FindObjectOfType(typeof(LeagueWidget_UI_Controller)) as LeagueWidget_UI_Controller;
 				if (ui != null) {
 
-					// dragEndPosition is only set in OnDrag, so a press with no drag uses the
-					// value from the previous swipe.
+					// dragEndPosition starts at the press point and is updated in OnDrag, so a
+					// press with no drag gives zero length.
 					float interval = dragEndPosition.x - dragStartPosition.x;
 
 					// A swipe longer than a quarter of the carousel width moves to the next card;
