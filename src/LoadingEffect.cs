@@ -8,7 +8,8 @@ public class LoadingEffect : MonoBehaviour
         Util.EnableInputForNGUI(false);
 
         // Anchor 에 붙여준다.
-        UIAnchor anchor = GameObject.Find("Anchor").GetComponent<UIAnchor>();
+        GameObject anchorObject = GameObject.Find("Anchor");
+        UIAnchor anchor = anchorObject != null ? anchorObject.GetComponent<UIAnchor>() : null;
         if (anchor != null)
         {
             transform.parent = anchor.transform;
