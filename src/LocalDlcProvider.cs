@@ -19,7 +19,7 @@ public class LocalDlcProvider : IDlcProvider
         var fileUri = string.Format(uriFormat, _uri, _version);
 
         // A relative fileUri is resolved against the data folder, and an absolute one replaces it.
-        Uri uri = new Uri(Application.dataPath);
+        Uri uri = new Uri(Application.dataPath + "/");
         uri = new Uri(uri, fileUri);
         var localfile = uri.AbsolutePath;
 
