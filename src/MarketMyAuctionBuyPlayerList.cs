@@ -16,8 +16,8 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
 
     #region override
     /// <summary>
-    /// Handlers are added here and never removed in the shown code, so each list instance stays
-    /// subscribed to its marketType slot.
+    /// Handlers are added here and removed in OnDestroy, so each list instance stays subscribed to
+    /// its marketType slot while it lives.
     /// </summary>
     override protected void _Awake()
     {
@@ -38,6 +38,14 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
     {
         StopPleaseBidEffect();
         UpdatePlayerList(Singleton<MarketManager>.UniqueInstance.m_MyBidList[(int)marketType]);
+    }
+
+    void OnDestroy()
+    {
+        Singleton<MarketManager>.UniqueInstance.onMarketBid[(int)marketType] -= OnMarketBid;
+        Singleton<MarketManager>.UniqueInstance.onMarketRedeemMoney[(int)marketType] -= RemoveMyBidMarketPlayer;
+        Singleton<MarketManager>.UniqueInstance.onMarketGetPlayer[(int)marketType] -= OnMarketGetPlayer;
+        Singleton<MarketManager>.UniqueInstance.onMarketPlayerInfo[(int)marketType] -= OnMarketPlayerInfo;
     }
     #endregion override
 

@@ -27,6 +27,14 @@ public class MarketMyAuctionSellPlayerList : MarketCommonList
     {
 
     }
+
+    void OnDestroy()
+    {
+        Singleton<MarketManager>.UniqueInstance.onMarketRegister[(int)marketType] -= AddPlayer;
+        Singleton<MarketManager>.UniqueInstance.onMarketRedeemPlayer[(int)marketType] -= RemovePlayer;
+        Singleton<MarketManager>.UniqueInstance.onMarketGetMoney[(int)marketType] -= OnMarketGetMoney;
+        Singleton<MarketManager>.UniqueInstance.onMarketPlayerInfo[(int)marketType] -= OnMarketPlayerInfo;
+    }
     #endregion // override
 
     /// <summary>
