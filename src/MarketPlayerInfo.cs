@@ -137,16 +137,15 @@ public class MarketPlayerInfo : MonoBehaviour {
             ps.text = _ps == 0 ? tfPlayer.caVarAttr.GetStatSum().ToString() : _ps.ToString();
         }
 
-        // Only flag is checked; flagFrame and nationality are then used without their own null
-        // checks.
+        // Flag is checked first; flagFrame and nationality are then checked on their own.
         if (flag != null)
         {
-            flagFrame.gameObject.SetActive(true);
+            if (flagFrame != null) flagFrame.gameObject.SetActive(true);
             flag.gameObject.SetActive(true);
             FlagUi.Build(flag, player.caConstAttr.nNationality);
 
             TFCountry country = Singleton<TFPermanentData>.UniqueInstance.GetCountry(player.caConstAttr.nNationality);
-            if (country != null) nationality.text = country.sCountryName;
+            if (country != null && nationality != null) nationality.text = country.sCountryName;
         }
 
         // Hidden first; SmallPlayerPhotoUi.Build is left to fill it in and show it.
