@@ -258,14 +258,13 @@ public class MarketSellPlayerList : MarketCommonList
 	
 	public static int SortUpPlayerInfoByFoot(PlayerInfo a, PlayerInfo b)
 	{
-		// The difference is taken modulo 256 and is never negative, so Up and Down both give 0 or
-		// a positive value and never report "less than"; e.g. 1 - 2 becomes 255.
-		return (byte)((byte)a.caConstAttr.nPreferredFoot - (byte)b.caConstAttr.nPreferredFoot);
+		// The byte values are subtracted as int, so the result keeps its sign; e.g. 1 - 2 is -1.
+		return (byte)a.caConstAttr.nPreferredFoot - (byte)b.caConstAttr.nPreferredFoot;
 	}
 	
 	public static int SortDownPlayerInfoByFoot(PlayerInfo a, PlayerInfo b)
 	{
-		return (byte)((byte)b.caConstAttr.nPreferredFoot - (byte)a.caConstAttr.nPreferredFoot);
+		return (byte)b.caConstAttr.nPreferredFoot - (byte)a.caConstAttr.nPreferredFoot;
 	}
 	
 	public static int SortUpPlayerInfoByAge(PlayerInfo a, PlayerInfo b)
