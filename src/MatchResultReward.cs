@@ -202,7 +202,7 @@ public class MatchResultReward : MonoBehaviour
 		if (matchMgr.IsPvE == true)
 		{
 			// EliteMatch 승리
-			if ( Singleton<UserManager>.UniqueInstance.recordInfo.WhoisWinner() == MatchReward.Outcome.AWAYWIN )
+			if ( Singleton<UserManager>.UniqueInstance.recordInfo.WhoisWinner() == MatchReward.Outcome.HOMEWIN )
 			{
 				int ContientID = Singleton<UserManager>.UniqueInstance.PveInfo.SelectedContientId;
 				if (pve.dictClearTourMap.ContainsKey(ContientID))
