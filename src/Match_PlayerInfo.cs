@@ -119,7 +119,8 @@ public class Match_PlayerInfo : MonoBehaviour
 				labelGoal.SendMessage( "SetTooltipStringID", 91000206, SendMessageOptions.DontRequireReceiver );
 			
 				// 상태는 표시하지 않도록 한다.
-				spriteCondition.gameObject.SetActive(false);
+				if( spriteCondition != null )
+					spriteCondition.gameObject.SetActive(false);
 			}
 		}
 		
