@@ -52,12 +52,11 @@ public class MoChangeNationalityPopup : MonoBehaviour {
         
         foreach (KeyValuePair<int, TFFacebookCountryMatch> pair in dictCountry)
         {
-            // Stops at the first country other than the current one, but the fields are copied
-            // from the current nationality's data.
+            // Stops at the first country other than the current one and copies its fields.
             if (pair.Value.nInGameCountry != nNowNationality)
             {
-                texSelectFlag.id = data.nInGameCountry;
-                labelSelectNational.text = data.sFacebookCountryName;
+                texSelectFlag.id = pair.Value.nInGameCountry;
+                labelSelectNational.text = pair.Value.sFacebookCountryName;
                 break;
             }                                
         }		

@@ -70,8 +70,10 @@ namespace Game.Tests
                 s.RunUntil(() => User.StrTeamName == "Rovers" && Find<ChangeClubName>() == null, 5, "renamed");
                 Assert.Equal(80u, User.Cash);
 
-                // The nationality: its list leaves out the club's own (Thailand); its second row is France.
+                // The nationality: it opens on the first country other than the club's own (Thailand), United Kingdom;
+                // its list leaves out the club's own; its second row is France.
                 s.Send("clubInfo", "OnChangeNationPopup");
+                Assert.Contains("labelSelectNational : \"United Kingdom\"", s.Screen());
                 s.Send("NationalityPopup(Clone)", "OnClickComboBox");
                 s.Send("listGroup/grid/1", "OnClick");
                 s.RunFrames(30);
