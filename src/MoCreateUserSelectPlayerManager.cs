@@ -369,8 +369,8 @@ public class MoCreateUserSelectPlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds nCount distinct random IDs from sourceList; an empty list returns at once, but a list
-    /// with too few usable IDs keeps this loop running forever.
+    /// Adds nCount distinct random IDs from sourceList; an empty list returns at once, and a list
+    /// with too few usable IDs adds as many as it can.
     /// </summary>
     public void InsertPlayerToSavedList(List<int> sourceList, ref List<int> savedList, Position ePos, int nCount)
     {
@@ -380,9 +380,16 @@ public class MoCreateUserSelectPlayerManager : MonoBehaviour
             return;
         }
         
-        while (nMakeCount < nCount)
+        sourceList = new List<int>(sourceList);
+        int nRemain = sourceList.Count;
+        while (nMakeCount < nCount && nRemain > 0)
         {
-            int nIdx = Random.Range(0, sourceList.Count);
+            int nIdx = Random.Range(0, nRemain);
+            nRemain--;
+            int nPicked = sourceList[nIdx];
+            sourceList[nIdx] = sourceList[nRemain];
+            sourceList[nRemain] = nPicked;
+            nIdx = nRemain;
 
             bool bDuplicateCheck = false;
 

@@ -363,11 +363,18 @@ public class SelectStarPlayer_Manager : MonoBehaviour
 			return;
 		}//end if
 		
-		while ( nSetCount < nCount )
+		sourceList		= new List<int>( sourceList );
+		int 	nRemain		= sourceList.Count;
+		while ( nSetCount < nCount && nRemain > 0 )
 		{
-			// Upper bound is exclusive for int Random.Range, so any index in the list can be
-			// picked.
-			int 	nPickIndex	 	= UnityEngine.Random.Range(0, sourceList.Count);
+			// Upper bound is exclusive for int Random.Range, so any index not yet drawn can be
+			// picked; the pick is moved past nRemain so that it is drawn once at most.
+			int 	nPickIndex	 	= UnityEngine.Random.Range(0, nRemain);
+			--nRemain;
+			int 	nPicked			= sourceList[nPickIndex];
+			sourceList[nPickIndex]	= sourceList[nRemain];
+			sourceList[nRemain]		= nPicked;
+			nPickIndex				= nRemain;
 			bool 	bExist			= false;
 			
 			// Each position range is checked against the star pick for that line, so the star is
