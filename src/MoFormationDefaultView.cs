@@ -364,7 +364,10 @@ public class MoFormationDefaultView : MonoBehaviour, MoFormationPlayerPiece.Even
     public void _OnDragEnd( GameObject _drag )
     {
         _cursor.Visible = false;
-        _SetVisibleEmptySlot( false );
+        if( _SelectedPiece != null )
+        {
+            _SetVisibleEmptySlot( false );
+        }
     }
     #endregion
 
