@@ -266,6 +266,9 @@ public class MoFormationRoleView : MonoBehaviour
 	
 	private void _Activate()
 	{
+		if( _MainBar.backButtonListener.onClick == (UIEventListener.VoidDelegate)_OnCanclePlayerSelect )
+			_MainBar.backButtonListener.onClick = _OriginalBackButtonDelegate;
+		
 		_RoleList.Visible = true;
 		_SelectPlayerList.Visible = false;
 		

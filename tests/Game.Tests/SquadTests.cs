@@ -167,11 +167,18 @@ namespace Game.Tests
                 var keeper = Team.m_lPlayerList.First(p => p.Position == Position.GK);
                 s.Send("RoleItemS_0", "OnClick");
                 Assert.Equal("Captain", Label("_SelectPlayerList/_TitleLabel"));
+                // Another tab and back while the list is open: the roles page again, and back keeps its own job.
+                s.Send("Tabs/Autosub", "OnClick");
+                s.Send("Tabs/Role", "OnClick");
+                s.RunFrames(5);
+                s.Send("RoleItemS_0", "OnClick");
                 s.Send("_SelectPlayerList/_PlayerTable/_RowLayout/000", "OnClick");
                 Assert.Equal(keeper.caConstAttr.sLastName, Label("RoleItemS_0/_Player/Parent/Name/_Name"));
 
                 s.Send("SaveBar/_OkListnener", "OnClick");
                 s.RunUntil(() => Team.IsEqualTotalData() && s.Requests("CI_SaveFormationOrder") == 1, 5, "saved");
+                s.Send("btnBack", "OnClick");
+                Assert.Null(GameObject.Find("RoleItemS_0"));
                 var club = s.Account;
                 Assert.Equal(new uint[] { 15, 23, 32, 42, 52, 61 }, club.Orders);
                 Assert.Equal((ulong)sub.nPlayerSrl, club.AutosubSrl[System.Array.IndexOf(club.AutosubPos, (uint)Position.RS)]);
