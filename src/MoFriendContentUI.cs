@@ -247,6 +247,7 @@ public class MoFriendContentUI : MonoBehaviour
             MoFriendListItem item = child.GetComponent<MoFriendListItem>();
             if(item.FriendCSN == nFriendCSN)
             {
+                bFound = true;
                 cUIScrollListBase ui_Object = item.gameObject.GetComponent<cUIScrollListBase>();
                 if (ui_Object != null)
                 {
