@@ -134,7 +134,8 @@ public class MoFriendPhotoUi : MonoBehaviour
 			MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.Add(strDownloadID, textFb2);
 
 		// 마무리
-        eState = E_DOWNLOAD_STATE.Completed;
+        if (strDownloadID == facebookId)
+            eState = E_DOWNLOAD_STATE.Completed;
 		www.Dispose();
 		
 		bNowUrlDown = false;
