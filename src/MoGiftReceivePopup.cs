@@ -156,8 +156,9 @@ public class MoGiftReceivePopup : MonoBehaviour
 
         Util.LoadingEffect(0);
 
-        // Subscribes on every claim without unsubscribing until OnDestroy, so repeated claims add
-        // the handler again.
+        // Removes any earlier subscription before subscribing, so repeated claims hold the
+        // handler only once until OnDestroy.
+        Singleton<PacketHandler>.UniqueInstance.OnBuyItemResultAction -= OnBuyItemResultAction;
         Singleton<PacketHandler>.UniqueInstance.OnBuyItemResultAction += OnBuyItemResultAction;
 
         NetworkModule.OutPacket outPacket = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_ProvideGift);
