@@ -70,6 +70,7 @@ public class MoGoGift : MonoBehaviour
                 menuBtn = FindObjectOfType( typeof( MoMainBarMenuBtn )) as MoMainBarMenuBtn;
 
             menuBtn.Hide( gameObject );
+            return;
         }
         else
         {
