@@ -49,8 +49,10 @@ public class MoMainScheduleController : MonoBehaviour {
                 if(leagueList[i].nLeagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND)
                     continue;
 
-                // Matches only the day of month, not month or year, against server time.
-                if(ServerTimer.Now.Day == leagueList[i].stMatchTime.Day)
+                // Matches the calendar date (year, month and day) against server time.
+                if(ServerTimer.Now.Year == leagueList[i].stMatchTime.Year
+                    && ServerTimer.Now.Month == leagueList[i].stMatchTime.Month
+                    && ServerTimer.Now.Day == leagueList[i].stMatchTime.Day)
                 {
                     ++nDayCount;
                     GameObject resource = Instantiate(Resources.Load("Prefabs/Main/MoMainScheduleItem")) as GameObject;
