@@ -79,10 +79,10 @@ public class MoManagerInfoPopup : MoFullMaskPopup<MoManagerInfoPopup>
 
         overview.Activate(info);
         
-        // Friend buttons for others, inactive buttons for the own profile; the own-profile branch
-        // does not check bottomButtons for null.
+        // Friend buttons for others, inactive buttons for the own profile; both branches
+        // skip when bottomButtons is unset.
         if(bottomButtons != null && info.UserInfo.CSN != Singleton<UserManager>.UniqueInstance.UserInfo.CSN) bottomButtons.SetManagerInfoButtons(isFriend);
-        else if (info.UserInfo.CSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN) bottomButtons.SetInActiveButtons();
+        else if (bottomButtons != null && info.UserInfo.CSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN) bottomButtons.SetInActiveButtons();
     }
 
     private void OnLoadTab(GameObject _tabContent)
