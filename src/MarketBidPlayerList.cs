@@ -9,10 +9,12 @@ public class MarketBidPlayerList : MarketCommonList
     public MarketBid marketBidPanel;
     public GameObject goMore;
     Transform goMoreParent;
+    int searchPlayerID = 0;
 
     public void UpdatePlayerList( market.E_TYPE eType, int nPlayerID, int nPage, List<MarketPlayer> playerList )
     {
         marketType = eType;
+        searchPlayerID = nPlayerID;
 
         // The "more" row is moved back out first so ClearList does not destroy it with the player
         // rows.
@@ -134,7 +136,7 @@ public class MarketBidPlayerList : MarketCommonList
     {
         NetworkModule.OutPacket packet = new NetworkModule.OutPacket( Protocol.ECLIENTINTER.CI_MarketList );
         packet.Encode4( (int)marketType );
-        packet.Encode4( 0 ); // Search All
+        packet.Encode4( searchPlayerID );
         // The "more" button always requests page 2.
         packet.Encode4( 2 ); // Page
 

@@ -12,10 +12,12 @@ public class MoMarketBidPlayerList : MarketCommonList
 
     public GameObject goMore;
     private Transform goMoreParent = null;
+    private int searchPlayerID = 0;
 
     public void UpdatePlayerList(market.E_TYPE eType, int nPlayerID, int nPage, List<MarketPlayer> playerList)
     {
         marketType = eType;
+        searchPlayerID = nPlayerID;
         // Hide the "more" row first so ClearList does not destroy it along with the player rows.
         ShowMore(false);
 
@@ -107,7 +109,7 @@ public class MoMarketBidPlayerList : MarketCommonList
     {
         NetworkModule.OutPacket marketList = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_MarketList);
         marketList.Encode4((Int32)marketType);
-        marketList.Encode4(0);
+        marketList.Encode4(searchPlayerID);
         marketList.Encode4(2);
 
         NetworkManager.UniqueInstance.SendPacket(marketList,
