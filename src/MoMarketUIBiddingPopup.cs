@@ -118,7 +118,7 @@ public class MoMarketUIBiddingPopup : MonoBehaviour
 
 		TFCountry tfCountry = Singleton<TFPermanentData>.UniqueInstance.GetCountry(tfPlayer.GetNationality());
 		moFlagUi.id = tfPlayer.GetNationality();
-		labelNation.text = tfCountry.sCountryName;
+		labelNation.text = (tfCountry != null) ? tfCountry.sCountryName : string.Empty;
 
 		labelHeight.text = string.Format(StringTable.Get(200119), tfPlayer.GetHeight());
 		labelWeight.text = string.Format(StringTable.Get(200120), tfPlayer.GetWeight());

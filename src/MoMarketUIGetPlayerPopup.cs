@@ -50,8 +50,7 @@ public class MoMarketUIGetPlayerPopup : MonoBehaviour
 
 		TFCountry country = Singleton<TFPermanentData>.UniqueInstance.GetCountry(aPlayer.GetNationality());
 		moFlagUi.id = aPlayer.GetNationality();
-		// Assumes the nationality has a country record; a null country throws here.
-		labelNation.text = country.sCountryName;
+		labelNation.text = (country != null) ? country.sCountryName : string.Empty;
 
 		labelHeight.text = string.Format(StringTable.Get(200119), aPlayer.GetHeight());
 		labelWeight.text = string.Format(StringTable.Get(200120), aPlayer.GetWeight());

@@ -71,7 +71,7 @@ public class MoMarketUISellPopup : MonoBehaviour {
 
 		TFCountry country = Singleton<TFPermanentData>.UniqueInstance.GetCountry(playerInfo.GetNationality());
 		moFlagUi.id = playerInfo.GetNationality();
-		labelNation.text = country.sCountryName;
+		labelNation.text = (country != null) ? country.sCountryName : string.Empty;
 
 		labelHeight.text = string.Format(StringTable.Get(200119), playerInfo.GetHeight());
 		labelWeight.text = string.Format(StringTable.Get(200120), playerInfo.GetWeight());
