@@ -62,6 +62,7 @@ public class MoMatchFormationPiece : MonoBehaviour {
 			}
 		}
 		nEvaluation = matchPlayer.Evaluation;
+		evaluation.text = (nEvaluation / 10.0f).ToString ("#.#");
 	}
 	
 		IEnumerator flashEvaluation(){
