@@ -629,14 +629,22 @@ public class MoMatchScreenManager : FiniteStateScene<MoMatchScreenManager.State,
 	void __ConfigureLeave()
 	{
 		Configure(State.Leave)
-		.OnEnter(__OnLeave);
+		.OnEnter(__OnLeave)
+		.Permit(Trigger.GoMatch, State.Match);
 	}
 
 	void __OnLeave()
 	{
 		string lTag = IsPvE ? "Tour" : "Main";
 
+		bool asksConfirm = UtilObject.UniqueInstance.SceneChangePredicate != null && !alreadyMatchRewarded && !leaveIsConfirmedWhenPve;
+
 		UtilObject.UniqueInstance.CheckChangeInformation(lTag);
+
+		// While the leave confirmation is pending, the scene goes back to the match view; a
+		// confirmation then changes the scene directly.
+		if (asksConfirm)
+			Fire(Trigger.GoMatch);
 	}
 
 

@@ -207,6 +207,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LeavingBeforeTheStreamHasComeAsksFirstAndACancelKeepsTheMatch()
+        {
+            using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
+            {
+                // Back as the match screen opens, before the server's stream: it asks first; cancelled, back asks again.
+                RefreshSchedule(s);
+                TouchFirstMatch(s);
+                s.RunUntil(() => s.Scene == "Match" && MoMatchScreenManager.instance != null && MoMatchScreenManager.instance.OnBackbuttonClick != null, 10, "match screen");
+                Assert.False(MoMatchScreenManager.instance.IsSimulate);
+                s.Send("backButtonListener", "OnClick");
+                Assert.Contains("Leave the match? It goes on without you.", s.Screen());
+                s.MessageBox.SendMessage("OnCancelClicked");
+                s.RunUntil(() => MoMatchScreenManager.instance.displayIterator > 0, 10, "match under way");
+                s.Send("backButtonListener", "OnClick");
+                Assert.Contains("Leave the match? It goes on without you.", s.Screen());
+                s.MessageBox.SendMessage("OnOkClicked");
+                s.RunUntil(() => s.Scene == "Main", 10, "Main");
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
         public void TheStrategyListsColumnTabsTakeATouchAgainAndBackAsksBeforeAnUnsavedChangeIsLost()
         {
             using (var s = GameSession.InMain("Harbour", "Ann", GameSession.ClockAt(12), "--match-seconds=600"))
