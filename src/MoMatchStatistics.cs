@@ -36,6 +36,8 @@ public class MoMatchStatisticSetter : MonoBehaviour
     
     public void Reset()
     {
+        nHome = 0;
+        nAway = 0;
         home.text = "0";
         away.text = "0";
         slider.sliderValue = 0.5f;
