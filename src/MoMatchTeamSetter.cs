@@ -141,7 +141,8 @@ public class MoMatchTeamSetter : MonoBehaviour
             string url = string.Empty;
             if(!MonoSingleton<FacebookController>.UniqueInstance.dictPhotoUrlPool.TryGetValue(strFacebookID, out url)) {
                 string _url = MonoSingleton<FacebookController>.UniqueInstance.GetPictureURL(strFacebookID, 128, 128);
-                FB.API(_url, Facebook.HttpMethod.GET, GetPictureCallback);
+                string requestedID = strFacebookID;
+                FB.API(_url, Facebook.HttpMethod.GET, r => { if (requestedID == strFacebookID) GetPictureCallback(r); });
             }else {
                 StartCoroutine("OnPhotoDownStart", url);
             }
