@@ -66,7 +66,7 @@ public class MoMatchTodayItem : MonoBehaviour
         StopCoroutine("CreateAndShowChildItem");
         StopCoroutine("HideAndShowChildItem");
 
-        StartCoroutine(ShowChildItem());
+        StartCoroutine("ShowChildItem");
     }
 
     IEnumerator ShowChildItem()
@@ -80,11 +80,11 @@ public class MoMatchTodayItem : MonoBehaviour
 
             fCreateChildItem = true;
 
-            yield return StartCoroutine(CreateAndShowChildItem());
+            yield return StartCoroutine("CreateAndShowChildItem");
         }
         else
         {
-            yield return StartCoroutine(HideAndShowChildItem());
+            yield return StartCoroutine("HideAndShowChildItem");
         }
     }
 
@@ -145,7 +145,7 @@ public class MoMatchTodayItem : MonoBehaviour
                 dtLastUpdate = ServerTimer.Now;
                 fCreateChildItem = true;
 
-                StartCoroutine(CreateAndShowChildItem());
+                StartCoroutine("CreateAndShowChildItem");
             }
         }
     }
@@ -255,7 +255,7 @@ public class MoMatchTodayItem : MonoBehaviour
 
         if (gameObject.activeSelf)
         {
-            StartCoroutine(ShowChildItem());
+            StartCoroutine("ShowChildItem");
         }        
     }
 
