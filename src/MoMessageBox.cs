@@ -151,8 +151,15 @@ public class MoMessageBox : MonoBehaviour
         }
     }
 
+    private bool bDisabled = false;
+
     void OnEnable()
     {
+        if (bDisabled)
+        {
+            ++instanceCount;
+            bDisabled = false;
+        }
         if (ActiveCB != null)
         {
             ActiveCB(true);
@@ -164,6 +171,7 @@ public class MoMessageBox : MonoBehaviour
         // The count drops on every disable, including a hide without destroy, so the layer depth
         // can be reused.
         --instanceCount;
+        bDisabled = true;
         if (ActiveCB != null)
         {
             ActiveCB(false);
