@@ -33,15 +33,20 @@ public class MoPreLogin : MonoBehaviour
         string androidVersionStr = SystemInfo.operatingSystem;
         Debug.LogWarning("Android Version : " + androidVersionStr);
 
-        // Takes the text before the first dot and its last word, e.g. "Android OS 9.0" gives "9";
-        // a string without a trailing number throws in int.Parse.
+        // Takes the text before the first dot and its first numeric word, e.g. "Android OS 9.0" gives "9";
+        // a string without a number counts as version 0.
         androidVersionStr = androidVersionStr.Split('.')[0];
 
         string[] stringSplits = androidVersionStr.Split(' ');
 
         androidVersionStr = stringSplits[stringSplits.Length - 1];
 
-        int topVersionNum = int.Parse(androidVersionStr);
+        int topVersionNum = 0;
+        foreach (string word in stringSplits)
+        {
+            if (int.TryParse(word, out topVersionNum))
+                break;
+        }
 
         if (topVersionNum >= 6)
         {
