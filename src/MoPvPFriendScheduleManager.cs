@@ -95,6 +95,7 @@ public class MoPvPFriendScheduleManager : MoPvPScheduleManager
             FriendInfo info = friends[i];
             if (info.m_nCSN == nCSN)
             {
+                friendNameLabel.text = info.StrManagerName;
                 Util.LoadingEffect(0.0f);
 
                 // Only after the first initialisation does a new selection close the calendar.
