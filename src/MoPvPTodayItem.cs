@@ -112,9 +112,8 @@ public class MoPvPTodayItem : MonoBehaviour {
 
         for( int nCurrMatch = 0; nCurrMatch < lDayLeague.Count; ++nCurrMatch )
         {
-            // Rows are skipped only when both sides are null. With one side null, the CSN
-            // comparisons below would throw.
-            if( lDayLeague[nCurrMatch].homeUser == null && lDayLeague[nCurrMatch].awayUser == null )
+            // Rows are skipped when either side is null, as the rows below read both sides.
+            if( lDayLeague[nCurrMatch].homeUser == null || lDayLeague[nCurrMatch].awayUser == null )
             {
                 Debug.Log (" Userinfo is NULL");
                 continue;
