@@ -73,6 +73,7 @@ public class MoSceneAttacher : MonoBehaviour
 		if(this.loadingOperation != null)
 		{
 			StopCoroutine("AsyncLoadScene");
+			Util.DeleteLoadingEffect();
 		}
 		
 		if(this.unloadWhenInactive && this.loadedSceneRoot)
@@ -83,7 +84,10 @@ public class MoSceneAttacher : MonoBehaviour
 	
 	private IEnumerator AsyncLoadScene()
 	{
-		this.loadingOperation = Application.LoadLevelAdditiveAsync(sceneName);
+		if(this.loadingOperation == null)
+		{
+			this.loadingOperation = Application.LoadLevelAdditiveAsync(sceneName);
+		}
 		Util.LoadingEffect(0);
 		
 		while(loadingOperation.isDone == false)
@@ -91,6 +95,7 @@ public class MoSceneAttacher : MonoBehaviour
 			yield return null;
 		}
 
+		this.loadingOperation = null;
 		Util.DeleteLoadingEffect();
 		AttachSceneRoot();
 	}
