@@ -52,8 +52,10 @@ public class MoScheduleCenter : MonoBehaviour
                 spriteName = "pvp_list_score1";
         }
 
-        // The penalty labels are switched on here and never switched off in this method, so a
-        // reused cell keeps showing them once set.
+        // The penalty labels are switched off first and switched on again only when the match
+        // has penalty goals.
+        scorePKLabelL.gameObject.SetActive (false);
+        scorePKLabelR.gameObject.SetActive (false);
         if (league.nHomePKGoal != 0 || league.nAwayPKGoal != 0) {
             scorePKLabelL.gameObject.SetActive (true);
             scorePKLabelR.gameObject.SetActive (true);
