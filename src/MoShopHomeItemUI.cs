@@ -45,7 +45,7 @@ public class MoShopHomeItemUI : MonoBehaviour
 		Debug.Log(string.Format("[ShopUIHomeHotItemController::OnEnable] aItemId.Count[{0}]", aItemId.Count));
 		// Ten random swaps shuffle the list; with NGUI's inclusive range, Count - 1 reaches the
 		// last index.
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < 10 && aItemId.Count > 0; ++i)
 		{
 			int i1 = NGUITools.RandomRange(0, aItemId.Count - 1);
 			int i2 = NGUITools.RandomRange(0, aItemId.Count - 1);
@@ -55,8 +55,8 @@ public class MoShopHomeItemUI : MonoBehaviour
 			aItemId[i2] = i3;
 		}
 
-		// Needs at least as many item IDs as tiles, or the indexing throws.
-		for (int i = 0; i < aShopUIItem.Length; ++i)
+		// Fills as many tiles as there are item IDs.
+		for (int i = 0; i < aShopUIItem.Length && i < aItemId.Count; ++i)
 		{
 			Debug.Log("------ " + aItemId[i]);
 			aShopUIItem[i].InitShopItem(aItemId[i]);
