@@ -109,8 +109,9 @@ public class MoSimpleBoundDraggablePanel : UIDraggablePanel
 			vMin = Vector3.Min(v, vMin);
 		}
 		
-		// With no matching widgets vMin and vMax stay at the float extremes, so the box is
-		// inverted rather than empty.
+		// With no matching widgets the box is empty.
+		if (widgets.Count == 0) return new Bounds(Vector3.zero, Vector3.zero);
+
 		Bounds bounds = new Bounds(vMin, Vector3.zero);
 		bounds.Encapsulate(vMax);
 
