@@ -69,6 +69,6 @@ public class MoSponsorUi : DlcTextureUiBase
 
 	public static Texture GetDefaultTexture()
 	{
-		return Resources.Load("mobile/sponsor_logo/sponsor_1001.png") as Texture;
+		return Resources.Load("mobile/sponsor_logo/sponsor_1001") as Texture;
 	}
 }
