@@ -36,11 +36,13 @@ public abstract class MoTeamInfoSaveBarBase : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// The loading effect stays up until _OnSaveResponse removes it. If nothing changed, the commit
-    /// never calls back, so the effect stays up.
+    /// The loading effect stays up until _OnSaveResponse removes it. If nothing changed, the bar is
+    /// hidden and no commit is made.
     /// </summary>
     protected void _OnOk()
     {
+        CheckVisible();
+        if (!_SaveBar.visible) { return; }
         Util.LoadingEffect(0f);
         _AsyncCommit(_OnSaveResponse);
     }
