@@ -64,6 +64,8 @@ public class MoTourChangePlayer : MonoBehaviour
 
         // Your side stays empty until a piece is checked.
         _myPlayerUi.asFilled = false;
+        _PlayerSerial = 0;
+        nMyPlayerPos = -1;
     }
 
     private void OnDisable()
@@ -99,6 +101,7 @@ public class MoTourChangePlayer : MonoBehaviour
         else if (_PlayerSerial == _playerSerial)
         {
             _PlayerSerial = 0;
+            nMyPlayerPos = -1;
             _myPlayerUi.asFilled = false;
         }
     }
@@ -110,8 +113,7 @@ public class MoTourChangePlayer : MonoBehaviour
         {
             checkboxS[i].isChecked = false;
         }
-        // nMyPlayerPos is not reset here, so the entry check still sees the last pick.
-        _PlayerSerial = 0;
+        // The callback of each piece unchecked clears the pick; a piece that stays checked keeps it.
     }
 
     public void OnOkClick()
@@ -172,7 +174,7 @@ public class MoTourChangePlayer : MonoBehaviour
 
     private void callBackAction()
     {
-        // Passes 0 if the selection was cleared after a player was picked.
+        // Passes the serial of the currently picked player.
         OkAction(_PlayerSerial);
         gameObject.SetActive(false);
     }
