@@ -31,12 +31,11 @@ public class MoTourCityInfo : MonoBehaviour
 
         var userClearInfo = Singleton<UserManager>.UniqueInstance.UserInfo.pPVEInfo.dictClearTourMap;
         int lastClearStageId;
-        // A continent with no entry in the clear map throws instead of showing the popup, so only
-        // continents the user has reached can be opened.
+        // A continent with no entry in the clear map has nothing cleared yet, so the selected city
+        // stands in as the last cleared one and its rewards count as first.
         if (userClearInfo.TryGetValue(stageData.nContinentID, out lastClearStageId) == false)
         {
-            Debug.LogError("Invalid city id: " + _id);
-            throw new System.InvalidOperationException("Invalid city id: " + _id);
+            lastClearStageId = stageData.nStageID;
         }
 
         int lastClearCityId = lastClearStageId;
