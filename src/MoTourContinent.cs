@@ -182,8 +182,11 @@ public class MoTourContinent : MonoBehaviour
 
         area.color = fromColor;
 
-        areaTween.from = fromColor;
-        areaTween.to = toColor;
+        if (areaTween != null)
+        {
+            areaTween.from = fromColor;
+            areaTween.to = toColor;
+        }
 
 
         checkTourFlag.ChangeState(_userInfo.state);
