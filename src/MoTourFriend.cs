@@ -312,6 +312,8 @@ public class MoTourFriend : TextureDownloadListItem {
 			if(strFacebookID == null || strFacebookID == "0" || strFacebookID == string.Empty)
 				return;
 
+			strID = strFacebookID;
+
 			Texture textFb = new Texture();
 			_texPicture.mainTexture = textFb;
 			if(MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.TryGetValue(strFacebookID, out textFb))
