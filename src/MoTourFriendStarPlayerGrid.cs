@@ -112,10 +112,7 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 			 TimeSpan residualLhs = dtLhs - now;
 			 TimeSpan residualRhs = dtRhs - now;
 			
-			 if(residualLhs.TotalSeconds > residualRhs.TotalSeconds)
-				 return 1;
-			
-			 return -1;
+			 return residualLhs.TotalSeconds.CompareTo(residualRhs.TotalSeconds);
 			});
 
 		lstSort.AddRange(lstCantFriend);
