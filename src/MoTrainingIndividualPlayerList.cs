@@ -149,8 +149,9 @@ public class MoTrainingIndividualPlayerList : MonoBehaviour
 			if(item != null)
 			{
 				// SetData resets the check sprite but leaves selectedPlayerList unchanged, so the
-				// two can drift apart.
+				// check state is restored from the selection afterwards.
 				individualPlayer.SetData(item);
+				individualPlayer.checker.IsChecked = selectedPlayerList.ContainsKey(item.nPlayerSrl);
 			}
 		}
 	}
