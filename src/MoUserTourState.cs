@@ -86,9 +86,16 @@ public class MoUserTourState
 			return currentStageKey;
 		}
 		
-		// The stage is taken from the user's current country, not from the country list of the
-		// continent passed in.
-		ushort currentCountryId = Singleton<UserManager>.UniqueInstance.UserInfo.nCurrentCountryID;
+		// The stage is taken from the furthest country of the continent passed in that appears in
+		// the clear map.
+		int currentCountryId = tfTourCountryList[0].nCountryID;
+		foreach(TFTourCountry tfTourCountry in tfTourCountryList)
+		{
+			if(dictClearTourMap.ContainsKey(tfTourCountry.nCountryID))
+			{
+				currentCountryId = tfTourCountry.nCountryID;
+			}
+		}
 		try
 		{
 			List<TFTourCity> tfTourCityList = permanentData.GetTourCityList(currentCountryId);
