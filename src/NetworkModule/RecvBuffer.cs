@@ -36,11 +36,17 @@ namespace NetworkModule
 
 		public void Add(byte[] bytes, int length)
 		{
-			// Rewinds to the start only once everything has been read, so unread bytes are never
-			// overwritten and keep their place.
+			// Rewinds to the start once everything has been read; otherwise moves the unread bytes
+			// to the start so they are never overwritten.
 			if (Position == Length)
 			{
 				Clear();
+			}
+			else if (Position > 0)
+			{
+				Array.Copy(m_Buff, Position, m_Buff, 0, Length - Position);
+				Length -= Position;
+				Position = 0;
 			}
 			// Add does no bounds check, so Length plus the new length must stay within the
 			// capacity.
