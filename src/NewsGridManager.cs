@@ -60,8 +60,8 @@ public class NewsGridManager : MonoBehaviour {
     {
         newsInfo.gNewsSelectIndex++;
 
-        // On an empty tab this is -1, so the clamp sets the index to -1 and SelectNews then asks
-        // GetChild for a negative index.
+        // On an empty tab this is -1, so the clamp sets the index to -1 and SelectNews then clicks
+        // nothing.
         int endCount = newsInfo.lNewsArray[newsInfo.gNewsTabIndex].Count - 1;
 
         if (newsInfo.gNewsSelectIndex > endCount)
@@ -100,6 +100,9 @@ public class NewsGridManager : MonoBehaviour {
         // Grid children must be in the same order as the current tab's list, because the selection
         // index is used as a child index.
         UIGrid Grid = this.gameObject.GetComponent<UIGrid>();
+
+        if (newsInfo.gNewsSelectIndex < 0)
+            return;
 
         Transform transform = Grid.transform.GetChild(newsInfo.gNewsSelectIndex);
 
