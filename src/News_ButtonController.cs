@@ -140,8 +140,7 @@ public class News_ButtonController : MonoBehaviour {
 			return;
 		}
 
-		// The delete key comes from the detail view, but the item removed is the one at the
-		// current tab and selection index.
+		// The delete key comes from the detail view, and the item removed is the one with that serial.
 		long	key	= newsDetail.detailNewsData.nSerial;
 
 		// Delete Index Data
@@ -154,7 +153,7 @@ public class News_ButtonController : MonoBehaviour {
 		// Delete Read Data
 		newsInfo.setReadNewsSrl.Remove( key );
 
-        NewsData newsData = newsInfo.lNewsArray[newsInfo.gNewsTabIndex][newsInfo.gNewsSelectIndex];
+        NewsData newsData = newsInfo.lNewsArray[0].Find(n => n.nSerial == key);
 
 
         newsInfo.lNewsArray[0].Remove(newsData);
