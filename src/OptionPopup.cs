@@ -100,7 +100,7 @@ public class OptionPopup : MonoBehaviour
 	
 	/// <summary>
 	/// Disables the button for the current screen mode and enables the one after it. The index is
-	/// SCREEN and SCREEN + 1, so screenButtons needs at least SCREEN + 2 entries.
+	/// SCREEN and SCREEN + 1, wrapping to the start of screenButtons past its last entry.
 	/// </summary>
 	void UpdateScreenButton()
 	{
@@ -110,9 +110,9 @@ public class OptionPopup : MonoBehaviour
 		screenButtons[GetOption( option.E_TYPE.SCREEN )].GetComponentInChildren<UILabel>().color = FontManager.FontColor.white;
 		screenButtons[GetOption( option.E_TYPE.SCREEN )].GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Shadow;
 		
-		screenButtons[GetOption( option.E_TYPE.SCREEN ) + 1].isEnabled = true;
-		screenButtons[GetOption( option.E_TYPE.SCREEN ) + 1].GetComponentInChildren<UILabel>().color = FontManager.FontColor.darkGray;
-		screenButtons[GetOption( option.E_TYPE.SCREEN ) + 1].GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
+		screenButtons[( GetOption( option.E_TYPE.SCREEN ) + 1 ) % screenButtons.Length].isEnabled = true;
+		screenButtons[( GetOption( option.E_TYPE.SCREEN ) + 1 ) % screenButtons.Length].GetComponentInChildren<UILabel>().color = FontManager.FontColor.darkGray;
+		screenButtons[( GetOption( option.E_TYPE.SCREEN ) + 1 ) % screenButtons.Length].GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
 	}
 	
 	void OnSelectionChangeLanguage( int _nValue )
