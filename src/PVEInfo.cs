@@ -927,7 +927,12 @@ public class PVEInfo
             var _maxCountryId = currentContinentMaxID / 100;
             var _maxCountry = tfData.GetTourCountry(_maxCountryId);
             
-            if (_myCountry.nOrder < _maxCountry.nOrder)
+            if (_maxCountry == null)
+            {
+                // No country matches that id, so the country counts as cleared, as in OfCity.
+                retData.state = TOURSTATE.STATE_CLEAR;
+            }
+            else if (_myCountry.nOrder < _maxCountry.nOrder)
             {
                 // currentId > end
                 retData.state = TOURSTATE.STATE_CLEAR;
