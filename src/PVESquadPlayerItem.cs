@@ -126,6 +126,7 @@ public class PVESquadPlayerItem : MonoBehaviour
 		}
 		else
 		{
+			GORightSkill.SetActive(true);
 			F1SimulationEngine.TFSkillLevel sk = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo( pInfo.nSkillID );
 			SpriteRightSkillIcon.spriteName = sk.sIconS;
 
@@ -328,6 +329,7 @@ public class PVESquadPlayerItem : MonoBehaviour
 		//스킬 정보 처리
 		if ( pInfo.nSkillID != 0 )
 		{
+			GOSkill.SetActive(true);
 			F1SimulationEngine.TFSkillLevel skInfo = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo( pInfo.nSkillID );
 
 			SpriteSkillIcon.spriteName = skInfo.sIconS;
@@ -351,8 +353,8 @@ public class PVESquadPlayerItem : MonoBehaviour
 		}
 		else
 		{
-			// GOSkill is only ever hidden here and never shown again, so a reused item that later
-			// gets a skilled player keeps it hidden.
+			// GOSkill is hidden for a skill-less player and shown again above when a skilled
+			// player is set.
 			GOSkill.SetActive(false);
 		}
 		
