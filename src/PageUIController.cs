@@ -45,12 +45,15 @@ public class PageUIController : MonoBehaviour
 	{
 		nLastPage = _nLastPage;
 		
-		// fInit restarts at page 1; otherwise the current block and page are kept under the new
-		// last page.
+		// fInit restarts at page 1; otherwise the current block and page are kept, pulled back
+		// within the new last page.
 		if( fInit == true)
 			SetButtons(1, 1);
 		else
-			SetButtons( nStartPage, nCurPage);
+		{
+			int nPage = Mathf.Min( nCurPage, Mathf.Max( 1, nLastPage ) );
+			SetButtons( Mathf.Min( nStartPage, nPage - (nPage - 1) % PAGE_COUNT ), nPage);
+		}
 		
 		// A single page or none hides the whole control.
 		if( nLastPage > 1 )
