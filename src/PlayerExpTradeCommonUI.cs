@@ -71,6 +71,10 @@ public class PlayerExpTradeCommonUI : MonoBehaviour {
         {
             btnNext.isEnabled = popup.targetPlayerInfo != null;
         }
+        else
+        {
+            btnNext.isEnabled = true;
+        }
 
         buttonLayout.Reposition();
 
