@@ -67,7 +67,11 @@ public class PlayerInformation_SkillOnController : MonoBehaviour
         else
         {
             //Lv10은 99%
-            spriteSkillExpPercentGage.fillAmount = 0.99f;
+            if (spriteSkillExpPercentGage != null)
+            {
+                Vector3 v3 = spriteSkillExpPercentGage.transform.localScale;
+                spriteSkillExpPercentGage.transform.localScale = new Vector3(fMoExp * 0.99f, v3.y, v3.z);
+            }
             labelSkillExpPercent.text = "99%";
 
         }
