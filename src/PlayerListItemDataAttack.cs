@@ -50,11 +50,15 @@ public class PlayerListItemDataAttack : MonoBehaviour
 		if(GOOffenseStatLevelUpObject != null)
 		{
 			// Marker is refreshed only for the user's own player with points in slot 0 and an
-			// attack sum under 600; otherwise it keeps its state.
+			// attack sum under 600; otherwise it is hidden.
 			if(pInfo.UpPoint[0] > 0 && pInfo.caVarAttr.GetOffenseStatSum() < 600 &&
 				pInfo.nCSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
 			{
 				GOOffenseStatLevelUpObject.SetActive(pInfo.IsAttackPlusAble());
+			}
+			else
+			{
+				GOOffenseStatLevelUpObject.SetActive(false);
 			}
 
 			// Experience bar and level-up marker are never shown together.
