@@ -52,10 +52,14 @@ public class PlayerListItemDataDefense : MonoBehaviour
 		if(GODefenseStatLevelUpObject != null)
 		{
 			// The level-up marker is updated only for the local user's own player with points left
-			// in slot 1 and a defence sum under 600; otherwise it keeps its previous state.
+			// in slot 1 and a defence sum under 600; otherwise it is hidden.
 			if(pInfo.UpPoint[1] > 0 && pInfo.caVarAttr.GetDefenseStatSum() < 600 && pInfo.nCSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
 			{
 				GODefenseStatLevelUpObject.SetActive(pInfo.IsDefensePlusAble());
+			}
+			else
+			{
+				GODefenseStatLevelUpObject.SetActive(false);
 			}
 			
 			// The experience bar and the level-up marker are shown mutually exclusively.
