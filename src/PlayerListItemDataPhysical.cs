@@ -49,10 +49,14 @@ public class PlayerListItemDataPhysical : MonoBehaviour
 		if(GOPMStatLevelUpObject != null)
 		{
 			// Marker is refreshed only for the user's own player with points in slot 2 and a
-			// physical sum under 600; otherwise it is left as it was.
+			// physical sum under 600; otherwise it is hidden.
 			if(pInfo.UpPoint[2] > 0 && pInfo.caVarAttr.GetPMStatSum() < 600 && pInfo.nCSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
 			{
 				GOPMStatLevelUpObject.SetActive(pInfo.IsPMPlusAble());
+			}
+			else
+			{
+				GOPMStatLevelUpObject.SetActive(false);
 			}
 			
 			// The experience bar hides whenever the level-up marker is active.
