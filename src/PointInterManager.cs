@@ -36,7 +36,7 @@ public class PointInterManager : MonoBehaviour
 		}
 		
 		//end
-		if( nStartIndex == 0 )
+		if( nStartIndex < 0 )
 		{
 			Singleton<UserManager>.UniqueInstance.PveInfo.nJustClearStageID = 0;
 			bUpdateStart = false;
