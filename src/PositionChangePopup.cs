@@ -79,7 +79,7 @@ public class PositionChangePopup : MonoBehaviour {
 		bool bEqualAutoSub = TargetTeam.IsEqualFormationAutosub();
 		bool bEqualAutoOrder = TargetTeam.IsEqualFormationAutosubOrder();
 		
-		if( TargetTeam.IsEqualFormationPosition() == false)
+		if( TargetTeam.IsEqualFormationPosition() == false || bEqualAutoSub == false || bEqualAutoOrder == false )
 		{
 			TargetTeam.CommitFormation();
 			
