@@ -31,9 +31,8 @@ public class PvEOpponentController : SquadPlayer_UI_Controller {
         m_lPlayerListObject.Clear();
 
         for (byte i = 0; i < listPlayer.Count; i++) {
-            // Index 18 is in neither branch and keeps its own position. Indices 11 to 17 map to
-            // positions 24 to 30, and anything past 18 becomes RES.
-            if (i > 18) listPlayer[i].Position = Position.RES;
+            // Indices 11 to 17 map to positions 24 to 30, and index 18 onwards becomes RES.
+            if (i >= 18) listPlayer[i].Position = Position.RES;
 			else if (11 <= i && i < 18) listPlayer[i].Position = (Position)(24 + (i - 11));
             AddPlayer(listPlayer[i]);
         }
