@@ -39,8 +39,7 @@ public class PvEOpponentMgr : MonoBehaviour {
         {
             tfTourStage = Singleton<TFPermanentData>.UniqueInstance.GetTourStage(Singleton<UserManager>.UniqueInstance.PveInfo.SelectedCityId);
             System.Collections.Generic.Dictionary<int, int> dictClearTourMap = Singleton<UserManager>.UniqueInstance.UserInfo.pPVEInfo.dictClearTourMap;
-            // If this continent has no cleared entry, no reward is set at all and the labels keep
-            // whatever they showed before.
+            // If this continent has no cleared entry, the first-clear rewards are shown.
             if (dictClearTourMap.ContainsKey(tfTourStage.nContinentID))
             {
                 int nAchievedStageID = dictClearTourMap[tfTourStage.nContinentID];
@@ -75,6 +74,13 @@ public class PvEOpponentMgr : MonoBehaviour {
                 {
                     topInfo.SetRewardInfo(tfTourStage.nPointRewardRepeat, 0, tfTourStage.nManagerExpRewardRepeat, 0, 0);
                 }
+            }
+            else
+            {
+                topInfo.SetRewardInfo(tfTourStage.nPointRewardFirst,
+                    tfTourStage.nCashRewardFirst,
+                    tfTourStage.nManagerExpRewardFirst,
+                    tfTourStage.nItemRewardID, tfTourStage.nItemQuantity);
             }
         }
 
