@@ -80,9 +80,9 @@ public class PvPScheduleManager : MonoBehaviour
         // Moving back by Day-1 days gives the first day of the month, e.g. the 21st minus 20 days
         // is the 1st.
         DateTime dtFirstMonthDayTime = dtToday.AddDays(1 - dtToday.Day);
-        // One month ahead minus the current day number gives the last day of this month, e.g. 21
-        // May gives 21 June less 21 days, which is 31 May.
-        DateTime dtLastMonthDayTime = dtToday.AddMonths(1).AddDays(0 - dtToday.Day); //현재 달에서 +1 한 달의 day에 -를 한다.
+        // One month after the first day, less one day, gives the last day of this month, e.g. 1
+        // June less 1 day is 31 May.
+        DateTime dtLastMonthDayTime = dtFirstMonthDayTime.AddMonths(1).AddDays(-1); //현재 달에서 +1 한 달의 day에 -를 한다.
 
         //표시하는 달의 주의 갯수를 구하는 과정 ()
         DateTime dtFirstMonthSundayDayTime = dtFirstMonthDayTime.AddDays(0 - (int)dtFirstMonthDayTime.DayOfWeek);
