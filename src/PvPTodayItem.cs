@@ -55,12 +55,15 @@ public class PvPTodayItem : MonoBehaviour
 
     public void ClearChild()
     {
-        // Detaches all children, but only the made rows are destroyed; other children lose their
-        // parent too.
-        gameObject.transform.DetachChildren();
-
+        // Detaches and destroys only the made rows; other children keep their parent.
         for (int i = 0; i < lChildList.Count; ++i)
+        {
+            lChildList[i].transform.parent = null;
             GameObject.DestroyObject(lChildList[i].gameObject);
+        }
+
+        lChildList.Clear();
+        fPosY = 0;
     }
 
 
