@@ -84,6 +84,7 @@ public class RankingCupController : MonoBehaviour
         {
             // When cup matches exist but there is no best-player data, the best-player tab shows
             // the no-match panel with string 230012 in place of its own panel.
+            NoMatchTextPanel.SetActive(false);
             if (bUseBestPlayer == false)
             {
                 if (WithoutPanel == "bestplayer")
