@@ -198,6 +198,7 @@ public class RankingLeagueStandingsFormController : MonoBehaviour
 		for (i = 0; i < info.lLastFiveMatch.Count; ++i)
 		{
 			SingleLeague data = info.lLastFiveMatch[i];
+			ArrayForm[i].gameObject.SetActive(true);
 
 			// The result is read from this user's side, so the goal comparison flips for away
 			// matches.
