@@ -78,6 +78,23 @@ public class RankingLeagueStandingsSetter : MonoBehaviour
 	public int nRank = 1;
 	public UILabel labelRank = null;
 	public UISprite spriteRankBack = null;
+	
+	private bool bArrowPosSaved = false;
+	private Vector3 ArrowBasePos;
+	private Color[] DefaultLabelColors = null;
+	
+	void RestoreLabelColors()
+	{
+		UILabel[] labels = { TeamNameLabel, PlayCountLabel, WinCountLabel, DrawCountLabel, LoseCountLabel, GoalDiffCountLabel, GoalAllowCountLabel, GoalFieldCountLabel, WinPointsLabel };
+		if (DefaultLabelColors == null)
+		{
+			DefaultLabelColors = new Color[labels.Length];
+			for (int i = 0; i < labels.Length; i++)
+				DefaultLabelColors[i] = labels[i].color;
+		}
+		for (int i = 0; i < labels.Length; i++)
+			labels[i].color = DefaultLabelColors[i];
+	}
     // Use this for initialization
     void Start ()
 	{
@@ -178,6 +195,12 @@ public class RankingLeagueStandingsSetter : MonoBehaviour
 			UserInfo myInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
 			nCSN = Data.nCSN;
 
+			if (bArrowPosSaved == false)
+			{
+				ArrowBasePos = BeforeAfterDiffArrowSprite.transform.localPosition;
+				bArrowPosSaved = true;
+			}
+			BeforeAfterDiffArrowSprite.transform.localPosition = ArrowBasePos;
 		
 			uint emblem = Data.nTeamEmblem;
 			// Emblem id 0 is shown as emblem 1 so the sprite name always has a value.
@@ -232,8 +255,8 @@ public class RankingLeagueStandingsSetter : MonoBehaviour
 			GoalFieldCountLabel.gameObject.SendMessage("SetTooltipData", GoalFieldCountLabel.text, SendMessageOptions.DontRequireReceiver);
 			WinPointsLabel.gameObject.SendMessage("SetTooltipData", WinPointsLabel.text, SendMessageOptions.DontRequireReceiver);
 			
-			// Only the signed-in user's own row is coloured yellow; nothing here resets the colour
-			// for other rows.
+			// Only the signed-in user's own row is coloured yellow; other rows get their first colour back.
+			RestoreLabelColors();
 			if (myInfo.CSN == Data.nCSN)
 			{
 				TeamNameLabel.color = new Color(1f, 1f, 0f);
