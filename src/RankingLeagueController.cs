@@ -116,6 +116,10 @@ public class RankingLeagueController : MonoBehaviour
 				NoMatchTextPanel.SetActive(false);
 			}
 		}
+		else
+		{
+			NoMatchTextPanel.SetActive(false);
+		}
 		
 		return true;
 	}

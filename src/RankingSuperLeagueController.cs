@@ -128,6 +128,10 @@ public class RankingSuperLeagueController : UnityEngine.MonoBehaviour
 				this.NoMatchTextPanel.SetActive(false);
 			}
 		}
+		else
+		{
+			this.NoMatchTextPanel.SetActive(false);
+		}
 		return true;
 	}
 
