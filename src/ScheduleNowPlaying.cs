@@ -21,7 +21,7 @@ public class ScheduleNowPlaying : MonoBehaviour {
                 DateTime tLeagueTime = todayItem.lDayLeague[i].stMatchTime;
                 DateTime tEndLeagueTime = tLeagueTime.AddMinutes(5);
 
-                if (tLeagueTime >= ServerTimer.Now && tEndLeagueTime <= ServerTimer.Now)
+                if (tLeagueTime <= ServerTimer.Now && tEndLeagueTime >= ServerTimer.Now)
                 {
                     SetNowPlaying();            
                     break;
