@@ -147,9 +147,9 @@ public class Schedule_UI_Calender : MonoBehaviour {
 		ClearCalenderLeagueImg();
 		foreach (var leagueInfo in lAllLeague)
 		{
-			// Only the day of the month is checked, so a match in another month lands on that day
-			// number here.
-			if(dictCalenderDay.ContainsKey(leagueInfo.stMatchTime.Day))
+			// Only matches in the current year and month are marked, on their day number.
+			if(leagueInfo.stMatchTime.Year == ServerTimer.Now.Year && leagueInfo.stMatchTime.Month == ServerTimer.Now.Month
+				&& dictCalenderDay.ContainsKey(leagueInfo.stMatchTime.Day))
 			{
 				// Friendly matches get no calendar mark.
 				if(leagueInfo.nLeagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND)

@@ -97,9 +97,9 @@ namespace Game.Tests
                 Assert.Contains(screen, l => l.EndsWith(row + "LeagueTime/labelTime : \"" + live.stMatchTime.ToString("HH : mm") + "\""));
                 Assert.Contains(screen, l => l.EndsWith(row + "HomeInfo/labelTeamName : \"Harbour\""));
                 Assert.Contains(screen, l => l.Contains(row + "2_CenterView(Clone)/Image Button"));
-                // The calendar marks the cup's and champions league's days.
+                // The calendar marks the cup's and champions league's days of this month.
                 foreach (var (list, mark) in new[] { (pvp.m_lLeagueCup, "i_cup"), (pvp.m_lLeagueChamps, "i_super") })
-                    Assert.All(list, m => Assert.Contains(screen, l => l.EndsWith("/DaySchedule" + m.stMatchTime.Day + "/Panel_LeagueImg/" + mark + " : [" + mark + "]")));
+                    Assert.All(list.Where(m => m.stMatchTime.Month == ServerTimer.Now.Month), m => Assert.Contains(screen, l => l.EndsWith("/DaySchedule" + m.stMatchTime.Day + "/Panel_LeagueImg/" + mark + " : [" + mark + "]")));
 
                 // The ranking's league page: a row for each club of the league, in the server's table order.
                 s.Go("Prize");
@@ -112,6 +112,26 @@ namespace Game.Tests
                 int last = league.Fixtures.Where(f => f.Finished).Select(f => (int)f.Round).DefaultIfEmpty(-1).Max();
                 int place = GameServer.League.Standings(league, last).IndexOf(league.UserIndex) + 1;
                 Assert.Contains(names, l => l.Contains("/Item_" + (place - 1).ToString("D2") + "/") && l.EndsWith("\"Harbour\""));
+                Assert.Empty(s.Errors);
+            }
+        }
+
+        [Fact]
+        public void TheFullSchedulesCalendarMarksOnlyTheDaysOfItsOwnMonth()
+        {
+            // On the 25th the cup's ties fall in the next month, whose days this month's calendar leaves unmarked.
+            var now = DateTime.UtcNow;
+            var clock = "--clock-offset=" + (new DateTime(now.Year, now.Month, 25, 12, 0, 0, DateTimeKind.Utc) - now).TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            using (var s = GameSession.InMain("Harbour", "Ann", clock))
+            {
+                RefreshSchedule(s);
+                var pvp = Users.PvpInfo;
+                Assert.Contains(pvp.m_lLeagueCup, m => m.stMatchTime.Month != ServerTimer.Now.Month);
+                OpenFullSchedule(s);
+                var screen = s.Screen().Split('\n');
+                foreach (var (list, mark) in new[] { (pvp.m_lLeagueCup, "i_cup"), (pvp.m_lLeagueChamps, "i_super") })
+                    Assert.Equal(list.Where(m => m.stMatchTime.Month == ServerTimer.Now.Month).Select(m => m.stMatchTime.Day).Distinct().OrderBy(d => d),
+                        screen.Where(l => l.EndsWith("/Panel_LeagueImg/" + mark + " : [" + mark + "]")).Select(l => int.Parse(l.Split("/DaySchedule")[1].Split('/')[0])).OrderBy(d => d));
                 Assert.Empty(s.Errors);
             }
         }
