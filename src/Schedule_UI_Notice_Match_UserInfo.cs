@@ -157,6 +157,7 @@ public class Schedule_UI_Notice_Match_UserInfo : MonoBehaviour {
     /// </summary>
     private IEnumerator OnPhotoDownStart(string url)
     {
+        string strID = strFacebookID;
         WWW www = new WWW(url);
         yield return www;
 
@@ -165,11 +166,12 @@ public class Schedule_UI_Notice_Match_UserInfo : MonoBehaviour {
         www.LoadImageIntoTexture(textFb2);
 
 
-        // The id is read after the download finishes, so a SetData call made meanwhile files this
-        // image under the newer id.
-        if (MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.ContainsKey(strFacebookID) == false)
-            MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.Add(strFacebookID, textFb2 as Texture);
+        // The id is read before the download starts, so the image is filed under the id it was
+        // requested for, and shown only if that id is still the current one.
+        if (MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.ContainsKey(strID) == false)
+            MonoSingleton<FacebookController>.UniqueInstance.dictPhotoPool.Add(strID, textFb2 as Texture);
 
+        if (strID != strFacebookID) yield break;
 
         textureFace.gameObject.SetActive(true);
         textureFace.mainTexture = textFb2;
