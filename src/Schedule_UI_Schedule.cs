@@ -68,8 +68,8 @@ public class Schedule_UI_Schedule : MonoBehaviour
                 league.awayUser.nTeamEmblem = (uint)user.TeamEmblem;
         }
 
-        // Recenters on the server date index without clamping, unlike InitScheduleUI.
-        SetScheduleInfo(pvpInfo.nDateIndex);
+        // Recenters on the server date index, clamped like InitScheduleUI.
+        SetScheduleInfo(Mathf.Clamp(pvpInfo.nDateIndex, 1, leagues.Count - 2));
     }
 
     public void OnLeftClick()
