@@ -42,6 +42,7 @@ public class ScoutAgent_Setter : MonoBehaviour {
         startSetter.gameObject.SetActive(true);
         coolTimeSetter.gameObject.SetActive(false);
         eCurState = E_STATE.NORMAL;
+        ChangeBg(eCurState);
     }
 
     public void SetTextColorByBG(Color color)
