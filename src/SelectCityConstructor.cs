@@ -33,6 +33,10 @@ public class SelectCityConstructor : SelectParentConstructor
 		goStageSelect.selParentConstructor = this;
 		GameObject.DestroyObject(goStageSelect.GetComponent<UIButton>());
 		GameObject goItem = InstantiateItem(i,city,goStageSelect);		
+		if (goItem == null)
+		{
+			return;
+		}
 		GameObject goItemCheck = InstantiateItemCheck(i,city,goStageSelect);
 
 		goItem.GetComponent<TourEventListener>().checkFlag = goItemCheck.GetComponent<TourCheckFlag>();
@@ -118,6 +122,7 @@ public class SelectCityConstructor : SelectParentConstructor
 			NowTours = Singleton<TFPermanentData>.UniqueInstance.GetTourStageKey(temp-1);
 			if (NowTours == null) {				
 				F1Logger.Logger.LogWarning("NowTourStage is NULL");
+				GameObject.Destroy(goItem);
 				return null;
 			}
 			tourStateNow = TOURSTATE.STATE_CLEAR;
