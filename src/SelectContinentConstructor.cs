@@ -126,11 +126,11 @@ public class SelectContinentConstructor : SelectParentConstructor
 			}
 
 
-			// Only logged; the -1 key then goes to the indexer below, which throws if
-			// dictStageList has no such key.
+			// No usable stage was found, so the continent is skipped like the error case above.
 			if (nTempStageId == -1)
 			{
 				Debug.Log(" Continent Error");
+				return null;
 			}
 
 			// Reaching the continent maximum counts as fully cleared. Reaching the limit value
