@@ -113,6 +113,7 @@ public class SelectContinentConstructorOther : SelectParentConstructor
             if (nTempStageId == -1)
             {
                 Debug.Log(" Continent Error");
+                return null;
             }
 
             // The equality test means only an exact match with the maximum shows as cleared,
