@@ -61,7 +61,7 @@ public class ServerTimer : MonoSingleton<ServerTimer> {
                 object obj = elem.callback.Target;
                 // A timer whose callback target reports "null" is dropped without firing; the loop
                 // then stops for this frame.
-                if (obj.ToString() == "null") {
+                if (obj != null && obj.ToString() == "null") {
                     m_mTimerElement.Remove(data.Key);
                     break;
                 }
@@ -82,7 +82,7 @@ public class ServerTimer : MonoSingleton<ServerTimer> {
 
                 elem.callback(elem.nParam);
 
-                if (bErase) {
+                if (bErase || elem.fRepeat) {
                     break;
                 }
             }
