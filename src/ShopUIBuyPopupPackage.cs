@@ -54,6 +54,7 @@ public class ShopUIBuyPopupPackage : MonoBehaviour
         gameObject.SetActive(true);
         if (Singleton<ShopManager>.UniqueInstance.m_mPackageInfo.ContainsKey(_nItemID) == false)
         {
+            bDownloadList = false;
             //Packet
             NetworkModule.OutPacket outPacket = new NetworkModule.OutPacket(ECLIENTINTER.CI_ShopBuyPopupPackageList);
             outPacket.Encode4(_nItemID);
