@@ -42,6 +42,8 @@ public class ShopUIHomeBannerController : MonoBehaviour {
 			// Detaching right away keeps childCount and Reposition free of the objects still
 			// waiting to be destroyed.
 			grid.transform.DetachChildren();
+			aPageButton.Clear();
+			nCurPage = -1;
 			
 			for(int i=0;i<bannerTextureList.Count;++i)
 			{
