@@ -58,7 +58,7 @@ public class ShopUIHomeHotItemController : MonoBehaviour
 	void OnEnable()
 	{
 		Debug.Log(string.Format("[ShopUIHomeHotItemController::OnEnable] aItemId.Count[{0}]", aItemId.Count));
-		for (int i=0; i<10; ++i)
+		for (int i=0; i<10 && aItemId.Count > 0; ++i)
 		{
 			// Ten random swaps, not a full shuffle; RandomRange includes both ends, so any index
 			// can be picked.
@@ -70,9 +70,8 @@ public class ShopUIHomeHotItemController : MonoBehaviour
 			aItemId[nSecond] = nTemp;
 		}
 		
-		// Needs at least as many matching items as slots; the list is not checked against
-		// aShopUIItem.Length.
-		for (int i=0; i<aShopUIItem.Length; ++i)
+		// Fills as many slots as there are matching items; any extra slots are left as they are.
+		for (int i=0; i<aShopUIItem.Length && i<aItemId.Count; ++i)
 		{
 			aShopUIItem[i].InitShopItem(aItemId[i]);
 		}
