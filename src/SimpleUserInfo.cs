@@ -304,10 +304,10 @@ public class SimpleUserInfo
 		{
 			for (int i = 0; i < cLeagueInfo.m_lLeagueCup.Count; i++)
 			{
-				if (cLeagueInfo.m_lLeagueCup[i].eMatchState != MATCHSTATE.MATCH_FINISHED)
+				if (cLeagueInfo.m_lLeagueCup[i] == null || cLeagueInfo.m_lLeagueCup[i].eMatchState != MATCHSTATE.MATCH_FINISHED)
 					continue;
 				
-				// The null checks run after eMatchState has been read, so they guard only the home
+				// The entry is null-checked before eMatchState is read; these checks guard the home
 				// and away users.
 				if (cLeagueInfo.m_lLeagueCup[i] == null)
 				{
