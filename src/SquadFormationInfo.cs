@@ -663,7 +663,7 @@ public class SquadFormationInfo : MonoBehaviour {
 		
 		// Changes the tendency on the team's own player list entry and copies it to playerInfo, so
 		// the saved data and this slot stay in step.
-		for(uint i =0;i<tInfo.m_lPlayerList.Count;i++)
+		for(uint i =0;this.playerInfo != null && i<tInfo.m_lPlayerList.Count;i++)
 		{
 			if(tInfo.m_lPlayerList[(int)i].nPlayerSrl == this.playerInfo.nPlayerSrl )
 			{
