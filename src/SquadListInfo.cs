@@ -422,9 +422,9 @@ public class SquadListInfo : MonoBehaviour
                         }
                     }
 
-                    // Any list slot that was hit becomes the swap target and ends the scan,
-                    // clipped or not. The first list slot in the raycast order wins.
-                    if( info != null )
+                    // Any unclipped list slot that was hit becomes the swap target and ends the
+                    // scan. The first such list slot in the raycast order wins.
+                    if( info != null && info.bIsClipping == false )
                     {
                         toObject = hits[ j ].transform.gameObject;
                         tosrl    = info.playerInfo.nPlayerSrl;
