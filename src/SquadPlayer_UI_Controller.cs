@@ -205,7 +205,8 @@ public class SquadPlayer_UI_Controller : MonoBehaviour {
 			{
 				// 선수가 없어진 게 문제다.
 				Destroy( m_lPlayerListObject[ i ] );
-				// Only the list entry is removed; the serial map still holds the destroyed object.
+				// The list entry and the serial map entry are removed.
+				m_mPlayerListObject.Remove( _setter.pInfo.nPlayerSrl );
 				m_lPlayerListObject.RemoveAt( i );
 				--i;
 			}

@@ -115,6 +115,7 @@ public class TrainingMgr : MonoBehaviour {
 				if(!bIsIncludePlayer)
 				{
 					Object.Destroy(m_lPlayerListObject[j]);
+					m_mPlayerListObject.Remove(tp.playerInfo.nPlayerSrl);
 					m_lPlayerListObject.RemoveAt(j);
 					break;
 				}
