@@ -108,8 +108,8 @@ public class StageSelectGrid : F1GridHelper
 					F1Logger.Logger.LogWarning("CountryList is Null!" );
 					return;
 				}
-				// The last country in the list is never built here.
-				for(int i=0; i<countryList.Count-1; ++i)
+				// Every country in the list is built here.
+				for(int i=0; i<countryList.Count; ++i)
 				{
 					TFTourCountry country = countryList[i];
 					countryConstructor.CreateItem(i, country, transform, spriteCountry);
