@@ -164,7 +164,8 @@ public class DlcTextureUiBase : MonoBehaviour
 	protected void Awake()
 	{
 		if (_uiTexture == null){
-			_uiTexture = gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();
+			_uiTexture = gameObject.GetComponent<UITexture>();
+			if (_uiTexture == null) _uiTexture = gameObject.AddComponent<UITexture>();
 		}
 		_defaultTexture = _GetdefaultTexture();
 
@@ -181,7 +182,8 @@ public class DlcTextureUiBase : MonoBehaviour
 	[ContextMenu("Transparent Colored")]
 	public void _InitializeUi()
 	{
-		_uiTexture = gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();
+		_uiTexture = gameObject.GetComponent<UITexture>();
+		if (_uiTexture == null) _uiTexture = gameObject.AddComponent<UITexture>();
 	}
 }
 

@@ -53,7 +53,8 @@ public class MoAchievementUI : DlcTextureUiBase
 	public void _Refit()
 	{
 		transform.localScale = new Vector3( width, height, 1f );			
-		_uiTexture = gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();	
+		_uiTexture = gameObject.GetComponent<UITexture>();
+		if (_uiTexture == null) _uiTexture = gameObject.AddComponent<UITexture>();
 		_SetUVRect( _uiTexture );
 	}
 #endif

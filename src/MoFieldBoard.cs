@@ -34,7 +34,8 @@ public class MoFieldBoard : MonoBehaviour
 
     void Awake()
     {
-        UIEventListener listener = Board.GetComponent<UIEventListener>() ?? Board.AddComponent<UIEventListener>();
+        UIEventListener listener = Board.GetComponent<UIEventListener>();
+        if (listener == null) listener = Board.AddComponent<UIEventListener>();
         listener.onClick = _OnBoardClick;
 
         // Same offset as Reset, so pieces sit in front of the field before the first Reset.

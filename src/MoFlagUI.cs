@@ -53,7 +53,8 @@ public class MoFlagUi : DlcTextureUiBase
 	public void _Refit()
 	{
 		transform.localScale = new Vector3( width, height, 1f );			
-		_uiTexture = gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();	
+		_uiTexture = gameObject.GetComponent<UITexture>();
+		if (_uiTexture == null) _uiTexture = gameObject.AddComponent<UITexture>();
 		_SetUVRect( _uiTexture );
 	}
 
@@ -63,7 +64,8 @@ public class MoFlagUi : DlcTextureUiBase
 		float width = transform.localScale.x;
 		float height = width / MoFlagUi.width * MoFlagUi.height;
 		transform.localScale = new Vector3( width, height, 1f );			
-		_uiTexture = gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();	
+		_uiTexture = gameObject.GetComponent<UITexture>();
+		if (_uiTexture == null) _uiTexture = gameObject.AddComponent<UITexture>();
 		_SetUVRect( _uiTexture );
 	}
 #endif

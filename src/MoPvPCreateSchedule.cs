@@ -37,7 +37,8 @@ public class MoPvPCreateSchedule : MonoBehaviour {
 		draggablePanel = springPanel.GetComponent<UIDraggablePanel>();
 
 		// Clipping stays disabled until the list has been rebuilt in SetTypeSchedule.
-		itemClipping = this.GetComponent<F1GridItemClipping>() ?? this.gameObject.AddComponent<F1GridItemClipping>();		
+		itemClipping = this.GetComponent<F1GridItemClipping>();
+		if (itemClipping == null) itemClipping = this.gameObject.AddComponent<F1GridItemClipping>();
 		itemClipping.panel = springPanel.GetComponent<UIPanel>();
 		itemClipping.enabled = false;
 		itemClipping.hack_itemX = 532f;

@@ -44,7 +44,8 @@ public class MoSponsorUi : DlcTextureUiBase
 	{
 		base.transform.localScale = new Vector3 (width, height, 1.0f);
 		// Reuses the existing UITexture, adding one only if absent.
-		_uiTexture = base.gameObject.GetComponent <UITexture> () ?? base.gameObject.AddComponent<UITexture> ();
+		_uiTexture = base.gameObject.GetComponent <UITexture> ();
+		if (_uiTexture == null) _uiTexture = base.gameObject.AddComponent<UITexture> ();
 		
 		_SetUVRect (_uiTexture);
 	}
@@ -57,7 +58,8 @@ public class MoSponsorUi : DlcTextureUiBase
 		float h = (w / width) * height;
 		
 		base.transform.localScale = new Vector3 (w, h, 1.0f);
-		_uiTexture = base.gameObject.GetComponent <UITexture> () ?? base.gameObject.AddComponent<UITexture> ();
+		_uiTexture = base.gameObject.GetComponent <UITexture> ();
+		if (_uiTexture == null) _uiTexture = base.gameObject.AddComponent<UITexture> ();
 		
 		_SetUVRect (_uiTexture);
 	}

@@ -35,7 +35,9 @@ public class StaticSpriteUiBase : MonoBehaviour
 	protected void Awake()
 	{
 		if ( _uiSprite == null )
-			_uiSprite = GetComponent<UISprite>() ?? gameObject.AddComponent<UISprite>();
+			_uiSprite = GetComponent<UISprite>();
+		if ( _uiSprite == null )
+			_uiSprite = gameObject.AddComponent<UISprite>();
 
 		if ( _uiSprite.atlas == null )
 			_uiSprite.atlas = _GetAtlas();
@@ -45,7 +47,9 @@ public class StaticSpriteUiBase : MonoBehaviour
 	[ContextMenu("초기화")]
 	protected void _Initialize()
 	{
-		_uiSprite = GetComponent<UISprite>() ?? gameObject.AddComponent<UISprite>();
+		_uiSprite = GetComponent<UISprite>();
+		if ( _uiSprite == null )
+			_uiSprite = gameObject.AddComponent<UISprite>();
 		_uiSprite.atlas = _GetAtlas();
 	}
 #endif

@@ -105,7 +105,8 @@ public class TestDlc : MonoBehaviour
 	[ContextMenu("Reset")]
 	public void Reset()
 	{
-		var layout = GetComponent<HorizontalLayout>() ?? gameObject.AddComponent<HorizontalLayout>();
+		var layout = GetComponent<HorizontalLayout>();
+		if (layout == null) layout = gameObject.AddComponent<HorizontalLayout>();
 		layout.sorted = true;
 
 		var xform = transform;
