@@ -3141,7 +3141,7 @@ public class TFPermanentData : Singleton<TFPermanentData> {
             foreach ( var _data in teamPlayerList )
             {
                 var _player = GetPlayerInfo(_data.nPlayerID);
-                if ( !_player.IsValid() ) continue;
+                if ( _player == null || !_player.IsValid() ) continue;
 
                 if ( _CheckPlayerSearchCondition(_player, condition) )
                     result.Add(_player);
