@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 /// <summary>
 /// Ratings tooltip: five rating labels and their mean.
 /// </summary>
@@ -45,7 +46,7 @@ public class TooltipRating : MonoBehaviour
         for(int i = 0; i < aLabelRat.Length; i++)
         {
             aLabelRat[i].text = aRating[i];
-            fTotalAverage += Convert.ToSingle(aRating[i]);
+            fTotalAverage += Convert.ToSingle(aRating[i], CultureInfo.InvariantCulture);
         }
 
         string sAverage = null;
