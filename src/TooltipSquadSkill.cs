@@ -35,12 +35,14 @@ public class TooltipSquadSkill : MonoBehaviour
 
         labelTitle.text = strTitle;
 
-        // skillInfo is not null-checked, unlike the next-level lookup below, so an unknown skill
-        // ID throws here.
+        // skillInfo may be null for an unknown skill ID, like the next-level lookup below.
         TFSkillLevel skillInfo  = Singleton<TFPermanentData>.UniqueInstance.GetSkillLevelInfo(pInfo.nSkillID);
 
-        spriteSkillIcon.spriteName = skillInfo.sIconL;
-        labelSkillName.text = skillInfo.sName;
+        if (skillInfo != null)
+        {
+            spriteSkillIcon.spriteName = skillInfo.sIconL;
+            labelSkillName.text = skillInfo.sName;
+        }
 
         // Skill IDs carry the level in the last two digits, so 1205 shows level 5.
         int nLevel = (pInfo.nSkillID % 100);
