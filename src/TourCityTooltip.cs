@@ -94,8 +94,7 @@ public class TourCityTooltip : MonoBehaviour
         cityTooltip.SetCityInfo(labelCityName.text, nTeamScore, tfStage.nConsumeEnergy, tfStage.nDifficulty, tfStage.nEmblemID);
 
         PlayerSkillInfo dictClearTourMap = Singleton<UserManager>.UniqueInstance.UserInfo.pPVEInfo.dictClearTourMap;
-        // With no cleared entry for the continent, no reward info is set and the labels keep
-        // earlier values.
+        // With no cleared entry for the continent, first-clear rewards are shown.
         if (dictClearTourMap.ContainsKey(tfStage.nContinentID) == true)
         {
             int nContinent = dictClearTourMap[tfStage.nContinentID];
@@ -137,6 +136,10 @@ public class TourCityTooltip : MonoBehaviour
             {
                 cityTooltip.SetRewardInfo(tfStage.nPointRewardRepeat, 0, tfStage.nManagerExpRewardRepeat, 0, 0);
             }
+        }
+        else
+        {
+            cityTooltip.SetRewardInfo(tfStage.nPointRewardFirst, tfStage.nCashRewardFirst, tfStage.nManagerExpRewardFirst, tfStage.nItemRewardID, tfStage.nItemQuantity);
         }
         cityTooltip.SetFormationInfo(tfTeam.nFormationID);
 
