@@ -95,7 +95,8 @@ public class TrainingMgr : MonoBehaviour {
 	{
 		TeamInfo tempTeamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 		
-		for(int i = 0 ; i < System.Math.Abs(m_lPlayerListObject.Count - tempTeamInfo.m_lPlayerList.Count) ; i++)
+		int nRemoveCount = System.Math.Abs(m_lPlayerListObject.Count - tempTeamInfo.m_lPlayerList.Count);
+		for(int i = 0 ; i < nRemoveCount ; i++)
 		{
 			for(int j = 0 ; j < m_lPlayerListObject.Count ; j++)
 			{
@@ -137,6 +138,8 @@ public class TrainingMgr : MonoBehaviour {
 		
 		m_mPlayerListObject.Clear();
 		m_lPlayerListObject.Clear();
+		bResDelimeter = false;
+		nObjectNameNum = 0;
 		
 		// The index is a byte, so more than 255 players would make the loop wrap around and never
 		// end.

@@ -42,6 +42,7 @@ public class TrainingReportPlayerController : MonoBehaviour
 
 		trainGrid.RemoveChild();
 		m_mPlayerListObject.Clear();
+		bResDelimeter = false;
 
 		bool bIsEmpty = true;
 		// The loop index is a byte, and the same value is passed to AddPlayer for row naming.
