@@ -387,7 +387,7 @@ public class TrainingPlayerInfo : MonoBehaviour {
 					if (objectPlayerInfo != null) {
 						// Rows scrolled out of the visible area still have colliders. Skipping
 						// clipped rows stops a hidden row from becoming the drop target.
-						if (!objectPlayerInfo.bIsClipping) {
+						if (!objectPlayerInfo.bIsClipping && objectPlayerInfo.playerInfo != null) {
 							if (infoLightedObject != null) {
 								// If the ray hits the row that is already lit, the loop breaks and
 								// the highlight stays where it is. A different row first has its
@@ -486,10 +486,10 @@ public class TrainingPlayerInfo : MonoBehaviour {
 			for (int iCounter = 0; iCounter < hits.Length; iCounter++) {
 				Debug.Log ("rayrayray " + hits[iCounter].transform.gameObject.name);
 				TrainingPlayerInfo objectPlayerInfo = hits[iCounter].transform.gameObject.GetComponent<TrainingPlayerInfo>();
-				if (objectPlayerInfo != null) {
-					// Releasing over the row that started the drag cancels the swap. Everything is
-					// restored and the parent drag component is turned back on.
-					if (objectPlayerInfo.playerInfo.nPlayerSrl == playerInfo.nPlayerSrl) {
+				if (objectPlayerInfo != null && !objectPlayerInfo.bIsClipping) {
+					// Releasing over the row that started the drag, or over an empty row, cancels the
+					// swap. Everything is restored and the parent drag component is turned back on.
+					if (objectPlayerInfo.playerInfo == null || objectPlayerInfo.playerInfo.nPlayerSrl == playerInfo.nPlayerSrl) {
 						TurnOffFunction();
 						transform.parent.parent.parent.SendMessage("OnSetOnDragComponent", true);
 						return;
