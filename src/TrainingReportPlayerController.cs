@@ -53,7 +53,7 @@ public class TrainingReportPlayerController : MonoBehaviour
 			if(teamInfo.m_lPlayerList[i].nSkillID > 0)
 				bIsEmpty = false;
 		}
-		objectCantTrainingEmpty.SetActive(false);
+		objectCantTrainingEmpty.SetActive(bIsEmpty);
 
 		trainGrid.Reposition();
 		scroll.scrollValue = 0;
