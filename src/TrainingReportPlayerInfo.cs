@@ -181,8 +181,8 @@ public class TrainingReportPlayerInfo : MonoBehaviour
 			if(playerInfo.ePlayerLock == 0 && playerInfo.nSkillID > 0)
 				isDisable = false;
 				
-			// When the player has a skill, the block below sets the overlay from max level alone,
-			// replacing the lock and injury result.
+			// When the player has a skill, the block below also shows the overlay at max level,
+			// keeping the lock and injury result otherwise.
 			if(playerInfo.InjuryDays > 0)
 				isDisable = true;
 			
@@ -199,7 +199,9 @@ public class TrainingReportPlayerInfo : MonoBehaviour
 				}
 				else
 				{
-					objectDisableBg.SetActive(false);
+					objectDisableBg.SetActive(isDisable);
+					if(isDisable)
+						CheckPlayer.enabled = false;
 				}
 			}
 		}
