@@ -106,8 +106,7 @@ public class Training_Individual_UI_Controller : MonoBehaviour
 					continue;
 				}
 
-				// Only kind 1 (coach) is handled here, so the laboratory button always stays idle
-				// in this method.
+				// Kind 1 is the coach and kind 3 the laboratory.
 				if (pInfo.nKind == 1)
 				{
 					CoachButton.normalSprite = "i_coach's house bt_cool time";					
@@ -117,6 +116,15 @@ public class Training_Individual_UI_Controller : MonoBehaviour
 					CoachCooltimeUpdater.gameObject.SetActive(true);
 					// nRetryTime is in minutes and is converted to seconds here.
 					CoachCooltimeUpdater.SetData(i, (float)(pInfo.nRetryTime * 60), fCooldown);
+				}
+				else if (pInfo.nKind == 3)
+				{
+					LaboratoryButton.normalSprite = "i_football laboratory bt_cool time";
+					LaboratoryButtonBack.spriteName = "i_football laboratory bt_cool time";
+					LaboratoryButton.hoverSprite = "i_football laboratory bt_cool time";
+					LaboratoryButton.pressedSprite = "i_football laboratory bt_cool time";
+					LaboratoryCooltimeUpdater.gameObject.SetActive(true);
+					LaboratoryCooltimeUpdater.SetData(i, (float)(pInfo.nRetryTime * 60), fCooldown);
 				}
 			}
 		}
