@@ -251,13 +251,17 @@ public class UserManager : Singleton<UserManager>
 	public bool CheckEnterPossiblePvE()
 	{
 		// Sorting reorders the shared team list in place. The first 18 entries are treated as the
-		// match squad, and fewer than 18 players throws.
+		// match squad, and fewer than 18 players refuses entry.
 		List<PlayerInfo> lPlayer = Singleton<UserManager>.UniqueInstance.TeamInfo.m_lPlayerList;
 		lPlayer.SortPlayers();
 		int nStringPlayerID = 60214,
 		nStringPlayerExpireID = 60215,
 		nStringPlayerTimer5Min = 60218;
 		const int nPlayerCount = 18;
+		if (lPlayer.Count < nPlayerCount)
+		{
+			return false;
+		}
 		for (int i = 0; i < nPlayerCount; i++)
 		{
 			// Players locked on the market block entry.
