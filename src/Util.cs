@@ -595,17 +595,17 @@ public class Util
             moneyDisplay = moneyDisplay.Substring(0, Mathf.Min(3, moneyDisplay.Length));
         }
 
-        // Suffix thresholds use the unrounded nCost, so 999,600 rounds to 1,000,000 and still
-        // shows "1K"; 1,000,000 itself shows "1M".
-        if (nCost >= 1000000000)
+        // Suffix thresholds use the rounded nChargedCost, so 999,600 rounds to 1,000,000 and
+        // shows "1M".
+        if (nChargedCost >= 1000000000)
         {
             return string.Format("{0}B", moneyDisplay);
         }
-        else if (nCost >= 1000000)
+        else if (nChargedCost >= 1000000)
         {
             return string.Format("{0}M", moneyDisplay);
         }
-        else if (nCost >= 1000)
+        else if (nChargedCost >= 1000)
         {
             return string.Format("{0}K", moneyDisplay);
         }
