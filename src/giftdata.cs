@@ -69,8 +69,9 @@ public partial class GiftData : IComparable<GiftData>
         iPacket.DecodeStr();
         iPacket.DecodeStr();
         DateTime date = DateTime.Now;
-        // Only one time is consumed here, while DecodeFrom reads two. The two layouts agree only
+        // Both times are consumed here, as DecodeFrom reads two. The two layouts agree only
         // if they are meant to.
+        DecodeFromTime(iPacket, ref date);
         DecodeFromTime(iPacket, ref date);
     }
 
