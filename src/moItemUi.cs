@@ -82,6 +82,6 @@ public class MoItemUi : DlcTextureUiBase
     public static Texture GetDefaultTexture()
     {
         // This is also the fallback shown while a download is pending or when it fails.
-        return Resources.Load("mobile/item/point1.png") as Texture;
+        return Resources.Load("mobile/item/point1") as Texture;
     }
 }
