@@ -244,6 +244,7 @@ public class MonoAgentlet
 
 	public bool Active { get; internal set; }
 	public System.Action Action;
+	private int _Generation;
 
 	public static MonoAgentlet Create(MonoBehaviour _mono)
 	{
@@ -262,6 +263,7 @@ public class MonoAgentlet
 			return;
 
 		Active = true;
+		++_Generation;
 		_Monobehaviour.StartCoroutine(_Iterate());
 	}
 	public void Stop()
@@ -271,7 +273,8 @@ public class MonoAgentlet
 
 	private IEnumerator _Iterate()
 	{
-		while( Active  )
+		int generation = _Generation;
+		while( Active && generation == _Generation )
 		{
 			// Action must be set before Start. It runs once right away, then after each wait,
 			// until Stop clears Active.
