@@ -268,12 +268,12 @@ public class Achievement_Controller : MonoBehaviour {
 			mSkip[emulate] = true;
 
 
-			if(listAchievement[(int)setter.pInfo.nCategory] == null)
+			if(listAchievement[setter.pInfo.nCategory] == null)
 			{
-				listAchievement[(int)setter.pInfo.nCategory] = new List<GameObject>();
+				listAchievement[setter.pInfo.nCategory] = new List<GameObject>();
 			}
 
-			listAchievement[(int)setter.pInfo.nCategory].Add(pObject);
+			listAchievement[setter.pInfo.nCategory].Add(pObject);
 		}
 	}
 

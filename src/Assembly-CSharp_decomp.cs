@@ -476,7 +476,7 @@ public class PVPInfo {
                 if (num2 >= 0L)
                 {
                     TimeSpan timeSpan = new TimeSpan(num2);
-                    if (timeSpan.TotalSeconds > (double)num)
+                    if (timeSpan.TotalSeconds > num)
                     {
                         string message = string.Format(Singleton<StringTable>.UniqueInstance.GetString(10013), Util.GetLeagueName(allLeague[i].nLeagueType), 5);
                         FFNotificationController.UniqueInstance.AddNotification((int)timeSpan.TotalSeconds - num, message, true);
@@ -589,7 +589,7 @@ public class PVPInfo {
         lLeagueInfo.Clear();
         lMatchtime.Clear();
         byte b = iPacket.Decode1();
-        for (int j = 0; j < (int)b; j++)
+        for (int j = 0; j < b; j++)
         {
             SimpleUserInfo simpleUserInfo = new SimpleUserInfo();
             simpleUserInfo.DecodeFromUser(iPacket);
@@ -613,7 +613,7 @@ public class PVPInfo {
         uint num2 = iPacket.Decode4();
         uint num3 = iPacket.Decode4();
         uint num4 = iPacket.Decode4();
-        for (ulong num5 = 0UL; num5 < (ulong)num4; num5 += 1UL)
+        for (ulong num5 = 0UL; num5 < num4; num5 += 1UL)
         {
             SingleLeague singleLeague = new SingleLeague();
             singleLeague.nLeagueID = nLeagueID;
@@ -625,11 +625,11 @@ public class PVPInfo {
                 // per-slot interval; e.g. slot 3 with an interval of 10 gives base plus 30
                 // minutes. The round byte indexes the match-time list directly, so it must stay
                 // below the number of distinct times kept.
-                singleLeague.stMatchTime = lMatchtime[(int)singleLeague.nRound].AddMinutes((double)((uint)singleLeague.nMatchSlot * num2));
+                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num2);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
             {
-                singleLeague.stMatchTime = lMatchtime[(int)singleLeague.nRound].AddMinutes((double)((uint)singleLeague.nMatchSlot * num3));
+                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num3);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
             {
@@ -637,13 +637,13 @@ public class PVPInfo {
                 // interval read from the packet.
                 if (singleLeague.nRound >= 6)
                 {
-                    singleLeague.stMatchTime = lMatchtime[(int)singleLeague.nRound].AddMinutes((double)((uint)singleLeague.nMatchSlot * num3));
+                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num3);
                 }
                 else
                 {
                     // Champions group rounds below 6 alternate between two kickoffs: even slots
                     // start at the base time, odd slots start one normal-league interval later.
-                    singleLeague.stMatchTime = lMatchtime[(int)singleLeague.nRound].AddMinutes((double)((long)(singleLeague.nMatchSlot % 2) * (long)num2));
+                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot % 2 * num2);
                 }
             }
             if (!lLeagueInfo.Contains(singleLeague))
@@ -655,8 +655,8 @@ public class PVPInfo {
         {
             if (lLeagueInfo[l] != null)
             {
-                int nHomeSlot = (int)lLeagueInfo[l].nHomeSlot;
-                int nAwaySlot = (int)lLeagueInfo[l].nAwaySlot;
+                int nHomeSlot = lLeagueInfo[l].nHomeSlot;
+                int nAwaySlot = lLeagueInfo[l].nAwaySlot;
                 // Equal home and away slots mark a match with no opponent, so both users are
                 // cleared rather than looked up.
                 if (nHomeSlot == nAwaySlot)
@@ -776,7 +776,7 @@ public class PVPInfoByLeagueType
         this.fInit = true;
         bool result = false;
         byte b = iPacket.Decode1();
-        for (int i = 0; i < (int)b; i++)
+        for (int i = 0; i < b; i++)
         {
             SimpleUserInfo tempUser = new SimpleUserInfo();
             tempUser.DecodeFromUser(iPacket);
@@ -805,7 +805,7 @@ public class PVPInfoByLeagueType
         uint num = iPacket.Decode4();
         uint num2 = iPacket.Decode4();
         uint num3 = iPacket.Decode4();
-        for (ulong num4 = 0UL; num4 < (ulong)num3; num4 += 1UL)
+        for (ulong num4 = 0UL; num4 < num3; num4 += 1UL)
         {
             SingleLeague tempSingleMatch = new SingleLeague();
             tempSingleMatch.nLeagueID = nLeagueID;
@@ -813,21 +813,21 @@ public class PVPInfoByLeagueType
             tempSingleMatch.DecodeFrom(iPacket);
             if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
             {
-                tempSingleMatch.stMatchTime = this.m_lMatchTime[(int)tempSingleMatch.nRound].AddMinutes((double)((uint)tempSingleMatch.nMatchSlot * num));
+                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
             {
-                tempSingleMatch.stMatchTime = this.m_lMatchTime[(int)tempSingleMatch.nRound].AddMinutes((double)((uint)tempSingleMatch.nMatchSlot * num2));
+                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num2);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
             {
                 if (tempSingleMatch.nRound >= 6)
                 {
-                    tempSingleMatch.stMatchTime = this.m_lMatchTime[(int)tempSingleMatch.nRound].AddMinutes((double)((uint)tempSingleMatch.nMatchSlot * num2));
+                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num2);
                 }
                 else
                 {
-                    tempSingleMatch.stMatchTime = this.m_lMatchTime[(int)tempSingleMatch.nRound].AddMinutes((double)((long)(tempSingleMatch.nMatchSlot % 2) * (long)num));
+                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot % 2 * num);
                 }
             }
             // Matches are keyed by round alone, so a second match in the same round overwrites the

@@ -16,7 +16,7 @@ public class CAgent
 		m_nAgentID 		= (int)iPacket.Decode4();
 		// Cooldown arrives as eight bytes and is passed through float before becoming a long, so
 		// large values can lose precision.
-		float fCoolTime	= (float)iPacket.Decode8();
+		float fCoolTime	= iPacket.Decode8();
 		m_cooldownDateTime = ServerTimer.GetCooldownDateTime((long)fCoolTime);
 	}
 	

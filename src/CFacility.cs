@@ -18,9 +18,9 @@ public class CFacility
 	{
 		m_nID						= (int)iPacket.Decode4();
 		// Each time arrives as eight bytes and is stored as float.
-		m_nUpgradRemainTime			= (float)iPacket.Decode8();
-		m_nEffectCooldown			= (float)iPacket.Decode8();
-		m_nSpecialEffectCooldown	= (float)iPacket.Decode8();
+		m_nUpgradRemainTime			= iPacket.Decode8();
+		m_nEffectCooldown			= iPacket.Decode8();
+		m_nSpecialEffectCooldown	= iPacket.Decode8();
 	}
 	
 	/// <summary>

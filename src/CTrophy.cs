@@ -25,10 +25,10 @@ public class CTrophy
 		nGoalF					= (short)iPacket.Decode2();
 		nGoalA					= (short)iPacket.Decode2();
 		nPoint					= (short)iPacket.Decode2();
-		bRanking				= (byte)iPacket.Decode1();
-		nTopGoalScorerInMyTeam	= (byte)iPacket.Decode1();
-		nTopAssistInMyTeam 		= (byte)iPacket.Decode1();
-		nTopRatingInMyTeam		= (byte)iPacket.Decode1();
+		bRanking				= iPacket.Decode1();
+		nTopGoalScorerInMyTeam	= iPacket.Decode1();
+		nTopAssistInMyTeam 		= iPacket.Decode1();
+		nTopRatingInMyTeam		= iPacket.Decode1();
 		nLeagueLevel			= (short)iPacket.Decode2();
 	}
 }

@@ -29,21 +29,21 @@ public class ClubHistoryData : System.IComparable<ClubHistoryData>
 	public void DecodeFrom(InPacket iPacket)
 	{
 		nCSN = (int)iPacket.Decode4();
-		nSeasonYear = (ushort)iPacket.Decode2();
-		nSeasonMonth = (ushort)iPacket.Decode2();
-		nLeagueLevel = (ushort)iPacket.Decode2();
+		nSeasonYear = iPacket.Decode2();
+		nSeasonMonth = iPacket.Decode2();
+		nLeagueLevel = iPacket.Decode2();
 		eLeagueType = (Constant.LEAGUE_TYPE)iPacket.Decode2();
-		nLeagueWin = (ushort)iPacket.Decode2();
-		nLeagueDraw = (ushort)iPacket.Decode2();
-		nLeagueLose = (ushort)iPacket.Decode2();
-		nLeagueGF = (ushort)iPacket.Decode2();
-		nLeagueGA = (ushort)iPacket.Decode2();
-		nLeagueRank = (ushort)iPacket.Decode2();
-		nTopGoalScorerInMyTeam = (byte)iPacket.Decode1();
-		nTopAssistInMyTeam = (byte)iPacket.Decode1();
-		nTopRatingInMyTeam = (byte)iPacket.Decode1();
+		nLeagueWin = iPacket.Decode2();
+		nLeagueDraw = iPacket.Decode2();
+		nLeagueLose = iPacket.Decode2();
+		nLeagueGF = iPacket.Decode2();
+		nLeagueGA = iPacket.Decode2();
+		nLeagueRank = iPacket.Decode2();
+		nTopGoalScorerInMyTeam = iPacket.Decode1();
+		nTopAssistInMyTeam = iPacket.Decode1();
+		nTopRatingInMyTeam = iPacket.Decode1();
 		nReward = (int)iPacket.Decode4();
-		nStatus = (ushort)iPacket.Decode2();
+		nStatus = iPacket.Decode2();
 		nRankStringID =	(int)iPacket.Decode4();
 	}
 	

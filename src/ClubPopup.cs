@@ -38,14 +38,14 @@ public class ClubPopup : MonoBehaviour {
                 labelCenterSelect.stringId = 91005026;
 				// This is the colour (0, 192, 255) written in 0 to 255 units and scaled to the 0
 				// to 1 range that Color expects.
-				labelCenterSelect.color = new Color((float)0 / 255.0f, (float)192 / 255.0f, (float)255 / 255.0f);
+				labelCenterSelect.color = new Color(0 / 255.0f, 192 / 255.0f, 255 / 255.0f);
 				break;
 			case Constant.CLUBPOPUP.CLUB_AWAY:
 				tabType = ShopUIController.E_TAB_TYPE_DETAIL.JERSEY;
 				labelTitle.stringId = 91005022;
                 labelRecommand.stringId = 91005024;
                 labelCenterSelect.stringId = 91005027;
-				labelCenterSelect.color = new Color((float)255 / 255.0f, (float)138 / 255.0f, (float)92 / 255.0f);
+				labelCenterSelect.color = new Color(255 / 255.0f, 138 / 255.0f, 92 / 255.0f);
 				break;
 		}
 

@@ -205,19 +205,19 @@ public class Facility_StructureSetter : MonoBehaviour {
 	{
 		UserInfo pUserInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
 
-		if( (long)pUserInfo.Point < nPoint )
+		if(pUserInfo.Point < nPoint )
 		{
 			Util.AddMessageBoxWithImg(91003002, "point6", MessageBox.TYPE.OK_CANCEL, OnGotoShopPage, null);
 			return false;
 		}
 		//Cash
-		if( (long)pUserInfo.Cash < nCash)
+		if(pUserInfo.Cash < nCash)
 		{
 			Util.AddMessageBox(ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_CASH);
 			return false;
 		}
 		//FP
-		if( (long)pUserInfo.FriendPoint < nFP)
+		if(pUserInfo.FriendPoint < nFP)
 		{
 			Util.AddMessageBox(ErrorCode.E_TYPE.ITEM_NOT_ENOUGH_FP);
 			return false;
@@ -381,7 +381,7 @@ public class Facility_StructureSetter : MonoBehaviour {
 					// record exists.
 					if(pInfo.m_pData.nLimitFacilityID > 0)
 					{
-						TFFacility pData = Singleton<TFPermanentData>.UniqueInstance.GetFacilityStadiumInfo( (int)pInfo.m_pData.nLimitFacilityID );
+						TFFacility pData = Singleton<TFPermanentData>.UniqueInstance.GetFacilityStadiumInfo(pInfo.m_pData.nLimitFacilityID);
 						labelConstructionConditionLevel.gameObject.SetActive(true);
 						labelConstructionConditionLevel.stringId = pData.nNameStringID;
 					}

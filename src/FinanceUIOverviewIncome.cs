@@ -76,7 +76,7 @@ public class FinanceUIOverviewIncome : MonoBehaviour
     // source, advertising, shows cash 0, and the other sources show point 0.
     if (0 == nCash && 0 == nPoint)
     { // 값이 없을때만
-      if (0 == (int)incomeType)
+      if (0 == incomeType)
       { // 광고권은 0일때
         aObject[0].SetActive(true);
         aObject[1].SetActive(false);

@@ -66,7 +66,7 @@ public class FriendInfo : BaseManagerInfo, IComparable<FriendInfo>
         m_sendGiftCoolDateTime = ServerTimer.GetCooldownDateTime(sendGiftTime);
         long requestItmeTime = (long)iPacket.Decode8();
         m_requestItemCoolDateTime = ServerTimer.GetCooldownDateTime(requestItmeTime);
-        m_btIsBarrow = (byte)iPacket.Decode1();
+        m_btIsBarrow = iPacket.Decode1();
         long friendsendCoolDateTime = (long)iPacket.Decode8();
         m_friendSendGiftCoolDateTime = ServerTimer.GetCooldownDateTime(friendsendCoolDateTime);
 

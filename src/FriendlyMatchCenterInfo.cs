@@ -54,7 +54,7 @@ public class FriendlyMatchCenterInfo : MonoBehaviour
         System.DateTime nowTime = ServerTimer.Now;
         // nBaseTimeMinutes is never assigned here, so it stays 0 and the label shows the current
         // server time.
-        nowTime = nowTime.AddMinutes((double)nBaseTimeMinutes);
+        nowTime = nowTime.AddMinutes(nBaseTimeMinutes);
         labelNowTime.text = Util.GetCombineString(nowTime.Hour.ToString("D2")," : ", nowTime.Minute.ToString("D2")); 
 
         // 버튼 

@@ -65,7 +65,7 @@ namespace F1SimulationEngine
 			// The row is picked by casting m_nPosition to int, so the Position numbering must
 			// follow the 0..23 order listed above PositionMatchTable, and a value outside 0..23
 			// throws IndexOutOfRangeException.
-			Position[] pPosition = PositionMatchTable[(int)pPlayer.m_nPosition];
+			Position[] pPosition = PositionMatchTable[pPlayer.m_nPosition];
 
 			playerList = new List<CMatchPlayer>();
 
@@ -74,7 +74,7 @@ namespace F1SimulationEngine
 				// Slots whose Position value casts to 0 are skipped; per the index list above the
 				// table, 0 is RS, so RS is never matched as a defender here, though CheckAdvantage
 				// still counts it.
-				if ((int)pPosition[i] == 0)
+				if (pPosition[i] == 0)
 					continue;
 
 				foreach (var player in pOppoTeam.Values)
@@ -121,7 +121,7 @@ namespace F1SimulationEngine
 
 			int defensePoint = 0;
 
-			Position[] pPosition = PositionMatchTable[(int)pPlayer.m_nPosition];
+			Position[] pPosition = PositionMatchTable[pPlayer.m_nPosition];
 
 			// A position with no reasonable opponent adds nothing, so an empty or thin opposing
 			// team lowers defensePoint and favours the attacker.
