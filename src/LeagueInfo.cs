@@ -279,8 +279,8 @@ public class LeagueInfo
                 int nHomeUserIndex = m_lLeagueNormal[i].nHomeSlot;
                 int nAwayUserIndex = m_lLeagueNormal[i].nAwaySlot;
 
-                m_lLeagueNormal[i].homeUser = m_lNormalUserInfo[(int)nHomeUserIndex];
-                m_lLeagueNormal[i].awayUser = m_lNormalUserInfo[(int)nAwayUserIndex];
+                m_lLeagueNormal[i].homeUser = m_lNormalUserInfo[nHomeUserIndex];
+                m_lLeagueNormal[i].awayUser = m_lNormalUserInfo[nAwayUserIndex];
             }
 
             // The by-grade list holds clones, so sorting it leaves the original order in
@@ -371,8 +371,8 @@ public class LeagueInfo
                 int nHomeUserIndex = m_lLeagueCup[i].nHomeSlot;
                 int nAwayUserIndex = m_lLeagueCup[i].nAwaySlot;
 
-                m_lLeagueCup[i].homeUser = m_lCupUserInfo[(int)nHomeUserIndex];
-                m_lLeagueCup[i].awayUser = m_lCupUserInfo[(int)nAwayUserIndex];
+                m_lLeagueCup[i].homeUser = m_lCupUserInfo[nHomeUserIndex];
+                m_lLeagueCup[i].awayUser = m_lCupUserInfo[nAwayUserIndex];
             }
             for (int i = 0; i < m_lCupUserInfo.Count; i++)
                 m_lCupUserInfo[i].UpdateSimulationResult(Constant.LEAGUE_TYPE.LEAGUETYPE_CUP);

@@ -88,7 +88,7 @@ public class MarketAuctionBidInfo : MonoBehaviour
             return false;
         }
 
-        if ( (long)UserManager.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL )
+        if (UserManager.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL )
         {
             Util.AddMessageBox( ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_USER_LEVEL );
             return false;
@@ -145,7 +145,7 @@ public class MarketAuctionBidInfo : MonoBehaviour
 
         // check enough point
 
-        if ( (long)UserManager.UniqueInstance.UserInfo.Cash < MarketManager.UniqueInstance.GetTradeMarketFee( selMarketPlayer.m_nCurPrice ) )
+        if (UserManager.UniqueInstance.UserInfo.Cash < MarketManager.UniqueInstance.GetTradeMarketFee( selMarketPlayer.m_nCurPrice ) )
         {
             Util.AddMessageBox( ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_TRADE_MARKET_FEE );
             return;

@@ -89,7 +89,7 @@ public class MarketAuctionSellInfo : MonoBehaviour
             return;
         }
 
-        if ( (long)UserManager.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL )
+        if (UserManager.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL )
         {
             Util.AddMessageBox( ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_USER_LEVEL );
             return;

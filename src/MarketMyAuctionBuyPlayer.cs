@@ -236,13 +236,13 @@ public class MarketMyAuctionBuyPlayer : MarketMyAuctionPlayer
 		
 		// Only the rise over the user's existing bid must be covered. Example: with an earlier bid
 		// of 800, a new bid of 1,100 needs 300 points.
-		if (inputPrice - myBidMarketPlayer.m_nMyPrice > (long)Singleton<UserManager>.UniqueInstance.UserInfo.Point)
+		if (inputPrice - myBidMarketPlayer.m_nMyPrice > Singleton<UserManager>.UniqueInstance.UserInfo.Point)
 		{
 			Util.AddMessageBox(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_MONEY);
 			return;
 		}
 
-		if ((long)Singleton<UserManager>.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL)
+		if (Singleton<UserManager>.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL)
 		{
 			Util.AddMessageBox(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_USER_LEVEL);
 			return;

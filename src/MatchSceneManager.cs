@@ -329,7 +329,7 @@ public class MatchSceneManager : MonoBehaviour {
         MatchStatistics homeStat = record.GetStatistics(m_SimulationManager.HomeTeamCSN);
         MatchStatistics awayStat = record.GetStatistics(m_SimulationManager.AwayTeamCSN);
 
-        Print(node, context, homeStat.Goal, awayStat.Goal, (byte)homeStat.ShootoutGoal, (byte)awayStat.ShootoutGoal);
+        Print(node, context, homeStat.Goal, awayStat.Goal, homeStat.ShootoutGoal, awayStat.ShootoutGoal);
 
         if (record.highlight.Count > 0)
         {

@@ -75,7 +75,7 @@ public class MatchStrategyApply : MonoBehaviour
 
 			OutPacket outPacket = new OutPacket(Protocol.ECLIENTINTER.CI_SimulateStrategy);
 
-			outPacket.Encode4((int)matchMgr.displayIterator);
+			outPacket.Encode4(matchMgr.displayIterator);
 
 			SimulationManager SimMgr = GameObject.Find("MatchSceneManager").GetComponent<MatchSceneManager>().m_SimulationManager;
 			
@@ -91,14 +91,14 @@ public class MatchStrategyApply : MonoBehaviour
 				pMyTeamData = new CMatchDataTeam(SimMgr.MatchData.AwayInfo);
 			}
 
-			pMyTeamData.nformation = pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_nFormationID;
+			pMyTeamData.nformation = pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_nFormationID;
 
 			// Only players already in the match squad are updated. Serials from the formation that
 			// are not in the squad are skipped.
 			for (int i = 0; i < pMyTeamData.squad.Count; ++i)
 			{
-				long nPlayerSrl = pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[i];
-				uint uPos = pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_anFormationPlayerPos[i];
+				long nPlayerSrl = pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[i];
+				uint uPos = pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_anFormationPlayerPos[i];
 
 				if (pMyTeamData.squad.ContainsKey(nPlayerSrl))
 				{
@@ -115,8 +115,8 @@ public class MatchStrategyApply : MonoBehaviour
 			pMyTeamData.AutoSubSlotPlayer.Clear();
 			for (int i = 0; i < 11; ++i)
 			{
-				long nPlayerSrl = pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl[i];
-				byte uPos = (byte)pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos[i];
+				long nPlayerSrl = pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl[i];
+				byte uPos = (byte)pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos[i];
 
 				if (!pMyTeamData.AutoSubSlotPlayer.ContainsKey(uPos))
 				{
@@ -127,7 +127,7 @@ public class MatchStrategyApply : MonoBehaviour
 
 			for (int i = 0; i < 10; ++i)
 			{
-				pMyTeamData.AutoSubOrderPlayerSrl[i] = pTeamInfo.m_aOriginFormation[(int)pUserInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[i];
+				pMyTeamData.AutoSubOrderPlayerSrl[i] = pTeamInfo.m_aOriginFormation[pUserInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[i];
 			}
 
 			// Each slider value (0..1) is turned into a step index, and 1 is added so levels start

@@ -87,11 +87,11 @@ public class MatchStrategyMgr : MonoBehaviour
 
 		Dictionary<long, CMatchPlayer> CurrentMatchSquad = kMan.MatchData.GetSquad(nCsn);
 
-		MatchContext cxt = kMan.resultContext[(int)pMatchMgr.displayIterator];
+		MatchContext cxt = kMan.resultContext[pMatchMgr.displayIterator];
 
-		pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum] = new TeamInfo.CFormation(pTeamInfo);
+		pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum] = new TeamInfo.CFormation(pTeamInfo);
 
-		pTeamInfo.m_aOrder[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].Init();
+		pTeamInfo.m_aOrder[pTeamInfo.pUserInfo.nCurrentFormationNum].Init();
 
 		int nIndex = 0;
 		foreach (KeyValuePair<long, CMatchPlayer> pair in CurrentMatchSquad)
@@ -135,8 +135,8 @@ public class MatchStrategyMgr : MonoBehaviour
 
 			// Formation slots follow the squad dictionary's enumeration order, one slot per squad
 			// player.
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[nIndex] = pPlayerInfo.nPlayerSrl;
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_anFormationPlayerPos[nIndex++] = (byte)pMatchplayer.m_nPosition;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[nIndex] = pPlayerInfo.nPlayerSrl;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_anFormationPlayerPos[nIndex++] = (byte)pMatchplayer.m_nPosition;
 
 			pPlayerInfo.pTeamInfo = pTeamInfo;
 
@@ -150,19 +150,19 @@ public class MatchStrategyMgr : MonoBehaviour
 			UpdateAutosubInfo(kMan.MatchData.HomeInfo.AutoSubSlotPlayer);
 			UpdateOrderInfo(kMan.MatchData.HomeInfo.TeamOrder);
 			UpdateAutosubOrderInfo(kMan.MatchData.HomeInfo.AutoSubOrderPlayerSrl);
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_nFormationID = kMan.MatchData.HomeInfo.nformation;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_nFormationID = kMan.MatchData.HomeInfo.nformation;
 		}
 		else
 		{
 			UpdateAutosubInfo(kMan.MatchData.AwayInfo.AutoSubSlotPlayer);
 			UpdateOrderInfo(kMan.MatchData.AwayInfo.TeamOrder);
 			UpdateAutosubOrderInfo(kMan.MatchData.AwayInfo.AutoSubOrderPlayerSrl);
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_nFormationID = kMan.MatchData.AwayInfo.nformation;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_nFormationID = kMan.MatchData.AwayInfo.nformation;
 		}
 
 		// The origin copy must be taken last, after the formation ID and auto-subs are filled, or
 		// Apply would see false changes.
-		pTeamInfo.m_aOriginFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum] = pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].Clone();
+		pTeamInfo.m_aOriginFormation[pTeamInfo.pUserInfo.nCurrentFormationNum] = pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].Clone();
 	}
 
 	/// <summary>
@@ -200,8 +200,8 @@ public class MatchStrategyMgr : MonoBehaviour
 		TeamInfo pTeamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 		foreach (KeyValuePair<byte, long> item in dictAutosub)
 		{
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos[nIndex] = item.Key;
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl[nIndex] = item.Value;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos[nIndex] = item.Key;
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl[nIndex] = item.Value;
 
 			nIndex++;
 		}
@@ -213,7 +213,7 @@ public class MatchStrategyMgr : MonoBehaviour
 
 		for (int i = 0; i < 10; ++i)
 		{
-			pTeamInfo.m_aFormation[(int)pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[i] = arrAutosubOrder[i];
+			pTeamInfo.m_aFormation[pTeamInfo.pUserInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[i] = arrAutosubOrder[i];
 		}
 	}
 

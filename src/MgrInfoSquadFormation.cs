@@ -34,9 +34,9 @@ public class MgrInfoSquadFormation : SquadFormationMgr
 			{
 				// Only the 18 formation entries with a position below 24 get a player. Higher
 				// values mean the entry is unused.
-				if (otherInfo.TeamInfo.m_aFormation[(int)otherInfo.UserInfo.nCurrentFormationNum].m_anFormationPlayerPos[i] < 24u)
+				if (otherInfo.TeamInfo.m_aFormation[otherInfo.UserInfo.nCurrentFormationNum].m_anFormationPlayerPos[i] < 24u)
 				{
-					PlayerInfo aPlayer = otherInfo.TeamInfo.GetPlayerBySrl(otherInfo.TeamInfo.m_aFormation[(int)otherInfo.UserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[i]);
+					PlayerInfo aPlayer = otherInfo.TeamInfo.GetPlayerBySrl(otherInfo.TeamInfo.m_aFormation[otherInfo.UserInfo.nCurrentFormationNum].m_anFormationPlayerSrl[i]);
 					base.AddPosition(aPlayer, (int)otherInfo.TeamInfo.m_aFormation[(int)otherInfo.UserInfo.nCurrentFormationNum].m_anFormationPlayerPos[i], nAddCount);
 					nAddCount++;
 				}

@@ -96,8 +96,8 @@ public class MoFormationAutosubView : MonoBehaviour {
             ++i;
         }
 
-        long[] autoSubSerial = ownTeamInfo.m_aFormation[ (int)nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerSrl;
-        uint[] autoSubPos = ownTeamInfo.m_aFormation[ (int)nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerPos;
+        long[] autoSubSerial = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl;
+        uint[] autoSubPos = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos;
         bool anyPlayerIn = false;
         for( int autoIndex = 0; autoIndex < autoSubSerial.Length; ++autoIndex ){
 
@@ -156,7 +156,7 @@ public class MoFormationAutosubView : MonoBehaviour {
     {
         TeamInfo ownTeamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
         UserInfo nkUserInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
-        long[] autoSubSerial = ownTeamInfo.m_aFormation[ ( int )nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerSrl;
+        long[] autoSubSerial = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl;
 
         bool anyPlayerIn = false;
         for (int autoIndex = 0; autoIndex < autoSubSerial.Length; ++autoIndex ) {
@@ -175,8 +175,8 @@ public class MoFormationAutosubView : MonoBehaviour {
         PlayerInfo info = ownTeamInfo.GetPlayerBySrl(_playerSerial);
 
         // Change autoSub formation
-        long[] autoSubSerial = ownTeamInfo.m_aFormation[ (int)nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerSrl;
-        uint[] autoSubPos = ownTeamInfo.m_aFormation[ (int)nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerPos;
+        long[] autoSubSerial = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl;
+        uint[] autoSubPos = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerPos;
         _piece.SetPlayerInfo( info );
 
         // The serial is written into the slot whose autosub position matches this piece. The
@@ -194,7 +194,7 @@ public class MoFormationAutosubView : MonoBehaviour {
 
         TeamInfo ownTeamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
         UserInfo nkUserInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
-        long[] autoSubSerial = ownTeamInfo.m_aFormation[ ( int )nkUserInfo.nCurrentFormationNum ].m_anAutosubPlayerSrl;
+        long[] autoSubSerial = ownTeamInfo.m_aFormation[nkUserInfo.nCurrentFormationNum].m_anAutosubPlayerSrl;
 
         for (int i = 0; i < autoSubSerial.Length; ++i) {
             autoSubSerial[i] = 0;

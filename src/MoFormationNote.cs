@@ -35,9 +35,9 @@ public class MoFormationNote : MonoBehaviour
         _FormaitionName.text    = _formation.strName;
 
         // Costs are read on a 0 to 10 scale; a cost of 7 fills 0.7 of the bar.
-        _AttackSlider.fillAmount   = ( float )_formation.bOffenceCost / 10.0f;
-        _MidfiedSlider.fillAmount  = ( float )_formation.bMiddleCost / 10.0f;
-        _DefenseSlider.fillAmount  = ( float )_formation.bDefenseCost / 10.0f;
+        _AttackSlider.fillAmount   = _formation.bOffenceCost / 10.0f;
+        _MidfiedSlider.fillAmount  = _formation.bMiddleCost / 10.0f;
+        _DefenseSlider.fillAmount  = _formation.bDefenseCost / 10.0f;
 
         // The mini board shows which of the 24 positions this formation enables.
         _FieldBoard.SetFormation( _formation.baEnablePosition );

@@ -78,7 +78,7 @@ public class MoFormationRoleView : MonoBehaviour
 		
 		// Edits write straight into this array of the current formation; the save bar decides
 		// whether they are kept.
-		long[]	_autoSubOrderS = _teamInfo.m_aFormation[(int)_userInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl;
+		long[]	_autoSubOrderS = _teamInfo.m_aFormation[_userInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl;
 		//행위자는 같은 선수는 바꿀 필요가 없으므로 스킵
 		if( _autoSubOrderS[(int)_autosubOrder] == _playerSerial )
 			return;
@@ -131,7 +131,7 @@ public class MoFormationRoleView : MonoBehaviour
 			TeamInfo _teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 			UserInfo _userInfo = Singleton<UserManager>.UniqueInstance.UserInfo;	
 			
-			long[]	_autoSubOrderS = _teamInfo.m_aFormation[(int)_userInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl;
+			long[]	_autoSubOrderS = _teamInfo.m_aFormation[_userInfo.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl;
 			
 			MoFormationRoleItem _item = null;
 			long _playerSerial = 0;

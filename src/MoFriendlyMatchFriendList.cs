@@ -119,8 +119,8 @@ public class MoFriendlyMatchFriendList : MonoBehaviour
                 // 현재 자신의 위치와 곱해주면 어느 지점에 있는지 구할 수 있다.
 
                 // 스크롤 바의 크기 구하기
-                float fFindIndex = (float)nFind;
-                float fCount = (float)(list.Count - 1);
+                float fFindIndex = nFind;
+                float fCount = list.Count - 1;
                 // Maps index to a 0..1 scroll value; e.g. index 3 of 7 friends gives 3 / 6 = 0.5.
                 float fScrollBarSize = fFindIndex / fCount;
 

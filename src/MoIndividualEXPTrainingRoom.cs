@@ -61,8 +61,8 @@ public class MoIndividualEXPTrainingRoom : MonoBehaviour {
 			
 			// TotalHours keeps hours above 24, so 26 hours shows as "26 : 00 : 00".
 			int nHour = (int)timeSpan.TotalHours;
-			int nMin = (int)timeSpan.Minutes;
-			int nSec = (int)timeSpan.Seconds;
+			int nMin = timeSpan.Minutes;
+			int nSec = timeSpan.Seconds;
 
 			labelCooltime.text = string.Format("{0} : {1} : {2}", nHour.ToString("D2"), nMin.ToString("D2"), nSec.ToString("D2"));
 		}

@@ -108,11 +108,11 @@ public class MoKnockoutRoundData : MonoBehaviour
 			teamName.text = name;
 			SmallEmblemUi.Build(teamEmblem, (int)emblem, null);
 			// The text is set even when the match is unfinished; only the active flag hides it.
-			score1.text = ((int)tempGoalCount1).ToString();
+			score1.text = tempGoalCount1.ToString();
 			score1.gameObject.SetActive(isShowScore1);
 			if(tempGoalCount2 != -1)
 			{
-				score2.text = ((int)tempGoalCount2).ToString();
+				score2.text = tempGoalCount2.ToString();
 				score2.gameObject.SetActive(isShowScore2);
 			}
 			else

@@ -214,7 +214,7 @@ public class MoMarketUIBiddingPopup : MonoBehaviour
 	{
 		NetworkModule.OutPacket packet = new NetworkModule.OutPacket(Protocol.ECLIENTINTER.CI_MarketBid);
 		packet.Encode4((int)marketType);
-		packet.Encode8((long)marketPlayer.m_nMarketSrl);
+		packet.Encode8(marketPlayer.m_nMarketSrl);
 		packet.Encode4(price);
 		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(packet, Protocol.EINTERCLIENT.IC_MarketBid);
 		Destroy(gameObject);

@@ -1312,7 +1312,7 @@ public class MoMatchScreenManager : FiniteStateScene<MoMatchScreenManager.State,
 
 				Int16 lFatigue;
 				if (matchContext.mStaminaMap.TryGetValue(m.Key, out lFatigue))
-					plyInfo.nStamina = (byte)((float)lFatigue / 100.0f);
+					plyInfo.nStamina = (byte)(lFatigue / 100.0f);
 
 				Injury lInjury;
 				if (matchContext.mInjuryMap.TryGetValue(m.Key, out lInjury))
@@ -1405,7 +1405,7 @@ public class MoMatchScreenManager : FiniteStateScene<MoMatchScreenManager.State,
 
 				Int16 lFatigue;
 				if (matchContext.mStaminaMap.TryGetValue(lSrl, out lFatigue))
-					plyInfo.nStamina = (byte)((float)lFatigue / 100.0f);
+					plyInfo.nStamina = (byte)(lFatigue / 100.0f);
 
 				Injury lInjury;
 				if (matchContext.mInjuryMap.TryGetValue(lSrl, out lInjury))

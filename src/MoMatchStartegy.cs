@@ -201,7 +201,7 @@ public class MoMatchStartegy : MonoBehaviour {
 
                 // The packet begins with the displayed match iterator, i.e. the moment of the
                 // match the change refers to.
-                packet.Encode4((int) MoMatchScreenManager.instance.displayIterator); // force access
+                packet.Encode4(MoMatchScreenManager.instance.displayIterator); // force access
 
                 F1SimulationEngine.CMatchDataTeam changedTeam;
                 // The user's side is whichever team's manager CSN matches the user's; the sent
@@ -211,13 +211,13 @@ public class MoMatchStartegy : MonoBehaviour {
                 else
                     changedTeam = new F1SimulationEngine.CMatchDataTeam(simulationMgr.MatchData.AwayInfo);
 
-                changedTeam.nformation = teamInfo.m_aOriginFormation[(int) currentFormationNum].m_nFormationID;
+                changedTeam.nformation = teamInfo.m_aOriginFormation[currentFormationNum].m_nFormationID;
 
                 // Squad entries are matched by serial; serials in the formation that are not in
                 // the match squad are skipped.
                 for(int i = 0; i < changedTeam.squad.Count; ++i) {
-                    long formationPlayerSrl = teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anFormationPlayerSrl[i];
-                    uint formationPlayerPos = teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anFormationPlayerPos[i];
+                    long formationPlayerSrl = teamInfo.m_aOriginFormation[currentFormationNum].m_anFormationPlayerSrl[i];
+                    uint formationPlayerPos = teamInfo.m_aOriginFormation[currentFormationNum].m_anFormationPlayerPos[i];
 
                     if(changedTeam.squad.ContainsKey(formationPlayerSrl)) {
                         PlayerInfo      formationPlayer = teamInfo.GetPlayerBySrl(formationPlayerSrl);
@@ -232,17 +232,17 @@ public class MoMatchStartegy : MonoBehaviour {
                 // empty slot, and only the first entry for a position is kept.
                 changedTeam.AutoSubSlotPlayer.Clear();
                 for(int i = 0; i < 11; i++) {
-                    var autoSubPlayerSrl        = teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anAutosubPlayerSrl[i];
-                    var autoSubPlayerPosition   = (byte) teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anAutosubPlayerPos[i];
+                    var autoSubPlayerSrl        = teamInfo.m_aOriginFormation[currentFormationNum].m_anAutosubPlayerSrl[i];
+                    var autoSubPlayerPosition   = (byte) teamInfo.m_aOriginFormation[currentFormationNum].m_anAutosubPlayerPos[i];
 
-                    if(teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anAutosubPlayerSrl[i] != 0
+                    if(teamInfo.m_aOriginFormation[currentFormationNum].m_anAutosubPlayerSrl[i] != 0
                         && false == changedTeam.AutoSubSlotPlayer.ContainsKey(autoSubPlayerPosition)) {
                         changedTeam.AutoSubSlotPlayer.Add(autoSubPlayerPosition, autoSubPlayerSrl);
                     }
                 }
 
                 for(int i = 0; i < 10; i++) {
-                    changedTeam.AutoSubOrderPlayerSrl[i] = teamInfo.m_aOriginFormation[(int) currentFormationNum].m_anAutoSubOrderPlayerSrl[i];
+                    changedTeam.AutoSubOrderPlayerSrl[i] = teamInfo.m_aOriginFormation[currentFormationNum].m_anAutoSubOrderPlayerSrl[i];
                 }
 
                 // Team order slots 1 to 6 are copied; slot 0 is left as it is.

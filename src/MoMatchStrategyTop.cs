@@ -31,7 +31,7 @@ public class MoMatchStrategyTop : LocalStringTableAdapter
             emblem.id = team.TeamEmblem;
 
             // Example: 5 cards with 3 icons shows 3 lit icons and "3".
-            int subCount = Mathf.Min(Mathf.Max(0, (int)team.nSubstitutionCard), _subIconS.Length);
+            int subCount = Mathf.Min(Mathf.Max(0, team.nSubstitutionCard), _subIconS.Length);
             for(int eachIndex = 0; eachIndex < subCount; ++eachIndex)
             {
                 _subIconS[eachIndex].spriteName = _subIconActivSprite;

@@ -297,7 +297,7 @@ public class MoMatchTodayItem : MonoBehaviour
 
             for (int i = 0; i < _saveData.m_lLeagueNormal.Count; ++i)
             {
-                lDayLeague[(int)_saveData.m_lLeagueNormal[i].nRound].Add(_saveData.m_lLeagueNormal[i]);
+                lDayLeague[_saveData.m_lLeagueNormal[i].nRound].Add(_saveData.m_lLeagueNormal[i]);
             }   
         }
         else if (LeagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
@@ -311,7 +311,7 @@ public class MoMatchTodayItem : MonoBehaviour
 
             for(int i = 0; i < _saveData.m_lLeagueCup.Count; ++i )
             {
-                lDayLeague[(int)_saveData.m_lLeagueCup[i].nRound].Add(_saveData.m_lLeagueCup[i]);
+                lDayLeague[_saveData.m_lLeagueCup[i].nRound].Add(_saveData.m_lLeagueCup[i]);
             }
         }
         else if (LeagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
@@ -325,7 +325,7 @@ public class MoMatchTodayItem : MonoBehaviour
 
             for (int i = 0; i < _saveData.m_lLeagueChamps.Count; ++i)
             {
-                lDayLeague[(int)_saveData.m_lLeagueChamps[i].nRound].Add(_saveData.m_lLeagueChamps[i]);
+                lDayLeague[_saveData.m_lLeagueChamps[i].nRound].Add(_saveData.m_lLeagueChamps[i]);
             }
         }
 

@@ -70,8 +70,8 @@ public class MoOptionPopup : MonoBehaviour
 	private void OnEnable()
 	{
 		// Stored options are percentages 0-100, while the slider uses 0-1, e.g. 70 becomes 0.7.
-		bgm.UpdateSound((float)GetOption(option.E_TYPE.BGM) * 0.01f);
-		effectSound.UpdateSound((float)GetOption(option.E_TYPE.EFFECT_SOUND) * 0.01f);
+		bgm.UpdateSound(GetOption(option.E_TYPE.BGM) * 0.01f);
+		effectSound.UpdateSound(GetOption(option.E_TYPE.EFFECT_SOUND) * 0.01f);
 		UpdateLauguage(GetOption(option.E_TYPE.LANGUAGE));
 		UpdateNotificationBtn();
 		fChanged = false;

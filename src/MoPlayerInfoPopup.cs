@@ -120,7 +120,7 @@ public class MoPlayerInfoPopup : MoFullMaskPopup<MoPlayerInfoPopup>
         {
             if (nUp[i] == 0)
                 continue;
-            kAddStatPoint.Encode4((int)i);
+            kAddStatPoint.Encode4(i);
             kAddStatPoint.Encode1((byte)nUp[i]);
         }
         NetworkManager.UniqueInstance.SendPacket(kAddStatPoint, Protocol.EINTERCLIENT.NUM_IC);

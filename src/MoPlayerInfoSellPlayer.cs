@@ -81,7 +81,7 @@ public class MoPlayerInfoSellPlayer : MonoBehaviour {
         }
 
         // Managers below the market's minimum level cannot list players.
-        if ((long)Singleton<UserManager>.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL)
+        if (Singleton<UserManager>.UniqueInstance.UserInfo.ManagerLevel < MarketManager.MARKET_MINIMUM_USER_LEVEL)
         {
             Util.AddMessageBox(ErrorCode.E_TYPE.MARKET_NOT_ENOUGH_USER_LEVEL);
             return;

@@ -57,7 +57,7 @@ public class MoPlayerManageView : MoPlayerTableTab
 		TeamInfo teamInfo = userManager.TeamInfo;	
 		UserInfo userInfo = userManager.UserInfo;
 		// Swaps in the stored current formation, then refreshes only the two affected rows.
-		teamInfo.m_aFormation[(int)userInfo.nCurrentFormationNum].SwapPlayer( _fromSerial, _toSerial );
+		teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayer( _fromSerial, _toSerial );
 		
 		PlayerInfo _fromInfo = teamInfo.GetPlayerBySrl( _fromSerial );
 		PlayerInfo _toInfo = teamInfo.GetPlayerBySrl( _toSerial );
@@ -79,7 +79,7 @@ public class MoPlayerManageView : MoPlayerTableTab
 			if(PreSwapPostionAdditional( _fromSerial, _toSerial ) == false)
 				return false;
 		
-		return teamInfo.m_aFormation[(int)userInfo.nCurrentFormationNum].SwapPlayerCheck( _fromSerial, _toSerial );
+		return teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayerCheck( _fromSerial, _toSerial );
 	}
 	
 	private void _OnCancleChangePlayer()

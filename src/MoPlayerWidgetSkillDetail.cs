@@ -28,9 +28,9 @@ public class MoPlayerWidgetSkillDetail : MoPlayerWidgetBase
             // For example, id 1207 shows "Lv. 7".
             F1SimulationEngine.TFSkillLevel _next = _permanentData.GetSkillLevelInfo(_skillIndex + 1);
             SkillLevelLabel.text = string.Format("Lv.{0,2}", _skillIndex % 100);
-            float _gauge = (float)_info.nSkillExp;
+            float _gauge = _info.nSkillExp;
             if (_next != null)
-            { _gauge /= (float)(_next.nExp); }
+            { _gauge /= _next.nExp; }
             else
             { _gauge = 1; }
             SkillExpProgress.fillAmount = _gauge;

@@ -23,13 +23,13 @@ public class MoRankingAwards : MonoBehaviour
         {
             // Prizes grow 10% per league level above 1, e.g. base 1000 at level 3 gives 1200;
             // level 0 wraps to a huge uint.
-            int value = Mathf.RoundToInt(tfData.lGradePrize[i] * (1.0f + ((float)leagueLevel - 1.0f) * 0.1f));
+            int value = Mathf.RoundToInt(tfData.lGradePrize[i] * (1.0f + (leagueLevel - 1.0f) * 0.1f));
             gradePrizeLabels[i].text = Util.GetMobileCostLabelStringMK(value);
         }
 
         for (int i = 0; i < stepPrizeLabels.Length; ++i)
         {
-            int value = Mathf.RoundToInt(tfData.lStepPrize[i] * (1.0f + ((float)leagueLevel - 1.0f) * 0.1f));           
+            int value = Mathf.RoundToInt(tfData.lStepPrize[i] * (1.0f + (leagueLevel - 1.0f) * 0.1f));           
             stepPrizeLabels[i].text = Util.GetMobileCostLabelStringMK(value);
         }
 

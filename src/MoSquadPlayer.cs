@@ -722,10 +722,10 @@ public class MoSquadPlayer : MonoBehaviour
 				else
 				{
 					//To Display EXP.
-					float currentExp = (float) (_info.Exp[idx]);
+					float currentExp = _info.Exp[idx];
 
-					float currentBase = (float) currentLevelInfo.Exp(_category);
-					float nextBase = (float) nextLevelInfo.Exp(_category);
+					float currentBase = currentLevelInfo.Exp(_category);
+					float nextBase = nextLevelInfo.Exp(_category);
 					amount = currentExp - currentBase;
 
 					// Exp at or below the current base stays at zero or below and is not divided,

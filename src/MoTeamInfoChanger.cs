@@ -53,12 +53,12 @@ public class MoTeamInfoChanger
         // twice.
         if (!_info.IsEqualFormationPosition())
         {
-            _info.m_aFormation[(int)_userInfo.nCurrentFormationNum] = _info.m_aOriginFormation[(int)_userInfo.nCurrentFormationNum].Clone();
+            _info.m_aFormation[_userInfo.nCurrentFormationNum] = _info.m_aOriginFormation[_userInfo.nCurrentFormationNum].Clone();
             notForceReverted = true;
         }
         if ((!isEqualAutosub || !isEqualAutosubOrder) && !notForceReverted)
         {
-            _info.m_aFormation[(int)_userInfo.nCurrentFormationNum] = _info.m_aOriginFormation[(int)_userInfo.nCurrentFormationNum].Clone();
+            _info.m_aFormation[_userInfo.nCurrentFormationNum] = _info.m_aOriginFormation[_userInfo.nCurrentFormationNum].Clone();
         }
 
         if (!_info.IsEqualOrder())

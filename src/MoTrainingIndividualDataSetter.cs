@@ -59,7 +59,7 @@ public class MoTrainingIndividualDataSetter : MonoBehaviour
 
 		// Both sides are widened to long so that nLP times the player count cannot overflow int
 		// before the comparison. Example: with nLP 500 and 3 players, 1500 points are needed.
-		if((long)individualTraining.nLP * cPlayerList.Count > (long)Singleton<UserManager>.UniqueInstance.UserInfo.Point)
+		if(individualTraining.nLP * cPlayerList.Count > Singleton<UserManager>.UniqueInstance.UserInfo.Point)
 		{
 			// When points run short, OK switches to the shop with the money tab preselected, and
 			// nothing is sent.

@@ -61,8 +61,8 @@ public class TFTeamPlayerLink : IComparable<TFTeamPlayerLink>
 	/// </summary>
 	public int CompareTo(TFTeamPlayerLink other)
 	{
-		int nSrcValue = (int)nPosition;
-		int nTargetValue = (int)other.nPosition;
+		int nSrcValue = nPosition;
+		int nTargetValue = other.nPosition;
 
 		return nSrcValue.CompareTo(nTargetValue);
 	}
