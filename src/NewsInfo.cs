@@ -140,7 +140,7 @@ public class NewsInfo
         {
             // Each item is added by reference, so state changes show up in both the all list and
             // its tab list.
-            lNewsArray[ (int)lNewsArray[ 0 ][ nIndex ].eCategory ].Add( lNewsArray[ 0 ][ nIndex ] );
+            lNewsArray[lNewsArray[0][nIndex].eCategory].Add( lNewsArray[ 0 ][ nIndex ] );
         }
     }
 

@@ -618,7 +618,7 @@ public class PVEInfo
             {
                 nContinentMaxStage[i] = 0;
             }
-            float iAllStarMatchStage = ((float)iMaxStage * fLimitStagePercent);
+            float iAllStarMatchStage = (iMaxStage * fLimitStagePercent);
             fContinentLimitStage[i] = iAllStarMatchStage;
         }
     }

@@ -169,11 +169,11 @@ public class PVE_Player_UI_Controller : F1GridHelper
 					uiName.text = LName;
 				}
 
-				else if ((int) PlayerInfoArr[i].m_nPosition % 5 == 1)
+				else if (PlayerInfoArr[i].m_nPosition % 5 == 1)
 				{
 					// Position % 5 == 1 marks the left end of a row, so only the right neighbour
 					// (i + 1) is checked.
-					if ((int) PlayerInfoArr[i].m_nPosition == (int) PlayerInfoArr[i + 1].m_nPosition - 1)
+					if (PlayerInfoArr[i].m_nPosition == PlayerInfoArr[i + 1].m_nPosition - 1)
 					{
 						if (LName.Length >= 7)
 						{
@@ -199,7 +199,7 @@ public class PVE_Player_UI_Controller : F1GridHelper
 				{					
 					// Position % 5 == 0 or RS marks the right end of a row, so only the left
 					// neighbour (i - 1) is checked.
-					if ((int) PlayerInfoArr[i].m_nPosition == (int) PlayerInfoArr[i - 1].m_nPosition + 1)
+					if (PlayerInfoArr[i].m_nPosition == PlayerInfoArr[i - 1].m_nPosition + 1)
 					{
 						if (LName.Length >= 7)
 						{
@@ -223,8 +223,8 @@ public class PVE_Player_UI_Controller : F1GridHelper
 				
 				else
 				{
-					if ((int) PlayerInfoArr[i].m_nPosition != (int) PlayerInfoArr[i - 1].m_nPosition + 1
-						&& (int) PlayerInfoArr[i].m_nPosition != (int) PlayerInfoArr[i + 1].m_nPosition - 1)
+					if (PlayerInfoArr[i].m_nPosition != PlayerInfoArr[i - 1].m_nPosition + 1
+						&& PlayerInfoArr[i].m_nPosition != PlayerInfoArr[i + 1].m_nPosition - 1)
 					{
 						UILabel uiName = FormationObject[i].transform.FindChild ("Label_Name").gameObject.GetComponent<UILabel> ();
 						uiName.text = LName;

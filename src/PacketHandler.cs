@@ -1297,7 +1297,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		for (int i = 0; i < Singleton<UserManager>.UniqueInstance.Friends.Count; ++i)
 		{
-			if (Singleton<UserManager>.UniqueInstance.Friends[i].m_nCSN == (long)nCSN)
+			if (Singleton<UserManager>.UniqueInstance.Friends[i].m_nCSN == nCSN)
 			{
 				Singleton<UserManager>.UniqueInstance.Friends.RemoveAt(i);
 				break;
@@ -1306,7 +1306,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		for (int i = 0; i < Singleton<UserManager>.UniqueInstance.ReceiveRequestItem.Count; ++i)
 		{
-			if (Singleton<UserManager>.UniqueInstance.ReceiveRequestItem[i].m_nCSN == (long)nCSN)
+			if (Singleton<UserManager>.UniqueInstance.ReceiveRequestItem[i].m_nCSN == nCSN)
 			{
 				Singleton<UserManager>.UniqueInstance.ReceiveRequestItem.RemoveAt(i);
 				break;
@@ -1327,7 +1327,7 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		for (int i = 0; i < Singleton<UserManager>.UniqueInstance.Friends.Count; ++i)
 		{
-			if (Singleton<UserManager>.UniqueInstance.Friends[i].m_nCSN == (long)nCSN)
+			if (Singleton<UserManager>.UniqueInstance.Friends[i].m_nCSN == nCSN)
 			{
 				Singleton<UserManager>.UniqueInstance.Friends.RemoveAt(i);
                 Singleton<UserManager>.UniqueInstance.Friends.Sort();
@@ -2525,7 +2525,7 @@ public class PacketHandler : Singleton<PacketHandler>
         // armed. Any other value retries the check in 20 seconds as a one-off timer.
         byte successFlag = iPacket.Decode1();
 
-        if (successFlag == (byte)1)
+        if (successFlag == 1)
         {
             RegisterCheckChangedDate();
         }
@@ -2543,7 +2543,7 @@ public class PacketHandler : Singleton<PacketHandler>
         // re-armed from the updated time. Otherwise the request is retried in 20 seconds.
         byte successFlag = iPacket.Decode1();
 
-        if (successFlag == (byte)1)
+        if (successFlag == 1)
         {
             RegisterUpdateStamina();
         }

@@ -69,7 +69,7 @@ public class PlayerExpBottleResultPlayer : MonoBehaviour
             // Levels gained are clamped to 1 to 5, so the fill takes 1 to 5 seconds; with 3 levels
             // gained, amountPerDelta is 1/3.
             int clampedDeltaLv = Mathf.Clamp(deltaLv, 1, 5);
-            amountPerDelta = 1f / (float)clampedDeltaLv;
+            amountPerDelta = 1f / clampedDeltaLv;
 
             needUpdate = true;
         }

@@ -237,7 +237,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 			TimeSpan temp = stRecoveryDate - ServerTimer.Now;
 
 			if (temp.TotalSeconds <= 0d)
-				return (short)0;
+				return 0;
 
 			return (short)Mathf.CeilToInt( (float)temp.TotalDays );
 		}
@@ -617,7 +617,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		{
 			if (nUpStatus[i] != 0)
 			{
-				packet.Encode4((int)i);
+				packet.Encode4(i);
 				// The raise per attribute is sent as one byte, so it must stay below 256.
 				packet.Encode1((byte)nUpStatus[i]);
 			}
@@ -745,7 +745,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		int nTemp = 148 - nGrade;
 		int nPrice = ((nTemp * nTemp * nTemp) / 15500);
 		
-		return (int)(nPrice);
+		return nPrice;
 	}
 
 	public static void ShowInformation(GameObject from, int playerID)
@@ -1027,7 +1027,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		iPacket.Decode2();
 		for( int i=0; i < (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_MAX; ++i )
 		{
-			Level[i] = (int)iPacket.Decode2();
+			Level[i] = iPacket.Decode2();
 		}				
 		for( int i=0; i < (int)Constant.ESCORE_CATEGORY.ESCORE_CATEGORY_MAX; ++i )
 		{
@@ -1052,7 +1052,7 @@ public class PlayerInfo : IComparable<PlayerInfo>
 		
 		// Skill
 		nSkillID = (int)iPacket.Decode4();
-		nSkillExp = (uint)iPacket.Decode4();
+		nSkillExp = iPacket.Decode4();
 		
 		// Var Attr
 		if (pPlayer != null)

@@ -59,8 +59,8 @@ public class PlayerInformationAuctionListController : MonoBehaviour {
 			TeamInfo ti	= Singleton<UserManager>.UniqueInstance.TeamInfo;
 			// The player's slot in the current formation is compared with his slot in the original
 			// formation.
-			int	nPos = ti.m_aFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
-			int nOriginPos = ti.m_aOriginFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
+			int	nPos = ti.m_aFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
+			int nOriginPos = ti.m_aOriginFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
 			// -1 now but a slot originally means the formation holds unsaved changes for him, so
 			// the sale is refused.
 			if(nPos == -1 && nPos != nOriginPos) 
@@ -95,8 +95,8 @@ public class PlayerInformationAuctionListController : MonoBehaviour {
 		{
 			UserInfo ui = Singleton<UserManager>.UniqueInstance.UserInfo;
 			TeamInfo ti	= Singleton<UserManager>.UniqueInstance.TeamInfo;
-			int	nPos = ti.m_aFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
-			int nOriginPos = ti.m_aOriginFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
+			int	nPos = ti.m_aFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
+			int nOriginPos = ti.m_aOriginFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(controller.pInfo.nPlayerSrl);
 			// Same formation checks as the auction path, ending in the trade market instead.
 			if(nPos == -1 && nPos != nOriginPos) 
 			{

@@ -176,7 +176,7 @@ public class PlayerInformation_ContractController : MonoBehaviour
         }
 
         // Second line check
-        if (ti.m_aFormation[(int)ui.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[0] == pInfo.nPlayerSrl)
+        if (ti.m_aFormation[ui.nCurrentFormationNum].m_anAutoSubOrderPlayerSrl[0] == pInfo.nPlayerSrl)
         {
             Util.AddMessageBox(260005, MessageBox.TYPE.OK);
             return;
@@ -189,8 +189,8 @@ public class PlayerInformation_ContractController : MonoBehaviour
             return;
         }
 
-        int	nPos = ti.m_aFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(pInfo.nPlayerSrl);
-        int nOriginPos = ti.m_aOriginFormation[(int)ui.nCurrentFormationNum].GetPlayerPosBySrl(pInfo.nPlayerSrl);
+        int	nPos = ti.m_aFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(pInfo.nPlayerSrl);
+        int nOriginPos = ti.m_aOriginFormation[ui.nCurrentFormationNum].GetPlayerPosBySrl(pInfo.nPlayerSrl);
         // Same formation rules as selling: unsaved changes or a squad slot below 33 block release.
         if (nPos == -1 && nPos != nOriginPos)
         {

@@ -137,7 +137,7 @@ public class PlayerInformation_ContractPopupSetter : MonoBehaviour
         NetworkModule.OutPacket pPacket = new NetworkModule.OutPacket(ECLIENTINTER.CI_PlayerContractRequest);
         pPacket.Encode8(pInfo.nPlayerSrl);
         // The day count goes out as one byte and matches the 30-day check in UpdateUI.
-        pPacket.Encode1((byte)30);
+        pPacket.Encode1(30);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(pPacket, EINTERCLIENT.NUM_IC);
 
 

@@ -188,7 +188,7 @@ public abstract class PlayerInformation_StatusCategoryController : MonoBehaviour
 		pInfo = pPlayerInfo;
 		labelLevel.text = pInfo.Level[nCategory] + string.Empty;
 		Vector3 fBeforeScale = spriteExpGage.transform.localScale;
-		float fRationScore = (float)pInfo.GetExpPercent(eCategory) / 100.0f;
+		float fRationScore = pInfo.GetExpPercent(eCategory) / 100.0f;
 		spriteExpGage.transform.localScale = new Vector3(fMoTotalGaugeSize * fRationScore, fBeforeScale.y, fBeforeScale.z);
 		labelExpPercent.text = pInfo.GetExpPercent(eCategory) + "%";
 

@@ -270,42 +270,42 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		
 		// Remaining ratio is (1 - base/100) * 2/3. For example, a base of 40 gives 0.6 * 2/3 =
 		// 0.4, and a base of 100 gives 0. The ratio is written straight into localScale.x.
-		float fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_TACKLE) / (100.0f)) / 3.0f * 2.0f ;
+		float fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_TACKLE) / (100.0f)) / 3.0f * 2.0f ;
 		Vector3 currentScale = objectTackleRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectTackleRightGage.transform.localScale = currentScale;
 		
 		UpdateYellowRedLine (objectTackleRightGage, fRestPercent);
 		
-		fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_MARKING) / (100.0f)) / 3.0f * 2.0f ;
+		fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_MARKING) / (100.0f)) / 3.0f * 2.0f ;
 		currentScale = objectMarkingRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectMarkingRightGage.transform.localScale = currentScale;
 		
 		UpdateYellowRedLine (objectMarkingRightGage, fRestPercent);
 		
-		fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_POSITIONING) / (100.0f)) / 3.0f * 2.0f ;
+		fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_POSITIONING) / (100.0f)) / 3.0f * 2.0f ;
 		currentScale = objectPositioningRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectPositioningRightGage.transform.localScale = currentScale;
 		
 		UpdateYellowRedLine (objectPositioningRightGage, fRestPercent);
 		
-		fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_HEADING) / (100.0f)) / 3.0f * 2.0f ;
+		fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_HEADING) / (100.0f)) / 3.0f * 2.0f ;
 		currentScale = objectHeadingRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectHeadingRightGage.transform.localScale = currentScale;
 		
 		UpdateYellowRedLine ( objectHeadingRightGage, fRestPercent);
 		
-		fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_JUMP) / (100.0f)) / 3.0f * 2.0f ;
+		fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_JUMP) / (100.0f)) / 3.0f * 2.0f ;
 		currentScale = objectJumpRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectJumpRightGage.transform.localScale = currentScale;
 		
 		UpdateYellowRedLine (objectJumpRightGage, fRestPercent);
 		
-		fRestPercent = (1.0f - (float)tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_HANDLING) / (100.0f)) / 3.0f * 2.0f ;
+		fRestPercent = (1.0f - tfPlayer.caVarAttr.GetScore(Constant.PVAIDX.PVA_HANDLING) / (100.0f)) / 3.0f * 2.0f ;
 		currentScale = objectHandlingRightGage.transform.localScale;
 		currentScale.x = fRestPercent;
 		objectHandlingRightGage.transform.localScale = currentScale;
@@ -434,7 +434,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 	{
 		int nTotal = pInfo.caVarAttr.GetDefenseStatSum();
 		Vector3 fBeforeScale = spriteTotalScoreGage.transform.localScale;
-		float fRationScore = (float)nTotal / 600.0f;
+		float fRationScore = nTotal / 600.0f;
 		spriteTotalScoreGage.transform.localScale = new Vector3(fMoGroupGaugeSize * fRationScore, fBeforeScale.y, fBeforeScale.z);
 		labelTotalScore.text = nTotal + string.Empty;
 		Util.SetScoreLabelColor(2, ref labelTotalScore, nTotal);
@@ -453,7 +453,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		pInfo = pPlayerInfo;
 		labelLevel.text = pInfo.Level[nCategory] + string.Empty;
 		Vector3 fBeforeScale = spriteExpGage.transform.localScale;
-		float fRationScore = (float)pInfo.GetExpPercent(eCategory) / 100.0f;
+		float fRationScore = pInfo.GetExpPercent(eCategory) / 100.0f;
 		spriteExpGage.transform.localScale = new Vector3(fMoTotalGaugeSize * fRationScore, fBeforeScale.y, fBeforeScale.z);
 		labelExpPercent.text = pInfo.GetExpPercent(eCategory) + "%";
 		string strTemp = Singleton<StringTable>.UniqueInstance.GetString(91000082) + pInfo.Level[nCategory];
@@ -526,7 +526,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 			if(nDif[u1Loop] == 0)
 				continue;
 			
-			outPacket.Encode4((int)u1Loop);
+			outPacket.Encode4(u1Loop);
 			// Each increase is sent as a single byte.
 			outPacket.Encode1((byte)nDif[u1Loop]);
 		}
@@ -676,7 +676,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -731,7 +731,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}
@@ -775,7 +775,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -817,7 +817,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}
@@ -860,7 +860,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -901,7 +901,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}
@@ -944,7 +944,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -985,7 +985,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}
@@ -1028,7 +1028,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -1069,7 +1069,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}
@@ -1112,7 +1112,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 				return false;
 			pInfo.UpPoint[1] -= 3;
 		}
-		else if(u1StatusMargin + 1 > (byte)u1CriticalFirst)
+		else if(u1StatusMargin + 1 > u1CriticalFirst)
 		{
 			if(pInfo.UpPoint[1] < 2)
 				return false;
@@ -1153,7 +1153,7 @@ public class PlayerInformation_StatusDefenseController : MonoBehaviour {
 		{
 			pInfo.UpPoint[1] += 3;
 		}
-		else if(u1StatusMargin > (byte)u1CriticalFirst)
+		else if(u1StatusMargin > u1CriticalFirst)
 		{
 			pInfo.UpPoint[1] += 2;
 		}

@@ -46,7 +46,7 @@ public class PlayerScoreUIAll : MonoBehaviour
             // The increment is proportional to the sum, so the count takes about two seconds
             // whatever the total; a sum of zero never animates.
             fCurScore += Time.deltaTime * nScoreSum / 2f ;
-            fCurScore = Mathf.Clamp(fCurScore, 0f, (float) nScoreSum);
+            fCurScore = Mathf.Clamp(fCurScore, 0f, nScoreSum);
 			labelScore.text = Util.GetScoreString((int)fCurScore, 18);
         }
     }

@@ -60,7 +60,7 @@ public class PlayerScoreUICategory : MonoBehaviour
         {
             // Fills in about two seconds whatever the target.
             fCurScore += Time.deltaTime / 2f * nScoreSum;
-            fCurScore = Mathf.Clamp(fCurScore, 0f, (float) nScoreSum);
+            fCurScore = Mathf.Clamp(fCurScore, 0f, nScoreSum);
             // The gauge is full at 600, which is six details of 100 each.
             spriteGauge.fillAmount = fCurScore / 600f;
 			labelScore.text = Util.GetScoreString((int)fCurScore, 6);

@@ -39,7 +39,7 @@ public class PlayerScoreUIDetail : MonoBehaviour
         if (fCurScore < nScore)
         {
 			fCurScore += Time.deltaTime / 2 * nScore;
-            fCurScore = Mathf.Clamp(fCurScore, 0f, (float) nScore);
+            fCurScore = Mathf.Clamp(fCurScore, 0f, nScore);
             // A single score is on a 0 to 100 scale.
             spriteGauge.fillAmount = fCurScore / 100f;
 			labelScore.text = Util.GetScoreString((int)fCurScore, 1);

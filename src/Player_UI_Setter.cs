@@ -43,7 +43,7 @@ public class Player_UI_Setter : MonoBehaviour {
         labelPlayerNumber.SendMessage("SetTooltipData", labelPlayerNumber.text, SendMessageOptions.DontRequireReceiver);
 
         // Stamina is taken as a 0 to 100 value, e.g. 75 fills the bar to 0.75.
-        float stamina = (float)pInfo.nStamina / 100f;
+        float stamina = pInfo.nStamina / 100f;
         spriteStamina.fillAmount = stamina;
 
         string tooltipData = pInfo.nStamina + " / " + 100;

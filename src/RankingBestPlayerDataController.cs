@@ -78,7 +78,7 @@ public class RankingBestPlayerDataController : MonoBehaviour
 	            {
 	            	// nCount holds the rating sum times ten, so 150 over two appearances gives 150
 	            	// / 10 / 2 = 7.5.
-	            	rp = (float)data.nCount / 10f / (float)data.nAppearence;	
+	            	rp = data.nCount / 10f / data.nAppearence;	
 				}
 				
 	            ArraySetter[i].DataSet(listInfo.m_aRatingAveragePlayer[i].nPlayerSrl, player.caConstAttr.sLastName, data.strTeamName, rp, listInfo.m_aRatingAveragePlayer[i].nCSN, data.nTeamEmblem);

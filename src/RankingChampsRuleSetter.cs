@@ -32,7 +32,7 @@ public class RankingChampsRuleSetter : UnityEngine.MonoBehaviour
 		ArrayStepLabel = new UILabel[]{PreliminaryLabel, Top16Label, Top8Label, SemiFinalLabel, FinalLabel};
         TFLeagueReward reward = Singleton<TFPermanentData>.UniqueInstance.GetLeagueReward(Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS);
 		RuleLabel.text = reward.strDesc;
-		float level = (float) userInfo.LeagueLevel;
+		float level = userInfo.LeagueLevel;
 		// At level 3 a 10,000 prize shows as 12,000. The result is truncated toward zero and
 		// formatted with thousands separators.
 		int prize = (int) (reward.lGradePrize[0] * (1f + (level - 1f) * 0.1f));

@@ -44,7 +44,7 @@ public class RankingCupRuleSetter : MonoBehaviour {
 		
 		// The multiplier is 1 + (level - 1) * 0.1. Level 1 gives 1.0 and level 6 gives 1.5, so a
 		// base prize of 1000 shows as 1500. The int cast truncates toward zero.
-		float fLeagueLevelPercent = (float)userInfo.LeagueLevel;
+		float fLeagueLevelPercent = userInfo.LeagueLevel;
 		int n1st = (int)(LeagueReward.lGradePrize[0] * (1.0f + (fLeagueLevelPercent-1.0f) * 0.1f) );
 		int n2st = (int)(LeagueReward.lGradePrize[1] * (1.0f + (fLeagueLevelPercent-1.0f) * 0.1f) );
 		int n3st = (int)(LeagueReward.lGradePrize[2] * (1.0f + (fLeagueLevelPercent-1.0f) * 0.1f) );

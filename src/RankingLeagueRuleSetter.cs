@@ -42,7 +42,7 @@ public class RankingLeagueRuleSetter : MonoBehaviour {
 		
 		this.RuleLabel.text = LeagueReward.strDesc;
 		
-		float fLeagueLevelPercent = (float)userInfo.LeagueLevel;
+		float fLeagueLevelPercent = userInfo.LeagueLevel;
 		// Expects lGradePrize to hold at least eight entries. With the multiplier 1 + (level - 1)
 		// * 0.1, level 3 turns a base of 500 into 600.
 		for(int i=0; i<8; i++)

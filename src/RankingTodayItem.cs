@@ -181,7 +181,7 @@ public class RankingTodayItem : MonoBehaviour
 				{
 					// Matches are bucketed by round, so lDayLeague[r] holds all matches of round
 					// r.
-					lDayLeague[(int)leagueinfo.m_lLeagueNormal[i].nRound].Add(leagueinfo.m_lLeagueNormal[i]);
+					lDayLeague[leagueinfo.m_lLeagueNormal[i].nRound].Add(leagueinfo.m_lLeagueNormal[i]);
 				}
 
 
@@ -198,7 +198,7 @@ public class RankingTodayItem : MonoBehaviour
 
 				for(int i=0; i<leagueinfo.m_lLeagueCup.Count; ++i)
 				{
-					lDayLeague[(int)leagueinfo.m_lLeagueCup[i].nRound].Add(leagueinfo.m_lLeagueCup[i]);
+					lDayLeague[leagueinfo.m_lLeagueCup[i].nRound].Add(leagueinfo.m_lLeagueCup[i]);
 				}
 				
 			}
@@ -212,7 +212,7 @@ public class RankingTodayItem : MonoBehaviour
 
 				for(int i=0; i<leagueinfo.m_lLeagueChamps.Count; ++i)
 				{
-					lDayLeague[(int)leagueinfo.m_lLeagueChamps[i].nRound].Add(leagueinfo.m_lLeagueChamps[i]);
+					lDayLeague[leagueinfo.m_lLeagueChamps[i].nRound].Add(leagueinfo.m_lLeagueChamps[i]);
 				}
 			}
 

@@ -73,8 +73,8 @@ public class ReleasePlayerPopupItem : MonoBehaviour
 		TeamInfo teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 		
 		// Check 11player release
-		int nPos = teamInfo.m_aFormation[(int)userInfo.nCurrentFormationNum].GetPlayerPosBySrl( nPlayerSrl );
-		int nOriginPos = teamInfo.m_aOriginFormation[(int)userInfo.nCurrentFormationNum].GetPlayerPosBySrl( nPlayerSrl );
+		int nPos = teamInfo.m_aFormation[userInfo.nCurrentFormationNum].GetPlayerPosBySrl( nPlayerSrl );
+		int nOriginPos = teamInfo.m_aOriginFormation[userInfo.nCurrentFormationNum].GetPlayerPosBySrl( nPlayerSrl );
 		// A player not in the current formation can still be in the saved one, and that pending
 		// change blocks release. A formation slot below 33 also blocks release.
 		if( nPos == -1 )
@@ -96,7 +96,7 @@ public class ReleasePlayerPopupItem : MonoBehaviour
 		
 		// Send packet
 		OutPacket op = new OutPacket( Protocol.ECLIENTINTER.CI_PlayerRelease );
-		op.Encode8( (long)nPlayerSrl );
+		op.Encode8(nPlayerSrl);
 		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket( op, Protocol.EINTERCLIENT.NUM_IC );	
 		
 		// The item is removed at once, without waiting for the server reply, and the list is then

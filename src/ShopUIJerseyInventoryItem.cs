@@ -45,12 +45,12 @@ public class ShopUIJerseyInventoryItem : MonoBehaviour
 		
 		if(tabType == ShopUIController.E_TAB_TYPE_DETAIL.JERSEY)
 		{
-			nHomeJerseyId = (int)UserManager.UniqueInstance.UserInfo.nHomeJersey;
-			nAwayJerseyId = (int)UserManager.UniqueInstance.UserInfo.nAwayJersey;
+			nHomeJerseyId = UserManager.UniqueInstance.UserInfo.nHomeJersey;
+			nAwayJerseyId = UserManager.UniqueInstance.UserInfo.nAwayJersey;
 		}
 		else if(tabType == ShopUIController.E_TAB_TYPE_DETAIL.EMBLEM)
 		{
-			nHomeJerseyId = (int)UserManager.UniqueInstance.UserInfo.TeamEmblem;
+			nHomeJerseyId = UserManager.UniqueInstance.UserInfo.TeamEmblem;
 			// Emblems have no away slot; 0 means no match.
 			nAwayJerseyId = 0;
 		}

@@ -331,7 +331,7 @@ public class SquadFormationInfo : MonoBehaviour {
 
 				// The formation's SwapPlayerCheck is asked before anything moves; on refusal only
 				// the highlight is cleared and the slots stay as they are.
-				if (!tInfo.m_aFormation[(int)uInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, nOldPlayerSrl))
+				if (!tInfo.m_aFormation[uInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, nOldPlayerSrl))
 				{
 					SendFormationClickLightMessage(playerInfo, false);
 					return;
@@ -383,7 +383,7 @@ public class SquadFormationInfo : MonoBehaviour {
 				UserInfo uInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
 				TeamInfo tInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
 
-				if (!tInfo.m_aFormation[(int)uInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, nOldPlayerSrl))
+				if (!tInfo.m_aFormation[uInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, nOldPlayerSrl))
 				{
 					SendFormationClickLightMessage(playerInfo, false);
 					return;
@@ -786,7 +786,7 @@ public class SquadFormationInfo : MonoBehaviour {
 				return;
 			}
 
-			bResult = tInfo.m_aFormation[(int)uInfo.nCurrentFormationNum].SwapPlayer(Message.nFromSrl, Message.nToSrl);
+			bResult = tInfo.m_aFormation[uInfo.nCurrentFormationNum].SwapPlayer(Message.nFromSrl, Message.nToSrl);
 		}
 		else {
 			// Moving the goalkeeper into an empty slot is refused.
@@ -798,7 +798,7 @@ public class SquadFormationInfo : MonoBehaviour {
 
 			// Into an empty slot the player moves by slot index (iSlot) rather than by swapping
 			// with another player.
-			bResult = tInfo.m_aFormation[(int)uInfo.nCurrentFormationNum].MovePlayer(Message.nFromSrl, this.iSlot);
+			bResult = tInfo.m_aFormation[uInfo.nCurrentFormationNum].MovePlayer(Message.nFromSrl, this.iSlot);
 		}
 		
 		

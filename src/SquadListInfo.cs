@@ -266,7 +266,7 @@ public class SquadListInfo : MonoBehaviour
             // Restoring removes every UIPanel on the slot, including one set up in the scene, and
             // puts z back to 0.
             UIPanel[] panel = GetComponents<UIPanel>();
-            for (int i = 0; i < (int)panel.Length; i++)
+            for (int i = 0; i < panel.Length; i++)
             {
                 UIPanel.Destroy(panel[i]);
             }
@@ -331,7 +331,7 @@ public class SquadListInfo : MonoBehaviour
             // -------------- 드래그하다 놓으면.. (Click X) ---------------
             if (hits.Length > 0)
             {
-                for (int j = 0; j < (int)hits.Length; j++)
+                for (int j = 0; j < hits.Length; j++)
                 {
                     // 필드의 선수와 충돌 처리
                     SquadListInfo info = hits[ j ].transform.gameObject.GetComponent<SquadListInfo>();
@@ -441,7 +441,7 @@ public class SquadListInfo : MonoBehaviour
 
                 // The formation check runs before the animation starts, so a rejected swap never
                 // animates. It only clears the drag state.
-                if ( teamInfo.m_aFormation[ (int)userInfo.nCurrentFormationNum ].SwapPlayerCheck(playerInfo.nPlayerSrl, tosrl) == false )
+                if ( teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, tosrl) == false )
                 {
                     TurnOffFunction();
                     return ;
@@ -551,7 +551,7 @@ public class SquadListInfo : MonoBehaviour
 
                 RaycastHit[] hits = Physics.RaycastAll(UICamera.currentCamera.ScreenPointToRay(Input.mousePosition));
 
-                for (int j = 0; j < (int)hits.Length; j++)
+                for (int j = 0; j < hits.Length; j++)
                 {
                     SquadListInfo info = hits[ j ].transform.gameObject.GetComponent<SquadListInfo>();
                     SquadFormationInfo infoFormation = hits[ j ].transform.gameObject.GetComponent<SquadFormationInfo>();
@@ -755,7 +755,7 @@ public class SquadListInfo : MonoBehaviour
         // The friend-star role follows the slot and not the player. Checking bToFR first and
         // bFromFR second means a drag from one friend slot to another ends with the role on the
         // target player.
-        if (teamInfo.m_aFormation[ (int)userInfo.nCurrentFormationNum ].SwapPlayer(Message.nFromSrl, Message.nToSrl ))
+        if (teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayer(Message.nFromSrl, Message.nToSrl ))
         {
             if (Message.bToFR)
             {

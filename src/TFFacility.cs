@@ -35,8 +35,8 @@ public class TFFacility
 	/// </summary>
 	public static int SortByLevel(TFFacility a, TFFacility b)
     {
-		int nSrcValue = (int)a.bFacilityLevel;
-		int nTargetValue = (int)b.bFacilityLevel;
+		int nSrcValue = a.bFacilityLevel;
+		int nTargetValue = b.bFacilityLevel;
 
 		return nSrcValue.CompareTo(nTargetValue);
 	}

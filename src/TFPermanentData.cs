@@ -1412,18 +1412,18 @@ public class TFPermanentData : Singleton<TFPermanentData> {
                 temp.fOffsideTrap = false;
 
             // Empty taker columns mean 0.
-            temp.nCaptain				= GetUIntFromString(columns[nColumIndex++], (uint)0);
-            temp.nPenaltyTaker			= GetUIntFromString(columns[nColumIndex++], (uint)0);
-            temp.nFreekickTaker			= GetUIntFromString(columns[nColumIndex++], (uint)0);
-            temp.nLeftCornerkickTaker	= GetUIntFromString(columns[nColumIndex++], (uint)0);
-            temp.nRightCornerkickTaker	= GetUIntFromString(columns[nColumIndex++], (uint)0);
+            temp.nCaptain				= GetUIntFromString(columns[nColumIndex++], 0);
+            temp.nPenaltyTaker			= GetUIntFromString(columns[nColumIndex++], 0);
+            temp.nFreekickTaker			= GetUIntFromString(columns[nColumIndex++], 0);
+            temp.nLeftCornerkickTaker	= GetUIntFromString(columns[nColumIndex++], 0);
+            temp.nRightCornerkickTaker	= GetUIntFromString(columns[nColumIndex++], 0);
 
-            temp.nMentality             = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
-            temp.nFocusPassing          = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
-            temp.nPressing              = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
-            temp.nTackling              = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
-            temp.nPassing               = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
-            temp.nMarking               = GetByteFromString(columns[ nColumIndex++ ], (byte)0);
+            temp.nMentality             = GetByteFromString(columns[ nColumIndex++ ], 0);
+            temp.nFocusPassing          = GetByteFromString(columns[ nColumIndex++ ], 0);
+            temp.nPressing              = GetByteFromString(columns[ nColumIndex++ ], 0);
+            temp.nTackling              = GetByteFromString(columns[ nColumIndex++ ], 0);
+            temp.nPassing               = GetByteFromString(columns[ nColumIndex++ ], 0);
+            temp.nMarking               = GetByteFromString(columns[ nColumIndex++ ], 0);
 
             // The team takes the first league found to contain it. This needs the league team link
             // table to be loaded already.
@@ -1709,7 +1709,7 @@ public class TFPermanentData : Singleton<TFPermanentData> {
                 temp.lStepPrize.Add(System.Convert.ToInt32(columns[nColumIndex++]));
             }
 
-            temp.strDescID = (int)System.Convert.ToInt32(columns[nColumIndex++]);
+            temp.strDescID = System.Convert.ToInt32(columns[nColumIndex++]);
             temp.strDesc = columns[nColumIndex++];
 
             m_mLeagueRewardMap.Add(temp.eLeagueType, temp);
@@ -2450,7 +2450,7 @@ public class TFPermanentData : Singleton<TFPermanentData> {
             TFPlayer ptemp = GetPlayerInfo(nPlayerId);
             if (ptemp != null)
             {
-                m_lNormalPlayerList[(int)ptemp.caConstAttr.nPreferPosition1].Add(nPlayerId);
+                m_lNormalPlayerList[ptemp.caConstAttr.nPreferPosition1].Add(nPlayerId);
             }
 
         }

@@ -688,7 +688,7 @@ public class TeamInfo
 		//요청 인코딩
 		public void EncodeInto(OutPacket oPacket)
 		{
-			oPacket.Encode1((byte)m_nUserFormationNum);
+			oPacket.Encode1(m_nUserFormationNum);
 			oPacket.Encode4(m_nFormationID);
 			oPacket.Encode4(18);
 			for (int num = 0; num < 18; ++num)
@@ -1005,7 +1005,7 @@ public class TeamInfo
 	//Client AutoSub 총합 필요 그래서 Origin 값을 넣어줌
 	public void DecodefromUpdateAutosub(InPacket iPacket)
 	{
-		int nFormationIndex = (int)iPacket.Decode1();
+		int nFormationIndex = iPacket.Decode1();
 		for (int i = 0; i < 11; ++i)
 		{
 			m_aOriginFormation[nFormationIndex].m_anAutosubPlayerSrl[i] = (long)iPacket.Decode8();
@@ -1747,7 +1747,7 @@ public class TeamInfo
 		// Only levels for slots 1 to 6 are sent. The kind is not sent.
 		for (int i = 1; i < 7; ++i)
 		{
-			oPacket.Encode1((byte)m_aTempOrder[i].m_nLevel);
+			oPacket.Encode1(m_aTempOrder[i].m_nLevel);
 		}
 
 		MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(oPacket, EINTERCLIENT.NUM_IC);

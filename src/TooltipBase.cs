@@ -62,7 +62,7 @@ public class TooltipBase : MonoBehaviour
 		// Adds 21 for padding, so a 130-wide label gets a 151-wide background, rounded to 152
 		// below.
 		a.x = num3 + num4;
-		a.y += num2 * (float)count;
+		a.y += num2 * count;
 		if (this.correctionPos)
 		{
 			// Rounding to even sizes happens before scaling, so the rectangle checked for screen

@@ -68,8 +68,8 @@ public class TooltipColumn : TooltipMouseOver
 		Vector3 mousePosition = Input.mousePosition;
 		// Moves the mouse position from a bottom-left screen origin to a screen-centre origin,
 		// matching the UI root's local coordinates.
-		mousePosition.x -= (float)Screen.width * 0.5f;
-		mousePosition.y -= (float)Screen.height * 0.5f;
+		mousePosition.x -= Screen.width * 0.5f;
+		mousePosition.y -= Screen.height * 0.5f;
 		Vector3 vector = NGUIMath.ApplyHalfPixelOffset(mousePosition);
 		zero.x = vector.x + this.fMarginX;
 		zero.y = vector.y + this.fMarginY;

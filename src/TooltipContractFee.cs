@@ -36,7 +36,7 @@ public class TooltipContractFee : TooltipTitleContents
 		float num5 = 13f;
 		float num6 = 48f + this.horLayout.interSpace;
 		a.x = a2 + num6;
-		a.y += num5 * (float)count;
+		a.y += num5 * count;
 		if (this.correctionPos)
 		{
 			this.correctionPos.RoundUpPosition(ref a);

@@ -47,9 +47,9 @@ public class TooltipCorrectionPos : MonoBehaviour
 		{
 			num2++;
 		}
-		vTargetPos.x = (float)num;
-		vTargetPos.y = (float)num2;
-		vTargetPos.z = (float)num3;
+		vTargetPos.x = num;
+		vTargetPos.y = num2;
+		vTargetPos.z = num3;
 	}
 
 	public void SetLimitValue(float fLeft, float fTop, float fRight, float fBottom)

@@ -70,7 +70,7 @@ public class TooltipFinance : MonoBehaviour
 		this.dtEndDate = financeSponsor.m_dtEndDate;
 		// Total contract length, used as the base of the remaining-time fraction in Update.
 		this.dtCoolTime = financeSponsor.m_dtEndDate - financeSponsor.m_dtStartDate;
-		FinanceSponsorInfo financeSponsor2 = Singleton<TFPermanentData>.UniqueInstance.GetFinanceSponsor((int)financeSponsor.m_nSponsorId);
+		FinanceSponsorInfo financeSponsor2 = Singleton<TFPermanentData>.UniqueInstance.GetFinanceSponsor(financeSponsor.m_nSponsorId);
 		string @string = Singleton<StringTable>.UniqueInstance.GetString(financeSponsor2.nNameStringId);
 		this.labelTitle.text = strTitle + " / " + @string;
 		this.labelDuration.text = financeSponsor2.nDurationDays + " Days";

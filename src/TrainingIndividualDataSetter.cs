@@ -71,7 +71,7 @@ public class TrainingIndividualDataSetter : MonoBehaviour
         // "0" as set above.
         int price = System.Math.Abs(System.Convert.ToInt32(PCountLabel.text));
         UserInfo userInfo = (UserInfo)Singleton<UserManager>.UniqueInstance.UserInfo;
-        if (price > (long)Singleton<UserManager>.UniqueInstance.UserInfo.Point)
+        if (price > Singleton<UserManager>.UniqueInstance.UserInfo.Point)
         {
             Util.AddMessageBoxWithImg(91003002, "point6", MessageBox.TYPE.OK_CANCEL, OnGotoShopPage, null);
         }

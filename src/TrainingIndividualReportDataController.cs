@@ -146,8 +146,8 @@ public class TrainingIndividualReportDataController : MonoBehaviour
 		bool bCurrEventCheck = TFEventManager.UniqueInstance.IsActiveEventOpenClientSceneID(Constant.EventOpenClientScene.IndividualTraining, pInfo.nTrainingID);
 		// The flag only latches to true. Once any training of a kind has an active event, later
 		// trainings of that kind cannot clear it.
-		if(false == brrEventCheck[(int)pInfo.nKind])
-			brrEventCheck[(int)pInfo.nKind] = bCurrEventCheck;
+		if(false == brrEventCheck[pInfo.nKind])
+			brrEventCheck[pInfo.nKind] = bCurrEventCheck;
 	}
 
 	public void AttachList(Constant.INDIVIDUAL_TRAINING_KIND eKind)

@@ -105,7 +105,7 @@ public class TrainingPlayerData : MonoBehaviour {
 			else
 			{
 				sprite_gaugeRed[i].fillAmount		= (float)PlayerInfo.GetExpPercent((Constant.ESCORE_CATEGORY)i, oldLevel, (int)fOldExp[i]) / 100.0f;
-				sprite_gaugeYellow[i].fillAmount 	= (float)1;
+				sprite_gaugeYellow[i].fillAmount 	= 1;
 			}
 		}
 	}

@@ -293,7 +293,7 @@ public class TrainingPlayerInfo : MonoBehaviour {
 		// The row layout is refreshed only if SwapPlayer reports that the formation really
 		// changed. The tab button's sprite decides whether the refreshed list shows the player
 		// view or the skill view.
-		if ( teamInfo.m_aFormation[(int)userInfo.nCurrentFormationNum].SwapPlayer(Message.nFromSrl, Message.nToSrl) ) {
+		if ( teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayer(Message.nFromSrl, Message.nToSrl) ) {
 			if ( buttonSkillTab.normalSprite == "tab1" ) {
 				trainingManager.ResetPosition(Message.nFromSrl, Message.nToSrl, false);
 			}
@@ -508,7 +508,7 @@ public class TrainingPlayerInfo : MonoBehaviour {
 				// SwapPlayerCheck rejects the pair before any animation runs. When the check
 				// passes, the formation is changed only later, through OnSwitchProcessStart,
 				// OnMoveFrom and OnSetDragData.
-				if ( teamInfo.m_aFormation[(int)userInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, lTargetSrl) == false ) 
+				if ( teamInfo.m_aFormation[userInfo.nCurrentFormationNum].SwapPlayerCheck(playerInfo.nPlayerSrl, lTargetSrl) == false ) 
 				{
 					TurnOffFunction();
 					transform.parent.parent.parent.SendMessage("OnSetOnDragComponent", true);

@@ -115,7 +115,7 @@ public class Training_Individual_UI_Controller : MonoBehaviour
 					CoachButton.pressedSprite = "i_coach's house bt_cool time";
 					CoachCooltimeUpdater.gameObject.SetActive(true);
 					// nRetryTime is in minutes and is converted to seconds here.
-					CoachCooltimeUpdater.SetData(i, (float)(pInfo.nRetryTime * 60), fCooldown);
+					CoachCooltimeUpdater.SetData(i, pInfo.nRetryTime * 60, fCooldown);
 				}
 				else if (pInfo.nKind == 3)
 				{
@@ -124,7 +124,7 @@ public class Training_Individual_UI_Controller : MonoBehaviour
 					LaboratoryButton.hoverSprite = "i_football laboratory bt_cool time";
 					LaboratoryButton.pressedSprite = "i_football laboratory bt_cool time";
 					LaboratoryCooltimeUpdater.gameObject.SetActive(true);
-					LaboratoryCooltimeUpdater.SetData(i, (float)(pInfo.nRetryTime * 60), fCooldown);
+					LaboratoryCooltimeUpdater.SetData(i, pInfo.nRetryTime * 60, fCooldown);
 				}
 			}
 		}

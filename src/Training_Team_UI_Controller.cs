@@ -90,7 +90,7 @@ public class Training_Team_UI_Controller : MonoBehaviour
 					cooltimeUpdaters[nIndex].gameObject.SetActive(true);
 					// i is the list index the updater reads back. nRetryTime is in minutes and is
 					// converted to seconds.
-					cooltimeUpdaters[nIndex].SetData(i, (float)(pInfo.nRetryTime * 60));
+					cooltimeUpdaters[nIndex].SetData(i, pInfo.nRetryTime * 60);
 				}
 				else
 				{

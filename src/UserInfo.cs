@@ -278,7 +278,7 @@ public class UserInfo : BaseManagerInfo
 		// that.
 		for (int i = (int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL; i < 5; i++)
 		{
-			nLeagueID[i] = (long)iPacket.Decode4();
+			nLeagueID[i] = iPacket.Decode4();
 		}
 
 		if (nLeagueID[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL] == 0)
@@ -332,7 +332,7 @@ public class UserInfo : BaseManagerInfo
 		nGetFreeYouthPlayerID[1] = (int)iPacket.Decode4();
 
 		// Counts down in seconds through UpdateCool.
-		nYouthAcademyRefrashTime = (float)iPacket.Decode8();
+		nYouthAcademyRefrashTime = iPacket.Decode8();
 
 		dtRegTime = iPacket.DecodeDateTime();
 

@@ -410,30 +410,30 @@ public class UtilObject : MonoBehaviour
     {
         // 리그중계로 가는 요청 
         var _packet = new NetworkModule.OutPacket( ECLIENTINTER.CI_MyLeagueInfo );
-        _packet.Encode4( (int)UserManager.UniqueInstance.UserInfo.CSN );
+        _packet.Encode4(UserManager.UniqueInstance.UserInfo.CSN);
         _packet.Encode4( (int) UserManager.UniqueInstance.UserInfo.nLeagueID[1] );
-        _packet.Encode1( (byte)1 );
+        _packet.Encode1(1);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket( _packet, Protocol.EINTERCLIENT.NUM_IC );
         
         // 리그중계로 가는 요청 
         var _packet2 = new NetworkModule.OutPacket( ECLIENTINTER.CI_MyLeagueInfo );
-        _packet2.Encode4( (int)UserManager.UniqueInstance.UserInfo.CSN );
+        _packet2.Encode4(UserManager.UniqueInstance.UserInfo.CSN);
         _packet2.Encode4( (int) UserManager.UniqueInstance.UserInfo.nLeagueID[2] );
-        _packet2.Encode1( (byte)2 );
+        _packet2.Encode1(2);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket( _packet2, Protocol.EINTERCLIENT.NUM_IC );
 
         
         // 친선경기 유저 정보 갱신
         var _packetFriendly = new NetworkModule.OutPacket(ECLIENTINTER.CI_FriendlyMatchSchedule);
-        _packetFriendly.Encode4((int)UserManager.UniqueInstance.UserInfo.CSN);
+        _packetFriendly.Encode4(UserManager.UniqueInstance.UserInfo.CSN);
         _packetFriendly.Encode4(1);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket(_packetFriendly, Protocol.EINTERCLIENT.NUM_IC);
 
         // 리그중계로 가는 요청 
         var _packet3 = new NetworkModule.OutPacket( ECLIENTINTER.CI_MyLeagueInfo );
-        _packet3.Encode4( (int)UserManager.UniqueInstance.UserInfo.CSN );
+        _packet3.Encode4(UserManager.UniqueInstance.UserInfo.CSN);
         _packet3.Encode4( (int) UserManager.UniqueInstance.UserInfo.nLeagueID[0] );
-        _packet3.Encode1( (byte)0 );
+        _packet3.Encode1(0);
         MonoSingleton<NetworkManager>.UniqueInstance.SendPacket( _packet3, Protocol.EINTERCLIENT.NUM_IC );
         
 

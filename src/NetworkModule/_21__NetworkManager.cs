@@ -184,9 +184,9 @@ public class NetworkManager : MonoSingleton<NetworkManager> {
 
 	public void SendVersion(){
 		OutPacket oPacket = new OutPacket(Protocol.ECLIENTINTER.CI_Version);
-		oPacket.Encode1((byte)2);		
-		oPacket.Encode2((short)1);
-		oPacket.Encode2((short)17);
+		oPacket.Encode1(2);		
+		oPacket.Encode2(1);
+		oPacket.Encode2(17);
 
 		SendPacket(oPacket);
 	}
