@@ -103,7 +103,7 @@ public class GameUiRoot : MonoBehaviour
 		// 810, y = 90 * 0.5 / 810 ≈ 0.056 and height = 720 / 810 ≈ 0.889.
 		if (_virtualScreenWidth < minWidth - float.Epsilon)
 		{
-			float screenHeight = minWidth / (float)Screen.width * Screen.height;
+			float screenHeight = minWidth / Screen.width * Screen.height;
 
 			y = (screenHeight - baseHeight) * 0.5f / screenHeight;
 			height = baseHeight / screenHeight;
