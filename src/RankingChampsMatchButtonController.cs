@@ -44,70 +44,70 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
     {
         string strs = this.ArrayRoundLabel[0].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(0);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton2()
     {
         string strs = this.ArrayRoundLabel[1].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(1);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton3()
     {
         string strs = this.ArrayRoundLabel[2].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(2);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton4()
     {
         string strs = this.ArrayRoundLabel[3].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(3);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton5()
     {
         string strs = this.ArrayRoundLabel[4].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(4);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton6()
     {
         string strs = this.ArrayRoundLabel[5].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(5);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public void OnRoundButton7()
     {
         string strs = this.ArrayRoundLabel[6].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
+        int nRoundIndex = Convert.ToInt32(strs);
         this.ChangeButtonCollor(6);
-        this.MatchController.OnChangeData((byte) (num1 + 1));
-        this.ChoosedType = num1;
+        this.MatchController.OnChangeData((byte) (nRoundIndex + 1));
+        this.ChoosedType = nRoundIndex;
     }
 
     public LeagueChampsMatchController MatchController;
@@ -200,8 +200,8 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
         {
             string strs = this.ArrayRoundLabel[i].gameObject.name;
             strs = strs.Replace("Round", string.Empty);
-            int num1 = Convert.ToInt32(strs);
-            if (nRoundType == num1)
+            int nRoundIndex = Convert.ToInt32(strs);
+            if (nRoundType == nRoundIndex)
             {
                 this.ArrayRoundButton[i].normalSprite = "tab3_c";
                 this.ArrayRoundButton[i].hoverSprite = "tab3_c";
@@ -209,7 +209,7 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
                 this.ArrayRoundButtonBack[i].spriteName = "tab3_c";
                 this.ArrayRoundLabel[i].color = new UnityEngine.Color(0f, 0f, 0f);
                 this.ArrayRoundLabel[i].effectStyle = UILabel.Effect.None;
-                this.ChoosedType = num1;
+                this.ChoosedType = nRoundIndex;
             }
             else
             {
@@ -258,8 +258,8 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
 
         string strs = this.ArrayRoundLabel[0].gameObject.name;
         strs = strs.Replace("Round", string.Empty);
-        int num1 = Convert.ToInt32(strs);
-        if (num1 == this.ChoosedType)
+        int nRoundIndex = Convert.ToInt32(strs);
+        if (nRoundIndex == this.ChoosedType)
         {
             this.ArrayRoundButton[0].normalSprite = "tab3_c";
             this.ArrayRoundButton[0].hoverSprite = "tab3_c";
@@ -282,8 +282,8 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
             {
                 string strs = this.ArrayRoundLabel[6].gameObject.name;
                 strs = strs.Replace("Round", string.Empty);
-                int num1 = Convert.ToInt32(strs);
-                if (num1 == this.ChoosedType)
+                int nRoundIndex = Convert.ToInt32(strs);
+                if (nRoundIndex == this.ChoosedType)
                 {
                     this.ArrayRoundButton[i].normalSprite = "tab3_c";
                     this.ArrayRoundButton[i].hoverSprite = "tab3_c";
@@ -413,18 +413,18 @@ public class RankingChampsMatchButtonController : UnityEngine.MonoBehaviour
     /// </summary>
     public void SetDataFromRound(int nRound)
     {
-        int num = nRound / 2;
-        if (num % 2 > 0)
+        int nStep = nRound / 2;
+        if (nStep % 2 > 0)
         {
-            num++;
+            nStep++;
         }
 
-        if (num >= 13)
+        if (nStep >= 13)
         {
-            num = 12;
+            nStep = 12;
         }
 
-        int roundTypeByRound = (int) LeagueChampsMatchController.GetRoundTypeByRound((ushort) num);
+        int roundTypeByRound = (int) LeagueChampsMatchController.GetRoundTypeByRound((ushort) nStep);
         this.ChangeButtonText(roundTypeByRound);
         // The highlight is keyed by zero-based label index, which is one less than the round type
         // passed for the data.
