@@ -191,9 +191,9 @@ public class FriendStarItem : TextureDownloadListItem
             int nLevel = ((int)info.m_starPlayer.m_nSkillID) % 100;
 
             // 스킬 이름
-            string str2 = Singleton<StringTable>.UniqueInstance.GetString(SkillLevelInfo.nNameStringID);
+            string strSkillName = Singleton<StringTable>.UniqueInstance.GetString(SkillLevelInfo.nNameStringID);
 
-            Label_SkillLv.text = Util.GetCombineString(pPlayerLv, nLevel.ToString(), " ", str2);
+            Label_SkillLv.text = Util.GetCombineString(pPlayerLv, nLevel.ToString(), " ", strSkillName);
         }
         else
         {
