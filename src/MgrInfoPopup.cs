@@ -238,25 +238,25 @@ public class MgrInfoPopup : MonoBehaviour
 			// The gift button stays visible during its cooldown but can't be pressed.
 			if (friendInfo.m_sendGiftCoolDateTime > now)
 			{
-				UIImageButton component = this.goGift.GetComponent<UIImageButton>();
-				component.isEnabled = false;
+				UIImageButton giftButton = this.goGift.GetComponent<UIImageButton>();
+				giftButton.isEnabled = false;
 			}
 			else
 			{
-				UIImageButton component2 = this.goGift.GetComponent<UIImageButton>();
-				component2.isEnabled = true;
+				UIImageButton giftButton = this.goGift.GetComponent<UIImageButton>();
+				giftButton.isEnabled = true;
 			}
 			// Asking for an item is blocked while either the request cooldown or the friend's gift
 			// cooldown is running.
 			if (friendInfo.m_requestItemCoolDateTime > now || friendInfo.m_friendSendGiftCoolDateTime > now)
 			{
-				UIImageButton component3 = this.goAskFriend.GetComponent<UIImageButton>();
-				component3.isEnabled = false;
+				UIImageButton askButton = this.goAskFriend.GetComponent<UIImageButton>();
+				askButton.isEnabled = false;
 			}
 			else
 			{
-				UIImageButton component4 = this.goAskFriend.GetComponent<UIImageButton>();
-				component4.isEnabled = true;
+				UIImageButton askButton = this.goAskFriend.GetComponent<UIImageButton>();
+				askButton.isEnabled = true;
 			}
 			this.goFriendlyMatch.SetActive(Util.IsEnableFriendlyMatchInTeammanaged());
 			this.bPvPTab = true;
