@@ -6,15 +6,15 @@ public class MgrInfo_UI_Controller : SquadPlayer_UI_Controller
 {
 	private void Start()
 	{
-		UIGrid component = this.SquadPlayerListGrid.GetComponent<UIGrid>();
-		if (component != null)
+		UIGrid grid = this.SquadPlayerListGrid.GetComponent<UIGrid>();
+		if (grid != null)
 		{
 			// Sorted grid with non-static widgets, so the list repositions as items change.
-			component.sorted = true;
-			UIPanel component2 = component.transform.parent.GetComponent<UIPanel>();
-			if (component2 != null)
+			grid.sorted = true;
+			UIPanel panel = grid.transform.parent.GetComponent<UIPanel>();
+			if (panel != null)
 			{
-				component2.widgetsAreStatic = false;
+				panel.widgetsAreStatic = false;
 			}
 		}
 	}
