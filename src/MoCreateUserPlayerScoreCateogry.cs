@@ -54,14 +54,14 @@ public class MoCreateUserPlayerScoreCateogry : MonoBehaviour {
 
 		for(int i = 0; i < 6; i++)
 		{
-			GameObject obj1 = Instantiate(scoreDetailPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject scoreDetail = Instantiate(scoreDetailPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 
-			obj1.name = string.Format("{0}_item", i);
-			obj1.transform.parent = grid.transform;
-			obj1.transform.localPosition = Vector3.zero;
-			obj1.transform.localScale = Vector3.one;
+			scoreDetail.name = string.Format("{0}_item", i);
+			scoreDetail.transform.parent = grid.transform;
+			scoreDetail.transform.localPosition = Vector3.zero;
+			scoreDetail.transform.localScale = Vector3.one;
 
-			MoCreateUserPlayerScoreDetail detail = obj1.GetComponent<MoCreateUserPlayerScoreDetail>();
+			MoCreateUserPlayerScoreDetail detail = scoreDetail.GetComponent<MoCreateUserPlayerScoreDetail>();
 			// Each category owns six consecutive PVAIDX slots. For example, category 2 row 3 is
 			// index 15.
 			detail.SetData( (Constant.PVAIDX)(i + 6 * (int)_eType), _player);
