@@ -117,9 +117,9 @@ public class MoNewsContent : MonoBehaviour
 	private void _BuildFocused()
 	{
 		// Builds the detail only when news exists; otherwise only the empty cover shows.
-		bool flag = MoNewsManager.newsInfo.newsList.Count == 0;
-		emptyCover.enabled = flag;
-		if (!flag)
+		bool isEmpty = MoNewsManager.newsInfo.newsList.Count == 0;
+		emptyCover.enabled = isEmpty;
+		if (!isEmpty)
 		{
 			NewsData focused = MoNewsManager.instance.focused;
 			string title = string.Empty;
@@ -144,12 +144,12 @@ public class MoNewsContent : MonoBehaviour
 		DateTime now = ServerTimer.Now;
 		// Whole elapsed days since the news date, e.g. 2.7 days gives 2; the "days ago" suffix is
 		// added only when this is at least 1.
-		int num = (int)Math.Floor((now - stDate).TotalDays);
+		int days = (int)Math.Floor((now - stDate).TotalDays);
 		string text = stDate.ToString(headerStringTable.LocalString(index++));
-		if (num > 0)
+		if (days > 0)
 		{
 			string format = headerStringTable.LocalString(index++);
-			text += string.Format(format, num);
+			text += string.Format(format, days);
 		}
 		timeStampText.text = text;
 		// The category label comes after the date strings in the header table: entry 0 is the date
@@ -187,21 +187,21 @@ public class MoNewsContent : MonoBehaviour
 	private void _BuildFooter(NewsData _focused)
 	{
 		int focusedIndex = MoNewsManager.instance.focusedIndex;
-		bool flag = focusedIndex == 0;
-		bool flag2 = focusedIndex == MoNewsManager.newsInfo.newsList.Count - 1;
-		float alpha = (!flag) ? 1f : disabledButtonAlpha;
-		float alpha2 = (!flag2) ? 1f : disabledButtonAlpha;
-		goPrevButton.isEnabled = !flag;
-		goPrevButton.target.alpha = alpha;
-		goFirstButton.isEnabled = !flag;
-		goFirstButton.target.alpha = alpha;
-		goNextButton.isEnabled = !flag2;
-		goNextButton.target.alpha = alpha2;
-		goLastButton.isEnabled = !flag2;
-		goLastButton.target.alpha = alpha2;
+		bool isFirst = focusedIndex == 0;
+		bool isLast = focusedIndex == MoNewsManager.newsInfo.newsList.Count - 1;
+		float prevAlpha = (!isFirst) ? 1f : disabledButtonAlpha;
+		float nextAlpha = (!isLast) ? 1f : disabledButtonAlpha;
+		goPrevButton.isEnabled = !isFirst;
+		goPrevButton.target.alpha = prevAlpha;
+		goFirstButton.isEnabled = !isFirst;
+		goFirstButton.target.alpha = prevAlpha;
+		goNextButton.isEnabled = !isLast;
+		goNextButton.target.alpha = nextAlpha;
+		goLastButton.isEnabled = !isLast;
+		goLastButton.target.alpha = nextAlpha;
 		goMenuMarker.spriteName = _focused.tfNews.sLinkIcon;
-		string @string = Singleton<StringTable>.UniqueInstance.GetString(_focused.tfNews.nLinkStringID);
-		Util.ShortenLabelText(goMenuText, @string, "...");
+		string linkText = Singleton<StringTable>.UniqueInstance.GetString(_focused.tfNews.nLinkStringID);
+		Util.ShortenLabelText(goMenuText, linkText, "...");
 		goMenuLayout.Reposition();
 		string text = _focused.tfNews.sLinkIcon;
 		// The link icon must start with "main button_"; a shorter name throws here.
