@@ -75,9 +75,9 @@ public class MoNewsList : MonoBehaviour
 	private void _Create()
 	{
 		List<NewsData> newsList = MoNewsManager.newsInfo.newsList;
-		bool flag = newsList.Count == 0;
-		emptyCover.enabled = flag;
-		if (!flag)
+		bool isEmpty = newsList.Count == 0;
+		emptyCover.enabled = isEmpty;
+		if (!isEmpty)
 		{
 			for (int i = 0; i < newsList.Count; i++)
 			{
@@ -189,14 +189,14 @@ public class MoNewsList : MonoBehaviour
 
 	private void _ArrangeNewsList()
 	{
-		float num = 0f;
+		float y = 0f;
 		// Rows stack downward by height plus gap, e.g. height 80 and gap 4 put rows at 0, -84,
 		// -168.
-		float num2 = newsItemHeight + newsItemInterSpace;
+		float step = newsItemHeight + newsItemInterSpace;
 		for (int i = 0; i < newsList.Count; i++)
 		{
-			((Component)newsList[i]).transform.SetLocalPositionY(num);
-			num -= num2;
+			((Component)newsList[i]).transform.SetLocalPositionY(y);
+			y -= step;
 		}
 	}
 
