@@ -47,33 +47,33 @@ public class MoNewsItem : MonoBehaviour
 			break;
 		}
 		// Read rows are dimmed to half alpha across icon, date, text and background.
-		float num = (!isRead) ? 1f : 0.5f;
+		float alpha = (!isRead) ? 1f : 0.5f;
 		readOrNot.spriteName = ((!isRead) ? "letter" : "letter_open");
-		readOrNot.alpha = num;
+		readOrNot.alpha = alpha;
 		readOrNot.MakePixelPerfect();
 		date.text = _data.stDate.ToString("M/d");
-		date.alpha = num;
-		string text = string.Empty;
+		date.alpha = alpha;
+		string categorySprite = string.Empty;
 		// Category values outside the five known symbols hide the icon and log an error.
 		switch ((Constant.NEWS_SYMBOL)_data.eCategory)
 		{
 		case Constant.NEWS_SYMBOL.NEWS_SYMBOL_NOTICE:
-			text = "i_new";
+			categorySprite = "i_new";
 			break;
 		case Constant.NEWS_SYMBOL.NEWS_SYMBOL_MATCH:
-			text = "i_match";
+			categorySprite = "i_match";
 			break;
 		case Constant.NEWS_SYMBOL.NEWS_SYMBOL_PLAYER:
-			text = "i_player";
+			categorySprite = "i_player";
 			break;
 		case Constant.NEWS_SYMBOL.NEWS_SYMBOL_FRIEND:
-			text = "i_friend";
+			categorySprite = "i_friend";
 			break;
 		case Constant.NEWS_SYMBOL.NEWS_SYMBOL_MANAGEMENT:
-			text = "i_management";
+			categorySprite = "i_management";
 			break;
 		}
-		if (string.IsNullOrEmpty(text))
+		if (string.IsNullOrEmpty(categorySprite))
 		{
 			Debug.LogError((object)"Invalid new category");
 			((Component)category).gameObject.SetActive(false);
@@ -81,8 +81,8 @@ public class MoNewsItem : MonoBehaviour
 		else
 		{
 			((Component)category).gameObject.SetActive(true);
-			category.spriteName = text;
-			category.alpha = num;
+			category.spriteName = categorySprite;
+			category.alpha = alpha;
 			category.MakePixelPerfect();
 		}
 		string title = string.Empty;
@@ -91,8 +91,8 @@ public class MoNewsItem : MonoBehaviour
 		// Only the title is shown in the row; summary and tip are filled but unused here.
 		UtilObject.UniqueInstance.VariableString(ref title, ref summary, ref tip, _data, _data.lStrContent);
 		desc.text = title;
-		desc.alpha = num;
-		background.alpha = num;
+		desc.alpha = alpha;
+		background.alpha = alpha;
 		// Clears a pressed highlight that may remain from before the rebuild.
 		pressedSprite.gameObject.SetActive(false);
 	}
