@@ -38,13 +38,13 @@ public class TooltipBase : MonoBehaviour
 	{
 		// Background height starts at 41 for one line and grows by 13 per line break, so a
 		// three-line label (two '\n') gives 41 + 26 = 67.
-		Vector3 a = new Vector3(100f, 41f, 1f);
+		Vector3 spriteTooltip = new Vector3(100f, 41f, 1f);
 		Vector2 relativeSize = this.labelColumn.relativeSize;
-		float num = 13f;
-		float num2 = 13f;
+		float fTextSize = 13f;
+		float fTextLineHeight = 13f;
 		// Label width in pixels is its relative width times the 13-pixel font scale; 10 relative
 		// units give 130.
-		float num3 = relativeSize.x * num;
+		float fLabelWidth = relativeSize.x * fTextSize;
 		Vector3 localPosition = this.labelColumn.transform.localPosition;
 		if (this.labelColumn.pivot == UIWidget.Pivot.Top)
 		{
@@ -54,22 +54,22 @@ public class TooltipBase : MonoBehaviour
 		{
 			// For any pivot but Top the label is shifted left by half its width so it stays
 			// centred on the background.
-			this.labelColumn.transform.localPosition = new Vector3(-num3 * 0.5f, localPosition.y, localPosition.z);
+			this.labelColumn.transform.localPosition = new Vector3(-fLabelWidth * 0.5f, localPosition.y, localPosition.z);
 		}
 		Regex regex = new Regex("\n");
 		int count = regex.Matches(this.labelColumn.text, 0).Count;
-		float num4 = 21f;
+		float fPaddingX = 21f;
 		// Adds 21 for padding, so a 130-wide label gets a 151-wide background, rounded to 152
 		// below.
-		a.x = num3 + num4;
-		a.y += num2 * count;
+		spriteTooltip.x = fLabelWidth + fPaddingX;
+		spriteTooltip.y += fTextLineHeight * count;
 		if (this.correctionPos)
 		{
 			// Rounding to even sizes happens before scaling, so the rectangle checked for screen
 			// bounds matches the drawn sprite.
-			this.correctionPos.RoundUpPosition(ref a);
-			this.spriteBackground.transform.localScale = a;
-			this.correctionPos.SetRectTopLeft(a.x, a.y);
+			this.correctionPos.RoundUpPosition(ref spriteTooltip);
+			this.spriteBackground.transform.localScale = spriteTooltip;
+			this.correctionPos.SetRectTopLeft(spriteTooltip.x, spriteTooltip.y);
 			this.correctionPos.CheckIntersectRect(0, 0f, 0f);
 		}
 	}
