@@ -20,28 +20,28 @@ public class TooltipContractFee : TooltipTitleContents
 	/// </summary>
 	public override void SetTooltipScale()
 	{
-		Vector3 a = new Vector3(100f, 71f, 1f);
-		float num = 14f;
-		float num2 = 13f;
+		Vector3 spriteTooltip = new Vector3(100f, 71f, 1f);
+		float fColumnTextSize = 14f;
+		float fContentsTextSize = 13f;
 		// Reposition runs first so interSpace and the label sizes are current before widths are
 		// measured.
 		this.horLayout.Reposition();
 		Regex regex = new Regex("\n");
 		int count = regex.Matches(this.labelContents.text, 0).Count;
-		float num3 = this.labelColumn.relativeSize.x * num;
-		float num4 = this.labelContents.relativeSize.x * num2;
+		float fColumnWidth = this.labelColumn.relativeSize.x * fColumnTextSize;
+		float fContentsWidth = this.labelContents.relativeSize.x * fContentsTextSize;
 		// Uses the wider of the title (scale 14) and contents (scale 13), plus 48 padding and the
 		// layout gap.
-		float a2 = Math.Max(num3, num4);
-		float num5 = 13f;
-		float num6 = 48f + this.horLayout.interSpace;
-		a.x = a2 + num6;
-		a.y += num5 * count;
+		float fMaxWidth = Math.Max(fColumnWidth, fContentsWidth);
+		float fTextLineHeight = 13f;
+		float fPaddingX = 48f + this.horLayout.interSpace;
+		spriteTooltip.x = fMaxWidth + fPaddingX;
+		spriteTooltip.y += fTextLineHeight * count;
 		if (this.correctionPos)
 		{
-			this.correctionPos.RoundUpPosition(ref a);
-			this.spriteBackground.transform.localScale = a;
-			this.correctionPos.SetRectTopLeft(a.x, a.y);
+			this.correctionPos.RoundUpPosition(ref spriteTooltip);
+			this.spriteBackground.transform.localScale = spriteTooltip;
+			this.correctionPos.SetRectTopLeft(spriteTooltip.x, spriteTooltip.y);
 			this.correctionPos.CheckIntersectRect(0, 0f, 0f);
 		}
 	}
