@@ -26,21 +26,21 @@ public class TooltipCorner : MonoBehaviour
 	{
 		// Resetting first keeps repeated calls from adding offsets onto the last call's result.
 		this.ResetSpritePosition();
-		float num = fHeight / 2f;
-		float num2 = fWidth / 2f;
+		float fHalfHeight = fHeight / 2f;
+		float fHalfWidth = fWidth / 2f;
 		Vector3 localPosition = this.goLeftTop.transform.localPosition;
-		localPosition.x -= num2;
+		localPosition.x -= fHalfWidth;
 		this.goLeftTop.transform.localPosition = localPosition;
 		localPosition = this.goRightTop.transform.localPosition;
-		localPosition.x += num2;
+		localPosition.x += fHalfWidth;
 		this.goRightTop.transform.localPosition = localPosition;
 		localPosition = this.goLeftBottom.transform.localPosition;
-		localPosition.x -= num2;
-		localPosition.y -= num;
+		localPosition.x -= fHalfWidth;
+		localPosition.y -= fHalfHeight;
 		this.goLeftBottom.transform.localPosition = localPosition;
 		localPosition = this.goRightBottom.transform.localPosition;
-		localPosition.x += num2;
-		localPosition.y -= num;
+		localPosition.x += fHalfWidth;
+		localPosition.y -= fHalfHeight;
 		this.goRightBottom.transform.localPosition = localPosition;
 	}
 
