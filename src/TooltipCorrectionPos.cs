@@ -36,20 +36,20 @@ public class TooltipCorrectionPos : MonoBehaviour
 	/// </summary>
 	public void RoundUpPosition(ref Vector3 vTargetPos)
 	{
-		int num = (int)vTargetPos.x;
-		int num2 = (int)vTargetPos.y;
-		int num3 = (int)vTargetPos.z;
-		if (num % 2 != 0)
+		int nX = (int)vTargetPos.x;
+		int nY = (int)vTargetPos.y;
+		int nZ = (int)vTargetPos.z;
+		if (nX % 2 != 0)
 		{
-			num++;
+			nX++;
 		}
-		if (num2 % 2 != 0)
+		if (nY % 2 != 0)
 		{
-			num2++;
+			nY++;
 		}
-		vTargetPos.x = num;
-		vTargetPos.y = num2;
-		vTargetPos.z = num3;
+		vTargetPos.x = nX;
+		vTargetPos.y = nY;
+		vTargetPos.z = nZ;
 	}
 
 	public void SetLimitValue(float fLeft, float fTop, float fRight, float fBottom)
@@ -67,10 +67,10 @@ public class TooltipCorrectionPos : MonoBehaviour
 	public void SetRectTopLeft(float fX, float fY)
 	{
 		Vector3 localPosition = this.goTarget.transform.localPosition;
-		float num = fX / 2f;
-		this.fnowLeftValue = localPosition.x - num;
+		float fHalfWidth = fX / 2f;
+		this.fnowLeftValue = localPosition.x - fHalfWidth;
 		this.fnowTopValue = localPosition.y;
-		this.fnowRightValue = localPosition.x + num;
+		this.fnowRightValue = localPosition.x + fHalfWidth;
 		this.fnowBottomValue = localPosition.y - fY;
 	}
 
@@ -80,12 +80,12 @@ public class TooltipCorrectionPos : MonoBehaviour
 	public void SetRectCenter(float fX, float fY)
 	{
 		Vector3 localPosition = this.goTarget.transform.localPosition;
-		float num = fX / 2f;
-		float num2 = fY / 2f;
-		this.fnowLeftValue = localPosition.x - num;
-		this.fnowTopValue = localPosition.y + num2;
-		this.fnowRightValue = localPosition.x + num;
-		this.fnowBottomValue = localPosition.y - num2;
+		float fHalfWidth = fX / 2f;
+		float fHalfHeight = fY / 2f;
+		this.fnowLeftValue = localPosition.x - fHalfWidth;
+		this.fnowTopValue = localPosition.y + fHalfHeight;
+		this.fnowRightValue = localPosition.x + fHalfWidth;
+		this.fnowBottomValue = localPosition.y - fHalfHeight;
 	}
 
 	/// <summary>
@@ -94,14 +94,14 @@ public class TooltipCorrectionPos : MonoBehaviour
 	/// </summary>
 	public void CheckIntersectRect(int nRectType = 0, float fCorrectX = 0f, float fCorrectY = 0f)
 	{
-		float num = this.CheckValue(this.fLimitLeftValue, this.fnowLeftValue, true);
-		float num2 = this.CheckValue(this.fLimitTopValue, this.fnowTopValue, false);
-		float num3 = this.CheckValue(this.fLimitRightValue, this.fnowRightValue, false);
-		float num4 = this.CheckValue(this.fLimitBottomValue, this.fnowBottomValue, true);
+		float fLeftShift = this.CheckValue(this.fLimitLeftValue, this.fnowLeftValue, true);
+		float fTopShift = this.CheckValue(this.fLimitTopValue, this.fnowTopValue, false);
+		float fRightShift = this.CheckValue(this.fLimitRightValue, this.fnowRightValue, false);
+		float fBottomShift = this.CheckValue(this.fLimitBottomValue, this.fnowBottomValue, true);
 		Vector3 localPosition = this.goTarget.transform.localPosition;
-		localPosition.x += num + num3;
+		localPosition.x += fLeftShift + fRightShift;
 		localPosition.x += fCorrectX;
-		localPosition.y += num2 + num4;
+		localPosition.y += fTopShift + fBottomShift;
 		localPosition.y += fCorrectY;
 		this.RoundUpPosition(ref localPosition);
 		this.goTarget.transform.localPosition = localPosition;
@@ -114,14 +114,14 @@ public class TooltipCorrectionPos : MonoBehaviour
 	/// </summary>
 	private float CheckValue(float fLimit, float fValue, bool bLeftBottom)
 	{
-		float num = 0f;
+		float fShift = 0f;
 		if (bLeftBottom)
 		{
 			// With a limit of -380, margin 5 and an edge at -392, three steps give +15.
 			while (fLimit > fValue)
 			{
 				fValue += this.fMargin;
-				num += this.fMargin;
+				fShift += this.fMargin;
 			}
 		}
 		else
@@ -129,9 +129,9 @@ public class TooltipCorrectionPos : MonoBehaviour
 			while (fLimit < fValue)
 			{
 				fValue -= this.fMargin;
-				num -= this.fMargin;
+				fShift -= this.fMargin;
 			}
 		}
-		return num;
+		return fShift;
 	}
 }
