@@ -33,24 +33,24 @@ public class TooltipFinance : MonoBehaviour
 		{
 			// Remaining time is measured against the server clock, not the device clock.
 			TimeSpan t = this.dtEndDate - ServerTimer.Now;
-			string text = null;
+			string strDays = null;
 			// A day count is shown only when at least one day is left; the hours field below is
 			// then the hours within that day.
 			if (t.Days != 0)
 			{
-				text = t.Days + "Days";
+				strDays = t.Days + "Days";
 			}
 			// Fraction of the contract still left: 0.25 means a quarter of the time remains, so
 			// the bar is 75 % full. If the start and end dates are equal this divides by zero.
-			double num = t.TotalSeconds / this.dtCoolTime.TotalSeconds;
-			double num2 = num * 100.0;
-			this.spriteRemainTimeFore.fillAmount = 1f - (float)num;
+			double dRemainRatio = t.TotalSeconds / this.dtCoolTime.TotalSeconds;
+			double dRemainPercent = dRemainRatio * 100.0;
+			this.spriteRemainTimeFore.fillAmount = 1f - (float)dRemainRatio;
 			// The "#.#" format prints nothing before the point for values under 1, so 0.5 shows as
 			// ".5".
-			this.labelRemainPercent.text = "(" + num2.ToString("#.#") + ")%";
+			this.labelRemainPercent.text = "(" + dRemainPercent.ToString("#.#") + ")%";
 			this.labelRemain.text = string.Concat(new object[]
 			{
-				text,
+				strDays,
 				t.Hours.ToString("D2"),
 				" : ",
 				t.Minutes.ToString("D2"),
@@ -70,20 +70,20 @@ public class TooltipFinance : MonoBehaviour
 		this.dtEndDate = financeSponsor.m_dtEndDate;
 		// Total contract length, used as the base of the remaining-time fraction in Update.
 		this.dtCoolTime = financeSponsor.m_dtEndDate - financeSponsor.m_dtStartDate;
-		FinanceSponsorInfo financeSponsor2 = Singleton<TFPermanentData>.UniqueInstance.GetFinanceSponsor(financeSponsor.m_nSponsorId);
-		string @string = Singleton<StringTable>.UniqueInstance.GetString(financeSponsor2.nNameStringId);
-		this.labelTitle.text = strTitle + " / " + @string;
-		this.labelDuration.text = financeSponsor2.nDurationDays + " Days";
+		FinanceSponsorInfo sponsorInfo = Singleton<TFPermanentData>.UniqueInstance.GetFinanceSponsor(financeSponsor.m_nSponsorId);
+		string strSponsorName = Singleton<StringTable>.UniqueInstance.GetString(sponsorInfo.nNameStringId);
+		this.labelTitle.text = strTitle + " / " + strSponsorName;
+		this.labelDuration.text = sponsorInfo.nDurationDays + " Days";
 		// Cash takes priority; points show only when the cash reward is 0.
-		if (financeSponsor2.nRewardCash != 0)
+		if (sponsorInfo.nRewardCash != 0)
 		{
-			this.labelReward.text = financeSponsor2.nRewardCash.ToString();
+			this.labelReward.text = sponsorInfo.nRewardCash.ToString();
 			this.spriteReward.gameObject.SetActive(true);
 			this.spriteReward.spriteName = "my menu_c";
 		}
-		else if (financeSponsor2.nRewardPoint != 0)
+		else if (sponsorInfo.nRewardPoint != 0)
 		{
-			this.labelReward.text = financeSponsor2.nRewardPoint.ToString();
+			this.labelReward.text = sponsorInfo.nRewardPoint.ToString();
 			this.spriteReward.gameObject.SetActive(true);
 			this.spriteReward.spriteName = "my menu_p";
 		}
