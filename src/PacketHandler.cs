@@ -1444,11 +1444,11 @@ public class PacketHandler : Singleton<PacketHandler>
 
 		// After the formation update, the save button is clicked from code if one is on screen, so
 		// the pending edit screen finishes.
-		GameObject obj2 = GameObject.Find("Panel_SaveCancel/Button_Save");
-		if(obj2 != null)
+		GameObject obj = GameObject.Find("Panel_SaveCancel/Button_Save");
+		if(obj != null)
 		{
-			DefaultSaveButton btn2 = obj2.GetComponent<DefaultSaveButton>();
-			btn2.OnClick();
+			DefaultSaveButton btn = obj.GetComponent<DefaultSaveButton>();
+			btn.OnClick();
 		}
     }
 
