@@ -24,26 +24,26 @@ public class MoScoutPlayerUIPlayerListController : MonoBehaviour
         {
             showRemainTimeLabel = _showRemainTimeLabel;
 
-            Vector4 vector4 = panel.clipRange;
+            Vector4 clipRange = panel.clipRange;
 
             if (showRemainTimeLabel)
             {
                 gameObject.transform.localPosition = new Vector3(0, -35, 0);
                 // A 35-unit shift is split in half for the clip center. For example, height 287
                 // becomes 252 and the scrollbar 275 becomes 240.
-                vector4.y += 17.5f;
-                vector4.w = 252;
+                clipRange.y += 17.5f;
+                clipRange.w = 252;
                 objectScrollBar.transform.localScale = new Vector3(10, 240, 1);
             }
             else
             {
                 gameObject.transform.localPosition = new Vector3(0, 0, 0);
-                vector4.y -= 17.5f;
-                vector4.w = 287;
+                clipRange.y -= 17.5f;
+                clipRange.w = 287;
                 objectScrollBar.transform.localScale = new Vector3(10, 275, 1);
             }
 
-            panel.clipRange = vector4;
+            panel.clipRange = clipRange;
         }
     }
 }
