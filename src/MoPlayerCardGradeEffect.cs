@@ -30,22 +30,22 @@ public class MoPlayerCardGradeEffect : MonoBehaviour
 		// must have an entry for each.
 		if (playerPackGrade < TFPlayer.E_PLAYERPACK_GRADE.NORMAL)
 		{
-			string[] array = new string[4]
+			string[] bgSprites = new string[4]
 			{
 				"text_bg_fantastic",
 				"text_bg_best",
 				"text_bg_verygood",
 				"text_bg"
 			};
-			spriteBg.spriteName = array[(int)playerPackGrade];
-			string[] array2 = new string[4]
+			spriteBg.spriteName = bgSprites[(int)playerPackGrade];
+			string[] textSprites = new string[4]
 			{
 				"text_fantastic",
 				"text_best",
 				"text_verygood",
 				"text_good"
 			};
-			spriteText.spriteName = array2[(int)playerPackGrade];
+			spriteText.spriteName = textSprites[(int)playerPackGrade];
 			spriteText.MakePixelPerfect();
 			textureWhite.mainTexture = textureList[(int)playerPackGrade];
 			textureWhite.MakePixelPerfect();

@@ -66,8 +66,8 @@ public class MoPlayerCardPopup : MonoBehaviour
 	{
 		// Loads the prefab from Resources by path each time; the caller must call SetData on the
 		// returned popup.
-		GameObject obj = UnityEngine.Resources.Load("Prefabs/M_PlayerCardPopup") as GameObject;
-		GameObject obj2 = UnityEngine.Object.Instantiate((UnityEngine.Object)obj) as GameObject;
-		return obj2.GetComponent<MoPlayerCardPopup>();
+		GameObject prefab = UnityEngine.Resources.Load("Prefabs/M_PlayerCardPopup") as GameObject;
+		GameObject popup = UnityEngine.Object.Instantiate((UnityEngine.Object)prefab) as GameObject;
+		return popup.GetComponent<MoPlayerCardPopup>();
 	}
 }
