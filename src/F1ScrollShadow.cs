@@ -5,12 +5,12 @@ public class F1ScrollShadow : UIScrollBar {
 	public override float scrollValue {
 		get { return mScroll; }
 		set {
-			float num = Mathf.Clamp01(value);
+			float clamped = Mathf.Clamp01(value);
 			// Input is clamped to 0..1, and onChange fires only on a real change: setting 1.5
 			// twice notifies once.
-			if (mScroll != num)
+			if (mScroll != clamped)
 			{
-				mScroll = num;
+				mScroll = clamped;
 				mIsDirty = true;
 				if (onChange != null)
 				{
