@@ -118,11 +118,11 @@ public class MoOptionPopup : MonoBehaviour
 	private void UpdateNotificationBtn()
 	{
 		// Saved value 0 means notifications are off.
-		bool num = (GetOption(option.E_TYPE.NOTIFICATIONS) == 0);
-		btnOn.isEnabled = !num;
-		btnOff.isEnabled = num;
-		((Component)btnOn).GetComponentInChildren<UILabel>().color = (num ? FontManager.FontColor.white : FontManager.FontColor.darkGray);
-		((Component)btnOff).GetComponentInChildren<UILabel>().color = (!num ? FontManager.FontColor.white : FontManager.FontColor.darkGray);
+		bool isOff = (GetOption(option.E_TYPE.NOTIFICATIONS) == 0);
+		btnOn.isEnabled = !isOff;
+		btnOff.isEnabled = isOff;
+		((Component)btnOn).GetComponentInChildren<UILabel>().color = (isOff ? FontManager.FontColor.white : FontManager.FontColor.darkGray);
+		((Component)btnOff).GetComponentInChildren<UILabel>().color = (!isOff ? FontManager.FontColor.white : FontManager.FontColor.darkGray);
 		btnOn.UpdateImage();
 		btnOff.UpdateImage();
 	}
