@@ -294,7 +294,7 @@ public class UserInfo : BaseManagerInfo
 
 		pPVEInfo.dictClearTourMap.Clear();
 		int cnt = (int)iPacket.Decode4();
-		for (int num = 0; num < cnt; num++)
+		for (int i = 0; i < cnt; i++)
 		{
 			int areaid = (int)iPacket.Decode4();
 			int stageid = (int)iPacket.Decode4();
@@ -306,7 +306,7 @@ public class UserInfo : BaseManagerInfo
 
 		pPVEInfo.dictTreasureOpen.Clear();
 		cnt = (int)iPacket.Decode4();
-		for (int num = 0; num < cnt; num++)
+		for (int i = 0; i < cnt; i++)
 		{
 			int nStageID = (int)iPacket.Decode4();
 			byte btCount = iPacket.Decode1();
