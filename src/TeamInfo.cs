@@ -667,10 +667,10 @@ public class TeamInfo
 			m_nFormationID = (int)iPacket.Decode4();
 
 			int nCount = (int)iPacket.Decode4();
-			for (int num = 0; num < nCount; ++num)
+			for (int i = 0; i < nCount; ++i)
 			{
-				m_anFormationPlayerSrl[num] = (long)iPacket.Decode8();
-				m_anFormationPlayerPos[num] = iPacket.Decode4();
+				m_anFormationPlayerSrl[i] = (long)iPacket.Decode8();
+				m_anFormationPlayerPos[i] = iPacket.Decode4();
 			}
 
 			for (int i = 0; i < 11; ++i)
@@ -691,10 +691,10 @@ public class TeamInfo
 			oPacket.Encode1(m_nUserFormationNum);
 			oPacket.Encode4(m_nFormationID);
 			oPacket.Encode4(18);
-			for (int num = 0; num < 18; ++num)
+			for (int i = 0; i < 18; ++i)
 			{
-				oPacket.Encode8(m_anFormationPlayerSrl[num]);
-				oPacket.Encode4(m_anFormationPlayerPos[num]);
+				oPacket.Encode8(m_anFormationPlayerSrl[i]);
+				oPacket.Encode4(m_anFormationPlayerPos[i]);
 			}
 
 			for (int i = 0; i < 11; ++i)
