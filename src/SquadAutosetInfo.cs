@@ -67,8 +67,8 @@ public class SquadAutosetInfo : MonoBehaviour {
 	
 	public void OnTriggerEnter(Collider other)
 	{
-		// Highlights only while a player whose position is in the 24 to 30 range is being dragged.
-		if(tempDragItemData.PlayerPos < (Position)24 || tempDragItemData.PlayerPos > (Position)30)
+		// Highlights only while a player whose position is in the SUB1 to SUB7 range is being dragged.
+		if(tempDragItemData.PlayerPos < Position.SUB1 || tempDragItemData.PlayerPos > Position.SUB7)
 			return;
 		
 		spriteFormationBackground.spriteName = "formation_A_formation slot_select";
@@ -77,7 +77,7 @@ public class SquadAutosetInfo : MonoBehaviour {
 
 	public void OnTriggerExit(Collider other)
 	{
-		if(tempDragItemData.PlayerPos < (Position)24 || tempDragItemData.PlayerPos > (Position)30)
+		if(tempDragItemData.PlayerPos < Position.SUB1 || tempDragItemData.PlayerPos > Position.SUB7)
 			return;
 		
 		spriteFormationBackground.spriteName = "formation_A_formation slot";
@@ -237,8 +237,8 @@ public class SquadAutosetInfo : MonoBehaviour {
 		UserInfo MyUserData = UserManager.UniqueInstance.UserInfo;	
 		PlayerInfo pInfo = TeamData.GetPlayerBySrl(Message.nFromSrl);
 		
-	    // Only players whose position is in the 24 to 30 range can be placed here.
-	    if(pInfo.Position < (Position)24 || pInfo.Position > (Position)30)
+	    // Only players whose position is in the SUB1 to SUB7 range can be placed here.
+	    if(pInfo.Position < Position.SUB1 || pInfo.Position > Position.SUB7)
 			return;
 
 		// The dragged player must also be in the current formation, otherwise the drop is ignored.
