@@ -117,13 +117,13 @@ public class MoCalenderDayMgr : MonoBehaviour {
             // downward.
             dayButton.transform.localPosition = new Vector3( (int)indexDate*rectWidth, -(weekCount+0.5f)*rectHeight, 0f );
             // After Saturday (6) the column wraps to Sunday and a new row begins.
-            if( (int)indexDate < 6 )
+            if( indexDate < System.DayOfWeek.Saturday )
             {
                 indexDate       = indexDate + 1;
             }
             else
             {
-                indexDate       = (System.DayOfWeek)0;
+                indexDate       = System.DayOfWeek.Sunday;
                 ++weekCount;
             }
         }
