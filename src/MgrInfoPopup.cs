@@ -272,11 +272,11 @@ public class MgrInfoPopup : MonoBehaviour
 			// Copies the viewed team stats onto the friend-list entry so the social screen can
 			// show them without another fetch.
 			friendInfo2.TeamStatForDisplay = userInfo.TeamStatForDisplay;
-			GameObject gameObject = GameObject.Find("Social_UI");
-			if (gameObject != null)
+			GameObject socialUI = GameObject.Find("Social_UI");
+			if (socialUI != null)
 			{
 				// Message to the social screen. It may not be open, so no receiver is required.
-				gameObject.SendMessage("OnUpdateFriendUI", nFriendCSN, SendMessageOptions.DontRequireReceiver);
+				socialUI.SendMessage("OnUpdateFriendUI", nFriendCSN, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else if (Singleton<UserManager>.UniqueInstance.UserInfo.CSN == nFriendCSN)
@@ -378,9 +378,9 @@ public class MgrInfoPopup : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/SendGiftPopup")) as GameObject;
-		Gift_Controller component = gameObject.GetComponent<Gift_Controller>();
-		component.SetData(E_GIFT_POPUP_TYPE.SEND_GIFT, this.pFriendInfo);
+		GameObject giftPopup = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/SendGiftPopup")) as GameObject;
+		Gift_Controller giftController = giftPopup.GetComponent<Gift_Controller>();
+		giftController.SetData(E_GIFT_POPUP_TYPE.SEND_GIFT, this.pFriendInfo);
 	}
 
 	public void OnOpenRequestItemPopup()
@@ -397,9 +397,9 @@ public class MgrInfoPopup : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/SendGiftPopup")) as GameObject;
-		Gift_Controller component = gameObject.GetComponent<Gift_Controller>();
-		component.SetData(E_GIFT_POPUP_TYPE.REQUEST_ITEM, this.pFriendInfo);
+		GameObject giftPopup = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/SendGiftPopup")) as GameObject;
+		Gift_Controller giftController = giftPopup.GetComponent<Gift_Controller>();
+		giftController.SetData(E_GIFT_POPUP_TYPE.REQUEST_ITEM, this.pFriendInfo);
 	}
 
 	/// <summary>
