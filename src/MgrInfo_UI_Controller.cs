@@ -23,10 +23,10 @@ public class MgrInfo_UI_Controller : SquadPlayer_UI_Controller
 	{
 		base.Reset();
 		// Found by object name. If the popup isn't found, no tab is reset.
-		GameObject gameObject = GameObject.Find("ManagerInfoPopup");
-		if (gameObject != null)
+		GameObject popup = GameObject.Find("ManagerInfoPopup");
+		if (popup != null)
 		{
-			gameObject.SendMessage("OnCheckMessage", "OverView", SendMessageOptions.DontRequireReceiver);
+			popup.SendMessage("OnCheckMessage", "OverView", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
