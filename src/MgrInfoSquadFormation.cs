@@ -51,10 +51,10 @@ public class MgrInfoSquadFormation : SquadFormationMgr
 
 	public override void InitObject(uint i)
 	{
-		GameObject gameObject = base.FormationObject[i];
-		SquadFormationInfo component = gameObject.GetComponent<MgrInfoSquadFormationChild>();
-		component.Init(null);
-		component.iSlot = i;
+		GameObject go = base.FormationObject[i];
+		SquadFormationInfo pInfo = go.GetComponent<MgrInfoSquadFormationChild>();
+		pInfo.Init(null);
+		pInfo.iSlot = i;
 		FieldPositionData fieldPositionData;
 		bool bFound = PlayerFieldPosition.dictSelectPosition.TryGetValue((Position)i, out fieldPositionData);
 		if (!bFound)
@@ -63,8 +63,8 @@ public class MgrInfoSquadFormation : SquadFormationMgr
 			return;
 		}
 		// Sets the slot 5 units above its field position and at z -3, in front of the pitch.
-		gameObject.transform.localPosition = new Vector3(fieldPositionData.PositionVec.x, fieldPositionData.PositionVec.y + 5f, -3f);
-		gameObject.GetComponent<UIPanel>().alpha = 1f;
+		go.transform.localPosition = new Vector3(fieldPositionData.PositionVec.x, fieldPositionData.PositionVec.y + 5f, -3f);
+		go.GetComponent<UIPanel>().alpha = 1f;
 	}
 
 	public override void UpdateFormationInfo()
