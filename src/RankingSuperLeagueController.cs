@@ -118,10 +118,10 @@ public class RankingSuperLeagueController : UnityEngine.MonoBehaviour
 			{
 				this.NoMatchTextPanel.SetActive(true);
 				this.SecondTapBestPlayerPanel.SetActive(false);
-				UILabel componentInChildren = this.NoMatchTextPanel.transform.GetComponentInChildren<UILabel>();
+				UILabel noMatchLabel = this.NoMatchTextPanel.transform.GetComponentInChildren<UILabel>();
 				// With entries present but no best-player data, the no-match text is reused and
 				// pointed at string id 230022.
-				componentInChildren.stringId = 230022;
+				noMatchLabel.stringId = 230022;
 			}
 			else
 			{
@@ -151,22 +151,22 @@ public class RankingSuperLeagueController : UnityEngine.MonoBehaviour
 		{
 			this.BestPlayerButton.gameObject.SetActive(true);
 		}
-		UILabel componentInChildren = ImageButton.transform.GetComponentInChildren<UILabel>();
+		UILabel buttonLabel = ImageButton.transform.GetComponentInChildren<UILabel>();
 		if (isOn)
 		{
 			ImageButton.hoverSprite = "tab2_1_c";
 			ImageButton.pressedSprite = "tab2_1_c";
 			ImageButton.normalSprite = "tab2_1_c";
-			componentInChildren.color = new UnityEngine.Color(0f, 0f, 0f);
-			componentInChildren.effectDistance = new UnityEngine.Vector2(1f, 1f);
+			buttonLabel.color = new UnityEngine.Color(0f, 0f, 0f);
+			buttonLabel.effectDistance = new UnityEngine.Vector2(1f, 1f);
 		}
 		else
 		{
 			ImageButton.hoverSprite = "tab2_1_r";
 			ImageButton.pressedSprite = "tab2_1_c";
 			ImageButton.normalSprite = "tab2_1";
-			componentInChildren.color = new UnityEngine.Color(0.8509804f, 0.85882354f, 0.87058824f);
-			componentInChildren.effectDistance = new UnityEngine.Vector2(3f, 3f);
+			buttonLabel.color = new UnityEngine.Color(0.8509804f, 0.85882354f, 0.87058824f);
+			buttonLabel.effectDistance = new UnityEngine.Vector2(3f, 3f);
 		}
 		ImageButton.UpdateImage();
 	}
