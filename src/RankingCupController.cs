@@ -51,7 +51,7 @@ public class RankingCupController : MonoBehaviour
         TeamInfo info = Singleton<UserManager>.UniqueInstance.TeamInfo;
         // Index 1 of m_BestPlayer is the cup's best-player entry. When it is null, bUseBestPlayer
         // keeps its last value.
-        TeamInfo.CBestPlayer Cup_Bestplayer = info.m_BestPlayer[1];
+        TeamInfo.CBestPlayer Cup_Bestplayer = info.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP];
         if (Cup_Bestplayer != null)
             bUseBestPlayer = Cup_Bestplayer.CheckData();
     }
@@ -105,7 +105,7 @@ public class RankingCupController : MonoBehaviour
     void SetTopMenuButtonImage(bool isOn, ref UIImageButton ImageButton)
     {
         TeamInfo info = Singleton<UserManager>.UniqueInstance.TeamInfo;
-        TeamInfo.CBestPlayer Cup_Bestplayer = info.m_BestPlayer[1];
+        TeamInfo.CBestPlayer Cup_Bestplayer = info.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_CUP];
 
         // The best-player tab button's visibility is set again on every tab-image update, from
         // bReceiveData.

@@ -49,8 +49,8 @@ public class RankingLeagueController : MonoBehaviour
 	void CheckBestPlayer()
 	{
 		TeamInfo m_TeamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
-		if(m_TeamInfo.m_BestPlayer[0] != null)
-			bUseBestPlayer = m_TeamInfo.m_BestPlayer[0].CheckData();
+		if(m_TeamInfo.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL] != null)
+			bUseBestPlayer = m_TeamInfo.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL].CheckData();
 	}
 	
 	/// <summary>

@@ -84,7 +84,7 @@ public class RankingSuperLeagueController : UnityEngine.MonoBehaviour
 	{
         TeamInfo teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
         // Slot 2 of m_BestPlayer is the one read for the champions best player here.
-        TeamInfo.CBestPlayer bestPlayer = teamInfo.m_BestPlayer[2];
+        TeamInfo.CBestPlayer bestPlayer = teamInfo.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS];
 		if (bestPlayer != null)
 		{
 			this.bUseBestPlayer = bestPlayer.CheckData();
@@ -142,7 +142,7 @@ public class RankingSuperLeagueController : UnityEngine.MonoBehaviour
 	private void SetTopMenuButtonImage(bool isOn, ref UIImageButton ImageButton)
 	{
         TeamInfo teamInfo = Singleton<UserManager>.UniqueInstance.TeamInfo;
-        TeamInfo.CBestPlayer bestPlayer = teamInfo.m_BestPlayer[2];
+        TeamInfo.CBestPlayer bestPlayer = teamInfo.m_BestPlayer[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS];
         if (!bestPlayer.bReceiveData)
 		{
 			this.BestPlayerButton.gameObject.SetActive(false);
