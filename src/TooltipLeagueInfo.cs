@@ -67,29 +67,29 @@ public class TooltipLeagueInfo : MonoBehaviour
 		DayOfWeek dayOfWeek = league.stMatchTime.DayOfWeek;
 		int hour = league.stMatchTime.Hour;
 		int minute = league.stMatchTime.Minute;
-		string text = null;
+		string weekdayName = null;
 		switch (dayOfWeek)
 		{
 		case DayOfWeek.Sunday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20016);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20016);
 			break;
 		case DayOfWeek.Monday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20017);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20017);
 			break;
 		case DayOfWeek.Tuesday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20018);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20018);
 			break;
 		case DayOfWeek.Wednesday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20019);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20019);
 			break;
 		case DayOfWeek.Thursday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20020);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20020);
 			break;
 		case DayOfWeek.Friday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20021);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20021);
 			break;
 		case DayOfWeek.Saturday:
-			text = Singleton<StringTable>.UniqueInstance.GetString(20022);
+			weekdayName = Singleton<StringTable>.UniqueInstance.GetString(20022);
 			break;
 		}
 		this.labelDate.text = string.Concat(new object[]
@@ -100,17 +100,17 @@ public class TooltipLeagueInfo : MonoBehaviour
 			"-",
 			year,
 			"(",
-			text,
+			weekdayName,
 			") ",
 			hour.ToString("D2"),
 			":",
 			minute.ToString("D2")
 		});
 		// homeUser and awayUser are read without a null check and must be set.
-		uint nTeamEmblem = league.homeUser.nTeamEmblem;
-		uint nTeamEmblem2 = league.awayUser.nTeamEmblem;
-		SmallEmblemUi.Build(this.HomeEmblem, (int)nTeamEmblem, null);
-		SmallEmblemUi.Build(this.AwayEmblem, (int)nTeamEmblem2, null);
+		uint nHomeEmblem = league.homeUser.nTeamEmblem;
+		uint nAwayEmblem = league.awayUser.nTeamEmblem;
+		SmallEmblemUi.Build(this.HomeEmblem, (int)nHomeEmblem, null);
+		SmallEmblemUi.Build(this.AwayEmblem, (int)nAwayEmblem, null);
 		if (this.correctionPos)
 		{
 			// Fixed popup size of 221 x 132, the same as the finance tooltip.
