@@ -125,37 +125,37 @@ public class TooltipCondition : MonoBehaviour
 			nValue = 0;
 		}
 		TooltipCondition.CONDITION_INDEX index;
-		string text;
+		string spriteName;
 		// Bands are 20 wide: 80-100 best, 60-79, 40-59, 20-39, and 0-19 worst.
 		if (nValue >= 80)
 		{
 			index = TooltipCondition.CONDITION_INDEX.CON_IDX1;
-			text = "con1_l";
+			spriteName = "con1_l";
 		}
 		else if (nValue >= 60)
 		{
 			index = TooltipCondition.CONDITION_INDEX.CON_IDX2;
-			text = "con2_l";
+			spriteName = "con2_l";
 		}
 		else if (nValue >= 40)
 		{
 			index = TooltipCondition.CONDITION_INDEX.CON_IDX3;
-			text = "con3_l";
+			spriteName = "con3_l";
 		}
 		else if (nValue >= 20)
 		{
 			index = TooltipCondition.CONDITION_INDEX.CON_IDX4;
-			text = "con4_l";
+			spriteName = "con4_l";
 		}
 		else
 		{
 			index = TooltipCondition.CONDITION_INDEX.CON_IDX5;
-			text = "con5_l";
+			spriteName = "con5_l";
 		}
 		this.spriteBGSelect[(int)index].spriteName = "textbox_bg_activate";
 		this.labelCondition[(int)index].color = Color.yellow;
 		this.spriteLine[(int)index].gameObject.SetActive(true);
-		this.spriteCondition.spriteName = text;
+		this.spriteCondition.spriteName = spriteName;
 		if (this.correctionPos)
 		{
 			// The popup has a fixed 222 x 140 size; the extra 75 in x is added after it is pushed
