@@ -212,14 +212,14 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
     /// </summary>
     private int _RemoveMyBidMarketPlayer(long marketSrl)
     {
-        int price = 0;
+        int playerId = 0;
         for (int i = 0; i < _Grid.transform.childCount; ++i)
         {
             Transform child = _Grid.transform.GetChild(i);
             MarketMyAuctionBuyPlayer component = child.GetComponent<MarketMyAuctionBuyPlayer>();
             if (component.marketPlayer.m_nMarketSrl == marketSrl)
             {
-                price = component.marketPlayer.m_nPlayerId;
+                playerId = component.marketPlayer.m_nPlayerId;
                 // Unparented before the deferred destroy so the following Reposition no longer
                 // lays it out.
                 child.parent = null;
@@ -229,7 +229,7 @@ public class MarketMyAuctionBuyPlayerList : MarketCommonList
         }
         _Grid.Reposition();
 
-        return price;
+        return playerId;
     }
 
     /// <summary>
