@@ -12,7 +12,7 @@ public class ShopBannerManager : MonoSingleton<ShopBannerManager>
     /// Holds a slot for each banner index so that downloads finishing out of order keep their
     /// positions.
     /// </summary>
-    Texture2D[] bannerTextureArray = new Texture2D[14];
+    Texture2D[] bannerTextureArray = new Texture2D[MAX_BANNER_COUNT];
 
     void Awake()
     {
