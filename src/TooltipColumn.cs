@@ -64,24 +64,24 @@ public class TooltipColumn : TooltipMouseOver
 
 	public override void InitTooltipData()
 	{
-		Vector3 zero = Vector3.zero;
+		Vector3 vTooltipPos = Vector3.zero;
 		Vector3 mousePosition = Input.mousePosition;
 		// Moves the mouse position from a bottom-left screen origin to a screen-centre origin,
 		// matching the UI root's local coordinates.
 		mousePosition.x -= Screen.width * 0.5f;
 		mousePosition.y -= Screen.height * 0.5f;
-		Vector3 vector = NGUIMath.ApplyHalfPixelOffset(mousePosition);
-		zero.x = vector.x + this.fMarginX;
-		zero.y = vector.y + this.fMarginY;
+		Vector3 vPixelPos = NGUIMath.ApplyHalfPixelOffset(mousePosition);
+		vTooltipPos.x = vPixelPos.x + this.fMarginX;
+		vTooltipPos.y = vPixelPos.y + this.fMarginY;
 		// A z of -500 puts the tooltip in front of the other widgets.
-		zero.z = -500f;
+		vTooltipPos.z = -500f;
 		// Only when the stored Formation offset equals the current correction vector is the fixed
 		// position used in place of the mouse position.
 		if (this.dictToolPosition.ContainsKey("Formation") && this.dictToolPosition["Formation"] == this.vCorrectionPos)
 		{
-			zero = this.vCorrectionPos;
+			vTooltipPos = this.vCorrectionPos;
 		}
-		Vector3 vPos = zero;
+		Vector3 vPos = vTooltipPos;
 		string strData = null;
 		if (this.nStringID != 0)
 		{
