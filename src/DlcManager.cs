@@ -153,8 +153,8 @@ public class DlcManager : Singleton<DlcManager>
 
 
     /// <summary>
-    /// On success the callback runs with an empty string; a parse error or a request error returns
-    /// early and calls it only once.
+    /// The callback runs once: with the error text on a request or parse error, otherwise with an
+    /// empty string.
     /// </summary>
     private void OnLoadHeader(IDlcRequest _request, Action<string> _errorCallback) {
         using (_request) {

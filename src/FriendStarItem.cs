@@ -309,7 +309,7 @@ public class FriendStarItem : TextureDownloadListItem
         else
         {
             // Without a url the row is marked done and bNowUrlDown stays set, so no further
-            // request is made for it.
+            // request is made for it until the row is hidden.
             isDownload = true;
             return;
         }

@@ -215,8 +215,8 @@ public class Friend_PrefabSetter : TextureDownloadListItem
         }
         else
         {
-            // With no URL in the reply, bNowUrlDown stays true. This row then never starts another
-            // download.
+            // With no URL in the reply, bNowUrlDown stays true. This row then starts no other
+            // download until OnDisable clears it.
             isDownload = true;
         }
     }

@@ -169,7 +169,7 @@ public class MoMessageBox : MonoBehaviour
     void OnDisable()
     {
         // The count drops on every disable, including a hide without destroy, so the layer depth
-        // can be reused.
+        // can be reused while the box is hidden; OnEnable counts it again when it is shown.
         --instanceCount;
         bDisabled = true;
         if (ActiveCB != null)

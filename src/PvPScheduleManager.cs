@@ -82,7 +82,7 @@ public class PvPScheduleManager : MonoBehaviour
         DateTime dtFirstMonthDayTime = dtToday.AddDays(1 - dtToday.Day);
         // One month after the first day, less one day, gives the last day of this month, e.g. 1
         // June less 1 day is 31 May.
-        DateTime dtLastMonthDayTime = dtFirstMonthDayTime.AddMonths(1).AddDays(-1); //현재 달에서 +1 한 달의 day에 -를 한다.
+        DateTime dtLastMonthDayTime = dtFirstMonthDayTime.AddMonths(1).AddDays(-1);
 
         //표시하는 달의 주의 갯수를 구하는 과정 ()
         DateTime dtFirstMonthSundayDayTime = dtFirstMonthDayTime.AddDays(0 - (int)dtFirstMonthDayTime.DayOfWeek);

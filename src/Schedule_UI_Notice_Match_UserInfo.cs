@@ -153,7 +153,8 @@ public class Schedule_UI_Notice_Match_UserInfo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Downloads the image into a 128x128 texture, caches it under the current id and shows it.
+    /// Downloads the image into a 128x128 texture, caches it under the id it was requested for and
+    /// shows it if that id is still current.
     /// </summary>
     private IEnumerator OnPhotoDownStart(string url)
     {

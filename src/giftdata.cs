@@ -69,8 +69,7 @@ public partial class GiftData : IComparable<GiftData>
         iPacket.DecodeStr();
         iPacket.DecodeStr();
         DateTime date = DateTime.Now;
-        // Both times are consumed here, as DecodeFrom reads two. The two layouts agree only
-        // if they are meant to.
+        // Both times are consumed here, as in DecodeFrom.
         DecodeFromTime(iPacket, ref date);
         DecodeFromTime(iPacket, ref date);
     }
