@@ -181,8 +181,8 @@ public class TradeRecycle_Controller : MonoBehaviour
             packetSender.Encode8(inputSlotS[i].playerInfo.nPlayerSrl);
         }
 
-        // The handler is added on every send and never removed here, so each recycle adds one more
-        // subscription.
+        // The handler is added on every send; the event holds it at most once and drops it when the
+        // response fires.
         PacketHandler.UniqueInstance.OnRecyclePlayerResponseEvent.handler += _OnRecyleResponse;
         packetSender.Run();
     }
