@@ -140,10 +140,12 @@ public class PVE_Player_UI_Controller : F1GridHelper
 	}
 
 	/// <summary>
-	/// Shows the full name, unless a neighbour in the same row (an adjacent position number) would
-	/// crowd it, in which case only the last name is used. Long last names (7 or more characters)
-	/// next to a neighbour still get the combined form. Relies on PlayerInfoArr being sorted, with
-	/// the fielded players first.
+	/// The keeper shows the last name. At a row end the label is the short form from
+	/// CheckStringSpace (an initial and a shortened last name), or only the last name when a
+	/// neighbour in the same row (an adjacent position number) would crowd it; last names of 7 or
+	/// more characters next to a neighbour still get the short form. Inside a row it is the last
+	/// name, or the short form next to a neighbour. Relies on PlayerInfoArr being sorted, with the
+	/// fielded players first.
 	/// </summary>
 	void SetFormationName ()
 	{
