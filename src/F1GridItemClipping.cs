@@ -72,8 +72,8 @@ public class F1GridItemClipping : MonoBehaviour
 		for( int i = 0 ; i < _itemS.Count; i++)
 		{
 			ItemData 	item_data		= _itemS[i];
-			// max is the item's top and min its bottom edge; with heights 30 and 40, items span
-			// 0-30 and 30-70.
+			// max is the item's top and min its bottom edge; heights are negative, so heights -30
+			// and -40 give items from 0 down to -30 and from -30 down to -70.
 			item_data.max					= offset;
 			item_data.min					= offset + item_data.item.mHeight;
 
