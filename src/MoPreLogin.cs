@@ -39,8 +39,6 @@ public class MoPreLogin : MonoBehaviour
 
         string[] stringSplits = androidVersionStr.Split(' ');
 
-        androidVersionStr = stringSplits[stringSplits.Length - 1];
-
         int topVersionNum = 0;
         foreach (string word in stringSplits)
         {
