@@ -309,11 +309,7 @@ public class SimpleUserInfo
 				
 				// The entry is null-checked before eMatchState is read; these checks guard the home
 				// and away users.
-				if (cLeagueInfo.m_lLeagueCup[i] == null)
-				{
-					continue;
-				}
-				else if (cLeagueInfo.m_lLeagueCup[i].homeUser == null)
+				if (cLeagueInfo.m_lLeagueCup[i].homeUser == null)
 				{
 					continue;
 				}
