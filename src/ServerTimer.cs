@@ -66,8 +66,6 @@ public class ServerTimer : MonoSingleton<ServerTimer> {
                     break;
                 }
 
-                bool bErase = false;
-
                 if (elem.fRepeat) {
                     // Refilling to the full interval drops any overshoot, so a 2-second repeat
                     // checked at -0.3 restarts at 2, not 1.7.
@@ -77,14 +75,12 @@ public class ServerTimer : MonoSingleton<ServerTimer> {
                     // Removing an entry invalidates the dictionary enumerator, so the loop breaks
                     // after the callback and later timers wait for the next frame.
                     m_mTimerElement.Remove(data.Key);
-                    bErase = true;
                 }
 
                 elem.callback(elem.nParam);
 
-                if (bErase || elem.fRepeat) {
-                    break;
-                }
+                // A callback may set or drop timers as well, so the loop stops after any callback.
+                break;
             }
         }
     }
