@@ -82,30 +82,30 @@ public class PVPInfo {
     {
         // The mode selects the target: 1 fills this player's pending lists, 2 the friend view on
         // the user manager, 3 the view of another player.
-        int num = (int)iPacket.Decode4();
-        if (num == 1)
+        int nMode = (int)iPacket.Decode4();
+        if (nMode == 1)
         {
             // In mode 1 a repeated friendly-match packet in the same refresh cycle stops here
             // after rechecking completion; its body is left unread.
-            bool flag = this.InputScheduleArray(3);
-            if (flag)
+            bool bAlreadyReceived = this.InputScheduleArray(3);
+            if (bAlreadyReceived)
             {
                 this.CheckAllScheduleReceive();
                 return;
             }
         }
-        else if (num == 2)
+        else if (nMode == 2)
         {
             Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.m_lFriendlyMatch.Clear();
             Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.aFriendSchedule[3] = true;
         }
-        else if (num == 3)
+        else if (nMode == 3)
         {
             Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.m_lFriendlyMatch.Clear();
             Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.aFriendSchedule[3] = true;
         }
-        int num2 = (int)iPacket.Decode4();
-        for (int i = 0; i < num2; i++)
+        int nMatchCount = (int)iPacket.Decode4();
+        for (int i = 0; i < nMatchCount; i++)
         {
             SingleLeague singleLeague = new SingleLeague();
             singleLeague.nLeagueID = iPacket.Decode4();
@@ -127,8 +127,8 @@ public class PVPInfo {
             singleLeague.nHomePKGoal = (byte)iPacket.Decode4();
             singleLeague.nAwayPKGoal = (byte)iPacket.Decode4();
             // This last field must still be read even though its value is not used.
-            int num3 = (int)iPacket.Decode4();
-            if (num == 1)
+            int nUnused = (int)iPacket.Decode4();
+            if (nMode == 1)
             {
                 if (!this.m_lTempFriendlyMatch.Contains(singleLeague))
                 {
@@ -149,28 +149,28 @@ public class PVPInfo {
                     F1Logger.Logger.LogWarning(singleLeague.ToString());
                 }
             }
-            else if (num == 2)
+            else if (nMode == 2)
             {
                 if (!Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.m_lFriendlyMatch.Contains(singleLeague))
                 {
                     Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.m_lFriendlyMatch.Add(singleLeague);
                 }
             }
-            else if (num == 3 && !Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.m_lFriendlyMatch.Contains(singleLeague))
+            else if (nMode == 3 && !Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.m_lFriendlyMatch.Contains(singleLeague))
             {
                 Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.m_lFriendlyMatch.Add(singleLeague);
             }
         }
         // Each mode finishes with the completion check that matches its target lists.
-        if (num == 1)
+        if (nMode == 1)
         {
             this.CheckAllScheduleReceive();
         }
-        else if (num == 2)
+        else if (nMode == 2)
         {
             Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.CheckFriendRecevePacket();
         }
-        else if (num == 3)
+        else if (nMode == 3)
         {
             Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.CheckFriendRecevePacket();
         }
@@ -178,11 +178,11 @@ public class PVPInfo {
 
     public void DecodeFromFriend(InPacket iPacket)
     {
-        byte b = iPacket.Decode1();
-        if (b == 0)
+        byte nResult = iPacket.Decode1();
+        if (nResult == 0)
         {
-            ErrorCode.E_TYPE num = (ErrorCode.E_TYPE)iPacket.Decode4();
-            Util.AddMessageBox(num);
+            ErrorCode.E_TYPE eError = (ErrorCode.E_TYPE)iPacket.Decode4();
+            Util.AddMessageBox(eError);
         }
         else
         {
@@ -190,11 +190,11 @@ public class PVPInfo {
             // request.
             this.m_AddingFriendlyMatchID = (int)iPacket.Decode4();
             DateTime dateTime = iPacket.DecodeDateTime(true);
-            string text = dateTime.ToString();
-            int num2 = 50050005;
+            string strMatchTime = dateTime.ToString();
+            int nStringId = 50050005;
             // The string key is stored negated; the table lookup takes the negative value.
-            num2 = -num2;
-            string message = string.Format(Singleton<StringTable>.UniqueInstance.GetString(num2), text);
+            nStringId = -nStringId;
+            string message = string.Format(Singleton<StringTable>.UniqueInstance.GetString(nStringId), strMatchTime);
             Util.AddMessageBox(message, MessageBox.TYPE.OK_CANCEL, new Action(this.OnFriendlyMatchOK), new Action(this.OnFriendlyMatchCancel), null);
         }
     }
@@ -225,17 +225,17 @@ public class PVPInfo {
         }
         else
         {
-            UserInfo userInfo2 = Singleton<UserManager>.UniqueInstance.UserInfo;
-            string text = userInfo2.StrManagerName + " is to apply for a friendly match";
-            FriendInfoMgr instance = FriendInfoMgr.instance;
-            if (instance != null)
+            UserInfo userInfo = Singleton<UserManager>.UniqueInstance.UserInfo;
+            string message = userInfo.StrManagerName + " is to apply for a friendly match";
+            FriendInfoMgr friendInfoMgr = FriendInfoMgr.instance;
+            if (friendInfoMgr != null)
             {
-                MonoSingleton<FacebookController>.UniqueInstance.OnSendFacebookRequest(instance.sFacebookID, text, delegate(FBResult result)
+                MonoSingleton<FacebookController>.UniqueInstance.OnSendFacebookRequest(friendInfoMgr.sFacebookID, message, delegate(FBResult result)
                 {
                 });
                 // The stored friend id is cleared once used, so a later acceptance does not invite
                 // the same friend again.
-                instance.sFacebookID = null;
+                friendInfoMgr.sFacebookID = null;
             }
         }
     }
@@ -389,14 +389,14 @@ public class PVPInfo {
 
     public void DecodeFrom(InPacket iPacket)
     {
-        int num = (int)iPacket.Decode4();
+        int nUnused = (int)iPacket.Decode4();
         Constant.LEAGUE_TYPE leagueType = (Constant.LEAGUE_TYPE)iPacket.Decode2();
-        uint num2 = iPacket.Decode4();
+        uint nLeagueID = iPacket.Decode4();
         // The league id is stored only when none is known yet for this type; a nonzero id is never
         // overwritten here.
         if (Singleton<UserManager>.UniqueInstance.UserInfo.nLeagueID[(int)leagueType] == 0L)
         {
-            Singleton<UserManager>.UniqueInstance.UserInfo.nLeagueID[(int)leagueType] = (long)((ulong)num2);
+            Singleton<UserManager>.UniqueInstance.UserInfo.nLeagueID[(int)leagueType] = (long)((ulong)nLeagueID);
         }
         // This 2-byte field is read only to keep the packet position and is not used.
         iPacket.Decode2();
@@ -404,17 +404,17 @@ public class PVPInfo {
         {
             // Matches of this type are rebuilt into their own list first, then appended to the
             // combined list, so it keeps no stale entries of this type.
-            this.SetLeagueTypeList(this.m_lTempLeagueNormal, this.m_lTempLeagueNormalTime, this.m_lTempNormalUserInfo, this.m_lTempAllLeague, iPacket, leagueType, num2);
+            this.SetLeagueTypeList(this.m_lTempLeagueNormal, this.m_lTempLeagueNormalTime, this.m_lTempNormalUserInfo, this.m_lTempAllLeague, iPacket, leagueType, nLeagueID);
             this.m_lTempAllLeague.AddRange(this.m_lTempLeagueNormal);
         }
         else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
         {
-            this.SetLeagueTypeList(this.m_lTempLeagueCup, this.m_lTempLeagueCupTime, this.m_lTempCupUserInfo, this.m_lTempAllLeague, iPacket, leagueType, num2);
+            this.SetLeagueTypeList(this.m_lTempLeagueCup, this.m_lTempLeagueCupTime, this.m_lTempCupUserInfo, this.m_lTempAllLeague, iPacket, leagueType, nLeagueID);
             this.m_lTempAllLeague.AddRange(this.m_lTempLeagueCup);
         }
         else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
         {
-            this.SetLeagueTypeList(this.m_lTempLeagueChamps, this.m_lTempLeagueChampsTime, this.m_lTempChampsUserInfo, this.m_lTempAllLeague, iPacket, leagueType, num2);
+            this.SetLeagueTypeList(this.m_lTempLeagueChamps, this.m_lTempLeagueChampsTime, this.m_lTempChampsUserInfo, this.m_lTempAllLeague, iPacket, leagueType, nLeagueID);
             this.m_lTempAllLeague.AddRange(this.m_lTempLeagueChamps);
         }
         else
@@ -442,9 +442,9 @@ public class PVPInfo {
     /// </summary>
     public bool CheckScheduleArray()
     {
-        foreach (int num in this.aRecvSchedule)
+        foreach (int nRecvType in this.aRecvSchedule)
         {
-            if (num == -1)
+            if (nRecvType == -1)
             {
                 return false;
             }
@@ -464,7 +464,7 @@ public class PVPInfo {
     {
         // Reminders fire 300 seconds, five minutes, before kickoff; matches nearer than that, past
         // ones and friendlies get none.
-        int num = 300;
+        int nNoticeSeconds = 300;
         List<SingleLeague> allLeague = Singleton<UserManager>.UniqueInstance.PvpInfo.m_lAllLeague;
         for (int i = 0; i < allLeague.Count; i++)
         {
@@ -472,14 +472,14 @@ public class PVPInfo {
             {
                 // Local device time is used here, whereas the other checks use server time.
                 DateTime now = DateTime.Now;
-                long num2 = allLeague[i].stMatchTime.Ticks - now.Ticks;
-                if (num2 >= 0L)
+                long nRemainTicks = allLeague[i].stMatchTime.Ticks - now.Ticks;
+                if (nRemainTicks >= 0L)
                 {
-                    TimeSpan timeSpan = new TimeSpan(num2);
-                    if (timeSpan.TotalSeconds > num)
+                    TimeSpan timeSpan = new TimeSpan(nRemainTicks);
+                    if (timeSpan.TotalSeconds > nNoticeSeconds)
                     {
                         string message = string.Format(Singleton<StringTable>.UniqueInstance.GetString(10013), Util.GetLeagueName(allLeague[i].nLeagueType), 5);
-                        FFNotificationController.UniqueInstance.AddNotification((int)timeSpan.TotalSeconds - num, message, true);
+                        FFNotificationController.UniqueInstance.AddNotification((int)timeSpan.TotalSeconds - nNoticeSeconds, message, true);
                     }
                 }
             }
@@ -523,13 +523,13 @@ public class PVPInfo {
         for (int i = 0; i < lAllLeague.Count; i++)
         {
             DateTime stMatchTime = lAllLeague[i].stMatchTime;
-            DateTime t = stMatchTime.AddMinutes(5.0);
+            DateTime stWindowEnd = stMatchTime.AddMinutes(5.0);
             DateTime now = ServerTimer.Now;
-            if (stMatchTime <= now && t >= now && lAllLeague[i].eMatchState != MATCHSTATE.MATCH_WAITING)
+            if (stMatchTime <= now && stWindowEnd >= now && lAllLeague[i].eMatchState != MATCHSTATE.MATCH_WAITING)
             {
                 lAllLeague[i].eMatchState = MATCHSTATE.MATCH_SIMULATING;
             }
-            else if (t < now && lAllLeague[i].eMatchState == MATCHSTATE.MATCH_SIMULATING)
+            else if (stWindowEnd < now && lAllLeague[i].eMatchState == MATCHSTATE.MATCH_SIMULATING)
             {
                 lAllLeague[i].eMatchState = MATCHSTATE.MATCH_WAITING;
             }
@@ -559,18 +559,18 @@ public class PVPInfo {
     {
         // A type other than the three handled leaves the date count at zero, so no dates are read
         // and any match that follows indexes an empty list.
-        int num = 0;
+        int nDateCount = 0;
         if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
         {
-            num = 30;
+            nDateCount = 30;
         }
         else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
         {
-            num = 13;
+            nDateCount = 13;
         }
         else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
         {
-            num = 13;
+            nDateCount = 13;
         }
         // Old entries of this type are removed by hand, and the index steps back after each
         // RemoveAt so the element that moved into its place is still checked.
@@ -588,8 +588,8 @@ public class PVPInfo {
         lUserInfo.Clear();
         lLeagueInfo.Clear();
         lMatchtime.Clear();
-        byte b = iPacket.Decode1();
-        for (int j = 0; j < b; j++)
+        byte nUserCount = iPacket.Decode1();
+        for (int j = 0; j < nUserCount; j++)
         {
             SimpleUserInfo simpleUserInfo = new SimpleUserInfo();
             simpleUserInfo.DecodeFromUser(iPacket);
@@ -600,7 +600,7 @@ public class PVPInfo {
         }
         // The packet always carries exactly 30 dates for a normal league and 13 for cup or
         // champions; all of them must be read to stay aligned with the fields that follow.
-        for (int k = 1; k <= num; k++)
+        for (int k = 1; k <= nDateCount; k++)
         {
             DateTime dateTime = iPacket.DecodeDateTime(true);
             // Duplicate times are dropped, so if the server repeats a date every later round index
@@ -610,10 +610,10 @@ public class PVPInfo {
                 lMatchtime.Add(dateTime);
             }
         }
-        uint num2 = iPacket.Decode4();
-        uint num3 = iPacket.Decode4();
-        uint num4 = iPacket.Decode4();
-        for (ulong num5 = 0UL; num5 < num4; num5 += 1UL)
+        uint nNormalInterval = iPacket.Decode4();
+        uint nCupInterval = iPacket.Decode4();
+        uint nMatchCount = iPacket.Decode4();
+        for (ulong nMatch = 0UL; nMatch < nMatchCount; nMatch += 1UL)
         {
             SingleLeague singleLeague = new SingleLeague();
             singleLeague.nLeagueID = nLeagueID;
@@ -625,11 +625,11 @@ public class PVPInfo {
                 // per-slot interval; e.g. slot 3 with an interval of 10 gives base plus 30
                 // minutes. The round byte indexes the match-time list directly, so it must stay
                 // below the number of distinct times kept.
-                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num2);
+                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * nNormalInterval);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
             {
-                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num3);
+                singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * nCupInterval);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
             {
@@ -637,13 +637,13 @@ public class PVPInfo {
                 // interval read from the packet.
                 if (singleLeague.nRound >= 6)
                 {
-                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * num3);
+                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot * nCupInterval);
                 }
                 else
                 {
                     // Champions group rounds below 6 alternate between two kickoffs: even slots
                     // start at the base time, odd slots start one normal-league interval later.
-                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot % 2 * num2);
+                    singleLeague.stMatchTime = lMatchtime[singleLeague.nRound].AddMinutes(singleLeague.nMatchSlot % 2 * nNormalInterval);
                 }
             }
             if (!lLeagueInfo.Contains(singleLeague))
@@ -688,17 +688,17 @@ public class PVPInfo {
         {
             return false;
         }
-        int num = 0;
+        int nTodayCount = 0;
         for (int i = 0; i < this.m_lFriendlyMatch.Count; i++)
         {
             SingleLeague singleLeague = this.m_lFriendlyMatch[i];
             // Only matches this user hosts on today's day of month count toward the daily limit.
             if (singleLeague.stMatchTime.Day == ServerTimer.Now.Day && singleLeague.homeUser.nCSN == Singleton<UserManager>.UniqueInstance.UserInfo.CSN)
             {
-                num++;
+                nTodayCount++;
             }
         }
-        return num < Singleton<TFSettingManager>.UniqueInstance.GetFriendlyMatchCountPerDay();
+        return nTodayCount < Singleton<TFSettingManager>.UniqueInstance.GetFriendlyMatchCountPerDay();
     }
 
     /// <summary>
@@ -775,8 +775,8 @@ public class PVPInfoByLeagueType
     {
         this.fInit = true;
         bool result = false;
-        byte b = iPacket.Decode1();
-        for (int i = 0; i < b; i++)
+        byte nUserCount = iPacket.Decode1();
+        for (int i = 0; i < nUserCount; i++)
         {
             SimpleUserInfo tempUser = new SimpleUserInfo();
             tempUser.DecodeFromUser(iPacket);
@@ -802,10 +802,10 @@ public class PVPInfoByLeagueType
                 result = true;
             }
         }
-        uint num = iPacket.Decode4();
-        uint num2 = iPacket.Decode4();
-        uint num3 = iPacket.Decode4();
-        for (ulong num4 = 0UL; num4 < num3; num4 += 1UL)
+        uint nNormalInterval = iPacket.Decode4();
+        uint nCupInterval = iPacket.Decode4();
+        uint nMatchCount = iPacket.Decode4();
+        for (ulong nMatch = 0UL; nMatch < nMatchCount; nMatch += 1UL)
         {
             SingleLeague tempSingleMatch = new SingleLeague();
             tempSingleMatch.nLeagueID = nLeagueID;
@@ -813,21 +813,21 @@ public class PVPInfoByLeagueType
             tempSingleMatch.DecodeFrom(iPacket);
             if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_NORMAL)
             {
-                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num);
+                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * nNormalInterval);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CUP)
             {
-                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num2);
+                tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * nCupInterval);
             }
             else if (leagueType == Constant.LEAGUE_TYPE.LEAGUETYPE_CHAMPIONS)
             {
                 if (tempSingleMatch.nRound >= 6)
                 {
-                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * num2);
+                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot * nCupInterval);
                 }
                 else
                 {
-                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot % 2 * num);
+                    tempSingleMatch.stMatchTime = this.m_lMatchTime[tempSingleMatch.nRound].AddMinutes(tempSingleMatch.nMatchSlot % 2 * nNormalInterval);
                 }
             }
             // Matches are keyed by round alone, so a second match in the same round overwrites the
