@@ -53,7 +53,7 @@ public class DisableGamePlaying : MonoBehaviour
         SingleLeague singleLeague = Singleton<UserManager>.UniqueInstance.PvpInfo.GetNextMatch();
         // League types of 4 and above, or no next match, leave the button in whatever state it was
         // last given.
-        if (singleLeague == null || (int)singleLeague.nLeagueType >= 4) return;
+        if (singleLeague == null || singleLeague.nLeagueType >= Constant.LEAGUE_TYPE.LEAGUE_TYPE_PVE) return;
 
         if (type == E_TYPE.BUTTON_ENABLE)
         {

@@ -58,11 +58,11 @@ public class FinanceWidget_UI_Controller : MonoBehaviour
             if (_eDirection == RollingObject_UI_Controller.E_DIRECTION.LEFT_DOWN)
             {
                 // Wraps the type within 1 to 3; index 0 in the title table is unused.
-                curType = (FinanceSponsorInfo.E_TYPE)Util.CircleIndex((int)curType + 1, 1, 3);
+                curType = (FinanceSponsorInfo.E_TYPE)Util.CircleIndex((int)curType + 1, (int)FinanceSponsorInfo.E_TYPE.TV_RIGHT, (int)FinanceSponsorInfo.E_TYPE.EQUIPMENT_SPONSOR);
             }
             else if (_eDirection == RollingObject_UI_Controller.E_DIRECTION.RIGHT_UP)
             {
-                curType = (FinanceSponsorInfo.E_TYPE)Util.CircleIndex((int)curType - 1, 1, 3);
+                curType = (FinanceSponsorInfo.E_TYPE)Util.CircleIndex((int)curType - 1, (int)FinanceSponsorInfo.E_TYPE.TV_RIGHT, (int)FinanceSponsorInfo.E_TYPE.EQUIPMENT_SPONSOR);
             }
 
             SetTitle();

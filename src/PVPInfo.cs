@@ -87,7 +87,7 @@ public class PVPInfo {
         {
             // In mode 1 a repeated friendly-match packet in the same refresh cycle stops here
             // after rechecking completion; its body is left unread.
-            bool bAlreadyReceived = this.InputScheduleArray(3);
+            bool bAlreadyReceived = this.InputScheduleArray((int)Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND);
             if (bAlreadyReceived)
             {
                 this.CheckAllScheduleReceive();
@@ -97,12 +97,12 @@ public class PVPInfo {
         else if (nMode == 2)
         {
             Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.m_lFriendlyMatch.Clear();
-            Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.aFriendSchedule[3] = true;
+            Singleton<UserManager>.UniqueInstance.FriendLeagueInfo.aFriendSchedule[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND] = true;
         }
         else if (nMode == 3)
         {
             Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.m_lFriendlyMatch.Clear();
-            Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.aFriendSchedule[3] = true;
+            Singleton<OtherManager>.UniqueInstance.GetOtherInfo().FriendLeagueInfo.aFriendSchedule[(int)Constant.LEAGUE_TYPE.LEAGUETYPE_FRIEND] = true;
         }
         int nMatchCount = (int)iPacket.Decode4();
         for (int i = 0; i < nMatchCount; i++)
