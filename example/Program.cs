@@ -80,21 +80,21 @@ public static class Program
                 }
                 return true;
             case "send":
-                string name1 = Word(ref rest), method = Word(ref rest);
+                string objectName = Word(ref rest), method = Word(ref rest);
                 if (method.Length == 0)
                 {
                     Console.WriteLine("usage: send OBJECT METHOD [ARG]");
                     return true;
                 }
-                GameObject target = Find(name1);
+                GameObject target = Find(objectName);
                 if (target == null)
                 {
-                    Console.WriteLine("no active object named " + name1);
+                    Console.WriteLine("no active object named " + objectName);
                     return true;
                 }
                 if (TakesNoTouch(target))
                 {
-                    Console.WriteLine(name1 + " takes no touch: its collider is disabled");
+                    Console.WriteLine(objectName + " takes no touch: its collider is disabled");
                     return true;
                 }
                 string arg = rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"") ? rest.Substring(1, rest.Length - 2) : rest;
