@@ -692,7 +692,7 @@ namespace UnityEngine
                     f.SetValue(c, list);
                 }
                 else if (c is Component && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsWireable(ft.GetGenericArguments()[0])
-                    && !(f.GetValue(c) is System.Collections.IList given2 && given2.Count > 0) && Array.IndexOf(chain, ft.GetGenericArguments()[0]) < 0)
+                    && !(f.GetValue(c) is System.Collections.IList givenList && givenList.Count > 0) && Array.IndexOf(chain, ft.GetGenericArguments()[0]) < 0)
                 {
                     // A component's serialized list of objects or components, like an array of them ("field_0".."field_N");
                     // one inside a [Serializable] class (a popup stack) holds what the code puts in it.
