@@ -74,7 +74,6 @@ public class GiftReceivePopup : MonoBehaviour {
 			labelContents.text = string.Format( StringTable.UniqueInstance.GetString(60001007), pData.nItemID.ToString("N0") );
 			break;
 		case( Constant.GIFT_TYPE.E_GIFT_TYPE_ITEM ):
-			textureItem.gameObject.SetActive(false);
 			ItemInfo item = ShopManager.UniqueInstance.GetItemInfo( pData.nItemID );
 			if( item == null )
 			{
