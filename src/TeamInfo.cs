@@ -1128,6 +1128,8 @@ public class TeamInfo
 	//스타디움 파트
 	public void DecodefromForFacilityStadiumFullUpdate(InPacket iPacket)
 	{
+		// Reset once for all blocks: after the loop it holds the last upgrading facility's ID, 0 if none.
+		CurrentStructedFacilityStadium = 0;
 		for (int i = 1; i < 7; i++)
 		{
 			byte nIndex = iPacket.Decode1();
@@ -1138,9 +1140,6 @@ public class TeamInfo
 				m_mFacilityStadiumList[nIndex] = new SortedDictionary<int, CFacility>();
 			}
 			m_mFacilityStadiumList[nIndex].Clear();
-            // Reset per block, so after the loop it holds an ID only if the last block had a
-            // facility under construction. Within a block, the last upgrading facility wins.
-            CurrentStructedFacilityStadium = 0;
 			int nCount = iPacket.Decode1();
 			for(int j=0; j<nCount; j++)
 			{
@@ -1161,6 +1160,7 @@ public class TeamInfo
 
 	public void DecodefromForFacilitySubFullUpdate(InPacket iPacket)
 	{
+		CurrentStructedFacilitySub = 0;
 		for (int i = 1; i < 7; i++)
 		{
 			byte nIndex = iPacket.Decode1();
@@ -1171,7 +1171,6 @@ public class TeamInfo
 				m_mFacilitySubList[nIndex] = new SortedDictionary<int, CFacility>();
 			}
 			m_mFacilitySubList[nIndex].Clear();
-            CurrentStructedFacilitySub = 0;
 			int nCount = iPacket.Decode1();
 			for (int j = 0; j < nCount; j++)
 			{

@@ -33,6 +33,8 @@ namespace Game.Tests
                 // The stadium's level 1: 20000 points and 5 cash, a day's build.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendUpgrade");
                 s.RunUntil(() => s.Account.Club.Facilities.ContainsKey(10101) && User.Point == 10000 && User.Cash == 145, 5, "stadium building");
+                // The stadium (the first of six types) is tracked as the one under construction.
+                s.RunUntil(() => UserManager.UniqueInstance.TeamInfo.CurrentStructedFacilityStadium == 10101, 5, "stadium tracked");
 
                 // Speed-up: 2 cash a started hour, 48 for the day; built, its 505 seats add to the spectators.
                 Touch(s, "OnStadiumClick", "Facility01", "OnSendAccell");
@@ -99,6 +101,7 @@ namespace Game.Tests
                 // Its level 1 (youth count 5) built at once: five youths in its list.
                 Touch(s, "OnYouthClick", "Facility01", "OnSendUpgrade");
                 s.RunUntil(() => s.Account.Club.Facilities.ContainsKey(20301) && User.Cash == 146, 5, "academy building");
+                s.RunUntil(() => team.CurrentStructedFacilitySub == 20301, 5, "academy tracked");
                 Touch(s, "OnYouthClick", "Facility01", "OnSendAccell");
                 s.RunUntil(() => team.m_lYouthPlayerList.Count == 5, 5, "youths offered");
                 s.Send("Facility", "OnYouthClick");
