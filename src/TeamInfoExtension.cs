@@ -41,11 +41,11 @@ public static class TeamInfoExtension
 		for (int i = 0; i < playerList.Count; ++i)
 		{
 			PlayerInfo playerInfo = playerList[i];
-			TFPlayer originPlayer = permanentData.GetPlayerInfo(playerInfo.nPlayerID);
 			if (playerInfo == null)
 			{
 				continue;
 			}
+			TFPlayer originPlayer = permanentData.GetPlayerInfo(playerInfo.nPlayerID);
 			// Players with no permanent data are logged and skipped, so later players move up to
 			// fill the eleven.
 			if (originPlayer == null)
