@@ -20,6 +20,7 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 
 	private List<GameObject> lGameObject  = new List<GameObject>();
 	private DateTime dtLastUpdate;
+	private DateTime dtListStart;	// the clock every page of the list splits the friends by
 	public Action _FriendSelectAction;
 	
 	private MoTourFriend _Friend;
@@ -36,6 +37,7 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 		_skipButton.transform.parent = null;	// MoTourFriendSkip은 정렬되지 않도록 예외를 추가한다.
 		_skipButton.transform.ResetLocal();
 		_grid.RemoveChild();		// 리스트의 모든 자식을 제거.	
+		dtListStart = ServerTimer.Now;
 		// 스킵 버튼을 다시 추가한다.
 		_skipButton.transform.parent = transform;
 		_skipButton.transform.localScale = Vector3.one;
@@ -85,11 +87,12 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 		// 호출 가능한 친구와 보이기만하는 친구들 Divide
 		for(int i=0; i<friends.Count;++i)
 		{
-			DateTime now = ServerTimer.Now.ToUniversalTime();
+			DateTime now = dtListStart.ToUniversalTime();
 			DateTime tgFrieind = Util.ToCSharpTime(friends[i].m_nPVEFriendPlayerCool); 
 			TimeSpan residual = tgFrieind - now;
 			
-			// A friend with a non-zero cooldown still in the future can be shown but not chosen.
+			// A friend whose non-zero cooldown ran when the list opened is ordered with those shown
+			// but not chosen, on every page alike.
 			if(friends[i].m_nPVEFriendPlayerCool != 0 && residual.TotalSeconds > 0)
 				lstCantFriend.Add(friends[i]);
 			else
@@ -99,8 +102,8 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 		List<FriendInfo> lstSort = new List<FriendInfo>();
 
 		// Available friends by star player stats, highest first; those on cooldown follow, soonest
-		// ready first.
-		lstCanFriend.Sort((first, second) => { return first.m_starPlayer.m_nStats.CompareTo(second.m_starPlayer.m_nStats) * -1; });
+		// ready first; ties by club number, so every page sorts the same order.
+		lstCanFriend.Sort((first, second) => { int c = first.m_starPlayer.m_nStats.CompareTo(second.m_starPlayer.m_nStats) * -1; return c != 0 ? c : first.m_nCSN.CompareTo(second.m_nCSN); });
 		lstSort.AddRange(lstCanFriend);
 
 		lstCantFriend.Sort((mine, other) => { 
@@ -112,7 +115,8 @@ public class MoTourFriendStarPlayerGrid : MonoBehaviour {
 			 TimeSpan residualLhs = dtLhs - now;
 			 TimeSpan residualRhs = dtRhs - now;
 			
-			 return residualLhs.TotalSeconds.CompareTo(residualRhs.TotalSeconds);
+			 int c = residualLhs.TotalSeconds.CompareTo(residualRhs.TotalSeconds);
+			 return c != 0 ? c : mine.m_nCSN.CompareTo(other.m_nCSN);
 			});
 
 		lstSort.AddRange(lstCantFriend);
