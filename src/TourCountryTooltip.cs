@@ -96,7 +96,9 @@ public class TourCountryTooltip : MonoBehaviour
         pveInfo.dictStageList.TryGetValue(tfStage.nStageID, out nCityIndexOrder);
         pveInfo.dictStageList.TryGetValue(nClearTourMap, out nClearStageIndexOrder);
 
-        // 초기 상태 아무것도 클리어 하지 않은 상태일 때 첫번쨰 도시만 100% 이다.
+        // A country before the one being played is cleared; a record the stage list doesn't hold is
+        // the id past the continent's last stage, so every country is. (Nothing cleared records the
+        // first stage: the else branch gives its country 0%.)
         if (nCityIndexOrder < nClearStageIndexOrder || nClearStageIndexOrder == 0)
         {
             countryTooltip.SetCityProcessInfo(1.0f);
