@@ -54,8 +54,8 @@ public class NewsInfo
             // After the newest-first sort, index 0 holds the latest item, whose serial becomes the
             // last received one.
             gNewsLastReceiveSrl = lNewsArray[ 0 ][ 0 ].nSerial;
-            DivineNewsData();
         }
+        DivineNewsData();
     }
 
     /// <summary>
