@@ -189,6 +189,7 @@ public class RankingLeagueStandingsSetter : MonoBehaviour
 			GoalAllowCountLabel.gameObject.SendMessage("SetTooltipData", "0", SendMessageOptions.DontRequireReceiver);
 			GoalFieldCountLabel.gameObject.SendMessage("SetTooltipData", "0", SendMessageOptions.DontRequireReceiver);
 			WinPointsLabel.gameObject.SendMessage("SetTooltipData", "0", SendMessageOptions.DontRequireReceiver);
+			FormController.UpdateFormData(new SimpleUserInfo());
 		}
 		else
 		{
@@ -270,8 +271,6 @@ public class RankingLeagueStandingsSetter : MonoBehaviour
 				WinPointsLabel.color = new Color(1f, 1f, 0f);
 			}
 			
-			// Runs only when Data is not null, so the form icons of an empty row keep their
-			// previous state.
 			FormController.UpdateFormData(Data);
 		}
     }
