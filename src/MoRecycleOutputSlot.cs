@@ -14,8 +14,7 @@ public class MoRecycleOutputSlot : TradeRecycle_PlayerOutputSlotBase
 	}
 
 	/// <summary>
-	/// Position.END means an unknown position; the "?" look is set up while the role widget stays
-	/// hidden.
+	/// Position.END means an unknown position; the role widget shows it with the "?" look.
 	/// </summary>
 	public override void SetPlayerInfo(Position position, int beginQuality, int endQuality)
 	{
@@ -26,7 +25,7 @@ public class MoRecycleOutputSlot : TradeRecycle_PlayerOutputSlotBase
 		}
 		else
 		{
-			preferPosition.gameObject.SetActive(false);
+			preferPosition.gameObject.SetActive(true);
 			preferPosition.label.text = "?";
 			preferPosition.background.spriteName = "pre_position_recycle";
 		}

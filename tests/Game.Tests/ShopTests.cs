@@ -199,6 +199,9 @@ namespace Game.Tests
                 Assert.Equal(3, given.Distinct().Count(p => p != null));
                 int average = given.Sum(p => p.caConstAttr.recycleQuality) / 3;
                 Assert.Contains("\"" + System.Math.Max(0, average - 5) + "~" + System.Math.Min(average + 5, 100) + "\"", s.Screen());
+                // Their preferred positions differ: the output's role reads "?".
+                Assert.True(given.Select(p => p.GetPreferPosition()).Distinct().Count() > 1);
+                Assert.Contains("outputSlot/preferPosition/_Label : \"?\"", s.Screen());
 
                 var before = Team.m_lPlayerList.Select(p => p.nPlayerSrl).ToList();
                 s.Send("goMenuList_3", "TryRecycle");
@@ -213,6 +216,7 @@ namespace Game.Tests
                 s.RunUntil(() => s.Screen().Contains("objectInfos_8 : \"" + Util.GetPlayerFullName(got.nPlayerID) + "\""), 5, "card");
                 s.Send("M_PlayerCardPopup(Clone)", "OnClose");
                 Assert.All(Object.FindObjectsOfType(typeof(MoRecycleInputSlot)), x => Assert.Null(((MoRecycleInputSlot)x).playerInfo));
+                Assert.DoesNotContain("outputSlot/preferPosition", s.Screen());
                 Assert.Empty(s.Errors);
             }
         }
