@@ -210,12 +210,17 @@ public class TutorialUI : MonoBehaviour
         objectNext.SetActive(false);
         gameObject.TweenAlphaBegin(0.5f, 0);
 
-        // The last step stores the flag, sends CI_EndTutorial with 1, then loads sMoveScene.
+        // The last step stores the flag TutorialManager reads on this platform, sends CI_EndTutorial
+        // with 1, then loads sMoveScene.
         // Earlier steps only advance nStep before loading.
         if (TutorialManager.UniqueInstance.nStep == TutorialManager.LAST_INDEX)
         {
             FreeData freeData = new FreeData();
+#if UNITY_IOS || UNITY_ANDROID
+            freeData.m_eFreeDataId = FreeData.E_ID.TUTORIAL_MOBILE;
+#else
             freeData.m_eFreeDataId = FreeData.E_ID.TUTORIAL;
+#endif
             freeData.m_nArg1 = 1;
 
             Singleton<UserManager>.UniqueInstance.freeDataManager.UpdateFreeData(freeData);
